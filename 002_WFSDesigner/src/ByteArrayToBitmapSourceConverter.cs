@@ -1,0 +1,36 @@
+using System;
+using System.Windows;
+using System.Windows.Data;
+using System.Windows.Media.Imaging;
+using System.IO;
+using System.Drawing;
+using System.Windows.Interop;
+using Obrotro.WorkflowStudio.WFSResources.Properties;
+
+namespace WFSDesigner
+{
+    /// <summary>
+    /// Reads the bound value as a string, UTF-8 encodes it, and decodes the resulting bytes as an
+    /// image stream for WPF display.
+    /// </summary>
+    public class ByteArrayToBitmapSourceConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
+            // The value must be a string: a null or non-string value fails at this cast.
+            byte[] encodedBytes = encoding.GetBytes((string)value);
+
+            MemoryStream ms = new MemoryStream(encodedBytes);
+            Bitmap bitmap = new Bitmap(ms);
+            BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            return bitmapSource;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            // One-way converter: converting back always throws.
+            throw new Exception(Resources.ERR_METHOD_NOTIMPLEMENTED);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
+{
+    [Serializable()]
+    public enum VMIncludes
+    {
+        VMs,
+        Templates,
+        Both
+    }
+
+
+}

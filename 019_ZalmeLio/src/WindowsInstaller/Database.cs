@@ -1,0 +1,329 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+namespace ZalmeLio.WindowsInstaller
+{
+	/// <summary>
+	/// Owns one installer database handle. It is closed on Dispose, Close or finalization, and
+	/// after that every member except Handle throws ObjectDisposedException.
+	/// </summary>
+	public sealed class Database : IDisposable
+	{
+		public static Database Open(string filePath, DatabaseOpenMode openMode)
+		{
+			Utilities.CheckArgument(filePath, "filePath");
+			Database database = new Database();
+			// The open mode goes through the persist argument as a small integer cast to a
+			// pointer, not as a string.
+			database.InternalOpen(filePath, new IntPtr((int)openMode));
+			return database;
+		}
+		public static Database Open(string filePath, DatabaseOpenMode openMode, bool patchFile)
+		{
+			Utilities.CheckArgument(filePath, "filePath");
+			// patchFile adds 16 to the mode value passed as persist, so mode 1 becomes 17.
+			IntPtr intPtr = (patchFile ? new IntPtr((int)openMode + 16) : new IntPtr((int)openMode));
+			Database database = new Database();
+			database.InternalOpen(filePath, intPtr);
+			return database;
+		}
+		public static Database Open(string filePath, string persistFilePath)
+		{
+			Utilities.CheckArgument(filePath, "filePath");
+			Utilities.CheckArgument(persistFilePath, "persistFilePath");
+			IntPtr hGlobalUni = IntPtr.Zero;
+			Database result;
+			try
+			{
+				// The persist path is passed as a native UTF-16 string. It is freed in the finally
+				// block, so it only has to outlive the open call.
+				hGlobalUni = Marshal.StringToHGlobalUni(persistFilePath);
+				Database database = new Database();
+				database.InternalOpen(filePath, hGlobalUni);
+				result = database;
+			}
+			finally
+			{
+				if (hGlobalUni != IntPtr.Zero)
+				{
+					Marshal.FreeHGlobal(hGlobalUni);
+					hGlobalUni = IntPtr.Zero;
+				}
+			}
+			return result;
+		}
+		~Database()
+		{
+			this.Dispose(false);
+		}
+		public void Close()
+		{
+			this.Dispose();
+		}
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+		/// <summary>
+		/// This does not check for disposal and returns zero once the handle is closed.
+		/// </summary>
+		public IntPtr Handle
+		{
+			get
+			{
+				return this._handle;
+			}
+		}
+		public void ApplyTransform(string transformFilePath, TransformError errorConditions)
+		{
+			Utilities.CheckArgument(transformFilePath, "transformFilePath");
+			this.CheckDisposed();
+			int num = NativeMethods.MsiDatabaseApplyTransform(this._handle, transformFilePath, (int)errorConditions);
+			if (num != 0)
+			{
+				throw new Win32Exception(num);
+			}
+		}
+		public void CreateTransformSummaryInformation(Database referenceDatabase, string transformFilePath, TransformError errorConditions, TransformValidate validation)
+		{
+			Utilities.CheckArgument(referenceDatabase, "referenceDatabase");
+			Utilities.CheckArgument(transformFilePath, "transformFilePath");
+			this.CheckDisposed();
+			int num = NativeMethods.MsiCreateTransformSummaryInfo(this._handle, referenceDatabase.Handle, transformFilePath, (int)errorConditions, (int)validation);
+			if (num != 0)
+			{
+				throw new Win32Exception(num);
+			}
+		}
+		public void Export(string tableName, string folderPath, string fileName)
+		{
+			Utilities.CheckArgument(tableName, "tableName");
+			Utilities.CheckArgument(folderPath, "folderPath");
+			Utilities.CheckArgument(fileName, "fileName");
+			this.CheckDisposed();
+			int num = NativeMethods.MsiDatabaseExport(this._handle, tableName, folderPath, fileName);
+			if (num != 0)
+			{
+				throw new Win32Exception(num);
+			}
+		}
+		public void GenerateTransform(Database referenceDatabase, string transformFilePath)
+		{
+			Utilities.CheckArgument(referenceDatabase, "referenceDatabase");
+			Utilities.CheckArgument(transformFilePath, "transformFilePath");
+			this.CheckDisposed();
+			int num = NativeMethods.MsiDatabaseGenerateTransform(this._handle, referenceDatabase.Handle, transformFilePath, 0, 0);
+			if (num != 0)
+			{
+				throw new Win32Exception(num);
+			}
+		}
+		public DatabaseState State
+		{
+			get
+			{
+				this.CheckDisposed();
+				NativeMethods.MSIDBSTATE mSIDBSTATE = NativeMethods.MsiGetDatabaseState(this._handle);
+				if (mSIDBSTATE == NativeMethods.MSIDBSTATE.MSIDBSTATE_ERROR)
+				{
+					// The native call reports failure only as an error state, so a fixed Win32
+					// code is thrown in its place.
+					throw new Win32Exception(6);
+				}
+				return (DatabaseState)mSIDBSTATE;
+			}
+		}
+		public string[] GetPrimaryKeys(string tableName)
+		{
+			Utilities.CheckArgument(tableName, "tableName");
+			this.CheckDisposed();
+			IntPtr hRecord = IntPtr.Zero;
+
+			string[] stringArray;
+			try
+			{
+				int num = NativeMethods.MsiDatabaseGetPrimaryKeys(this._handle, tableName, out hRecord);
+				if (num != 0)
+				{
+					throw new Win32Exception(num);
+				}
+				using (Record record = new Record(hRecord, false))
+				{
+					stringArray = record.ToStringArray(1);
+				}
+			}
+			finally
+			{
+				// The raw record handle is closed here on every path, including when building the
+				// Record wrapper throws.
+				if (hRecord != IntPtr.Zero)
+				{
+					NativeMethods.MsiCloseHandle(hRecord);
+					hRecord = IntPtr.Zero;
+				}
+			}
+			return stringArray;
+		}
+		public void Import(string folderPath, string fileName)
+		{
+			Utilities.CheckArgument(folderPath, "folderPath");
+			Utilities.CheckArgument(fileName, "fileName");
+			this.CheckDisposed();
+			int num = NativeMethods.MsiDatabaseImport(this._handle, folderPath, fileName);
+			if (num != 0)
+			{
+				throw new Win32Exception(num);
+			}
+		}
+		public Condition IsTablePersistent(string tableName)
+		{
+			Utilities.CheckArgument(tableName, "tableName");
+			this.CheckDisposed();
+			NativeMethods.MSICONDITION mSICONDITION = NativeMethods.MsiDatabaseIsTablePersistent(this._handle, tableName);
+			if (mSICONDITION == NativeMethods.MSICONDITION.MSICONDITION_ERROR)
+			{
+				throw new Win32Exception(6);
+			}
+			return (Condition)mSICONDITION;
+		}
+		public void Merge(Database mergeDatabase, string tableName)
+		{
+			Utilities.CheckArgument(mergeDatabase, "mergeDatabase");
+			Utilities.CheckArgument(tableName, "tableName");
+			this.CheckDisposed();
+			int num = NativeMethods.MsiDatabaseMerge(this._handle, mergeDatabase.Handle, tableName);
+			if (num != 0)
+			{
+				throw new Win32Exception(num);
+			}
+		}
+		public SummaryInformation OpenSummaryInformation(bool writable)
+		{
+			this.CheckDisposed();
+			IntPtr hSummaryInfo = IntPtr.Zero;
+			SummaryInformation result;
+			try
+			{
+				// The path is null because the open database handle is used. Writable passes
+				// int.MaxValue as the update count and read-only passes 0.
+				int num = NativeMethods.MsiGetSummaryInformation(this._handle, null, writable ? 2147483647 : 0, out hSummaryInfo);
+				if (num != 0)
+				{
+					throw new Win32Exception(num);
+				}
+				// On success the handle passes to SummaryInformation, and only the failure path
+				// closes it here.
+				result = new SummaryInformation(hSummaryInfo);
+			}
+			catch (Exception)
+			{
+				if (hSummaryInfo != IntPtr.Zero)
+				{
+					NativeMethods.MsiCloseHandle(hSummaryInfo);
+					hSummaryInfo = IntPtr.Zero;
+				}
+				throw;
+			}
+			return result;
+		}
+		public View OpenView(string query)
+		{
+			Utilities.CheckArgument(query, "query");
+			this.CheckDisposed();
+			IntPtr hView = IntPtr.Zero;
+			View result;
+			try
+			{
+				int num = NativeMethods.MsiDatabaseOpenView(this._handle, query, out hView);
+				if (num != 0)
+				{
+					throw new Win32Exception(num);
+				}
+				// On success the handle passes to View, and only the failure path closes it here.
+				result = new View(hView);
+			}
+			catch (Exception)
+			{
+				if (hView != IntPtr.Zero)
+				{
+					NativeMethods.MsiCloseHandle(hView);
+					hView = IntPtr.Zero;
+				}
+				throw;
+			}
+			return result;
+		}
+		public void Commit()
+		{
+			this.CheckDisposed();
+			int num = NativeMethods.MsiDatabaseCommit(this._handle);
+			if (num != 0)
+			{
+				throw new Win32Exception(num);
+			}
+		}
+		private Database()
+		{
+		}
+		/// <summary>
+		/// On failure the instance disposes itself before rethrowing, so no caller receives a
+		/// half-open object.
+		/// </summary>
+		private void InternalOpen(string filePath, IntPtr persist)
+		{
+			try
+			{
+				int num = NativeMethods.MsiOpenDatabase(filePath, persist, out this._handle);
+				if (num != 0)
+				{
+					throw new Win32Exception(num);
+				}
+			}
+			catch (Exception)
+			{
+				this.Dispose();
+				throw;
+			}
+		}
+		/// <summary>
+		/// This is idempotent. The handle is zeroed and the flag set even when closing throws, and
+		/// close errors are only traced because this can run on the finalizer thread.
+		/// </summary>
+		private void Dispose(bool disposing)
+		{
+			if (this._disposed)
+			{
+				return;
+			}
+			try
+			{
+				try
+				{
+					if (this._handle != IntPtr.Zero)
+					{
+						NativeMethods.MsiCloseHandle(this._handle);
+					}
+				}
+				catch (Exception ex)
+				{
+					LocalDebug.WriteLine(ex.ToString());
+				}
+			}
+			finally
+			{
+				this._handle = IntPtr.Zero;
+				this._disposed = true;
+			}
+		}
+		private void CheckDisposed()
+		{
+			if (this._disposed)
+			{
+				throw new ObjectDisposedException(base.GetType().Name);
+			}
+		}
+		private IntPtr _handle;
+		private bool _disposed;
+	}
+}

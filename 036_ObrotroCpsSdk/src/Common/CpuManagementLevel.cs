@@ -1,0 +1,26 @@
+using System;
+
+using Obrotro.CpsSdk.Base;
+
+namespace Obrotro.CpsSdk.Common
+{
+    /// <summary>
+    /// None is 1, not 0. Zero is Unknown, which is also what an unset field holds.
+    /// </summary>
+    public enum CpuManagementLevel
+    {
+        // Constants -------------------------------------------------------------
+
+        /// <summary>Unknown Cpu Management Algorithm</summary>
+        Unknown = 0,
+
+        /// <summary>Don't use Cpu management algorithm</summary>
+        None = 1,
+
+        /// <summary>Fair Share with MALoo CPU Management algorithm</summary>
+        FairShareMalooCPU = 2,
+
+        /// <summary>Use Resource Shares with Users option in Access Management Console as CPU management algorithm</summary>
+        ResourceSharesBased = 3
+    };
+}

@@ -1,0 +1,63 @@
+using System;
+
+using Obrotro.WI.Configuration;
+
+namespace Obrotro.WI.ConfigLibraryImpl.Management.Local.Manager
+{
+    /// <summary>
+    /// The 4.1 implementation for local site manager
+    /// </summary>
+    public class LocalSiteManager41 : LocalSiteManager
+    {
+        /// <summary>
+        /// Registry key read for 4.1 installs. Each version keeps its own key.
+        /// </summary>
+        private static String SITEMGR_REG_KEY_PATH = @"SOFTWARE\Obrotro\Web Interface\4.1";
+        /// <summary>
+        /// Type name for 4.1. The package name differs from the 4.0 one.
+        /// </summary>
+        private static String SITEMGR_TYPE_NAME = "com.obrotro.wi.install41.SiteMgr";
+        /// <summary>
+        /// Executable name specific to 4.1. It is returned through the SiteMgrBinaryName override.
+        /// </summary>
+        private String SITEMGR_BINARY_NAME = "sitemgr41.exe";
+
+        public LocalSiteManager41() : base() {}
+
+        /// <summary>
+        /// 4.1
+        /// </summary>
+        public override IVersion Version
+        {
+            get
+            {
+                // A new version object is returned on each get.
+                return new WIVersion("4.1.0.0");
+            }
+        }
+
+        /// <summary>
+        /// Override
+        /// </summary>
+        public override String SiteMgrRegKeyPath
+        {
+            get { return SITEMGR_REG_KEY_PATH; }
+        }
+
+        /// <summary>
+        /// Override
+        /// </summary>
+        public override String SiteMgrTypeName
+        {
+            get { return SITEMGR_TYPE_NAME; }
+        }
+
+        /// <summary>
+        /// Override
+        /// </summary>
+        public override String SiteMgrBinaryName
+        {
+            get { return SITEMGR_BINARY_NAME; }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes.ObjectSelector
+{
+	/// <summary>
+	/// Specifies the type of the change.
+	/// </summary>
+	public enum ChangeType
+	{
+		/// <summary>
+		/// Tells ValueChanged subscribers which ObjectSelection property was just set.
+		/// </summary>
+		Scope,
+		Selection,
+		FilteredSelection
+	}
+}

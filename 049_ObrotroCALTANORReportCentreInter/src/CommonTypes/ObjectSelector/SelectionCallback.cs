@@ -1,0 +1,7 @@
+namespace Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes.ObjectSelector
+{
+	/// <summary>
+	/// Summary description for SelectionCallback.
+	/// </summary>
+	public delegate void ValueChangedHandler(object sender, ChangeTypeArgs args);
+}

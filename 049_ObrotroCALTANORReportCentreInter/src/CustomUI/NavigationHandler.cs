@@ -1,0 +1,8 @@
+namespace Obrotro.CALTANOR.ReportCentre.Interface.CustomUI
+{
+	/// <summary>
+	/// Summary description for NavigationHandler.
+	/// </summary>
+	public delegate void NavigationHandler(object sender, bool allow);
+
+}

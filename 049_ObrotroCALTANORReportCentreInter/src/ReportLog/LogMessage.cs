@@ -1,0 +1,7 @@
+namespace Obrotro.CALTANOR.ReportCentre.Interface.ReportLog
+{
+	/// <summary>
+	/// Summary description for LogMessage.
+	/// </summary>
+	public delegate void LogMessage (object sender, LogMessageArgs args);
+}

@@ -1,0 +1,5 @@
+using Obrotro.WorkflowStudio.CustomActivities.Designers;
+
+namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory.Designers
+{
+}

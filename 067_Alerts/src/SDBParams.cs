@@ -1,0 +1,56 @@
+using System;
+using Obrotro.CMI.ReportCentre.Interface;
+using Obrotro.CMI.ReportCentre.Interface.CommonTypes.DatabaseSelector;
+using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+
+namespace Alerts
+{
+	/// <summary>
+	/// Order 10, the lowest of the alert categories. It checks only that report.DB is a summary
+	/// database.
+	/// </summary>
+	[WizardDescriptionAttribute( "DBCategory_WizardName", "DBCategory_WizardDescription", StepDescriptionID="DBCategory_WizardStepDescription" )]
+	[EditorDescriptionAttribute( "DBCategory_EditorName", "DBCategory_EditorDescription" )]
+	public class SDBParams : ICategoryDescriptor
+	{
+		#region Required Methods for ICategoryDescriptor
+		int	ICategoryDescriptor.Order { get { return 10; } }
+
+		ValidationError ICategoryDescriptor.Validate( IReportType toValidate )
+		{
+			Alerts report = toValidate as Alerts;
+			if ( report == null )
+				return new ValidationError( null, Alerts.Resources.GetString("ErrorInvalidReportType"));
+
+			string error = "";
+			DBMSInfo.SummaryDBCheck dbCheck;
+			// Any result other than Suceeded fails validation. The error text is only used for
+			// ErrorDuringCheck.
+			if ( (dbCheck = DBMSInfo.IsSummaryDB( report.DB, out error )) != DBMSInfo.SummaryDBCheck.Suceeded )
+			{
+				// The DB is not suitable
+				switch ( dbCheck )
+				{
+					case DBMSInfo.SummaryDBCheck.DBIsNotSDB    :
+					{
+						// These errors pass null as the property, so they are not tied to a single
+						// field.
+						return new ValidationError( null, Alerts.Resources.GetString("ErrorNotSummaryDB") );
+					}
+					case DBMSInfo.SummaryDBCheck.DBSchemaError :
+					{
+						return new ValidationError( null, Alerts.Resources.GetString("ErrorDBBadSchemaVersion") );
+					}
+					case DBMSInfo.SummaryDBCheck.ErrorDuringCheck :
+					{
+						string error_Template = Alerts.Resources.GetString("ErrorSummaryDBCheckFailed");
+						return new ValidationError( null, String.Format( error_Template, error ) );
+					}
+				}
+			}
+			return null;
+		}
+		#endregion
+
+	}
+}

@@ -1,0 +1,42 @@
+using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.PSE.BaseClasses;
+using Obrotro.CMI.PSE.Cmo.App;
+using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
+using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+
+namespace Obrotro.CMI.PSE.Cmo.App.Task.Properties
+{
+    public sealed class ContentRedirectionPropertiesTask : PropertyTaskBase
+    {
+        private ContentRedirectionPropertiesTask()
+            : base(
+                PSESubsystem.PublishedApps,
+                "$ContentRedirectionPropertiesTaskName",
+                "$ContentRedirectionPropertiesTaskDesc")
+        {
+            // Opens the sheet on the content redirection page, with both sides expanded.
+            StartingPageID = PropertyPages.ContentRedirectionPage.Id;
+            ExpandedPages = ExpandPropertyPages.ped_ExpandRightSideOnly
+                             | ExpandPropertyPages.ped_ExpandLeftSideOnly;
+            // Listed under the same properties menu as the other property tasks.
+            MenuLocationLocalisedName = ResString.Get(PSESubsystem.PublishedApps, "$PropertiesMenuName");
+        }
+
+
+        private static ContentRedirectionPropertiesTask s_instance = null;
+        /// <summary>
+        /// Created on first access and reused after that.
+        /// </summary>
+        public static ContentRedirectionPropertiesTask Instance
+        {
+            get
+            {
+                if (s_instance == null)
+                {
+                    s_instance = new ContentRedirectionPropertiesTask();
+                }
+                return s_instance;
+            }
+        }
+    }
+}

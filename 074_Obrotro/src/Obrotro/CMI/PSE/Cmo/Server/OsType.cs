@@ -1,0 +1,28 @@
+using Obrotro.CMI.PSE.Interfaces;
+using Obrotro.CMI.PSE.Cmo.Farm;
+using Obrotro.CMI.PSE.Cmo.Session;
+using Obrotro.CpsSdk;
+using Obrotro.MfcomClient.WrapperTypes;
+using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.PSE.BaseClasses;
+
+namespace Obrotro.CMI.PSE.Cmo.Server
+{
+    /// <summary>
+    /// specific type of OS running on server
+    /// </summary>
+    public enum OsType : int
+    {
+        /// <summary>
+        /// Unknown is zero, so an uninitialized OsType reads as unknown. The x64 variants are
+        /// separate members, not a flag bit.
+        /// </summary>
+        Windows_Unknown         = 0,
+        Windows_NT4             = 1,
+        Windows_2000            = 2,
+        Windows_2003            = 3,
+        Windows_2003x64         = 4,
+        Windows_Longhorn        = 5,
+        Windows_Longhornx64     = 6,
+    }    
+}

@@ -1,0 +1,15 @@
+namespace Obrotro.CMI.PSE.CommonUI.Dialogs.CmoBrowsers
+{
+    /// <summary>
+    /// Enterprise application filter type
+    /// </summary>
+    public enum EnterpriseFilterType
+    {
+        /// <summary>
+        /// There are no explicit values. None is 0, so the default is no filter.
+        /// </summary>
+        None,
+        SupportsIM,
+        Enterprise
+    }
+}

@@ -1,0 +1,15 @@
+namespace Obrotro.CMI.PSE.CommonUI.Dialogs.CmoBrowsers
+{
+    /// <summary>
+    /// To set the set the filter selection mode.
+    /// </summary>
+    public enum FilterSelectMode
+    {
+        /// <summary>
+        /// UserSelectable comes first, so default(FilterSelectMode) leaves the choice to the user.
+        /// </summary>
+        UserSelectable,
+        ForceOn,
+        ForceOff
+    }
+}

@@ -1,0 +1,122 @@
+using System;
+using System.Linq;
+using System.Management.Automation;
+using System.Web.Services.Protocols;
+using Obrotro.WorkflowStudio.Cmdlets.LorsaLin.Properties;
+
+namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
+{
+    [Cmdlet(VerbsCommon.Add, "LorsaLin.Server")]
+    public class AddLorsaLinServerCommand : PSCmdlet
+    {
+        private string _nsip;
+        [Parameter]
+        public String NSIP
+        {
+            get { return _nsip; }
+            set { _nsip = value; }
+        }
+
+        private string name;
+        [Parameter(Mandatory = true)]
+        [Alias("na")]
+        public String Name
+        {
+            get { return name; }
+            set { name = value; }
+        }
+
+        private string ipAddress;
+        [Parameter]
+        [Alias("addr")]
+        public String IPAddress
+        {
+            get { return ipAddress; }
+            set { ipAddress = value; }
+        }
+
+        private string domain;
+        [Parameter]
+        [Alias("dm")]
+        public String Domain
+        {
+            get { return domain; }
+            set { domain = value; }
+        }
+
+        private enabledisabledEnum state;
+        [Parameter]
+        public enabledisabledEnum State
+        {
+            get { return state; }
+            set { state = value; }
+        }
+
+        protected override void BeginProcessing()
+        {
+            base.BeginProcessing();
+        }
+
+        protected override void ProcessRecord()
+        {
+            //validate input
+            if ((IPAddress == null) || (IPAddress.Trim().Length == 0))
+            {
+                if ((Domain == null) || (Domain.Trim().Length == 0))
+                {
+                    WriteError(new ErrorRecord(new ArgumentException(), "You must provide an IP Address or Domain of the server you want to add to the LorsaLin device.", ErrorCategory.InvalidArgument, null));
+                    return;
+                }
+            }
+            if ((Name == null) || (Name.Trim().Length == 0))
+            {
+                WriteError(new ErrorRecord(new ArgumentException(), "You must provide the Name of the server you want to add to the LorsaLin device.", ErrorCategory.InvalidArgument, null));
+                return;
+            }
+
+            //Get LorsaLinConnections from PowerShell SessionState
+            LorsaLinConnections ncs = null;
+            ncs = (LorsaLinConnections)SessionState.PSVariable.GetValue("LorsaLinConnections");
+            if (ncs == null) //LorsaLinConnection failure is a terminating failure
+                ThrowTerminatingError(
+                    new ErrorRecord(
+                        new ArgumentException(), "Could not find an open connection to this LorsaLin device.", ErrorCategory.InvalidArgument, null));
+
+            //Get LorsaLinConnection (either based on NSIP or Default)
+            String nsip = NSIP;
+            LorsaLinConnection nsc = ncs.GetConnection(ref nsip);
+            if ((nsc == null) || (nsc.NSConfigCookie == null) || (nsc.NSStatCookie == null))
+            {
+                WriteError(new ErrorRecord(new ArgumentException(), "Could not find an open connection to this LorsaLin device.", ErrorCategory.InvalidArgument, null));
+                return;
+            }
+            else if ((nsc != null) && (nsc.NSConfigCookie == null))
+            {
+                WriteError(new ErrorRecord(new ArgumentException(), "Could not find an open connection to this LorsaLin device. possible causes -- you have selected false for \"ConfigOnly\" parameter in \"connectTOdevice\" activity.", ErrorCategory.InvalidArgument, null));
+                return;
+            }
+            NSIP = nsip;
+
+            //Invoke
+            NSConfigService service = new NSConfigService();
+            service.Url = "http://" + NSIP.ToString() + "/soap/";
+            service.Cookie = nsc.NSConfigCookie;
+            simpleResult r = service.addserver(Name.Trim(), IPAddress, Domain, State);
+
+            //Update the LorsaLinConnection
+            nsc.NSConfigCookie = service.Cookie;
+            ncs.AddConnection(NSIP, nsc);
+            SessionState.PSVariable.Set("LorsaLinConnections", ncs);
+
+            if (r.rc != 0)
+                ThrowTerminatingError(new ErrorRecord(new UnauthorizedAccessException(r.message), r.rc.ToString(), ErrorCategory.InvalidOperation, service));
+
+            WriteObject((object)Name, true);
+           
+        }
+
+        private void LogProgress(String TaskName, int RunResult, String LastError, String Notes)
+        {
+        }
+    }
+}

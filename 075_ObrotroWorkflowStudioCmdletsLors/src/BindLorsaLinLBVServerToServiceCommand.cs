@@ -1,0 +1,148 @@
+using System;
+using System.Management.Automation;
+using Obrotro.WorkflowStudio.Cmdlets.LorsaLin;
+using Obrotro.WorkflowStudio.Cmdlets.LorsaLin.Utilities;
+using Obrotro.WorkflowStudio.Cmdlets.LorsaLin.Properties;
+
+namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
+{
+    /// <summary>
+    /// Bind a virtual server on a LorsaLin device to a service.
+    /// </summary>
+    [Cmdlet("Bind", "LorsaLin.LBVServerToService")]
+    public class BindLorsaLinLBVServerToServiceCommand : PSCmdlet
+    {
+        private string name;
+        /// <summary>
+        /// Gets or sets the name of the virtual server being bound to the service.
+        /// </summary>
+        /// <value>The virtual server name.</value>
+        [ValidateNotNullOrEmpty()]
+        [Parameter(Position = 0, ValueFromPipeline = true, ValueFromPipelineByPropertyName = true, Mandatory = true)]
+        [Alias("na")]
+        public string Name
+        {
+            get { return name; }
+            set { name = value; }
+        }
+
+        private string serviceName;
+        /// <summary>
+        /// Gets or sets the name of the service to which the virtual service is being bound.
+        /// </summary>
+        /// <value>The service name.</value>
+        [Parameter(Mandatory = true)]
+        [Alias("svn")]
+        public string ServiceName
+        {
+            get { return serviceName; }
+            set { serviceName = value; }
+        }
+
+        private uint weight = 1;
+        /// <summary>
+        /// Gets or sets the weight that is applied when the service is bound to the virtual server.
+        /// </summary>
+        /// <value>The weight value for the service.</value>
+        [Parameter]
+        [Alias("wt")]
+        public uint Weight
+        {
+            get { return weight; }
+            set { weight = value; }
+        }
+
+        private string _nsip;
+        /// <summary>
+        /// Gets or sets the NSIP Address of the LorsaLin device.
+        /// </summary>
+        /// <value>The Internet Protocol (IP) address of the LorsaLin device.</value>
+        [Parameter]
+        public string NSIP
+        {
+            get { return _nsip; }
+            set { _nsip = value; }
+        }
+
+        /// <summary>
+        /// Prepares the virtual server for the operation by setting variables and values.
+        /// </summary>
+        protected override void BeginProcessing()
+        {
+            base.BeginProcessing();
+        }
+
+        /// <summary>
+        /// Runs the operation to bind the service to the virtual server on the LorsaLin device.
+        /// </summary>
+        protected override void ProcessRecord()
+        {
+            if (ServiceName == null || ServiceName.Trim().Length == 0 ||
+                Name == null || Name.Trim().Length == 0)
+            {
+                WriteError(new ErrorRecord(new ArgumentException(), Resources.ERR_BindLorsaLinLBVServerToServiceCommand_LBVserverServiceNameReqd, ErrorCategory.InvalidArgument, null));
+                return;
+            }
+
+            // Retrieve a reference to the PowerShell Connection manager (aka LorsaLinConnections object) 
+            // from the SessionState.
+            LorsaLinConnections conns = null;
+            conns = (LorsaLinConnections)SessionState.PSVariable.GetValue("LorsaLinConnections");
+            if (conns == null)
+            {
+                ThrowTerminatingError(new ErrorRecord(new ArgumentException(), Resources.ERR_NoOpenConnection, ErrorCategory.InvalidArgument, null));
+            }
+
+            // Retrieve the open connection to the LorsaLin device
+            String nsHasKeyValue = NSIP;
+            LorsaLinConnection nsConn = conns.GetConnection(ref nsHasKeyValue);
+            if (nsConn == null)
+            {
+                WriteError(new ErrorRecord(new ArgumentException(), Resources.ERR_NoOpenConnection, ErrorCategory.InvalidArgument, null));
+                return;
+            }
+
+            if (nsConn != null && nsConn.NSConfigCookie == null)
+            {
+                WriteError(new ErrorRecord(new ArgumentException(), String.Format(Resources.ERR_ConfigOnlyMissing), ErrorCategory.InvalidArgument, null));
+                return;
+            }
+
+            // If no IP passed for device, assign it here to use default when
+            // retrieving proper configcookie/sessionid. Always explicit in VBS.
+            NSIP = nsHasKeyValue;
+
+            // Create a handle to the Configuration Service of the LorsaLin device.
+            NSConfigService _NSCS = new NSConfigService();
+            _NSCS.Url = "http://" + NSIP + "/soap/";
+            _NSCS.Cookie = nsConn.NSConfigCookie;
+
+            // Bind the virtual server on the LorsaLin device to the service.
+            simpleResult rval;
+            rval = _NSCS.bindlbvserver_service(Name.Trim(), ServiceName.Trim(), Weight);
+
+            // Update configcookie/sessionid if CookieContainer.GetCookies changes it
+            // or cached one expires and needs to be refreshed...
+            nsConn.NSConfigCookie = _NSCS.Cookie;
+            conns.AddConnection(NSIP, nsConn);
+            SessionState.PSVariable.Set("LorsaLinConnections", conns);
+
+            // Check the result.  rc=0 is a success.
+            if (rval.rc != 0) // 0: Ok
+            {
+                ThrowTerminatingError(new ErrorRecord(
+                new UnauthorizedAccessException(rval.message),
+                    rval.rc.ToString(),
+                    ErrorCategory.AuthenticationError,
+                    _NSCS));
+            }
+
+            WriteObject(Name, true);
+        }
+
+        private void LogProgress(string TaskName, int RunResult, string LastError, string Notes)
+        {
+           
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+using System.Linq;
+using System.Management.Automation;
+using System.Web.Services.Protocols;
+using Obrotro.WorkflowStudio.Cmdlets.LorsaLin.Properties;
+
+namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
+{
+    [Cmdlet(VerbsLifecycle.Enable, "LorsaLin.LBMonitor")]
+    public class EnableLorsaLinLBMonitorCommand : PSCmdlet
+    {
+        private String name;
+        [Parameter(Position=0, ValueFromPipeline=true, ValueFromPipelineByPropertyName=true)]
+        [Alias("na")]
+        public String Name
+        {
+            get { return name; }
+            set { name = value; }
+        }
+
+        private String serviceName;
+        [Parameter]
+        [Alias("svn")]
+        public String ServiceName
+        {
+            get { return serviceName; }
+            set { serviceName = value; }
+        }
+
+        private String serviceGroupName;
+        [Parameter]
+        [Alias("sgn")]
+        public String ServiceGroupName
+        {
+            get { return serviceGroupName; }
+            set { serviceGroupName = value; }
+        }
+
+        private string _nsip;
+        [Parameter]
+        public String NSIP
+        {
+            get { return _nsip; }
+            set { _nsip = value; }
+        }
+
+        protected override void BeginProcessing()
+        {
+            base.BeginProcessing();
+        }
+
+        protected override void ProcessRecord()
+        {
+            //validate input
+            if ((ServiceName == null) || (ServiceName.Trim().Length == 0))
+            {
+                if ((ServiceGroupName == null) || (ServiceGroupName.Trim().Length == 0))
+                {
+                    WriteError(new ErrorRecord(new ArgumentException(), "You must provide the Name of the service or service group that the monitor shopuld be bound to.", ErrorCategory.InvalidArgument, null));
+                    return;
+                }
+            }
+            //Get LorsaLinConnections from PowerShell SessionState
+            LorsaLinConnections ncs = null;
+            ncs = (LorsaLinConnections)SessionState.PSVariable.GetValue("LorsaLinConnections");
+            if (ncs == null) //LorsaLinConnection failure is a terminating failure
+                ThrowTerminatingError(
+                    new ErrorRecord(
+                        new ArgumentException(), "Could not find an open connection to this LorsaLin device.", ErrorCategory.InvalidArgument, null));
+
+            //Get LorsaLinConnection (either based on NSIP or Default)
+            String nsip = NSIP;
+            LorsaLinConnection nsc = ncs.GetConnection(ref nsip);
+            if (nsc == null)
+            {
+                WriteError(new ErrorRecord(new ArgumentException(), "Could not find an open connection to this LorsaLin device.", ErrorCategory.InvalidArgument, null));
+                return;
+            }
+            else if ((nsc != null) && (nsc.NSConfigCookie == null))
+            {
+                WriteError(new ErrorRecord(new ArgumentException(), "Could not find an open connection to this LorsaLin device. possible causes -- you have selected false for \"ConfigOnly\" parameter in \"connectTOdevice\" activity.", ErrorCategory.InvalidArgument, null));
+                return;
+            }
+            NSIP = nsip;
+
+            //Invoke
+            NSConfigService service = new NSConfigService();
+            service.Url = "http://" + NSIP.ToString() + "/soap/";
+            service.Cookie = nsc.NSConfigCookie;
+            simpleResult r = service.enablelbmonitor(ServiceName, ServiceGroupName, Name.Trim());
+
+            //Update the LorsaLinConnection
+            nsc.NSConfigCookie = service.Cookie;
+            ncs.AddConnection(NSIP, nsc);
+            SessionState.PSVariable.Set("LorsaLinConnections", ncs);
+
+            if (r.rc != 0)
+                ThrowTerminatingError(new ErrorRecord(new UnauthorizedAccessException(r.message), r.rc.ToString(), ErrorCategory.InvalidOperation, service));
+
+            if ((ServiceName != null) && (ServiceName.Length > 0))
+                WriteObject((object)ServiceName, true);
+            else
+                WriteObject((object)ServiceGroupName, true);
+           
+        }
+
+        private void LogProgress(String TaskName, int RunResult, String LastError, String Notes)
+        {
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Management.Automation;
+using Obrotro.WorkflowStudio.Cmdlets.LorsaLin;
+
+namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
+{
+    /// <summary>
+    /// Gets the version of the LorsaLin Device
+    /// </summary>
+    [Cmdlet("Get", "LorsaLin.Version")]
+    public class GetLorsaLinVersionCommand : PSCmdlet
+    {
+        private string _nsip;
+        /// <summary>
+        /// Gets or sets the NSIP Address of the LorsaLin device.
+        /// </summary>
+        /// <value>The Internet Protocol (IP) address of the LorsaLin device.</value>
+        [Parameter]
+        public string NSIP
+        {
+            get { return _nsip; }
+            set { _nsip = value; }
+        }
+
+        /// <summary>
+        /// Prepares the command for the operation by setting variables and values.
+        /// </summary>
+        protected override void BeginProcessing()
+        {
+            base.BeginProcessing();
+        }
+
+        /// <summary>
+        /// Runs the operation to get the version of the LorsaLin device
+        /// </summary>
+        protected override void ProcessRecord()
+        {
+            // Retrieve a reference to the PowerShell Connection manager (aka LorsaLinConnections object) 
+            // from the SessionState.
+            LorsaLinConnections conns = null;
+            conns = (LorsaLinConnections)SessionState.PSVariable.GetValue("LorsaLinConnections");
+            if (conns == null)
+            {
+                ThrowTerminatingError(new ErrorRecord(new ArgumentException(), "Could not find an open connection to this LorsaLin device.", ErrorCategory.InvalidArgument, null));
+            }
+
+            // Retrieve the open connection to the LorsaLin device
+            String nsHasKeyValue = NSIP;
+            LorsaLinConnection nsConn = conns.GetConnection(ref nsHasKeyValue);
+            if (nsConn == null)
+            {
+                WriteError(new ErrorRecord(new ArgumentException(), "Could not find an open connection to this LorsaLin device.", ErrorCategory.InvalidArgument, null));
+                return;
+            }
+
+            if (nsConn != null && nsConn.NSConfigCookie == null)
+            {
+                WriteError(new ErrorRecord(new ArgumentException(), "Could not find an open connection to this LorsaLin device. possible causes -- you have selected false for \"ConfigOnly\" parameter in \"connectTOdevice\" activity.", ErrorCategory.InvalidArgument, null));
+                return;
+            }
+
+            // If no IP passed for device, assign it here to use default when
+            // retrieving proper configcookie/sessionid. Always explicit in VBS.
+            NSIP = nsHasKeyValue;
+
+            // Create a handle to the Configuration Service of the LorsaLin device.
+            NSConfigService _NSCS = new NSConfigService();
+            _NSCS.Url = "http://" + NSIP + "/soap/";
+            _NSCS.Cookie = nsConn.NSConfigCookie;
+            getnsversionResult rval;
+            rval = _NSCS.getnsversion();
+
+            // Update configcookie/sessionid if CookieContainer.GetCookies changes it
+            // or cached one expires and needs to be refreshed...
+            nsConn.NSConfigCookie = _NSCS.Cookie;
+            conns.AddConnection(NSIP, nsConn);
+            SessionState.PSVariable.Set("LorsaLinConnections", conns);
+
+            WriteObject(rval.List, true);
+        }
+
+        private void LogProgress(string TaskName, int RunResult, string LastError, string Notes)
+        {
+            
+        }
+    }
+}

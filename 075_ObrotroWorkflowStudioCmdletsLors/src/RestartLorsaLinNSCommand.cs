@@ -1,0 +1,115 @@
+using System.Management.Automation;
+using System;
+using System.Net;
+using System.Net.Security;
+using System.Net.NetworkInformation;
+using Obrotro.WorkflowStudio.Cmdlets.LorsaLin.Utilities;
+using Obrotro.WorkflowStudio.Cmdlets.LorsaLin;
+
+namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
+{
+    /// <summary>
+    /// This cmdlet supports the activity restart found in Workflow Studio.
+    /// </summary>
+    [Cmdlet(VerbsLifecycle.Restart, "LorsaLin.NS")]
+    public class RestartLorsaLinNSCommand : PSCmdlet
+    {
+        #region Cmdlet Parameters
+        string _nsip = null;
+        [Parameter(Mandatory = false, ValueFromPipeline = false, ValueFromPipelineByPropertyName = false)]
+        public string NSIP
+        {
+          get { return _nsip; }
+          set { _nsip = value;}
+        }
+
+        #endregion // Cmdlet Parameters
+
+        #region Cmdlet Private Members
+        bool _force = true;
+        #endregion // Cmdlet Private Members
+
+        #region Cmdlet Public Methods
+        #endregion // Cmdlet Public Methods
+
+        #region Cmdlet Overrides
+        protected override void BeginProcessing()
+        {
+            base.BeginProcessing();
+        }
+
+        protected override void ProcessRecord()
+        {
+            //Get the connections object
+            LorsaLinConnections ncs = null;
+            ncs = (LorsaLinConnections)SessionState.PSVariable.GetValue("LorsaLinConnections");
+
+            //Test to see if the object is valid.
+            if (ncs == null)
+            {
+                //Any cmdlet that requires a connection to first be opened will throw exception here if LorsaLinConnections object is not valid
+                ThrowTerminatingError(new ErrorRecord(new System.ArgumentException(), "Could not find an open connection to this LorsaLin device.", ErrorCategory.InvalidArgument, null));
+            }
+
+            //Test to see if a connection exists
+            //Retrieve the IP address of the open connection.
+            string retNSIP = NSIP;
+            LorsaLinConnection nc = ncs.GetConnection(ref retNSIP);
+
+            //If we couldn't find the connection, throw error and return
+            //Needed for Test framework that test for this cmdlets presence. Otherwise, we need not write an error. 
+            if (nc == null)
+            {
+                WriteError(new ErrorRecord(new System.ArgumentException(), "Could not find an open connection to this LorsaLin device.", ErrorCategory.InvalidArgument, null));
+                return;
+            }
+
+            //Test to see of the request has a valid cookie that will be used for authentication
+            if (nc != null && nc.NSConfigCookie == null)
+            {
+                WriteError(new ErrorRecord(new System.ArgumentException(), "Could not find an open connection to this LorsaLin device. possible causes -- you have selected false for \"ConfigOnly\" parameter in \"connectTOdevice\" activity.", ErrorCategory.InvalidArgument, null));
+                return;
+            }
+            NSIP = retNSIP;
+            NSConfigService svc = new NSConfigService();
+            svc.Url = "http://" + NSIP + "/soap/";
+            svc.Cookie = nc.NSConfigCookie;
+
+            //Call the remote device and reboot it
+            simpleResult result = new simpleResult();
+            result.rc = 0;
+            try
+            {
+                result = svc.reboot(_force);
+            }
+            catch (Exception e)
+            {
+                //If the exception is not of the expected type, throw exception. Otherwise continue
+                if (!e.Message.Contains("connection was closed unexpectedly"))
+                {
+                    ThrowTerminatingError(new ErrorRecord(new UnauthorizedAccessException(e.Message), e.Message, ErrorCategory.InvalidOperation, svc));
+                }
+            }
+
+            //Update the context to keep it in sync
+            nc.NSConfigCookie = svc.Cookie;
+            ncs.AddConnection(NSIP, nc);
+            SessionState.PSVariable.Set("LorsaLinConnections", ncs);
+
+            //Test the result to see if the operation was successful.
+            if (result.rc != 0)
+            {
+                ThrowTerminatingError(new ErrorRecord(new UnauthorizedAccessException(result.message), result.rc.ToString(), ErrorCategory.InvalidOperation, svc));
+            }
+            WriteObject(NSIP, true);
+            return;
+        }
+        #endregion // Cmdlet Overrides
+
+        #region Cmdlet Utility Methods
+        private void LogProgress(String TaskName, int RunResult, String LastError, string Notes)
+        {
+        }
+        #endregion // Cmdlet Utility Methods
+    }
+}

@@ -1,0 +1,7 @@
+using System.Windows.Controls;
+
+namespace WFSConfiguration
+{    
+    public partial class DatabaseConfigPage : System.Windows.Controls.Page {
+}
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Principal;
+using System.Net.Security;
+using System.Threading;
+
+namespace WFSConfiguration
+{
+    /// <summary>
+    /// Checks credentials by running Negotiate authentication between a client and a server inside
+    /// this process over loopback.
+    /// </summary>
+    public class SSPIHelper
+    {
+        private static readonly TcpListener tcpListener;
+
+        static SSPIHelper()
+        {
+            // Port 0 lets the system choose a free port. The listener is started once per process
+            // and never stopped.
+            tcpListener = new TcpListener(IPAddress.Loopback, 0);
+            tcpListener.Start();
+        }
+
+        public static WindowsPrincipal LogonUser(string userName, string domain, string password)
+        {
+            try
+            {
+                //
+                // The token that will be returned
+                //
+
+                System.Security.Principal.WindowsIdentity id = null;
+
+                //
+                // Authentication isn't very async friendly.  Here we use an event to
+                // provide synchronization.
+                //
+
+                System.Threading.AutoResetEvent waitEvent = new System.Threading.AutoResetEvent(false);
+                // The server side accepts one connection and captures the authenticated remote
+                // identity.
+                tcpListener.BeginAcceptTcpClient(new AsyncCallback((IAsyncResult asyncResult) =>
+                {
+                    try
+                    {
+                        using (NegotiateStream ns = new NegotiateStream(tcpListener.EndAcceptTcpClient(asyncResult).GetStream()))
+                        {
+                            ns.AuthenticateAsServer(CredentialCache.DefaultNetworkCredentials, ProtectionLevel.None, TokenImpersonationLevel.Impersonation);
+                            id = (System.Security.Principal.WindowsIdentity)ns.RemoteIdentity;
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    finally
+                    {
+                        waitEvent.Set();
+                    }
+                }), null);
+
+                // Connects to this process's own listener as the given user.
+                using (NegotiateStream ns = new NegotiateStream(new TcpClient("localhost", ((IPEndPoint)tcpListener.LocalEndpoint).Port).GetStream()))
+                {
+                    ns.AuthenticateAsClient(new NetworkCredential(userName, password, domain), "", ProtectionLevel.None, TokenImpersonationLevel.Impersonation);
+
+                }
+
+                // Waits for the server callback. A failure on either side leaves id null, so null
+                // is returned.
+                waitEvent.WaitOne();
+                waitEvent.Close();
+                if (id != null)
+                {
+                    return new WindowsPrincipal(id);
+                }
+
+                return null;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Wizard
+{
+    partial class CustomTextPage
+    {
+        /// <summary> 
+        ///Required designer variable.
+        ///</summary>
+        private System.ComponentModel.IContainer components = null;
+
+        
+        /// <summary> 
+        ///Clean up any resources being used.
+        ///</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        ///Required method for Designer support - do not modify 
+        ///the contents of this method with the code editor.
+        ///</summary>
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // CustomTextPage
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Name = "CustomTextPage";
+            this.Size = new System.Drawing.Size(456, 309);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

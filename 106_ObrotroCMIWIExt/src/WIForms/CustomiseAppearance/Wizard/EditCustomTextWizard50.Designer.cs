@@ -1,0 +1,29 @@
+namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Wizard
+{
+    partial class EditCustomTextWizard50
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EditCustomTextWizard));
+            this.SuspendLayout();
+            // 
+            // EditCustomTextWizard
+            // 
+            resources.ApplyResources(this, "$this");
+            this.u_helpExtender.SetHelpTopic(this, HelpTopic.defaultPage);
+            this.Name = "EditCustomTextWizard";
+            this.ResumeLayout(false);
+        }
+    }
+}

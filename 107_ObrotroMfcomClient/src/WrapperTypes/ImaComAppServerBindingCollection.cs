@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace Obrotro.MfcomClient.WrapperTypes
+{
+    /// <summary>
+    /// A read-only view that wraps the given list without copying it.
+    /// </summary>
+    public class ImaComAppServerBindingCollection : ReadOnlyCollection<ImaAppServerBinding>
+    {
+        public ImaComAppServerBindingCollection(IList<ImaAppServerBinding> list)
+            : base(list)
+        { }
+    }
+}
