@@ -16,6 +16,7 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
     using System.IdentityModel.Selectors;
     using System.ServiceModel.Security;
     using System.ServiceModel.Dispatcher;
+    using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 
 
     /// <summary>
@@ -30,7 +31,7 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
         {
         }
 
-        public IWCFWorkflowService GetWorkflowServiceChannel(String server)
+        public WorkflowManagementV2_0Channel GetWorkflowServiceChannel(String server)
         {
             // "WCFWorkflowService" is the token the address rewrite searches for, so this default
             // leaves the configured path unchanged.
@@ -41,7 +42,7 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
         /// A non-empty server selects the configured endpoint with the host rewritten. A null or
         /// empty server selects the local named-pipe endpoint.
         /// </summary>
-        public IWCFWorkflowService GetWorkflowServiceChannel(String server, String serviceName)
+        public WorkflowManagementV2_0Channel GetWorkflowServiceChannel(String server, String serviceName)
         {
             // Receives the size limit that this overload does not pass back to its caller.
             long maxByteSize;
@@ -60,7 +61,7 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
         /// Same dispatch as the overload without maxSize, but also reports the size limit of the
         /// chosen binding.
         /// </summary>
-        public IWCFWorkflowService GetWorkflowServiceChannel(String server, out long maxSize)
+        public WorkflowManagementV2_0Channel GetWorkflowServiceChannel(String server, out long maxSize)
         {
             return GetWorkflowServiceChannel(server, "WCFWorkflowService", out maxSize);
         }
@@ -69,7 +70,7 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
         /// maxSize is 65536 when no channel is built, otherwise it is taken from the binding's
         /// buffer or message limit.
         /// </summary>
-        public IWCFWorkflowService GetWorkflowServiceChannel(String server, String serviceName, out long maxSize)
+        public WorkflowManagementV2_0Channel GetWorkflowServiceChannel(String server, String serviceName, out long maxSize)
         {
             if (server != null && server.Length > 0)
             {
@@ -86,7 +87,7 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
         /// host part of the address; only the service-name token is swapped. It returns null when
         /// the endpoint, the binding section or a matching branch is missing.
         /// </summary>
-        public IWCFWorkflowService GetExpressWorkflowServiceChannel(String serviceName, out long maxSize)
+        public WorkflowManagementV2_0Channel GetExpressWorkflowServiceChannel(String serviceName, out long maxSize)
         {
             // This 65536 is what the caller receives whenever the method returns null, because no
             // branch below overwrote it.
@@ -148,7 +149,7 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
                 // named-pipe bindings report MaxBufferSize, while the other bindings report
                 // MaxReceivedMessageSize.
                 maxSize = netTcpBinding.MaxBufferSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(netTcpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(netTcpBinding, endpointAddress);
 
                 return wbChannel.CreateChannel();
             }
@@ -156,56 +157,56 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
             {
                 BasicHttpBinding basicHttpBinding = BuildBasicHttpBinding(specificConfigNode);
                 maxSize = basicHttpBinding.MaxBufferSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(basicHttpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(basicHttpBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "WSHttpBinding", true) == 0)
             {
                 WSHttpBinding wsHttpBinding = BuildWSHttpBinding(specificConfigNode);
                 maxSize = wsHttpBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(wsHttpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(wsHttpBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "WSDualHttpBinding", true) == 0)
             {
                 WSDualHttpBinding wsDualHttpBinding = BuildWSDualHttpBinding(specificConfigNode);
                 maxSize = wsDualHttpBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(wsDualHttpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(wsDualHttpBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "WSFederationHttpBinding", true) == 0)
             {
                 WSFederationHttpBinding wsFederationHttpBinding = BuildWSFederationHttpBinding(specificConfigNode);
                 maxSize = wsFederationHttpBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(wsFederationHttpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(wsFederationHttpBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "NetNamedPipeBinding", true) == 0)
             {
                 NetNamedPipeBinding netNamedPipeBinding = BuildNetNamedPipeBinding(specificConfigNode);
                 maxSize = netNamedPipeBinding.MaxBufferSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(netNamedPipeBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(netNamedPipeBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "NetMsmqBinding", true) == 0)
             {
                 NetMsmqBinding netMsmqBinding = BuildNetMsmqBinding(specificConfigNode);
                 maxSize = netMsmqBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(netMsmqBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(netMsmqBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "MsmqIntegrationBinding", true) == 0)
             {
                 MsmqIntegrationBinding msmqIntegrationBinding = BuildMsmqIntegrationBinding(specificConfigNode);
                 maxSize = msmqIntegrationBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(msmqIntegrationBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(msmqIntegrationBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "NetPeerTcpBinding", true) == 0)
             {
                 NetPeerTcpBinding netPeerTcpBinding = BuildNetPeerTcpBinding(specificConfigNode);
                 maxSize = netPeerTcpBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(netPeerTcpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(netPeerTcpBinding, endpointAddress);
 
                 return wbChannel.CreateChannel();
             }
@@ -221,7 +222,7 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
         /// swapped when serviceName is non-empty. It returns null when a lookup fails or the
         /// binding has no branch.
         /// </summary>
-        public IWCFWorkflowService GetWorkflowServiceChannelInternal(String server, String serviceName, out long maxSize)
+        public WorkflowManagementV2_0Channel GetWorkflowServiceChannelInternal(String server, String serviceName, out long maxSize)
         {
             // This default is what the caller receives whenever the method returns null.
             maxSize = 65536;
@@ -288,7 +289,7 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
                 NetTcpBinding netTcpBinding = BuildNetTcpBinding(specificConfigNode);
                 // The int MaxBufferSize is widened to long.
                 maxSize = netTcpBinding.MaxBufferSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(netTcpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(netTcpBinding, endpointAddress);
 
                 return wbChannel.CreateChannel();
             }
@@ -296,7 +297,7 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
             {
                 BasicHttpBinding basicHttpBinding = BuildBasicHttpBinding(specificConfigNode);
                 maxSize = basicHttpBinding.MaxBufferSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(basicHttpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(basicHttpBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "WSHttpBinding", true) == 0)
@@ -305,49 +306,49 @@ namespace Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator
                 // For the WS bindings the message-size limit is reported, because they have no
                 // MaxBufferSize read here.
                 maxSize = wsHttpBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(wsHttpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(wsHttpBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "WSDualHttpBinding", true) == 0)
             {
                 WSDualHttpBinding wsDualHttpBinding = BuildWSDualHttpBinding(specificConfigNode);
                 maxSize = wsDualHttpBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(wsDualHttpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(wsDualHttpBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "WSFederationHttpBinding", true) == 0)
             {
                 WSFederationHttpBinding wsFederationHttpBinding = BuildWSFederationHttpBinding(specificConfigNode);
                 maxSize = wsFederationHttpBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(wsFederationHttpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(wsFederationHttpBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "NetNamedPipeBinding", true) == 0)
             {
                 NetNamedPipeBinding netNamedPipeBinding = BuildNetNamedPipeBinding(specificConfigNode);
                 maxSize = netNamedPipeBinding.MaxBufferSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(netNamedPipeBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(netNamedPipeBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "NetMsmqBinding", true) == 0)
             {
                 NetMsmqBinding netMsmqBinding = BuildNetMsmqBinding(specificConfigNode);
                 maxSize = netMsmqBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(netMsmqBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(netMsmqBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "MsmqIntegrationBinding", true) == 0)
             {
                 MsmqIntegrationBinding msmqIntegrationBinding = BuildMsmqIntegrationBinding(specificConfigNode);
                 maxSize = msmqIntegrationBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(msmqIntegrationBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(msmqIntegrationBinding, endpointAddress);
                 return wbChannel.CreateChannel();
             }
             else if (String.Compare(bindingName, "NetPeerTcpBinding", true) == 0)
             {
                 NetPeerTcpBinding netPeerTcpBinding = BuildNetPeerTcpBinding(specificConfigNode);
                 maxSize = netPeerTcpBinding.MaxReceivedMessageSize;
-                ChannelFactory<IWCFWorkflowService> wbChannel = new ChannelFactory<IWCFWorkflowService>(netPeerTcpBinding, endpointAddress);
+                ChannelFactory<WorkflowManagementV2_0Channel> wbChannel = new ChannelFactory<WorkflowManagementV2_0Channel>(netPeerTcpBinding, endpointAddress);
 
                 return wbChannel.CreateChannel();
             }
