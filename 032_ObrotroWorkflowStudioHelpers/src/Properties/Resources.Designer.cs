@@ -3060,5 +3060,257 @@ namespace Obrotro.WorkflowStudio.Helpers.Properties {
                 return ResourceManager.GetString("EVENTID_9500", resourceCulture);
             }
         }
+        
+        public static string ERR_COMPUTERACCOUNT_NOTFOUND {
+            get {
+                return ResourceManager.GetString("ERR_COMPUTERACCOUNT_NOTFOUND", resourceCulture);
+            }
+        }
+        
+        public static string InvalidArg_AttributeName_NotFound {
+            get {
+                return ResourceManager.GetString("InvalidArg_AttributeName_NotFound", resourceCulture);
+            }
+        }
+        
+        public static string InvalidArg_AttributeName_Null {
+            get {
+                return ResourceManager.GetString("InvalidArg_AttributeName_Null", resourceCulture);
+            }
+        }
+        
+        public static string InvalidArg_NoNodeFromQuery {
+            get {
+                return ResourceManager.GetString("InvalidArg_NoNodeFromQuery", resourceCulture);
+            }
+        }
+        
+        public static string InvalidArg_NodeWithNoAttr {
+            get {
+                return ResourceManager.GetString("InvalidArg_NodeWithNoAttr", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_AddDeclaration_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_AddDeclaration_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_AddProcessingInstr_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_AddProcessingInstr_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_AppendNode_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_AppendNode_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_AppendNode_NewNode {
+            get {
+                return ResourceManager.GetString("NullArg_AppendNode_NewNode", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_AppendNode_ParentNode {
+            get {
+                return ResourceManager.GetString("NullArg_AppendNode_ParentNode", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_CopyNode_SrcNode {
+            get {
+                return ResourceManager.GetString("NullArg_CopyNode_SrcNode", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_CopyNodes_SrcDoc {
+            get {
+                return ResourceManager.GetString("NullArg_CopyNodes_SrcDoc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_CopyNodes_TgtDoc {
+            get {
+                return ResourceManager.GetString("NullArg_CopyNodes_TgtDoc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_CreateNode_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_CreateNode_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_CreateNode_NodeName {
+            get {
+                return ResourceManager.GetString("NullArg_CreateNode_NodeName", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_CreateNode_ParentNode {
+            get {
+                return ResourceManager.GetString("NullArg_CreateNode_ParentNode", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_CreateUnappendedNode_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_CreateUnappendedNode_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_CreateUnappendedNode_NodeName {
+            get {
+                return ResourceManager.GetString("NullArg_CreateUnappendedNode_NodeName", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_DoesNodeExist_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_DoesNodeExist_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_DoesNodeExist_Query {
+            get {
+                return ResourceManager.GetString("NullArg_DoesNodeExist_Query", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_DoesNodeExist_SrcNode {
+            get {
+                return ResourceManager.GetString("NullArg_DoesNodeExist_SrcNode", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_GetNodeAttribute_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_GetNodeAttribute_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_GetNodeAttribute_Query {
+            get {
+                return ResourceManager.GetString("NullArg_GetNodeAttribute_Query", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_GetNodeAttribute_SrcNode {
+            get {
+                return ResourceManager.GetString("NullArg_GetNodeAttribute_SrcNode", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_GetNodeAttributes_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_GetNodeAttributes_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_GetNodeAttributes_Query {
+            get {
+                return ResourceManager.GetString("NullArg_GetNodeAttributes_Query", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_GetNodeAttributes_SrcNode {
+            get {
+                return ResourceManager.GetString("NullArg_GetNodeAttributes_SrcNode", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_GetNodeValue_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_GetNodeValue_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_GetNodeValue_Query {
+            get {
+                return ResourceManager.GetString("NullArg_GetNodeValue_Query", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_GetNodeValue_SrcNode {
+            get {
+                return ResourceManager.GetString("NullArg_GetNodeValue_SrcNode", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_IsXmlDocEmpty_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_IsXmlDocEmpty_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_RemoveAllNodeUnder_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_RemoveAllNodeUnder_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_RemoveNode_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_RemoveNode_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_RemoveNode_SrcNode {
+            get {
+                return ResourceManager.GetString("NullArg_RemoveNode_SrcNode", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_SetNodeAttribute_AttrName {
+            get {
+                return ResourceManager.GetString("NullArg_SetNodeAttribute_AttrName", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_SetNodeAttribute_AttrValue {
+            get {
+                return ResourceManager.GetString("NullArg_SetNodeAttribute_AttrValue", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_SetNodeAttribute_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_SetNodeAttribute_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_SetNodeAttribute_DocAndSrcNode {
+            get {
+                return ResourceManager.GetString("NullArg_SetNodeAttribute_DocAndSrcNode", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_SetNodeAttribute_SrcNodeNoQuery {
+            get {
+                return ResourceManager.GetString("NullArg_SetNodeAttribute_SrcNodeNoQuery", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_SetNodeValue_Doc {
+            get {
+                return ResourceManager.GetString("NullArg_SetNodeValue_Doc", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_SetNodeValue_Query {
+            get {
+                return ResourceManager.GetString("NullArg_SetNodeValue_Query", resourceCulture);
+            }
+        }
+        
+        public static string NullArg_SetNodeValue_SrcNode {
+            get {
+                return ResourceManager.GetString("NullArg_SetNodeValue_SrcNode", resourceCulture);
+            }
+        }
     }
 }
