@@ -550,7 +550,7 @@ namespace Obrotro.CpsSdk
             }
             // Loading all folders as one batch lets LoadObjects send every key in a single
             // request.
-            objs.LoadGroups(Flags.BasicGroup);
+            objs.LoadGroups(GroupIds.Basic);
             return objs;
         }
 
@@ -591,7 +591,7 @@ namespace Obrotro.CpsSdk
                         objs.Add(folder);
                     }
                 }
-                objs.LoadGroups(Flags.BasicGroup);
+                objs.LoadGroups(GroupIds.Basic);
             }
             return objs;
         }

@@ -121,7 +121,7 @@ namespace Obrotro.CpsSdk
         /// collection gives an empty result.
         /// </summary>
         internal static KeyedObjectCollection<Farm> GetCpsObjects(
-            Obrotro.CpsSdk.Base.TypedKeyCollection<Farm> keys,
+            Obrotro.CpsSdk.TypedKeyCollection<Farm> keys,
             FarmConnection farmConnection)
         {
             KeyedObjectCollection<Farm> col = new KeyedObjectCollection<Farm>();

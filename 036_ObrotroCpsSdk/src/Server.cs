@@ -136,6 +136,15 @@ namespace Obrotro.CpsSdk
             public const int RebootSettings = 2048;
         }
 
+        /// <summary>
+        /// The changes that a farm event reports for a server, as the property groups they touch.
+        /// </summary>
+        public enum Change
+        {
+            MonitoringProfile = GroupIds.Profile,
+            UpdateAlerts = GroupIds.RmAlerts
+        }
+
         #endregion
 
         // object keys
@@ -828,7 +837,7 @@ namespace Obrotro.CpsSdk
         {
             if ((farmConnection.FarmType & ProductTypes.Cps) == ProductTypes.Cps)
             {
-                CpsServer.SaveData<Server>(farmConnection, objectsToSave, GroupIds.CpsExp, errors);
+                CpsServer.SaveData(farmConnection, objectsToSave, GroupIds.CpsExp, errors);
             }
             else if (farmConnection.FarmType == ProductTypes.Css)
             {
@@ -913,7 +922,7 @@ namespace Obrotro.CpsSdk
                 case GroupIds.Browser:
                 case GroupIds.Printer:
                 case GroupIds.Aie:
-                    CpsServer.SaveData<Server>(farmConnection, objectsToSave, groupId, errors);
+                    CpsServer.SaveData(farmConnection, objectsToSave, groupId, errors);
                     break;
                 case GroupIds.Profile:
                     SaveProfileData(farmConnection, objectsToSave);
@@ -1053,7 +1062,7 @@ namespace Obrotro.CpsSdk
         {
             // The batch session enumeration is reused by passing an array that holds only this
             // server.
-            ICollection serverCollection = new Server[] { this };
+            IList serverCollection = new Server[] { this };
             return Session.EnumServerObjects(FarmConnection, serverCollection, false, false);
         }
 
@@ -1062,7 +1071,7 @@ namespace Obrotro.CpsSdk
         /// </summary>
         public virtual int QuerySessionCount()
         {
-            ICollection serverCollection = new Server[] { this };
+            IList serverCollection = new Server[] { this };
             return (int)Session.GetServerSessionCount(FarmConnection, serverCollection, false);
         }
 
@@ -1312,7 +1321,7 @@ namespace Obrotro.CpsSdk
                 // collection so groups are loaded there rather than here.
                 servers.Add(Create(key, farmConnection));
             }
-            servers.LoadGroups(Framework.Flags.LoadOnDemand);
+            servers.LoadGroups(Framework.Flags.Empty);
             return servers;
         }
 

@@ -7,7 +7,6 @@ using Obrotro.CpsSdk.Exceptions;
 using Obrotro.CpsSdk.Monitoring;
 using Obrotro.CpsSdk.Sessions;
 using Obrotro.CpsSdk.ComInterop;
-using Obrotro.CpsSdk.Programs;
 
 namespace Obrotro.CpsSdk
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using ConnectionState = Obrotro.CpsSdk.Sessions.ConnectionState;
 using System.Security;
 using System.Security.Permissions;
 using System.Runtime.Serialization;
@@ -14,7 +15,6 @@ using Obrotro.CpsSdk.Diagnostics;
 using Obrotro.CpsSdk.Exceptions;
 using Obrotro.CpsSdk.Servers;
 using Obrotro.CpsSdk.Connections;
-using Obrotro.CpsSdk.OperationProcessors;
 using Obrotro.CpsSdk.Sessions;
 using ObrotroDc;
 using Obrotro.CpsSdk.Localisation;
@@ -344,9 +344,9 @@ namespace Obrotro.CpsSdk
             foreach(TypedKey<Session> key in keys)
                 sessions.Add(Create(key, farmConnection));
             if (sessions.Count > 1)
-                sessions.LoadGroups(Flags.BatchLoad);
+                sessions.LoadGroups(GroupIds.Dc);
             else
-                sessions.LoadGroups(Flags.IndividualLoad);
+                sessions.LoadGroups(GroupIds.Basic);
             return sessions; 
         }
 

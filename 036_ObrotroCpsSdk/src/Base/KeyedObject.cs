@@ -492,7 +492,7 @@ namespace Obrotro.CpsSdk.Base
                 InternalLoadPropertyGroups(defaultGroup);
         }
 
-        protected virtual void OnPropertyAccessed(string propertyName)
+        protected virtual void OnPropertyAccessed([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             PropertyInfo pi = this.m_metadata.PropertyGroupInfo.PropertyNames[propertyName];
             ReflectionCache.PropertyInfoEx ex = this.m_metadata.PropertyGroupInfo.PropertyInfo[pi];
@@ -553,7 +553,7 @@ namespace Obrotro.CpsSdk.Base
             SetGroupDirty(groupId, true);
         }
 
-        protected virtual void OnPropertyModified(string propertyName)
+        protected virtual void OnPropertyModified([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             // Only the key matters. The dictionary serves as a set of modified property names, and
             // UnloadGroup removes entries from it.

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using Obrotro.CpsSdk.ComInterop;
 using Obrotro.CpsSdk.Exceptions;
 using Obrotro.CpsSdk.Framework;
-using Obrotro.CpsSdk.Framework.ReflectionCache;
+using static Obrotro.CpsSdk.Framework.ReflectionCache;
 using Obrotro.CpsSdk.Localisation;
 
 namespace Obrotro.CpsSdk.Base

@@ -7,7 +7,7 @@ using System.Security.Permissions;
 using Obrotro.CpsSdk.Framework;
 using Obrotro.CpsSdk.ComInterop;
 using Obrotro.CpsSdk.Localisation;
-using Obrotro.CpsSdk.Framework.ReflectionCache;
+using static Obrotro.CpsSdk.Framework.ReflectionCache;
 
 namespace Obrotro.CpsSdk.Base
 {

@@ -682,7 +682,7 @@ namespace Obrotro.CpsSdk.Base
 
                 if (attributes.Length > 0)
                 {
-                    StringCollection categories = new StringCollection();
+                    Obrotro.CpsSdk.StringCollection categories = new Obrotro.CpsSdk.StringCollection();
 
                     foreach (object attrib in attributes)
                     {

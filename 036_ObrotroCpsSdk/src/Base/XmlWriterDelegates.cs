@@ -1,4 +1,3 @@
-using Obrotro.CpsSdk.Serialization;
 using System.Xml;
 
 namespace Obrotro.CpsSdk.Base {

@@ -4,7 +4,6 @@ using Obrotro.CpsSdk.ComInterop;
 using Obrotro.CpsSdk.Monitoring;
 
 #if !COCOA_CODE
-using Obrotro.CpsSdk.Programs;
 #endif
 
 namespace Obrotro.CpsSdk.ComInterop

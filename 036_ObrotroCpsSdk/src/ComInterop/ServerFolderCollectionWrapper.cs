@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.ComInterop;
 using Obrotro.CpsSdk.Sessions;
-using Obrotro.CpsSdk.Programs;
 
 namespace Obrotro.CpsSdk.ComInterop
 {

@@ -725,7 +725,7 @@ namespace Obrotro.CpsSdk.Events
         {
         	AlertsSnoozeDisableEvent ce = new AlertsSnoozeDisableEvent(data);
             TypedKey<Server> key = new TypedKey<Server>(ce.ServerUid);
-            int prop = (int)Obrotro.CpsSdk.Core.Server.Change.UpdateAlerts;
+            int prop = (int)Server.Change.UpdateAlerts;
             ObjectChangedEventArgs args = new ObjectChangedEventArgs(key, prop);
             lock (m_eventLock)
             {

@@ -67,7 +67,7 @@ namespace Obrotro.CpsSdk.Events
             var decodedEvent = new MetricUpdateEvent(data);
             // Only routine updates reach handlers; other update types are decoded and then
             // dropped.
-            if (decodedEvent.UpdateType == MetricUpdateEvent.UpdateTypes.Routine)
+            if (decodedEvent.UpdateType == MetricUpdateEvent.MetricUpdateType.Server)
             {
                 var ea = new MetricUpdateEventArgs(decodedEvent);
 

@@ -668,16 +668,16 @@ namespace Obrotro.CpsSdk.Events
                                 switch (groupHints)
                                 {
                                     case (1):
-                                        m_groupHints = (int)Flags.Metrics;
+                                        m_groupHints = MonitoringProfile.GroupIds.ServerPerformanceMetrics;
                                         break;
                                     case (2):
-                                        m_groupHints = (int)Flags.General;
+                                        m_groupHints = MonitoringProfile.GroupIds.Basic;
                                         break;
                                     case (3):
-                                        m_groupHints = (int)Flags.Rules;
+                                        m_groupHints = MonitoringProfile.GroupIds.MetricSummarySchedule | MonitoringProfile.GroupIds.IgnoredProcesses;
                                         break;
                                     case (4):
-                                        m_groupHints = (int)Flags.Counters;
+                                        m_groupHints = MonitoringProfile.GroupIds.ServerPerformanceMetrics;
                                         break;
                                 }
                         }

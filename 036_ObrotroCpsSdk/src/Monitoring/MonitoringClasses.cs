@@ -6,12 +6,11 @@ using System.Security.Permissions;
 using System.Runtime.InteropServices;
 using Obrotro.CpsSdk.Framework;
 using Obrotro.CpsSdk.Connections;
-using Obrotro.CpsSdk.Logging;
 using Obrotro.CpsSdk.ComInterop;
 using Obrotro.CpsSdk.Base;
 using SMACOMPIA;
 using System.Globalization;
-using RADECOMPIA;
+using ObrotroRADECOM;
 
 namespace Obrotro.CpsSdk.Monitoring
 {

@@ -8,7 +8,6 @@ using Obrotro.CpsSdk.Common;
 using Obrotro.CpsSdk.Framework;
 using Obrotro.CpsSdk.Diagnostics;
 using Obrotro.CpsSdk.Connections;
-using Obrotro.CpsSdk.OperationProcessors;
 using Obrotro.CpsSdk.Localisation;
 
 namespace Obrotro.CpsSdk.Servers

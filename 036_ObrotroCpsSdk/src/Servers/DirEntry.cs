@@ -2,7 +2,6 @@ using Obrotro.CpsSdk.Base;
 using System.Runtime.Serialization;
 using System;
 using System.Collections.Generic;
-using Obrotro.CpsSdk.Configuration;
 
 namespace Obrotro.CpsSdk.Servers
 {

@@ -11,7 +11,7 @@ using Obrotro.CpsSdk.Common;
 using Obrotro.CpsSdk.Connections;
 
 using ObrotroRADECOM;
-using ObrotroSMACOM;
+using SMACOMPIA;
 using ObrotroCPSCOM;
 
 namespace Obrotro.CpsSdk.Sessions

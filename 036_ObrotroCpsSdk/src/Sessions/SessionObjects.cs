@@ -479,7 +479,7 @@ namespace Obrotro.CpsSdk.Sessions
 		/// </summary>
 		private Session GetSession()
 		{
-           return ((CpsSession)Parent).Parent;
+           return (Session)((CpsSession)Parent).Parent;
 		}
 
 		/// <summary>

@@ -24,8 +24,9 @@ namespace Obrotro.SNMP.ComplexTypes
             insertSNMPObject(1, typeof(ApplicationTypes.IPAddress), sourceIPAddress);
             insertSNMPObject(2, typeof(BasicTypes.SNMPInt), genericTrapID);
             insertSNMPObject(3, typeof(BasicTypes.SNMPInt), specificTrapID);
-            // The field is created as TimeTicks so the application tag is used.
-            insertSNMPObject(4, typeof(ApplicationTypes.TimeTicks), timeTicks);
+            // The field is created as TimeTicks so the application tag is used. Its setValue takes
+            // an int, which holds the same four bytes.
+            insertSNMPObject(4, typeof(ApplicationTypes.TimeTicks), unchecked((int)timeTicks));
             insertSNMPObject(5, typeof(VarBindList), varBindList.getValue());
         }
 

@@ -1,0 +1,229 @@
+// Stand-in for the farm's CPS COM server interop library (server, session and application
+// interfaces), which commands farm servers and is not to be had here. Its data lives in memory
+// beside the IMA stand-in's farm (ObrotroIMACOM.ImaFarm): what one call sets, the next reads.
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using ObrotroIMACOM;
+
+namespace ObrotroCPSCOM
+{
+    /// <summary>The farm's presentation-server data: per-server settings groups, sessions, published-app settings.</summary>
+    public static class CpsFarm
+    {
+        public static readonly Dictionary<string, XmlStore> ServerGroups = new Dictionary<string, XmlStore>();
+        /// <summary>Sessions: ServerName, SessionID, UserName, ClientName, SessionState, AppName... elements.</summary>
+        public static readonly XmlStore Sessions = new XmlStore("Sessions", "Session", "SessionID");
+        public static readonly XmlStore Applications = new XmlStore("Applications", "Application", "BrowserName");
+        public const int StateActive = 0;
+        public const int StateDisconnected = 4;
+
+        /// <summary>The named group's data for the servers the keys name; a farm server gets an empty entry on first read.</summary>
+        internal static byte[] GetServerGroup(string group, byte[] serverKeys, ref int[] results)
+        {
+            XmlStore store = Group(group);
+            List<XmlElement> servers = ImaFarm.Servers.Resolve(serverKeys, out results);
+            List<XmlElement> data = new List<XmlElement>();
+            foreach (XmlElement s in servers)
+            {
+                string uid = XmlStore.GetValue(s, "ServerUID");
+                data.Add(store.Find("ServerUID", uid) ?? store.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName")));
+            }
+            return store.Write(data);
+        }
+
+        internal static void SetServerGroup(string group, byte[] serverData, ref int[] results)
+        {
+            XmlStore store = Group(group);
+            foreach (XmlElement s in XmlStore.ReadElements(serverData))
+            {
+                XmlElement server = ImaFarm.Servers.Find(s);
+                if (server != null && store.Find(s) == null)
+                    store.Add("ServerUID", XmlStore.GetValue(server, "ServerUID"), "ServerName", XmlStore.GetValue(server, "ServerName"));
+            }
+            results = store.Update(serverData);
+        }
+
+        private static XmlStore Group(string group)
+        {
+            lock (ServerGroups)
+            {
+                XmlStore store;
+                if (!ServerGroups.TryGetValue(group, out store))
+                    ServerGroups[group] = store = new XmlStore("Servers", "Server", "ServerUID", "ServerName");
+                return store;
+            }
+        }
+
+        /// <summary>The session a SessionKey names: same server name and session id.</summary>
+        internal static XmlElement FindSession(XmlElement key)
+        {
+            string server = XmlStore.GetValue(key, "ServerKey/ServerName");
+            string id = XmlStore.GetValue(key, "SessionID");
+            foreach (XmlElement s in Sessions.FindAll("SessionID", id))
+                if (string.Equals(XmlStore.GetValue(s, "ServerName"), server, StringComparison.OrdinalIgnoreCase))
+                    return s;
+            return null;
+        }
+
+        internal static List<XmlElement> ResolveSessions(byte[] sessionKeys, out int[] results)
+        {
+            List<XmlElement> keys = XmlStore.ReadElements(sessionKeys);
+            List<XmlElement> found = new List<XmlElement>();
+            results = new int[keys.Count];
+            for (int i = 0; i < keys.Count; i++)
+            {
+                XmlElement s = FindSession(keys[i]);
+                results[i] = s == null ? XmlStore.NotFound : 0;
+                if (s != null) found.Add(s);
+            }
+            return found;
+        }
+
+        /// <summary>The sessions on the servers the keys name (by name); null keys mean every server.</summary>
+        internal static List<XmlElement> SessionsOnServers(byte[] serverKeys, out int[] results)
+        {
+            if (serverKeys == null)
+            {
+                results = new int[0];
+                return Sessions.Items;
+            }
+            List<XmlElement> keys = XmlStore.ReadElements(serverKeys);
+            List<XmlElement> found = new List<XmlElement>();
+            results = new int[keys.Count];
+            for (int i = 0; i < keys.Count; i++)
+            {
+                XmlElement server = ImaFarm.Servers.Find(keys[i]);
+                results[i] = server == null ? XmlStore.NotFound : 0;
+                if (server != null)
+                    found.AddRange(Sessions.FindAll("ServerName", XmlStore.GetValue(server, "ServerName")));
+            }
+            return found;
+        }
+    }
+
+    public interface ICPSServer
+    {
+        byte[] GetCPSDSServerData(byte[] serverKeys, ref int[] results);
+        byte[] GetCPSExpServerData(byte[] serverKeys, ref int[] results);
+        byte[] GetServerBrowserData(byte[] serverKeys, ref int[] results);
+        byte[] GetServerPrinterData(byte[] serverKeys, ref int[] results);
+        byte[] GetServerAIEData(byte[] serverKeys, ref int[] results);
+        void SetCPSServerData(byte[] serverData, ref int[] results);
+        void SetServerBrowserData(byte[] serverData, ref int[] results);
+        void SetServerPrinterData(byte[] serverData, ref int[] results);
+        void SetServerAIEData(byte[] serverData, ref int[] results);
+    }
+    public interface ICPSSession
+    {
+        uint[] GetSessionCount(byte[] serverKeys, ref int[] results);
+        byte[] GetSessionsDCData(byte[] serverKeys, ref int[] results);
+        byte[] GetSessionsClientInfoData(byte[] serverKeys, ref int[] results);
+        byte[] GetSessionsTimeData(byte[] serverKeys, ref int[] results);
+        byte[] GetServerSessionsWSBasicData(byte[] serverKeys, ref int[] results);
+        byte[] GetAppSessions(byte[] appKeys, ref int[] results);
+        byte[] GetSessionBasicData(byte[] sessionKeys, ref int[] results);
+        byte[] GetSessionTimeData(byte[] sessionKeys, ref int[] results);
+        byte[] GetSessionClientInfoData(byte[] sessionKeys, ref int[] results);
+        byte[] GetSessionStatistics(byte[] sessionKeys, ref int[] results);
+        void Disconnect(byte[] sessionKeys, ref int[] results);
+        void Logoff(byte[] sessionKeys, ref int[] results);
+        void SendMessageW(byte[] sessionKeys, string title, string message, int icon, int timeout, out int[] results);
+    }
+    public interface ICPSApplication
+    {
+        byte[] GetApplicationsCpsData(byte[] appKeys, ref int[] results);
+        void DeleteApps(byte[] appKeys, int flags, ref int[] results);
+    }
+
+    public class CCPSServerClass : ICPSServer
+    {
+        public byte[] GetCPSDSServerData(byte[] serverKeys, ref int[] results) { return CpsFarm.GetServerGroup("DS", serverKeys, ref results); }
+        public byte[] GetCPSExpServerData(byte[] serverKeys, ref int[] results) { return CpsFarm.GetServerGroup("Exp", serverKeys, ref results); }
+        public byte[] GetServerBrowserData(byte[] serverKeys, ref int[] results) { return CpsFarm.GetServerGroup("Browser", serverKeys, ref results); }
+        public byte[] GetServerPrinterData(byte[] serverKeys, ref int[] results) { return CpsFarm.GetServerGroup("Printer", serverKeys, ref results); }
+        public byte[] GetServerAIEData(byte[] serverKeys, ref int[] results) { return CpsFarm.GetServerGroup("AIE", serverKeys, ref results); }
+        public void SetCPSServerData(byte[] serverData, ref int[] results) { CpsFarm.SetServerGroup("Exp", serverData, ref results); }
+        public void SetServerBrowserData(byte[] serverData, ref int[] results) { CpsFarm.SetServerGroup("Browser", serverData, ref results); }
+        public void SetServerPrinterData(byte[] serverData, ref int[] results) { CpsFarm.SetServerGroup("Printer", serverData, ref results); }
+        public void SetServerAIEData(byte[] serverData, ref int[] results) { CpsFarm.SetServerGroup("AIE", serverData, ref results); }
+    }
+
+    public class CCPSSessionClass : ICPSSession
+    {
+        public uint[] GetSessionCount(byte[] serverKeys, ref int[] results)
+        {
+            List<XmlElement> keys = XmlStore.ReadElements(serverKeys);
+            uint[] counts = new uint[keys.Count];
+            results = new int[keys.Count];
+            for (int i = 0; i < keys.Count; i++)
+            {
+                XmlElement server = ImaFarm.Servers.Find(keys[i]);
+                results[i] = server == null ? XmlStore.NotFound : 0;
+                if (server != null)
+                    counts[i] = (uint)CpsFarm.Sessions.FindAll("ServerName", XmlStore.GetValue(server, "ServerName")).Count;
+            }
+            return counts;
+        }
+
+        public byte[] GetSessionsDCData(byte[] serverKeys, ref int[] results) { return CpsFarm.Sessions.Write(CpsFarm.SessionsOnServers(serverKeys, out results)); }
+        public byte[] GetSessionsClientInfoData(byte[] serverKeys, ref int[] results) { return GetSessionsDCData(serverKeys, ref results); }
+        public byte[] GetSessionsTimeData(byte[] serverKeys, ref int[] results) { return GetSessionsDCData(serverKeys, ref results); }
+        public byte[] GetServerSessionsWSBasicData(byte[] serverKeys, ref int[] results) { return GetSessionsDCData(serverKeys, ref results); }
+
+        public byte[] GetAppSessions(byte[] appKeys, ref int[] results)
+        {
+            List<XmlElement> keys = XmlStore.ReadElements(appKeys);
+            List<XmlElement> found = new List<XmlElement>();
+            results = new int[keys.Count];
+            for (int i = 0; i < keys.Count; i++)
+            {
+                string browserName = XmlStore.GetValue(keys[i], "BrowserName");
+                XmlElement app = ImaFarm.Applications.Find(keys[i]);
+                results[i] = app == null ? XmlStore.NotFound : 0;
+                if (app != null)
+                    found.AddRange(CpsFarm.Sessions.FindAll("ApplicationName", XmlStore.GetValue(app, "BrowserName") ?? browserName));
+            }
+            return CpsFarm.Sessions.Write(found);
+        }
+
+        public byte[] GetSessionBasicData(byte[] sessionKeys, ref int[] results) { return CpsFarm.Sessions.Write(CpsFarm.ResolveSessions(sessionKeys, out results)); }
+        public byte[] GetSessionTimeData(byte[] sessionKeys, ref int[] results) { return GetSessionBasicData(sessionKeys, ref results); }
+        public byte[] GetSessionClientInfoData(byte[] sessionKeys, ref int[] results) { return GetSessionBasicData(sessionKeys, ref results); }
+        public byte[] GetSessionStatistics(byte[] sessionKeys, ref int[] results) { return GetSessionBasicData(sessionKeys, ref results); }
+
+        public void Disconnect(byte[] sessionKeys, ref int[] results)
+        {
+            foreach (XmlElement s in CpsFarm.ResolveSessions(sessionKeys, out results))
+                XmlStore.SetValue(s, "SessionState", CpsFarm.StateDisconnected.ToString());
+        }
+
+        public void Logoff(byte[] sessionKeys, ref int[] results)
+        {
+            foreach (XmlElement s in CpsFarm.ResolveSessions(sessionKeys, out results))
+                CpsFarm.Sessions.Remove(s);
+        }
+
+        /// <summary>Keeps the last message sent to each session, as the session's LastMessage.</summary>
+        public void SendMessageW(byte[] sessionKeys, string title, string message, int icon, int timeout, out int[] results)
+        {
+            foreach (XmlElement s in CpsFarm.ResolveSessions(sessionKeys, out results))
+                XmlStore.SetValue(s, "LastMessage", title + ": " + message);
+        }
+    }
+
+    public class CCPSApplicationClass : ICPSApplication
+    {
+        public byte[] GetApplicationsCpsData(byte[] appKeys, ref int[] results)
+        {
+            return CpsFarm.Applications.Get(appKeys, out results);
+        }
+
+        /// <summary>Unpublishes the applications: they leave the farm.</summary>
+        public void DeleteApps(byte[] appKeys, int flags, ref int[] results)
+        {
+            CpsFarm.Applications.Delete(appKeys);
+            results = ImaFarm.Applications.Delete(appKeys);
+        }
+    }
+}

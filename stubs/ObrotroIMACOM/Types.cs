@@ -1,0 +1,543 @@
+// Stand-in for the farm's IMA COM server interop library (farm, server, folder, application, admin,
+// file and event-queue interfaces), which commands farm servers and is not to be had here. The
+// farm lives in memory (ImaFarm): a call that adds or changes an object is seen by the next read.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Xml;
+
+namespace ObrotroIMACOM
+{
+    public enum EventScope { EVENT_SCOPE_LOCAL = 0, EVENT_SCOPE_NETWORK = 1 }
+    public struct EventType { public ushort SubSysId; public ushort EventId; public EventScope Scope; }
+    public struct ComRebootSettings
+    {
+        public ulong uid; public uint rebootFreq; public int rebootOn; public ulong imaTicks;
+        public int supported; public int utcOffset;
+    }
+
+    /// <summary>
+    /// The in-memory farm: its servers, applications and folders. It starts with this machine as
+    /// its one server and the two root folders.
+    /// </summary>
+    public static class ImaFarm
+    {
+        public const int HostId = 1;
+        public const int ServerFolderType = 1;
+        public const int AppFolderType = 2;
+        public static string FarmName = "Farm";
+        public static int FarmType = 1;
+        public static readonly XmlStore Servers = new XmlStore("Servers", "Server", "ServerMfUID", "ServerUID", "ServerName");
+        public static readonly XmlStore Applications = new XmlStore("Applications", "Application", "AppUID", "BrowserName");
+        public static readonly XmlStore Folders = new XmlStore("Folders", "Folder", "FolderUID", "FolderDN");
+        public static readonly XmlStore HcaServers = new XmlStore("Servers", "Server", "ServerUID", "ServerName");
+        public static readonly Dictionary<ulong, ComRebootSettings> RebootSettings = new Dictionary<ulong, ComRebootSettings>();
+        public static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
+        private static int s_sequence;
+
+        static ImaFarm()
+        {
+            Folders.Add("FolderUID", NewUid(ServerFolderType), "FolderDN", "Servers", "FolderType", ServerFolderType, "ParentFolderUID", 0);
+            Folders.Add("FolderUID", NewUid(AppFolderType), "FolderDN", "Applications", "FolderType", AppFolderType, "ParentFolderUID", 0);
+            long uid = NewUid(3);
+            Servers.Add("ServerName", Environment.MachineName, "ServerUID", uid, "ServerMfUID", uid,
+                "ServerFolderUID", RootFolderUid(ServerFolderType));
+        }
+
+        public static long NewUid(int objectType)
+        {
+            return ((long)HostId << 32) | ((long)(objectType & 0xFF) << 24) | (long)Interlocked.Increment(ref s_sequence);
+        }
+
+        public static long RootFolderUid(int folderType)
+        {
+            foreach (XmlElement f in Folders.FindAll("FolderType", folderType.ToString()))
+                if (XmlStore.GetValue(f, "ParentFolderUID") == "0")
+                    return Convert.ToInt64(XmlStore.GetValue(f, "FolderUID"));
+            return 0;
+        }
+
+        public static long Uid(XmlElement item, string name)
+        {
+            return Convert.ToInt64(XmlStore.GetValue(item, name));
+        }
+
+        internal static ulong[] Uids(IEnumerable<XmlElement> items, string name)
+        {
+            List<ulong> list = new List<ulong>();
+            foreach (XmlElement item in items)
+                list.Add(unchecked((ulong)Uid(item, name)));
+            return list.ToArray();
+        }
+    }
+
+    public interface IIMAEventQueue
+    {
+        void Create(EventType[] eventTypes, uint maxEvents, ref uint queueId);
+        void Wait(uint queueId, uint waitTime, ref ushort subSysId, ref ushort eventId, ref byte[] data);
+        void Delete(uint queueId);
+    }
+    public interface IIMAServer
+    {
+        byte[] GetAllServers(int flags);
+        byte[] GetHcaServerData(byte[] serverKeys, int flags, out int[] results);
+        void SetHcaServerData(byte[] serverData, out int[] results);
+        ulong[] GetServerMfUIDsForFolders(ulong[] folderUids, int flags, ref int[] results);
+        void RemoveServersFromFarm(byte[] serverKeys, ref int[] results);
+    }
+    public interface IIMAServer2
+    {
+        void GetServerRebootSettings(ulong[] uids, ref ComRebootSettings[] settings, ref int[] results);
+        void SetServerRebootSettings(ulong[] uids, ComRebootSettings[] settings, out int[] results);
+    }
+    public interface IIMAFarm
+    {
+        byte[] GetFarmInfo();
+        byte[] GetHcaFarmData(int flags);
+        void SetHcaFarmData(byte[] farmData);
+        void ValidateLSSettings(string name, int port);
+    }
+    public interface IIMAFarm2
+    {
+        void GetGlobalRebootScheduleDetails(out int scheduleState, out uint scheduleReference, out uint failedRetryInterval,
+            out int startTimesLeft, out string startTime, out uint userAccessSecondsLeft);
+        void SetGlobalRebootScheduleDetails(int scheduleState, uint scheduleReference, uint failedRetryInterval,
+            int startTimesLeft, string startTime, uint userAccessSecondsLeft);
+    }
+    public interface IIMAFolder
+    {
+        object GetApplicationRootFolderID();
+        object GetServerRootFolderID();
+        object CreateFolder(byte[] parentKeys, string name);
+        void DeleteFolders(byte[] folderKeys, ref int[] results);
+        ulong[] EnumSubFolders(byte[] folderKeys, ref int[] results);
+        byte[] GetFoldersData(byte[] folderKeys, ref int[] results);
+        byte[] GetFolderPermissions(byte[] adminKeys, byte[] folderKeys, ref int[] results);
+        void RenameFolder(byte[] folderKeys, string name, ref int[] results);
+        void MoveFolders(byte[] folderKeys, byte[] origParents, byte[] newParent, ref int[] results);
+        void MoveApplications(byte[] appKeys, byte[] origFolders, byte[] destFolder, ref int[] results);
+        void MoveServers(byte[] serverKeys, byte[] fromFolders, byte[] toFolders, ref int[] results);
+    }
+    public interface IIMAApplication
+    {
+        byte[] GetApplications();
+        byte[] GetApplicationsComData(byte[] appKeys, ref int[] results);
+        ulong[] GetApplicationsForFolder(byte[] folderKeys, ref int[] results);
+        ulong[] GetComUIDsByAppUIDs(ulong[] appUids, out int[] results);
+    }
+    public interface IIMAAdmin
+    {
+        byte[] GetAdminData(byte[] input, out int[] results);
+    }
+    public interface IIMAFile
+    {
+        byte[] GetFolderEnumData(uint hostId, string path, string filter);
+        byte[] GetFileIcons(uint hostId, string path, int first, int flags);
+    }
+    public interface IIMAFile2
+    {
+        byte[] GetFileIcons2(uint hostId, string path, int first, int flags);
+    }
+
+    public class CIMAEventQueueClass : IIMAEventQueue
+    {
+        private static readonly Dictionary<uint, Queue<KeyValuePair<EventType, byte[]>>> s_queues = new Dictionary<uint, Queue<KeyValuePair<EventType, byte[]>>>();
+        private static readonly Dictionary<uint, EventType[]> s_types = new Dictionary<uint, EventType[]>();
+        private static uint s_nextId;
+
+        /// <summary>Queues an event for every queue that asked for its subsystem and id.</summary>
+        public static void Post(ushort subSysId, ushort eventId, byte[] data)
+        {
+            lock (s_queues)
+            {
+                foreach (KeyValuePair<uint, EventType[]> q in s_types)
+                    foreach (EventType t in q.Value)
+                        if (t.SubSysId == subSysId && t.EventId == eventId)
+                        {
+                            s_queues[q.Key].Enqueue(new KeyValuePair<EventType, byte[]>(t, data));
+                            break;
+                        }
+                Monitor.PulseAll(s_queues);
+            }
+        }
+
+        public void Create(EventType[] eventTypes, uint maxEvents, ref uint queueId)
+        {
+            lock (s_queues)
+            {
+                queueId = ++s_nextId;
+                s_queues[queueId] = new Queue<KeyValuePair<EventType, byte[]>>();
+                s_types[queueId] = eventTypes ?? new EventType[0];
+            }
+        }
+
+        public void Wait(uint queueId, uint waitTime, ref ushort subSysId, ref ushort eventId, ref byte[] data)
+        {
+            lock (s_queues)
+            {
+                Queue<KeyValuePair<EventType, byte[]>> queue;
+                if (!s_queues.TryGetValue(queueId, out queue))
+                    throw new ArgumentException("queueId");
+                if (queue.Count == 0)
+                    Monitor.Wait(s_queues, (int)waitTime);
+                subSysId = 0; eventId = 0;
+                if (queue.Count > 0)
+                {
+                    KeyValuePair<EventType, byte[]> e = queue.Dequeue();
+                    subSysId = e.Key.SubSysId; eventId = e.Key.EventId; data = e.Value;
+                }
+            }
+        }
+
+        public void Delete(uint queueId)
+        {
+            lock (s_queues)
+            {
+                s_queues.Remove(queueId);
+                s_types.Remove(queueId);
+            }
+        }
+    }
+
+    public class CIMAServerClass : IIMAServer, IIMAServer2
+    {
+        public byte[] GetAllServers(int flags) { return ImaFarm.Servers.GetAll(); }
+
+        public byte[] GetHcaServerData(byte[] serverKeys, int flags, out int[] results)
+        {
+            List<XmlElement> servers = ImaFarm.Servers.Resolve(serverKeys, out results);
+            List<XmlElement> data = new List<XmlElement>();
+            foreach (XmlElement s in servers)
+            {
+                string uid = XmlStore.GetValue(s, "ServerUID");
+                XmlElement hca = ImaFarm.HcaServers.Find("ServerUID", uid)
+                    ?? ImaFarm.HcaServers.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName"));
+                data.Add(hca);
+            }
+            return ImaFarm.HcaServers.Write(data);
+        }
+
+        public void SetHcaServerData(byte[] serverData, out int[] results)
+        {
+            foreach (XmlElement s in XmlStore.ReadElements(serverData))
+            {
+                string uid = XmlStore.GetValue(s, "ServerUID");
+                if (uid != null && ImaFarm.HcaServers.Find("ServerUID", uid) == null && ImaFarm.Servers.Find("ServerUID", uid) != null)
+                    ImaFarm.HcaServers.Add("ServerUID", uid);
+            }
+            results = ImaFarm.HcaServers.Update(serverData);
+        }
+
+        public ulong[] GetServerMfUIDsForFolders(ulong[] folderUids, int flags, ref int[] results)
+        {
+            List<XmlElement> servers = new List<XmlElement>();
+            results = new int[folderUids.Length];
+            for (int i = 0; i < folderUids.Length; i++)
+            {
+                string uid = unchecked((long)folderUids[i]).ToString();
+                results[i] = ImaFarm.Folders.Find("FolderUID", uid) == null ? XmlStore.NotFound : 0;
+                servers.AddRange(ImaFarm.Servers.FindAll("ServerFolderUID", uid));
+            }
+            return ImaFarm.Uids(servers, "ServerMfUID");
+        }
+
+        public void RemoveServersFromFarm(byte[] serverKeys, ref int[] results)
+        {
+            results = ImaFarm.Servers.Delete(serverKeys);
+        }
+
+        public void GetServerRebootSettings(ulong[] uids, ref ComRebootSettings[] settings, ref int[] results)
+        {
+            settings = new ComRebootSettings[uids.Length];
+            results = new int[uids.Length];
+            lock (ImaFarm.RebootSettings)
+            {
+                for (int i = 0; i < uids.Length; i++)
+                {
+                    if (ImaFarm.Servers.Find("ServerUID", unchecked((long)uids[i]).ToString()) == null)
+                    {
+                        results[i] = XmlStore.NotFound;
+                        continue;
+                    }
+                    ComRebootSettings s;
+                    if (!ImaFarm.RebootSettings.TryGetValue(uids[i], out s))
+                        s = new ComRebootSettings { uid = uids[i], rebootFreq = 1 };
+                    s.supported = 1;
+                    s.utcOffset = (int)TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).TotalMinutes;
+                    settings[i] = s;
+                }
+            }
+        }
+
+        public void SetServerRebootSettings(ulong[] uids, ComRebootSettings[] settings, out int[] results)
+        {
+            results = new int[uids.Length];
+            lock (ImaFarm.RebootSettings)
+            {
+                for (int i = 0; i < uids.Length; i++)
+                {
+                    if (ImaFarm.Servers.Find("ServerUID", unchecked((long)uids[i]).ToString()) == null)
+                        results[i] = XmlStore.NotFound;
+                    else
+                        ImaFarm.RebootSettings[uids[i]] = settings[i];
+                }
+            }
+        }
+    }
+
+    public class CIMAFarmClass : IIMAFarm, IIMAFarm2
+    {
+        private static byte[] s_hcaFarm = System.Text.Encoding.UTF8.GetBytes("<Farm></Farm>");
+        private static readonly object[] s_reboot = { 0, 0u, 0u, 0, "", 0u };
+
+        public byte[] GetFarmInfo()
+        {
+            Version v = new Version(4, 5, 0, 0);
+            string xml = string.Format("<Farm><FarmName>{0}</FarmName><FarmType>{1}</FarmType><Version><Major>{2}</Major><Minor>{3}</Minor><Build>{4}</Build><Revision>{5}</Revision></Version></Farm>",
+                System.Security.SecurityElement.Escape(ImaFarm.FarmName), ImaFarm.FarmType, v.Major, v.Minor, v.Build, v.Revision);
+            return System.Text.Encoding.UTF8.GetBytes(xml);
+        }
+
+        public byte[] GetHcaFarmData(int flags) { lock (s_reboot) return s_hcaFarm; }
+
+        /// <summary>Merges the changed farm settings into the stored farm element.</summary>
+        public void SetHcaFarmData(byte[] farmData)
+        {
+            lock (s_reboot)
+            {
+                XmlDocument stored = new XmlDocument();
+                stored.LoadXml(System.Text.Encoding.UTF8.GetString(s_hcaFarm));
+                foreach (XmlElement change in XmlStore.ReadElements(farmData))
+                {
+                    XmlElement old = stored.DocumentElement[change.Name];
+                    XmlNode copy = stored.ImportNode(change, true);
+                    if (old != null) stored.DocumentElement.ReplaceChild(copy, old);
+                    else stored.DocumentElement.AppendChild(copy);
+                }
+                s_hcaFarm = System.Text.Encoding.UTF8.GetBytes(stored.OuterXml);
+            }
+        }
+
+        /// <summary>A license server must be named and listen on a valid port.</summary>
+        public void ValidateLSSettings(string name, int port)
+        {
+            if (string.IsNullOrEmpty(name) || port <= 0 || port > 65535)
+                throw new System.Runtime.InteropServices.COMException("Invalid license server settings", XmlStore.NotFound);
+        }
+
+        public void GetGlobalRebootScheduleDetails(out int scheduleState, out uint scheduleReference, out uint failedRetryInterval,
+            out int startTimesLeft, out string startTime, out uint userAccessSecondsLeft)
+        {
+            lock (s_reboot)
+            {
+                scheduleState = (int)s_reboot[0]; scheduleReference = (uint)s_reboot[1]; failedRetryInterval = (uint)s_reboot[2];
+                startTimesLeft = (int)s_reboot[3]; startTime = (string)s_reboot[4]; userAccessSecondsLeft = (uint)s_reboot[5];
+            }
+        }
+
+        public void SetGlobalRebootScheduleDetails(int scheduleState, uint scheduleReference, uint failedRetryInterval,
+            int startTimesLeft, string startTime, uint userAccessSecondsLeft)
+        {
+            lock (s_reboot)
+            {
+                s_reboot[0] = scheduleState; s_reboot[1] = scheduleReference; s_reboot[2] = failedRetryInterval;
+                s_reboot[3] = startTimesLeft; s_reboot[4] = startTime ?? ""; s_reboot[5] = userAccessSecondsLeft;
+            }
+        }
+    }
+
+    public class CIMAFolderClass : IIMAFolder
+    {
+        public object GetApplicationRootFolderID() { return ImaFarm.RootFolderUid(ImaFarm.AppFolderType); }
+        public object GetServerRootFolderID() { return ImaFarm.RootFolderUid(ImaFarm.ServerFolderType); }
+
+        public object CreateFolder(byte[] parentKeys, string name)
+        {
+            int[] results;
+            List<XmlElement> parents = ImaFarm.Folders.Resolve(parentKeys, out results);
+            if (parents.Count != 1)
+                throw new System.Runtime.InteropServices.COMException("Parent folder not found", XmlStore.NotFound);
+            XmlElement parent = parents[0];
+            string dn = XmlStore.GetValue(parent, "FolderDN") + "/" + name;
+            if (ImaFarm.Folders.Find("FolderDN", dn) != null)
+                throw new System.Runtime.InteropServices.COMException("Folder exists", unchecked((int)0x800700B7));
+            int type = Convert.ToInt32(XmlStore.GetValue(parent, "FolderType"));
+            long uid = ImaFarm.NewUid(type);
+            ImaFarm.Folders.Add("FolderUID", uid, "FolderDN", dn, "FolderType", type, "ParentFolderUID", XmlStore.GetValue(parent, "FolderUID"));
+            return uid;
+        }
+
+        public void DeleteFolders(byte[] folderKeys, ref int[] results)
+        {
+            List<XmlElement> folders = ImaFarm.Folders.Resolve(folderKeys, out results);
+            foreach (XmlElement f in folders)
+                foreach (XmlElement item in ImaFarm.Folders.Items)
+                    if (item == f || XmlStore.GetValue(item, "FolderDN").StartsWith(XmlStore.GetValue(f, "FolderDN") + "/", StringComparison.OrdinalIgnoreCase))
+                        ImaFarm.Folders.Remove(item);
+        }
+
+        public ulong[] EnumSubFolders(byte[] folderKeys, ref int[] results)
+        {
+            List<XmlElement> subs = new List<XmlElement>();
+            foreach (XmlElement f in ImaFarm.Folders.Resolve(folderKeys, out results))
+                subs.AddRange(ImaFarm.Folders.FindAll("ParentFolderUID", XmlStore.GetValue(f, "FolderUID")));
+            return ImaFarm.Uids(subs, "FolderUID");
+        }
+
+        public byte[] GetFoldersData(byte[] folderKeys, ref int[] results)
+        {
+            return ImaFarm.Folders.Get(folderKeys, out results);
+        }
+
+        public byte[] GetFolderPermissions(byte[] adminKeys, byte[] folderKeys, ref int[] results)
+        {
+            return ImaFarm.Folders.Get(folderKeys, out results);
+        }
+
+        public void RenameFolder(byte[] folderKeys, string name, ref int[] results)
+        {
+            foreach (XmlElement f in ImaFarm.Folders.Resolve(folderKeys, out results))
+            {
+                string dn = XmlStore.GetValue(f, "FolderDN");
+                int slash = dn.LastIndexOf('/');
+                SetDn(f, (slash < 0 ? "" : dn.Substring(0, slash + 1)) + name);
+            }
+        }
+
+        public void MoveFolders(byte[] folderKeys, byte[] origParents, byte[] newParent, ref int[] results)
+        {
+            int[] parentResults;
+            List<XmlElement> parents = ImaFarm.Folders.Resolve(newParent, out parentResults);
+            List<XmlElement> folders = ImaFarm.Folders.Resolve(folderKeys, out results);
+            if (parents.Count != 1)
+            {
+                for (int i = 0; i < results.Length; i++) results[i] = XmlStore.NotFound;
+                return;
+            }
+            foreach (XmlElement f in folders)
+            {
+                string dn = XmlStore.GetValue(f, "FolderDN");
+                XmlStore.SetValue(f, "ParentFolderUID", XmlStore.GetValue(parents[0], "FolderUID"));
+                SetDn(f, XmlStore.GetValue(parents[0], "FolderDN") + dn.Substring(dn.LastIndexOf('/')));
+            }
+        }
+
+        /// <summary>Renames a folder's DN and the DNs of the folders below it.</summary>
+        private static void SetDn(XmlElement folder, string newDn)
+        {
+            string oldDn = XmlStore.GetValue(folder, "FolderDN");
+            foreach (XmlElement item in ImaFarm.Folders.Items)
+            {
+                string dn = XmlStore.GetValue(item, "FolderDN");
+                if (dn.StartsWith(oldDn + "/", StringComparison.OrdinalIgnoreCase))
+                    XmlStore.SetValue(item, "FolderDN", newDn + dn.Substring(oldDn.Length));
+            }
+            XmlStore.SetValue(folder, "FolderDN", newDn);
+        }
+
+        public void MoveApplications(byte[] appKeys, byte[] origFolders, byte[] destFolder, ref int[] results)
+        {
+            Move(ImaFarm.Applications, "FolderUID", appKeys, destFolder, ref results);
+        }
+
+        public void MoveServers(byte[] serverKeys, byte[] fromFolders, byte[] toFolders, ref int[] results)
+        {
+            Move(ImaFarm.Servers, "ServerFolderUID", serverKeys, toFolders, ref results);
+        }
+
+        private static void Move(XmlStore store, string folderElement, byte[] keys, byte[] destFolder, ref int[] results)
+        {
+            int[] destResults;
+            List<XmlElement> dest = ImaFarm.Folders.Resolve(destFolder, out destResults);
+            List<XmlElement> items = store.Resolve(keys, out results);
+            if (dest.Count == 0)
+            {
+                for (int i = 0; i < results.Length; i++) results[i] = XmlStore.NotFound;
+                return;
+            }
+            foreach (XmlElement item in items)
+                XmlStore.SetValue(item, folderElement, XmlStore.GetValue(dest[0], "FolderUID"));
+        }
+    }
+
+    public class CIMAApplicationClass : IIMAApplication
+    {
+        public byte[] GetApplications() { return ImaFarm.Applications.GetAll(); }
+
+        public byte[] GetApplicationsComData(byte[] appKeys, ref int[] results)
+        {
+            return ImaFarm.Applications.Get(appKeys, out results);
+        }
+
+        public ulong[] GetApplicationsForFolder(byte[] folderKeys, ref int[] results)
+        {
+            List<XmlElement> apps = new List<XmlElement>();
+            foreach (XmlElement f in ImaFarm.Folders.Resolve(folderKeys, out results))
+                apps.AddRange(ImaFarm.Applications.FindAll("FolderUID", XmlStore.GetValue(f, "FolderUID")));
+            return ImaFarm.Uids(apps, "AppUID");
+        }
+
+        /// <summary>The COM uid of each application; in this farm an application has one uid for both.</summary>
+        public ulong[] GetComUIDsByAppUIDs(ulong[] appUids, out int[] results)
+        {
+            results = new int[appUids.Length];
+            ulong[] comUids = new ulong[appUids.Length];
+            for (int i = 0; i < appUids.Length; i++)
+            {
+                XmlElement app = ImaFarm.Applications.Find("AppUID", unchecked((long)appUids[i]).ToString());
+                results[i] = app == null ? XmlStore.NotFound : 0;
+                comUids[i] = app == null ? 0 : appUids[i];
+            }
+            return comUids;
+        }
+    }
+
+    public class CIMAAdminClass : IIMAAdmin
+    {
+        /// <summary>
+        /// input[0] names the data wanted: 2 the folders with their permissions, else the admin
+        /// information alone. The caller here is a full administrator (UserType 3).
+        /// </summary>
+        public byte[] GetAdminData(byte[] input, out int[] results)
+        {
+            results = new int[] { 0 };
+            System.Text.StringBuilder sb = new System.Text.StringBuilder("<AdminInfo><UserType>3</UserType><OBDAPermissions>");
+            if (input != null && input.Length > 0 && input[0] == 2)
+                foreach (XmlElement f in ImaFarm.Folders.Items)
+                    sb.Append(f.OuterXml);
+            sb.Append("</OBDAPermissions></AdminInfo>");
+            return System.Text.Encoding.UTF8.GetBytes(sb.ToString());
+        }
+    }
+
+    public class CIMAFileClass : IIMAFile, IIMAFile2
+    {
+        /// <summary>Lists the entries of a folder on this machine that match the filter.</summary>
+        public byte[] GetFolderEnumData(uint hostId, string path, string filter)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder("<Files>");
+            string dir = path.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+            if (System.IO.Directory.Exists(dir))
+            {
+                foreach (string entry in System.IO.Directory.GetFileSystemEntries(dir, string.IsNullOrEmpty(filter) ? "*" : filter))
+                {
+                    bool isDir = System.IO.Directory.Exists(entry);
+                    sb.AppendFormat("<File><Name>{0}</Name><Attributes>{1}</Attributes></File>",
+                        System.Security.SecurityElement.Escape(System.IO.Path.GetFileName(entry)), isDir ? 0x10 : 0x80);
+                }
+            }
+            sb.Append("</Files>");
+            return System.Text.Encoding.UTF8.GetBytes(sb.ToString());
+        }
+
+        public byte[] GetFileIcons(uint hostId, string path, int first, int flags) { return GetFileIcons2(hostId, path, first, flags); }
+
+        /// <summary>The file's icon, here a blank placeholder, when the file exists.</summary>
+        public byte[] GetFileIcons2(uint hostId, string path, int first, int flags)
+        {
+            string file = path.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+            string icons = System.IO.File.Exists(file) ? "<Icon><IconStream>" + Convert.ToBase64String(new byte[0]) + "</IconStream></Icon>" : "";
+            return System.Text.Encoding.UTF8.GetBytes("<Icons>" + icons + "</Icons>");
+        }
+    }
+}
