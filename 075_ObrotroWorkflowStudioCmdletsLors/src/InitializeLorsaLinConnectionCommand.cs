@@ -6,7 +6,7 @@ using Obrotro.WorkflowStudio.Cmdlets.LorsaLin.Utilities;
 
 namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
 {
-    [Cmdlet(VerbsCommon.Initialize, "LorsaLin.Connection")]
+    [Cmdlet(VerbsData.Initialize, "LorsaLin.Connection")]
     public class InitializeLorsaLinConnectionCommand : PSCmdlet 
     {
 		private string _nsip;

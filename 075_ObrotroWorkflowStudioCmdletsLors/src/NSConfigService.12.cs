@@ -7,10 +7,6 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
     
     
     /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="NSConfigBinding", Namespace="urn:NSConfig")]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(locationfile))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(nsidletimeout))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(nsrpcnode))]

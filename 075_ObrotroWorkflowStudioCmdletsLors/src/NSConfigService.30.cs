@@ -5,9 +5,6 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
     using System.ComponentModel;
     using System.Web.Services;
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="NSConfigBinding", Namespace="urn:NSConfig")]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(locationfile))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(nsidletimeout))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(nsrpcnode))]
@@ -48,7 +45,6 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(server))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(locationparameter))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(location))]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
     public partial class NSConfigService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         [System.Web.Services.Protocols.SoapRpcMethodAttribute("urn:NSConfigAction", RequestNamespace="urn:NSConfig", ResponseNamespace="urn:NSConfig")]
         [return: System.Xml.Serialization.SoapElementAttribute("return")]

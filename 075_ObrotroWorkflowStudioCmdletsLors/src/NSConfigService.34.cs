@@ -7,9 +7,6 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
     
     
     /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(location))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(locationfile))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(locationparameter))]
@@ -50,7 +47,6 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(nsratecontrol))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(nsrpcnode))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(nsidletimeout))]
-    [System.Web.Services.WebServiceBindingAttribute(Name="NSConfigBinding", Namespace="urn:NSConfig")]
     public partial class NSConfigService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         /// <remarks/>
         public void setnstcpparam_wsAsync(enabledisabledEnum ws, object userState) {

@@ -33,9 +33,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
         }
         
         private void Onsetnsidletimeout_tcpcltOperationCompleted(object arg) {
-            if ((this.vm != null)) {
+            if ((this.setnsidletimeout_tcpcltCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.vm(this, new setnsidletimeout_tcpcltCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.setnsidletimeout_tcpcltCompleted(this, new setnsidletimeout_tcpcltCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -63,9 +63,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
         }
         
         private void Onsetnsidletimeout_nontcpsvrcltOperationCompleted(object arg) {
-            if ((this.vn != null)) {
+            if ((this.setnsidletimeout_nontcpsvrcltCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.vn(this, new setnsidletimeout_nontcpsvrcltCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.setnsidletimeout_nontcpsvrcltCompleted(this, new setnsidletimeout_nontcpsvrcltCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -91,9 +91,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
         }
         
         private void Onunsetnsidletimeout_tcpsvrOperationCompleted(object arg) {
-            if ((this.vo != null)) {
+            if ((this.unsetnsidletimeout_tcpsvrCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.vo(this, new unsetnsidletimeout_tcpsvrCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.unsetnsidletimeout_tcpsvrCompleted(this, new unsetnsidletimeout_tcpsvrCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -119,9 +119,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
         }
         
         private void Onunsetnsidletimeout_tcpcltOperationCompleted(object arg) {
-            if ((this.vp != null)) {
+            if ((this.unsetnsidletimeout_tcpcltCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.vp(this, new unsetnsidletimeout_tcpcltCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.unsetnsidletimeout_tcpcltCompleted(this, new unsetnsidletimeout_tcpcltCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -147,9 +147,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
         }
         
         private void Onunsetnsidletimeout_nontcpsvrcltOperationCompleted(object arg) {
-            if ((this.vq != null)) {
+            if ((this.unsetnsidletimeout_nontcpsvrcltCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.vq(this, new unsetnsidletimeout_nontcpsvrcltCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.unsetnsidletimeout_nontcpsvrcltCompleted(this, new unsetnsidletimeout_nontcpsvrcltCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -175,9 +175,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
         }
         
         private void OngetnsidletimeoutOperationCompleted(object arg) {
-            if ((this.vr != null)) {
+            if ((this.getnsidletimeoutCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.vr(this, new getnsidletimeoutCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getnsidletimeoutCompleted(this, new getnsidletimeoutCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -5,10 +5,6 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
     using System.ComponentModel;
     using System.Web.Services;
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="NSConfigBinding", Namespace="urn:NSConfig")]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(nsidletimeout))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(nsrpcnode))]
     [System.Xml.Serialization.SoapIncludeAttribute(typeof(nsratecontrol))]
