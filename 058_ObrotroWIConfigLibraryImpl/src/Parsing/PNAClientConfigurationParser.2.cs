@@ -286,7 +286,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
             }
             else if (EqualIgnoreCase(defaultMethod, "smartcard_sson"))
             {
-                ISmartcardSingleSignOnLogon smartcardSso = config.SmartcardSingleSignOn;
+                ISmartcardSingleSignOn smartcardSso = config.SmartcardSingleSignOn;
                 smartcardSso.DefaultMethod = true;
                 methodSet = true;
             }

@@ -897,7 +897,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing {
             // Written only for 4.5 or later models; otherwise these keys are left unchanged.
             IWIConfiguration45 cfg45 = cfg as IWIConfiguration45;
             if (cfg45 != null) {
-                Configuration.AccountSelfService.IAccountSelfServiceConfiguration accountSelfServiceCfg = cfg45.AccountSelfServiceConfiguration;
+                WI.Configuration.AccountSelfService.IAccountSelfServiceConfiguration accountSelfServiceCfg = cfg45.AccountSelfServiceConfiguration;
 
                 settings["AccountSelfServiceUrl"] = accountSelfServiceCfg.AccountSelfServiceUrl;
                 settings["AllowUserAccountUnlock"] = OnOffString(accountSelfServiceCfg.AllowUserAccountUnlock);
@@ -1267,19 +1267,19 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing {
             }
         }
 
-        static String AddressResolutionTypeString(Configuration.MPSAddressingType mat) {
+        static String AddressResolutionTypeString(WI.Configuration.MPSAddressingType mat) {
             switch (mat) {
-                case (Configuration.MPSAddressingType.DNS) : {
+                case (WI.Configuration.MPSAddressingType.DNS) : {
                                  return "dns";
                                                       } 
-                case (Configuration.MPSAddressingType.DNSPort) : {
+                case (WI.Configuration.MPSAddressingType.DNSPort) : {
                                  return "dns-port";
                                                             }
-                case (Configuration.MPSAddressingType.IP) : {
+                case (WI.Configuration.MPSAddressingType.IP) : {
                                  // IP addressing is stored as "ipv4".
                                  return "ipv4";
                                                         }
-                case (Configuration.MPSAddressingType.IPPort) : {
+                case (WI.Configuration.MPSAddressingType.IPPort) : {
                                  return "ipv4-port";
                                                             }
                 default : {
@@ -1288,15 +1288,15 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing {
             }
         }
 
-        static String SSLConnectionModeString(Configuration.SSLConnectionMode scm) {
+        static String SSLConnectionModeString(WI.Configuration.SSLConnectionMode scm) {
             switch (scm) {
-                case (Configuration.SSLConnectionMode.SSLAll) : {
+                case (WI.Configuration.SSLConnectionMode.SSLAll) : {
                                      return "SSL-AnyCiphers";
                                                                } 
-                case (Configuration.SSLConnectionMode.TLSGov) : {
+                case (WI.Configuration.SSLConnectionMode.TLSGov) : {
                                      return "TLS-GovCiphers";
                                                                }
-                case (Configuration.SSLConnectionMode.DetectAll) : {
+                case (WI.Configuration.SSLConnectionMode.DetectAll) : {
                                      return "Detect-AnyCiphers";
                                                                  }
                 default : {
@@ -1409,15 +1409,15 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing {
                 }
             }
         }
-        static String AllowChangePasswordString(Configuration.Authentication.AllowChangePassword acp) {
+        static String AllowChangePasswordString(WI.Configuration.Authentication.AllowChangePassword acp) {
             switch (acp) {
-                case (Configuration.Authentication.AllowChangePassword.Always): {
+                case (WI.Configuration.Authentication.AllowChangePassword.Always): {
                     return "Always";
                 }
-                case (Configuration.Authentication.AllowChangePassword.Never): {
+                case (WI.Configuration.Authentication.AllowChangePassword.Never): {
                     return "Never";
                 }
-                case (Configuration.Authentication.AllowChangePassword.ExpiredOnly): {
+                case (WI.Configuration.Authentication.AllowChangePassword.ExpiredOnly): {
                     // The stored value has a hyphen ("Expired-Only") where the enum name has none.
                     return "Expired-Only";
                 }
@@ -1427,18 +1427,18 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing {
             }
         }
 
-        static String PasswordExpiryWarningString(Configuration.Authentication.ShowPasswordExpiryWarning pwdWarning) {
+        static String PasswordExpiryWarningString(WI.Configuration.Authentication.ShowPasswordExpiryWarning pwdWarning) {
             String cfgString = "Never";
             switch (pwdWarning) {
-                case (Configuration.Authentication.ShowPasswordExpiryWarning.Never): {
+                case (WI.Configuration.Authentication.ShowPasswordExpiryWarning.Never): {
                     cfgString = "Never";
                     break;
                 }
-                case (Configuration.Authentication.ShowPasswordExpiryWarning.WindowsPolicy): {
+                case (WI.Configuration.Authentication.ShowPasswordExpiryWarning.WindowsPolicy): {
                     cfgString = "WindowsPolicy";
                     break;
                 }
-                case (Configuration.Authentication.ShowPasswordExpiryWarning.Custom): {
+                case (WI.Configuration.Authentication.ShowPasswordExpiryWarning.Custom): {
                     cfgString = "Custom";
                     break;
                 }
