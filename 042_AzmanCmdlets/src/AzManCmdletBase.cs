@@ -117,7 +117,7 @@ namespace AzmanCmdlets
                 	credential.GetNetworkCredential().UserName,
                 	credential.GetNetworkCredential().Domain,
                 	credential.GetNetworkCredential().Password,
-                	(int)Impersonator.LOGON32_LOGON_TYPE.LOGON32_LOGON_NEW_CREDENTIALS, 0, ref hToken))
+                	(int)Impersonator.LogonType.LOGON32_LOGON_NEW_CREDENTIALS, 0, out hToken))
                 {
                     int lastError = Marshal.GetLastWin32Error();
                 }

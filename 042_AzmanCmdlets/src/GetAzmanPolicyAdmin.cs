@@ -72,7 +72,7 @@ namespace AzmanCmdlets
             foreach (object obj in roleCollection)
             {
                 acctSid = obj.ToString();
-                CTXRoleAssignmentInfo roleAssignment = new CTXRoleAssignmentInfo();
+                GALRETIARoleAssignmentInfo roleAssignment = new GALRETIARoleAssignmentInfo();
 
                 roleAssignment.RoleName = roleType.ToString();
                 roleAssignment.ScopeName = this.Scope;
@@ -186,7 +186,7 @@ namespace AzmanCmdlets
             finally                
             {
                 if (imp != null)
-                    imp.Dispose();
+                    ((IDisposable)imp).Dispose();
             }
         }   
         #endregion

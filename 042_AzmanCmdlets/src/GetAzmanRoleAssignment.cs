@@ -177,7 +177,7 @@ namespace AzmanCmdlets
 
                         foreach (string memberSid in members)
                         {
-                            CTXRoleAssignmentInfo roleAssignment = new CTXRoleAssignmentInfo();
+                            GALRETIARoleAssignmentInfo roleAssignment = new GALRETIARoleAssignmentInfo();
 
                             roleAssignment.RoleName = roleName;
                             roleAssignment.ScopeName = this.Scope;
@@ -225,7 +225,7 @@ namespace AzmanCmdlets
                             foreach (object memberObj in (object[])azRole.Members)
                             {
                                 string memberSid = memberObj.ToString();
-                                CTXRoleAssignmentInfo roleAssignment = new CTXRoleAssignmentInfo();
+                                GALRETIARoleAssignmentInfo roleAssignment = new GALRETIARoleAssignmentInfo();
 
                                 roleAssignment.RoleName = azRole.Name;
                                 // Inside a scope, names are cut at the first '(', so "Reader(1)"
@@ -313,7 +313,7 @@ namespace AzmanCmdlets
                     {
                         foreach (string name in groupNames)
                         {
-                            CTXRoleAssignmentInfo roleAssignment = new CTXRoleAssignmentInfo();
+                            GALRETIARoleAssignmentInfo roleAssignment = new GALRETIARoleAssignmentInfo();
 
                             // These records carry the account name as typed. AccountSid and
                             // AccountType are never set on this path.
@@ -331,7 +331,7 @@ namespace AzmanCmdlets
             finally
             {
                 if (imp != null)
-                    imp.Dispose();
+                    ((IDisposable)imp).Dispose();
             }
             #endregion
         }   

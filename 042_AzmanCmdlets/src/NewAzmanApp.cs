@@ -67,7 +67,7 @@ namespace AzmanCmdlets
 												Credential.GetNetworkCredential().Password,
 												9 /* LOGON32_LOGON_NEW_CREDENTIALS */,
 												0 /* LOGON32_PROVIDER_DEFAULT */,
-												ref hToken))
+												out hToken))
 					{
 						Marshal.GetLastWin32Error();
 					}

@@ -116,7 +116,7 @@ namespace AzmanCmdlets
             finally
             {
                 if (imp != null)
-                    imp.Dispose();
+                    ((IDisposable)imp).Dispose();
             }
         }
         #endregion
