@@ -50,6 +50,19 @@ namespace NetRadePkg
 		}
 
 		/// <summary>
+		/// Copies a file type that the packager holds.
+		/// </summary>
+		internal unsafe FtaData(IntPtr ftaNative)
+		{
+			RadeFta fta = RadePackager.Fta((CRadePkgFta*)ftaNative.ToPointer());
+			this.name = fta.Name;
+			this.description = fta.Description;
+			this.extensions = new Collection<string>(new List<string>(fta.Extensions));
+			this.mimeTypes = new Collection<string>(new List<string>(fta.MimeTypes));
+			this.executables = new Collection<string>(new List<string>(fta.Executables));
+		}
+
+		/// <summary>
 		/// Collection wraps the given lists instead of copying them, so the caller's lists and this
 		/// object see the same items; a null list throws.
 		/// </summary>

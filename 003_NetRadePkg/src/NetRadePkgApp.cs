@@ -22,6 +22,14 @@ namespace NetRadePkg
 			GC.SuppressFinalize(this);
 		}
 
+		/// <summary>
+		/// The application belongs to its package, which frees it; this only lets go of it.
+		/// </summary>
+		protected virtual unsafe void Dispose(bool disposing)
+		{
+			this.cRadePkgApp = null;
+		}
+
 		#region private methods
 		[DllImport("shell32.dll")]
 		private static extern unsafe HICON__* DuplicateIcon(IntPtr hInst, HICON__* hIcon);
@@ -53,6 +61,26 @@ namespace NetRadePkg
 		#endregion
 
 		#region properties
+		public unsafe string Name
+		{
+			get
+			{
+				return RadePackager.AppName(this.cRadePkgApp);
+			}
+		}
+
+		/// <summary>
+		/// A copy of the application's first icon, or null when it has none.
+		/// </summary>
+		public unsafe Icon DefaultIcon
+		{
+			get
+			{
+				HICON__* hIcon = RadePackager.AppIcon(this.cRadePkgApp, 0);
+				return hIcon == null ? null : NetRadePkgApp.ConvertHICONToIcon(hIcon);
+			}
+		}
+
 		public unsafe IEnumerable<byte[]> Icons
 		{
 			get
@@ -78,6 +106,41 @@ namespace NetRadePkg
 			/// or on dispose, so a returned group pointer stays valid only until then.
 			/// </summary>
 			private unsafe byte *lastArray;
+			private int index;
+
+			public unsafe IconEnumerator(CRadePkgApp* app) : base(new IntPtr(app))
+			{
+			}
+
+			public override unsafe IntPtr GetFirst()
+			{
+				this.index = 0;
+				return this.GroupOf(RadePackager.AppIcon((CRadePkgApp*)this.EnumerationContext, 0));
+			}
+
+			public override unsafe IntPtr GetNext()
+			{
+				return this.GroupOf(RadePackager.AppIcon((CRadePkgApp*)this.EnumerationContext, ++this.index));
+			}
+
+			private unsafe IntPtr GroupOf(HICON__* hIcon)
+			{
+				return hIcon == null ? IntPtr.Zero : new IntPtr(this.ConvertHiconToGroupStruct(hIcon));
+			}
+
+			/// <summary>
+			/// Copies the icon-file bytes out of a group block.
+			/// </summary>
+			public override unsafe byte[] ConvertToManaged(IntPtr current)
+			{
+				if (current == IntPtr.Zero)
+				{
+					return null;
+				}
+				byte[] bytes = new byte[*(int*)current];
+				Marshal.Copy(current + 4, bytes, 0, bytes.Length);
+				return bytes;
+			}
 
 			/// <summary>
 			/// Builds a native block holding a 4-byte length followed by the icon-file bytes from
@@ -148,6 +211,23 @@ namespace NetRadePkg
 		#region private class FTAEnumerator
 		private partial class FTAEnumerator : BaseEnumerator<FtaData>
 		{
+			private int index;
+
+			public unsafe FTAEnumerator(CRadePkgApp* app) : base(new IntPtr(app))
+			{
+			}
+
+			public override unsafe IntPtr GetFirst()
+			{
+				this.index = 0;
+				return new IntPtr(RadePackager.AppFta((CRadePkgApp*)this.EnumerationContext, 0));
+			}
+
+			public override unsafe IntPtr GetNext()
+			{
+				return new IntPtr(RadePackager.AppFta((CRadePkgApp*)this.EnumerationContext, ++this.index));
+			}
+
 			public override FtaData ConvertToManaged(IntPtr current)
 			{
 				if (current == IntPtr.Zero)
