@@ -8,7 +8,6 @@ using System.ComponentModel.Design;
 using System.Windows;
 
 using Obrotro.WorkflowStudio.Helpers;
-using Obrotro.WorkflowStudio.ActivityMetaData;
 using System.Diagnostics;
 using System.Resources;
 using System.Globalization;

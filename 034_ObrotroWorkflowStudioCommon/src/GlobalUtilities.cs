@@ -1191,7 +1191,7 @@ namespace Obrotro.WorkflowStudio.Common
                         {
                             // Both errors carry error number 101, are raised as errors rather than
                             // warnings, and are keyed to propertyName.
-                            errs.Add(new ValidationError(String.Format(CultureInfo.CurrentUICulture, Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ValidationError_PasswordNotProvided, propertyName), 101, false, propertyName));
+                            errs.Add(new ValidationError(String.Format(CultureInfo.CurrentUICulture, Obrotro.WorkflowStudio.Common.Resources.ValidationError_PasswordNotProvided, propertyName), 101, false, propertyName));
                         }
                         return false;
                     }
@@ -1201,7 +1201,7 @@ namespace Obrotro.WorkflowStudio.Common
             {
                 if (errs != null)
                 {
-                    errs.Add(new ValidationError(String.Format(CultureInfo.CurrentUICulture, Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ValidationError_PasswordNotDecrypted, new object[] { propertyName, e.Message }), 101, false, propertyName));
+                    errs.Add(new ValidationError(String.Format(CultureInfo.CurrentUICulture, Obrotro.WorkflowStudio.Common.Resources.ValidationError_PasswordNotDecrypted, new object[] { propertyName, e.Message }), 101, false, propertyName));
                 }
                 // Only the decryption failure is traced. A missing password is reported through
                 // errs alone.
@@ -1259,7 +1259,7 @@ namespace Obrotro.WorkflowStudio.Common
             // When an encryption type is set, the result comes only from DecryptPassword and
             // passwordObject is ignored. Otherwise the text of passwordObject is used, and null
             // gives an empty string.
-            if (info != null && info.encryptionType != GALRETIAPasswordEncryptionType.NotSet)
+            if (info != null && info.encryptionType != CTXPasswordEncryptionType.NotSet)
             {
                 return info.DecryptPassword();
             }

@@ -4,7 +4,6 @@ using System.Management.Automation;
 using System.Windows.Threading;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast;
 using DAL;
-using DAL.PKIUtils;
 
 
 using System.Xml.Schema;

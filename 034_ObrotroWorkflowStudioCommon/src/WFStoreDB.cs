@@ -7,7 +7,6 @@ using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 
 using Obrotro.WorkflowStudio.Helpers;
-using Obrotro.WorkflowStudio.ResourceUtilities;
 using DAL;
 
 namespace Obrotro.WorkflowStudio.Common

@@ -12,11 +12,11 @@ public interface ISecurityHelperService
     #region Custom AccessCheck methods for the WFS custom extensions
     // Custom method for getting the security roles AD path
     [OperationContractAttribute(Action="http://tempuri.org/ISecurityHelperService/GetSecurityRoleSettings", ReplyAction="http://tempuri.org/ISecurityHelperService/GetSecurityRoleSettingsResponse")]
-    CTXSecurityRoleSettings GetSecurityRoleSettings();
+    GALRETIASecurityRoleSettings GetSecurityRoleSettings();
     
     // Custom method for setting the security roles AD path
     [OperationContractAttribute(Action="http://tempuri.org/ISecurityHelperService/SetSecurityRoleSettings", ReplyAction="http://tempuri.org/ISecurityHelperService/SetSecurityRoleSettingsResponse")]
-    CTXSecurityRoleSettings SetSecurityRoleSettings(CTXSecurityRoleSettings settings);
+    GALRETIASecurityRoleSettings SetSecurityRoleSettings(GALRETIASecurityRoleSettings settings);
 
     [OperationContractAttribute(Action="http://tempuri.org/ISecurityHelperService/VerifyThatScopeExists", ReplyAction="http://tempuri.org/ISecurityHelperService/VerifyThatScopeExistsResponse")]
     void VerifyThatScopeExists(string scopeName);
@@ -39,7 +39,7 @@ public interface ISecurityHelperService
     #region AccessCheck methods
     // AccessCheck methods
     [OperationContractAttribute(Action="http://tempuri.org/ISecurityHelperService/AccessCheck", ReplyAction="http://tempuri.org/ISecurityHelperService/AccessCheckResponse")]
-    CTXAccessCheckResponse AccessCheck(CTXAccessCheckRequest request);
+    GALRETIAAccessCheckResponse AccessCheck(GALRETIAAccessCheckRequest request);
     #endregion
 }
 
@@ -66,12 +66,12 @@ public class SecurityHelperServiceClient : System.ServiceModel.ClientBase<ISecur
             base(binding, remoteAddress)
     {}
     
-    public CTXSecurityRoleSettings GetSecurityRoleSettings()
+    public GALRETIASecurityRoleSettings GetSecurityRoleSettings()
     {
         return base.Channel.GetSecurityRoleSettings();
     }
     
-    public CTXSecurityRoleSettings SetSecurityRoleSettings(CTXSecurityRoleSettings settings)
+    public GALRETIASecurityRoleSettings SetSecurityRoleSettings(GALRETIASecurityRoleSettings settings)
     {
         return base.Channel.SetSecurityRoleSettings(settings);
     }
@@ -101,7 +101,7 @@ public class SecurityHelperServiceClient : System.ServiceModel.ClientBase<ISecur
         return base.Channel.RemoveSecurityRoleAssignment(request);
     }
 
-    public CTXAccessCheckResponse AccessCheck(CTXAccessCheckRequest request)
+    public GALRETIAAccessCheckResponse AccessCheck(GALRETIAAccessCheckRequest request)
     {
       return base.Channel.AccessCheck(request);
     }

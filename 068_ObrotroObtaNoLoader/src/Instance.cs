@@ -1406,7 +1406,7 @@ namespace Obrotro.ObtaNo.Loader
             }
             MailHelper mailhelper = new MailHelper();
             mailhelper.SendNewInstMail(this._application, this._dbHelp, instID,
-                dupeInstID, deptid, compid, companyName, deptName, machine, ipAddr, domain, fqdn, DbMessageAction.LoaderSend);
+                dupeInstID, deptid, compid, companyName, deptName, machine, ipAddr, domain, fqdn, DbMessageAction.None);
         }
 
         private void HandleGracePeriodViolation(int instID, string remoteIP, string hostName, LicenseType licenseType)
@@ -1415,7 +1415,7 @@ namespace Obrotro.ObtaNo.Loader
             string gracePeriod = XenAppLicenseManager.Instance.GracePeriod.ToString();
             MailHelper mailhelper = new MailHelper();
             mailhelper.SendGracePeriodLicenseMail(this._application, this._dbHelp, instID, hostName, remoteIP,
-                gracePeriod, licenseType.ToString(), DbMessageAction.LoaderSend);
+                gracePeriod, licenseType.ToString(), DbMessageAction.None);
         }
 
         private void HandleLicenseExceeded(string remoteIP, string hostName, LicenseType licenseType, string additionErrorText)
@@ -1453,7 +1453,7 @@ namespace Obrotro.ObtaNo.Loader
                 case LicenseType.Endpoint:
                     MailHelper mailhelper = new MailHelper();
                     mailhelper.SendExceededStartupLicenseMail(this._application, this._dbHelp,
-                        requiredLicenses, availableLicenses, licenseType.ToString(), DbMessageAction.LoaderSend);
+                        requiredLicenses, availableLicenses, licenseType.ToString(), DbMessageAction.None);
                     break;
             }
         }
@@ -2232,11 +2232,11 @@ namespace Obrotro.ObtaNo.Loader
                     return;
                 }
 
-                // Only an Exceeded state rejects the payload; any other state lets the upload
+                // Only an In_Violation state rejects the payload; any other state lets the upload
                 // continue.
                 LicenseStateMonitor.LicenseState result = RegisterLicenseBreach(payloadLicenseBreachDates);
 
-                if (result == LicenseStateMonitor.LicenseState.Exceeded)
+                if (result == LicenseStateMonitor.LicenseState.In_Violation)
                 {
                     string hostNameForAudit = string.Empty;
                     try
@@ -2551,17 +2551,17 @@ namespace Obrotro.ObtaNo.Loader
         private bool EndpointAgentsEnabled()
         {
             // Comparing with the flag itself requires every bit of a multi-bit flag to be set.
-            return (CurrentFeatures() & Features.Endpoint) == Features.Endpoint;
+            return (CurrentFeatures() & Features.EndpointAgents) == Features.EndpointAgents;
         }
 
         private bool PSAgentsAdvancedEnabled()
         {
-            return (CurrentFeatures() & Features.XenApp_Advanced) == Features.XenApp_Advanced;
+            return (CurrentFeatures() & Features.PSAgentsAdvanced) == Features.PSAgentsAdvanced;
         }
 
         private bool PSAgentsBasicEnabled()
         {
-            return (CurrentFeatures() & Features.XenApp_Basic) == Features.XenApp_Basic;
+            return (CurrentFeatures() & Features.PSAgentsBasic) == Features.PSAgentsBasic;
         }
 
         private bool PSAgentsAnyEnabled()
@@ -2571,7 +2571,7 @@ namespace Obrotro.ObtaNo.Loader
 
         private bool XDAgentsEnabled()
         {
-            return (CurrentFeatures() & Features.XD_Advanced) == Features.XD_Advanced;
+            return (CurrentFeatures() & Features.XDAgents) == Features.XDAgents;
         }
 
         #endregion

@@ -113,7 +113,7 @@ namespace Obrotro.ObtaNo.Loader
                         companyName, deptName, zteWebAddr, zteWebServerUrl + zteWebAddr + zteLoc, compID, deptID);
 
                     //Add new device message entry to DB if needed
-                    if (dbAction == DbMessageAction.DbAdd)
+                    if (dbAction == DbMessageAction.Add)
                     {
                         DBAddMessageLocale(dbHelp, compID, instGuid,
                             "TYPE_NEW_DEVICE", "New Device",
@@ -157,7 +157,7 @@ namespace Obrotro.ObtaNo.Loader
                         (int)DbMessageTextIdLicensing.GracePeriod_Violation, productName, hostName, hostName,
                         ipAddress, productName, hostName, ipAddress, XenAppLicenseManager.Instance.GracePeriod.ToString());
 
-                    if (dbAction == DbMessageAction.DbAdd)
+                    if (dbAction == DbMessageAction.Add)
                     {
                         // A null company and an empty instance GUID leave this record tied to no
                         // company or device.
@@ -215,7 +215,7 @@ namespace Obrotro.ObtaNo.Loader
                         mailTextId, productName, licenseType, zteWebAddr,
                         requiredLicenses.ToString(), availableLicenses.ToString());
 
-                    if (dbAction == DbMessageAction.DbAdd)
+                    if (dbAction == DbMessageAction.Add)
                     {
                         DBAddMessageLocale(dbHelp, null, Guid.Empty,
                             "TYPE_ERROR", "Licensing",

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Text;
 using System.Web;
 using Obrotro.ObtaNo.Data;
-using Obrotro.ObtaNo.ObtaNoConfiguration;
 using Obrotro.ObtaNo.Loader.Properties;
 
 namespace Obrotro.ObtaNo.Loader
@@ -81,7 +80,7 @@ namespace Obrotro.ObtaNo.Loader
             sb.Append("Call ValidateAgentProduct ( " + product.ToString() + ") \r\n On Error Goto 0 \r\n\r\n");
 
             // Define routine calls that will setup the payload
-            if ((reqType & (int)(SDCReqFlags.NoUpload)) == 0)
+            if ((reqType & (int)(SDCReqFlags.ConfigOnly)) == 0)
             {
                 // reqType is passed by ref because the upload lookup may OR in
                 // SDCReqFlags.NewInstance. This call must therefore come before
@@ -91,7 +90,7 @@ namespace Obrotro.ObtaNo.Loader
             }
 
             // This tests reqType after the upload lookup may have changed it.
-            if ((reqType & (int)(SDCReqFlags.NoConfig)) == 0)
+            if ((reqType & (int)(SDCReqFlags.UploadOnly)) == 0)
             {
                 configScriptAvailable = GetConfigScripts(instID, version, out configScript);
             }
@@ -565,17 +564,17 @@ namespace Obrotro.ObtaNo.Loader
                         int configType = (int)sqldata["config_type"];
                         int configSeq = (int)sqldata["config_seq"];
                         // This is the db integrity flag 
-                        bool bCheckDBFlag = (agent_flags & (int)(AgentFlags.CHECK_DB_INTEGRITY)) != 0;
+                        bool bCheckDBFlag = (agent_flags & (int)(SAgentCfgClientFlags.ClientDBTrans)) != 0;
 
                         // Rows with any other config_type add nothing to the script.
                         switch ((int)configType)
                         {
-                            case (int)Obrotro.ObtaNo.ENSConstants.ConfigStatement.The_Configuration_Alert_Updates:
+                            case (int)SAgentCfgConfigType.AgentConfig_Alerts:
                                 this.GetAlertConfigScript(configType, configSeq, bCheckDBFlag, sb, instID, version, script);
                                 sb.Append("g_oRSEnv.LogEvent SSCript.Arguments(0), \"Configuration\", \"Alert configuration has changed\"\r\n");
-                                configuration_flags |= (Int32)ConfigurationFlags.RELOAD_ALERT;
+                                configuration_flags |= (Int32)ZQReReadSettings.ReReadAlertCfg;
                                 break;
-                            case (int)Obrotro.ObtaNo.ENSConstants.ConfigStatement.The_Configuration_Worker_Updates:                                
+                            case (int)SAgentCfgConfigType.AgentConfig_Workers:                                
                                 if (GetWorkerConfigScript(configType, configSeq, bCheckDBFlag, sb, instID, version, script))
                                 {
                                     sb.Append("g_oRSEnv.LogEvent SSCript.Arguments(0), \"Configuration\", \"Worker schedule configuration has changed\"\r\n");
@@ -584,15 +583,15 @@ namespace Obrotro.ObtaNo.Loader
                                     // ReloadConfiguration.
                                     if (VersionCompare(version, k_MinVersionForWorkerReload) >= 0)
                                     {
-                                        configuration_flags |= (Int32)ConfigurationFlags.RELOAD_WORKER;
+                                        configuration_flags |= (Int32)ZQReReadSettings.ReReadWorkers;
                                     }
                                 }
                                 break;
-                            case (int)Obrotro.ObtaNo.ENSConstants.ConfigStatement.The_Configuration_Client_Updates:
+                            case (int)SAgentCfgConfigType.AgentConfig_Client:
                                 if (GetClientConfigScript(configType, configSeq, bCheckDBFlag, sb, instID, version, script))
                                 {
                                     sb.Append("g_oRSEnv.LogEvent SSCript.Arguments(0), \"Configuration\", \"Client configuration has changed\"\r\n");
-                                    configuration_flags |= (Int32)ConfigurationFlags.RELOAD_CLIENT;
+                                    configuration_flags |= (Int32)ZQReReadSettings.ReReadRegistrySettings;
                                 }
                                 break;
                         }

@@ -1,13 +1,10 @@
 using System;
 
-using Obrotro.XenModeler.Command;
-using Obrotro.Common.PowershellUtil;
-using Obrotro.Common.RunspaceContext;
+using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 
 namespace Obrotro.WorkflowStudio.Services.Security
 {
     using Microsoft.Win32;
-    using Obrotro.Common.TraceHelper;
 
     /// <summary>
     /// Azman role extra information
@@ -40,7 +37,7 @@ namespace Obrotro.WorkflowStudio.Services.Security
         /// </summary>
         public string AccountName;
         public string ScopeName;
-        public AzAccountType AccountType;
+        public AccountType AccountType;
         public string AccountSid;
     }
 }

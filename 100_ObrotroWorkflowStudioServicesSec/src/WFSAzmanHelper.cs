@@ -398,7 +398,7 @@ namespace Obrotro.WorkflowStudio.Services.Security
         /// </summary>
         public AzmanRoleAssignmentInfo[] GetSecurityRoleAssignments2(string account, string scope, string role, Runspace myRunspace)
         {
-            GetSecurityRoleAssignmentsRequest request = new GetSecurityRoleAssignmentsRequest(null);
+            GetSecurityRoleAssignmentsRequest request = new GetSecurityRoleAssignmentsRequest((GALRETIAWorkflowRuntime[])null);
             request.Account = account;
             request.Scope = scope;
             request.Role = role;

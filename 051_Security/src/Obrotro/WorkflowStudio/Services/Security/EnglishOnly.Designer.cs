@@ -48,6 +48,204 @@ namespace Obrotro.WorkflowStudio.Services.Security {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Obrotro.WorkflowStudio.Azman.
+        /// </summary>
+        internal static string Azman_Snapin_Name {
+            get {
+                return ResourceManager.GetString("Azman_Snapin_Name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add-AzmanPolicyAdmin.
+        /// </summary>
+        internal static string Cmdlet_AddAzmanPolicyAdmin {
+            get {
+                return ResourceManager.GetString("Cmdlet_AddAzmanPolicyAdmin", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add-AzmanRoleAssignment.
+        /// </summary>
+        internal static string Cmdlet_AddAzmanRoleAssignment {
+            get {
+                return ResourceManager.GetString("Cmdlet_AddAzmanRoleAssignment", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add-PSSnapin.
+        /// </summary>
+        internal static string Cmdlet_AddPsSnapin {
+            get {
+                return ResourceManager.GetString("Cmdlet_AddPsSnapin", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Get-AzmanAccessCheck.
+        /// </summary>
+        internal static string Cmdlet_GetAzmanAccessCheck {
+            get {
+                return ResourceManager.GetString("Cmdlet_GetAzmanAccessCheck", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Get-AzmanPolicyAdmin.
+        /// </summary>
+        internal static string Cmdlet_GetAzmanPolicyAdmin {
+            get {
+                return ResourceManager.GetString("Cmdlet_GetAzmanPolicyAdmin", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Get-AzmanRole.
+        /// </summary>
+        internal static string Cmdlet_GetAzmanRole {
+            get {
+                return ResourceManager.GetString("Cmdlet_GetAzmanRole", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Get-AzmanRoleAssignment.
+        /// </summary>
+        internal static string Cmdlet_GetAzmanRoleAssignment {
+            get {
+                return ResourceManager.GetString("Cmdlet_GetAzmanRoleAssignment", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Get-AzmanScope.
+        /// </summary>
+        internal static string Cmdlet_GetAzmanScope {
+            get {
+                return ResourceManager.GetString("Cmdlet_GetAzmanScope", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to New-AzmanScope.
+        /// </summary>
+        internal static string Cmdlet_NewAzmanScope {
+            get {
+                return ResourceManager.GetString("Cmdlet_NewAzmanScope", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remove-AzmanPolicyAdmin.
+        /// </summary>
+        internal static string Cmdlet_RemoveAzmanPolicyAdmin {
+            get {
+                return ResourceManager.GetString("Cmdlet_RemoveAzmanPolicyAdmin", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remove-AzmanRoleAssignment.
+        /// </summary>
+        internal static string Cmdlet_RemoveAzmanRoleAssignment {
+            get {
+                return ResourceManager.GetString("Cmdlet_RemoveAzmanRoleAssignment", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to WCFSecurityXML.
+        /// </summary>
+        internal static string Mutex_WCFSecurityXML {
+            get {
+                return ResourceManager.GetString("Mutex_WCFSecurityXML", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Account.
+        /// </summary>
+        internal static string Param_Account {
+            get {
+                return ResourceManager.GetString("Param_Account", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ConnectionString.
+        /// </summary>
+        internal static string Param_ConnectionString {
+            get {
+                return ResourceManager.GetString("Param_ConnectionString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Credential.
+        /// </summary>
+        internal static string Param_Credential {
+            get {
+                return ResourceManager.GetString("Param_Credential", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        internal static string Param_Name {
+            get {
+                return ResourceManager.GetString("Param_Name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Operation.
+        /// </summary>
+        internal static string Param_Operation {
+            get {
+                return ResourceManager.GetString("Param_Operation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Role.
+        /// </summary>
+        internal static string Param_Role {
+            get {
+                return ResourceManager.GetString("Param_Role", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Scope.
+        /// </summary>
+        internal static string Param_Scope {
+            get {
+                return ResourceManager.GetString("Param_Scope", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sid.
+        /// </summary>
+        internal static string Param_Sid {
+            get {
+                return ResourceManager.GetString("Param_Sid", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to WinIdentity.
+        /// </summary>
+        internal static string Param_WinIdentity {
+            get {
+                return ResourceManager.GetString("Param_WinIdentity", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Runtime.
         /// </summary>
         internal static string SCOPE_Runtime {
@@ -57,7 +255,7 @@ namespace Obrotro.WorkflowStudio.Services.Security {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to WorkflowService.ADHelperService.
+        ///   Looks up a localized string similar to ObrotroWorkflowADRoleService_.
         /// </summary>
         internal static string WFS_ADROLESERVICE_NAME_PREFIX {
             get {

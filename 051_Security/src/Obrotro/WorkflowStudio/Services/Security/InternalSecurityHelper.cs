@@ -120,7 +120,7 @@ namespace Obrotro.WorkflowStudio.Services.Security
 
         private bool ADHelperServiceInstalled()
         {
-            //check if there is a service that starts with the prefix WorkflowService.ADHelperService
+            //check if there is a service that starts with the prefix ObrotroWorkflowADRoleService_
             bool isInstalled = false;
 
             ServiceController[] services = ServiceController.GetServices();
@@ -347,9 +347,9 @@ namespace Obrotro.WorkflowStudio.Services.Security
 
             switch (operationName)
             {
-                case "SubscribeForEvents": opdef = AzmanOpDefs.SubsForEvents; break;
-                case "UnsubscribeForEvents": opdef = AzmanOpDefs.SubsForEvents; break;
-                case "GetWorkflowRuntime": opdef = AzmanOpDefs.GetWFRTInfo; break;
+                case "SubscribeForEvents": opdef = AzmanOpDefs.SubscribeForEvents; break;
+                case "UnsubscribeForEvents": opdef = AzmanOpDefs.SubscribeForEvents; break;
+                case "GetWorkflowRuntime": opdef = AzmanOpDefs.GetWorkflowRuntime; break;
                 case "StartWorkflow": opdef = AzmanOpDefs.StartWorkflow; break;
                 case "PassMoreAssembly": opdef = AzmanOpDefs.StartWorkflow; break;
                 case "PassLastPartOfAssembly": opdef = AzmanOpDefs.StartWorkflow; break;
@@ -358,7 +358,7 @@ namespace Obrotro.WorkflowStudio.Services.Security
                 case "ResumeWorkflow": opdef = AzmanOpDefs.ResumeWorkflow; break;
                 case "GetWorkflow": opdef = AzmanOpDefs.GetWorkflow; break;
                 case "GetNextWorkflows": opdef = AzmanOpDefs.GetWorkflow; break;
-                case "GetSecurityRoles": opdef = AzmanOpDefs.GetRoleSettings; break;
+                case "GetSecurityRoles": opdef = AzmanOpDefs.GetSecurityRoles; break;
                 case "GetSecurityRoleAssignments": opdef = AzmanOpDefs.GetSecurityRoleAssignments; break;
                 case "AddSecurityRoleAssignment": opdef = AzmanOpDefs.AddSecurityRoleAssignment; break;
                 case "RemoveSecurityRoleAssignment": opdef = AzmanOpDefs.RemoveSecurityRoleAssignment; break;
@@ -366,15 +366,15 @@ namespace Obrotro.WorkflowStudio.Services.Security
                 case "PassMoreBytes": opdef = AzmanOpDefs.DeployWorkflow; break;
                 case "GetMissingRefAssemblies": opdef = AzmanOpDefs.DeployWorkflow; break;
                 case "DeployWorkflowEnd": opdef = AzmanOpDefs.DeployWorkflow; break;
-                case "GetWorkflowDeploymentHistory": opdef = AzmanOpDefs.GetWorkflowDeploymentHistory; break;
-                case "GetNextWorkflowDeploymentHistories": opdef = AzmanOpDefs.GetWorkflowDeploymentHistory; break;
+                case "GetWorkflowDeploymentHistory": opdef = AzmanOpDefs.GetDeploymentHistory; break;
+                case "GetNextWorkflowDeploymentHistories": opdef = AzmanOpDefs.GetDeploymentHistory; break;
                 case "GetDeployedWorkflow": opdef = AzmanOpDefs.GetDeployedWorkflow; break;
                 case "GetNextDeployedWorkflows": opdef = AzmanOpDefs.GetDeployedWorkflow; break;
                 case "ScheduleWorkflow": opdef = AzmanOpDefs.ScheduleWorkflow; break;
                 case "GetRuntimeConfigInfo": opdef = AzmanOpDefs.GetRuntimeConfigInfo; break;
                 case "SetRuntimeConfigInfo": opdef = AzmanOpDefs.SetRuntimeConfigInfo; break;
-                case "UndeployWorkflow": opdef = AzmanOpDefs.UndeployWorkflow; break;
-                case "RemoveWorkflowSchedule": opdef = AzmanOpDefs.RemoveWorkflowSchedule; break;
+                case "UndeployWorkflow": opdef = AzmanOpDefs.RemoveWorkflow; break;
+                case "RemoveWorkflowSchedule": opdef = AzmanOpDefs.RemoveScheduledWorkflow; break;
                 case "EnableWorkflowSchedule": opdef = AzmanOpDefs.EnableWorkflowSchedule; break;
                 case "RunScheduledWorkflow": opdef = AzmanOpDefs.RunScheduledWorkflow; break;
                 case "UpdateRuntimeLogging": opdef = AzmanOpDefs.UpdateRuntimeLogging; break;
@@ -396,7 +396,7 @@ namespace Obrotro.WorkflowStudio.Services.Security
 
             try
             {
-                CTXAccessCheckRequest request = new CTXAccessCheckRequest();
+                GALRETIAAccessCheckRequest request = new GALRETIAAccessCheckRequest();
                 request.opID = opID;
                 // The SID string is set only when the identity has a user SID; otherwise
                 // windowsIdentity is left unset.
@@ -404,7 +404,7 @@ namespace Obrotro.WorkflowStudio.Services.Security
                     request.windowsIdentity = identity.User.Value;
                 request.scope = scope;
 
-                CTXAccessCheckResponse response = null;
+                GALRETIAAccessCheckResponse response = null;
 
                 if (useADHelperService)
                 {

@@ -1,0 +1,156 @@
+// Stand-in for the Windows PowerShell 5.1 runspace API that PowerShellStandard.Library does not
+// carry: RunspaceConfiguration (snap-ins to load), PSSnapInException, Pipeline with its error
+// reader, and Runspace.CreatePipeline. A configuration becomes an InitialSessionState, and a
+// pipeline runs its commands through PowerShellStandard's PowerShell class on the runspace.
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace System.Management.Automation
+{
+    public class PSSnapInException : RuntimeException
+    {
+        public PSSnapInException() { }
+
+        public PSSnapInException(string message) : base(message) { }
+
+        public PSSnapInException(string message, Exception innerException) : base(message, innerException) { }
+    }
+}
+
+namespace System.Management.Automation.Runspaces
+{
+    public class RunspaceConfiguration
+    {
+        private readonly List<string> snapIns = new List<string>();
+
+        protected RunspaceConfiguration() { }
+
+        public static RunspaceConfiguration Create()
+        {
+            return new RunspaceConfiguration();
+        }
+
+        /// <summary>Names of the snap-ins added so far, in order.</summary>
+        public ReadOnlyCollection<string> SnapIns
+        {
+            get { return snapIns.AsReadOnly(); }
+        }
+
+        /// <summary>Adds a snap-in by name; it loads when a runspace is made from this configuration.</summary>
+        public string AddPSSnapIn(string name, out PSSnapInException warning)
+        {
+            if (string.IsNullOrEmpty(name))
+                throw new ArgumentNullException("name");
+            warning = null;
+            if (!snapIns.Contains(name))
+                snapIns.Add(name);
+            return name;
+        }
+
+        /// <summary>RunspaceFactory.CreateRunspace takes the session state this configuration describes.</summary>
+        public static implicit operator InitialSessionState(RunspaceConfiguration configuration)
+        {
+            if (configuration.snapIns.Count == 0)
+                return InitialSessionState.CreateDefault();
+            PSConsoleLoadException warning;
+            return InitialSessionState.Create(configuration.snapIns.ToArray(), out warning);
+        }
+    }
+
+    public class PipelineReader<T>
+    {
+        private readonly Queue<T> items;
+
+        public PipelineReader(IEnumerable<T> items)
+        {
+            this.items = new Queue<T>(items);
+        }
+
+        public int Count
+        {
+            get { return items.Count; }
+        }
+
+        public Collection<T> ReadToEnd()
+        {
+            Collection<T> all = new Collection<T>();
+            while (items.Count > 0)
+                all.Add(items.Dequeue());
+            return all;
+        }
+    }
+
+    public class Pipeline : IDisposable
+    {
+        private readonly Runspace runspace;
+        private readonly CommandCollection commands;
+        private PipelineReader<object> error = new PipelineReader<object>(new object[0]);
+
+        internal Pipeline(Runspace runspace)
+        {
+            this.runspace = runspace;
+            // CommandCollection has no public constructor; an empty PSCommand hands one out.
+            this.commands = new PSCommand().Commands;
+        }
+
+        public Runspace Runspace
+        {
+            get { return runspace; }
+        }
+
+        public CommandCollection Commands
+        {
+            get { return commands; }
+        }
+
+        /// <summary>The error records of the last Invoke, each wrapped in a PSObject.</summary>
+        public PipelineReader<object> Error
+        {
+            get { return error; }
+        }
+
+        /// <summary>Runs the commands as one pipeline on the runspace and returns its output.</summary>
+        public Collection<PSObject> Invoke()
+        {
+            using (PowerShell shell = PowerShell.Create())
+            {
+                shell.Runspace = runspace;
+                foreach (Command command in commands)
+                {
+                    if (command.IsScript)
+                        shell.AddScript(command.CommandText, command.UseLocalScope);
+                    else
+                        shell.AddCommand(command.CommandText, command.UseLocalScope);
+                    foreach (CommandParameter parameter in command.Parameters)
+                    {
+                        if (parameter.Value == null)
+                            shell.AddParameter(parameter.Name);
+                        else
+                            shell.AddParameter(parameter.Name, parameter.Value);
+                    }
+                }
+                Collection<PSObject> output = shell.Invoke();
+                List<object> errors = new List<object>();
+                foreach (ErrorRecord record in shell.Streams.Error)
+                    errors.Add(new PSObject(record));
+                error = new PipelineReader<object>(errors);
+                return output;
+            }
+        }
+
+        public void Dispose()
+        {
+            commands.Clear();
+        }
+    }
+
+    public static class RunspacePipelineExtensions
+    {
+        public static Pipeline CreatePipeline(this Runspace runspace)
+        {
+            if (runspace == null)
+                throw new ArgumentNullException("runspace");
+            return new Pipeline(runspace);
+        }
+    }
+}
