@@ -185,12 +185,12 @@ namespace Obrotro.PasswordManager.Admin.ADTool
 			InitializeLogAdapter();
 
 			//	Add images in Image List to Icons
-			IconsImageList.Images.Add(Obrotro.PasswordManager.Admin.CommonControls.IconLibrary.GetSmallImage(CommonControls.IconLibrary.IconId.UsersFolder, false));
+			IconsImageList.Images.Add(Obrotro.PasswordManager.Admin.CommonControls.IconLibrary.GetSmallImage(CommonControls.IconLibrary.IconId.APPLICATIONS_FOLDER, false));
 
 			//  Add Application Instance Images
-			IconsImageList.Images.Add(Obrotro.PasswordManager.Admin.CommonControls.IconLibrary.GetSmallImage(CommonControls.IconLibrary.IconId.ApplicationDesktopNode, false));
-		 	IconsImageList.Images.Add(Obrotro.PasswordManager.Admin.CommonControls.IconLibrary.GetSmallImage(CommonControls.IconLibrary.IconId.ApplicationWebNode, false));
-		 	IconsImageList.Images.Add(Obrotro.PasswordManager.Admin.CommonControls.IconLibrary.GetSmallImage(CommonControls.IconLibrary.IconId.ApplicationHostNode, false));
+			IconsImageList.Images.Add(Obrotro.PasswordManager.Admin.CommonControls.IconLibrary.GetSmallImage(CommonControls.IconLibrary.IconId.APPLICATION_DESKTOP, false));
+		 	IconsImageList.Images.Add(Obrotro.PasswordManager.Admin.CommonControls.IconLibrary.GetSmallImage(CommonControls.IconLibrary.IconId.APPLICATION_WEB, false));
+		 	IconsImageList.Images.Add(Obrotro.PasswordManager.Admin.CommonControls.IconLibrary.GetSmallImage(CommonControls.IconLibrary.IconId.APPLICATION_HOST, false));
         }
 
         #endregion
@@ -1541,7 +1541,7 @@ namespace Obrotro.PasswordManager.Admin.ADTool
 
     private void SetIcon()
     {
-        this.Icon = CommonUI.Helpers.Display.GetLargeIcon(CommonControls.IconLibrary.IconId.ApplicationIcon);
+        this.Icon = CommonUI.Helpers.Display.GetLargeIcon(CommonControls.IconLibrary.IconId.ADT_TOOL);
     }
     #endregion
 

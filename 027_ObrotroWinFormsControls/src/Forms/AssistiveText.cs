@@ -195,7 +195,7 @@ namespace Obrotro.WinFormsControls.Forms
             HeightAdjustingLabel label = new HeightAdjustingLabel();
             label.Dock = DockStyle.Top;
             label.DisplayText = text;
-            label.Font = new System.Drawing.Font(System.Drawing.SystemFonts.IconFont, System.Drawing.FontStyle.Bold);
+            label.Font = new System.Drawing.Font(Obrotro.WinFormsControls.SystemFonts.IconFont, System.Drawing.FontStyle.Bold);
 
             label.BackColor = this.BackColor;
             control.Controls.Add(label);
@@ -216,7 +216,7 @@ namespace Obrotro.WinFormsControls.Forms
             HeightAdjustingLabel label = new HeightAdjustingLabel();
             label.Dock = DockStyle.Top;
             label.DisplayText = text;
-            label.Font = new System.Drawing.Font(System.Drawing.SystemFonts.IconFont, System.Drawing.FontStyle.Underline);
+            label.Font = new System.Drawing.Font(Obrotro.WinFormsControls.SystemFonts.IconFont, System.Drawing.FontStyle.Underline);
 
             label.BackColor = this.BackColor;            
             control.Controls.Add(label);
@@ -233,7 +233,7 @@ namespace Obrotro.WinFormsControls.Forms
         {
             get
             {
-                return Obrotro.WinFormsControls.Forms.Accessibility.IsScreenReaderOn;
+                return Obrotro.WinFormsControls.Accessibility.IsScreenReaderOn;
             }
         }
 

@@ -107,6 +107,22 @@ namespace Obrotro.WinFormsControls.Forms {
             return Show(options);
         }
 
+        public static CtxButton Show(
+            string text,
+            string caption,
+            CtxButton buttons,
+            CtxButton defaultButton,
+            MessageBoxIcon icon,
+            string details) {
+            CtxMessageBoxOptions options = new CtxMessageBoxOptions(text, caption);
+            options.Buttons = buttons;
+            options.DefaultButton = defaultButton;
+            options.Icon = icon;
+            options.Details = details;
+
+            return Show(options);
+        }
+
         /// <summary>
         /// In this overload, icon comes before buttons, unlike the other overloads.
         /// </summary>

@@ -6,7 +6,7 @@ namespace Obrotro.WinFormsControls.Tasks
 	using System.Windows.Forms;
 	using System.Security.Permissions;
 
-	public class CtxTaskLink2 : Obrotro.WinFormsControls.Forms.UserControl
+	public class CtxTaskLink2 : System.Windows.Forms.UserControl
 	{
 		private System.Windows.Forms.PictureBox u_taskIcon;
 		private System.Windows.Forms.LinkLabel u_taskTitle;

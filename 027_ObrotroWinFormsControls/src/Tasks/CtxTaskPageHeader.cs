@@ -10,7 +10,7 @@ namespace Obrotro.WinFormsControls.Tasks
 	/// <summary>
 	/// Obrotro header on the taskpage control
 	/// </summary>
-	public class CtxTaskPageHeader : Obrotro.WinFormsControls.Forms.UserControl
+	public class CtxTaskPageHeader : System.Windows.Forms.UserControl
 	{
 		private System.Windows.Forms.PictureBox u_bannerImage;
 		private System.Windows.Forms.PictureBox u_obrotroLogo;

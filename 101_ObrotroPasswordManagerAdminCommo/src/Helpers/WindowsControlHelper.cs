@@ -17,7 +17,7 @@ namespace Obrotro.PasswordManager.Admin.CommonControls.Helpers
         /// </summary>
         /// <param name="parentControl">Control that contains the label</param>
         /// <param name="originalLabel">Label to be replaced when a screen reader is running</param>
-        public static void UpdateLabelForAccessibility(Control parentControl, Label originalLabel)
+        public static void UpdateLabelForAccessibility(this Control parentControl, Label originalLabel)
         {
             if (parentControl == null)
             {

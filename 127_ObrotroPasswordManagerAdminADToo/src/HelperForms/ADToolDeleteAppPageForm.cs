@@ -10,7 +10,6 @@ using Obrotro.PasswordManager.Admin.BusinessLayer;
 using Obrotro.PasswordManager.Admin.Entities.Exceptions;
 using Obrotro.PasswordManager.Admin.Utilities.Exceptions;
 using Obrotro.PasswordManager.Admin.CommonUI.Helpers;
-using Obrotro.PasswordManager.Admin.CommonUI.Text;
 using Obrotro.PasswordManager.Admin.CommonUI.Data;    
 using Obrotro.PasswordManager.Admin.CommonUI;
 using Obrotro.PasswordManager.Admin.ADTool.Enumerations;

@@ -1,7 +1,7 @@
 using System;
 
 using Obrotro.PasswordManager.Admin.CommonUI.Data;
-using Obrotro.PasswordManager.Admin.CommonUI.Data.Globals;
+using static Obrotro.PasswordManager.Admin.CommonUI.Data.Globals;
 using Obrotro.PasswordManager.Admin.CommonUI.Helpers;
 
 using Obrotro.PasswordManager.Admin.Entities;
@@ -13,9 +13,7 @@ using Obrotro.PasswordManager.Admin.CommonUI;
 
 using Obrotro.PasswordManager.Admin.CommonUI.Configure;
 
-using Obrotro.PasswordManager.Admin.AdminUtilities.Enumerations;
 using Obrotro.PasswordManager.Admin.Utilities.Exceptions;
-using Obrotro.PasswordManager.Admin.Utilities.EventLogAdapter.Enumerations;
 
 using System.Windows.Forms;
 
@@ -81,7 +79,7 @@ namespace Obrotro.PasswordManager.Admin.ADTool.Tasks
             // unchanged.
             if (dresult == DialogResult.OK)
             {
-                DataContainer.FullyConfigured = true;
+                Globals.DataContainer.FullyConfigured = true;
                 mainform.RefreshTasks();
                 mainform.RefreshData();
             }
