@@ -183,15 +183,19 @@ namespace Obrotro.WI.Configuration
         PrimaryConfigOnly
     }
 
+    /// <summary>
+    /// Unknown is 0 (SiteTechnologyStrings.FromInt takes 0 as Unknown without a lookup); OTHER is a
+    /// stored code that is not known, which FromInt gives as Bad.
+    /// </summary>
     public enum SiteTechnology
     {
+        Unknown = 0,
         ASP,
         JSP,
-        OTHER,
         Wing,
         WISP,
-        Unknown,
         Bad,
+        OTHER = Bad,
         Azure,
         XenApp,
         None,

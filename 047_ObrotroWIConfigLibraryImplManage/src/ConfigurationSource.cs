@@ -1,6 +1,5 @@
 using Obrotro.WI.Management;
 using Obrotro.WI.Configuration.Routing.Server;
-using Obrotro.WI.Management.Remote;
 using Obrotro.WI.Configuration.Authentication; 
 namespace Obrotro.WI.ConfigLibraryImpl.Management 
 {

@@ -17,7 +17,17 @@ namespace Obrotro.WI.Management
         WI = 1,
         PNA = 2,
         PNA_CLIENT = 3,
-        MCM = 4
+        MCM = 4,
+        // The names the remote providers give the same stored types: a site's own configuration
+        // (web, PNAgent common, console) and a PNAgent client configuration.
+        SiteConfiguration = WI,
+        Web = WI,
+        DesktopViewerConfiguration = PNA,
+        WebCommon = PNA,
+        PNAConfiguration = PNA_CLIENT,
+        Client = PNA_CLIENT,
+        DesktopConfiguration = MCM,
+        Console = MCM
     }
 
     /// <summary>
@@ -29,7 +39,18 @@ namespace Obrotro.WI.Management
         Intact,
         Upgraded,
         Misconfigured,
-        Unconfigured
+        Unconfigured,
+        // The names the configurable sites and groups give these states: a site as it should be,
+        // one with a newer version beside it, one whose version is not supported, one never
+        // configured; a group is VALID, BROKEN, or NONE when none of its sites is valid yet.
+        None = Intact,
+        VALID = Intact,
+        UpgradedSite = Upgraded,
+        UNKNOWN = Upgraded,
+        UnsupportedVersion = Misconfigured,
+        BROKEN = Misconfigured,
+        MarlinSite = Unconfigured,
+        NONE = Unconfigured
     }
 
     /// <summary>
@@ -42,7 +63,11 @@ namespace Obrotro.WI.Management
         AlreadyInGroup,
         BadConfiguration,
         IMAFailure,
-        ObjectDeleted
+        ObjectDeleted,
+        // What the Configuration Service answers when it hands out its administration object.
+        InsufficientPrivileges,
+        SUCCESS = Success,
+        INSUFFICIENT_PRIVILEGES = InsufficientPrivileges
     }
 
     /// <summary>

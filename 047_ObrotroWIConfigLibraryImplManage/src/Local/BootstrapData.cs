@@ -7,7 +7,6 @@ using Obrotro.WI.Configuration.Authentication;
 using Obrotro.WI.Configuration.Routing.Server;
 using Obrotro.WI.Management;
 using Obrotro.WI.ConfigLibraryImpl.Management.Local.Manager;
-using Obrotro.WI.ConfigLibraryImpl.Configuration;
 using Obrotro.WI.ConfigLibraryImpl.Authentication;
 
 namespace Obrotro.WI.ConfigLibraryImpl.Management.Local

@@ -33,10 +33,10 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Local
         /// </summary>
         public IPNAClientConfiguration CreateClientConfig(string shortName)
         {
-            Configuration.IPNAConfiguration siteConfig =
-                m_ConfigurableProvider.SiteConfiguration as Configuration.IPNAConfiguration;
+            Obrotro.WI.Configuration.IPNAConfiguration siteConfig =
+                m_ConfigurableProvider.SiteConfiguration as Obrotro.WI.Configuration.IPNAConfiguration;
             
-            Configuration.IPNAClientConfiguration clientConf = null;
+            Obrotro.WI.Configuration.IPNAClientConfiguration clientConf = null;
             
             if (null != siteConfig)
             {

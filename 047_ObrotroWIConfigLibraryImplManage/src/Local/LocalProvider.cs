@@ -254,7 +254,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Local
             }
         }
 
-        public Configuration.Authentication.IAuthPoint AuthPoint
+        public Obrotro.WI.Configuration.Authentication.IAuthPoint AuthPoint
         {
             get
             {

@@ -2,7 +2,6 @@ using System;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Management;
 using Obrotro.WI.ConfigMgr;
-using Obrotro.WI.Management.Remote;
 
 namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote 
 {

@@ -1,5 +1,4 @@
 using System;
-using Obrotro.WI.Management.Remote;
 
 namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
 {

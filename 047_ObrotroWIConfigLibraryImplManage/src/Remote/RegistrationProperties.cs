@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Obrotro.WI.ConfigLibraryImpl.Authentication;
 using Obrotro.WI.ConfigLibraryImpl.Management.Local;
 using Obrotro.WI.ConfigMgr;
-using Obrotro.WI.ConfigMgrSvrInterop;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.Authentication;
 using Obrotro.WI.Management;

@@ -6,6 +6,7 @@ using System.Text;
 using Obrotro.WI.ConfigLibraryImpl.Authentication;
 using Obrotro.WI.ConfigLibraryImpl.Management.Local;
 using Obrotro.WI.ConfigMgr;
+using IConfiguration = Obrotro.WI.Configuration.IConfiguration;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.Authentication;
 using Obrotro.WI.Management;
@@ -122,7 +123,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
                 string exportedContent = ""; 
                 // The model is built locally with defaults first. Its exported text becomes the
                 // initial content of the remote copy, so both start out the same.
-                newSiteConfigurationModel.ExportConfiguration(ref exportedContent);
+                newSiteConfigurationModel.ExportConfiguration(out exportedContent);
                 ConfigurationInfo initSiteConfig = m_SiteMgr.CreateRemoteConfiguration(name,
                                                                                        configType,
                                                                                        exportedContent);
@@ -419,7 +420,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
             {
                 newConfig = ConfigurationFactory.CreateClientConfiguration(shortName, root);
                 string exportedContent = "";
-                newConfig.ExportConfiguration(ref exportedContent);
+                newConfig.ExportConfiguration(out exportedContent);
                 // For example, "Default" becomes "/Obrotro/PNASvcs/ClientConfig/Default".
                 string name = "/Obrotro/PNASvcs/ClientConfig/" + shortName;
                 ConfigurationInfo cfgInfo = m_SiteManager.CreateRemoteConfiguration(name, (int)ConfigurationType.PNAConfiguration, exportedContent);

@@ -8,6 +8,7 @@ using Obrotro.WI.Management;
 using Obrotro.WI.Management.Provider;
 using Obrotro.WI.Configuration.Authentication;
 using Obrotro.WI.ConfigMgr;
+using IConfiguration = Obrotro.WI.Configuration.IConfiguration;
 using Obrotro.WI.ConfigLibraryImpl.Management;
 
 namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
@@ -65,14 +66,14 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
             {
                 switch (info.Type)
                 {
-                    case (uint)ConfigurationType.Web:
-                    case (uint)ConfigurationType.WebCommon:
-                    case (uint)ConfigurationType.Console:
+                    case (int)ConfigurationType.Web:
+                    case (int)ConfigurationType.WebCommon:
+                    case (int)ConfigurationType.Console:
                         // Web, WebCommon and Console share one slot, so if several are present the
                         // last one in the array wins.
                         m_RemoteSiteConfig = new ConfigWrapper(info, this);
                         break;
-                    case (uint)ConfigurationType.Client:
+                    case (int)ConfigurationType.Client:
                         // Client configurations are kept only for PNA sites; for any other type
                         // they are ignored.
                         if (m_RemotePNAProvider != null)
@@ -132,7 +133,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
                 if (srcConfig != null)
                 {
                     string xmlString = "";
-                    srcConfig.ExportConfiguration(ref xmlString);
+                    srcConfig.ExportConfiguration(out xmlString);
                     // The destination configuration is created even when the source has none. In
                     // that case it is saved without imported settings.
                     destConfig.ImportConfiguration(xmlString, deleteObsoleteSettings);
@@ -174,7 +175,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
                         if (srcClientConfig != null)
                         {
                             string xmlString = "";
-                            srcClientConfig.ExportConfiguration(ref xmlString);
+                            srcClientConfig.ExportConfiguration(out xmlString);
 
                             IPNAClientConfiguration destClientConfig = destPNAProvider.CreateClientConfig(clientConfigName);
                             destClientConfig.ImportConfiguration(xmlString);
