@@ -199,7 +199,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     WorkFlowServiceClientProxy = ClntsideChannelBldr.GetWorkflowServiceChannel(wfRT.ServerName, wfRT.ServiceName);
                     if (WorkFlowServiceClientProxy != null)
                     {
-                        AddSecurityRoleAssignmentRequest request = new AddSecurityRoleAssignmentRequest();
+                        AddSecurityRoleAssignmentRequest request = new AddSecurityRoleAssignmentRequest(WorkflowRuntime, null);
                         request.RoleAssignment = new GALRETIARoleAssignmentInfo();
                         request.RoleAssignment.RoleName = this.Role;
                         request.RoleAssignment.AccountName = this.Account;

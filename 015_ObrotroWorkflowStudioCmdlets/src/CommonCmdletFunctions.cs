@@ -26,26 +26,26 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         private const int MaxArrayLength = 15000;
 
         /// <summary>
-        /// Disaggregates an array of CTXWorkflowRuntime into a dictionary.  The key consists of a string representing 
+        /// Disaggregates an array of GALRETIAWorkflowRuntime into a dictionary.  The key consists of a string representing 
         /// the name of the server hosting a WorkflowRuntime and the value is a list of CTXWorkflowRuntimes hosted on that
         /// server.
         /// </summary>
         /// <param name="runtimes">An array of CTXWorkflowRuntimes.</param>
         /// <param name="serverDictionary">The dictionary of WorkflowRuntimes mapped by host.</param>
-        public static void OrientRuntimesByServer(CTXWorkflowRuntime[] runtimes, 
-                                                  ref IDictionary<string, IList<CTXWorkflowRuntime>> serverDictionary)
+        public static void OrientRuntimesByServer(GALRETIAWorkflowRuntime[] runtimes, 
+                                                  ref IDictionary<string, IList<GALRETIAWorkflowRuntime>> serverDictionary)
         {
             // Adds to whatever the caller's dictionary already holds and never clears it, so
             // repeated calls merge. A runtime passed twice is listed twice, and key matching
             // follows the dictionary's own comparer.
-            IList<CTXWorkflowRuntime> runtimeList;
+            IList<GALRETIAWorkflowRuntime> runtimeList;
 
             // Aggregate the runtimes by host machine name.
-            foreach (CTXWorkflowRuntime runtime in runtimes)
+            foreach (GALRETIAWorkflowRuntime runtime in runtimes)
             {
                 if (!serverDictionary.ContainsKey(runtime.ServerName))
                 {
-                    runtimeList = new List<CTXWorkflowRuntime>();
+                    runtimeList = new List<GALRETIAWorkflowRuntime>();
                     runtimeList.Add(runtime);
                     serverDictionary.Add(runtime.ServerName, runtimeList);
                 }
@@ -65,25 +65,25 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         }
 
         /// <summary>
-        /// Disaggregates an array of CTXWorkflowInstance into a dictionary.  The key consists of a string representing 
+        /// Disaggregates an array of GALRETIAWorkflowInstance into a dictionary.  The key consists of a string representing 
         /// the name of the server hosting a WorkflowInstance and the value is a list of CTXWorkflowInatances hosted on that
         /// server.
         /// </summary>
         /// <param name="workflows">An array of CTXWorkflowInstances.</param>
         /// <param name="serverDictionary">The dictionary of WorkflowInstances mapped by host.</param>
-        public static void OrientWorkflowsByServer(CTXWorkflowInstance[] workflows,
-                                                  ref IDictionary<string, IList<CTXWorkflowInstance>> serverDictionary)
+        public static void OrientWorkflowsByServer(GALRETIAWorkflowInstance[] workflows,
+                                                  ref IDictionary<string, IList<GALRETIAWorkflowInstance>> serverDictionary)
         {
             // Same merging rule as OrientRuntimesByServer, keyed by the server of each workflow's
             // runtime. Each workflow must carry its WorkflowRuntime, since that supplies the key.
-            IList<CTXWorkflowInstance> workflowList;
+            IList<GALRETIAWorkflowInstance> workflowList;
 
             // Aggregate the workflows by host machine name.
-            foreach (CTXWorkflowInstance workflow in workflows)
+            foreach (GALRETIAWorkflowInstance workflow in workflows)
             {
                 if (!serverDictionary.ContainsKey(workflow.WorkflowRuntime.ServerName))
                 {
-                    workflowList = new List<CTXWorkflowInstance>();
+                    workflowList = new List<GALRETIAWorkflowInstance>();
                     workflowList.Add(workflow);
                     serverDictionary.Add(workflow.WorkflowRuntime.ServerName, workflowList);
                 }
@@ -167,7 +167,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
         public static DeployWorkflowResponse DeployAWorkflow(IWCFWorkflowService proxy, 
                                                              string workflowName,
-                                                             CTXWorkflowRuntime runtime, 
+                                                             GALRETIAWorkflowRuntime runtime, 
                                                              string wfFilePath, 
                                                              byte[] workflowAssembly, 
                                                              byte[] workflowXAML, 
@@ -176,7 +176,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         {
             // Wraps the single runtime so both overloads share one path. The list overload
             // requires at least one runtime.
-            List<CTXWorkflowRuntime> deployList = new List<CTXWorkflowRuntime>();
+            List<GALRETIAWorkflowRuntime> deployList = new List<GALRETIAWorkflowRuntime>();
 
             deployList.Add(runtime);
 
@@ -198,7 +198,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         /// <returns><see cref="iWCFWorkflowService.DeployWorkflow"/></returns>
         public static DeployWorkflowResponse DeployAWorkflow(IWCFWorkflowService proxy, 
                                                              string workflowName,
-                                                             IList<CTXWorkflowRuntime> perServerRuntimes, 
+                                                             IList<GALRETIAWorkflowRuntime> perServerRuntimes, 
                                                              string wfFilePath,
                                                              byte[] workflowAssembly, 
                                                              byte[] workflowXAML, 
@@ -256,7 +256,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
                 if (existingDeployment != null && existingDeployment.DeployedWorkflowInstance != null)
                 {
-                    DeployWorkflowResponse response = new DeployWorkflowResponse();
+                    DeployWorkflowResponse response = new DeployWorkflowResponse(existingDeployment.DeployedWorkflowInstance);
                     response.WFDeployment = existingDeployment.DeployedWorkflowInstance;
                     TraceHelper.TraceExit(SourceNameConstants.CMDLETS);
                     return response;
@@ -269,7 +269,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             // Migrate the passed information to the Request object.
             deployRequest.WorkflowName = workflowName;
             // All runtimes in the list share this one upload.
-            deployRequest.WorkflowRuntime = new CTXWorkflowRuntime[perServerRuntimes.Count];
+            deployRequest.WorkflowRuntime = new GALRETIAWorkflowRuntime[perServerRuntimes.Count];
             perServerRuntimes.CopyTo(deployRequest.WorkflowRuntime, 0);
             deployRequest.WorkflowFilePath = wfFilePath;
 
@@ -534,10 +534,10 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         /// <param name="jobFileName">The name of a file containing the schedule information serialized binary blob.</param>
         /// <param name="scheduleData">The serialized binary blob containing schedule information.</param>
         /// <param name="parameters">A CSV list of host parameters.</param>
-        /// <returns>A response object: CTXWorkflowInstance, Integer result code, Correlation GUID.</returns>
+        /// <returns>A response object: GALRETIAWorkflowInstance, Integer result code, Correlation GUID.</returns>
         public static StartWorkflowResponse ScheduleAWorkflow(IWCFWorkflowService proxy, 
                                                               Guid instanceId, 
-                                                              CTXWorkflowRuntime runtime, 
+                                                              GALRETIAWorkflowRuntime runtime, 
                                                               CTXWFDeploymentInstance deploymentInstance, 
                                                               Guid workflowDeploymentID, 
                                                               Guid parentJobID, 
@@ -550,7 +550,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                                                               Dictionary<string, object> parameters)
         {
             // Wraps the single runtime so both overloads share one path.
-            List<CTXWorkflowRuntime> runtimeList = new List<CTXWorkflowRuntime>();
+            List<GALRETIAWorkflowRuntime> runtimeList = new List<GALRETIAWorkflowRuntime>();
 
             runtimeList.Add(runtime);
             
@@ -573,10 +573,10 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         /// <param name="jobFileName">The name of a file containing the schedule information serialized binary blob.</param>
         /// <param name="scheduleData">The serialized binary blob containing schedule information.</param>
         /// <param name="parameters">A CSV list of host parameters.</param>
-        /// <returns>A response object: CTXWorkflowInstance, Integer result code, Correlation GUID.</returns>
+        /// <returns>A response object: GALRETIAWorkflowInstance, Integer result code, Correlation GUID.</returns>
         public static StartWorkflowResponse ScheduleAWorkflow(IWCFWorkflowService proxy,
                                                               Guid instanceId,
-                                                              IList<CTXWorkflowRuntime> perServerRuntimes,
+                                                              IList<GALRETIAWorkflowRuntime> perServerRuntimes,
                                                               CTXWFDeploymentInstance deploymentInstance,
                                                               Guid workflowDeploymentID,
                                                               Guid parentJobID,
@@ -591,7 +591,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             // For every optional argument, Guid.Empty and a null or empty string mean "not given".
             ScheduleWorkflowRequest scheduleRequest = new ScheduleWorkflowRequest();
 
-            scheduleRequest.WorkflowRuntime = new CTXWorkflowRuntime[perServerRuntimes.Count];
+            scheduleRequest.WorkflowRuntime = new GALRETIAWorkflowRuntime[perServerRuntimes.Count];
             perServerRuntimes.CopyTo(scheduleRequest.WorkflowRuntime, 0);
 
             scheduleRequest.WorkflowInstanceId = instanceId;

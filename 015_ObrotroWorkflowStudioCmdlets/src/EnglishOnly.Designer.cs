@@ -498,6 +498,15 @@ namespace Obrotro.WorkflowStudio.Cmdlets {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to WorkflowRuntime.
+        /// </summary>
+        internal static string PROPERTY_NORUNTIME {
+            get {
+                return ResourceManager.GetString("PROPERTY_NORUNTIME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to  ^$ERT^.
         /// </summary>
         internal static string PS_VARIABLE_EXPRESSRUNTIME {

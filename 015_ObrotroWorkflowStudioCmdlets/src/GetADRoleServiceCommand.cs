@@ -291,7 +291,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         // The account name is filled in before filtering, so GetServiceInfo runs
                         // even for services the filter then drops.
                         GetServiceInfo(svc, ref rt);
-                        rt.ServiceStatus = svc.Status;
+                        rt.ServiceStatus = (RuntimeStatus)svc.Status;
                         if (this.MatchesFilters(rt))
                         {
                             response.Add(rt);
@@ -319,7 +319,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                 {
                     CTXADRoleService roleService = new CTXADRoleService();
                     roleService.ServiceName = svc.ServiceName;
-                    roleService.ServiceStatus = svc.Status;
+                    roleService.ServiceStatus = (RuntimeStatus)svc.Status;
                     GetServiceInfo(svc, ref roleService);
                     response.Add(roleService);
                 }

@@ -93,7 +93,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             {
                 IWCFWorkflowService WorkFlowServiceClientProxy = null;
                 WorkFlowServiceClientProxy = ClntsideChannelBldr.GetWorkflowServiceChannel(
-                         wfRT.ServerName, wfRT.ServiceName, ref maxMessageSize);
+                         wfRT.ServerName, wfRT.ServiceName, out maxMessageSize);
                 if (WorkFlowServiceClientProxy != null)
                 {
                     GetDatasetRequest request = new GetDatasetRequest();
@@ -110,7 +110,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         // response is null.
                         if (response.MoreBytes)
                         {
-                            GetNextDatasetRequest nextRequest = new GetNextDatasetRequest();
+                            GetNextDatasetRequest nextRequest = new GetNextDatasetRequest(response.ClientID);
                             nextRequest.ClientID = response.ClientID;
                             nextRequest.MaxClientMessageSize = maxMessageSize;
                             while (response != null && response.MoreBytes == true)

@@ -252,10 +252,10 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
             foreach (GALRETIAWorkflowRuntime runtime in WorkflowRuntime)
             {
-                // The generator sets maxMessageSize through ref, and every request to this runtime
+                // The generator sets maxMessageSize through out, and every request to this runtime
                 // carries it. When no channel can be made, the runtime is skipped without an
                 // error.
-                IWCFWorkflowService service = channelGenerator.GetWorkflowServiceChannel(runtime.ServerName, runtime.ServiceName, ref maxMessageSize);
+                IWCFWorkflowService service = channelGenerator.GetWorkflowServiceChannel(runtime.ServerName, runtime.ServiceName, out maxMessageSize);
                 if (service == null)
                     continue;
 
@@ -350,7 +350,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     // the loop. All pages are collected before any client-side filter runs.
                     if (response.MoreInstances)
                     {
-                        GetNextDeployedWorkflowsRequest nextRequest = new GetNextDeployedWorkflowsRequest();
+                        GetNextDeployedWorkflowsRequest nextRequest = new GetNextDeployedWorkflowsRequest(response.ClientID);
                         nextRequest.ClientID = response.ClientID;
                         nextRequest.MaxClientMessageSize = maxMessageSize;
                         while (response != null && response.MoreInstances)

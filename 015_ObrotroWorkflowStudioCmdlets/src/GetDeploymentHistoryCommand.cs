@@ -9,7 +9,6 @@ using System.ServiceModel.Channels;
 
 
 using Obrotro.WorkflowStudio;
-using Obrotro.WorkflowStudio.Services.Clients.ServiceHostManagement;
 using Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 using Obrotro.WorkflowStudio.Helpers;
@@ -272,7 +271,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         {
                             // The ClientID from the first response identifies the server-side
                             // result set. The same request object is reused for every later page.
-                            GetNextDeploymentHistoryRequest getNextDeploymentHistoryRequest = new GetNextDeploymentHistoryRequest();
+                            GetNextDeploymentHistoryRequest getNextDeploymentHistoryRequest = new GetNextDeploymentHistoryRequest(deploymentHistoryResponse.ClientID);
                             getNextDeploymentHistoryRequest.ClientID = deploymentHistoryResponse.ClientID;
                             getNextDeploymentHistoryRequest.MaxClientMessageSize = maxClientMessageSize;
 

@@ -5,6 +5,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
     using Obrotro.WorkflowStudio.Helpers;
     using Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator;
+    using IWCFWorkflowService = Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator.WorkflowManagementV2_0Channel;
     using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 
     using WorkflowContracts = Obrotro.WorkflowStudio.Services.WorkflowContracts;

@@ -6,6 +6,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     using System;
     using System.Collections.Generic;
     using Obrotro.WorkflowStudio.Helpers;
+    using IWCFWorkflowService = Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator.WorkflowManagementV2_0Channel;
     #endregion
 
     /// <summary>
@@ -14,7 +15,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     [Cmdlet(VerbsCommon.Get, "ScheduledWorkflow")]
     public class GetScheduledWorkflowCommand : Cmdlet, IDisposable
     {
-        private Services.WorkflowContracts.CTXWorkflowRuntime[] workflowRT;
+        private Services.WorkflowContracts.GALRETIAWorkflowRuntime[] workflowRT;
         private string[] jobID;
         private string[] scheduledBy;
         private string scheduledAfter;
@@ -34,7 +35,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         [Alias("wfrt")]
         [Parameter(Position = 0, ValueFromPipeline = true, ValueFromPipelineByPropertyName = true, Mandatory = true)]
         [ValidateNotNullOrEmpty]
-        public Services.WorkflowContracts.CTXWorkflowRuntime[] WorkflowRuntime
+        public Services.WorkflowContracts.GALRETIAWorkflowRuntime[] WorkflowRuntime
         {
             get { return workflowRT; }
             set { workflowRT = value; }
@@ -206,7 +207,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             // runtime.
             long maxsent = 0;
             Services.Clients.ChannelGenerator.WCFChannelGenerator wcfchn = new Services.Clients.ChannelGenerator.WCFChannelGenerator();
-            foreach (Services.WorkflowContracts.CTXWorkflowRuntime aruntime in WorkflowRuntime)
+            foreach (Services.WorkflowContracts.GALRETIAWorkflowRuntime aruntime in WorkflowRuntime)
             {
                 IWCFWorkflowService chn = null;
                 chn = wcfchn.GetWorkflowServiceChannel(aruntime.ServerName, aruntime.ServiceName, out maxsent);
@@ -217,8 +218,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     Services.WorkflowContracts.GetDeployedWorkflowRequest req =
                         new Services.WorkflowContracts.GetDeployedWorkflowRequest();
 
-                    List<Services.WorkflowContracts.CTXWorkflowRuntime> rts =
-                        new List<Services.WorkflowContracts.CTXWorkflowRuntime>();
+                    List<Services.WorkflowContracts.GALRETIAWorkflowRuntime> rts =
+                        new List<Services.WorkflowContracts.GALRETIAWorkflowRuntime>();
                     rts.Add(aruntime);
                     // The request always holds exactly one DeployedWorkflowsInRuntime entry, so
                     // each call asks only about the current runtime.
@@ -258,7 +259,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         // loop.
                         if (resp.MoreInstances == true)
                         {
-                            Services.WorkflowContracts.GetNextDeployedWorkflowsRequest req1 = new Services.WorkflowContracts.GetNextDeployedWorkflowsRequest();
+                            Services.WorkflowContracts.GetNextDeployedWorkflowsRequest req1 = new Services.WorkflowContracts.GetNextDeployedWorkflowsRequest(resp.ClientID);
                             req1.ClientID = resp.ClientID;
                             req1.MaxClientMessageSize = maxsent;
                             while (resp != null && resp.MoreInstances == true)

@@ -3,12 +3,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     using System;
     using System.Management.Automation;
     using Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator;
+    using IWCFWorkflowService = Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator.WorkflowManagementV2_0Channel;
     using System.Security.Principal;
     using Obrotro.WorkflowStudio.Services.WorkflowContracts;
     using Obrotro.WorkflowStudio.Helpers;
     using Obrotro.WorkflowStudio.Services.Security;
     using System.Management.Automation.Runspaces;
-    using Obrotro.WorkflowStudio.Services.Activation;
     
     /// <summary>
     /// Gets the role to user/group mapping for the given WorkflowRuntime
@@ -17,9 +17,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     [Cmdlet(VerbsCommon.Get, "WFSRoleAssignment")]
     public class GetWFSRoleAssignmentCommand : Cmdlet, IDisposable
     {
-        private Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXWorkflowRuntime[] workflowRT = null;
+        private Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIAWorkflowRuntime[] workflowRT = null;
         private bool currentUser;
-        private Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXWorkflowRuntime scope = null;
+        private Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIAWorkflowRuntime scope = null;
         private System.Management.Automation.PSCredential securityADCredentials;
         private string domainController;
 
@@ -33,7 +33,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             ValueFromPipelineByPropertyName = true
             )]
         [Alias("wfrt")]
-        public Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXWorkflowRuntime[] WorkflowRuntime
+        public Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIAWorkflowRuntime[] WorkflowRuntime
         {
             get { return this.workflowRT; }
             set { this.workflowRT = value; }
@@ -56,7 +56,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         /// Scope
         /// </summary>
         [Parameter]
-        public Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXWorkflowRuntime Scope
+        public Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIAWorkflowRuntime Scope
         {
             get
             {
@@ -117,7 +117,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
         /// <summary>
         /// Reads role assignments from the authorization store at connStr and writes them as
-        /// CTXRoleAssignmentInfo objects. The credential must be set before Initialize to take
+        /// GALRETIARoleAssignmentInfo objects. The credential must be set before Initialize to take
         /// effect for that call. Account and role filters are always null, so only the scope
         /// narrows the result.
         /// </summary>
@@ -155,7 +155,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                 {
                     // Copied into the contract type so the directory path and the service path
                     // emit the same object type.
-                    CTXRoleAssignmentInfo info = new CTXRoleAssignmentInfo();
+                    GALRETIARoleAssignmentInfo info = new GALRETIARoleAssignmentInfo();
                     info.AccountName = ainfo.AccountName;
                     info.AccountSid = ainfo.AccountSid;
                     info.AccountType = ainfo.AccountType;
@@ -222,12 +222,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
             Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator.WCFChannelGenerator WfdChannelGenerator = new WCFChannelGenerator();
 
-            foreach (Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXWorkflowRuntime wrt in workflowRT)
+            foreach (Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIAWorkflowRuntime wrt in workflowRT)
             {
-                // The RunFromAD flag decides per runtime whether roles come from the directory or
+                // The UsingADRoles flag decides per runtime whether roles come from the directory or
                 // from the runtime service. The directory lookup does not depend on wrt, so every
                 // flagged runtime repeats the same query and output.
-                if ((wrt.RuntimeFlags & RuntimeFlags.RunFromAD) != 0)
+                if ((wrt.RuntimeFlags & RuntimeFlags.UsingADRoles) != 0)
                 {
                     string domainNC = null;
                     if (this.SecurityADCredentials != null)
@@ -269,7 +269,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     clientChannel = WfdChannelGenerator.GetWorkflowServiceChannel(wrt.ServerName, wrt.ServiceName);
                     if (clientChannel != null)
                     {
-                        GetSecurityRoleAssignmentsRequest getTraceInfoRequest = new GetSecurityRoleAssignmentsRequest();
+                        GetSecurityRoleAssignmentsRequest getTraceInfoRequest = new GetSecurityRoleAssignmentsRequest(workflowRT);
                         getTraceInfoRequest.WorkflowRuntime = workflowRT;
                         // With CurrentUser, the query is limited to the account name of the
                         // current Windows identity of this process.
@@ -312,7 +312,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         // below.
                         if (roleAssignments != null && roleAssignments.RoleAssignments != null)
                         {
-                            foreach (Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXRoleAssignmentInfo roleAssg in roleAssignments.RoleAssignments)
+                            foreach (Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIARoleAssignmentInfo roleAssg in roleAssignments.RoleAssignments)
                             {
                                 this.WriteObject(roleAssg, true);
                             }
@@ -335,7 +335,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         /// Returns the runtime's security role store only when it is a URL containing "://". A
         /// store given as a file path, or a runtime whose channel cannot be created, yields null.
         /// </summary>
-        public static string GetRuntimeADConnectionString(Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXWorkflowRuntime rt)
+        public static string GetRuntimeADConnectionString(Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIAWorkflowRuntime rt)
         {
             WCFChannelGenerator cg = new WCFChannelGenerator();
             IWCFWorkflowService clientChannel = null;
@@ -344,7 +344,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             {
                 GetRuntimeConfigInfoRequest runtimeConfigRequest = new GetRuntimeConfigInfoRequest();
                 // A one-element array, so the configuration is requested for this runtime alone.
-                runtimeConfigRequest.WorkflowRuntime = new CTXWorkflowRuntime[1];
+                runtimeConfigRequest.WorkflowRuntime = new GALRETIAWorkflowRuntime[1];
                 runtimeConfigRequest.WorkflowRuntime[0] = rt;
 
                 GetRuntimeConfigInfoResponse runtimeConfigResponse = clientChannel.GetRuntimeConfigInfo(runtimeConfigRequest);

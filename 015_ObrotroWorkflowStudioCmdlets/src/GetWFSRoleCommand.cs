@@ -9,6 +9,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     using Obrotro.WorkflowStudio.Helpers;
     using Obrotro.WorkflowStudio.Services;
     using Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator;
+    using IWCFWorkflowService = Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator.WorkflowManagementV2_0Channel;
     using Obrotro.WorkflowStudio.Services.Security;
     using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 
@@ -126,7 +127,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         {
 			
             // first run locally...
-			if ((wfrt.RuntimeFlags & RuntimeFlags.IsLocalRuntime) != 0)
+			if ((wfrt.RuntimeFlags & RuntimeFlags.Service) != 0)
 			{
 				string domainNc;
 				if (SecurityADCredentials != null)
@@ -197,7 +198,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         channel = generator.GetWorkflowServiceChannel(wfrt.ServerName, wfrt.ServiceName);
         if (channel != null)
         {
-          GetSecurityRolesRequest req = new GetSecurityRolesRequest();
+          GetSecurityRolesRequest req = new GetSecurityRolesRequest(WorkflowRuntime);
 			req.WorkflowRuntime = WorkflowRuntime;
           GetSecurityRolesResponse resp = channel.GetSecurityRoles(req);
           if ((resp != null) && (resp.Roles != null))

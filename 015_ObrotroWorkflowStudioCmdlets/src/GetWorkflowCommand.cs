@@ -231,7 +231,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     if (clientCookie == null)
                     {
 
-                        GetWorkflowRequest request = new GetWorkflowRequest();
+                        GetWorkflowRequest request = new GetWorkflowRequest(null, null);
 
                         WorkflowsInRuntime work = new WorkflowsInRuntime();
                         // Instance ids take precedence. JobIds is used only when no
@@ -318,7 +318,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                             {
                                 // Later pages are requested by session ClientID alone. Filters and
                                 // query options are not sent again.
-                                GetNextWorkflowsRequest nextWorkflows = new GetNextWorkflowsRequest();
+                                GetNextWorkflowsRequest nextWorkflows = new GetNextWorkflowsRequest(response.ClientID);
                                 nextWorkflows.ClientID = response.ClientID;
                                 //Subsequent calls.
                                 while (response.MoreInstances == true)
@@ -429,7 +429,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         // separately, not the whole session.
                         int totalNumber = 0;
 
-                        GetNextWorkflowsRequest nextWorkflows = new GetNextWorkflowsRequest();
+                        GetNextWorkflowsRequest nextWorkflows = new GetNextWorkflowsRequest(clientCookie.sessionID);
                         nextWorkflows.ClientID = clientCookie.sessionID;
 
                         GetWorkflowResponse response = null;

@@ -243,9 +243,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
             if (Running == true)
             {
-                // Only the Started status passes here. The service-controller path applies its
+                // Only the Running status passes here. The service-controller path applies its
                 // own, wider running rule.
-                if (rt.ServiceStatus != RuntimeStatus.Started)
+                if (rt.ServiceStatus != RuntimeStatus.Running)
                     match = false;
             }
 
@@ -567,11 +567,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                             rt.RuntimeFlags |= RuntimeFlags.IsDefaultADRole;
                         }
 
-                        rt.ServiceStatus = service.Status;
+                        rt.ServiceStatus = (RuntimeStatus)service.Status;
 
                         //We want to return all hosts if user did not specify runningOnly
                         //or if Running flag is specified, we want to return either running, paused, and pausing
-                        if (!runningOnly || rt.ServiceStatus == RuntimeStatus.Running || rt.ServiceStatus == RuntimeStatus.Paused || rt.ServiceStatus == RuntimeStatus.Pausing)
+                        if (!runningOnly || rt.ServiceStatus == RuntimeStatus.Running || rt.ServiceStatus == RuntimeStatus.Paused || rt.ServiceStatus == RuntimeStatus.PausePending)
                         {
                                WriteObject(rt);
                         }
@@ -686,7 +686,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     GALRETIAWorkflowRuntime rt = new GALRETIAWorkflowRuntime();
 
                     rt.ServiceName = service.ServiceName;
-                    rt.ServiceStatus= service.Status;
+                    rt.ServiceStatus= (RuntimeStatus)service.Status;
                     rtList.Add(rt);
                 }
             }

@@ -8,6 +8,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     using Obrotro.WorkflowStudio.Helpers;
     using Obrotro.WorkflowStudio.Services;
     using Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator;
+    using IWCFWorkflowService = Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator.WorkflowManagementV2_0Channel;
     using Obrotro.WorkflowStudio.Services.WorkflowContracts;
     using resS = Obrotro.WorkflowStudio.Cmdlets.Properties.Resources;
 

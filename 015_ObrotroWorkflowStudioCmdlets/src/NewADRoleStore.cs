@@ -336,7 +336,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             {
                 if (impersonate != null)
                 {
-                    impersonate.Dispose();
+                    ((IDisposable)impersonate).Dispose();
                 }
             }
 

@@ -23,7 +23,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     {
         #region Private Fields
         private string serviceName;
-        private CTXWorkflowRuntime runtime;
+        private GALRETIAWorkflowRuntime runtime;
         #endregion //Private Fields
 
 
@@ -43,7 +43,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         /// [OPTIONAL] The workflow runtime to remove
         /// </summary>
         [Parameter(Mandatory = false)]
-        public CTXWorkflowRuntime Runtime
+        public GALRETIAWorkflowRuntime Runtime
         {
             get { return runtime; }
             set { runtime = value; }
@@ -177,7 +177,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             System.Configuration.Install.ManagedInstallerClass.InstallHelper(args);
 
             // give the remaining runtimes and role services access to the azman and event log stores again
-            CTXWorkflowRuntime[] wfRuntime = GetWorkflowRuntimeCommand.GetInstalledRuntimes();
+            GALRETIAWorkflowRuntime[] wfRuntime = GetWorkflowRuntimeCommand.GetInstalledRuntimes();
             // This runs after the uninstall, so the removed service is no longer listed. If no
             // runtime remains, neither store is touched.
             if ((wfRuntime != null) && (wfRuntime.Length > 0))
@@ -190,7 +190,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                 Obrotro.WorkflowStudio.Helpers.InstallHelpers.GetWFDataSetFiles(workflowRuntimeDllName, out eventlogfile, out eventlogidxfile);
 
                 List<IdentityReference> identities = new List<IdentityReference>();
-                foreach (CTXWorkflowRuntime aWFRT in wfRuntime)
+                foreach (GALRETIAWorkflowRuntime aWFRT in wfRuntime)
                 {
                     // LocalSystem accounts are skipped here because LocalSystem is added below as
                     // its well-known SID.

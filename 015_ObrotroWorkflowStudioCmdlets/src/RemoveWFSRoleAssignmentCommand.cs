@@ -192,7 +192,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     WorkFlowServiceClientProxy = ClntsideChannelBldr.GetWorkflowServiceChannel(wfRT.ServerName, wfRT.ServiceName);
                     if (WorkFlowServiceClientProxy != null)
                     {
-                        RemoveSecurityRoleAssignmentRequest request = new RemoveSecurityRoleAssignmentRequest();
+                        RemoveSecurityRoleAssignmentRequest request = new RemoveSecurityRoleAssignmentRequest(WorkflowRuntime, null);
                         request.RoleAssignment = new GALRETIARoleAssignmentInfo();
                         request.RoleAssignment.RoleName = this.Role;
                         request.RoleAssignment.AccountName = this.Account;

@@ -12,7 +12,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 	/// <summary>
 	/// Resume a running workflow
 	/// </summary>
-	[Cmdlet(VerbsData.Resume, Nouns.Workflow)]
+	[Cmdlet(VerbsLifecycle.Resume, Nouns.Workflow)]
 	public class ResumeWorkflowCommand : Cmdlet
 	{
 		#region Properties
@@ -93,7 +93,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 					serviceChannel = wcfClientChannelGenerator.GetWorkflowServiceChannel(pair.Key, wfInstance.WorkflowRuntime.ServiceName);
 					if (serviceChannel != null)
 					{
-						ResumeWorkflowRequest request =	new ResumeWorkflowRequest();
+						ResumeWorkflowRequest request =	new ResumeWorkflowRequest(null);
 						IList<GALRETIAWorkflowInstance> list = pair.Value;
 						request.WorkflowInstance = new GALRETIAWorkflowInstance[list.Count];
 						list.CopyTo(request.WorkflowInstance, 0);

@@ -19,14 +19,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     public class RunScheduledWorkflowCommand : Cmdlet, IDisposable
 {
         // From WorkflowRuntime - used to refer to the earlier deployment.
-        private Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXWorkflowRuntime[] workflowRT = null;
+        private Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIAWorkflowRuntime[] workflowRT = null;
 
 
         /// <summary>
         /// Gets or sets the Workflow Runtime to run on
         /// </summary>
         [Alias("wfrt"), Parameter(Mandatory = true, Position = 0, ValueFromPipeline = true, ValueFromPipelineByPropertyName = true), ValidateNotNullOrEmpty]
-        public Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXWorkflowRuntime[] WorkflowRuntime
+        public Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIAWorkflowRuntime[] WorkflowRuntime
         {
             get { return this.workflowRT; }
             set { workflowRT = value; }
@@ -100,7 +100,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                 IWCFWorkflowService wcfServiceProxy = null;
 
                 // Iterate throug the runtimes, executing the job on each one.
-                foreach (CTXWorkflowRuntime runtime in WorkflowRuntime)
+                foreach (GALRETIAWorkflowRuntime runtime in WorkflowRuntime)
                 {
                     wcfServiceProxy = null;
                     // Each runtime gets its own channel, built from its server and service name.
@@ -112,7 +112,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         RunScheduledWorkflowRequest request = new RunScheduledWorkflowRequest();
                         // The request names only this runtime, so each service is asked to run the
                         // job on itself alone.
-                        request.WorkflowRuntime = new CTXWorkflowRuntime[1];
+                        request.WorkflowRuntime = new GALRETIAWorkflowRuntime[1];
                         request.WorkflowRuntime[0] = runtime;
                         request.JobId = JobID;
 

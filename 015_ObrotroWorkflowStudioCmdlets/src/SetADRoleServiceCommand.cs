@@ -271,7 +271,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
                     helper.Initialize(roleStore);
 
-                    helper.AddSecurityDelegationAssignment(DelegationRoleType.Policy_Reader, userName, null);
+                    helper.AddSecurityDelegationAssignment(DelegationRoleType.PolicyReader, userName, null, null);
                 }
                 catch (Exception ex)
                 {

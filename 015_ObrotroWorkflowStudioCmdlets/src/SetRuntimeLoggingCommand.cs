@@ -12,14 +12,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     [Cmdlet(VerbsCommon.Set, "RuntimeLogging")]
     public class SetRuntimeLoggingCommand : Cmdlet, IDisposable
     {
-        private CTXWorkflowRuntime[] workflowRT;
+        private GALRETIAWorkflowRuntime[] workflowRT;
         /// <summary>
         /// When piped, ProcessRecord runs once per input object with this array rebound each time.
         /// </summary>
         [Parameter(Position = 0, Mandatory = true, ValueFromPipeline = true, ValueFromPipelineByPropertyName = true)]
         [ValidateNotNullOrEmpty]
         [Alias("wfrt")]
-        public CTXWorkflowRuntime[] WorkflowRuntime
+        public GALRETIAWorkflowRuntime[] WorkflowRuntime
         {
             get
             {
@@ -93,7 +93,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
             // Now, we call the wcf client for details
             WCFChannelGenerator wcfcli = new WCFChannelGenerator();
-            foreach (CTXWorkflowRuntime rt in WorkflowRuntime)
+            foreach (GALRETIAWorkflowRuntime rt in WorkflowRuntime)
             {
                 IWCFWorkflowService client = null;
                 // A channel is built per runtime from its server and service name. If none comes

@@ -7,8 +7,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     using Obrotro.WorkflowStudio.Services.WorkflowContracts;
     using Obrotro.WorkflowStudio.Helpers;
     using Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator;
+    using IWCFWorkflowService = Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator.WorkflowManagementV2_0Channel;
     using System.Collections.Generic;
-    using Obrotro.WorkflowStudio.Services.Activation;
     
     /// <summary>
     /// Starts a new workflow instance.
@@ -17,7 +17,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     public class StartWorkflowCommand : Cmdlet, IDisposable
     {
 
-        private Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXWorkflowRuntime[] workflowRT = null;
+        private Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIAWorkflowRuntime[] workflowRT = null;
         private string name = null;
         private System.Collections.Hashtable workflowParameters = null;
         private byte[] workflowAssembly = null;
@@ -38,7 +38,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             ValueFromPipeline = true,
             ValueFromPipelineByPropertyName = true)]
         [Alias("wfrt")]
-        public Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXWorkflowRuntime[] WorkflowRuntime
+        public Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIAWorkflowRuntime[] WorkflowRuntime
         {
             get { return this.workflowRT; }
             set { this.workflowRT = value; }
@@ -265,7 +265,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
             // Each runtime is deployed to and started on in turn. A runtime whose channel cannot
             // be created, or whose deploy returns null, is skipped and no error is written for it.
-            foreach (Obrotro.WorkflowStudio.Services.WorkflowContracts.CTXWorkflowRuntime wrt in workflowRT)
+            foreach (Obrotro.WorkflowStudio.Services.WorkflowContracts.GALRETIAWorkflowRuntime wrt in workflowRT)
             {
                 DeployWorkflowResponse deployResp = null;
 

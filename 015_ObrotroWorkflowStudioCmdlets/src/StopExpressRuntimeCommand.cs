@@ -5,9 +5,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     using System.Globalization;
     using System.Diagnostics;
 
-    using Obrotro.WorkflowStudio.Activities.Runtime;
     using Obrotro.WorkflowStudio.Helpers;
     using Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator;
+    using IWCFWorkflowService = Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator.WorkflowManagementV2_0Channel;
     using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 
 
@@ -16,7 +16,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
     /// -Force it first waits for running workflows to finish. It then deprovisions the service and
     /// ends its process.
     /// </summary>
-    [Cmdlet(VerbsCommon.Stop, "ExpressRuntime")]
+    [Cmdlet(VerbsLifecycle.Stop, "ExpressRuntime")]
     public class StopExpressRuntimeCommand : PSCmdlet, IDisposable
     {
         GALRETIAWorkflowRuntime runtime;

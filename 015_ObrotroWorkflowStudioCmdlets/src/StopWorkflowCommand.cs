@@ -131,7 +131,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
                     if (wf != null)
                     {
-                        StopWorkflowRequest request = new StopWorkflowRequest();
+                        StopWorkflowRequest request = new StopWorkflowRequest(null, Terminate, Message);
 
                         // True terminates the instances and false aborts them. The message
                         // defaults to the resource text when -Message is not given, and an

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 using System.Management.Automation.Host;
-using Obrotro.WorkflowStudio.Services.Clients.ServiceHostManagement;
 using Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 using Obrotro.WorkflowStudio.Helpers;
@@ -92,7 +91,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     // written.
                     if (workflowServiceChannel != null)
                     {
-                        SuspendWorkflowRequest suspendWorkflowRequest = new SuspendWorkflowRequest();
+                        SuspendWorkflowRequest suspendWorkflowRequest = new SuspendWorkflowRequest(null, Message);
                         suspendWorkflowRequest.SuspendMessage = Message;
                         // The request carries every instance grouped under this server, not just
                         // the current one. The array is sized to ls.Count and filled from index 0.

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.AccessControl;
@@ -23,6 +24,35 @@ namespace Obrotro.WorkflowStudio.Helpers
                 security.AddAccessRule(new FileSystemAccessRule(principal, FileSystemRights.FullControl, AccessControlType.Allow));
             }
             File.SetAccessControl(fileName, security);
+        }
+
+        /// <summary>
+        /// The authorization (role) store file of a runtime: it sits beside the runtime program
+        /// and is named after it, e.g. C:\WFS\WorkflowRuntimeHostService.exe gives
+        /// C:\WFS\WorkflowRuntimeHostService_RoleStore.xml. A path already without ".exe" is
+        /// taken as it is.
+        /// </summary>
+        public static string GetAzmanRoleStoreFilename(string runtimePath)
+        {
+            return StripExe(runtimePath) + "_RoleStore.xml";
+        }
+
+        /// <summary>
+        /// The runtime's local workflow data set files, named after the runtime program like
+        /// its role store: the schema (.xsd) and the data (.xml).
+        /// </summary>
+        public static void GetWFDataSetFiles(string runtimePath, out string dataSetSchemaFile, out string dataSetFile)
+        {
+            string basePath = StripExe(runtimePath) + "_WFDataSet";
+            dataSetSchemaFile = basePath + ".xsd";
+            dataSetFile = basePath + ".xml";
+        }
+
+        private static string StripExe(string path)
+        {
+            if (path.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
+                return path.Substring(0, path.Length - 4);
+            return path;
         }
     }
 }

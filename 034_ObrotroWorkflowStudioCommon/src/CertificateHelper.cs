@@ -1,3 +1,5 @@
+using System;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 
 namespace Obrotro.WorkflowStudio.Common
@@ -19,6 +21,69 @@ namespace Obrotro.WorkflowStudio.Common
             {
                 X509Certificate2Collection found = store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, false);
                 return found.Count == 1 ? found[0] : null;
+            }
+            finally
+            {
+                store.Close();
+            }
+        }
+
+        /// <summary>
+        /// The certificates in the personal store of the location.
+        /// </summary>
+        public static X509Certificate2[] GetCertificates(StoreLocation location)
+        {
+            return ReadStore(new X509Store(StoreName.My, location));
+        }
+
+        /// <summary>
+        /// The certificates in the personal store of a Windows service ("service\My"), kept on
+        /// the local machine.
+        /// </summary>
+        public static X509Certificate2[] GetCertificates(string serviceName)
+        {
+            return ReadStore(new X509Store(serviceName + "\\My", StoreLocation.LocalMachine));
+        }
+
+        /// <summary>
+        /// Makes a self-signed certificate with a private key for the distinguished name (e.g.
+        /// "CN=SERVER1"), valid from now for a year, and adds it to the named store of the local
+        /// machine (e.g. a runtime service's "service\My").
+        /// </summary>
+        public static X509Certificate2 CreateCertificate(string x500Issuer, string storeName)
+        {
+            X509Certificate2 certificate;
+            using (RSA key = new RSACryptoServiceProvider(2048))
+            {
+                CertificateRequest request = new CertificateRequest(x500Issuer, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                using (X509Certificate2 created = request.CreateSelfSigned(DateTimeOffset.Now, DateTimeOffset.Now.AddYears(1)))
+                {
+                    // Exported and read back so the key stays with the certificate in the store.
+                    certificate = new X509Certificate2(created.Export(X509ContentType.Pfx), (string)null,
+                        X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.Exportable);
+                }
+            }
+            X509Store store = new X509Store(storeName, StoreLocation.LocalMachine);
+            store.Open(OpenFlags.ReadWrite);
+            try
+            {
+                store.Add(certificate);
+            }
+            finally
+            {
+                store.Close();
+            }
+            return certificate;
+        }
+
+        private static X509Certificate2[] ReadStore(X509Store store)
+        {
+            store.Open(OpenFlags.ReadOnly | OpenFlags.OpenExistingOnly);
+            try
+            {
+                X509Certificate2[] certificates = new X509Certificate2[store.Certificates.Count];
+                store.Certificates.CopyTo(certificates, 0);
+                return certificates;
             }
             finally
             {

@@ -51,6 +51,14 @@ namespace Obrotro.WorkflowStudio.Services.WorkflowContracts
         UsingADRoles = 0x2,
 
         //
+        // Set by Get-WorkflowRuntime on a local runtime: the default runtime, a Windows service
+        // of this computer, and one on a computer that also runs the AD role service.
+        //
+        IsDefault = 0x4,
+        Service = 0x8,
+        IsDefaultADRole = 0x10,
+
+        //
         // Special flag indicating that a certain feature was not specified
         // when setting the runtime configuration info.
         //

@@ -111,7 +111,7 @@ namespace ADSecurityHelper {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to get-XAWorkflowRuntime.
+        ///   Looks up a localized string similar to Get-CTXWFRuntime.
         /// </summary>
         internal static string Cmdlet_GetWorkflowRuntime {
             get {
@@ -165,7 +165,7 @@ namespace ADSecurityHelper {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Microsoft.ApplicationServer.Services.Provisioning.PowerShell.AzManSnapIn.
+        ///   Looks up a localized string similar to Obrotro.WorkflowStudio.Azman.
         /// </summary>
         internal static string Snapin_Azman {
             get {
@@ -174,7 +174,7 @@ namespace ADSecurityHelper {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Obrotro.Workflow.Activities.
+        ///   Looks up a localized string similar to Obrotro.WorkflowStudio.Cmdlets.
         /// </summary>
         internal static string Snapin_WFS {
             get {

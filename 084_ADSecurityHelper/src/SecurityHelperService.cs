@@ -27,7 +27,7 @@ namespace ADSecurityHelper
     /// access control informations when needed
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-    public partial class SecurityHelperService : ISecurityHelperService
+    public partial class SecurityHelperService : Obrotro.WorkflowStudio.Services.WorkflowContracts.ISecurityHelperService
     {
         string azmanConnectionString;
         string localCacheConnectionString;
@@ -551,7 +551,7 @@ namespace ADSecurityHelper
                 }
             }
 
-            if ((settings.Flags & GALRETIASecurityRoleSettingsFlags.RebuildCache) != 0)
+            if ((settings.Flags & GALRETIASecurityRoleSettings.GALRETIASecurityRoleSettingsFlags.RefreshNow) != 0)
             {
                 RebuildLocalCacheFile();
             }

@@ -1,6 +1,6 @@
 // Stand-in for the Windows PowerShell 5.1 runspace API that PowerShellStandard.Library does not
 // carry: RunspaceConfiguration (snap-ins to load), PSSnapInException, Pipeline with its error
-// reader, and Runspace.CreatePipeline. A configuration becomes an InitialSessionState, and a
+// and output readers, and Runspace.CreatePipeline. A configuration becomes an InitialSessionState, and a
 // pipeline runs its commands through PowerShellStandard's PowerShell class on the runspace.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -85,6 +85,7 @@ namespace System.Management.Automation.Runspaces
         private readonly Runspace runspace;
         private readonly CommandCollection commands;
         private PipelineReader<object> error = new PipelineReader<object>(new object[0]);
+        private PipelineReader<PSObject> output = new PipelineReader<PSObject>(new PSObject[0]);
 
         internal Pipeline(Runspace runspace)
         {
@@ -109,6 +110,12 @@ namespace System.Management.Automation.Runspaces
             get { return error; }
         }
 
+        /// <summary>The output objects of the last Invoke, the same ones that Invoke returned.</summary>
+        public PipelineReader<PSObject> Output
+        {
+            get { return output; }
+        }
+
         /// <summary>Runs the commands as one pipeline on the runspace and returns its output.</summary>
         public Collection<PSObject> Invoke()
         {
@@ -129,12 +136,13 @@ namespace System.Management.Automation.Runspaces
                             shell.AddParameter(parameter.Name, parameter.Value);
                     }
                 }
-                Collection<PSObject> output = shell.Invoke();
+                Collection<PSObject> result = shell.Invoke();
                 List<object> errors = new List<object>();
                 foreach (ErrorRecord record in shell.Streams.Error)
                     errors.Add(new PSObject(record));
                 error = new PipelineReader<object>(errors);
-                return output;
+                output = new PipelineReader<PSObject>(result);
+                return result;
             }
         }
 

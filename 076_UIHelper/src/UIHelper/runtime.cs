@@ -279,8 +279,8 @@ namespace UIHelper
 
         /// <summary>
         /// Opens its own runspace in the myRunSpace field and closes it in finally on every path.
-        /// Reports Managed when the shell returns nothing or throws; exceptions are traced, not
-        /// rethrown.
+        /// Reports ActiveDirectory (as Get-WFSMode does with no local runtime) when the shell returns
+        /// nothing or throws; exceptions are traced, not rethrown.
         /// </summary>
         public WFSMode WFSMode
         {
@@ -307,7 +307,7 @@ namespace UIHelper
                         output = pipeLine.Invoke();
                     }
 
-                    return output == null || output.Count == 0 ? (WFSMode)WFSMode.Managed : (WFSMode)output[0].BaseObject;
+                    return output == null || output.Count == 0 ? (WFSMode)WFSMode.ActiveDirectory : (WFSMode)output[0].BaseObject;
                 }
                 catch (Exception e)
                 {
@@ -320,7 +320,7 @@ namespace UIHelper
                         myRunSpace.Close();
                     }
                 }
-                return WFSMode.Managed;
+                return WFSMode.ActiveDirectory;
             }
         }
 

@@ -8,7 +8,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Media;
 
 
-namespace Acme.WorkflowStudio.Helpers
+namespace Obrotro.WorkflowStudio.Helpers
 {
     public partial class TaskMenuItem : UserControl
     {
