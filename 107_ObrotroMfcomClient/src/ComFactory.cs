@@ -201,7 +201,7 @@ namespace Obrotro.MfcomClient
                             uint64mfAppUids[i++] = (UInt64)appUid;
                         }
 
-                        UInt64[] results = ima.GetComUIDsByAppUIDs(uint64mfAppUids, ref errors);
+                        UInt64[] results = ima.GetComUIDsByAppUIDs(uint64mfAppUids, out errors);
                         long[] realResults = new long[results.Length];
                         // When the error array is missing or its length differs from the results,
                         // every element stays 0, because a new long array starts zeroed.

@@ -103,6 +103,9 @@ namespace Obrotro.MfcomClient
             // The object is recorded before the native call, so it is still released on Dispose if
             // setting security throws below.
             AddRef(obj);
+            // A plain object standing for the COM server has no proxy to secure.
+            if (!Marshal.IsComObject(obj))
+                return;
 
             // GetComInterfaceForObject returns an interface pointer for T that carries its own
             // reference, which must be balanced by Marshal.Release.
@@ -164,6 +167,9 @@ namespace Obrotro.MfcomClient
         {
             // T must be a COM class type whose GUID is its CLSID. serverName picks the machine for
             // activation, and true makes a failed lookup throw instead of returning null.
+            // A class that is no COM import (a plain stand-in for the COM server) is made in this process.
+            if (!typeof(T).IsCOMObject)
+                return Activator.CreateInstance(typeof(T));
             Guid classId = typeof(T).GUID;
             Type t = Type.GetTypeFromCLSID(classId, serverName, true);
             return Activator.CreateInstance(t);
@@ -224,6 +230,8 @@ namespace Obrotro.MfcomClient
             // releasing obj.
             if (comMgr != null)
                 comMgr.AddRef(obj);
+            if (!Marshal.IsComObject(obj))
+                return;
 
             IntPtr ptr = Marshal.GetComInterfaceForObject(obj, typeof(T));
             if (ptr == IntPtr.Zero)

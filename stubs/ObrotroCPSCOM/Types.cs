@@ -1,5 +1,5 @@
-// Stand-in for the farm's CPS COM server interop library (server, session and application
-// interfaces), which commands farm servers and is not to be had here. Its data lives in memory
+// Stand-in for the farm's CPS COM server interop library (server, session, application and
+// load-manager interfaces), which commands farm servers and is not to be had here. Its data lives in memory
 // beside the IMA stand-in's farm (ObrotroIMACOM.ImaFarm): what one call sets, the next reads.
 using System;
 using System.Collections.Generic;
@@ -14,7 +14,9 @@ namespace ObrotroCPSCOM
         public static readonly Dictionary<string, XmlStore> ServerGroups = new Dictionary<string, XmlStore>();
         /// <summary>Sessions: ServerName, SessionID, UserName, ClientName, SessionState, AppName... elements.</summary>
         public static readonly XmlStore Sessions = new XmlStore("Sessions", "Session", "SessionID");
-        public static readonly XmlStore Applications = new XmlStore("Applications", "Application", "BrowserName");
+        public static readonly XmlStore Applications = new XmlStore("Applications", "Application", "BrowserName", "AppUID");
+        /// <summary>Load evaluators attached to an application's servers: AppUID, ServerUID, ServerName, LEUID elements.</summary>
+        public static readonly XmlStore LoadEvaluatorBindings = new XmlStore("Servers", "Server", "ServerUID");
         public const int StateActive = 0;
         public const int StateDisconnected = 4;
 
@@ -129,11 +131,19 @@ namespace ObrotroCPSCOM
         void Disconnect(byte[] sessionKeys, ref int[] results);
         void Logoff(byte[] sessionKeys, ref int[] results);
         void SendMessageW(byte[] sessionKeys, string title, string message, int icon, int timeout, out int[] results);
+        void Connect(ulong serverUid, uint logonId, uint targetLogonId, string userName, string clientName, byte[] password, int flags);
     }
     public interface ICPSApplication
     {
         byte[] GetApplicationsCpsData(byte[] appKeys, ref int[] results);
         void DeleteApps(byte[] appKeys, int flags, ref int[] results);
+        byte[] GetApplicationUsers(byte[] appKeys, string aaName, string aaType, string acctName);
+        byte[] GetApplicationServers(ulong appUid);
+    }
+    public interface ICPSLoadManager
+    {
+        byte[] QueryServers(ulong appUid);
+        void AttachLoadEvaluator(ulong leUid, ulong appUid, ulong[] serverUids);
     }
 
     public class CCPSServerClass : ICPSServer
@@ -210,6 +220,28 @@ namespace ObrotroCPSCOM
             foreach (XmlElement s in CpsFarm.ResolveSessions(sessionKeys, out results))
                 XmlStore.SetValue(s, "LastMessage", title + ": " + message);
         }
+
+        /// <summary>
+        /// Connects session logonId of the server to the client of session targetLogonId: the first
+        /// becomes active at clientName, the second is disconnected.
+        /// </summary>
+        public void Connect(ulong serverUid, uint logonId, uint targetLogonId, string userName, string clientName, byte[] password, int flags)
+        {
+            XmlElement server = ImaFarm.Servers.Find("ServerUID", unchecked((long)serverUid).ToString());
+            if (server == null)
+                throw new System.Runtime.InteropServices.COMException("Server not found", XmlStore.NotFound);
+            XmlElement session = null, target = null;
+            foreach (XmlElement s in CpsFarm.Sessions.FindAll("ServerName", XmlStore.GetValue(server, "ServerName")))
+            {
+                if (XmlStore.GetValue(s, "SessionID") == logonId.ToString()) session = s;
+                if (XmlStore.GetValue(s, "SessionID") == targetLogonId.ToString()) target = s;
+            }
+            if (session == null || target == null)
+                throw new System.Runtime.InteropServices.COMException("Session not found", XmlStore.NotFound);
+            XmlStore.SetValue(session, "SessionState", CpsFarm.StateActive.ToString());
+            XmlStore.SetValue(session, "ClientName", clientName);
+            XmlStore.SetValue(target, "SessionState", CpsFarm.StateDisconnected.ToString());
+        }
     }
 
     public class CCPSApplicationClass : ICPSApplication
@@ -224,6 +256,59 @@ namespace ObrotroCPSCOM
         {
             CpsFarm.Applications.Delete(appKeys);
             results = ImaFarm.Applications.Delete(appKeys);
+        }
+
+        /// <summary>The users of the published applications the keys name; a blank filter matches any.</summary>
+        public byte[] GetApplicationUsers(byte[] appKeys, string aaName, string aaType, string acctName)
+        {
+            int[] results;
+            return ImaFarm.ApplicationUsers(CpsFarm.Applications.Resolve(appKeys, out results), aaName, aaType, acctName);
+        }
+
+        /// <summary>The application's servers (ServerID, InitialProgram, WorkDirectory); empty when it has none.</summary>
+        public byte[] GetApplicationServers(ulong appUid)
+        {
+            string uid = unchecked((long)appUid).ToString();
+            XmlElement app = CpsFarm.Applications.Find("AppUID", uid) ?? ImaFarm.Applications.Find("AppUID", uid);
+            if (app == null)
+                throw new System.Runtime.InteropServices.COMException("Application not found", XmlStore.NotFound);
+            List<XmlElement> servers = new List<XmlElement>();
+            foreach (XmlNode node in app.SelectNodes("Servers/Server"))
+                servers.Add((XmlElement)node);
+            return servers.Count == 0 ? new byte[0] : XmlStore.Write("Servers", servers);
+        }
+    }
+
+    public class CCPSLoadManagerClass : ICPSLoadManager
+    {
+        /// <summary>The servers of the application that have a load evaluator attached, with its uid.</summary>
+        public byte[] QueryServers(ulong appUid)
+        {
+            return CpsFarm.LoadEvaluatorBindings.Write(CpsFarm.LoadEvaluatorBindings.FindAll("AppUID", unchecked((long)appUid).ToString()));
+        }
+
+        /// <summary>Attaches the load evaluator to the application on each farm server named, in place of any attached before.</summary>
+        public void AttachLoadEvaluator(ulong leUid, ulong appUid, ulong[] serverUids)
+        {
+            string app = unchecked((long)appUid).ToString();
+            foreach (ulong serverUid in serverUids)
+            {
+                XmlElement server = ImaFarm.Servers.Find("ServerUID", unchecked((long)serverUid).ToString());
+                if (server == null)
+                    throw new System.Runtime.InteropServices.COMException("Server not found", XmlStore.NotFound);
+                lock (CpsFarm.LoadEvaluatorBindings.SyncRoot)
+                {
+                    XmlElement binding = null;
+                    foreach (XmlElement b in CpsFarm.LoadEvaluatorBindings.FindAll("AppUID", app))
+                        if (XmlStore.GetValue(b, "ServerUID") == XmlStore.GetValue(server, "ServerUID"))
+                            binding = b;
+                    if (binding == null)
+                        CpsFarm.LoadEvaluatorBindings.Add("AppUID", app, "ServerUID", XmlStore.GetValue(server, "ServerUID"),
+                            "ServerName", XmlStore.GetValue(server, "ServerName"), "LEUID", leUid);
+                    else
+                        XmlStore.SetValue(binding, "LEUID", leUid.ToString());
+                }
+            }
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the farm's IMA COM server interop library (farm, server, folder, application, admin,
-// file and event-queue interfaces), which commands farm servers and is not to be had here. The
+// user-enumeration, file and event-queue interfaces), which commands farm servers and is not to be had here. The
 // farm lives in memory (ImaFarm): a call that adds or changes an object is seen by the next read.
 using System;
 using System.Collections.Generic;
@@ -33,6 +33,10 @@ namespace ObrotroIMACOM
         public static readonly XmlStore HcaServers = new XmlStore("Servers", "Server", "ServerUID", "ServerName");
         public static readonly Dictionary<ulong, ComRebootSettings> RebootSettings = new Dictionary<ulong, ComRebootSettings>();
         public static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
+        /// <summary>Account authorities: AAName, AAType (NT or NDS), AliasName elements; the first is the farm's primary.</summary>
+        public static readonly XmlStore AccountAuthorities = new XmlStore("AAs", "AA", "AAName");
+        /// <summary>Accounts: AAName, AAType, AcctName, AcctType, AcctDN (base64 of the UTF-16 id), ParentDN elements.</summary>
+        public static readonly XmlStore Accounts = new XmlStore("Accounts", "Account", "AcctName");
         private static int s_sequence;
 
         static ImaFarm()
@@ -42,6 +46,47 @@ namespace ObrotroIMACOM
             long uid = NewUid(3);
             Servers.Add("ServerName", Environment.MachineName, "ServerUID", uid, "ServerMfUID", uid,
                 "ServerFolderUID", RootFolderUid(ServerFolderType));
+            AccountAuthorities.Add("AAName", Environment.MachineName, "AAType", "NT", "AliasName", Environment.MachineName);
+            AddAccount(Environment.MachineName, "NT", Environment.UserName, 0x5, "");
+        }
+
+        /// <summary>Adds an account of an authority under the folder parentDn ("" for the root); its id is "0x{type}/{AA}\{name}".</summary>
+        public static XmlElement AddAccount(string aaName, string aaType, string name, int acctType, string parentDn)
+        {
+            string id = string.Format("0x{0:X}/{1}\\{2}", acctType, aaName, name);
+            return Accounts.Add("AAName", aaName, "AAType", aaType, "AcctName", name, "AcctType", acctType,
+                "AcctDN", Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes(id)), "ParentDN", parentDn ?? "");
+        }
+
+        public static string AccountId(XmlElement account)
+        {
+            return System.Text.Encoding.Unicode.GetString(Convert.FromBase64String(XmlStore.GetValue(account, "AcctDN") ?? ""));
+        }
+
+        /// <summary>The accounts of the given authority (any for a blank name or type) and, when not blank, of that name.</summary>
+        public static List<XmlElement> FilterAccounts(IEnumerable<XmlElement> accounts, string aaName, string aaType, string acctName)
+        {
+            List<XmlElement> list = new List<XmlElement>();
+            foreach (XmlElement a in accounts)
+                if (Matches(a, "AAName", aaName) && Matches(a, "AAType", aaType) && Matches(a, "AcctName", acctName))
+                    list.Add(a);
+            return list;
+        }
+
+        private static bool Matches(XmlElement item, string name, string value)
+        {
+            return string.IsNullOrEmpty(value) || value.Trim().Length == 0
+                || string.Equals(XmlStore.GetValue(item, name), value, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>The Accounts/Account children of the applications, filtered as FilterAccounts does.</summary>
+        public static byte[] ApplicationUsers(IEnumerable<XmlElement> apps, string aaName, string aaType, string acctName)
+        {
+            List<XmlElement> accounts = new List<XmlElement>();
+            foreach (XmlElement app in apps)
+                foreach (XmlNode node in app.SelectNodes("Accounts/Account"))
+                    accounts.Add((XmlElement)node);
+            return Accounts.Write(FilterAccounts(accounts, aaName, aaType, acctName));
         }
 
         public static long NewUid(int objectType)
@@ -84,6 +129,7 @@ namespace ObrotroIMACOM
         void SetHcaServerData(byte[] serverData, out int[] results);
         ulong[] GetServerMfUIDsForFolders(ulong[] folderUids, int flags, ref int[] results);
         void RemoveServersFromFarm(byte[] serverKeys, ref int[] results);
+        byte[] GetOnlineServers(string zone);
     }
     public interface IIMAServer2
     {
@@ -124,6 +170,16 @@ namespace ObrotroIMACOM
         byte[] GetApplicationsComData(byte[] appKeys, ref int[] results);
         ulong[] GetApplicationsForFolder(byte[] folderKeys, ref int[] results);
         ulong[] GetComUIDsByAppUIDs(ulong[] appUids, out int[] results);
+        byte[] GetApplicationUsers(byte[] appKeys, string aaName, string aaType, string acctName);
+    }
+    public interface IIMAUser
+    {
+        byte[] EnumerateAAInst();
+        byte[] EnumerateAAsForTrustIntersection(int flags, string[] servers);
+        byte[] EnumerateTreeObjects(string aaName, string aaType, string parentDn, int acctTypes, string userName, string domain,
+            string password, int maxObjects, ref string lastDn, ref int returnCode);
+        string[] BatchResolveAccountNamesToDNs(string aaName, string aaType, string userName, string domain, string password,
+            string[] names, int[] acctTypes);
     }
     public interface IIMAAdmin
     {
@@ -244,6 +300,16 @@ namespace ObrotroIMACOM
         public void RemoveServersFromFarm(byte[] serverKeys, ref int[] results)
         {
             results = ImaFarm.Servers.Delete(serverKeys);
+        }
+
+        /// <summary>The farm's servers (all of them are up here) in the zone; every zone for a null or empty name.</summary>
+        public byte[] GetOnlineServers(string zone)
+        {
+            List<XmlElement> servers = new List<XmlElement>();
+            foreach (XmlElement s in ImaFarm.Servers.Items)
+                if (string.IsNullOrEmpty(zone) || string.Equals(XmlStore.GetValue(s, "ZoneName"), zone, StringComparison.OrdinalIgnoreCase))
+                    servers.Add(s);
+            return ImaFarm.Servers.Write(servers);
         }
 
         public void GetServerRebootSettings(ulong[] uids, ref ComRebootSettings[] settings, ref int[] results)
@@ -489,6 +555,87 @@ namespace ObrotroIMACOM
                 comUids[i] = app == null ? 0 : appUids[i];
             }
             return comUids;
+        }
+
+        /// <summary>The users of the applications the keys name; a blank filter matches any.</summary>
+        public byte[] GetApplicationUsers(byte[] appKeys, string aaName, string aaType, string acctName)
+        {
+            int[] results;
+            return ImaFarm.ApplicationUsers(ImaFarm.Applications.Resolve(appKeys, out results), aaName, aaType, acctName);
+        }
+    }
+
+    public class CIMAUserClass : IIMAUser
+    {
+        public byte[] EnumerateAAInst() { return ImaFarm.AccountAuthorities.GetAll(); }
+
+        /// <summary>
+        /// The authorities the named farm servers trust: every server of this farm trusts all of the
+        /// farm's authorities, and the first of them is their common primary one.
+        /// </summary>
+        public byte[] EnumerateAAsForTrustIntersection(int flags, string[] servers)
+        {
+            foreach (string name in servers ?? new string[0])
+                if (ImaFarm.Servers.Find("ServerName", name) == null)
+                    throw new System.Runtime.InteropServices.COMException("Server " + name + " not found", XmlStore.NotFound);
+            List<XmlElement> aas = ImaFarm.AccountAuthorities.Items;
+            System.Text.StringBuilder sb = new System.Text.StringBuilder("<AAs>");
+            if (aas.Count > 0)
+                sb.AppendFormat("<CommonPrimaryAA><AAName>{0}</AAName><AAType>{1}</AAType></CommonPrimaryAA>",
+                    System.Security.SecurityElement.Escape(XmlStore.GetValue(aas[0], "AAName")), XmlStore.GetValue(aas[0], "AAType"));
+            foreach (XmlElement aa in aas)
+                sb.Append(aa.OuterXml);
+            sb.Append("</AAs>");
+            return System.Text.Encoding.UTF8.GetBytes(sb.ToString());
+        }
+
+        /// <summary>
+        /// One page of the accounts directly under parentDn whose type has a bit of acctTypes, in id
+        /// order after lastDn. When more remain, lastDn is set to the last id returned and
+        /// returnCode to 1; else lastDn is empty and returnCode 0.
+        /// </summary>
+        public byte[] EnumerateTreeObjects(string aaName, string aaType, string parentDn, int acctTypes, string userName, string domain,
+            string password, int maxObjects, ref string lastDn, ref int returnCode)
+        {
+            List<XmlElement> accounts = new List<XmlElement>();
+            foreach (XmlElement a in AccountsOf(aaName, aaType))
+                if (string.Equals(XmlStore.GetValue(a, "ParentDN") ?? "", parentDn ?? "", StringComparison.OrdinalIgnoreCase)
+                    && (Convert.ToInt32(XmlStore.GetValue(a, "AcctType")) & acctTypes) != 0
+                    && (string.IsNullOrEmpty(lastDn) || string.CompareOrdinal(ImaFarm.AccountId(a), lastDn) > 0))
+                    accounts.Add(a);
+            accounts.Sort((x, y) => string.CompareOrdinal(ImaFarm.AccountId(x), ImaFarm.AccountId(y)));
+            bool more = maxObjects > 0 && accounts.Count > maxObjects;
+            if (more)
+                accounts.RemoveRange(maxObjects, accounts.Count - maxObjects);
+            lastDn = more ? ImaFarm.AccountId(accounts[accounts.Count - 1]) : "";
+            returnCode = more ? 1 : 0;
+            return ImaFarm.Accounts.Write(accounts);
+        }
+
+        /// <summary>The id of each named account of the authority whose type has a bit of the type asked (any for 0); "" when none.</summary>
+        public string[] BatchResolveAccountNamesToDNs(string aaName, string aaType, string userName, string domain, string password,
+            string[] names, int[] acctTypes)
+        {
+            List<XmlElement> accounts = AccountsOf(aaName, aaType);
+            string[] ids = new string[names.Length];
+            for (int i = 0; i < names.Length; i++)
+            {
+                ids[i] = "";
+                foreach (XmlElement a in ImaFarm.FilterAccounts(accounts, null, null, names[i]))
+                    if (acctTypes[i] == 0 || (Convert.ToInt32(XmlStore.GetValue(a, "AcctType")) & acctTypes[i]) != 0)
+                    {
+                        ids[i] = ImaFarm.AccountId(a);
+                        break;
+                    }
+            }
+            return ids;
+        }
+
+        private static List<XmlElement> AccountsOf(string aaName, string aaType)
+        {
+            if (ImaFarm.FilterAccounts(ImaFarm.AccountAuthorities.Items, aaName, aaType, null).Count == 0)
+                throw new System.Runtime.InteropServices.COMException("Account authority " + aaName + " not found", XmlStore.NotFound);
+            return ImaFarm.FilterAccounts(ImaFarm.Accounts.Items, aaName, aaType, null);
         }
     }
 

@@ -14,6 +14,8 @@ namespace ObrotroRADECOM
         public static readonly XmlStore Sessions = new XmlStore("Sessions", "Session", "ClientID");
         public static readonly XmlStore ServerData = new XmlStore("Servers", "Server", "ServerUID", "ServerName");
         public static readonly XmlStore OfflineLicenses = new XmlStore("OfflineLicenses", "OfflineLicense", "UserName");
+        /// <summary>The accounts allowed offline use of streamed applications: AAName, AAType, AcctName, AcctType elements.</summary>
+        public static readonly XmlStore OfflineUsers = new XmlStore("Accounts", "Account", "AcctName");
 
         internal static List<XmlElement> SessionsOn(XmlStore store, string sessionElement, string keyElement, byte[] keys)
         {
@@ -46,6 +48,7 @@ namespace ObrotroRADECOM
     public interface IRADEFarm
     {
         byte[] GetOfflineLicenseData(byte[] userKeys);
+        byte[] GetOfflineUsers(string aaName, string aaType, string acctName);
     }
     public interface IRADEApplication
     {
@@ -96,6 +99,12 @@ namespace ObrotroRADECOM
         {
             int[] results;
             return userKeys == null ? RadeFarm.OfflineLicenses.GetAll() : RadeFarm.OfflineLicenses.Get(userKeys, out results);
+        }
+
+        /// <summary>The offline users of the authority and name given; a null filter matches any.</summary>
+        public byte[] GetOfflineUsers(string aaName, string aaType, string acctName)
+        {
+            return RadeFarm.OfflineUsers.Write(ImaFarm.FilterAccounts(RadeFarm.OfflineUsers.Items, aaName, aaType, acctName));
         }
     }
 
