@@ -45,11 +45,11 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors
                 // The native picker reads the structure size from cbSize, so it is taken from the
                 // marshalled layout.
                 si.cbSize = (uint)Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO));
-                si.flType = DsopScopeTypeFlags.DSOP_SCOPE_TYPE_UPLEVEL_JOINED_DOMAIN | DsopScopeTypeFlags.DSOP_SCOPE_TYPE_DOWNLEVEL_JOINED_DOMAIN;
+                si.flType = (uint)(DSOP_SCOPE_TYPE.DSOP_SCOPE_TYPE_UPLEVEL_JOINED_DOMAIN | DSOP_SCOPE_TYPE.DSOP_SCOPE_TYPE_DOWNLEVEL_JOINED_DOMAIN);
                 // Only this first scope carries STARTING_SCOPE, so the dialog opens on the joined
                 // domain; the second scope only adds further places to look.
-                si.flScope = DsopScopeFlags.DSOP_SCOPE_FLAG_STARTING_SCOPE | DsopScopeFlags.DSOP_SCOPE_FLAG_DEFAULT_FILTER_USERS;
-                si.FilterFlags.Uplevel.flBothModes = DSOP_FILTER_FLAGS.DSOP_FILTER_INCLUDE_ADVANCED_VIEW | DSOP_FILTER_FLAGS.DSOP_FILTER_USERS;
+                si.flScope = (uint)(DSOP_SCOPE_FLAG.DSOP_SCOPE_FLAG_STARTING_SCOPE | DSOP_SCOPE_FLAG.DSOP_SCOPE_FLAG_DEFAULT_FILTER_USERS);
+                si.FilterFlags.Uplevel.flBothModes = (uint)(DSOP_UPLEVEL_FILTER_FLAGS.DSOP_FILTER_INCLUDE_ADVANCED_VIEW | DSOP_UPLEVEL_FILTER_FLAGS.DSOP_FILTER_USERS);
                 si.FilterFlags.flDownlevel = (uint)DSOP_DOWNLEVEL_FILTER_FLAGS.DSOP_DOWNLEVEL_FILTER_USERS;
                 si.pwzADsPath = null;
                 si.pwzDcName = null;
@@ -58,11 +58,11 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors
                 // scope 2 - Entire AD
                 si = default(DSOP_SCOPE_INIT_INFO);
                 si.cbSize = (uint)Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO));
-                si.flType = DsopScopeTypeFlags.DSOP_SCOPE_TYPE_ENTERPRISE_DOMAIN | DsopScopeTypeFlags.DSOP_SCOPE_TYPE_GLOBAL_CATALOG
-                    | DsopScopeTypeFlags.DSOP_SCOPE_TYPE_EXTERNAL_UPLEVEL_DOMAIN | DsopScopeTypeFlags.DSOP_SCOPE_TYPE_EXTERNAL_DOWNLEVEL_DOMAIN
-                    | DsopScopeTypeFlags.DSOP_SCOPE_TYPE_WORKGROUP;
-                si.flScope = DsopScopeFlags.DSOP_SCOPE_FLAG_DEFAULT_FILTER_USERS;
-                si.FilterFlags.Uplevel.flBothModes = DSOP_FILTER_FLAGS.DSOP_FILTER_INCLUDE_ADVANCED_VIEW | DSOP_FILTER_FLAGS.DSOP_FILTER_USERS;
+                si.flType = (uint)(DSOP_SCOPE_TYPE.DSOP_SCOPE_TYPE_ENTERPRISE_DOMAIN | DSOP_SCOPE_TYPE.DSOP_SCOPE_TYPE_GLOBAL_CATALOG
+                    | DSOP_SCOPE_TYPE.DSOP_SCOPE_TYPE_EXTERNAL_UPLEVEL_DOMAIN | DSOP_SCOPE_TYPE.DSOP_SCOPE_TYPE_EXTERNAL_DOWNLEVEL_DOMAIN
+                    | DSOP_SCOPE_TYPE.DSOP_SCOPE_TYPE_WORKGROUP);
+                si.flScope = (uint)DSOP_SCOPE_FLAG.DSOP_SCOPE_FLAG_DEFAULT_FILTER_USERS;
+                si.FilterFlags.Uplevel.flBothModes = (uint)(DSOP_UPLEVEL_FILTER_FLAGS.DSOP_FILTER_INCLUDE_ADVANCED_VIEW | DSOP_UPLEVEL_FILTER_FLAGS.DSOP_FILTER_USERS);
                 si.FilterFlags.flDownlevel = (uint)DSOP_DOWNLEVEL_FILTER_FLAGS.DSOP_DOWNLEVEL_FILTER_USERS;
                 si.pwzADsPath = null;
                 si.pwzDcName = null;

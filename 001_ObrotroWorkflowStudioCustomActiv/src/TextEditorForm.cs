@@ -14,11 +14,10 @@ using ActiproSoftware.SyntaxEditor;
 
 using Obrotro.WorkflowStudio.CustomActivities.Editors.Properties;
 
-using Obrotro.WorkflowStudio.Common.GlobalUtilities;
+using static Obrotro.WorkflowStudio.Common.GlobalUtilities;
 using Obrotro.WorkflowStudio.Common;
 using System.Globalization;
 using System.Workflow.ComponentModel.Compiler;
-using Obrotro.WorkflowStudio.Common.Properties;
 
 namespace Obrotro.WorkflowStudio.CustomActivities.Editors {
 

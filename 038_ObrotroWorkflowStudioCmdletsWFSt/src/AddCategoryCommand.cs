@@ -13,7 +13,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
     /// <summary>
     /// Used to add new Workflow or Server categories to an existing Store
     /// </summary>
-    [Cmdlet(VerbsCommon.Add, Obrotro.WorkflowStudio.Cmdlets.WFStore.Properties.Resources.NOUN_CATEGORY)]
+    [Cmdlet(VerbsCommon.Add, ObjectNouns.Category)]
     public class AddCategoryCommand : PSCmdlet
     {
         #region Private fields

@@ -1,9 +1,9 @@
 namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 {
     using System.Management.Automation;
-    using DAL = Obrotro.WorkflowStudio.DAL;
+    using DAL = DAL;
     using System;
-    using Obrotro.WorkflowStudio.DAL;
+    using DAL;
     using Obrotro.WorkflowStudio.Helpers;
     using System.Diagnostics;
 

@@ -4,7 +4,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
     using System.Management.Automation;
     using System;
     using System.Diagnostics;
-    using Obrotro.WorkflowStudio.DAL;
+    using DAL;
     using Obrotro.WorkflowStudio.Helpers;
 
     /// <summary>

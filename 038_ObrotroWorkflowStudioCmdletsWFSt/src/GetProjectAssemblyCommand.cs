@@ -3,7 +3,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
     using System.Collections.Generic;
     using System.Linq;
     using System.Management.Automation;
-    using Obrotro.WorkflowStudio.DAL;
+    using DAL;
     using Obrotro.WorkflowStudio.Helpers;
     using System.Diagnostics;
 

@@ -2,8 +2,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 {
     using System.Collections.Generic;
     using System.Management.Automation;
-    using DAL = Obrotro.WorkflowStudio.DAL;
-    using Obrotro.WorkflowStudio.DAL;
+    using DAL = DAL;
+    using DAL;
     using Obrotro.WorkflowStudio.Helpers;
     using System.Diagnostics;
 
@@ -44,12 +44,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             // The capacity of 2 matches the two roles added here.
             List<RoleType> list = new List<RoleType>(2)
             {
-                RoleType.Debug,
-                RoleType.Release
+                RoleType.Admin,
+                RoleType.Operator
             };
 
             TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.GetStoreRoleSuccess, null);
-            // Debug and Release are written as two separate pipeline objects, not as one list.
+            // Admin and Operator are written as two separate pipeline objects, not as one list.
             base.WriteObject(list, true);
             TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
         }

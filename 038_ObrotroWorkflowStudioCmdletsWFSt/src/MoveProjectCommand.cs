@@ -16,7 +16,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
     /// <summary>
     /// This cmdlet moves a workflow project to another category.
     /// </summary>
-    [Cmdlet(VerbsCommon.Move, Obrotro.WorkflowStudio.Cmdlets.WFStore.Properties.Resources.NOUN_PROJECT)]
+    [Cmdlet(VerbsCommon.Move, ObjectNouns.Project)]
     public class MoveProjectCommand : PSCmdlet
     {
         #region Private fields

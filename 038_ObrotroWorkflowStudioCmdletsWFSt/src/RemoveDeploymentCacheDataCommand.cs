@@ -4,7 +4,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
     using System.Diagnostics;
     using System.Management.Automation;
     using Obrotro.WorkflowStudio.Cmdlets.WFStore.Properties;
-    using Obrotro.WorkflowStudio.DAL;
+    using DAL;
     using Obrotro.WorkflowStudio.Helpers;
 
     /// <summary>

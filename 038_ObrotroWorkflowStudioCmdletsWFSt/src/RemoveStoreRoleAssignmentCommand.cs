@@ -112,7 +112,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 			foreach (User user in users)
 			{
 				// Role will not be null
-				if (user.Role == Role.Value && StringComparer.OrdinalIgnoreCase.Compare(user.FullName, Account) == 0)
+				if (user.Role == Role.Value && System.StringComparer.OrdinalIgnoreCase.Compare(user.FullName, Account) == 0)
 				{
 					user.MarkForDelete();
 				}

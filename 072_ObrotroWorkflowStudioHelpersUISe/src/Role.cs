@@ -17,7 +17,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
     public class Role : DependencyObject
     {
 
-        private CTXRoleInfo ctxRoleInfo;
+        private GALRETIARoleInfo ctxRoleInfo;
 
         #region Default constructor
 
@@ -46,7 +46,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
         /// scope. Name and Description are read from ctxRoleInfo once here, and ctxRoleInfo must
         /// not be null.
         /// </summary>
-        public Role(CTXRoleInfo ctxRoleInfo, Server server)
+        public Role(GALRETIARoleInfo ctxRoleInfo, Server server)
         {
             this.Name = ctxRoleInfo.RoleName;
             this.Description = ctxRoleInfo.RoleDescription;
@@ -58,11 +58,11 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
         }
 
         /// <summary>
-        /// This creates a role scoped to a runtime. That runtime's CTXWorkflowRuntime, when set,
+        /// This creates a role scoped to a runtime. That runtime's GALRETIAWorkflowRuntime, when set,
         /// becomes the scope of each assignment command. It need not be the runtime that runs the
         /// command.
         /// </summary>
-        public Role(CTXRoleInfo ctxRoleInfo, Server server, Runtime runtime)
+        public Role(GALRETIARoleInfo ctxRoleInfo, Server server, Runtime runtime)
         {
             this.Name = ctxRoleInfo.RoleName;
             this.Description = ctxRoleInfo.RoleDescription;
@@ -178,7 +178,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
         //
         // CTX Role Info Database Object.
         //
-        public CTXRoleInfo CTXRoleInfo
+        public GALRETIARoleInfo GALRETIARoleInfo
         {
             get
             {
@@ -198,23 +198,23 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
             {
                 // The two runtimes have separate jobs. The scope runtime limits the assignment,
                 // and the running runtime is only where the command is sent.
-                CTXWorkflowRuntime ctxWorkflowRuntime = null;
-                CTXWorkflowRuntime ctxRoleScopeRuntime = null;
+                GALRETIAWorkflowRuntime ctxWorkflowRuntime = null;
+                GALRETIAWorkflowRuntime ctxRoleScopeRuntime = null;
 
-                if (this.Runtime != null && this.Runtime.CTXWorkflowRuntime != null)
+                if (this.Runtime != null && this.Runtime.GALRETIAWorkflowRuntime != null)
                 {
-                    ctxRoleScopeRuntime = this.Runtime.CTXWorkflowRuntime;
+                    ctxRoleScopeRuntime = this.Runtime.GALRETIAWorkflowRuntime;
                 }
 
                 // The first Running runtime in Server.Runtimes order is used. Runtimes without a
-                // CTXWorkflowRuntime are skipped.
+                // GALRETIAWorkflowRuntime are skipped.
                 foreach (Runtime runtime in this.Server.Runtimes)
                 {
-                    if (runtime.CTXWorkflowRuntime != null)
+                    if (runtime.GALRETIAWorkflowRuntime != null)
                     {
-                        if (runtime.CTXWorkflowRuntime.ServiceStatus == RuntimeStatus.Running)
+                        if (runtime.GALRETIAWorkflowRuntime.ServiceStatus == RuntimeStatus.Running)
                         {
-                            ctxWorkflowRuntime = runtime.CTXWorkflowRuntime;
+                            ctxWorkflowRuntime = runtime.GALRETIAWorkflowRuntime;
                             break;
                         }
                     }
@@ -238,7 +238,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
 
                         // The runtime goes in as a one-element array. The account is identified by
                         // principal.Name, not by Sid.
-                        addWFSRoleMember.Parameters.Add(EnglishOnly.Cmdlet_ParamName_WFRT, new CTXWorkflowRuntime[] { ctxWorkflowRuntime });
+                        addWFSRoleMember.Parameters.Add(EnglishOnly.Cmdlet_ParamName_WFRT, new GALRETIAWorkflowRuntime[] { ctxWorkflowRuntime });
                         addWFSRoleMember.Parameters.Add(EnglishOnly.Cmdlet_ParamName_Role, this.Name);
                         addWFSRoleMember.Parameters.Add(EnglishOnly.Cmdlet_ParamName_Account, name);
                         addWFSRoleMember.Parameters.Add(EnglishOnly.Cmdlet_ParamName_Scope, ctxRoleScopeRuntime);
@@ -298,23 +298,23 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
 
             try
             {
-                CTXWorkflowRuntime ctxWorkflowRuntime = null;
-                CTXWorkflowRuntime ctxRoleScopeRuntime = null;
+                GALRETIAWorkflowRuntime ctxWorkflowRuntime = null;
+                GALRETIAWorkflowRuntime ctxRoleScopeRuntime = null;
 
-                if (this.Runtime != null && this.Runtime.CTXWorkflowRuntime != null)
+                if (this.Runtime != null && this.Runtime.GALRETIAWorkflowRuntime != null)
                 {
-                    ctxRoleScopeRuntime = this.Runtime.CTXWorkflowRuntime;
+                    ctxRoleScopeRuntime = this.Runtime.GALRETIAWorkflowRuntime;
                 }
 
                 // The runtime is chosen as in RemoveAssignment: the first Running one in
                 // Server.Runtimes order.
                 foreach (Runtime runtime in this.Server.Runtimes)
                 {
-                    if (runtime.CTXWorkflowRuntime != null)
+                    if (runtime.GALRETIAWorkflowRuntime != null)
                     {
-                        if (runtime.CTXWorkflowRuntime.ServiceStatus == RuntimeStatus.Running)
+                        if (runtime.GALRETIAWorkflowRuntime.ServiceStatus == RuntimeStatus.Running)
                         {
-                            ctxWorkflowRuntime = runtime.CTXWorkflowRuntime;
+                            ctxWorkflowRuntime = runtime.GALRETIAWorkflowRuntime;
                             break;
                         }
                     }
@@ -336,7 +336,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                         // Create the command for adding the role assignment.
                         Command addWFSRoleMember = new Command(EnglishOnly.Cmdlet_AddWFSRoleAssmnt);
 
-                        addWFSRoleMember.Parameters.Add(EnglishOnly.Cmdlet_ParamName_WFRT, new CTXWorkflowRuntime[] { ctxWorkflowRuntime });
+                        addWFSRoleMember.Parameters.Add(EnglishOnly.Cmdlet_ParamName_WFRT, new GALRETIAWorkflowRuntime[] { ctxWorkflowRuntime });
                         addWFSRoleMember.Parameters.Add(EnglishOnly.Cmdlet_ParamName_Role, this.Name);
                         addWFSRoleMember.Parameters.Add(EnglishOnly.Cmdlet_ParamName_Account, name);
                         addWFSRoleMember.Parameters.Add(EnglishOnly.Cmdlet_ParamName_Scope, ctxRoleScopeRuntime);

@@ -23,9 +23,9 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
 
 
         /// <summary>
-        /// CTXWorkflowRuntime represents the remote Workflow Runtime (in CTXWSIM)
+        /// GALRETIAWorkflowRuntime represents the remote Workflow Runtime (in CTXWSIM)
         /// </summary>
-        private CTXWorkflowRuntime ctxWorkflowRuntime;
+        private GALRETIAWorkflowRuntime ctxWorkflowRuntime;
 
         /// <summary>
         /// Server represents the host server to which the runtime belongs
@@ -57,10 +57,10 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
 
         /// <summary>
         /// ctxWorkflowRuntime must not be null, since Name is read from its ServiceName. This is
-        /// the only constructor that sets CTXWorkflowRuntime; nodes built the other ways keep it
+        /// the only constructor that sets GALRETIAWorkflowRuntime; nodes built the other ways keep it
         /// null.
         /// </summary>
-        public Runtime(bool threadSafeMode, CTXWorkflowRuntime ctxWorkflowRuntime, Server server)
+        public Runtime(bool threadSafeMode, GALRETIAWorkflowRuntime ctxWorkflowRuntime, Server server)
         {
             ThreadSafeMode = threadSafeMode;
             this.ctxWorkflowRuntime = ctxWorkflowRuntime;
@@ -120,7 +120,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
             }
         }
 
-        public CTXWorkflowRuntime CTXWorkflowRuntime
+        public GALRETIAWorkflowRuntime GALRETIAWorkflowRuntime
         {
             get { return ctxWorkflowRuntime; }
         }
@@ -144,7 +144,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                 // copy is owned by this runtime, so memberships stay per runtime.
                 foreach (Role r in this.Server.Roles)
                 {
-                    Role rCopy = new Role(r.CTXRoleInfo, this.Server, this);
+                    Role rCopy = new Role(r.GALRETIARoleInfo, this.Server, this);
                     this.Roles.Add(rCopy);
                 }
 
@@ -159,39 +159,39 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                 rc.AddPSSnapIn(EnglishOnly.Core_PSSnapIn_Name, out warning);
                 Runspace rs = RunspaceFactory.CreateRunspace(rc);
                 rs.Open();
-                CTXWorkflowRuntime workingRuntime = null;
+                GALRETIAWorkflowRuntime workingRuntime = null;
 
                 using (Pipeline receivePipeline = rs.CreatePipeline())
                 {
                     Command getRuntimeRA = new Command(EnglishOnly.Cmdlet_GetWFSRoleAssmnt);
-                    workingRuntime = this.CTXWorkflowRuntime;
+                    workingRuntime = this.GALRETIAWorkflowRuntime;
 
                     //Ensure that we are connected to a runtime
-                    if (workingRuntime == null || workingRuntime.ServiceStatus != RuntimeStatus.Ok)
+                    if (workingRuntime == null || workingRuntime.ServiceStatus != RuntimeStatus.Running)
                     {
-                        // The first runtime in Server.Runtimes that reports Ok is used, so list
-                        // order decides the choice. If none is Ok, workingRuntime keeps this
-                        // node's own runtime, even when that runtime is not Ok.
+                        // The first runtime in Server.Runtimes that reports Running is used, so list
+                        // order decides the choice. If none is Running, workingRuntime keeps this
+                        // node's own runtime, even when that runtime is not Running.
                         foreach (Runtime remoteHost in this.Server.Runtimes)
                         {
-                            if (remoteHost.CTXWorkflowRuntime != null && remoteHost.CTXWorkflowRuntime.ServiceStatus == RuntimeStatus.Ok)
+                            if (remoteHost.GALRETIAWorkflowRuntime != null && remoteHost.GALRETIAWorkflowRuntime.ServiceStatus == RuntimeStatus.Running)
                             {
-                                workingRuntime = remoteHost.CTXWorkflowRuntime;
+                                workingRuntime = remoteHost.GALRETIAWorkflowRuntime;
                                 break;
                             }
                         }
                     }
 
                     // Both queries are skipped only when this node has no runtime and no sibling
-                    // is Ok. Results then stays null, and the copied roles get no members.
+                    // is Running. Results then stays null, and the copied roles get no members.
                     if (workingRuntime != null)
                     {
                         // WFRT takes an array holding the runtime to query. Scope is added only
                         // when this node wraps a runtime, so a node made from a name queries
                         // without it.
-                        getRuntimeRA.Parameters.Add(EnglishOnly.Cmdlet_ParamName_WFRT, new CTXWorkflowRuntime[] { workingRuntime });
-                        if (CTXWorkflowRuntime != null)
-                            getRuntimeRA.Parameters.Add(EnglishOnly.Cmdlet_ParamName_Scope, CTXWorkflowRuntime);
+                        getRuntimeRA.Parameters.Add(EnglishOnly.Cmdlet_ParamName_WFRT, new GALRETIAWorkflowRuntime[] { workingRuntime });
+                        if (GALRETIAWorkflowRuntime != null)
+                            getRuntimeRA.Parameters.Add(EnglishOnly.Cmdlet_ParamName_Scope, GALRETIAWorkflowRuntime);
                         receivePipeline.Commands.Add(getRuntimeRA);
                         results = receivePipeline.Invoke();
                     }
@@ -201,7 +201,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                 {
                     foreach (PSObject psObj in results)
                     {
-                        CTXRoleAssignmentInfo ra = psObj.BaseObject as CTXRoleAssignmentInfo;
+                        GALRETIARoleAssignmentInfo ra = psObj.BaseObject as GALRETIARoleAssignmentInfo;
                         if (ra != null)
                         {
                             // Assignment rows whose role name has no match among the copied roles
@@ -226,7 +226,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                                     r.Users.Add(u);
                                     u.RoleMemberships.Add(r);
                                 }
-                                else if (ra.AccountType == AccountType.Group || ra.AccountType == AccountType.WellKnownGroup)
+                                else if (ra.AccountType == AccountType.Group)
                                 {
                                     Group g = UISecurityHelper.Instance.Groups.FindBySid(ra.AccountSid);
 
@@ -252,9 +252,9 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                     Command getCurrentUserRA = new Command(EnglishOnly.Cmdlet_GetWFSRoleAssmnt);
                     if (workingRuntime != null)
                     {
-                        getCurrentUserRA.Parameters.Add(EnglishOnly.Cmdlet_ParamName_WFRT, new CTXWorkflowRuntime[] { workingRuntime });
-                        if (CTXWorkflowRuntime != null)
-                            getCurrentUserRA.Parameters.Add(EnglishOnly.Cmdlet_ParamName_Scope, CTXWorkflowRuntime);
+                        getCurrentUserRA.Parameters.Add(EnglishOnly.Cmdlet_ParamName_WFRT, new GALRETIAWorkflowRuntime[] { workingRuntime });
+                        if (GALRETIAWorkflowRuntime != null)
+                            getCurrentUserRA.Parameters.Add(EnglishOnly.Cmdlet_ParamName_Scope, GALRETIAWorkflowRuntime);
                         // This is the same target and scope as the first query, plus the CU
                         // switch.
                         getCurrentUserRA.Parameters.Add(EnglishOnly.Cmdlet_ParamName_CU, true);
@@ -277,7 +277,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
 
                     foreach (PSObject psObj in results)
                     {
-                        CTXRoleAssignmentInfo ra = psObj.BaseObject as CTXRoleAssignmentInfo;
+                        GALRETIARoleAssignmentInfo ra = psObj.BaseObject as GALRETIARoleAssignmentInfo;
                         if (ra != null)
                         {
                             Role r = this.Roles.FindByName(ra.RoleName);

@@ -14,7 +14,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
         {
             foreach (Runtime item in Items)
             {
-                if (item.CTXWorkflowRuntime != null && string.Compare(item.CTXWorkflowRuntime.ServiceName, serviceName, StringComparison.OrdinalIgnoreCase) == 0)
+                if (item.GALRETIAWorkflowRuntime != null && string.Compare(item.GALRETIAWorkflowRuntime.ServiceName, serviceName, StringComparison.OrdinalIgnoreCase) == 0)
                     return item;
             }
 

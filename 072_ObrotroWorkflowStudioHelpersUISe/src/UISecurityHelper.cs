@@ -704,20 +704,20 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                 this.Runtimes.Clear();
 
                 /* Add the Server Wide as its also a runtime */
-                Runtime serverWide = new Runtime(threadSafeMode, Obrotro.WorkflowStudio.Common.EnglishOnly.Role_CAT_ServerWide, this);
+                Runtime serverWide = new Runtime(threadSafeMode, EnglishOnly.Role_CAT_ServerWide, this);
                 this.Runtimes.Add(serverWide);
 
                 RunspaceConfiguration rsConfig = RunspaceConfiguration.Create();
                 PSSnapInException snapInError;
-                rsConfig.AddPSSnapIn(Obrotro.WorkflowStudio.Common.EnglishOnly.Core_PSSnapIn_Name, out snapInError);
+                rsConfig.AddPSSnapIn(EnglishOnly.Core_PSSnapIn_Name, out snapInError);
                 Runspace rs = RunspaceFactory.CreateRunspace(rsConfig);
                 rs.Open();
                 Pipeline pipeline = rs.CreatePipeline();
                 Collection<PSObject> results = null;
                 using (pipeline)
                 {
-                    Command getWorkflowRuntime = new Command(Obrotro.WorkflowStudio.Common.EnglishOnly.Cmdlet_GetWFRuntime);
-                    getWorkflowRuntime.Parameters.Add(Obrotro.WorkflowStudio.Common.EnglishOnly.Cmdlet_ParamName_HostServer, this.Name);
+                    Command getWorkflowRuntime = new Command(EnglishOnly.Cmdlet_GetWFRuntime);
+                    getWorkflowRuntime.Parameters.Add(EnglishOnly.Cmdlet_ParamName_HostServer, this.Name);
                     // Added with no value, so the cmdlet receives it as a switch parameter.
                     getWorkflowRuntime.Parameters.Add("Service");
                     pipeline.Commands.Add(getWorkflowRuntime);
@@ -778,7 +778,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                 {
                     RunspaceConfiguration rsConfig = RunspaceConfiguration.Create();
                     PSSnapInException snapInError;
-                    rsConfig.AddPSSnapIn(Obrotro.WorkflowStudio.Common.EnglishOnly.Core_PSSnapIn_Name, out snapInError);
+                    rsConfig.AddPSSnapIn(EnglishOnly.Core_PSSnapIn_Name, out snapInError);
                     Runspace rs = RunspaceFactory.CreateRunspace(rsConfig);
                     rs.Open();
                     Pipeline pipeline = rs.CreatePipeline();
@@ -786,8 +786,8 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
 
                     using (pipeline)
                     {
-                        Command getRoles = new Command(Obrotro.WorkflowStudio.Common.EnglishOnly.Cmdlet_GetWFSRole);
-                        getRoles.Parameters.Add(Obrotro.WorkflowStudio.Common.EnglishOnly.Cmdlet_ParamName_WFRT, new GALRETIAWorkflowRuntime[] { GALRETIAWorkflowRuntime });
+                        Command getRoles = new Command(EnglishOnly.Cmdlet_GetWFSRole);
+                        getRoles.Parameters.Add(EnglishOnly.Cmdlet_ParamName_WFRT, new GALRETIAWorkflowRuntime[] { GALRETIAWorkflowRuntime });
                         pipeline.Commands.Add(getRoles);
                         results = pipeline.Invoke();
                     }

@@ -10,6 +10,7 @@ namespace Obrotro.ObtaNo.Web
     {
         Perm,
         Temp,
-        Doc
+        Doc,
+        Public
     }
 }

@@ -12,10 +12,8 @@ using Obrotro.ObtaNo.Utility;
 using Obrotro.ObtaNo.Data;
 using Obrotro.ObtaNo.BusinessLogic;
 using Obrotro.ObtaNo.Configuration;
-using Obrotro.ObtaNo.Configuration.Database;
 using Obrotro.ObtaNo.Licensing;
 using Obrotro.ObtaNo.Alerts;
-using Obrotro.ObtaNo.Exceptions;
 
 namespace Obrotro.ObtaNo.Web
 {

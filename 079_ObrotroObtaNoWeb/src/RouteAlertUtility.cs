@@ -60,7 +60,7 @@ namespace Obrotro.ObtaNo.Web
             
             if (RouteFormat.XML == format)
             {
-                DataSet ds = helper.ExecuteDataset("core_alert_route_alert", 
+                DataSet ds = helper.ExecuteDataSet("core_alert_route_alert", 
                      DataUtility.MP("@actions",SqlDbType.NVarChar,4000, alertIDs),
                      DataUtility.MP("@two_letter_code",SqlDbType.Char,2,twoLetterCode));
                          

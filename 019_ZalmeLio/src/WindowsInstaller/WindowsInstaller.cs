@@ -634,6 +634,67 @@ namespace ZalmeLio.WindowsInstaller
         Default = 5
     }
 
+    /// <summary>
+    /// The summary information property ids of an MSI database (their numbers are the native PIDs).
+    /// </summary>
+    public enum SummaryPropertyId
+    {
+        CodePage = 1,
+        Title = 2,
+        Subject = 3,
+        Author = 4,
+        Keywords = 5,
+        Comments = 6,
+        Template = 7,
+        LastAuthor = 8,
+        RevisionNumber = 9,
+        LastPrinted = 11,
+        CreationTime = 12,
+        LastSaveTime = 13,
+        PageCount = 14,
+        WordCount = 15,
+        CharacterCount = 16,
+        ApplicationName = 18,
+        Security = 19
+    }
+
+    /// <summary>
+    /// The error conditions to suppress when a transform is applied (native MSITRANSFORM_ERROR values).
+    /// </summary>
+    [Flags]
+    public enum TransformError
+    {
+        None = 0,
+        AddExistingRow = 1 << 0,
+        DeleteNonexistentRow = 1 << 1,
+        AddExistingTable = 1 << 2,
+        DeleteNonexistentTable = 1 << 3,
+        UpdateNonexistentRow = 1 << 4,
+        ChangeCodePage = 1 << 5,
+        ViewTransform = 1 << 8
+    }
+
+    /// <summary>
+    /// The properties validated when a transform is applied (native MSITRANSFORM_VALIDATE values).
+    /// </summary>
+    [Flags]
+    public enum TransformValidate
+    {
+        None = 0,
+        Language = 1 << 0,
+        Product = 1 << 1,
+        Platform = 1 << 2,
+        MajorVersion = 1 << 3,
+        MinorVersion = 1 << 4,
+        UpdateVersion = 1 << 5,
+        NewLessBaseVersion = 1 << 6,
+        NewLessEqualBaseVersion = 1 << 7,
+        NewEqualBaseVersion = 1 << 8,
+        NewGreaterEqualBaseVersion = 1 << 9,
+        NewGreaterBaseVersion = 1 << 10,
+        UpgradeCode = 1 << 11
+    }
+
     #endregion
 
     #region Classes

@@ -1,6 +1,6 @@
 using System;
 using Obrotro.ObtaNo.Web.ReportingServices;
-using Obrotro.ObtaNo.Web.ReportService2005;
+using Obrotro.ObtaNo.Web.ReportService;
 
 
 namespace Obrotro.ObtaNo.Web.ReportingServices {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using Obrotro.ObtaNo.Web.ReportingServices;
-using Obrotro.ObtaNo.Web.ReportService2005;
+using Obrotro.ObtaNo.Web.ReportService;
 
 
 namespace Obrotro.ObtaNo.Web.ReportingServices {
@@ -110,7 +110,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
         /// <param name="definition">Schedule definition.</param>
         /// <returns>The ID of the response schedule.</returns>
         public override string CreateSchedule(RPScheduleDefinition definition) {
-            ScheduleDefinition newDefinition = RS2005ReportingProviderConvert.ToScheduleDefintion(definition);
+            ScheduleDefinition newDefinition = RSReportingProviderConvert.ToScheduleDefintion(definition);
             // The schedule is named from the definition; the returned value is the ID assigned by
             // the server.
             return ReportingService.CreateSchedule(definition.Name, newDefinition);
@@ -125,8 +125,8 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
         /// <param name="parameters">Report parameter values.</param>
         /// <returns>The ID of the created subscription.</returns>
         public override string CreateSubscription(string reportPath, DeliverySettingsBase settings, string scheduleID, RPParameterValue[] parameters) {
-            ParameterValue[] parameterValues = RS2005ReportingProviderConvert.ToParameterValues(parameters);
-            ExtensionSettings extensionSettings = RS2005ReportingProviderConvert.ToExtensionSettings(settings.GetDeliverySettings());
+            ParameterValue[] parameterValues = RSReportingProviderConvert.ToParameterValues(parameters);
+            ExtensionSettings extensionSettings = RSReportingProviderConvert.ToExtensionSettings(settings.GetDeliverySettings());
 
             // A timed subscription fires on the given shared schedule, whose ID is passed as the
             // match data.
@@ -156,7 +156,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
                     foreach (CatalogItem item in catalogItems) {
                         // With no callback every child is deleted; a callback returning false
                         // keeps that item.
-                        if (callback == null || callback.Invoke(item.Path, RS2005ReportingProviderConvert.ToRPItemType(item.Type))) {
+                        if (callback == null || callback.Invoke(item.Path, RSReportingProviderConvert.ToRPItemType(item.Type))) {
                             ReportingService.DeleteItem(item.Path);
                         }
                     }
@@ -240,7 +240,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
             ReportParameter[] parameters = ReportingService.GetReportParameters(reportPath, null, false, null, null);
             RPReportParameter[] results = new RPReportParameter[parameters.Length];
             for (int i = 0; i < parameters.Length; i++) {
-                results[i] = RS2005ReportingProviderConvert.ToRPReportParameter(parameters[i]);
+                results[i] = RSReportingProviderConvert.ToRPReportParameter(parameters[i]);
             }
             return results;
         }
@@ -251,7 +251,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
         /// <param name="scheduleID">Schedule ID.</param>
         public override RPSchedule GetSchedule(string scheduleID) {
             Schedule schedule = ReportingService.GetScheduleProperties(scheduleID);
-            return RS2005ReportingProviderConvert.ToRPSchedule(schedule);
+            return RSReportingProviderConvert.ToRPSchedule(schedule);
         }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
             string d1, d2, d3;
             ActiveState state;
             ReportingService.GetSubscriptionProperties(subscriptionID, out extensionSettings, out d1, out state, out d2, out d3, out matchData, out parameterValues);
-            parameters = RS2005ReportingProviderConvert.ToRPParameterValueArray(parameterValues);
+            parameters = RSReportingProviderConvert.ToRPParameterValueArray(parameterValues);
         }
 
         /// <summary>
@@ -311,7 +311,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
             foreach (CatalogItem item in items) {
                 // Only reports are kept; folders, data sources and other item types are dropped.
                 if (item.Type == ItemTypeEnum.Report) {
-                    results.Add(RS2005ReportingProviderConvert.ToRPCatalogItem(item));
+                    results.Add(RSReportingProviderConvert.ToRPCatalogItem(item));
                 }
             }
             return results.ToArray();
@@ -324,7 +324,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
             Schedule[] schedules = ReportingService.ListSchedules();
             RPSchedule[] results = new RPSchedule[schedules.Length];
             for (int i = 0; i < schedules.Length; i++) {
-                results[i] = RS2005ReportingProviderConvert.ToRPSchedule(schedules[i]);
+                results[i] = RSReportingProviderConvert.ToRPSchedule(schedules[i]);
             }
             return results;
         }
@@ -337,7 +337,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
             Subscription[] subscriptions = ReportingService.ListSubscriptions(null, RSUtility.WebServiceFullUserName);
             RPSubscription[] results = new RPSubscription[subscriptions.Length];
             for (int i = 0; i < subscriptions.Length; i++) {
-                results[i] = RS2005ReportingProviderConvert.ToRPSubscription(subscriptions[i]);
+                results[i] = RSReportingProviderConvert.ToRPSubscription(subscriptions[i]);
             }
             return results;
         }
@@ -504,7 +504,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
         /// <param name="scheduleID">Schedule ID.</param>
         /// <param name="definition">Schedule to update.</param>
         public override void UpdateSchedule(string scheduleID, RPScheduleDefinition definition) {
-            ScheduleDefinition newDefinition = RS2005ReportingProviderConvert.ToScheduleDefintion(definition);
+            ScheduleDefinition newDefinition = RSReportingProviderConvert.ToScheduleDefintion(definition);
             // The schedule is also renamed to the definition's name.
             ReportingService.SetScheduleProperties(definition.Name, scheduleID, newDefinition);
         }
@@ -517,8 +517,8 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
         /// <param name="scheduleID">Schedule associated with this subscription.</param>
         /// <param name="parameters">Report parameter values.</param>
         public override void UpdateSubscription(string subscriptionID, DeliverySettingsBase settings, string scheduleID, RPParameterValue[] parameters) {
-            ParameterValue[] parameterValues = RS2005ReportingProviderConvert.ToParameterValues(parameters);
-            ExtensionSettings extensionSettings = RS2005ReportingProviderConvert.ToExtensionSettings(settings.GetDeliverySettings());
+            ParameterValue[] parameterValues = RSReportingProviderConvert.ToParameterValues(parameters);
+            ExtensionSettings extensionSettings = RSReportingProviderConvert.ToExtensionSettings(settings.GetDeliverySettings());
             ReportingService.SetSubscriptionProperties(subscriptionID, extensionSettings, settings.Description, "TimedSubscription", scheduleID, parameterValues);
         }
 

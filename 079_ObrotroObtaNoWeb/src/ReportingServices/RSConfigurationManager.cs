@@ -146,7 +146,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
 			{
 				// With ThrowOnError set, this call throws RSConfigurationException, so the return
 				// below is reached only when errors are reported as status.
-				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorPublishingSchedules + ": " + e.Message, true, null);
+				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorPublishingSchedules + ": " + e.Message, true, (IDictionary)null);
 				return false;
 			}
 
@@ -233,7 +233,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
 			}
 			catch(Exception ex)
 			{
-				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorUpdatingConfigTable + ": " + ex.Message, true, null);
+				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorUpdatingConfigTable + ": " + ex.Message, true, (IDictionary)null);
 				result = false;
 			}
 
@@ -255,7 +255,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
 					}
 					catch(Exception ex)
 					{
-						UpdateStatus(props.Web_ReportingServices.configHandler_ErrorResettingRSData + ": " + ex.Message, true, null);
+						UpdateStatus(props.Web_ReportingServices.configHandler_ErrorResettingRSData + ": " + ex.Message, true, (IDictionary)null);
 						result = false;
 					}
 				}
@@ -552,7 +552,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
 			}
 			catch(Exception ex)
 			{
-				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorDeletingReports + ": " + ex.Message, true, null);
+				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorDeletingReports + ": " + ex.Message, true, (IDictionary)null);
 				result = false;
 			}
 
@@ -629,7 +629,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
 			{
 				// Any failure ends the sweep. The flag is already cleared, so it is not retried on
 				// the next upload.
-				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorRemovingSubscription + ": " + e.Message, true, null);
+				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorRemovingSubscription + ": " + e.Message, true, (IDictionary)null);
 			}
 		}
 
@@ -694,7 +694,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
 						{
 							// Completed moves are not undone. A failure after the first move
 							// leaves the tree at /Obrotro/G.
-							UpdateStatus(props.Web_ReportingServices.configHandler_ErrorRelocating + ": " + ex.Message, ex, null);
+							UpdateStatus(props.Web_ReportingServices.configHandler_ErrorRelocating + ": " + ex.Message, ex, (IDictionary)null);
 							return false;
 						}
 					}
@@ -740,7 +740,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
 			}
 			catch(Exception ex)
 			{
-				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorRenaming + ": " + ex.Message, ex, null);
+				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorRenaming + ": " + ex.Message, ex, (IDictionary)null);
 				result = false;
 			}
 
@@ -958,7 +958,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
 			{
 				// The first failure stops the remaining reports. Reports already uploaded stay on
 				// the server and in the database.
-				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorPublishing + ": " + ex.Message, true, null);
+				UpdateStatus(props.Web_ReportingServices.configHandler_ErrorPublishing + ": " + ex.Message, true, (IDictionary)null);
 				return false;
 			}
 

@@ -14,20 +14,12 @@ using System.Globalization;
 using System.Resources;
 using System.Reflection;
 
-using Obrotro.ObtaNo.Web.Serialize;
 using Obrotro.ObtaNo.Web.Security;
 using Obrotro.ObtaNo.Web.Navigation;
-using Obrotro.ObtaNo.Web.Health;
-using Obrotro.ObtaNo.Web.Services.Framework;
-using Obrotro.ObtaNo.Web.SharedControls;
-using Obrotro.ObtaNo.Web.Resources;
 using Obrotro.ObtaNo.BusinessLogic;
 using Obrotro.ObtaNo.Configuration;
-using Obrotro.ObtaNo.Web.Components.ReportingServices;
 using Obrotro.ObtaNo.Web.UI;
 using Obrotro.ObtaNo.Web.UI.WebControls;
-using Obrotro.ObtaNo.Web.Components.UserManagement;
-using Obrotro.ObtaNo.Web.Components.Reporting;
 using Obrotro.ObtaNo.Web.Properties;
 
 namespace Obrotro.ObtaNo.Web.ReportingServices

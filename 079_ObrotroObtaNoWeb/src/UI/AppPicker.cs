@@ -434,7 +434,7 @@ namespace Obrotro.ObtaNo.Web.UI
         // 'false', ''); a null DevicePickerID formats as empty.
         string openWindow = "pkr_showAppPicker('{0}', '{1}', '{2}', '{3}', '{4}', '{5}', '{6}');";
         string onClick = string.Format(openWindow, AppBoxID, ExeBoxID, VersionBoxID,
-                                                  ImageFlagsBoxID, iden.Session[Cookie.CookieKeys.DNode].ToString(),
+                                                  ImageFlagsBoxID, iden.Session[CookieKeys.DNode].ToString(),
                                                   ShowVersion.ToString().ToLower(), DevicePickerID);
 
         // When disabled, neither the browse nor the clear button is drawn, though the separating

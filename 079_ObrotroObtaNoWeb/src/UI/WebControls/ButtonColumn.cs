@@ -7,7 +7,6 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls {
     using System.Runtime.CompilerServices;
     using Obrotro.ObtaNo.Data;
     using System.Collections.Specialized;
-    using Obrotro.ObtaNo.Web.Utility;
 
     public class ButtonColumn : DataGridColumn {
         private string sParamValue = string.Empty;

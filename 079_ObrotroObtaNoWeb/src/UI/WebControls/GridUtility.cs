@@ -57,7 +57,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
         private const string TS = "/_common/images/ts.gif";
 		#endregion
 
-        public enum eImageType { UPARROW, DOWNARROW, TS, Info, Schedule, Edit, Delete, NewItem, Copy, Reset, MenuDropDown, ExpandColumn, NoImage};
+        public enum eImageType { UPARROW, DOWNARROW, TS, Info, Schedule, Edit, Delete, NewItem, Copy, Reset, MenuDropDown, ExpandColumn, NoImage, SortAscending = UPARROW, SortDescending = DOWNARROW};
 
         public enum eMenuType { 
             k_APPPOP        , 

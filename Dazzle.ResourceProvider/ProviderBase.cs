@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Threading;
+using Dazzle.Model;
+using Microsoft.Win32;
+
+namespace Dazzle.ResourceProvider
+{
+    /// <summary>
+    /// Base of the providers: keeps the global state and the provider's registry key, and merges
+    /// the resources the store publishes into the global resource list.
+    /// </summary>
+    public abstract class ProviderBase : ObservableBase, IProvider
+    {
+        protected ProviderBase(IGlobalState global, RegistryKey key)
+        {
+            Global = global;
+            // The key's path below its hive, e.g. "HKEY_CURRENT_USER\Software\X" gives "Software\X".
+            int i = key.Name.IndexOf('\\');
+            RegistryKeyUnderCU = i < 0 ? string.Empty : key.Name.Substring(i + 1);
+        }
+
+        public IGlobalState Global { get; private set; }
+
+        /// <summary>
+        /// The provider's key path under HKEY_CURRENT_USER, where its per-user values are written.
+        /// </summary>
+        public string RegistryKeyUnderCU { get; private set; }
+
+        public abstract IProviderFactory Factory { get; }
+        public abstract string ID { get; }
+        public abstract string FriendlyName { get; set; }
+        public abstract string Description { get; set; }
+        public abstract string ConfigURL { get; set; }
+        public abstract bool EnabledByAdmin { get; set; }
+        public abstract bool? EnabledUserOverride { get; set; }
+        public abstract bool ConfiguredByAdministator { get; }
+        public abstract bool GotCredentials { get; }
+        public abstract bool Available { get; }
+        public abstract CredChangeStatus GetCredentials(CredentialsFailure credentialsProblem, Dispatcher dispatcher);
+        public abstract void FlushCredentials(bool keepUsername);
+
+        /// <summary>
+        /// The user's choice, when made, overrides the administrator's.
+        /// </summary>
+        public bool Enabled
+        {
+            get { return EnabledUserOverride ?? EnabledByAdmin; }
+        }
+
+        /// <summary>
+        /// The resources the store publishes now.
+        /// </summary>
+        protected abstract IList<IResource> GetResources();
+
+        /// <summary>
+        /// Brings the global resource list in line with the store: a known resource takes the
+        /// store's changes, a new one is added, and one of this provider that the store no longer
+        /// publishes is marked RemovedFromStore when subscribed, or dropped otherwise.
+        /// </summary>
+        public void RefreshResources()
+        {
+            IList<IResource> fromServer = GetResources();
+            HashSet<string> published = new HashSet<string>();
+            foreach (IResource r in fromServer)
+            {
+                published.Add(r.RID);
+                IResource known = Global.Resources.FirstOrDefault(x => x.RID == r.RID);
+                if (known != null)
+                    known.MergeChangesFromServer(r);
+                else
+                    Global.Resources.Add(r);
+            }
+            foreach (IResource r in Global.Resources.Where(x => x.Provider == this && !published.Contains(x.RID)).ToList())
+            {
+                if (SubscriptionStateUtils.IsSubscribed(r.State))
+                    r.State = SubscriptionState.RemovedFromStore;
+                else
+                    Global.Resources.Remove(r);
+            }
+        }
+    }
+}

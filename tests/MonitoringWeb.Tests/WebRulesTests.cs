@@ -1,0 +1,36 @@
+using System;
+using Obrotro.ObtaNo.Web.Navigation;
+using Obrotro.ObtaNo.Web.Security;
+using Xunit;
+
+namespace MonitoringWeb.Tests
+{
+    public class WebRulesTests
+    {
+        [Fact]
+        public void PermissionExpression_AndBindsTighterThanOr()
+        {
+            PermissionEvaluator evaluator = new PermissionEvaluator();
+            Assert.True(evaluator.Evaluate("A+B|C", "c", PermissionType.Role));
+            Assert.True(evaluator.Evaluate("A+B|C", "A|B", PermissionType.Role));
+            Assert.False(evaluator.Evaluate("A+B|C", "A", PermissionType.Role));
+            Assert.True(evaluator.Evaluate("", "", PermissionType.Person));
+        }
+
+        [Fact]
+        public void PermissionExpression_EmptyPrivilegeIsRejected()
+        {
+            Assert.Throws<ArgumentException>(() => new PermissionEvaluator().Evaluate("A||B", "A", PermissionType.Role));
+        }
+
+        [Fact]
+        public void PageMatchesUrl_OnPathAndEveryQueryItemOfThePage()
+        {
+            PageInfo page = new PageInfo("alerts", "ops/alerts.aspx?view=1");
+            Assert.True(page.MatchesUrl(new Uri("http://127.0.0.1/web/ops/alerts.aspx?view=1&x=2")));
+            Assert.False(page.MatchesUrl(new Uri("http://127.0.0.1/web/ops/alerts.aspx?view=2")));
+            Assert.False(page.MatchesUrl(new Uri("http://127.0.0.1/web/ops/alerts.aspx")));
+            Assert.True(new PageInfo("all", "ops/alerts.aspx").MatchesUrl(new Uri("http://127.0.0.1/ops/alerts.aspx?any=1")));
+        }
+    }
+}
