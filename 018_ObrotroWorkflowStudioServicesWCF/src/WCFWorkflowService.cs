@@ -86,7 +86,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             }
         }
 
-        protected bool IsRequestForMe(CTXWorkflowRuntime runtime)
+        protected bool IsRequestForMe(GALRETIAWorkflowRuntime runtime)
         {
             bool ret = false;
 
@@ -126,9 +126,9 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                 dataStoreService = workflowRuntime.GetService<RuntimeDataStorageService>();
 
                 // register for event notifications
-                internalCommService.CTXClientWorkflowEvent += new EventHandler<ClientBoundWorkflowEventArgs>(internalCommService_CTXClientWorkflowEvent);
-                internalCommService.CTXClientActivityEvent += new EventHandler<ClientBoundActivityEventArgs>(internalCommService_CTXClientActivityEvent);
-                internalCommService.CTXClientUserEvent += new EventHandler<ClientBoundUserEventArgs>(internalCommService_CTXClientUserEvent);
+                internalCommService.GALRETIAClientWorkflowEvent += new EventHandler<ClientBoundWorkflowEventArgs>(internalCommService_CTXClientWorkflowEvent);
+                internalCommService.GALRETIAClientActivityEvent += new EventHandler<ClientBoundActivityEventArgs>(internalCommService_CTXClientActivityEvent);
+                internalCommService.GALRETIAClientUserEvent += new EventHandler<ClientBoundUserEventArgs>(internalCommService_CTXClientUserEvent);
 
                 TraceHelper.TraceExit(SourceNameConstants.RUNTIME);
             }
@@ -260,29 +260,29 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             InitializeWorkflowEnvironment();
 
-            CTXWorkflowRuntime[] runtimes = dataStoreService.GetLocalRuntimes();
+            GALRETIAWorkflowRuntime[] runtimes = dataStoreService.GetLocalRuntimes();
 
             // Now, call each runtime to determine the service status
             //
             ServiceController sc;
-            foreach (CTXWorkflowRuntime runtime in runtimes)
+            foreach (GALRETIAWorkflowRuntime runtime in runtimes)
             {
                 try
                 {
                     sc = new ServiceController(runtime.ServiceName);
-                    runtime.ServiceStatus = sc.Status;
+                    runtime.ServiceStatus = (RuntimeStatus)sc.Status;
 
                     // see if this runtime's using AD security roles
                     if (internalSecurityService.UsingADSecurityRoles)
                     {
-                        runtime.RuntimeFlags |= RuntimeFlags.RTF_USING_AD_SECURITY_ROLES;
+                        runtime.RuntimeFlags |= RuntimeFlags.UsingADRoles;
                     }
                 }
 
                 catch (Exception exc)
                 {
                     TraceHelper.TraceException(SourceNameConstants.RUNTIME, TraceEventType.Warning, exc,4316);
-                    runtime.ServiceStatus = RuntimeStatus.STOPPED;
+                    runtime.ServiceStatus = RuntimeStatus.Stopped;
                 }
             }
 
@@ -714,8 +714,8 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             InitializeWorkflowEnvironment();
 
-            CTXWorkflowInstance[] startedWorkflows = new CTXWorkflowInstance[1];
-            CTXWorkflowInstance startedWorkflow = null;
+            GALRETIAWorkflowInstance[] startedWorkflows = new GALRETIAWorkflowInstance[1];
+            GALRETIAWorkflowInstance startedWorkflow = null;
             string callerName = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name;
             string callerSID = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.User.ToString();
 
@@ -723,7 +723,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             // register workflow job with data store
             Guid dataStoreJobId = Guid.Empty;
-            Guid jobId = dataStoreService.ScheduleWorkflow(scheduleWorkflowRequest, callerName, callerSID, out dataStoreJobId);
+            Guid jobId = dataStoreService.ScheduleWorkflow(scheduleWorkflowRequest, callerName, callerSID, ref dataStoreJobId);
 
             scheduleWorkflowRequest.DeploymentInstanceId = dataStoreJobId;
 
@@ -745,7 +745,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                 }
 
                 // marked as a schedule operation...
-                startedWorkflow = new CTXWorkflowInstance();
+                startedWorkflow = new GALRETIAWorkflowInstance();
             }
             else
             {
@@ -920,8 +920,8 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                 runParameters = getWorkflowResponse.DeployedWorkflowInstance[0].ScheduledWorkflowInstance[0].WorkflowParameterDictionary;
             }
 
-            CTXWorkflowInstance[] startedWorkflows = new CTXWorkflowInstance[1];
-            CTXWorkflowInstance startedWorkflow = internalCommService.StartWorkflow(workflowReader,
+            GALRETIAWorkflowInstance[] startedWorkflows = new GALRETIAWorkflowInstance[1];
+            GALRETIAWorkflowInstance startedWorkflow = internalCommService.StartWorkflow(workflowReader,
                 rulesReader, workflow_id, runParameters);
             startedWorkflow.WorkflowRuntime = scheduleRequest.WorkflowRuntime[0];
             startedWorkflows[0] = startedWorkflow;
@@ -978,7 +978,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             List<Guid> scheduledTaskList = new List<Guid>();
 
             // remove the schedule in question from the data store
-            DeployWorkflowResponse dwr = dataStoreService.UnScheduleWorkflow(scheduleRequest, callerName, callerSID,out scheduledTaskList);
+            DeployWorkflowResponse dwr = dataStoreService.UnScheduleWorkflow(scheduleRequest, callerName, callerSID,ref scheduledTaskList);
 
             // remove all the scheduled tasks from the Win10 scheduler
             foreach (Guid scheduledId in scheduledTaskList)
@@ -1137,7 +1137,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (stopWorkflowRequest.Terminate==true)
             {
-                foreach(CTXWorkflowInstance wfinstance in stopWorkflowRequest.WorkflowInstance)
+                foreach(GALRETIAWorkflowInstance wfinstance in stopWorkflowRequest.WorkflowInstance)
                 {
                     TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5012, "Terminating", wfinstance.WorkflowInstanceId);
 
@@ -1146,7 +1146,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             }
             else
             {
-                foreach(CTXWorkflowInstance wfinstance in stopWorkflowRequest.WorkflowInstance)
+                foreach(GALRETIAWorkflowInstance wfinstance in stopWorkflowRequest.WorkflowInstance)
                 {
                     TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5012, "Aborting", wfinstance.WorkflowInstanceId);
 
@@ -1171,7 +1171,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             InitializeWorkflowEnvironment();
 
-            foreach(CTXWorkflowInstance wfinstance in suspendWorkflowRequest.WorkflowInstance)
+            foreach(GALRETIAWorkflowInstance wfinstance in suspendWorkflowRequest.WorkflowInstance)
             {
                 TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5013, wfinstance.WorkflowInstanceId, suspendWorkflowRequest.SuspendMessage);
 
@@ -1195,7 +1195,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             InitializeWorkflowEnvironment();
 
-            foreach(CTXWorkflowInstance wfinstance in resumeWorkflowRequest.WorkflowInstance)
+            foreach(GALRETIAWorkflowInstance wfinstance in resumeWorkflowRequest.WorkflowInstance)
             {
                 TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5012,"Resuming",wfinstance.WorkflowInstanceId);
 
@@ -1208,7 +1208,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             return new ResumeWorkflowResponse(resumeWorkflowRequest.WorkflowInstance);
         }
 
-        void AddJobInfoToTrackingWorkflowInstance(CTXTrackingWorkflowInstance[] trackingInstances)
+        void AddJobInfoToTrackingWorkflowInstance(GALRETIATrackingWorkflowInstance[] trackingInstances)
         {
             if (trackingInstances == null || trackingInstances.Length == 0)
             {
@@ -1216,7 +1216,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             }
 
             Guid invokingWfId;
-            foreach(CTXTrackingWorkflowInstance trackingInstance in trackingInstances)
+            foreach(GALRETIATrackingWorkflowInstance trackingInstance in trackingInstances)
             {
                 if (trackingInstance.WorkflowInstanceId != Guid.Empty)
                 {
@@ -1271,7 +1271,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             // get changed between the WCF service calls... There's no need for a sorted list, as the original order
             // is well maintained in the tables of the SQL store...
             Dictionary<Guid, Guid> allWorkflowIds = new Dictionary<Guid, Guid>();
-            CTXWorkflowRuntime returnedRuntime = null;
+            GALRETIAWorkflowRuntime returnedRuntime = null;
 
             // walk through the entire list of input workflows, tracking the jobs and workflow IDs into the 
             // complete list of IDs to get data for from the data store
@@ -1378,21 +1378,21 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5017,clientID);
 
-            List<CTXTrackingWorkflowInstance> trackingInstanceList = new List<CTXTrackingWorkflowInstance>();
+            List<GALRETIATrackingWorkflowInstance> trackingInstanceList = new List<GALRETIATrackingWorkflowInstance>();
             // iteratively increase the list of tracking profiles until the max client message size
             // is reached, or there are no more tracking instances
 
             long currentSize = 0;
             for (int i = 0; currentSize <= getWorkflowRequest.MaxClientMessageSize && i < orgResponse.TrackingWorkflowInstance.Length; i++)
             {
-                currentSize += GetRecordSize(typeof(CTXTrackingWorkflowInstance), orgResponse.TrackingWorkflowInstance[i]);
+                currentSize += GetRecordSize(typeof(GALRETIATrackingWorkflowInstance), orgResponse.TrackingWorkflowInstance[i]);
                 if (currentSize <= getWorkflowRequest.MaxClientMessageSize)
                 {
                     trackingInstanceList.Add(orgResponse.TrackingWorkflowInstance[i]);
                 }
             }
 
-            CTXTrackingWorkflowInstance[] retTrackingInstance = null;
+            GALRETIATrackingWorkflowInstance[] retTrackingInstance = null;
             bool moreBytes = false;
             WorkflowIndexes indexes;
             if (trackingInstanceList.Count > 0)
@@ -1407,7 +1407,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                 // unable to fit even one tracking profile instance into the maxmessagesize...
                 // set up the indexes to know how to step through this full tracking profile instance
                 moreBytes = true;
-                retTrackingInstance = new CTXTrackingWorkflowInstance[1];
+                retTrackingInstance = new GALRETIATrackingWorkflowInstance[1];
                 indexes = new WorkflowIndexes(0, -1, -1, -1, getWorkflowRequest.MaxClientMessageSize);
                 if (BuildPartialRecord(ref orgResponse.TrackingWorkflowInstance[0],ref indexes) == false)
                 {
@@ -1488,7 +1488,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             TraceHelper.TraceInformation(SourceNameConstants.RUNTIME,5019,remainingRecords,useClientID);
 
             // build the ret tracking instance, and update the index saved for this client ID
-            CTXTrackingWorkflowInstance[] retTrackingInstance = null;
+            GALRETIATrackingWorkflowInstance[] retTrackingInstance = null;
             bool moreBytes = false;
 
             // is this a request to get a partial tty that's too big for one GetNextWorkflows request?
@@ -1518,7 +1518,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
                 TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5107,wfIndexes.recordIndex,useClientID);
 
-                retTrackingInstance = new CTXTrackingWorkflowInstance[1];
+                retTrackingInstance = new GALRETIATrackingWorkflowInstance[1];
                 retTrackingInstance[0] = copyResponse.TrackingWorkflowInstance[wfIndexes.recordIndex];
 
             }
@@ -1526,14 +1526,14 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             {
                 // no, just need a whole set of records... have more than one left to return...
                 wfIndexes.recordIndex = wfIndexes.recordIndex + 1;
-                List<CTXTrackingWorkflowInstance> trackingInstanceList = new List<CTXTrackingWorkflowInstance>();
+                List<GALRETIATrackingWorkflowInstance> trackingInstanceList = new List<GALRETIATrackingWorkflowInstance>();
                 // iteratively increase the list of tracking profiles until the max client message size
                 // is reached, or there are no more tracking instances
 
                 long currentSize = 0;
                 for (int i = wfIndexes.recordIndex; currentSize <= wfIndexes.maxMessageSize && i < copyResponse.TrackingWorkflowInstance.Length; i++)
                 {
-                    currentSize += GetRecordSize(typeof(CTXTrackingWorkflowInstance), copyResponse.TrackingWorkflowInstance[i]);
+                    currentSize += GetRecordSize(typeof(GALRETIATrackingWorkflowInstance), copyResponse.TrackingWorkflowInstance[i]);
                     if (currentSize <= wfIndexes.maxMessageSize)
                     {
                         trackingInstanceList.Add(copyResponse.TrackingWorkflowInstance[i]);
@@ -1550,7 +1550,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                 else
                 {
                     moreBytes = true;
-                    retTrackingInstance = new CTXTrackingWorkflowInstance[1];
+                    retTrackingInstance = new GALRETIATrackingWorkflowInstance[1];
 
                     // build up the partial record
                     if (BuildPartialRecord(ref copyResponse.TrackingWorkflowInstance[wfIndexes.recordIndex],
@@ -2200,9 +2200,9 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
         {
             bool foundRequestedRuntime = false;
             response = null;
-            List<CTXRoleAssignmentInfo> assignmentList = new List<CTXRoleAssignmentInfo>();
+            List<GALRETIARoleAssignmentInfo> assignmentList = new List<GALRETIARoleAssignmentInfo>();
 
-            foreach (CTXWorkflowRuntime runtimeParam in getRequest.WorkflowRuntime )
+            foreach (GALRETIAWorkflowRuntime runtimeParam in getRequest.WorkflowRuntime )
             {
                 if (IsRequestForMe(runtimeParam) == false)
                 {
@@ -2211,7 +2211,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                         try
                         {
                             GetSecurityRoleAssignmentsRequest getConcreteRequest = new GetSecurityRoleAssignmentsRequest(getRequest);
-                            getConcreteRequest.WorkflowRuntime = new CTXWorkflowRuntime[1];
+                            getConcreteRequest.WorkflowRuntime = new GALRETIAWorkflowRuntime[1];
                             getConcreteRequest.WorkflowRuntime[0] = runtimeParam;
 
                             NetNamedPipeBinding cbinding = new NetNamedPipeBinding();
@@ -2241,7 +2241,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (assignmentList.Count > 0)
             {
-                CTXRoleAssignmentInfo[] retArray = new CTXRoleAssignmentInfo[assignmentList.Count];
+                GALRETIARoleAssignmentInfo[] retArray = new GALRETIARoleAssignmentInfo[assignmentList.Count];
                 assignmentList.CopyTo(retArray);
 
                 response = new GetSecurityRoleAssignmentsResponse(retArray);
@@ -2272,7 +2272,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                 if (otherAssignments != null)
                 {
                     // walk through the list of returned attributes... and add...
-                    CTXRoleAssignmentInfo[] newList = new CTXRoleAssignmentInfo[otherAssignments.RoleAssignments.Length+response.RoleAssignments.Length];
+                    GALRETIARoleAssignmentInfo[] newList = new GALRETIARoleAssignmentInfo[otherAssignments.RoleAssignments.Length+response.RoleAssignments.Length];
                     otherAssignments.RoleAssignments.CopyTo(newList, 0);
                     response.RoleAssignments.CopyTo(newList, otherAssignments.RoleAssignments.Length);
                     GetSecurityRoleAssignmentsResponse retResponse = new GetSecurityRoleAssignmentsResponse(newList);
@@ -2330,7 +2330,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             return ret;
         }
 
-        private void GetTrackingServiceInfoFromAppConfig(ref CTXRuntimeConfigInfo info)
+        private void GetTrackingServiceInfoFromAppConfig(ref GALRETIARuntimeConfigInfo info)
         {
             NameValueCollection configManager = ConfigurationManager.AppSettings;
 
@@ -2417,7 +2417,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             InitializeWorkflowEnvironment();
 
-            CTXRuntimeConfigInfo configInfo = new CTXRuntimeConfigInfo();
+            GALRETIARuntimeConfigInfo configInfo = new GALRETIARuntimeConfigInfo();
 
             // in the "test harness" UI, this stuff is all null due to the way it's created for testing...
             if (internalSecurityService != null)
@@ -2460,17 +2460,17 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (request.RuntimeConfigInfo != null && dataStoreService!=null)
             {
-                if ((request.RuntimeConfigInfo.InfoIncluded & (uint)RuntimeInfoIncluded.RTINFO_CERTIFICATE) != 0)
+                if ((request.RuntimeConfigInfo.InfoIncluded & GALRETIARuntimeConfigInfo.RuntimeConfigInfoType.AddCertificates) != 0)
                 {
                     // currently only support adding certificates - not editing them (and certs were read-only from the first place)
                     dataStoreService.AddCertificate(request.RuntimeConfigInfo.Certificates);
                 }
-                else if((request.RuntimeConfigInfo.InfoIncluded & (uint)RuntimeInfoIncluded.RTINFO_CERTIFICATE_REMOVE) != 0)
+                else if((request.RuntimeConfigInfo.InfoIncluded & GALRETIARuntimeConfigInfo.RuntimeConfigInfoType.RemoveCertificates) != 0)
                 {
                     // support removal of certificates - specifying one or more in the Certificate array
                     // remove without deleting the key containers on the destination machine
                     // i.e. - don't clean up/delete the source if the source is on the same machine
-                    foreach (CTXRuntimeCertificateInfo rtinfo in request.RuntimeConfigInfo.Certificates)
+                    foreach (GALRETIARuntimeCertificateInfo rtinfo in request.RuntimeConfigInfo.Certificates)
                     {
                         dataStoreService.RemoveCertificate(rtinfo,true);
                     }
@@ -2555,7 +2555,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             return retSize;
         }
 
-        private bool BuildPartialRecord(ref CTXTrackingWorkflowInstance fullRecord, ref WorkflowIndexes indexes)
+        private bool BuildPartialRecord(ref GALRETIATrackingWorkflowInstance fullRecord, ref WorkflowIndexes indexes)
         {
             if (fullRecord == null)
             {
@@ -2588,7 +2588,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             fullRecord.UserEvents = null;
 
             // check the size of the basic tty...
-            long partialSize = GetRecordSize(typeof(CTXTrackingWorkflowInstance), fullRecord);
+            long partialSize = GetRecordSize(typeof(GALRETIATrackingWorkflowInstance), fullRecord);
 
             // if it can't even handle the bare bones tracking instance, give up
             if (partialSize >= indexes.maxMessageSize)
@@ -2681,10 +2681,10 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             // if the response to copy has a set of tracking info, build a copy of that
             if (response.TrackingWorkflowInstance != null)
             {
-                retVal.TrackingWorkflowInstance = new CTXTrackingWorkflowInstance[response.TrackingWorkflowInstance.Length];
+                retVal.TrackingWorkflowInstance = new GALRETIATrackingWorkflowInstance[response.TrackingWorkflowInstance.Length];
                 for (int i = 0; i < response.TrackingWorkflowInstance.Length; i++)
                 {
-                    retVal.TrackingWorkflowInstance[i] = new CTXTrackingWorkflowInstance();
+                    retVal.TrackingWorkflowInstance[i] = new GALRETIATrackingWorkflowInstance();
                     retVal.TrackingWorkflowInstance[i].WorkflowInstanceId = response.TrackingWorkflowInstance[i].WorkflowInstanceId;
                     retVal.TrackingWorkflowInstance[i].Initialized = response.TrackingWorkflowInstance[i].Initialized;
                     retVal.TrackingWorkflowInstance[i].InvokingWorkflowInstanceId = response.TrackingWorkflowInstance[i].InvokingWorkflowInstanceId;
@@ -2694,7 +2694,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                     retVal.TrackingWorkflowInstance[i].WorkflowDefinitionUpdated = response.TrackingWorkflowInstance[i].WorkflowDefinitionUpdated;
                     retVal.TrackingWorkflowInstance[i].WorkflowType = response.TrackingWorkflowInstance[i].WorkflowType;
                     // do one off calls...
-                    retVal.TrackingWorkflowInstance[i].WorkflowRuntime = new CTXWorkflowRuntime(response.TrackingWorkflowInstance[i].WorkflowRuntime);
+                    retVal.TrackingWorkflowInstance[i].WorkflowRuntime = new GALRETIAWorkflowRuntime(response.TrackingWorkflowInstance[i].WorkflowRuntime);
 
                     // do the invoked Workflows list...
                     if (response.TrackingWorkflowInstance[i].InvokedWorkflows != null)
@@ -2705,7 +2705,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                             retVal.TrackingWorkflowInstance[i].InvokedWorkflows[j] = new WorkflowsInRuntime();
                             response.TrackingWorkflowInstance[i].InvokedWorkflows[j].JobIds.CopyTo(retVal.TrackingWorkflowInstance[i].InvokedWorkflows[j].JobIds, 0);
                             response.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowInstanceIds.CopyTo(retVal.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowInstanceIds, 0);
-                            retVal.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowRuntime = new CTXWorkflowRuntime(response.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowRuntime);
+                            retVal.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowRuntime = new GALRETIAWorkflowRuntime(response.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowRuntime);
                         }
                     }
 

@@ -279,5 +279,54 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices {
                 return ResourceManager.GetString("TrackingProfile_Version", resourceCulture);
             }
         }
+    
+
+        internal static string PROFILE_VERSION {
+            get {
+                return ResourceManager.GetString("PROFILE_VERSION", resourceCulture);
+            }
+        }
+
+        internal static string TrackingProfileVersion {
+            get {
+                return ResourceManager.GetString("TrackingProfileVersion", resourceCulture);
+            }
+        }
+
+        internal static string DEFAULT_WORKFLOW_DOC_FILENAME {
+            get {
+                return ResourceManager.GetString("DEFAULT_WORKFLOW_DOC_FILENAME", resourceCulture);
+            }
+        }
+
+        internal static string DEFAULT_DETAIL_DOC_FILENAME {
+            get {
+                return ResourceManager.GetString("DEFAULT_DETAIL_DOC_FILENAME", resourceCulture);
+            }
+        }
+
+        internal static string DataSet_Mutex_Name {
+            get {
+                return ResourceManager.GetString("DataSet_Mutex_Name", resourceCulture);
+            }
+        }
+
+        internal static string Runtime_ID_Minus1 {
+            get {
+                return ResourceManager.GetString("Runtime_ID_Minus1", resourceCulture);
+            }
+        }
+
+        internal static string RuntimeDataStore_Filename {
+            get {
+                return ResourceManager.GetString("RuntimeDataStore_Filename", resourceCulture);
+            }
+        }
+
+        internal static string Zero_DataStoreName {
+            get {
+                return ResourceManager.GetString("Zero_DataStoreName", resourceCulture);
+            }
+        }
     }
 }

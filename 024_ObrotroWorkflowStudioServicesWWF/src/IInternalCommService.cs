@@ -18,7 +18,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 		/// <summary>
 		/// To start a business process/rules.
 		/// </summary>
-		CTXWorkflowInstance StartWorkflow(string workflowName, Assembly assembly, string xomlFile, Guid InstanceId, StringObjectDictionary parameters);
+		GALRETIAWorkflowInstance StartWorkflow(string workflowName, Assembly assembly, string xomlFile, Guid InstanceId, StringObjectDictionary parameters);
 
         /// <summary>
         /// Start a new wf instance
@@ -26,7 +26,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
         /// <param name="workflowReader"></param>
         /// <param name="rulesReader"></param>
         /// <param name="parameters"></param>
-        CTXWorkflowInstance StartWorkflow(XmlReader workflowReader, XmlReader rulesReader, Guid InstanceId, StringObjectDictionary parameters);
+        GALRETIAWorkflowInstance StartWorkflow(XmlReader workflowReader, XmlReader rulesReader, Guid InstanceId, StringObjectDictionary parameters);
 
 		/// <summary>
 		/// To terminate a business process/rules...this action won't go through standard WWF state transition flow.
@@ -110,43 +110,43 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 		/// ExternalDataExchange, a workflow can bind to one of these events only if its argument
 		/// type derives from ExternalDataEventArgs and is serializable.
 		/// </summary>
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowStarted;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowCreated;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowException;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowAborted;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowTerminated;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowCompleted;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowSuspended;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowResumed;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowIdle;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowPersisted;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowUnloaded;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowLoaded;
-		event EventHandler<WorkflowTrackingEventArgs> CTXWorkflowChanged;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowStarted;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowCreated;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowException;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowAborted;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowTerminated;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowCompleted;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowSuspended;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowResumed;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowIdle;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowPersisted;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowUnloaded;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowLoaded;
+		event EventHandler<WorkflowTrackingEventArgs> GALRETIAWorkflowChanged;
 
 		/// <summary>
 		/// These six events match, one for one, the values of WF's ActivityExecutionStatus
 		/// enumeration: Initialized, Executing, Canceling, Closed, Compensating and Faulting.
 		/// </summary>
-		event EventHandler<ActivityTrackingEventArgs> CTXActivityClosed;
-		event EventHandler<ActivityTrackingEventArgs> CTXActivityCanceling;
-		event EventHandler<ActivityTrackingEventArgs> CTXActivityCompensating;
-		event EventHandler<ActivityTrackingEventArgs> CTXActivityExecuting;
-		event EventHandler<ActivityTrackingEventArgs> CTXActivityFaulting;
-		event EventHandler<ActivityTrackingEventArgs> CTXActivityInitialized;
+		event EventHandler<ActivityTrackingEventArgs> GALRETIAActivityClosed;
+		event EventHandler<ActivityTrackingEventArgs> GALRETIAActivityCanceling;
+		event EventHandler<ActivityTrackingEventArgs> GALRETIAActivityCompensating;
+		event EventHandler<ActivityTrackingEventArgs> GALRETIAActivityExecuting;
+		event EventHandler<ActivityTrackingEventArgs> GALRETIAActivityFaulting;
+		event EventHandler<ActivityTrackingEventArgs> GALRETIAActivityInitialized;
 
 		/// <summary>
 		/// Carries user tracking data, unlike the workflow and activity status events above.
 		/// </summary>
-		event EventHandler<UserTrackingEventArgs> CTXUserEvent;
+		event EventHandler<UserTrackingEventArgs> GALRETIAUserEvent;
 
 		/// <summary>
 		/// These three events use client-bound argument types that are separate from the tracking
 		/// argument types above, with one event each for workflow, activity and user events.
 		/// </summary>
-		event EventHandler<ClientBoundWorkflowEventArgs> CTXClientWorkflowEvent;
-		event EventHandler<ClientBoundActivityEventArgs> CTXClientActivityEvent;
-		event EventHandler<ClientBoundUserEventArgs> CTXClientUserEvent;
+		event EventHandler<ClientBoundWorkflowEventArgs> GALRETIAClientWorkflowEvent;
+		event EventHandler<ClientBoundActivityEventArgs> GALRETIAClientActivityEvent;
+		event EventHandler<ClientBoundUserEventArgs> GALRETIAClientUserEvent;
 
 		#endregion
 	}

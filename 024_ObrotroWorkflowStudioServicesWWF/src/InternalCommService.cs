@@ -82,7 +82,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                     // registered with the runtime.
                     if (xmlTrackingServiceValue != null && xmlTrackingServiceValue.Length > 0)
                     {
-                        xmlTrackingServiceValue = xmlTrackingServiceValue.GetDefaultPath();
+                        xmlTrackingServiceValue = Helpers.Helpers.GetDefaultPath(xmlTrackingServiceValue);
                         trackingDataAccess = new TrackingDataAccess(workflowRuntime.GetService<XMLTrackingService>(), workflowServiceId);
                     }
                 }

@@ -267,5 +267,11 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices {
                 return ResourceManager.GetString("WORKFLOW_UNLOADED", resourceCulture);
             }
         }
+
+        internal static string ERROR_XMLTrackingNotFound {
+            get {
+                return ResourceManager.GetString("ERROR_XMLTrackingNotFound", resourceCulture);
+            }
+        }
     }
 }

@@ -76,6 +76,50 @@ namespace Obrotro.WorkflowStudio.Common
             return certificate;
         }
 
+        /// <summary>
+        /// The certificate of that thumbprint in the personal store of a Windows service
+        /// ("service\My" on the local machine), or null when the store does not hold it.
+        /// </summary>
+        public static X509Certificate2 GetCertificate(string thumbprint, string serviceName)
+        {
+            foreach (X509Certificate2 certificate in GetCertificates(serviceName))
+            {
+                if (string.Equals(certificate.Thumbprint, thumbprint, StringComparison.OrdinalIgnoreCase))
+                {
+                    return certificate;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// True when the personal store of the Windows service holds the certificate of that
+        /// thumbprint with its private key, so that what was encrypted with it can be decrypted.
+        /// </summary>
+        public static bool CanThisThumbprintBeDecrypted(string thumbprint, string serviceName)
+        {
+            X509Certificate2 certificate = GetCertificate(thumbprint, serviceName);
+            return certificate != null && certificate.HasPrivateKey;
+        }
+
+        /// <summary>
+        /// Removes the certificate of that thumbprint from the personal store of the location;
+        /// nothing happens when the store does not hold it.
+        /// </summary>
+        public static void DeleteCertificateFromStore(string thumbprint, StoreLocation location)
+        {
+            X509Store store = new X509Store(StoreName.My, location);
+            store.Open(OpenFlags.ReadWrite);
+            try
+            {
+                store.RemoveRange(store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, false));
+            }
+            finally
+            {
+                store.Close();
+            }
+        }
+
         private static X509Certificate2[] ReadStore(X509Store store)
         {
             store.Open(OpenFlags.ReadOnly | OpenFlags.OpenExistingOnly);

@@ -836,7 +836,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
             return strVal;
         }
 
-        protected void GetWorkflowTrackingData(DetailDataWrapper detailDataSet, CTXTrackingWorkflowInstance inst, CTXTrackingQueryOption queryOption, long internalID)
+        protected void GetWorkflowTrackingData(DetailDataWrapper detailDataSet, GALRETIATrackingWorkflowInstance inst, GALRETIATrackingQueryOption queryOption, long internalID)
         {
             string filter = string.Format(CultureInfo.InvariantCulture, "WorkflowInstanceInternalId = {0}", internalID);
 
@@ -908,7 +908,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
             }
         }
 
-        protected void GetActivityTrackingData(DetailDataWrapper detailDataSet, CTXTrackingWorkflowInstance inst, CTXTrackingQueryOption queryOption, long internalID)
+        protected void GetActivityTrackingData(DetailDataWrapper detailDataSet, GALRETIATrackingWorkflowInstance inst, GALRETIATrackingQueryOption queryOption, long internalID)
         {
             string filter = string.Format(CultureInfo.InvariantCulture, "WorkflowInstanceInternalId = {0}", internalID);
 
@@ -943,7 +943,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
             events.CopyTo(inst.ActivityEvents);
         }
 
-        protected void GetUserTrackingData(DetailDataWrapper detailDataSet, CTXTrackingWorkflowInstance inst, CTXTrackingQueryOption queryOption, long internalID)
+        protected void GetUserTrackingData(DetailDataWrapper detailDataSet, GALRETIATrackingWorkflowInstance inst, GALRETIATrackingQueryOption queryOption, long internalID)
         {
             string filter = string.Format(CultureInfo.InvariantCulture, "WorkflowInstanceInternalId = {0}", internalID);
 
@@ -1033,14 +1033,14 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                     return new GetWorkflowResponse(null);
                 }
 
-                resp = new GetWorkflowResponse(new CTXTrackingWorkflowInstance[rows.Length]);
+                resp = new GetWorkflowResponse(new GALRETIATrackingWorkflowInstance[rows.Length]);
 
                 int i = 0;
                 foreach (DataRow row in rows)
                 {
                     WFTrackingDataDataSet.WorkflowInstanceRow rowInstance = row as WFTrackingDataDataSet.WorkflowInstanceRow;
 
-                    CTXTrackingWorkflowInstance vals = new CTXTrackingWorkflowInstance();
+                    GALRETIATrackingWorkflowInstance vals = new GALRETIATrackingWorkflowInstance();
                     vals.WorkflowInstanceId = rowInstance.WorkflowInstanceId;
                     vals.Initialized = rowInstance.InitializedDateTime;
                     vals.WorkflowDefinition = this.GetWorkflowDefinition(rowInstance.WorkflowTypeId);

@@ -81,7 +81,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
         /// <summary>
         /// Builds a fresh profile on every call, so callers never share one profile object.
         /// </summary>
-        private static TrackingProfile GetProfile()
+        internal static TrackingProfile GetProfile()
         {
             TrackingProfile trackProfile = new TrackingProfile();
             // The version string must parse as a Version, or this constructor throws.

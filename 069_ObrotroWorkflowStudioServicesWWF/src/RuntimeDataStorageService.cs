@@ -2996,7 +2996,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                     {
                         runtime["RuntimeIndex"] = rt.WindowsServiceId;
                     }
-                    if ((int)rt.RuntimeFlags != (int)RuntimeFlags.ReadOnlyRuntime)
+                    if ((int)rt.RuntimeFlags != (int)RuntimeFlags.NotSpecified)
                     {
                         runtime["RuntimeFlags"] = rt.RuntimeFlags;
                     }
@@ -3138,7 +3138,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                         {
                             runtime["RuntimeIndex"] = inRuntime.WindowsServiceId;
                         }
-                        if ((int)inRuntime.RuntimeFlags != (int)RuntimeFlags.ReadOnlyRuntime)
+                        if ((int)inRuntime.RuntimeFlags != (int)RuntimeFlags.NotSpecified)
                         {
                             runtime["RuntimeFlags"] = inRuntime.RuntimeFlags;
                         }

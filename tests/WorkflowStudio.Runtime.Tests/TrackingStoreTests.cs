@@ -1,0 +1,98 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Xml;
+using Obrotro.WorkflowStudio.Services.WWFServices;
+using Xunit;
+
+namespace WorkflowStudio.Runtime.Tests
+{
+    public class TrackingStoreTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "wfs-tracking-" + Guid.NewGuid().ToString("N"));
+
+        public TrackingStoreTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void DetailSetIsSharedWhileOpenAndReloadedFromItsFileAfterTheLastClose()
+        {
+            // DetailDataSetManager keeps one DetailDataSet per workflow type and opens it once per
+            // tracking record (its TrackingParameters overload cannot load without WF3).
+            DetailDataSet first = new DetailDataSet();
+            first.OpenDataSet("Sales.OrderWorkflow", folder, 7);
+            WFActivityDetailDataSet shared = first.DataSet;
+            first.OpenDataSet("Sales.OrderWorkflow", folder, 7);
+            Assert.Same(shared, first.DataSet);
+
+            WFActivityDetailDataSet.ActivityInstanceRow row = first.DataSet.ActivityInstance.NewActivityInstanceRow();
+            row.WorkflowInstanceInternalId = 1;
+            row.QualifiedName = "sendMail";
+            row.ContextGuid = Guid.NewGuid();
+            row.ParentContextGuid = Guid.NewGuid();
+            first.DataSet.ActivityInstance.AddActivityInstanceRow(row);
+            first.SaveDataSet();
+            // The file is named after the run number and the workflow type.
+            Assert.Single(Directory.GetFiles(folder, "7*Sales.OrderWorkflow*"));
+
+            Assert.True(first.CloseDataSet());
+            Assert.False(first.CloseDataSet());
+            Assert.Null(first.DataSet);
+
+            DetailDataSet reopened = new DetailDataSet();
+            reopened.OpenDataSet("Sales.OrderWorkflow", folder, 7);
+            DataRow[] rows = reopened.DataSet.ActivityInstance.Select("WorkflowInstanceInternalId = 1 AND QualifiedName = 'sendMail'");
+            WFActivityDetailDataSet.ActivityInstanceRow loaded = Assert.IsType<WFActivityDetailDataSet.ActivityInstanceRow>(Assert.Single(rows));
+            Assert.Equal(row.ActivityInstanceId, loaded.ActivityInstanceId);
+
+            // Ids go on from the loaded ones, so a new activity never takes an old one's id.
+            WFActivityDetailDataSet.ActivityInstanceRow next = reopened.DataSet.ActivityInstance.NewActivityInstanceRow();
+            next.WorkflowInstanceInternalId = 1;
+            next.QualifiedName = "approve";
+            next.ContextGuid = Guid.NewGuid();
+            next.ParentContextGuid = Guid.NewGuid();
+            reopened.DataSet.ActivityInstance.AddActivityInstanceRow(next);
+            Assert.NotEqual(loaded.ActivityInstanceId, next.ActivityInstanceId);
+        }
+
+        [Fact]
+        public void RuntimeStoreWrittenWithItsSchemaReloadsWithItsRelations()
+        {
+            // As RuntimeDataStorageService registers a deployment and later reads the store back.
+            string file = Path.Combine(folder, "0RuntimeDataStore.xml");
+            WFDataDataSet written = new WFDataDataSet();
+            WFDataDataSet.AccountRow account = written.Account.NewAccountRow();
+            account["AccountName"] = "DOMAIN\\admin";
+            account["AccountSID"] = "S-1-5-21-1";
+            written.Account.AddAccountRow(account);
+            Guid deploymentId = Guid.NewGuid();
+            WFDataDataSet.WorkflowNameRow name = written.WorkflowName.NewWorkflowNameRow();
+            name["DeployedWorkflow_ID"] = deploymentId;
+            name["WorkflowStrongName"] = "Sales, Version=1.0.0.0";
+            name["WorkflowName"] = "Sales.OrderWorkflow";
+            written.WorkflowName.AddWorkflowNameRow(name);
+            WFDataDataSet.DeployedWorkflowRow deployed = written.DeployedWorkflow.AddDeployedWorkflowRow(name, DateTime.UtcNow, account, "/store/Sales.dll", null, null, false);
+            written.WorkflowSchedule.AddWorkflowScheduleRow(deployed, DateTime.UtcNow, account, null, Guid.Empty, Guid.NewGuid(), false, false);
+            written.DeploymentHistory.AddDeploymentHistoryRow(Guid.Empty, name, DateTime.UtcNow, account, true, false, false, false, false, false);
+            written.WriteXml(file, XmlWriteMode.WriteSchema);
+
+            WFDataDataSet read = new WFDataDataSet();
+            XmlDataDocument document = new XmlDataDocument(read);
+            document.Load(file);
+
+            DataRow readName = Assert.Single(read.WorkflowName.Select("WorkflowStrongName = 'Sales, Version=1.0.0.0' AND WorkflowName = 'Sales.OrderWorkflow'"));
+            Assert.Equal(deploymentId, (Guid)readName["DeployedWorkflow_ID"]);
+            DataRow readDeployed = Assert.Single(readName.GetChildRows("WorkflowName_DeployedWorkflow"));
+            Assert.Equal("DOMAIN\\admin", Assert.Single(readDeployed.GetParentRows("Account_DeployedWorkflow"))["AccountName"]);
+            Assert.Single(readDeployed.GetChildRows("DeployedWorkflow_WorkflowSchedule"));
+            Assert.True((bool)Assert.Single(readName.GetChildRows("WorkflowName_DeploymentHistory"))["Deploy"]);
+        }
+    }
+}
