@@ -12,7 +12,6 @@ using System.ServiceProcess;
 
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.Helpers;
-using Obrotro.WorkflowStudio.Services.RuntimeGlobal;
 
 namespace Obrotro.WorkflowStudio.Services.WindowsService
 {

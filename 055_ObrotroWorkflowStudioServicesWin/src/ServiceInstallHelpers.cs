@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Globalization;
 
 using Obrotro.WorkflowStudio.Helpers;
-using Obrotro.WorkflowStudio.Setup;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 using Obrotro.WorkflowStudio.Services.WWFServices;
 
@@ -300,7 +299,7 @@ namespace Obrotro.WorkflowStudio.Services.WindowsService
                 if (defaultRuntime == null)
                     defaultRuntime = runtime;
 
-                if ((runtime.RuntimeFlags & RuntimeFlags.InvokeWithDefaultChannels) != 0)
+                if ((runtime.RuntimeFlags & RuntimeFlags.ListenOnDefaultChannel) != 0)
                 {
                     defaultRuntime = runtime;
                     break;
@@ -320,7 +319,7 @@ namespace Obrotro.WorkflowStudio.Services.WindowsService
                 foreach (GALRETIAWorkflowRuntime runtime in newList)
                 {
                     if (runtime == defaultRuntime)
-                        runtime.RuntimeFlags = RuntimeFlags.InvokeWithDefaultChannels;
+                        runtime.RuntimeFlags = RuntimeFlags.ListenOnDefaultChannel;
                     else
                         runtime.RuntimeFlags = 0;
 
@@ -330,7 +329,7 @@ namespace Obrotro.WorkflowStudio.Services.WindowsService
                         // update the Reg about the default runtime, 
                         // delete the Default tag from the runtime which was marked "Default"
                         // add the Default to the default one
-                        SetServiceImageInfo(runtime.ServiceName, runtime.WindowsServiceId, (0 == (int)(runtime.RuntimeFlags & RuntimeFlags.InvokeWithDefaultChannels)) ? false : true);
+                        SetServiceImageInfo(runtime.ServiceName, runtime.WindowsServiceId, (0 == (int)(runtime.RuntimeFlags & RuntimeFlags.ListenOnDefaultChannel)) ? false : true);
                     }
                     catch (Exception e)
                     {

@@ -21,7 +21,6 @@ using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 using Obrotro.WorkflowStudio.Services.WindowsService;
 using Obrotro.WorkflowStudio.Services.WCFServiceTypes;
 
-using Obrotro.WorkflowStudio.Services.Workflow;
 using System.Threading;
 using Obrotro.WorkflowStudio.Services.Extensions;
 using Obrotro.WorkflowStudio.Services.WWFServices;
@@ -269,7 +268,7 @@ namespace Obrotro.WorkflowStudio.Services.WindowsService
 
             if (this.listenOnDefaultChannel)
             {
-                flags |= RuntimeFlags.InvokeWithDefaultChannels;
+                flags |= RuntimeFlags.ListenOnDefaultChannel;
             }
 
             // The record is written only when something differs. A newly created record has no
