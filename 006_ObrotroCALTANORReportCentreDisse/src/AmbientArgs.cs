@@ -1,6 +1,6 @@
 using System;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination
+namespace Obrotro.CMI.ReportCentre.Dissemination
 {
 	/// <summary>
 	/// The ambience of the disseminator.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination
+namespace Obrotro.CMI.ReportCentre.Dissemination
 {
     /// <summary>
     /// The base class for a <see cref="Disseminator"/>'s method arguments.

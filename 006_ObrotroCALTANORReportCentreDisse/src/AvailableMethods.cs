@@ -1,6 +1,6 @@
 using System.Collections;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination
+namespace Obrotro.CMI.ReportCentre.Dissemination
 {
 	/// <summary>
 	/// Encapsulates all the available methods.

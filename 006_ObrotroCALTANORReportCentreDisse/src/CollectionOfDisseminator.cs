@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination
+namespace Obrotro.CMI.ReportCentre.Dissemination
 {
 	/// <summary>
 	/// Encapsulates a collection of <see cref="Disseminator"/>.

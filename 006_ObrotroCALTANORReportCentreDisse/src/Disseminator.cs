@@ -2,9 +2,9 @@ using System;
 using System.IO;
 using System.Collections;
 
-using Obrotro.CALTANOR.ReportCentre.Interface;
+using Obrotro.CMI.ReportCentre.Interface;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination
+namespace Obrotro.CMI.ReportCentre.Dissemination
 {
 	/// <summary>
 	/// Summary description for Disseminator.

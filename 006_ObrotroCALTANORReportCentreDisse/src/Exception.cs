@@ -1,7 +1,7 @@
-using Obrotro.CALTANOR.ReportCentre.Dissemination.Localisation;
+using Obrotro.CMI.ReportCentre.Dissemination.Localisation;
 using System;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination
+namespace Obrotro.CMI.ReportCentre.Dissemination
 {
 	/// <summary>
 	/// Base exception of the Dissemination framework.

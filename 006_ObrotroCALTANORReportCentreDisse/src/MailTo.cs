@@ -4,12 +4,11 @@ using System.Text;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
 using System.Collections;
-using Obrotro.CALTANOR.ReportCentre.Common;
-using Obrotro.CALTANOR.ReportCentre.Interface;
-using Obrotro.CALTANOR.ReportCentre.Configuration;
-using Obrotro.CALTANOR.ReportCentre.Dissemination.Localisation;
+using Obrotro.CMI.ReportCentre.Interface;
+using Obrotro.CMI.ReportCentre.Configuration;
+using Obrotro.CMI.ReportCentre.Dissemination.Localisation;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination
+namespace Obrotro.CMI.ReportCentre.Dissemination
 {
 	namespace MailingTo
 	{

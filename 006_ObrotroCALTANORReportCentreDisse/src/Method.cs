@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Forms;
 
-using Obrotro.CALTANOR.ReportCentre.Interface;
+using Obrotro.CMI.ReportCentre.Interface;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination
+namespace Obrotro.CMI.ReportCentre.Dissemination
 {
 	/// <summary>
 	/// The base class for creation of a <see cref="Disseminator"/>. The concrete sub-classes that are offered

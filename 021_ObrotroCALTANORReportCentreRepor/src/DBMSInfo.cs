@@ -2,9 +2,9 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 
-using Obrotro.CALTANOR.ReportCentre.Interface;
+using Obrotro.CMI.ReportCentre.Interface;
 
-namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
+namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
 {
 	/// <summary>
 	/// Summary description for DBMSInfo.

@@ -5,10 +5,11 @@ using System.IO;
 using System.Xml;
 using System.Text;
 
-using Obrotro.CALTANOR.ReportCentre.Interface;
+using Obrotro.CMI.ReportCentre.Interface;
+using ReportLog = Obrotro.CMI.ReportCentre.Interface.ReportLog;
 
 
-namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
+namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
 {
 	/// <summary>
 	/// An abstract class providing the basic hooks to generate XML data sets for reports.
@@ -30,24 +31,24 @@ namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
 		/// <param name="format">The desired format of the document to be returned.</param>
 		/// <returns>The path of the documentation describing the document layout. Empty if none provided.</returns>
 		/// <exception cref="ApplicationException">Thrown when document generation failed for some reason.</exception>
-		/// <seealso cref="Obrotro.CALTANOR.ReportCentre.Interface.IReportType.Render(System.IO.Stream, System.String, Obrotro.CALTANOR.ReportCentre.Interface.IReportFormat)" />
+		/// <seealso cref="Obrotro.CMI.ReportCentre.Interface.IReportType.Render(System.IO.Stream, System.String, Obrotro.CMI.ReportCentre.Interface.IReportFormat)" />
 		public abstract string Render(Stream dataSet, string path, IReportFormat format);
 
 		/// <summary>
-		/// An array of <see cref="Obrotro.CALTANOR.ReportCentre.Interface.IReportFormat" /> implementations that specify
+		/// An array of <see cref="Obrotro.CMI.ReportCentre.Interface.IReportFormat" /> implementations that specify
 		/// the formats supported by this report type.
 		/// </summary>
 		public abstract IReportFormat[] Formats { get; }
 
 		/// <summary>
-		/// The default <see cref="Obrotro.CALTANOR.ReportCentre.Interface.IReportFormat" /> this report generation.
+		/// The default <see cref="Obrotro.CMI.ReportCentre.Interface.IReportFormat" /> this report generation.
 		/// </summary>
 		public abstract IReportFormat DefaultFormat { get; }
 
 		/// <summary>
 		/// Validate that the necesay components required to run the report exist.
 		/// </summary>
-		/// <returns>Null if everything is present, or an instance of <see cref="Obrotro.CALTANOR.ReportCentre.Interface.ValidationError" /> describing the problem.</returns>
+		/// <returns>Null if everything is present, or an instance of <see cref="Obrotro.CMI.ReportCentre.Interface.ValidationError" /> describing the problem.</returns>
 		public abstract ValidationError Validate();
 
 		/// <summary>
@@ -68,7 +69,7 @@ namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
 		/// Calls RetrieveDataSet() and writes the results to the provided Stream.
 		/// </summary>
 		/// <param name="o">The stream that will be written to.</param>
-		/// <seealso cref="Obrotro.CALTANOR.ReportCentre.Interface.IReportType.Generate" />
+		/// <seealso cref="Obrotro.CMI.ReportCentre.Interface.IReportType.Generate" />
 		public virtual void Generate(Stream o)
 		{
 			//Write stuff to Xml
@@ -101,8 +102,8 @@ namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
 		/// <summary>
 		/// Convenience method just calls render using the default format.
 		/// </summary>
-		/// <seealso cref="Obrotro.CALTANOR.ReportCentre.Interface.IReportType.Render(System.IO.Stream, System.String)" />
-		/// <seealso cref="DataSetReportType.Render(System.IO.Stream, System.String, Obrotro.CALTANOR.ReportCentre.Interface.IReportFormat)" />
+		/// <seealso cref="Obrotro.CMI.ReportCentre.Interface.IReportType.Render(System.IO.Stream, System.String)" />
+		/// <seealso cref="DataSetReportType.Render(System.IO.Stream, System.String, Obrotro.CMI.ReportCentre.Interface.IReportFormat)" />
 		public virtual string Render(Stream dataSet, string path)
 		{
 			// Uses whatever DefaultFormat the derived class returns; Formats is not consulted

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 
-namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
+namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
 {
     /// <summary>
     /// Summary description for FolderContents.
@@ -19,7 +19,7 @@ namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
         {
         }
 
-        public  void  ProcessSelection(Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes.ObjectSelector.ObjectSelection objectSelection, bool removeContentApps, Type proxyType)
+        public  void  ProcessSelection(Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector.ObjectSelection objectSelection, bool removeContentApps, Type proxyType)
         {
             string obj = null;
             int index;
@@ -45,7 +45,7 @@ namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
             }
         }
 
-        public void ProcessSelection(Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes.ObjectSelector.ObjectSelection objectSelection)
+        public void ProcessSelection(Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector.ObjectSelection objectSelection)
         {
             ProcessSelection(objectSelection, false, null);
         }

@@ -1,6 +1,6 @@
 using System;
 
-namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
+namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
 {
 	/// <summary>
 	/// Utility class to manage the number  of columns on a chart report. Defaults to hours within limits.

@@ -1,9 +1,8 @@
 using System;
 using System.Data;
 using System.Management;
-using ADODB;
 
-namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
+namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
 {
     /// <summary>
     /// Runs SQL on a remote server through the WMI method Query of class RMLocalDB and loads the
@@ -148,31 +147,62 @@ namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
         {
             try
             {
-                ADODB.Stream stream = new ADODB.StreamClass();
-                stream.Open(System.Type.Missing, 
-                    ADODB.ConnectModeEnum.adModeUnknown, 
-                    ADODB.StreamOpenOptionsEnum.adOpenStreamUnspecified, 
-                    "", "");
-                stream.WriteText(xmlString, ADODB.StreamWriteEnum.adWriteChar);
-                // Rewound so the recordset reads the XML from the start.
-                stream.Position = 0;
-
-                ADODB.Recordset rs = new ADODB.RecordsetClass();
-                rs.Open(stream, System.Type.Missing,
-                    ADODB.CursorTypeEnum.adOpenUnspecified,
-                    ADODB.LockTypeEnum.adLockUnspecified,
-                    0);
-                stream.Close();
-
-                System.Data.OleDb.OleDbDataAdapter adapter = new System.Data.OleDb.OleDbDataAdapter();
-                // Copies the recordset rows into ds under tableName.
-                adapter.Fill(ds, rs, tableName);
+                // The text is a recordset persisted as XML (rowset schema, then rs:data of z:row
+                // elements); the rows are copied into ds under tableName with ADO.NET.
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+                doc.LoadXml(xmlString);
+                System.Xml.XmlNamespaceManager ns = new System.Xml.XmlNamespaceManager(doc.NameTable);
+                ns.AddNamespace("s", "uuid:BDC6E3F0-6DA3-11d1-A2A3-00AA00C14882");
+                ns.AddNamespace("dt", "uuid:C2F41010-65B3-11d1-A29F-00AA00C14882");
+                ns.AddNamespace("rs", "urn:schemas-microsoft-com:rowset");
+                ns.AddNamespace("z", "#RowsetSchema");
+                DataTable table = ds.Tables.Contains(tableName) ? ds.Tables[tableName] : ds.Tables.Add(tableName);
+                System.Collections.Hashtable columns = new System.Collections.Hashtable();
+                foreach (System.Xml.XmlElement attr in doc.SelectNodes("//s:Schema/s:ElementType/s:AttributeType", ns))
+                {
+                    string name = attr.HasAttribute("name", ns.LookupNamespace("rs")) ? attr.GetAttribute("name", ns.LookupNamespace("rs")) : attr.GetAttribute("name");
+                    System.Xml.XmlElement type = attr.SelectSingleNode("s:datatype", ns) as System.Xml.XmlElement;
+                    if (!table.Columns.Contains(name))
+                        table.Columns.Add(name, AdoXmlType(type == null ? attr.GetAttribute("type", ns.LookupNamespace("dt")) : type.GetAttribute("type", ns.LookupNamespace("dt"))));
+                    columns[attr.GetAttribute("name")] = table.Columns[name];
+                }
+                foreach (System.Xml.XmlElement row in doc.SelectNodes("//rs:data/z:row", ns))
+                {
+                    DataRow dataRow = table.NewRow();
+                    foreach (System.Xml.XmlAttribute value in row.Attributes)
+                    {
+                        DataColumn column = (DataColumn)columns[value.LocalName];
+                        if (column != null)
+                            dataRow[column] = column.DataType == typeof(bool) ? (object)(value.Value == "1" || value.Value.ToLower() == "true") : Convert.ChangeType(value.Value, column.DataType, System.Globalization.CultureInfo.InvariantCulture);
+                    }
+                    table.Rows.Add(dataRow);
+                }
             }
             catch(Exception e)
             {
                 // Any failure turning the text into rows, including an empty or null result, is
                 // reported as InvalidXMLReturned.
                 throw new QueryRMLocalDBException(QueryRMLocalDBException.Reason.InvalidXMLReturned, e);
+            }
+        }
+
+        /// <summary>
+        /// The column type for a persisted recordset's dt:type; types it does not list are read as text.
+        /// </summary>
+        private static Type AdoXmlType(string dataType)
+        {
+            switch (dataType)
+            {
+                case "int": case "i4": return typeof(int);
+                case "i2": return typeof(short);
+                case "i8": return typeof(long);
+                case "ui1": return typeof(byte);
+                case "r4": return typeof(float);
+                case "float": case "r8": return typeof(double);
+                case "number": return typeof(decimal);
+                case "boolean": return typeof(bool);
+                case "dateTime": case "dateTime.tz": return typeof(DateTime);
+                default: return typeof(string);
             }
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 
-namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
+namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
 {
     /// <summary>
     /// ApplicationAndBrowserName returns null only when both names are null, and compares them

@@ -9,13 +9,13 @@ using System.Xml.XPath;
 using System.Collections;
 using System.Reflection;
 using System.Resources;
-using Obrotro.CALTANOR.ReportCentre.Interface;
-using Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes;
-using ObjectSelection = Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes.ObjectSelector.ObjectSelection;
-using SelectedObject = Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes.ObjectSelector.SelectedObject;
+using Obrotro.CMI.ReportCentre.Interface;
+using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
+using ObjectSelection = Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector.ObjectSelection;
+using SelectedObject = Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector.SelectedObject;
 
 
-namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
+namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
 {
     /// <summary>
     /// Provides extra functionality to common report parameters that don't nicely fit with the ReportParam class.

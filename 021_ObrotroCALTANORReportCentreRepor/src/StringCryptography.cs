@@ -2,7 +2,7 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib
+namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
 {
 	/// <summary>
 	/// Protects strings for the current user with the Windows data protection API.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface
+namespace Obrotro.CMI.ReportCentre.Interface
 {
 	/// <summary>
 	/// CategorySorter is used to sort an arraylist of category descriptors

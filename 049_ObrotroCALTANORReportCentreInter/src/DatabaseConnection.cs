@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface
+namespace Obrotro.CMI.ReportCentre.Interface
 {
 	/// <summary>
 	/// Summary description for DatabaseConnection.

@@ -4,7 +4,7 @@ using System.Resources;
 using System.ComponentModel;
 
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface
+namespace Obrotro.CMI.ReportCentre.Interface
 {
 	/// <summary>
 	/// Summary description for DescriptionAttribute.

@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface
+namespace Obrotro.CMI.ReportCentre.Interface
 {
 	/// <summary>
 	/// The lookups below match only an EditorDescriptionAttribute on the type. A plain

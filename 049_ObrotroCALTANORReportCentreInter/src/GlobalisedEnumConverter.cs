@@ -5,7 +5,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Globalization;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface
+namespace Obrotro.CMI.ReportCentre.Interface
 {
 	/// <summary>
 	/// Summary description for GlobalisedEnumConverter.

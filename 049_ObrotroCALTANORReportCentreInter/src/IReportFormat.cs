@@ -1,4 +1,4 @@
-namespace Obrotro.CALTANOR.ReportCentre.Interface
+namespace Obrotro.CMI.ReportCentre.Interface
 {
 	/// <summary>
 	/// IReportFormat is intended for categories of a problem. It is used to describe the rendering of

@@ -1,8 +1,8 @@
 using System.IO;
 using System.Drawing;
-using Obrotro.CALTANOR.ReportCentre.Interface.ReportLog;
+using Obrotro.CMI.ReportCentre.Interface.ReportLog;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface
+namespace Obrotro.CMI.ReportCentre.Interface
 {
 	/// <summary>
 	/// Summary description for IReportType.

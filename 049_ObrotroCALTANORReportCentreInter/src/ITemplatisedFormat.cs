@@ -1,4 +1,4 @@
-namespace Obrotro.CALTANOR.ReportCentre.Interface
+namespace Obrotro.CMI.ReportCentre.Interface
 {
 	/// <summary>
 	/// Summary description for ITemplatisedFormat.

@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using System.ComponentModel;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface
+namespace Obrotro.CMI.ReportCentre.Interface
 {
 	/// <summary>
 	/// This is an extenstion to the description attribute to enable you

@@ -1,4 +1,4 @@
-namespace Obrotro.CALTANOR.ReportCentre.GenerateReport.JobStatus
+namespace Obrotro.CMI.ReportCentre.GenerateReport.JobStatus
 {
 	using System;
 	using System.IO;
@@ -6,7 +6,7 @@ namespace Obrotro.CALTANOR.ReportCentre.GenerateReport.JobStatus
 	using System.Security.Permissions;
 	using System.Runtime.Serialization.Formatters.Binary;
 	using System.Runtime.Serialization;
-	using Albelix.Management.MMC.Serialisation;
+	using Ironring.Management.MMC.Serialisation;
 
 	public class Indicator
 	{

@@ -1,4 +1,4 @@
-namespace Obrotro.CALTANOR.ReportCentre.GenerateReport.JobStatus
+namespace Obrotro.CMI.ReportCentre.GenerateReport.JobStatus
 {
 	using System;
 

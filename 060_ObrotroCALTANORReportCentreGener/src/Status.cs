@@ -1,10 +1,10 @@
-namespace Obrotro.CALTANOR.ReportCentre.GenerateReport.JobStatus
+namespace Obrotro.CMI.ReportCentre.GenerateReport.JobStatus
 {
 	using System;
 	using System.Text;
 	using System.Diagnostics;
 	using System.Collections;
-	using Obrotro.CALTANOR.ReportCentre.Interface.ReportGenerator;
+	using Obrotro.CMI.ReportCentre.Interface.ReportGenerator;
 	
 
 	public enum Stage
@@ -18,7 +18,10 @@ namespace Obrotro.CALTANOR.ReportCentre.GenerateReport.JobStatus
 		READING_FAILED,
 		GENERATING_FAILED,
 		RENDERING_FAILED,
-		DISSEMINATING_FAILED
+		DISSEMINATING_FAILED,
+		// The names the report generator and the console write; Failed is a failure at no known stage.
+		None = NOT_STARTED, LoadReport = READING, Execute = GENERATING_RESULTS, Render = RENDERING,
+		Disseminate = DISSEMINATING, Finished = SUCCEEDED, Failed
 	}
 
 	[Serializable]

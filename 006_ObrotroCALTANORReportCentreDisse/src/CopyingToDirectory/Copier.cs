@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 
-using Obrotro.CALTANOR.ReportCentre.Interface;
+using Obrotro.CMI.ReportCentre.Interface;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination.CopyingToDirectory
+namespace Obrotro.CMI.ReportCentre.Dissemination.CopyingToDirectory
 {
 	/// <summary>
 	/// Encapsulates a <see cref="Disseminator"/> that copies all file of a report to a specified directory.

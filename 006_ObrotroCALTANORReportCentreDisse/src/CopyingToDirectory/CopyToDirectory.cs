@@ -4,10 +4,10 @@ using System.Windows.Forms;
 using System.Runtime.Serialization;
 using System.Collections;
 
-using Obrotro.CALTANOR.ReportCentre.Interface;
-using Obrotro.CALTANOR.ReportCentre.Dissemination.Localisation;
+using Obrotro.CMI.ReportCentre.Interface;
+using Obrotro.CMI.ReportCentre.Dissemination.Localisation;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination.CopyingToDirectory
+namespace Obrotro.CMI.ReportCentre.Dissemination.CopyingToDirectory
 {
 	/// <summary>
 	/// Encapsulates a <see cref="Method"/> that copies all files from a report to a specified directory.

@@ -1,8 +1,9 @@
 using System;
 using System.IO;
 using System.Collections;
+using Obrotro.CMI.ReportCentre.Dissemination.Localisation;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination.CopyingToDirectory
+namespace Obrotro.CMI.ReportCentre.Dissemination.CopyingToDirectory
 {
 	/// <summary>
 	/// Extends <see cref="Arguments"/> class with a destination directory, folder path, subfolder

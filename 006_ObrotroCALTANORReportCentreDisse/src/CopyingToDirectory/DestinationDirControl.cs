@@ -2,13 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Obrotro.CALTANOR.ReportCentre.Dissemination.Localisation;
+using Obrotro.CMI.ReportCentre.Dissemination.Localisation;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CALTANOR.ReportCentre.Dissemination.CopyingToDirectory;
-using ReportCentreInterface = Obrotro.CALTANOR.ReportCentre.Interfaces;
-using RCCommon = Obrotro.CALTANOR.ReportCentre.Common;
+using Obrotro.CMI.ReportCentre.Dissemination.CopyingToDirectory;
+using ReportCentreInterface = Obrotro.CMI.ReportCentre.Interface;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination.CopyingToDirectory
+namespace Obrotro.CMI.ReportCentre.Dissemination.CopyingToDirectory
 {
 	/// <summary>
 	/// Settings panel for the copy-to-folder step; its state goes in and out as a

@@ -1,4 +1,3 @@
-using Obrotro.CALTANOR.ReportCentre.Common.WinUtilities;
 using System;
 using System.Collections;
 using System.Collections.Generic; 
@@ -6,13 +5,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using Obrotro.CALTANOR.ReportCentre.Common;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CALTANOR.ReportCentre.Interface;
-using Obrotro.CALTANOR.ReportCentre.Dissemination.MailingTo;
-using Obrotro.CALTANOR.ReportCentre.Dissemination.Localisation;
+using Obrotro.CMI.ReportCentre.Interface;
+using Obrotro.CMI.ReportCentre.Dissemination.MailingTo;
+using Obrotro.CMI.ReportCentre.Dissemination.Localisation;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination.Editor {
+namespace Obrotro.CMI.ReportCentre.Dissemination.Editor {
 	/// <summary>
 	/// DisseminatorEditor allows to edit a disseminator.
 	/// </summary>

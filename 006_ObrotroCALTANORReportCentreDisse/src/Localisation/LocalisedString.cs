@@ -1,7 +1,7 @@
 using System.Reflection;
 using Ironring.Management.MMC.Localisation;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination.Localisation
+namespace Obrotro.CMI.ReportCentre.Dissemination.Localisation
 {
     public sealed class LocalisedString
     {

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Text.RegularExpressions;
 using System.Runtime.Serialization;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination.MailingTo
+namespace Obrotro.CMI.ReportCentre.Dissemination.MailingTo
 {
     /// <summary>
     /// Mail settings for a report: recipients, sender and subject, with validation, serialisation

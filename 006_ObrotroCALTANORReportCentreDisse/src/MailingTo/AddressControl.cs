@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Obrotro.WinFormsControls.Forms;
 
-namespace Obrotro.CALTANOR.ReportCentre.Dissemination.MailingTo
+namespace Obrotro.CMI.ReportCentre.Dissemination.MailingTo
 {
   /// <summary>
   /// Summary description for AddressControl.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface.CustomUI
+namespace Obrotro.CMI.ReportCentre.Interface.CustomUI
 {
     /// <summary>
     /// Attribute that can be applied to signify whether a report form

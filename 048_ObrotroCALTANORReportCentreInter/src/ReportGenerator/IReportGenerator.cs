@@ -1,6 +1,6 @@
 using System;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface.ReportGenerator
+namespace Obrotro.CMI.ReportCentre.Interface.ReportGenerator
 {
     /// <summary>
     /// Raised through IJob.StateChanged. args.Action tells whether the run was cancelled or has a

@@ -2,7 +2,7 @@ using System;
 using System.Drawing.Design;
 using System.ComponentModel;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes
+namespace Obrotro.CMI.ReportCentre.Interface.CommonTypes
 {
 	/// <summary>
 	/// Interval is a base class for interval types

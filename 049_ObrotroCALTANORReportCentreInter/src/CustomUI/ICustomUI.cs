@@ -1,6 +1,6 @@
 using System.Reflection;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface.CustomUI
+namespace Obrotro.CMI.ReportCentre.Interface.CustomUI
 {
 	/// <summary>
 	/// Summary description for ICustomUI.

@@ -1,4 +1,4 @@
-namespace Obrotro.CALTANOR.ReportCentre.Interface.CustomUI
+namespace Obrotro.CMI.ReportCentre.Interface.CustomUI
 {
 	/// <summary>
 	/// Summary description for NavigationHandler.

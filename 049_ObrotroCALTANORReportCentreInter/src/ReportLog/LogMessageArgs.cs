@@ -1,6 +1,6 @@
 using System;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface.ReportLog
+namespace Obrotro.CMI.ReportCentre.Interface.ReportLog
 {
 	/// <summary>
 	/// Summary description for LogMessageArgs.

@@ -1,4 +1,4 @@
-namespace Obrotro.CALTANOR.ReportCentre.Interface.ReportLog
+namespace Obrotro.CMI.ReportCentre.Interface.ReportLog
 {
 	/// <summary>
 	/// Summary description for Status.

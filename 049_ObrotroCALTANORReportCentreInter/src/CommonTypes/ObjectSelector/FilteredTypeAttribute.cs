@@ -1,6 +1,6 @@
 using System;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes.ObjectSelector
+namespace Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector
 {
 	/// <summary>
 	/// FilteredTypeAttribute derives from ProxyBaseAttribute and specifies the class of the value and type

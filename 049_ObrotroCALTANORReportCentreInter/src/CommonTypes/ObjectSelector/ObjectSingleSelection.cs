@@ -1,6 +1,6 @@
 using System;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes.ObjectSelector
+namespace Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector
 {
 	/// <summary>
 	/// Summary description for ObjectSingleSelection.

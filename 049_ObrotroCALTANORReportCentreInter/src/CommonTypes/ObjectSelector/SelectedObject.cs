@@ -2,7 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Runtime.Serialization;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes.ObjectSelector
+namespace Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector
 {
 	/// <summary>
 	/// Summary description for SelectableObject.

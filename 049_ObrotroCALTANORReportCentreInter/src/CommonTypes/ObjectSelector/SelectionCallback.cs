@@ -1,4 +1,4 @@
-namespace Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes.ObjectSelector
+namespace Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector
 {
 	/// <summary>
 	/// Summary description for SelectionCallback.

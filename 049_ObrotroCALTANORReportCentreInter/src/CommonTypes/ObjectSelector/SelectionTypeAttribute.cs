@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 
-namespace Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes.ObjectSelector
+namespace Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector
 {
 	/// <summary>
 	/// Summary description for SelectionTypeAttribute.
