@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading;
+using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.CmiLib.DiscoveryManager;
+using Xunit;
+
+namespace ConsoleLib.Tests
+{
+    public class DiscoveryManagerTests
+    {
+        [Fact]
+        public void FeatureDiscoveryMakesTheStateActiveAndFindsItsNodesByGoidAndPath()
+        {
+            CmoTreeNode farm = new CmoTreeNode(TestCmo.Create("farm"));
+            CmoTreeNode server = new CmoTreeNode(TestCmo.Create("server"));
+            farm.AddChild(server);
+            Factory factory = new Factory(farm);
+            FeatureDiscoveryManager manager = new FeatureDiscoveryManager(factory, null, Guid.NewGuid());
+            List<CmoTreeNode> handed = new List<CmoTreeNode>();
+            ManualResetEvent done = new ManualResetEvent(false);
+
+            Assert.True(manager.StartFeatureDiscovery(null, delegate(CmoTreeNode p, CmoTreeNode s, CollectionOfICmo u) { handed.Add(s); },
+                delegate(int level, bool cancelled) { done.Set(); }, "Product", null));
+            Assert.True(done.WaitOne(5000));
+            Assert.Null(factory.Active);
+            manager.DiscoveryCompleted(true);
+
+            Assert.Same(factory.Made, factory.Active);
+            Assert.Equal(new[] { farm }, handed);
+            Assert.Same(server.Cmo, manager.GetCmoFromGoid("server"));
+            StringCollection path = manager.GetPathForNode(server);
+            Assert.Equal(new[] { "farm", "server" }, new List<string>(ToArray(path)));
+            Assert.Same(server, manager.GetNodeForPath(path));
+        }
+
+        [Fact]
+        public void FailedDiscoveryDisposesTheNewStateAndKeepsTheOldTrees()
+        {
+            CmoTreeNode farm = new CmoTreeNode(TestCmo.Create("farm"));
+            Factory factory = new Factory(farm);
+            FeatureDiscoveryManager manager = new FeatureDiscoveryManager(factory, null, Guid.NewGuid());
+            ManualResetEvent done = new ManualResetEvent(false);
+
+            manager.StartFeatureDiscovery(null, null, delegate(int level, bool cancelled) { done.Set(); }, "Product", null);
+            Assert.True(done.WaitOne(5000));
+            manager.DiscoveryCompleted(false);
+
+            Assert.True(factory.Made.Disposed);
+            Assert.Null(factory.Active);
+            Assert.Empty(manager.RootNodes);
+            Assert.True(manager.DiscoveryAborted);
+        }
+
+        [Fact]
+        public void RemovingANodeTakesItFromItsTreeAndRediscoversTheParentPath()
+        {
+            CmoTreeNode farm = new CmoTreeNode(TestCmo.Create("farm"));
+            CmoTreeNode server = new CmoTreeNode(TestCmo.Create("server"));
+            farm.AddChild(server);
+            Factory factory = new Factory(farm);
+            List<StringCollection> rediscovered = new List<StringCollection>();
+            ICmiFramework3 framework = FrameworkRecorder.Create(rediscovered);
+            FeatureDiscoveryManager manager = new FeatureDiscoveryManager(factory, framework, Guid.NewGuid());
+            ManualResetEvent done = new ManualResetEvent(false);
+            manager.StartFeatureDiscovery(null, null, delegate(int level, bool cancelled) { done.Set(); }, "Product", null);
+            done.WaitOne(5000);
+            manager.DiscoveryCompleted(true);
+
+            manager.RemoveNode(manager.GetPathForNode(server));
+
+            Assert.Empty(farm.Children);
+            Assert.Null(manager.GetNodeFromGoid("server"));
+            Assert.Single(rediscovered);
+            Assert.Equal(new[] { "farm" }, ToArray(rediscovered[0]));
+        }
+
+        private static string[] ToArray(StringCollection path)
+        {
+            string[] items = new string[path.Count];
+            path.CopyTo(items, 0);
+            return items;
+        }
+
+        private sealed class Factory : IFeatureDiscoveryFactory
+        {
+            private readonly CmoTreeNode m_found;
+            public State Made;
+            public IFeatureDiscoveryState Active;
+
+            public Factory(CmoTreeNode found)
+            {
+                m_found = found;
+            }
+
+            public ICmiExtension2 CmiExtension { get { return null; } }
+
+            public IFeatureDiscoveryState CreateDiscoveryState()
+            {
+                Made = new State(m_found);
+                return Made;
+            }
+
+            public void SetDiscoveryState(IFeatureDiscoveryState activeState)
+            {
+                Active = activeState;
+            }
+        }
+
+        private sealed class State : IFeatureDiscoveryState
+        {
+            private readonly CmoTreeNode m_found;
+            public bool Disposed;
+
+            public State(CmoTreeNode found)
+            {
+                m_found = found;
+            }
+
+            public void Discover(FeatureDiscoveryCallback discoveryCallback, string productLocalisedName, CmoTreeNode cmoTree)
+            {
+                bool cancel;
+                discoveryCallback(m_found, new CollectionOfICmo(), out cancel);
+            }
+
+            public object AddCmoOrTreeNode(CmoTreeNode node, CmoTreeNode topLevelNode, StringCollection path) { return null; }
+            public void ProcessAddedCmos(CollectionOfICmo cmos) { }
+            public void ProcessMovedCmos(CollectionOfICmo cmos) { }
+            public void DeleteStructuredCmos(CollectionOfICmo cmos) { }
+            public void DeleteUnstructuredCmos(CollectionOfICmo cmos) { }
+            public void Pause() { }
+            public void Resume() { }
+            public void Dispose() { Disposed = true; }
+        }
+
+        /// <summary>A console that records the paths it is asked to discover again.</summary>
+        private sealed class FrameworkRecorder : RealProxy
+        {
+            private readonly List<StringCollection> m_rediscovered;
+
+            private FrameworkRecorder(List<StringCollection> rediscovered)
+                : base(typeof(ICmiFramework3))
+            {
+                m_rediscovered = rediscovered;
+            }
+
+            public static ICmiFramework3 Create(List<StringCollection> rediscovered)
+            {
+                return (ICmiFramework3)new FrameworkRecorder(rediscovered).GetTransparentProxy();
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)msg;
+                if (call.MethodName == "DiscoverCmoTree")
+                {
+                    m_rediscovered.Add((StringCollection)call.Args[0]);
+                }
+                return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+
+    /// <summary>A managed object known only by its identifier.</summary>
+    internal sealed class TestCmo : RealProxy
+    {
+        private readonly string m_goid;
+
+        private TestCmo(string goid)
+            : base(typeof(ICmo))
+        {
+            m_goid = goid;
+        }
+
+        public static ICmo Create(string goid)
+        {
+            return (ICmo)new TestCmo(goid).GetTransparentProxy();
+        }
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            IMethodCallMessage call = (IMethodCallMessage)msg;
+            object result = call.MethodName == "get_GlobalObjectIdentifier" || call.MethodName == "get_Name" ? m_goid : null;
+            return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+        }
+    }
+}
