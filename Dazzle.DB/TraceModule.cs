@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace Dazzle.DB
@@ -12,7 +13,7 @@ namespace Dazzle.DB
         private static readonly object sync = new object();
         private static StreamWriter writer;
 
-        public static void Init(string directory, string name, string[] args)
+        public static void Init(string directory, string name, IEnumerable<string> args)
         {
             lock (sync)
             {

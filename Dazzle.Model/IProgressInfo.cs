@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Dazzle.DB;
 
 namespace Dazzle.Model
@@ -5,7 +6,13 @@ namespace Dazzle.Model
     /// <summary>
     /// Progress of a provider's or a resource's work, dumped with its owner.
     /// </summary>
-    public interface IProgressInfo : IDbDump
+    public interface IProgressInfo : INotifyPropertyChanged, IDbDump
     {
+        double Percentage { get; }
+        bool InProgress { get; }
+        ProgressErrorType ErrorType { get; }
+        JobType Job { get; }
+        void CancelAllErrors();
+        void Retry();
     }
 }

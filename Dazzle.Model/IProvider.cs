@@ -1,3 +1,5 @@
+using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Windows.Threading;
 using Dazzle.ResourceProvider;
 
@@ -6,7 +8,7 @@ namespace Dazzle.Model
     /// <summary>
     /// A store that publishes resources. Its settings live under a registry key of its own.
     /// </summary>
-    public interface IProvider
+    public interface IProvider : INotifyPropertyChanged
     {
         IProviderFactory Factory { get; }
         string ID { get; }
@@ -19,6 +21,17 @@ namespace Dazzle.Model
         bool ConfiguredByAdministator { get; }
         bool GotCredentials { get; }
         bool Available { get; }
+
+        /// <summary>
+        /// The categories the store's resources are published under, e.g. "Office\Tools".
+        /// </summary>
+        ObservableCollection<string> Categories { get; }
+        LastRefreshStatus LastRefreshStatus { get; }
+
+        /// <summary>
+        /// Reads the store's resources into the global state; see ProviderBase.RefreshResources.
+        /// </summary>
+        void RefreshResources();
         CredChangeStatus GetCredentials(CredentialsFailure credentialsProblem, Dispatcher dispatcher);
         void FlushCredentials(bool keepUsername);
     }

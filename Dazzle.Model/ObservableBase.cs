@@ -21,6 +21,14 @@ namespace Dazzle
         }
 
         /// <summary>
+        /// Raises PropertyChanged whether or not the value changed.
+        /// </summary>
+        protected void NotifyPropertyChanged_NoCheck(string propertyName)
+        {
+            NotifyPropertyChanged(propertyName);
+        }
+
+        /// <summary>
         /// Stores value in field and raises PropertyChanged, only when the value changes.
         /// </summary>
         protected bool SetProperty<T>(ref T field, T value, string propertyName)

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Threading;
 using Dazzle.Model;
@@ -48,6 +50,19 @@ namespace Dazzle.ResourceProvider
             get { return EnabledUserOverride ?? EnabledByAdmin; }
         }
 
+        public ObservableCollection<string> Categories
+        {
+            get { return categories; }
+        }
+        private readonly ObservableCollection<string> categories = new SmartObservableCollection<string>();
+
+        public LastRefreshStatus LastRefreshStatus
+        {
+            get { return lastRefreshStatus; }
+            protected set { SetProperty(ref lastRefreshStatus, value, "LastRefreshStatus"); }
+        }
+        private LastRefreshStatus lastRefreshStatus;
+
         /// <summary>
         /// The resources the store publishes now.
         /// </summary>
@@ -60,7 +75,16 @@ namespace Dazzle.ResourceProvider
         /// </summary>
         public void RefreshResources()
         {
-            IList<IResource> fromServer = GetResources();
+            IList<IResource> fromServer;
+            try
+            {
+                fromServer = GetResources();
+            }
+            catch (Exception)
+            {
+                LastRefreshStatus = LastRefreshStatus.Failure;
+                throw;
+            }
             HashSet<string> published = new HashSet<string>();
             foreach (IResource r in fromServer)
             {
@@ -78,6 +102,20 @@ namespace Dazzle.ResourceProvider
                 else
                     Global.Resources.Remove(r);
             }
+            UpdateCategories();
+            LastRefreshStatus = LastRefreshStatus.Success;
+        }
+
+        /// <summary>
+        /// Categories holds each category of this provider's resources once, in the order found.
+        /// </summary>
+        private void UpdateCategories()
+        {
+            List<string> now = Global.Resources.Where(r => r.Provider == this).SelectMany(r => r.PublishedCategories).Distinct().ToList();
+            foreach (string c in categories.Where(c => !now.Contains(c)).ToList())
+                categories.Remove(c);
+            foreach (string c in now.Where(c => !categories.Contains(c)))
+                categories.Add(c);
         }
     }
 }

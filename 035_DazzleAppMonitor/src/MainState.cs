@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Windows.Threading;
 using System.Xml;
-using Dazzle.DB.Tracer;
+using Dazzle.DB;
 using System.Linq;
 using Dazzle.Model;
 using System.Collections.Generic;

@@ -8,6 +8,7 @@ using Dazzle.Model;
 using System.Linq;
 using Dazzle.AppMonitor.Control;
 using Dazzle.AppMonitor.WpfUi;
+using WpfAppPickerRes = Dazzle.AppMonitor.WpfUi.WpfAppPickerRes;
 using Dazzle.DB;
 using System.Xml;
 

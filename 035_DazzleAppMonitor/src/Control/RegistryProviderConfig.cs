@@ -1,4 +1,4 @@
-using Dazzle.DB.Tracer;
+using static Dazzle.DB.Tracer;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using Dazzle.Model;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Principal;
 using Dazzle.Credentials;
-using Dazzle.DB.Tracer;
+using static Dazzle.DB.Tracer;
 
 namespace Dazzle.AppMonitor.Helper
 {

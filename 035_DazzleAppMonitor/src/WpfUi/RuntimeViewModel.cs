@@ -1110,7 +1110,7 @@ namespace Dazzle.AppMonitor.WpfUi
             {
                 // Only the list view style uses the user-chosen column order. Every other style
                 // always sorts by the fixed default sequence.
-                var sortPairs = ViewStyle == ViewType.ListView ? ListViewColumnSortSequence : DefaultColumnSortSequence;
+                var sortPairs = ViewStyle == ViewStyleType.List ? ListViewColumnSortSequence : DefaultColumnSortSequence;
                 var orderedComparers = sortPairs.Select(col => ConvertSortPairToCompareFunc(col));
                 view.CustomSort = ConvertFuncsToIComparer(orderedComparers);
             }
