@@ -31,7 +31,7 @@ namespace Obrotro.CMI.CMCLaunchExtension.Localisation
                 {
                     // The base name matches this class's full name; renaming the namespace or
                     // class without updating it breaks the lookup.
-                    LocalisedString.RegisterAssembly(Assembly.GetExecutingAssembly(),
+                    Ironring.Management.MMC.Localisation.LocalisedString.RegisterAssembly(Assembly.GetExecutingAssembly(),
                         "Obrotro.CMI.CMCLaunchExtension.Localisation.LocalisedStrings");
                 }
                 catch (Exception)
