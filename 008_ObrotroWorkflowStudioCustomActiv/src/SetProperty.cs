@@ -155,7 +155,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.WorkflowControl.V2
 
             Activity targetActivity = null;
             string targetProperty2 = null;
-            GetBindingStringTarget(targetProperty, executionContext.Activity, ref targetActivity, ref targetProperty2);
+            GetBindingStringTarget(targetProperty, executionContext.Activity, out targetActivity, out targetProperty2);
             // When the binding string names no activity, the property is looked up on the workflow
             // root.
             if (targetActivity == null)
@@ -348,7 +348,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.WorkflowControl.V2
             {
                 try 
                 {
-                    this.GetBindingStringTarget(targetProp, this, ref targetActivity, ref targetProperty2);
+                    this.GetBindingStringTarget(targetProp, this, out targetActivity, out targetProperty2);
                     // A target string that yields no property name is left unchanged.
                     if (targetProperty2 == null || targetProperty2.Length == 0)
                     {
@@ -397,7 +397,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.WorkflowControl.V2
                     }
 
                     // Type inference below depends on whether this finds a source activity.
-                    this.GetBindingStringTarget(inputValue, this, ref inputActivity, ref inputValue2);
+                    this.GetBindingStringTarget(inputValue, this, out inputActivity, out inputValue2);
                     Activity workflowActivity = GetWorkflowActivity(this);
 
                     // We don't have a root workflow object and we're not boolean - so default to string

@@ -26,15 +26,6 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
     using Obrotro.WorkflowStudio.CustomActivities.Editors;
 
     /// <summary>
-    /// Each member selects the Encoding argument given to Export-Csv. Unicode is the default set by
-    /// the constructor.
-    /// </summary>
-    public enum CSVEncoding
-    {
-        ASCII,UTF7,UTF8,Unicode
-    }
-    
-    /// <summary>
     /// This script uses the Export-Csv cmdlet to create a CSV file from the output of another cmdlet.
     /// </summary>
     [LocDisplayName("ActivityName_ExportToCSV", typeof(ExportToCSV))]

@@ -16,7 +16,6 @@ using System.Globalization;
 
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.CustomActivities.PowerShell.Utilities;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.User;
 
@@ -138,7 +137,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                 // and the attribute. Any other value goes through the editor helper first.
                 if (value != null)
                 {
-                    object newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(propertyToSet), this, propertyToSet, ref originalText, ref message);
+                    object newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(propertyToSet), this, propertyToSet, out originalText, out message);
                     SetValue(propertyToSet, newValue);
                 }
                 else
@@ -171,7 +170,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
 
                 if (value != null)
                 {
-                    object newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(propertyToSet), this, propertyToSet, ref originalText, ref message);
+                    object newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(propertyToSet), this, propertyToSet, out originalText, out message);
                     SetValue(propertyToSet, newValue);
                 }
                 else
@@ -204,7 +203,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
 
                 if (value != null)
                 {
-                    object newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(propertyToSet), this, propertyToSet, ref originalText, ref message);
+                    object newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(propertyToSet), this, propertyToSet, out originalText, out message);
                     SetValue(propertyToSet, newValue);
                 }
                 else
@@ -237,7 +236,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
 
                 if (value != null)
                 {
-                    object newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(propertyToSet), this, propertyToSet, ref originalText, ref message);
+                    object newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(propertyToSet), this, propertyToSet, out originalText, out message);
                     SetValue(propertyToSet, newValue);
                 }
                 else
@@ -300,7 +299,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
 
                 if (value != null)
                 {
-                    object newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(propertyToSet), this, propertyToSet, ref originalText, ref message);
+                    object newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(propertyToSet), this, propertyToSet, out originalText, out message);
                     SetValue(propertyToSet, newValue);
                 }
                 else
@@ -482,7 +481,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                             // Overwriting the XML and/or HTML file if they exist.
                             if (GlobalUtilities.FileExists(csvFilePath))
                             {
-                                GlobalUtilities.DeleteFile(csvFilePath, ref exception);
+                                GlobalUtilities.DeleteFile(csvFilePath, out exception);
                                 if (exception != null)
                                 {
                                     CultureInfo culture = CultureInfo.CurrentCulture;
@@ -493,7 +492,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
 
                             if (GlobalUtilities.FileExists(htmlFilePath))
                             {
-                                GlobalUtilities.DeleteFile(htmlFilePath, ref exception);
+                                GlobalUtilities.DeleteFile(htmlFilePath, out exception);
                                 if (exception != null)
                                 {
                                     CultureInfo culture = CultureInfo.CurrentCulture;

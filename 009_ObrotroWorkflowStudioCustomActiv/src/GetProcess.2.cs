@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Design;
 using System.Workflow.ComponentModel.Compiler;
-using Obrotro.WorkflowStudio.CustomActivityPropertyEditors;
 using Win = System.Windows;
 using System.ComponentModel;
 using Obrotro.WorkflowStudio.Common;

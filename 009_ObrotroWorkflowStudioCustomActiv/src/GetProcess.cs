@@ -46,7 +46,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         [LocCategoryAttribute("Parameters", typeof(GetProcess))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocDefaultValueAttribute(typeof(string), "ALLPROCS", typeof(GetProcess), ResourceSet = "Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2.EnglishOnly")]
-        [CTXPSParameterInfoAttribute("name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringData)]
+        [CTXPSParameterInfoAttribute("name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public string ProcName
@@ -61,7 +61,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         [LocDisplayNameAttribute("PropName_GetProcess_PID", typeof(GetProcess))]
         [LocCategoryAttribute("Parameters", typeof(GetProcess))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfoAttribute("id", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.IntegerData)]
+        [CTXPSParameterInfoAttribute("id", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int)]
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public string PID

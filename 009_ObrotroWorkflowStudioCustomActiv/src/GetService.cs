@@ -74,7 +74,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         /// <summary>
         /// Specifies one or more Services by Service name.  You can use * and ? wildcards.
         /// </summary>
-        [CTXPSParameterInfo("name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.IsOptional)]
+        [CTXPSParameterInfo("name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Description("Specifies one or more Services by Service name.  You can use * and ? wildcards.")]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
@@ -93,7 +93,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         /// Specifies the name to display for a service.
         /// </summary>
         [Browsable(true)]
-        [CTXPSParameterInfo("displayName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.IsOptional)]
+        [CTXPSParameterInfo("displayName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocCategory("Parameters", typeof(GetService))]
@@ -109,7 +109,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         /// Specifies one or more Services by Service name or display name.
         /// </summary>
         [Browsable(true)]
-        [CTXPSParameterInfo("include", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.IsOptional)]
+        [CTXPSParameterInfo("include", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocCategory("Parameters", typeof(GetService))]
@@ -125,7 +125,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         /// Specifies one or more Services by Service name or display name and prevents the corresponding services from being sent to the output.
         /// </summary>
         [Browsable(true)]
-        [CTXPSParameterInfo("exclude", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.IsOptional)]
+        [CTXPSParameterInfo("exclude", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocCategory("Parameters", typeof(GetService))]

@@ -3,8 +3,6 @@ using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.ComponentModel.Design;
 using System.Workflow.ComponentModel.Serialization;
 using System.Workflow.ComponentModel;
-using Obrotro.WorkflowStudio.CustomActivityUITypeEditors;
-using Obrotro.WorkflowStudio.CustomActivityPropertyEditors;
 using Obrotro.WorkflowStudio.WFSResources;
 using Obrotro.WorkflowStudio.Common;
 using System.ComponentModel;

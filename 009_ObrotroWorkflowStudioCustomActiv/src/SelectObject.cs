@@ -8,7 +8,6 @@ using System.Drawing;
 using System.Globalization;
 
 using Obrotro.WorkflowStudio.Common;
-using Obrotro.WorkflowStudio.CustomActivities.Containers;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 using Obrotro.WorkflowStudio.User;
@@ -63,7 +62,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Browsable(true)]
         [Editor(typeof(PropertyColumnEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [CTXPSParameterInfo("property", CTXPSParameterInfo.GALRETIAAttributeType.StringArray)]
+        [CTXPSParameterInfo("property", CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList)]
         public string IncludeProperty
         {
             // Reading this property has a side effect. It refills the shared static
@@ -108,7 +107,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         [LocCategory("Parameters", typeof(SelectObject))]
         [LocDescription("PropDesc_SelectObject_ExcludeProp", typeof(SelectObject))]
         [Editor(typeof(PropertyColumnEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [CTXPSParameterInfo("excludeProperty", CTXPSParameterInfo.GALRETIAAttributeType.StringArray)]
+        [CTXPSParameterInfo("excludeProperty", CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList)]
         public string ExcludeProperty
         {
             get
@@ -142,7 +141,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         [LocCategory("Parameters", typeof(SelectObject))]
         [LocDescription("PropDesc_SelectObject_ExpandProp", typeof(SelectObject))]
         [Editor(typeof(DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
-        [CTXPSParameterInfo("expandProperty", CTXPSParameterInfo.GALRETIAAttributeType.String)]
+        [CTXPSParameterInfo("expandProperty", CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string ExpandProperty
         {
             get
@@ -177,7 +176,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Browsable(true)]
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [CTXPSParameterInfo("first", CTXPSParameterInfo.GALRETIAAttributeType.Int)]
+        [CTXPSParameterInfo("first", CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int)]
         public string First
         {
             get
@@ -202,7 +201,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Browsable(true)]
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [CTXPSParameterInfo("last", CTXPSParameterInfo.GALRETIAAttributeType.Int)]
+        [CTXPSParameterInfo("last", CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int)]
         public string Last
         {
             get
@@ -230,7 +229,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [LocDefaultValue(typeof(string), "BoolDropdown_False", typeof(SelectObject))]
         [LocDisplayName("PropName_SelectObject_Unique", typeof(SelectObject))]
-        [CTXPSParameterInfo("unique", CTXPSParameterInfo.GALRETIAAttributeType.Switch)]
+        [CTXPSParameterInfo("unique", CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [BindTypesAttribute(new System.Type[] { typeof(bool), typeof(bool) })]
         [LocDescription("PropDesc_SelectObject_Unique", typeof(SelectObject))]
         [LocCategory("Parameters", typeof(SelectObject))]

@@ -64,7 +64,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         /// Specifies the service name. A comma delimited list of names may be specified to start multiple services.
         /// </summary>
         [Browsable(true)]
-        [CTXPSParameterInfo("name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.IsOptional)]
+        [CTXPSParameterInfo("name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [LocDescription("PropDesc_StartService_ServiceName", typeof(StartService))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
@@ -80,7 +80,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         /// Specifies the name to display for the service.
         /// </summary>
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("displayName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.IsOptional)]
+        [CTXPSParameterInfo("displayName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         [LocDescription("PropDesc_StartService_DisplayName", typeof(StartService))]
         [LocCategory("Parameters", typeof(StartService))]
         [LocDisplayName("PropName_StartService_DisplayName", typeof(StartService))]
@@ -96,7 +96,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         /// Specifies the service name or display name to start. Wildcards are permitted.
         /// </summary>
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("include", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.IsOptional)]
+        [CTXPSParameterInfo("include", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         [LocDisplayName("PropName_StartService_Include", typeof(StartService))]
         [LocCategory("Parameters", typeof(StartService))]
         [LocDescription("PropDesc_StartService_Include", typeof(StartService))]
@@ -116,7 +116,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         [LocCategory("Parameters", typeof(StartService))]
         [LocDisplayName("PropName_StartService_Exclude", typeof(StartService))]
         [Browsable(true)]
-        [CTXPSParameterInfo("exclude", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.IsOptional)]
+        [CTXPSParameterInfo("exclude", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         [LocDescription("PropDesc_StartService_Exclude", typeof(StartService))]
         public String Exclude
         {

@@ -46,7 +46,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         [Browsable(true)]
         
         [LocDisplayName("PropName_StopProcess_ProcessName", typeof(StopProcess))]
-        [CTXPSParameterInfo("name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringArray)]
+        [CTXPSParameterInfo("name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList)]
         public string ProcessName
         {
             get { return ((string)(base.GetValue(StopProcess.ProcessNameProperty))); }
@@ -61,7 +61,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         [Browsable(true)]
 
         [LocDisplayName("PropName_StopProcess_PID", typeof(StopProcess))]
-        [CTXPSParameterInfo("Id", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.IntArray)]
+        [CTXPSParameterInfo("Id", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.IntList)]
         public string PID
         {
             get { return ((string)(base.GetValue(StopProcess.PIDProperty))); }
@@ -196,7 +196,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
             {
                 if (strProp.Trim().Length > 0)
                 {
-                    string[] valueList = strProp.Split(EnglishOnly.COMMA_CHAR);
+                    string[] valueList = strProp.Split(EnglishOnly.COMMA_CHAR.ToCharArray());
                     foreach (string s in valueList)
                     {
                         if (string.Compare(s.Trim(), EnglishOnly.ALLPROCS, StringComparison.OrdinalIgnoreCase) == 0)
@@ -213,7 +213,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
             {
                 if (strProp.Trim().Length > 0)
                 {
-                    string[] valueList = strProp.Split(EnglishOnly.COMMA_CHAR);
+                    string[] valueList = strProp.Split(EnglishOnly.COMMA_CHAR.ToCharArray());
                     foreach (string s in valueList)
                     {
                         if (string.Compare(s.Trim(), EnglishOnly.ALLPROCS, StringComparison.OrdinalIgnoreCase) == 0)
@@ -307,7 +307,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                         {
                             // The break limits this to one error, even if ALLPROCS appears more
                             // than once.
-                            string[] valueList = strProp.Split(EnglishOnly.COMMA_CHAR);
+                            string[] valueList = strProp.Split(EnglishOnly.COMMA_CHAR.ToCharArray());
                             foreach (string s in valueList)
                             {
                                 if (string.Compare(s.Trim(), EnglishOnly.ALLPROCS, StringComparison.OrdinalIgnoreCase) == 0)

@@ -88,7 +88,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                             // entry is ALLSERVICES padded with spaces or in another case. The
                             // break keeps this to one error per property, however often the entry
                             // appears.
-                            string[] valueList = strProp.Split(EnglishOnly.COMMA_CHAR);
+                            string[] valueList = strProp.Split(EnglishOnly.COMMA_CHAR.ToCharArray());
                             foreach (string s in valueList)
                             {
                                 if (string.Compare(s.Trim(), EnglishOnly.ALLSERVICES, StringComparison.OrdinalIgnoreCase) == 0)
@@ -105,7 +105,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                     {
                         if (strProp.Trim().Length > 0)
                         {
-                            string[] valueList = strProp.Split(EnglishOnly.COMMA_CHAR);
+                            string[] valueList = strProp.Split(EnglishOnly.COMMA_CHAR.ToCharArray());
                             foreach (string s in valueList)
                             {
                                 if (string.Compare(s.Trim(), EnglishOnly.ALLSERVICES, StringComparison.OrdinalIgnoreCase) == 0)

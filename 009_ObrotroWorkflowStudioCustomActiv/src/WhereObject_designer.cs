@@ -4,7 +4,6 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
     using System.ComponentModel.Design;
     using System.Workflow.ComponentModel;
     using System.Workflow.ComponentModel.Design;
-    using System.Workflow.Runtime.Design;
     using System.Workflow.ComponentModel.Compiler;
     using System.Management.Automation;
     using System.Workflow.ComponentModel.Serialization;

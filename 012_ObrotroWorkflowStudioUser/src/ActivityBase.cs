@@ -1275,6 +1275,30 @@ namespace Obrotro.WorkflowStudio.User
         }
 
         /// <summary>
+        /// The validation rules of GlobalUtilities, asked of this activity (validators call them on
+        /// the activity they check).
+        /// </summary>
+        public bool StringValidates(string propString, DependencyProperty prop)
+        {
+            return GlobalUtilities.StringValidates(this, propString, prop);
+        }
+
+        public bool IsValidBinding(DependencyProperty boundProp)
+        {
+            return GlobalUtilities.IsValidBinding(this, boundProp);
+        }
+
+        public bool OptionalBindingValidates(DependencyProperty prop)
+        {
+            return GlobalUtilities.OptionalBindingValidates(this, prop);
+        }
+
+        public string GetPropertyDisplayName(string property)
+        {
+            return GlobalUtilities.GetPropertyDisplayName(this, property);
+        }
+
+        /// <summary>
         /// String-typed properties are recognised by the type's name. Int and uint values are
         /// validated as Int32 text, and any other type is checked through its binding.
         /// </summary>

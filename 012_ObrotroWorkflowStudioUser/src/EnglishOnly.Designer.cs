@@ -154,6 +154,15 @@ namespace Obrotro.WorkflowStudio.User {
                 return ResourceManager.GetString("DOT_CHAR", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   The length of DOT_CHAR, skipped after a property name in a binding path.
+        /// </summary>
+        internal static int DotLength {
+            get {
+                return DOT_CHAR.Length;
+            }
+        }
         
         /// <summary>
         ///   Looks up a localized string similar to DropdownList.

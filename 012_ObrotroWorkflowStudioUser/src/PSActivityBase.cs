@@ -185,72 +185,72 @@ namespace Obrotro.WorkflowStudio.User
                 CTXPSParameterInfoAttribute[] myattrsArray = (CTXPSParameterInfoAttribute[])(prop.GetCustomAttributes(typeof(CTXPSParameterInfoAttribute), true));
                 if (myattrsArray != null && myattrsArray.Length > 0)
                 {
-                    CTXPSParameterInfoAttribute.CTXAttributeType attrType = myattrsArray[0].AttributeType;
+                    CTXPSParameterInfoAttribute.GALRETIAAttributeType attrType = myattrsArray[0].AttributeType;
                     switch (attrType)
                     {
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.String:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.String:
                             //if parameter is string type just add it to command
                             AddStringParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.NonEmptyString:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString:
                             //if parameter is string type just add it to command
                             AddNonEmptyStringParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.StringList:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList:
                             AddStringListParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.IntList:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.IntList:
                             AddIntListParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.Int:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int:
                             AddIntParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.UInt:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.UInt:
                             AddUIntParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.Int32:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int32:
                             AddInt32Parameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.Long:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.Long:
                             AddLongParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.UInt32:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.UInt32:
                             AddUInt32Parameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.ULong:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.ULong:
                             AddULongParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.Switch:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch:
                             AddSwitchParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null), myattrsArray[0]);
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.Boolean:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean:
                             AddBooleanParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.BoolString:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.BoolString:
                             AddBoolStringParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.PSObject:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObject:
                             AddPSObjectParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.PSObjectArray:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObjectArray:
                             AddPSObjectArrayParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.PSCredential:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSCredential:
                             AddPSCredentialParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.Password:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.Password:
                             AddPasswordParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.Enumeration:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enumeration:
                             AddEnumParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null), myattrsArray[0]);
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.Dictionary:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.Dictionary:
                             AddDictionaryParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.Object:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.Object:
                             AddGenericParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
-                        case CTXPSParameterInfoAttribute.CTXAttributeType.Guid:
+                        case CTXPSParameterInfoAttribute.GALRETIAAttributeType.Guid:
                             AddGuidParameter(cmd, myattrsArray[0].PSAttributeName, prop.GetValue(this, null));
                             break;
                         default:
@@ -575,6 +575,11 @@ namespace Obrotro.WorkflowStudio.User
         /// <param name="paramName">the name of the CMD-Let parameter to enable.</param>
         /// <param name="value">the property to test and determine whether parameter should be added</param>
         /// <param name="attr">Contains the optional condition value that adds this attribute when matched</param>
+        protected void AddSwitchParameter(Command cmd, string paramName, Object value)
+        {
+            AddSwitchParameter(cmd, paramName, value, null);
+        }
+
         protected void AddSwitchParameter(Command cmd, string paramName, Object value, CTXPSParameterInfoAttribute attr)
         {
             if (value == null)
@@ -718,7 +723,7 @@ namespace Obrotro.WorkflowStudio.User
                 // Any other value goes through WrapInPSObjectCollectionIfNeeded and is copied to
                 // an array. When that returns null, the build stops with NotImplementedException
                 // naming the value's type.
-                Collection<PSObject> psObjColl = PSActivityBase.WrapInPSObjectCollectionIfNeeded(value);
+                Collection<PSObject> psObjColl = this.WrapInPSObjectCollectionIfNeeded(value);
                 if (psObjColl != null)
                 {
                     //copy the collection into an array for the parameter
@@ -1115,7 +1120,7 @@ namespace Obrotro.WorkflowStudio.User
                     // redeclaring it read-only. The lookup uses the names in EnglishOnly, which
                     // must equal the property names.
                     if (executionContext.Activity.GetType().GetProperty(EnglishOnly.Property_Output).CanWrite)
-                        this.Output = PSActivityBase.ToObject(result);
+                        this.Output = this.ToObject(result);
 
                     if (executionContext.Activity.GetType().GetProperty(EnglishOnly.Property_OutputList).CanWrite)
                     {

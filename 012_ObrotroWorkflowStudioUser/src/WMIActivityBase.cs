@@ -232,7 +232,7 @@ namespace Obrotro.WorkflowStudio.User
             get
             {
                 // Use HiddenPassword if its not plaintext (backward compitable)
-                if ((HiddenPassword != null) && (GALRETIAPasswordEncryptionType.plaintext != HiddenPassword.encryptionType))
+                if ((HiddenPassword != null) && (CTXPasswordEncryptionType.NotSet != HiddenPassword.encryptionType))
                 {
                     // Return string for password editor.
                     return HiddenPassword.ToString();
@@ -308,7 +308,7 @@ namespace Obrotro.WorkflowStudio.User
                 if (passwordValue.SetData(value))
                 {
                     // Encrypted passwords only
-                    if (GALRETIAPasswordEncryptionType.plaintext != passwordValue.encryptionType)
+                    if (CTXPasswordEncryptionType.NotSet != passwordValue.encryptionType)
                     {
                         HiddenPassword = passwordValue;
                     }

@@ -1,6 +1,6 @@
 // Stand-in for the Windows PowerShell 5.1 runspace API that PowerShellStandard.Library does not
 // carry: RunspaceConfiguration (snap-ins to load), PSSnapInException, Pipeline with its error
-// and output readers, and Runspace.CreatePipeline. A configuration becomes an InitialSessionState, and a
+// and output readers, its input writer, cmdlet entries of a configuration, and Runspace.CreatePipeline. A configuration becomes an InitialSessionState, and a
 // pipeline runs its commands through PowerShellStandard's PowerShell class on the runspace.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -22,6 +22,7 @@ namespace System.Management.Automation.Runspaces
     public class RunspaceConfiguration
     {
         private readonly List<string> snapIns = new List<string>();
+        private readonly RunspaceConfigurationEntryCollection<CmdletConfigurationEntry> cmdlets = new RunspaceConfigurationEntryCollection<CmdletConfigurationEntry>();
 
         protected RunspaceConfiguration() { }
 
@@ -34,6 +35,12 @@ namespace System.Management.Automation.Runspaces
         public ReadOnlyCollection<string> SnapIns
         {
             get { return snapIns.AsReadOnly(); }
+        }
+
+        /// <summary>Cmdlets registered by class, added to the session beside the snap-ins.</summary>
+        public RunspaceConfigurationEntryCollection<CmdletConfigurationEntry> Cmdlets
+        {
+            get { return cmdlets; }
         }
 
         /// <summary>Adds a snap-in by name; it loads when a runspace is made from this configuration.</summary>
@@ -50,10 +57,95 @@ namespace System.Management.Automation.Runspaces
         /// <summary>RunspaceFactory.CreateRunspace takes the session state this configuration describes.</summary>
         public static implicit operator InitialSessionState(RunspaceConfiguration configuration)
         {
+            InitialSessionState state;
             if (configuration.snapIns.Count == 0)
-                return InitialSessionState.CreateDefault();
-            PSConsoleLoadException warning;
-            return InitialSessionState.Create(configuration.snapIns.ToArray(), out warning);
+                state = InitialSessionState.CreateDefault();
+            else
+            {
+                PSConsoleLoadException warning;
+                state = InitialSessionState.Create(configuration.snapIns.ToArray(), out warning);
+            }
+            foreach (CmdletConfigurationEntry entry in configuration.cmdlets)
+                state.Commands.Add(new SessionStateCmdletEntry(entry.Name, entry.ImplementingType, entry.HelpFileName));
+            return state;
+        }
+    }
+
+    public class RunspaceConfigurationEntryCollection<T> : IEnumerable<T>
+    {
+        private readonly List<T> items = new List<T>();
+
+        public int Count
+        {
+            get { return items.Count; }
+        }
+
+        public void Append(T item)
+        {
+            items.Add(item);
+        }
+
+        public IEnumerator<T> GetEnumerator()
+        {
+            return items.GetEnumerator();
+        }
+
+        Collections.IEnumerator Collections.IEnumerable.GetEnumerator()
+        {
+            return items.GetEnumerator();
+        }
+    }
+
+    public class CmdletConfigurationEntry
+    {
+        public CmdletConfigurationEntry(string name, Type implementingType, string helpFileName)
+        {
+            Name = name;
+            ImplementingType = implementingType;
+            HelpFileName = helpFileName;
+        }
+
+        public string Name { get; private set; }
+        public Type ImplementingType { get; private set; }
+        public string HelpFileName { get; private set; }
+    }
+
+    /// <summary>Collects the objects fed into a pipeline before it is invoked.</summary>
+    public class PipelineWriter
+    {
+        private readonly List<object> items = new List<object>();
+
+        internal List<object> Items
+        {
+            get { return items; }
+        }
+
+        public int Count
+        {
+            get { return items.Count; }
+        }
+
+        /// <summary>Writes one object; with enumerateCollection a collection is written item by item. Returns how many were written.</summary>
+        public int Write(object obj, bool enumerateCollection)
+        {
+            Collections.IEnumerable collection = enumerateCollection ? LanguagePrimitives.GetEnumerable(obj) : null;
+            if (collection == null)
+            {
+                items.Add(obj);
+                return 1;
+            }
+            int count = 0;
+            foreach (object item in collection)
+            {
+                items.Add(item);
+                count++;
+            }
+            return count;
+        }
+
+        public int Write(object obj)
+        {
+            return Write(obj, false);
         }
     }
 
@@ -86,6 +178,7 @@ namespace System.Management.Automation.Runspaces
         private readonly CommandCollection commands;
         private PipelineReader<object> error = new PipelineReader<object>(new object[0]);
         private PipelineReader<PSObject> output = new PipelineReader<PSObject>(new PSObject[0]);
+        private readonly PipelineWriter input = new PipelineWriter();
 
         internal Pipeline(Runspace runspace)
         {
@@ -102,6 +195,12 @@ namespace System.Management.Automation.Runspaces
         public CommandCollection Commands
         {
             get { return commands; }
+        }
+
+        /// <summary>Objects written here are piped into the first command when the pipeline is invoked.</summary>
+        public PipelineWriter Input
+        {
+            get { return input; }
         }
 
         /// <summary>The error records of the last Invoke, each wrapped in a PSObject.</summary>
@@ -136,7 +235,7 @@ namespace System.Management.Automation.Runspaces
                             shell.AddParameter(parameter.Name, parameter.Value);
                     }
                 }
-                Collection<PSObject> result = shell.Invoke();
+                Collection<PSObject> result = input.Count > 0 ? shell.Invoke(input.Items) : shell.Invoke();
                 List<object> errors = new List<object>();
                 foreach (ErrorRecord record in shell.Streams.Error)
                     errors.Add(new PSObject(record));
