@@ -290,7 +290,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
 					//Here, we check the correctness of the form before exiting...
 					if (this.InputRequired != null && GlobalUtilities.GetBooleanValue(this.InputRequired.ToString()) && resultingString.Length == 0)
 					{
-						MessageBox.Show(OwnerWindow,
+						System.Windows.Forms.MessageBox.Show(OwnerWindow,
 							"An input string is required. Please provide an input string with at least one non-blank character.",
 						"Invalid Input",
 						System.Windows.Forms.MessageBoxButtons.OK,

@@ -25,7 +25,7 @@ namespace Obrotro.WorkflowStudio.Common
         /// "System.DirectoryServices, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a"
         /// })]
         /// </code></example>
-        public ActivityReferenceAssembliesAttribute(string[] assemblyFullNames)
+        public ActivityReferenceAssembliesAttribute(params string[] assemblyFullNames)
         {
             // A null array leaves the list empty instead of throwing, so callers always get a
             // non-null list.

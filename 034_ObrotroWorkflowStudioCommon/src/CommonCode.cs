@@ -1209,7 +1209,7 @@ namespace Obrotro.WorkflowStudio.Common
         /// Several may be applied to one class. Inherited is false, so derived activity classes do
         /// not pick them up.
         /// </summary>
-        public PropertyAttributeOverrideAttribute(string name, Type attributeType, object[] parameters)
+        public PropertyAttributeOverrideAttribute(string name, Type attributeType, params object[] parameters)
         {
             this.name = name;
             this.attributeType = attributeType;

@@ -65,11 +65,11 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2.Properties
         internal static string ActivityTreePath_WorkflowControlDebugging { get { return GetText("ActivityTreePath_WorkflowControlDebugging"); } }
         internal static string BoolDropdown_False { get { return GetText("BoolDropdown_False"); } }
         internal static string BoolDropdown_True { get { return GetText("BoolDropdown_True"); } }
-        internal static string CTXMessageBoxIcon_Error { get { return GetText("CTXMessageBoxIcon_Error"); } }
-        internal static string CTXMessageBoxIcon_Information { get { return GetText("CTXMessageBoxIcon_Information"); } }
-        internal static string CTXMessageBoxIcon_None { get { return GetText("CTXMessageBoxIcon_None"); } }
-        internal static string CTXMessageBoxIcon_Question { get { return GetText("CTXMessageBoxIcon_Question"); } }
-        internal static string CTXMessageBoxIcon_Warning { get { return GetText("CTXMessageBoxIcon_Warning"); } }
+        internal static string GALRETIAMessageBoxIcon_Error { get { return GetText("GALRETIAMessageBoxIcon_Error"); } }
+        internal static string GALRETIAMessageBoxIcon_Information { get { return GetText("GALRETIAMessageBoxIcon_Information"); } }
+        internal static string GALRETIAMessageBoxIcon_None { get { return GetText("GALRETIAMessageBoxIcon_None"); } }
+        internal static string GALRETIAMessageBoxIcon_Question { get { return GetText("GALRETIAMessageBoxIcon_Question"); } }
+        internal static string GALRETIAMessageBoxIcon_Warning { get { return GetText("GALRETIAMessageBoxIcon_Warning"); } }
         internal static string ERR__Required_MessageTextInput { get { return GetText("ERR__Required_MessageTextInput"); } }
         internal static string ERR_CannotResolveSMTPServerName { get { return GetText("ERR_CannotResolveSMTPServerName"); } }
         internal static string ERR_SendEmailActivityFailed { get { return GetText("ERR_SendEmailActivityFailed"); } }
