@@ -8,6 +8,7 @@ using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.ReportTypes;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+using static ServerMemoryUtilisation.ServerMemoryUtilisation;
 
 namespace ServerMemoryUtilisation
 {
@@ -52,16 +53,16 @@ namespace ServerMemoryUtilisation
                 String realFarmName = null;
 
                 DBMSInfo.FarmInDB inDB = DBMSInfo.IsFarmInDB(farm, m_connection, ref realFarmName);
-                if (inDB != DBMSInfo.FarmInDB.OK)
+                if (inDB != DBMSInfo.FarmInDB.Present)
                 {
                     String msg;
                     switch (inDB)
                     {
-                        case DBMSInfo.FarmInDB.SchemaVersionError:
+                        case DBMSInfo.FarmInDB.UnsupportedSchema:
                             m_report.LogError(Resources.GetString("ErrorDBBadSchemaVersion"));
                             break;
 
-                        case DBMSInfo.FarmInDB.NotInDB:
+                        case DBMSInfo.FarmInDB.NotPresent:
                             m_report.LogError(Resources.GetString("ErrorFarmNotInDB"));
                             break;
 
@@ -294,7 +295,7 @@ namespace ServerMemoryUtilisation
 
                                 switch (dbType)
                                 {
-                                    case DBMSInfo.DatabaseTypeEnum.Oracle81:
+                                    case DBMSInfo.DatabaseTypeEnum.Oracle8:
                                         // Times are converted to UTC before being put into the
                                         // SQL, because the stored times are UTC.
                                         startTimeString  = "TO_DATE('" + ReportFormatting.SQLDate(startTime.ToUniversalTime()) + "','YYYY-mM-dD hH24:mI:sS')";
@@ -391,8 +392,7 @@ namespace ServerMemoryUtilisation
 ";
                                         break;
 
-                                    case DBMSInfo.DatabaseTypeEnum.Oracle92:
-                                    case DBMSInfo.DatabaseTypeEnum.Oracle92O:
+                                    case DBMSInfo.DatabaseTypeEnum.Oracle9:
                                         startTimeString  = "TO_DATE('" + ReportFormatting.SQLDate(startTime.ToUniversalTime()) + "','YYYY-mM-dD hH24:mI:sS')";
                                         toTimeString     = "TO_DATE('" + ReportFormatting.SQLDate(endTime.ToUniversalTime())   + "','YYYY-mM-dD hH24:mI:sS')";
 
@@ -497,7 +497,7 @@ WHERE ROWNUM <= " + topMem + @"
 ";
                                         break;
 
-                                    case DBMSInfo.DatabaseTypeEnum.MSSQLServer:
+                                    case DBMSInfo.DatabaseTypeEnum.SQLServer:
                                     case DBMSInfo.DatabaseTypeEnum.Unknown:
                                     default:
 
@@ -637,7 +637,7 @@ END";
                                 // Copy info from SQL* into a new data table
                                 // We can't copy directly because we need a different type signature and SQL*
                                 // only has Integer type (not Int32)
-                                if (dbType == DBMSInfo.DatabaseTypeEnum.Oracle81)
+                                if (dbType == DBMSInfo.DatabaseTypeEnum.Oracle8)
                                 {
                                     // ImportRow converts each value to the typed columns declared
                                     // here.

@@ -9,6 +9,8 @@ namespace ServerMemoryUtilisation
     using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
     using System.Xml.Serialization;
     using TypeDescriptor = System.ComponentModel.TypeDescriptor;
+    using static global::ServerMemoryUtilisation.ServerMemoryUtilisation;
+    using ObjectSelector = Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
     [Description("HTMLFormatName", "HTMLFormatDescription")]
     [Serializable]
@@ -196,16 +198,16 @@ namespace ServerMemoryUtilisation
             // - not a mid-tiered database
             //
             string strErrorDetails = "";
-            DBMSInfo.SummaryDBCheck check = DBMSInfo.IsSummaryDB(report.DB, out strErrorDetails);
+            DBMSInfo.SummaryDBCheck check = DBMSInfo.IsSummaryDB(report.DB, ref strErrorDetails);
             // Results not listed here, including success, fall through and count as valid.
             // strErrorDetails is shown only for ERROR.
             switch (check)
             {
-                case DBMSInfo.SummaryDBCheck.NOT_A_SUMMARYDB:
+                case DBMSInfo.SummaryDBCheck.IsNotSummaryDB:
                     return new ValidationError(null, Resources.GetString("ErrorNotSummaryDB"));
-                case DBMSInfo.SummaryDBCheck.BAD_SCHEMA:
+                case DBMSInfo.SummaryDBCheck.UnsupportedSchema:
                     return new ValidationError(null, Resources.GetString("ErrorDBBadSchemaVersion"));
-                case DBMSInfo.SummaryDBCheck.ERROR:
+                case DBMSInfo.SummaryDBCheck.Error:
                     string strError = Resources.GetString("ErrorSummaryDBCheckFailed");
                     return new ValidationError(null, string.Format(strError, strErrorDetails));
             }
@@ -247,26 +249,26 @@ namespace ServerMemoryUtilisation
             report.ServerSelection.Scope = arrFilteredSelection[0];
 
             string strErrorDetail = "";
-            DBMSInfo.FarmInDB check = DBMSInfo.IsFarmInDB(arrFilteredSelection[0].Name, report.DB, out strErrorDetail);
+            DBMSInfo.FarmInDB check = DBMSInfo.IsFarmInDB(arrFilteredSelection[0].Name, report.DB, ref strErrorDetail);
             switch (check)
             {
-                case DBMSInfo.FarmInDB.AIEEE:
+                case DBMSInfo.FarmInDB.NotPresent:
                     return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorFarmNotInDB"), true);
 
-                case DBMSInfo.FarmInDB.ERROR:
+                case DBMSInfo.FarmInDB.Error:
                 // Unrecognised check results are reported as a failed check, not accepted.
                 default:
                     string strError = Resources.GetString("ErrorFarmInDBFailed");
                     return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], string.Format(strError, strErrorDetail), true);
 
-                case DBMSInfo.FarmInDB.BAD_SCHEMA:
+                case DBMSInfo.FarmInDB.UnsupportedSchema:
                     return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorDBBadSchemaVersion"), true);
 
-                case DBMSInfo.FarmInDB.MIDTIER:
+                case DBMSInfo.FarmInDB.NotSummaryDB:
                     return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorNotSummaryDB"), true);
 
                 // Only OK lets farm validation pass.
-                case DBMSInfo.FarmInDB.OK:
+                case DBMSInfo.FarmInDB.Present:
                     break;
             }
             return null;

@@ -11,6 +11,7 @@ using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+using DescriptionAttribute = Obrotro.CMI.ReportCentre.Interface.DescriptionAttribute;
 
 namespace ServerMemoryUtilisation
 {
@@ -53,7 +54,7 @@ namespace ServerMemoryUtilisation
 		public ServerMemoryUtilisation ()
 		{
 			// Limits the server picker to groups.
-			m_ServerSelection.FilterType = FilterType.GROUPS_ONLY;
+			m_ServerSelection.FilterType = FilterType.Descendants;
 		}
 
 		static ServerMemoryUtilisation ()
@@ -223,7 +224,7 @@ namespace ServerMemoryUtilisation
 				ValidationError pe;
 
 			ValidationError retVal = null;
-			pe = new SDBParams ().Validate (this);
+			pe = ((ICategoryDescriptor)new SDBParams ()).Validate (this);
 			if (pe != null)
 			{
 				if (! pe.CanContinue)
@@ -231,7 +232,7 @@ namespace ServerMemoryUtilisation
 				else if (retVal == null)
 					retVal = pe;
 			}
-			pe = new FarmParams ().Validate (this);
+			pe = ((ICategoryDescriptor)new FarmParams ()).Validate (this);
 			if (pe != null)
 			{
 				if (! pe.CanContinue)
@@ -239,7 +240,7 @@ namespace ServerMemoryUtilisation
 				else if (retVal == null)
 					retVal = pe;
 			}
-			pe = new ServerParams ().Validate (this);
+			pe = ((ICategoryDescriptor)new ServerParams ()).Validate (this);
 			if (pe != null)
 			{
 				if (! pe.CanContinue)
@@ -247,7 +248,7 @@ namespace ServerMemoryUtilisation
 				else if (retVal == null)
 					retVal = pe;
 			}
-			pe = new ReportSelectionParams ().Validate (this);
+			pe = ((ICategoryDescriptor)new ReportSelectionParams ()).Validate (this);
 			if (pe != null)
 			{
 				if (! pe.CanContinue)

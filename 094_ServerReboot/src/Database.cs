@@ -4,6 +4,8 @@ using System.Data;
 using System.Data.OleDb;
 
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+using OrderByEnum = ServerReboot.ServerReboot.OrderByEnum;
+using static global::ServerReboot.ServerReboot;
 
 namespace ServerReboot
 {
@@ -53,16 +55,16 @@ namespace ServerReboot
                 // Check that the farm is held in the database
                 //
                 string farmName = null;
-                DBMSInfo.FarmInDB farmInDB = DBMSInfo.IsFarmInDB (farm, m_connection, out farmName);
+                DBMSInfo.FarmInDB farmInDB = DBMSInfo.IsFarmInDB (farm, m_connection, ref farmName);
                 // Any result other than Yes logs the error and returns with m_jobID still 0.
                 // SendParametersAndRunSQL then runs no query and DeleteJob does nothing.
-                if (farmInDB != DBMSInfo.FarmInDB.Yes)
+                if (farmInDB != DBMSInfo.FarmInDB.Present)
                 {
                     string error = null;
                     switch (farmInDB)
                     {
-                        case DBMSInfo.FarmInDB.SchemaVersion          : error = Resources.GetString ("ErrorDBBadSchemaVersion");                           break;
-                        case DBMSInfo.FarmInDB.NotInDB                : error = Resources.GetString ("ErrorFarmNotInDB");                                  break;
+                        case DBMSInfo.FarmInDB.UnsupportedSchema          : error = Resources.GetString ("ErrorDBBadSchemaVersion");                           break;
+                        case DBMSInfo.FarmInDB.NotPresent                : error = Resources.GetString ("ErrorFarmNotInDB");                                  break;
                         case DBMSInfo.FarmInDB.NotSummaryDB           : error = Resources.GetString ("ErrorNotSummaryDB");                                 break;
                         // The default case shares the Error branch, so an unexpected result gets
                         // the generic message. Only this branch formats farmName into the text.
@@ -281,7 +283,7 @@ namespace ServerReboot
                         {
                             case DBMSInfo.DatabaseTypeEnum.Oracle8:
                             case DBMSInfo.DatabaseTypeEnum.Oracle9:
-                            case DBMSInfo.DatabaseTypeEnum.ODBC:
+                            case DBMSInfo.DatabaseTypeEnum.Oracle7:
 
                                 // Both bounds are sent in UTC, matching the ToLocalTime conversion
                                 // applied to EVENTTIME when the rows come back.
@@ -341,7 +343,7 @@ namespace ServerReboot
                                 break;
 
                             case DBMSInfo.DatabaseTypeEnum.Unknown:
-                            case DBMSInfo.DatabaseTypeEnum.MSSQL:
+                            case DBMSInfo.DatabaseTypeEnum.SQLServer:
                             default:
 
                                 string startTimeVal;

@@ -6,6 +6,7 @@ using System.Runtime.Serialization;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 
 using Obrotro.CMI.ReportCentre.Interface;
+using static global::ServerReboot.ServerReboot;
 
 namespace ServerReboot
 {

@@ -10,8 +10,6 @@ using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
-using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib.Design;
-using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib.DataRetrieval;
 
 namespace ServerReboot
 {
@@ -87,7 +85,7 @@ namespace ServerReboot
         public ServerReboot()
         {
             // Applies only to new reports; deserialized reports take the saved selection instead.
-            m_ServerSelection.FilterType = FilterType.Hide;
+            m_ServerSelection.FilterType = FilterType.Descendants;
         }
 
         /// <summary>

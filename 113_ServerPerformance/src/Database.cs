@@ -2,9 +2,11 @@ namespace ServerPerformance
 {
     using System;
     using System.Collections;
-    using Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib;
-    using ReportLib = Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib;
-    using Obrotro.CALTANOR.ReportCentre.Interface.CommonTypes;
+    using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+    using ReportLib = Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+    using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
+    using ObjectSelector = Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
+    using static global::ServerPerformance.ServerPerformance;
     using System.Diagnostics;
     using System.Text;
     using System.Data;
@@ -19,7 +21,7 @@ namespace ServerPerformance
     public class Database
     {
         private string m_connectionString;
-        private Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib.DataSetReportType m_report;
+        private Obrotro.CMI.ReportCentre.ReportTypes.ReportLib.DataSetReportType m_report;
         private OleDbConnection m_connection;
         private int m_jobID;
         private Exception m_caughtException;
@@ -37,7 +39,7 @@ namespace ServerPerformance
         public Database(string connectionString, DataSetReportType report)
         {
             // The connection string is decrypted once here and used as-is for every later connect.
-            m_connectionString = Obrotro.CALTANOR.ReportCentre.ReportTypes.ReportLib.DBMSInfo.DecryptConnectionString(connectionString);
+            m_connectionString = Obrotro.CMI.ReportCentre.ReportTypes.ReportLib.DBMSInfo.DecryptConnectionString(connectionString);
             m_report           = report;
         }
 
@@ -56,24 +58,24 @@ namespace ServerPerformance
                 string dbFarmName = null;
                 // Any answer other than YES logs an error and returns with m_jobID still 0, so the
                 // report step runs no queries.
-                DBMSInfo.FarmInDB farmInDB = DBMSInfo.IsFarmInDB(farm, m_connection, out dbFarmName);
-                if(DBMSInfo.FarmInDB.YES != farmInDB)
+                DBMSInfo.FarmInDB farmInDB = DBMSInfo.IsFarmInDB(farm, m_connection, ref dbFarmName);
+                if(DBMSInfo.FarmInDB.Present != farmInDB)
                 {
                     switch (farmInDB)
                     {
-                        case DBMSInfo.FarmInDB.BAD_SCHEMA:
+                        case DBMSInfo.FarmInDB.UnsupportedSchema:
                             m_report.LogError(Resources.GetString("ErrorDBBadSchemaVersion"));
                             break;
-                        case DBMSInfo.FarmInDB.NO:
+                        case DBMSInfo.FarmInDB.NotPresent:
                             m_report.LogError(Resources.GetString("ErrorFarmNotInDB"));
                             break;
-                        case DBMSInfo.FarmInDB.NOT_SUMMARY_DB:
+                        case DBMSInfo.FarmInDB.NotSummaryDB:
                             m_report.LogError(Resources.GetString("ErrorNotSummaryDB"));
                             break;
                         // Unknown results fall through to the FAILED message, which is formatted
                         // with the farm name reported back by the check.
                         default:
-                        case DBMSInfo.FarmInDB.FAILED:
+                        case DBMSInfo.FarmInDB.Error:
                             string message = Resources.GetString("ErrorFarmInDBFailed");
                             m_report.LogError(String.Format(message, dbFarmName));
                             break;
@@ -361,8 +363,8 @@ namespace ServerPerformance
                         // and DB2 use plain SELECTs with TO_DATE and comma joins.
                         switch (ReportLib.DBMSInfo.GetDatabaseType(m_connection))
                         {
-                            case ReportLib.DBMSInfo.DatabaseTypeEnum.ODBC_UNKNOWN:
-                            case ReportLib.DBMSInfo.DatabaseTypeEnum.MSSQL:
+                            case ReportLib.DBMSInfo.DatabaseTypeEnum.Unknown:
+                            case ReportLib.DBMSInfo.DatabaseTypeEnum.SQLServer:
                             default:
                                 // This query sits ready to be pasted into SQL Studio to help build
                                 // and debug a new version of this report after the schema changes.
@@ -746,9 +748,9 @@ DECLARE
 END";
                                 break;
 
-                            case ReportLib.DBMSInfo.DatabaseTypeEnum.ORACLE:
-                            case ReportLib.DBMSInfo.DatabaseTypeEnum.JET:
-                            case ReportLib.DBMSInfo.DatabaseTypeEnum.DB2:
+                            case ReportLib.DBMSInfo.DatabaseTypeEnum.Oracle7:
+                            case ReportLib.DBMSInfo.DatabaseTypeEnum.Oracle8:
+                            case ReportLib.DBMSInfo.DatabaseTypeEnum.Oracle9:
                                 // On these databases the start is always a TO_DATE expression;
                                 // there is no special case for a missing start time.
                                 localStartTime = "TO_DATE('" +

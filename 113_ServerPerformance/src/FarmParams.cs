@@ -30,7 +30,7 @@ namespace ServerPerformance
 
             // Exactly one farm must remain after filtering. Zero or several farms are rejected
             // before the database is contacted.
-            SelectedObject[] serverScope = new ObjectSelection( rep.Farm ).FilteredSelection;
+            SelectedObject[] serverScope = ( (ObjectSelection)rep.Farm ).FilteredSelection;
 
             if ( serverScope.Length != 1 )
             {
@@ -45,17 +45,17 @@ namespace ServerPerformance
             // checks that database separately.
             switch (DBMSInfo.IsFarmInDB(serverScope[0].Name, rep.DB, ref actual))
             {
-                case DBMSInfo.FarmInDB.FarmNotInDB:
+                case DBMSInfo.FarmInDB.NotPresent:
                     // These errors are attached to the Farm property.
                     return new ValidationError(TypeDescriptor.GetProperties(rep)["Farm"], ServerPerformance.Resources.GetString("ErrorFarmNotInDB"), true);
 
-                case DBMSInfo.FarmInDB.BadVersion:
+                case DBMSInfo.FarmInDB.UnsupportedSchema:
                     return new ValidationError(TypeDescriptor.GetProperties(rep)["Farm"], ServerPerformance.Resources.GetString("ErrorDBBadSchemaVersion"), true);
 
-                case DBMSInfo.FarmInDB.NoSummaryDatabase:
+                case DBMSInfo.FarmInDB.NotSummaryDB:
                     return new ValidationError(TypeDescriptor.GetProperties(rep)["Farm"], ServerPerformance.Resources.GetString("ErrorNotSummaryDB"), true);
 
-                case DBMSInfo.FarmInDB.CantConnect:
+                case DBMSInfo.FarmInDB.Error:
                 {
                     String failed = ServerPerformance.Resources.GetString("ErrorFarmInDBFailed");
                     return new ValidationError(TypeDescriptor.GetProperties(rep)["Farm"], string.Format(failed, actual), true);

@@ -32,13 +32,13 @@ namespace ServerPerformance
             // CantConnect message.
             switch (DBMSInfo.IsSummaryDB(rep.DB, ref actual))
             {
-                case DBMSInfo.SummaryDBCheck.NoSummaryDatabase:
+                case DBMSInfo.SummaryDBCheck.IsNotSummaryDB:
                     return new ValidationError(null, ServerPerformance.Resources.GetString("ErrorNotSummaryDB"));
 
-                case DBMSInfo.SummaryDBCheck.BadVersion:
+                case DBMSInfo.SummaryDBCheck.UnsupportedSchema:
                     return new ValidationError(null, ServerPerformance.Resources.GetString("ErrorDBBadSchemaVersion"));
 
-                case DBMSInfo.SummaryDBCheck.CantConnect:
+                case DBMSInfo.SummaryDBCheck.Error:
                 {
                     String failed = ServerPerformance.Resources.GetString("ErrorSummaryDBCheckFailed");
                     return new ValidationError(null, string.Format(failed, actual));

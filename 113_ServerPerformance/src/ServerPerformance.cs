@@ -64,7 +64,7 @@ namespace ServerPerformance
 
             // Only new instances get this. Deserialized ones take FilterType from the stored
             // selection.
-            m_ServerSelection.FilterType = FilterType.DirectServer;
+            m_ServerSelection.FilterType = FilterType.Container;
 
         }
 
@@ -335,7 +335,7 @@ namespace ServerPerformance
 
             // Validate each of the categories in turn, stopping if we now can't continue
 
-			err = new SDBParams().Validate(this);
+			err = ((ICategoryDescriptor)new SDBParams()).Validate(this);
             if (err != null)
             {
                 if (!err.CanContinue)
@@ -346,7 +346,7 @@ namespace ServerPerformance
                     returnErr = err;
             }
 
-            err = new FarmParams().Validate(this);
+            err = ((ICategoryDescriptor)new FarmParams()).Validate(this);
             if (err != null)
             {
                 if (!err.CanContinue)
@@ -357,7 +357,7 @@ namespace ServerPerformance
                     returnErr = err;
             }
 
-            err = new ServerParams().Validate(this);
+            err = ((ICategoryDescriptor)new ServerParams()).Validate(this);
             if (err != null)
             {
                 if (!err.CanContinue)
@@ -368,7 +368,7 @@ namespace ServerPerformance
                     returnErr = err;
             }
             
-            err = new ReportSelectionParams().Validate(this);
+            err = ((ICategoryDescriptor)new ReportSelectionParams()).Validate(this);
             if (err != null)
             {
                 if (!err.CanContinue)

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.OleDb;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+using static global::ServerUtilisation.ServerUtilisation;
 
 namespace ServerUtilisation
 {
@@ -52,24 +53,24 @@ namespace ServerUtilisation
 				// farm entries since it is eminently possible something de-activated this 
 				// farm from the DB.
 				string dbFarmName = null;
-				DBMSInfo.FarmInDB found = DBMSInfo.IsFarmInDB(farm, m_connection, out dbFarmName);
-				if( found != DBMSInfo.FarmInDB.Yes )
+				DBMSInfo.FarmInDB found = DBMSInfo.IsFarmInDB(farm, m_connection, ref dbFarmName);
+				if( found != DBMSInfo.FarmInDB.Present )
 				{
 					switch (found)
 					{
-						case DBMSInfo.FarmInDB.ReportDBBadSchema:
+						case DBMSInfo.FarmInDB.UnsupportedSchema:
 							m_report.LogError(Resources.GetString("ErrorDBBadSchemaVersion"));
 							break;
-						case DBMSInfo.FarmInDB.NotInReportDatabase:
+						case DBMSInfo.FarmInDB.NotPresent:
 							m_report.LogError(Resources.GetString("ErrorFarmNotInDB"));
 							break;
-						case DBMSInfo.FarmInDB.DBCongestion:
+						case DBMSInfo.FarmInDB.NotSummaryDB:
 							m_report.LogError(Resources.GetString("ErrorNotSummaryDB"));
 							break;
 						// Any value not listed above falls through to the generic database error
 						// message.
 						default:
-						case DBMSInfo.FarmInDB.DatabaseError:
+						case DBMSInfo.FarmInDB.Error:
 							//Unknown database error.
 							String tempError = Resources.GetString("ErrorFarmInDBFailed");
 							m_report.LogError(String.Format(tempError, 
@@ -341,7 +342,7 @@ namespace ServerUtilisation
 						{
 							// This form has no row limit. Only the first topN rows are kept after
 							// the fill.
-							case DBMSInfo.DatabaseTypeEnum.Oracle:
+							case DBMSInfo.DatabaseTypeEnum.Oracle7:
 							
 								// Bounds are sent in UTC through TO_DATE with an explicit mask.
 								dbTime1="TO_DATE('"+ReportFormatting.SQLDate(startTime.ToUniversalTime()) + "','YYYY-mM-dD hH24:mI:sS')";
@@ -443,8 +444,8 @@ namespace ServerUtilisation
 							// These types limit rows with ROWNUM on the ordered inline view, so
 							// the first topN rows are the highest averages. ROUND is applied
 							// outside, so ordering uses the unrounded averages.
-							case DBMSInfo.DatabaseTypeEnum.ObrotroOracle:
-							case DBMSInfo.DatabaseTypeEnum.Access:
+							case DBMSInfo.DatabaseTypeEnum.Oracle8:
+							case DBMSInfo.DatabaseTypeEnum.Oracle9:
 								dbTime1="TO_DATE('"+ReportFormatting.SQLDate(startTime.ToUniversalTime()) + "','YYYY-mM-dD hH24:mI:sS')";
 								dbTime2="TO_DATE('"+ReportFormatting.SQLDate(endTime.ToUniversalTime()) + "','YYYY-mM-dD hH24:mI:sS')";
 
@@ -542,7 +543,7 @@ FROM (
 ";	
 								break;
 						
-							case DBMSInfo.DatabaseTypeEnum.MSSQL:
+							case DBMSInfo.DatabaseTypeEnum.SQLServer:
 							default:
 								// CONVERT(DATETIME, 0, 120) yields the SQL Server base date
 								// 1900-01-01, so an unset start covers all data up to the end
@@ -682,7 +683,7 @@ END";
 							#region extraction of the TOP rows (since the Oracle query doesn't limit them)
 							// Only the Oracle branch returns every server, so the table is trimmed
 							// here.
-							if(dbType == DBMSInfo.DatabaseTypeEnum.Oracle)
+							if(dbType == DBMSInfo.DatabaseTypeEnum.Oracle7)
 							{
 								// create the final datatable with only the number of rows required
 								DataTable resDataTable = new DataTable("AverageCpuUse");

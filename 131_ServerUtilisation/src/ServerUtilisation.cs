@@ -83,7 +83,7 @@ namespace ServerUtilisation
 		public ServerUtilisation ()
 		{
 			// Server selection entries are combined with AND.
-			m_ServerSelection.FilterType = FilterType.AND;
+			m_ServerSelection.FilterType = FilterType.Descendants;
 		}
 
 		static ServerUtilisation()
