@@ -269,7 +269,7 @@ namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
         /// </summary>
         /// <param name="selection">An array of ObjectSelection items.</param>
         /// <returns>Indicates if all the selections are still valid.</returns>
-        public static bool SelectionsStillValid(ObjectSelection[] selection)
+        public static bool SelectionsStillValid(params ObjectSelection[] selection)
         {
             // An empty array has nothing to fail on, so it counts as valid.
             foreach (ObjectSelection sel in selection)

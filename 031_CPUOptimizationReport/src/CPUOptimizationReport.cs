@@ -12,6 +12,8 @@ using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using MetaFrameCOM;
+using PolicyReport;
+using ObjectSelector = Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
 
 namespace CPUOptimizationReport
@@ -30,7 +32,7 @@ namespace CPUOptimizationReport
 		/// </summary>
 		public CPUOptimizationReport()
 		{
-			m_ServerSelection.FilterType = FilterType.Equal;
+			m_ServerSelection.FilterType = FilterType.None;
 		}
 		public static ResourceManager Resources
 		{
@@ -463,18 +465,18 @@ namespace CPUOptimizationReport
 													DBMSInfo.DatabaseTypeEnum database_type= DBMSInfo.GetDatabaseType(conn);
 
 													String startRequon;
-													// The start bound is wrapped in TO_DATE for MSACCESS
-													// and ORACLE. SQL Server and unknown types get the
+													// The start bound is wrapped in TO_DATE for Oracle. SQL Server and unknown types get the
 													// quoted string as it is.
 													switch( database_type)
 													{
-														case DBMSInfo.DatabaseTypeEnum.MSACCESS:
+														case DBMSInfo.DatabaseTypeEnum.Oracle7:
+														case DBMSInfo.DatabaseTypeEnum.Oracle8:
                                                             startRequon = "TO_DATE(" + startime  + ",'YYYY-mM-dD hH24:mI:sS')"; //Transfers the IS0 string into YYYY-MM-DD HH:MM:SS.sss
 															break;
-														case DBMSInfo.DatabaseTypeEnum.MSSQL:
+														case DBMSInfo.DatabaseTypeEnum.SQLServer:
                                                             startRequon = startime;
 															break;
-														case DBMSInfo.DatabaseTypeEnum.ORACLE:
+														case DBMSInfo.DatabaseTypeEnum.Oracle9:
                                                             startRequon = "TO_DATE(" + startime + ",'YYYY-mM-dD hH24:mI:sS')"; //Transfers the IS0 string into YYYY-MM-DD HH:MM:SS.sss
 															break;
 														default:

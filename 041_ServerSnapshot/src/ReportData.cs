@@ -25,6 +25,7 @@ namespace ServerSnapshot
         /// only when all three queries return no rows.
         /// </summary>
         private DataTable m_errorTable;
+        private static System.Resources.ResourceManager Resources { get { return ServerSnapshot.Resources; } }
 
         public ReportData(ServerSnapshot report)
         {
@@ -96,10 +97,10 @@ namespace ServerSnapshot
                     case QueryRMLocalDB.QueryRMLocalDBException.Reason.COMError:
                         message = string.Format(Resources.GetString("WmiErrCOMError"), server);
                         break;
-                    case QueryRMLocalDB.QueryRMLocalDBException.Reason.InvalidVersion:
+                    case QueryRMLocalDB.QueryRMLocalDBException.Reason.InvalidWMIVersion:
                         message = string.Format(Resources.GetString("WmiErrInvalidWMIVersion"), server);
                         break;
-                    case QueryRMLocalDB.QueryRMLocalDBException.Reason.InvalidXML:
+                    case QueryRMLocalDB.QueryRMLocalDBException.Reason.InvalidXMLReturned:
                         message = string.Format(Resources.GetString("WmiErrInvalidXML"), server);
                         break;
                     case QueryRMLocalDB.QueryRMLocalDBException.Reason.RemoteWMIError:
@@ -112,7 +113,7 @@ namespace ServerSnapshot
                     case QueryRMLocalDB.QueryRMLocalDBException.Reason.ServerDown:
                         message = string.Format(Resources.GetString("WmiErrServerDown"), server);
                         break;
-                    case QueryRMLocalDB.QueryRMLocalDBException.Reason.NotRmServer:
+                    case QueryRMLocalDB.QueryRMLocalDBException.Reason.NotResourceManagerServer:
                         message = string.Format(Resources.GetString("NotRmServer"), server);
                         break;
 

@@ -3,7 +3,6 @@ using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.Interface.CustomUI;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
-using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib.UI;
 
 namespace ServerSnapshot
 {

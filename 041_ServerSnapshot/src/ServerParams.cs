@@ -62,7 +62,7 @@ namespace ServerSnapshot
                     // An installation problem caused by UnauthorizedAccessException reports access
                     // denied. Other installation problems report no access, and any other reason
                     // reports a bad server.
-                    if (TimeZoneInformation.NotFoundException.Reason.BadInstallation == e.Cause)
+                    if (TimeZoneInformation.NotFoundException.Reason.AccessFailure == e.Cause)
                     {
                         if (e.InnerException is System.UnauthorizedAccessException)
                             return new ValidationError (TypeDescriptor.GetProperties(s)["Server"], c_AccessDenied);

@@ -12,13 +12,8 @@ using System.Collections.Specialized;
 using Obrotro.CMI.ReportCentre.Globalisation;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
-using Obrotro.CMI.ReportCentre.Interface.CommonUI;
-using Obrotro.CMI.ReportCentre.Interface.CommonUI.PropertyEditing;
-using Obrotro.CMI.ReportCentre.Interface.CommonUI.PropertyEditing.ObjectSelector;
 using Obrotro.CMI.ReportCentre.Interface.CustomUI;
-using Obrotro.CMI.ReportCentre.Interface.ReportTypes;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
-using Obrotro.CMI.RCCommon;
 using ServerSnapshot.UI;
 
 namespace ServerSnapshot
@@ -418,7 +413,7 @@ namespace ServerSnapshot
         {
             TimeSpan bias = dt.TimeZone.Bias;
             TimeZoneInformation.DSTState dstState = dt.TimeZone.GetDSTState(dt.Value);
-            if (dstState == TimeZoneInformation.DSTState.Unresolved)
+            if (dstState == TimeZoneInformation.DSTState.Ambiguous)
             {
                 //if ambiguous, need to check whether DST was chosen
                 if (dt.ResolveUsingDST)
@@ -440,7 +435,7 @@ namespace ServerSnapshot
         {
             TimeSpan correct = new TimeSpan (0);
             TimeZoneInformation.DSTState dstState = dt.TimeZone.GetDSTState(dt.Value);
-            if ((dstState == TimeZoneInformation.DSTState.Unresolved) && dt.ResolveUsingDST)
+            if ((dstState == TimeZoneInformation.DSTState.Ambiguous) && dt.ResolveUsingDST)
             {
                 //if ambiguous, need to check whether DST was chosen
                 correct = dt.TimeZone.DaylightBias; 

@@ -1172,6 +1172,8 @@ namespace MetaFrameCOM
         internal List<object> Items { get { return List<object>("Items"); } }
         public int Count { get { return Items.Count; } }
         public string get_Item(int index) { return Items[index] as string ?? ((IMetaFrameMultiString2)Items[index]).get_Item(0); }
+        [IndexerName("Strings")]
+        public string this[int index] { get { return get_Item(index); } }
         public IMetaFrameMultiString2 get_ItemEx(int index) { return Items[index] as IMetaFrameMultiString2; }
     }
 

@@ -102,7 +102,7 @@ namespace MetaFrameCOM
         int WinNTVerMinor { get; set; }
         MetaFrameCPUType CPUType { get; set; }
         int RdpPortNumber { get; set; }
-        object Hotfixes { get; set; }
+        object[] Hotfixes { get; set; }
         IMetaFrameProducts MetaFrameProducts { get; }
         void UpdateFileTypesInfo();
     }
@@ -120,7 +120,8 @@ namespace MetaFrameCOM
         public int WinNTVerMinor { get { return Get<int>(); } set { Set(value); } }
         public MetaFrameCPUType CPUType { get { return Get<MetaFrameCPUType>(); } set { Set(value); } }
         public int RdpPortNumber { get { return Get<int>(); } set { Set(value); } }
-        public object Hotfixes { get { return Get<object>(); } set { Set(value); } }
+        /// <summary>The server's hotfix records; null while the server has none.</summary>
+        public object[] Hotfixes { get { object v; return Data.TryGetValue("Hotfixes", out v) ? (object[])v : null; } set { Set(value); } }
     }
     public interface IMetaFrameApplication
     {
@@ -953,6 +954,8 @@ namespace MetaFrameCOM
     {
         int Count { get; }
         string get_Item(int index);
+        [System.Runtime.CompilerServices.IndexerName("Strings")]
+        string this[int index] { get; }
         IMetaFrameMultiString2 get_ItemEx(int index);
     }
     public interface IMetaFrameMultiString2 : IMetaFrameMultiString { }

@@ -14,7 +14,7 @@ namespace Obrotro.CMI.HotfixPlugins.MPS.Localisation
         {
             if (!c_Registered)
             {
-                Albelix.Management.MMC.Localisation.LocalisedString.RegisterAssembly(Assembly.GetExecutingAssembly(), "Obrotro.CMI.HotfixPlugins.MPS.Localisation.LocalisedString");
+                Ironring.Management.MMC.Localisation.LocalisedString.RegisterAssembly(Assembly.GetExecutingAssembly(), "Obrotro.CMI.HotfixPlugins.MPS.Localisation.LocalisedString");
                 c_Registered = true;
             }
         }
@@ -22,12 +22,12 @@ namespace Obrotro.CMI.HotfixPlugins.MPS.Localisation
         public static string Load(string prefix, string id)
         {
             // Passes no format arguments, so the string is returned as stored.
-            return Albelix.Management.MMC.Localisation.LocalisedString.Load(prefix, id, (object[])null);
+            return Ironring.Management.MMC.Localisation.LocalisedString.Load(prefix, id, (object[])null);
         }
 
         public static string Load(string prefix, string id, params object[] args)
         {
-            return Albelix.Management.MMC.Localisation.LocalisedString.Load(prefix, id, args);
+            return Ironring.Management.MMC.Localisation.LocalisedString.Load(prefix, id, args);
         }
     }
 }

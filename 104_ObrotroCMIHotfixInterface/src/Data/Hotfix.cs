@@ -86,7 +86,7 @@ namespace Obrotro.CMI.HotfixInterface.Data
         public void OnDeserialization(Object sender)
         {
             // Must run after the deserialisation constructor has stored the info it applies.
-            Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+            Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
             // Cleared once applied so the serialisation info is not kept alive with the object.
             m_serializationInfo = null;
         }
@@ -94,7 +94,7 @@ namespace Obrotro.CMI.HotfixInterface.Data
         /* Writes the object data for serialisation */
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            Serialisation.GetObjectData(this, info, context);
+            Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
         }
 
 

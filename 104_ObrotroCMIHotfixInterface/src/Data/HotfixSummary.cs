@@ -35,14 +35,14 @@ namespace Obrotro.CMI.HotfixInterface.Data
         {
             // Must run after the deserialisation constructor has saved the info. The reference is
             // then cleared so it is not retained.
-            Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+            Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
             m_serializationInfo = null;
         }
 
         /* Writes the object data for serialisation */
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            Serialisation.GetObjectData(this, info, context);
+            Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
         }
 
 

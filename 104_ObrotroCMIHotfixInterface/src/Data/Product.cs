@@ -51,14 +51,14 @@ namespace Obrotro.CMI.HotfixInterface.Data
         {
             // Applies the info stored by the deserialisation constructor, then releases it so it
             // is not held for the object's lifetime.
-            Ironring.Management.MMC.Serialisation.SetObjectData (this , m_serializationInfo , m_streamingContext) ;
+            Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData (this , m_serializationInfo , m_streamingContext) ;
             m_serializationInfo = null ;
         }
         
         /* Writes the object data for serialisation */
         public void GetObjectData (SerializationInfo info , StreamingContext context) 
         {
-            Ironring.Management.MMC.Serialisation.GetObjectData (this , info , context) ;
+            Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData (this , info , context) ;
         }
 
         /* Special constructor for deserialisation */

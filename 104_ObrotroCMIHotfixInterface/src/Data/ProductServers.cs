@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 using Ironring.Management.MMC;
@@ -42,14 +43,14 @@ namespace Obrotro.CMI.HotfixInterface.Data
         {
             // Must follow the deserialisation constructor. The info is cleared afterwards so it is
             // not held.
-            Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+            Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
             m_serializationInfo = null;
         }
 
         /* Writes the object data for serialisation */
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            Serialisation.GetObjectData(this, info, context);
+            Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
         }
 
 

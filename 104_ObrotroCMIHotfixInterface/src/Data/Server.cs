@@ -47,14 +47,14 @@ namespace Obrotro.CMI.HotfixInterface.Data
         public void OnDeserialization(Object sender)
         {
             // Applies the info saved by the deserialisation constructor, then drops the reference.
-            Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+            Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
             m_serializationInfo = null;
         }
 
         /* Writes the object data for serialisation */
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            Serialisation.GetObjectData(this, info, context);
+            Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
         }
 
 
