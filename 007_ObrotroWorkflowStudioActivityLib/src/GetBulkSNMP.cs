@@ -14,7 +14,7 @@ using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.Networking.SNMPManager;
+using Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager;
 
 #endregion
 
@@ -171,9 +171,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
             get
             {
                 // HiddenPassword never returns null, so this branch depends only on the encryption
-                // type. Values not marked GALRETIA_ENCRYPTED come back through
+                // type. Values not marked NotSet (plain text) come back through
                 // HiddenPassword.ToString(), and the others as the raw stored string.
-                if (HiddenPassword != null && (Obrotro.WorkflowStudio.Common.GALRETIAPasswordEncryptionType.GALRETIA_ENCRYPTED != HiddenPassword.encryptionType))
+                if (HiddenPassword != null && (Obrotro.WorkflowStudio.Common.CTXPasswordEncryptionType.NotSet != HiddenPassword.encryptionType))
                 {
                     return HiddenPassword.ToString();
                 }
@@ -259,12 +259,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
             }
             set
             {
-                // Data that SetData rejects, or that is marked GALRETIA_ENCRYPTED, is ignored and
+                // Data that SetData rejects, or that is marked NotSet (plain text), is ignored and
                 // the current value stays.
                 Obrotro.WorkflowStudio.Common.EncryptedPasswordInfo epi = new Obrotro.WorkflowStudio.Common.EncryptedPasswordInfo();
                 if (epi.SetData(value))
                 {
-                    if (Obrotro.WorkflowStudio.Common.GALRETIAPasswordEncryptionType.GALRETIA_ENCRYPTED != epi.encryptionType)
+                    if (Obrotro.WorkflowStudio.Common.CTXPasswordEncryptionType.NotSet != epi.encryptionType)
                     {
                         this.HiddenPassword = epi;
                     }
@@ -437,7 +437,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
             }
 
             // Always SNMP v2c, since GetBulk does not exist in v1.
-            sp.buildPacket(Obrotro.SNMP.SNMPCommon.snmpVersion.v2c, communityString, getBulkPDU);
+            sp.buildPacket(Obrotro.SNMP.SNMPCommon.snmpVersion.two, communityString, getBulkPDU);
             Obrotro.SNMP.ComplexTypes.SNMPPacket spResponse = Obrotro.SNMP.SNMPUtilities.SNMPmanager.sendQuery(IPAddress, sp);
             Obrotro.SNMP.ComplexTypes.ResponsePDU responsePDU = (Obrotro.SNMP.ComplexTypes.ResponsePDU)spResponse.getPDU(typeof(Obrotro.SNMP.ComplexTypes.ResponsePDU));
 

@@ -119,9 +119,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
             get
             {
                 // The HiddenPassword getter never returns null, so unless the stored data is of
-                // type Above_URI the caller receives HiddenPassword.ToString() instead of the raw
+                // type NotSet (plain text) the caller receives HiddenPassword.ToString() instead of the raw
                 // stored string.
-                if (HiddenPassword != null && HiddenPassword.encryptionType != CTXPasswordEncryptionType.Above_URI)
+                if (HiddenPassword != null && HiddenPassword.encryptionType != CTXPasswordEncryptionType.NotSet)
                 {
                     return HiddenPassword.ToString();
                 }
@@ -209,9 +209,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
             {
                 EncryptedPasswordInfo newData = new EncryptedPasswordInfo();
 
-                // Data of type Above_URI, or data SetData rejects, is dropped on load and the
+                // Data of type NotSet (plain text), or data SetData rejects, is dropped on load and the
                 // current value is kept.
-                if (newData.SetData(value) && (newData.encryptionType != CTXPasswordEncryptionType.Above_URI))
+                if (newData.SetData(value) && (newData.encryptionType != CTXPasswordEncryptionType.NotSet))
                 {
                     HiddenPassword = newData;
                 }

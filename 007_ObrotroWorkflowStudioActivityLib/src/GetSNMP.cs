@@ -99,9 +99,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
             {
                 // HiddenPassword never returns null, because its getter always builds a new
                 // wrapper. Every read of Community therefore reparses the stored string. Only
-                // WindowsProtectedData values are shown as the raw stored string.
+                // NotSet (plain text) values are shown as the raw stored string.
                 if (HiddenPassword != null && HiddenPassword.encryptionType !=
-                    GALRETIACommon.GALRETIAPasswordEncryptionType.WindowsProtectedData)
+                    GALRETIACommon.CTXPasswordEncryptionType.NotSet)
                 {
                     //We don't want to show encrypted data on the UI
                     return HiddenPassword.ToString();
@@ -195,12 +195,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
             set
             {
                 GALRETIACommon.EncryptedPasswordInfo pass = new GALRETIACommon.EncryptedPasswordInfo();
-                // Values that fail to parse, or that parse as WindowsProtectedData, are dropped
+                // Values that fail to parse, or that parse as NotSet (plain text), are dropped
                 // silently. In both cases the current community stays as it was.
                 if (pass.SetData(value))
                 {
-                    // We don't want to end up with encryptionType as WindowsProtectedData
-                    if (pass.encryptionType != GALRETIACommon.GALRETIAPasswordEncryptionType.WindowsProtectedData)
+                    // We don't want to end up with encryptionType as NotSet (plain text)
+                    if (pass.encryptionType != GALRETIACommon.CTXPasswordEncryptionType.NotSet)
                     {
                         HiddenPassword = pass;
                     }

@@ -157,7 +157,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
 
            bool OIDValid = false;
            SNMPPacket receivedTrap = null;
-           snmpVersion version = snmpVersion.unsupported;
+           snmpVersion version = snmpVersion.invalid;
            // Keeps receiving until a trap matches. Non-matching traps, and traps of any version
            // other than 1 or 2, are discarded, so this does not return until a listed trap
            // arrives.
@@ -166,11 +166,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
                receivedTrap = Obrotro.SNMP.SNMPUtilities.SNMPmanager.receiveTrap();
                version = receivedTrap.getVersion();
 
-               if (version == snmpVersion.Version1)
+               if (version == snmpVersion.one)
                {
                    OIDValid = isReceivedTrapV1Expected(receivedTrap.getPDU(typeof(TrapV1PDU)));
                }
-               else if (version == snmpVersion.Version2)
+               else if (version == snmpVersion.two)
                {
                    OIDValid = isReceivedTrapV2Expected(receivedTrap.getPDU(typeof(TrapV2PDU)));
                }
@@ -178,11 +178,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
 
            List<object> trapValueList = null;
            // The matched trap's version decides which varbinds become the output.
-           if (version == snmpVersion.Version1)
+           if (version == snmpVersion.one)
            {
                trapValueList = getValueListTrapV1(receivedTrap.getPDU(typeof(TrapV1PDU)));
            }
-           else if (version == snmpVersion.Version2)
+           else if (version == snmpVersion.two)
            {
                trapValueList = getValueListTrapV2(receivedTrap.getPDU(typeof(TrapV2PDU)));
            }

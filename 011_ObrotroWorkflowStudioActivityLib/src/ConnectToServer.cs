@@ -120,9 +120,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
         {
             get
             {
-                // When the stored data decodes to any type other than CTXPK_LRSA, the decoded text
+                // When the stored data decodes to any type other than NotSet (plain text), the decoded text
                 // is returned. Otherwise the raw stored string is returned.
-                if ((HiddenPassword != null) && (HiddenPassword.encryptionType != CTXPasswordEncryptionType.CTXPK_LRSA))
+                if ((HiddenPassword != null) && (HiddenPassword.encryptionType != CTXPasswordEncryptionType.NotSet))
                 {
                     return HiddenPassword.ToString();
                 }
@@ -181,7 +181,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
         /// <summary>
         /// This is the property the designer serializes; HiddenPassword is hidden from
         /// serialization. The setter accepts any data that SetData takes unless its type is
-        /// CTXPK_LRSA.
+        /// NotSet (plain text).
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Browsable(false)]
@@ -200,7 +200,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
 
                 EncryptedPasswordInfo password = new EncryptedPasswordInfo();
 
-                if ((password.SetData((string)value)) && (password.encryptionType != CTXPasswordEncryptionType.CTXPK_LRSA))
+                if ((password.SetData((string)value)) && (password.encryptionType != CTXPasswordEncryptionType.NotSet))
                 {
                     HiddenPassword = password;
                 }

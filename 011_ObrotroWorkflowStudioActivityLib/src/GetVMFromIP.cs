@@ -16,7 +16,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
     using Obrotro.WorkflowStudio.CustomActivities.Designers;
     using Obrotro.WorkflowStudio.CustomActivities.Editors;
     using Obrotro.WorkflowStudio.CustomActivities.Serializers;
-    using Obrotro.WorkflowStudio.CustomActivities.Designers.RuntimeTextHighlighting;
+    // using Obrotro.WorkflowStudio.CustomActivities.Designers.RuntimeTextHighlighting;
 
     using XenAPI;
 

@@ -1,3 +1,4 @@
+using System.Workflow.ComponentModel.Serialization;
 namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
 {
     using System;

@@ -135,7 +135,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                     string textEditorBindingString = "";
                     // A non-null value is stored as the string EditorHelper returns. The two ref
                     // outputs are not used further.
-                    System.String validatedPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref valueAlreadnAssigned, ref textEditorBindingString);
+                    System.String validatedPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out valueAlreadnAssigned, out textEditorBindingString);
                     base.SetValue(prop, validatedPropertyValue);
                 }
                 else
@@ -170,7 +170,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                     DependencyProperty prop = CreateDestinationFolderProperty;
                     string valueAlreadnAssigned = "";
                     string textEditorBindingString = "";
-                    System.String validatedPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref valueAlreadnAssigned, ref textEditorBindingString);
+                    System.String validatedPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out valueAlreadnAssigned, out textEditorBindingString);
                     base.SetValue(prop, validatedPropertyValue);
                 }
                 else
@@ -203,7 +203,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                     DependencyProperty prop = OverwriteExistingFilesProperty;
                     string valueAlreadnAssigned = "";
                     string textEditorBindingString = "";
-                    System.String validatedPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref valueAlreadnAssigned, ref textEditorBindingString);
+                    System.String validatedPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out valueAlreadnAssigned, out textEditorBindingString);
                     base.SetValue(prop, validatedPropertyValue);
                 }
                 else
@@ -236,7 +236,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                     DependencyProperty prop = StopCopyOnExceptionProperty;
                     string valueAlreadnAssigned = "";
                     string textEditorBindingString = "";
-                    System.String validatedPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref valueAlreadnAssigned, ref textEditorBindingString);
+                    System.String validatedPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out valueAlreadnAssigned, out textEditorBindingString);
                     base.SetValue(prop, validatedPropertyValue);
                 }
                 else

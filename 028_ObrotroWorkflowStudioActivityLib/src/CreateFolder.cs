@@ -70,7 +70,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 					string messageIn = null;
 					// The value is passed through the text editor helper and stored as the string
 					// it returns, so Execute must parse it with GetBooleanValue.
-					string resultValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(property), this, property, ref messageOut, ref messageIn);
+					string resultValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(property), this, property, out messageOut, out messageIn);
 					SetValue(property, resultValue);
 				}
 				else

@@ -106,7 +106,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                     DependencyProperty dp = DeleteReadOnlyFilesProperty;
                     // The stored value is the string the editor helper returns. It may carry a
                     // binding rather than a literal "True" or "False".
-                    string valueAsString = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(dp), this, dp, ref bindingPath, ref bindingField);
+                    string valueAsString = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(dp), this, dp, out bindingPath, out bindingField);
                     base.SetValue(dp, valueAsString);
                 }
                 else

@@ -11,7 +11,7 @@ using System.Workflow.ComponentModel.Design;
 using System.IO;
 using Obrotro.WorkflowStudio.ActivityLibrary;
 using Obrotro.WorkflowStudio.Common;
-using Obrotro.WorkflowStudio.CustomActivitiesLibrary;
+// using Obrotro.WorkflowStudio.CustomActivitiesLibrary;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
@@ -115,7 +115,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 				{
 					DependencyProperty prop = MoveFiles.CreateDestinationDirectoryProperty;
 					String displayValue = null, defaultValue = null;
-					base.SetValue(prop, EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, ref displayValue, ref defaultValue));
+					base.SetValue(prop, EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, out displayValue, out defaultValue));
 				}
 			}
 		}
@@ -150,7 +150,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 				{
 					DependencyProperty prop = MoveFiles.OverwriteExistingFilesProperty;
 					String displayValue = null, defaultValue = null;
-					base.SetValue(prop, EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, ref displayValue, ref defaultValue));
+					base.SetValue(prop, EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, out displayValue, out defaultValue));
 				}
 			}
 		}
@@ -184,7 +184,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 				{
 					DependencyProperty prop = MoveFiles.StopMoveOnExceptionProperty;
 					String displayValue = null, defaultValue = null;
-					base.SetValue(prop, EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, ref displayValue, ref defaultValue));
+					base.SetValue(prop, EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, out displayValue, out defaultValue));
 				}
 			}
 		}
@@ -218,7 +218,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 				{
 					DependencyProperty prop = MoveFiles.IncludeSubDirectoriesProperty;
 					String displayValue = null, defaultValue = null;
-					base.SetValue(prop, EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, ref displayValue, ref defaultValue));
+					base.SetValue(prop, EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, out displayValue, out defaultValue));
 				}
 			}
 		}

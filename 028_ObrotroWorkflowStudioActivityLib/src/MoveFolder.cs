@@ -11,7 +11,7 @@ using System.Workflow.ComponentModel.Design;
 using System.IO;
 using Obrotro.WorkflowStudio.ActivityLibrary;
 using Obrotro.WorkflowStudio.Common;
-using Obrotro.WorkflowStudio.CustomActivitiesLibrary;
+// using Obrotro.WorkflowStudio.CustomActivitiesLibrary;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows

@@ -17,13 +17,13 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager.Utilitie
             switch (((string)version).Trim().ToLower())
             {
                 case "1":
-                    return snmpVersion.Version1;  
+                    return snmpVersion.one;  
                 case "2":
-                    return snmpVersion.Version2;
+                    return snmpVersion.two;
                 case "3":
-                    return snmpVersion.Version3;
+                    return snmpVersion.three;
                 default:
-                    return snmpVersion.Version1;
+                    return snmpVersion.one;
             }
         }
     }

@@ -180,7 +180,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 // argument is returned through the wrapper's ToString. A dynamic argument falls
                 // through to the raw stored string.
                 if (this.HiddenPassword != null && 
-                    this.HiddenPassword.encryptionType != CTXPasswordEncryptionType.DynamicArgument)
+                    this.HiddenPassword.encryptionType != CTXPasswordEncryptionType.NotSet)
                 {
                     return this.HiddenPassword.ToString();
                 }
@@ -261,7 +261,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
             {
                 EncryptedPasswordInfo inf = new EncryptedPasswordInfo();
                 if (inf.SetData(value) &&
-                    inf.encryptionType != CTXPasswordEncryptionType.DynamicArgument)
+                    inf.encryptionType != CTXPasswordEncryptionType.NotSet)
                 {
                     this.HiddenPassword = inf;
                 }
@@ -332,7 +332,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
             {
                 // Same rules as the Password getter.
                 if (this.HiddenCHAPPassword != null &&
-                    this.HiddenCHAPPassword.encryptionType != CTXPasswordEncryptionType.DynamicArgument)
+                    this.HiddenCHAPPassword.encryptionType != CTXPasswordEncryptionType.NotSet)
                 {
                     return this.HiddenCHAPPassword.ToString();
                 }
@@ -407,7 +407,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
             {
                 EncryptedPasswordInfo inf = new EncryptedPasswordInfo();
                 if (inf.SetData(value) &&
-                    inf.encryptionType != CTXPasswordEncryptionType.DynamicArgument)
+                    inf.encryptionType != CTXPasswordEncryptionType.NotSet)
                 {
                     this.HiddenCHAPPassword = inf;
                 }

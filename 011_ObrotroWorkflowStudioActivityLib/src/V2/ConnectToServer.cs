@@ -162,13 +162,13 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         [LocCategory("PropCat_Parameters", typeof(ConnectToServer))]
         public object Password
         {
-            // When the stored password reports an encryption type other than NoEncryption, the
+            // When the stored password reports an encryption type other than NotSet (plain text), the
             // text comes from HiddenPassword.ToString() instead of the raw stored string.
             get
             {
                 //PasswordData is stored in the Password property for future reference.
                 //HiddenPassword is used to retrieve back the decrypted password when serialized.
-                if ((HiddenPassword != null) && (HiddenPassword.encryptionType != CTXPasswordEncryptionType.NoEncryption))
+                if ((HiddenPassword != null) && (HiddenPassword.encryptionType != CTXPasswordEncryptionType.NotSet))
                     return HiddenPassword.ToString();
                 else
                     return ((string)(base.GetValue(PasswordProperty)));
@@ -235,11 +235,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                     return (null);
             }
             // On load, a value is taken only when SetData succeeds and reports an encryption type
-            // other than NoEncryption. Anything else is ignored and the current password is kept.
+            // other than NotSet (plain text). Anything else is ignored and the current password is kept.
             set
             {
                 EncryptedPasswordInfo HiddenPassword = new EncryptedPasswordInfo();
-                if (HiddenPassword.SetData(value) && HiddenPassword.encryptionType != CTXPasswordEncryptionType.NoEncryption)
+                if (HiddenPassword.SetData(value) && HiddenPassword.encryptionType != CTXPasswordEncryptionType.NotSet)
                     this.HiddenPassword = HiddenPassword;
             }
         }
@@ -330,7 +330,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
             try
             {
                 //Establish a new connection to the server.
-                Session xenSession = null;
+                CTXXSSession xenSession = null;
                 // Port is an object so that it can be bound to any of the types listed on the
                 // property. It is turned into an Int32 only here, after the string properties have
                 // been expanded.

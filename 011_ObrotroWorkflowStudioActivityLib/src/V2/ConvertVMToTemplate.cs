@@ -1,3 +1,4 @@
+using System.ComponentModel.Design.Serialization;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
@@ -14,7 +15,7 @@ using System.Text;
 
 using XenAPI;
 using Obrotro.WorkflowStudio.ActivityLibrary;
-using Obrotro.WorkflowStudio.ActivityLibrary.Properties;
+using Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2.Properties;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
 using Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2.Properties;
 using Obrotro.WorkflowStudio.Common;

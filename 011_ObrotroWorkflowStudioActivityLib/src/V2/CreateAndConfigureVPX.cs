@@ -15,7 +15,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
     using Obrotro.WorkflowStudio.CustomActivities.Serializers;
     using Obrotro.WorkflowStudio.CustomActivities.Editors;
     using Obrotro.WorkflowStudio.CustomActivities.Designers;
-    using Obrotro.WorkflowStudio.CustomActivities.UITypeEditors;
+    // using Obrotro.WorkflowStudio.CustomActivities.UITypeEditors;
     using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
     using Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2.Properties;
     using Obrotro.WorkflowStudio.Common;

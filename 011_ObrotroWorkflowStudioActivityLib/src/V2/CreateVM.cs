@@ -1,3 +1,4 @@
+using System.ComponentModel.Design.Serialization;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
@@ -14,7 +15,7 @@ using System.Text;
 
 using XenAPI;
 using Obrotro.WorkflowStudio.ActivityLibrary;
-using Obrotro.WorkflowStudio.ActivityLibrary.Properties;
+using Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2.Properties;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
 using Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2.Properties;
 using Obrotro.WorkflowStudio.Common;
@@ -120,7 +121,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         [LocCategory("PropCat_Parameters", typeof(CreateVM))]
         [LocDisplayName("PropName_CreateVM_HostName", typeof(CreateVM))]
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]    // Use multi-singleline editor
-        [BindTypes(new Type[] { typeof(GALRETIAHost), typeof(String) })]  // let the designer know what type(s) of runtime property to expect
+        [BindTypes(new Type[] { typeof(CTXHost), typeof(String) })]  // let the designer know what type(s) of runtime property to expect
         [LocDescription("PropDesc_CreateVM_HostName", typeof(CreateVM))]
         [LocDefaultValue(typeof(object), "PropDefVal_BlankStr", typeof(CreateVM))]
         [Browsable(true)]
@@ -295,14 +296,14 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                             // Set the host by a string at this time to align with what is expected from the string.
                             try
                             {
-                                // A GALRETIAHost is looked up by its name_label and a string by its
+                                // A CTXHost is looked up by its name_label and a string by its
                                 // value. Both must resolve to exactly one host, or the lookup's
                                 // error code is reported below.
                                 if (HostName != null)
                                 {
-                                    if (HostName is GALRETIAHost)
+                                    if (HostName is CTXHost)
                                     {
-                                        host = XenServerUtility.GetUniqueHostReference(session, ((GALRETIAHost)HostName).name_label);
+                                        host = XenServerUtility.GetUniqueHostReference(session, ((CTXHost)HostName).name_label);
                                     }
                                     else if (HostName is String)
                                     {

@@ -424,9 +424,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 if (thisActivity != null && thisActivity.Parent != null)
                 {
                     //Make sure properties - FolderPath, Filename and VMType have valid bindings
-                    LocalUtilities.ValidateObjectBindings<String>(thisActivity, ExportMetadata.FolderPathProperty, thisActivity.FolderPath, ref validationErrors);
-                    LocalUtilities.ValidateObjectBindings<String>(thisActivity, ExportMetadata.FilenameProperty, thisActivity.Filename, ref validationErrors);
-                    LocalUtilities.ValidateObjectBindings<Object>(thisActivity, ExportMetadata.VMTypeProperty, thisActivity.VMType, ref validationErrors); 
+                    LocalUtilities.ValidateObjectBindings(thisActivity, ExportMetadata.FolderPathProperty, thisActivity.FolderPath, ref validationErrors);
+                    LocalUtilities.ValidateObjectBindings(thisActivity, ExportMetadata.FilenameProperty, thisActivity.Filename, ref validationErrors);
+                    LocalUtilities.ValidateObjectBindings(thisActivity, ExportMetadata.VMTypeProperty, thisActivity.VMType, ref validationErrors); 
                     //mandatory validation check
                     if (!thisActivity.IsBindingSet(ExportMetadata.VMInputProperty))
                     {

@@ -29,7 +29,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
     public class AddLocalDiskSR : XenServerActivityBase
     {
         public static DependencyProperty DevicePathProperty = DependencyProperty.Register("DevicePath", typeof(string), typeof(AddLocalDiskSR));
-        public static DependencyProperty HostInputProperty = DependencyProperty.Register("HostInput", typeof(GALRETIAHost), typeof(AddLocalDiskSR));
+        public static DependencyProperty HostInputProperty = DependencyProperty.Register("HostInput", typeof(CTXHost), typeof(AddLocalDiskSR));
         // The only accepted LSType values. Execute rejects anything else, and the LSType getter
         // hands this array to the drop-down editor.
         private string[] lsTypeList;
@@ -126,12 +126,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
             return ActivityExecutionStatus.Closed;
         }
 
-        [BindTypes(new Type[] { typeof(GALRETIAHost) }), Browsable(true), LocCategory("PropCat_Parameters", typeof(AddLocalDiskSR)), DefaultValue((string) null), LocDescription("PropDesc_AddSR_XSHost", typeof(AddLocalDiskSR)), LocDisplayName("PropName_XSHost", typeof(AddLocalDiskSR))]
-        public GALRETIAHost HostInput
+        [BindTypes(new Type[] { typeof(CTXHost) }), Browsable(true), LocCategory("PropCat_Parameters", typeof(AddLocalDiskSR)), DefaultValue((string) null), LocDescription("PropDesc_AddSR_XSHost", typeof(AddLocalDiskSR)), LocDisplayName("PropName_XSHost", typeof(AddLocalDiskSR))]
+        public CTXHost HostInput
         {
             get
             {
-                return (GALRETIAHost) base.GetValue(HostInputProperty);
+                return (CTXHost) base.GetValue(HostInputProperty);
             }
             set
             {

@@ -1,0 +1,122 @@
+// Stand-in for the hypervisor's management API (XenAPI): the in-memory pool that every Session
+// of one server address talks to. It holds the pool's hosts, VMs, storage and tasks, so that the
+// activities' calls act on real state; nothing here reaches a network.
+using System;
+using System.Collections.Generic;
+
+namespace XenAPI
+{
+    internal class Pool
+    {
+        private static readonly Dictionary<string, Pool> pools = new Dictionary<string, Pool>(StringComparer.OrdinalIgnoreCase);
+
+        internal readonly Dictionary<string, object> Objects = new Dictionary<string, object>();
+        internal readonly Dictionary<string, string> Sessions = new Dictionary<string, string>();
+        internal readonly string MasterRef;
+
+        private Pool(string address)
+        {
+            Host master = new Host();
+            master.name_label = address;
+            master.hostname = address;
+            master.address = address;
+            MasterRef = Add(master);
+
+            // Every host runs its control domain, as on a real server.
+            VM dom0 = new VM();
+            dom0.name_label = "Control domain on host: " + address;
+            dom0.is_control_domain = true;
+            dom0.power_state = vm_power_state.Running;
+            dom0.resident_on = new XenRef<Host>(MasterRef);
+            Add(dom0);
+        }
+
+        internal static Pool For(string address)
+        {
+            lock (pools)
+            {
+                Pool pool;
+                if (!pools.TryGetValue(address, out pool))
+                {
+                    pool = new Pool(address);
+                    pools[address] = pool;
+                }
+                return pool;
+            }
+        }
+
+        internal string Add(XenObject obj)
+        {
+            lock (Objects)
+            {
+                string opaqueRef = "OpaqueRef:" + Guid.NewGuid().ToString();
+                if (string.IsNullOrEmpty(obj.uuid))
+                {
+                    obj.uuid = Guid.NewGuid().ToString();
+                }
+                Objects[opaqueRef] = obj;
+                return opaqueRef;
+            }
+        }
+
+        internal T Get<T>(string opaqueRef) where T : XenObject
+        {
+            object obj;
+            lock (Objects)
+            {
+                if (opaqueRef == null || !Objects.TryGetValue(opaqueRef, out obj) || !(obj is T))
+                {
+                    throw new Failure("HANDLE_INVALID", typeof(T).Name, opaqueRef);
+                }
+            }
+            return (T)obj;
+        }
+
+        internal void Remove(string opaqueRef)
+        {
+            lock (Objects)
+            {
+                Objects.Remove(opaqueRef);
+            }
+        }
+
+        internal List<XenRef<T>> All<T>(Predicate<T> match) where T : XenObject
+        {
+            List<XenRef<T>> refs = new List<XenRef<T>>();
+            lock (Objects)
+            {
+                foreach (KeyValuePair<string, object> pair in Objects)
+                {
+                    T obj = pair.Value as T;
+                    if (obj != null && (match == null || match(obj)))
+                    {
+                        refs.Add(new XenRef<T>(pair.Key));
+                    }
+                }
+            }
+            return refs;
+        }
+
+        internal XenRef<T> ByUuid<T>(string uuid) where T : XenObject
+        {
+            List<XenRef<T>> refs = All<T>(delegate(T obj) { return obj.uuid == uuid; });
+            if (refs.Count == 0)
+            {
+                throw new Failure("UUID_INVALID", typeof(T).Name, uuid);
+            }
+            return refs[0];
+        }
+    }
+
+    /// <summary>Base of the pool's records: each has a uuid.</summary>
+    [Serializable]
+    public abstract class XenObject
+    {
+        public string uuid;
+
+        internal XenObject Copy()
+        {
+            return (XenObject)MemberwiseClone();
+        }
+    }
+}
