@@ -84,7 +84,7 @@ namespace Obrotro.CMI.CmiInterface
     {
         string Name { get; }
         string FullName { get; }
-        string GoidPath { get; set; }
+        StringCollection GoidPath { get; set; }
         string TypeName { get; }
         string TypeLocalisedName { get; }
         CollectionOfICmo Cmos { get; }

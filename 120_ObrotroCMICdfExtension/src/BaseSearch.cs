@@ -1,4 +1,3 @@
-using Obrotro.CMI.CdfSvcLib;
 using Obrotro.CMI.CmiInterface;
 
 namespace Obrotro.CMI.CdfExtension

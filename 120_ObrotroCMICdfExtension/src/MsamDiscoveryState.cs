@@ -1,13 +1,6 @@
 using Obrotro.CMI.CdfExtension.Ceo;
-using Obrotro.CMI.CdfExtension.Reader;
 using Obrotro.CMI.CdfExtension.Resources;
-using Obrotro.CMI.CdfExtension.CmoTypes.Common;
 using Obrotro.CMI.CdfExtension.CmoTypes.Server;
-using Obrotro.CMI.CdfExtension.CmoTypes.Application;
-using Obrotro.CMI.CdfExtension.NodeResults;
-using Obrotro.CMI.CdfExtension.OpResults;
-using Obrotro.CMI.CdfSvcLib;
-using Obrotro.CMI.SvcLib;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.DiscoveryManager;
 using Obrotro.CMI.CmiInterface.Discovery;

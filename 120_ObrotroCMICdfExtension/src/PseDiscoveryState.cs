@@ -1,16 +1,9 @@
 using Obrotro.CMI.CdfExtension.Ceo;
 using Obrotro.CMI.CdfExtension.Resources;
-using Obrotro.CMI.CdfExtension.CmoTypes.Common;
 using Obrotro.CMI.CdfExtension.CmoTypes.Server;
-using Obrotro.CMI.CdfExtension.CmoTypes.Farm;
-using Obrotro.CMI.CdfExtension.CmoTypes.Application;
 using Obrotro.CMI.CdfExtension.CmoTypes.TraceSession;
-using Obrotro.CMI.CdfSvcLib;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.SvcLib;
 using Obrotro.CMI.CmiLib.DiscoveryManager;
-using Obrotro.CMI.CdfExtension.CmoTypes.Hfx;
-using TrClient = Obrotro.CMI.Tracing.Clients.TracingClient;
 
 namespace Obrotro.CMI.CdfExtension
 {

@@ -30,6 +30,21 @@ namespace Ironring.Management.MMC
             set { m_linkedHelpFileNames = value; }
         }
 
+        private readonly System.Collections.Generic.List<Icon> m_images = new System.Collections.Generic.List<Icon>();
+
+        /// <summary>The images added for the snap-in's nodes, in the order of their indexes.</summary>
+        public System.Collections.Generic.IList<Icon> Images
+        {
+            get { return m_images; }
+        }
+
+        /// <summary>Adds an image for the snap-in's nodes; its index is the number of images before it.</summary>
+        public int AddImage(Icon icon, bool lowColour)
+        {
+            m_images.Add(icon);
+            return m_images.Count - 1;
+        }
+
         /// <summary>Called with the console's object once the snap-in is loaded.</summary>
         protected abstract void InitialiseExtension(object context);
     }

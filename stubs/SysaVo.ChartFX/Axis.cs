@@ -64,7 +64,9 @@ namespace SysaVo.ChartFX
 		public bool Gridlines { get; set; }
 		public Line Grid { get; private set; }
 		public Color TextColor { get; set; }
-		public Title Title { get; private set; }
+		public Title Title { get; set; }
+		/// <summary>Pixels per unit of the scale, kept for the caller; this stand-in always fits the scale to the plot area, as 0 asks.</summary>
+		public double PixPerUnit { get; set; }
 		public ValueFormat LabelsFormat { get; private set; }
 		public bool Notify { get; set; }
 		public AxisPosition Position { get; set; }

@@ -42,6 +42,8 @@ namespace Obrotro.WinFormsControls.CmiStyleForms
 		{
 			SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint, true);
 			SetStyle(ControlStyles.Selectable, false);
+			// Adding the parts lays the heading out, which needs both parts: lay out once, at the end.
+			SuspendLayout();
 
 			m_expandButton = new Button();
 			m_expandButton.FlatStyle = FlatStyle.Flat;
@@ -58,6 +60,7 @@ namespace Obrotro.WinFormsControls.CmiStyleForms
 
 			ApplyStyle();
 			UpdateExpandButton();
+			ResumeLayout(false);
 		}
 
 		[DefaultValue(HeaderStyle.Normal)]
@@ -123,6 +126,14 @@ namespace Obrotro.WinFormsControls.CmiStyleForms
 		{
 			get { return m_toolTip; }
 			set { m_toolTip = value; m_link.ToolTip = value; }
+		}
+
+		/// <summary>Whether the heading takes focus when tabbed to (screen readers need it to).</summary>
+		[DefaultValue(false)]
+		public bool Selectable
+		{
+			get { return GetStyle(ControlStyles.Selectable); }
+			set { SetStyle(ControlStyles.Selectable, value); }
 		}
 
 		[DefaultValue(false)]

@@ -130,6 +130,12 @@ namespace Obrotro.WinFormsControls.Wizard
 			set { m_disabled = value; }
 		}
 
+		/// <summary>Makes this page the last one: Next leads past the last page, so Finish shows.</summary>
+		public void MakeFinishPage()
+		{
+			SetNextPage(ParentWizard.Pages.Count);
+		}
+
 		public void SetNextPage(int index)
 		{
 			m_nextPageIndex = index;

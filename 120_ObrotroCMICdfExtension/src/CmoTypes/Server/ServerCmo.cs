@@ -1255,7 +1255,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 			// 
 			// Now the member server object graph has been deserialized
 			// we can populate it.
-			Ironring.Management.MMC.Serialisation.SetObjectData(
+			Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(
 				this, 
 				m_serializationInfo,
 				m_streamingContext);
@@ -1269,7 +1269,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 		public void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
 			System.Runtime.Serialization.StreamingContext context)
 		{
-			Ironring.Management.MMC.Serialisation.GetObjectData(
+			Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(
 				this,
 				info, 
 				context);

@@ -13,7 +13,6 @@ using System.Security;
 
 using Obrotro.CMI;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CMIUtility;
 using Obrotro.WinFormsControls.Wizard;
 using Obrotro.CMI.CdfExtension.Dialog;
 

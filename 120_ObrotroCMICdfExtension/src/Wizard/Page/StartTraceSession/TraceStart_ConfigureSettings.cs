@@ -3,18 +3,13 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Obrotro;
-using Obrotro.CMI.Resources;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.WinFormsControls.Wizard;
-using Obrotro.CMI.CmoTypes.Utils;
-using Obrotro.CMI.CmoTypes.Service;
-using Obrotro.CMI.CmoTypes.Server;
 using Obrotro.CMI.CdfExtension.CmoTypes.Server;
 using Obrotro.CMI.CdfExtension.Dialog;
 using Obrotro.CMI.CdfExtension.Data;
 using Obrotro.CMI.CdfExtension.Resources;
-using Obrotro.CMI.Framework;
 using Obrotro.CMI.CdfExtension.UI;
 
 

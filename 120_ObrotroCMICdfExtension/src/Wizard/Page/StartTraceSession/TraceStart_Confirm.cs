@@ -4,13 +4,9 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using Obrotro;
-using Obrotro.CMI.Resources;
-using Obrotro.CMI.Framework;
 using Obrotro.WinFormsControls.Wizard;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmoTypes.Utils;
-using Obrotro.CMI.CmoTypes.Site;
 using Obrotro.CMI.CdfExtension.CmoTypes.Server;
 using Obrotro.CMI.CdfExtension.Data;
 using Obrotro.CMI.CdfExtension.Dialog;
