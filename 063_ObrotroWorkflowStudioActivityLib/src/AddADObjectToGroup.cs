@@ -337,7 +337,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 if (InputObject != null)
                 {
                     DirectoryObject outObj = null;
-                    GetAs<DirectoryObject>(InputObject, out outObj);
+                    GetAs<DirectoryObject>(InputObject, ref outObj);
                     if (outObj != null)
                     {
                         adobject = new DirectoryEntry(outObj.Path);
@@ -346,7 +346,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                     else
                     {
                         ComputerObject comObj = null;
-                        GetAs<ComputerObject>(InputObject, out comObj);
+                        GetAs<ComputerObject>(InputObject, ref comObj);
                         if (comObj != null)
                         {
                             adobject = new DirectoryEntry(comObj.Path);
@@ -365,7 +365,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 if (InputGroup != null)
                 {
                     DirectoryObject outObj = null;
-                    GetAs<DirectoryObject>(InputGroup, out outObj);
+                    GetAs<DirectoryObject>(InputGroup, ref outObj);
                     if (outObj != null)
                     {
                         adgroup = new DirectoryEntry(outObj.Path);

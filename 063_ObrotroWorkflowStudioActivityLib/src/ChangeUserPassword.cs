@@ -18,7 +18,6 @@ using System.DirectoryServices;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.CustomActivities.Validators;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
 {
@@ -130,7 +129,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
             // the raw stored value.
             get
             {
-                if (NewHiddenPassword != null && NewHiddenPassword.encryptionType != Common.CTXPasswordEncryptionType.CTX_Unencrypted)
+                if (NewHiddenPassword != null && NewHiddenPassword.encryptionType != Common.CTXPasswordEncryptionType.NotSet)
                 {
                     return NewHiddenPassword.ToString();
                 }
@@ -212,12 +211,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 return null;
             }
 
-            // Only data that parses and is not CTX_Unencrypted replaces the stored value. Plain
+            // Only data that parses and is not NotSet replaces the stored value. Plain
             // text coming through this path is ignored.
             set
             {
                 EncryptedPasswordInfo tmp = new EncryptedPasswordInfo();
-                if (tmp.SetData(value) && tmp.encryptionType != Common.CTXPasswordEncryptionType.CTX_Unencrypted)
+                if (tmp.SetData(value) && tmp.encryptionType != Common.CTXPasswordEncryptionType.NotSet)
                 {
                     NewHiddenPassword = tmp;
                 }
@@ -243,7 +242,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
         {
             get
             {
-                if (OldHiddenPassword != null && OldHiddenPassword.encryptionType != Common.CTXPasswordEncryptionType.CTX_Unencrypted)
+                if (OldHiddenPassword != null && OldHiddenPassword.encryptionType != Common.CTXPasswordEncryptionType.NotSet)
                 {
                     return OldHiddenPassword.ToString();
                 }
@@ -318,7 +317,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
             set
             {
                 EncryptedPasswordInfo tmp = new EncryptedPasswordInfo();
-                if (tmp.SetData(value) && tmp.encryptionType != Common.CTXPasswordEncryptionType.CTX_Unencrypted)
+                if (tmp.SetData(value) && tmp.encryptionType != Common.CTXPasswordEncryptionType.NotSet)
                 {
                     OldHiddenPassword = tmp;
                 }

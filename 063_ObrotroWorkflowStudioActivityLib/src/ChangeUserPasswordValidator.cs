@@ -13,8 +13,6 @@ using System.Workflow.Activities.Rules;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
 using Obrotro.WorkflowStudio.Common;
-using Obrotro.WorkflowStudio.Tracking;
-using Obrotro.WorkflowStudio.ActivityDesigners;
 using Microsoft.Win32;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory

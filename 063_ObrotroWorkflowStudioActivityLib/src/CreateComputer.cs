@@ -13,7 +13,6 @@ using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 using Obrotro.WorkflowStudio.User;
-using Obrotro.WorkflowStudio.Library;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
 {

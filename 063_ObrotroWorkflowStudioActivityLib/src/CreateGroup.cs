@@ -15,8 +15,6 @@ using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.User;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.CustomActivities.Utilities;
-using Obrotro.WorkflowStudio.CustomActivities.Common;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory.Properties;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory

@@ -109,10 +109,10 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 //Password is already validated to be Mandatory above.
 
                 //Password may be in Clear Text or Unicode
-                if (!activity.IsBindingSet(CreateUser.PasswordProperty) && activity.HiddenPassword != null && activity.HiddenPassword.encryptionType != Common.CTXPasswordEncryptionType.Base64ToUnicode && !Common.GlobalUtilities.StringContainsBindingString(activity.HiddenPassword.DecryptPassword()) && activity.HiddenPassword.DecryptPassword().Length > 128)
+                if (!activity.IsBindingSet(CreateUser.PasswordProperty) && activity.HiddenPassword != null && activity.HiddenPassword.encryptionType != Common.CTXPasswordEncryptionType.NotSet && !Common.GlobalUtilities.StringContainsBindingString(activity.HiddenPassword.DecryptPassword()) && activity.HiddenPassword.DecryptPassword().Length > 128)
                 {
                     // The 128-character limit is checked only on a literal password: a bound
-                    // password, a null HiddenPassword, a Base64ToUnicode encryption type and
+                    // password, a null HiddenPassword, a NotSet encryption type and
                     // decrypted text holding a binding string all skip it. The length is taken
                     // from the decrypted text, so 129 characters fail and 128 pass.
                     valColl.Add(new ValidationError(String.Format(Properties.Resources.VALERR_PropertyExceedsMaxLength, Properties.Resources.PropName_Password, 128), 101, false, EnglishOnly.Activity_Prop_Password));

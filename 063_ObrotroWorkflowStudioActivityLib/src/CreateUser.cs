@@ -404,13 +404,13 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
         {
             get
             {
-                // With no hidden password, or one of type base64, the stored string is returned as
+                // With no hidden password, or one of type NotSet, the stored string is returned as
                 // is. Otherwise the text comes from the EncryptedPasswordInfo.
                 if (HiddenPassword == null)
                 {
                     return (string)base.GetValue(PasswordProperty);
                 }
-                else if (HiddenPassword.encryptionType == CTXPasswordEncryptionType.base64)
+                else if (HiddenPassword.encryptionType == CTXPasswordEncryptionType.NotSet)
                 {
                     return (string)base.GetValue(PasswordProperty);
                 }
@@ -476,13 +476,13 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 return null;
             }
 
-            // This is the serialized form. Data of type base64 is ignored when loading, so only
+            // This is the serialized form. Data of type NotSet is ignored when loading, so only
             // the other encryption types are restored from here.
             set
             {
                 EncryptedPasswordInfo eInfo = new EncryptedPasswordInfo();
 
-                if (eInfo.SetData(value) && (eInfo.encryptionType != CTXPasswordEncryptionType.base64))
+                if (eInfo.SetData(value) && (eInfo.encryptionType != CTXPasswordEncryptionType.NotSet))
                 {
                     HiddenPassword = eInfo;
 

@@ -20,7 +20,6 @@ using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
-using System.Workflow.ComponentModel.Design.Serialization;
 
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory

@@ -199,7 +199,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
 				if (InputObject != null)
                 {
 					DirectoryObject inputDObject = null;
-					GetAs<DirectoryObject>(InputObject, out inputDObject);
+					GetAs<DirectoryObject>(InputObject, ref inputDObject);
 
 					if (inputDObject != null)
 					{
@@ -209,7 +209,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
 					else
 					{
 						ComputerObject inputCObject = null;
-						GetAs<ComputerObject>(InputObject, out inputCObject);
+						GetAs<ComputerObject>(InputObject, ref inputCObject);
 
 						if (inputCObject != null)
 						{

@@ -135,9 +135,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
         {
             get
             {
-                // Returns the decoded password unless the stored data uses Base641Complementing.
+                // Returns the decoded password unless the stored data uses NotSet.
                 // In that case the raw stored string is returned.
-                if (this.HiddenPassword != null && this.HiddenPassword.encryptionType != GALRETIAPasswordEncryptionType.Base641Complementing)
+                if (this.HiddenPassword != null && this.HiddenPassword.encryptionType != CTXPasswordEncryptionType.NotSet)
                 {
                     return (this.HiddenPassword.ToString());
                 }
@@ -213,9 +213,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 EncryptedPasswordInfo password = new EncryptedPasswordInfo();
                 if (password.SetData(value))
                 {
-                    // Serialized data of type Base641Complementing is ignored on load, so the
+                    // Serialized data of type NotSet is ignored on load, so the
                     // stored password stays as it was.
-                    if (password.encryptionType != GALRETIAPasswordEncryptionType.Base641Complementing)
+                    if (password.encryptionType != CTXPasswordEncryptionType.NotSet)
                     {
                         this.HiddenPassword = password;
                     }
@@ -440,7 +440,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                     #region Supplied Input DirectoryObject
                     // GetAs yields null when InputUser is not a DirectoryObject, which is reported
                     // as an invalid property type.
-                    base.GetAs<DirectoryObject>(InputUser, out targetObject);
+                    base.GetAs<DirectoryObject>(InputUser, ref targetObject);
 
                     if (targetObject != null)
                     {
@@ -571,7 +571,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 // This conflict can only be seen after the entry is found. With "Unchanged" the
                 // account keeps its current never-expires flag, and that flag cannot coexist with
                 // must-change-at-next-logon.
-                if (_bSetUMCPNL && passwordNeverExpire == BooleanLeaveType.Unchanged &&
+                if (_bSetUMCPNL && passwordNeverExpire == BooleanLeaveType.DoNotChange &&
                     UserOperationHelper.IsPasswordNeverExpiresSettingSet(localDE))
                 {
                     throw new ArgumentException(String.Format(Resources.ERR_PNEAlreadySet,
@@ -598,7 +598,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 // Must-change and cannot-change are always written, set or cleared. Never-expires
                 // is written only when it is not "Unchanged".
                 UserOperationHelper.SetOrClearMustChangePasswordNextLogon(localDE, _bSetUMCPNL);
-                if (passwordNeverExpire != BooleanLeaveType.Unchanged)
+                if (passwordNeverExpire != BooleanLeaveType.DoNotChange)
                 {
                     UserOperationHelper.SetOrClearPasswordNeverExpires(localDE, (passwordNeverExpire == BooleanLeaveType.True) ? true : false);
                 }

@@ -10,7 +10,6 @@ using System.DirectoryServices;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 using Obrotro.WorkflowStudio.User;
-using Obrotro.WorkflowStudio.Library;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
 {

@@ -80,7 +80,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [LocCategory("PropParameters", typeof(AddXAApplicationServer))]
         [LocDescription("PropDescription_BrowserName", typeof(AddXAApplicationServer))]
         [LocDisplayName("PropDisplayName_BrowserName", typeof(AddXAApplicationServer))]
-        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Value)]
+        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Browsable(false)]
@@ -103,7 +103,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [LocCategory("PropParameters", typeof(AddXAApplicationServer))]
         [LocDescription("PropDescription_ServerName", typeof(AddXAApplicationServer))]
         [LocDisplayName("PropDisplayName_ServerName", typeof(AddXAApplicationServer))]
-        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Positional)]
+        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Browsable(true)]
@@ -124,7 +124,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Category("Parameters")]
-        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
         public String WhatIf
         {
@@ -166,7 +166,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// InputObject. Only a binding satisfies the validator.
         /// </summary>
         [Obrotro.WorkflowStudio.CustomActivities.Editors.BindTypes(new System.Type[] { (typeof(XAApplication[])) })]
-        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Pipeline)]
+        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Object)]
         [LocCategory("PropParameters", typeof(AddXAApplicationServer))]
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]

@@ -74,7 +74,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-		[CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Identity)]
+		[CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string BrowserName
         {
             // BrowserName is hidden from the grid, but DesignerSerializationVisibility.Visible
@@ -107,7 +107,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
 		public string PassThru
 		{
 			get
@@ -132,7 +132,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     string dependencyFriendlyName = null;
                     // dependencyFriendlyName starts as null and is only set through this call. The
                     // error message below uses it.
-                    object dependencyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(tmpdp), this, tmpdp, ref dependencyName, ref dependencyFriendlyName);
+                    object dependencyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(tmpdp), this, tmpdp, out dependencyName, out dependencyFriendlyName);
 					
 					// The raw string is what gets tested, but the helper's result is what gets
 					// stored. A rejected value is reported only through a modal message box, not
@@ -169,7 +169,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [Category("Parameters")]
 		public string WhatIf
 		{
@@ -191,7 +191,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     DependencyProperty tmpdp = DisableXAApplication.WhatIfProperty;
                     string dependencyName = null;
                     string dependencyFriendlyName = null;
-                    object dependencyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(tmpdp), this, tmpdp, ref dependencyName, ref dependencyFriendlyName);
+                    object dependencyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(tmpdp), this, tmpdp, out dependencyName, out dependencyFriendlyName);
 					
 					// As with PassThru, an invalid value leaves the stored value unchanged and
 					// only shows a message box.
@@ -226,7 +226,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
 		[Browsable(true)]    
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [LocDisplayNameAttribute("PropDisplayName_Applications", typeof(DisableXAApplication))]
-		[CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Pipeline)]
+		[CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObjectArray)]
         [BindTypesAttribute(new Type[] { typeof(Obrotro.XenApp.Commands.XAApplication[])})]
         public object Applications
         {

@@ -9,10 +9,8 @@ using System.Workflow.ComponentModel.Design;
 using Obrotro.WorkflowStudio;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.Properties;
-using Obrotro.WorkflowStudio.CustomActivities.Images;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.CustomActivities.TypeConverters;
 using Obrotro.WorkflowStudio.User;
 using System.Management.Automation;
 
@@ -46,7 +44,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Browsable(false)]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSKeyProperty)]
+        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocCategory("PropParameters", typeof(EnableXAApplication))]
         [LocDescription("PropDescription_BrowserName", typeof(EnableXAApplication))]
         [LocDisplayName("PropDisplayName_BrowserName", typeof(EnableXAApplication))]
@@ -72,7 +70,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Category("Parameters")]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSSwitchParameter)]
+        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DisplayName("PassThru")]
         public System.String PassThru
         {
@@ -98,7 +96,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 if (value != null)
                 {
                     error_dependency_property = PassThruProperty;
-                    object eval = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(error_dependency_property), this, error_dependency_property, out error_property_name, out tmpErrorPropName);
+                    string eval = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(error_dependency_property), this, error_dependency_property, out error_property_name, out tmpErrorPropName);
                     if (GlobalUtilities.IsValidBooleanValue(eval))
                         base.SetValue(error_dependency_property, eval);
                     else
@@ -117,7 +115,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Category("Parameters")]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSSwitchParameter)]
+        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DisplayName("WhatIf")]
         public System.String WhatIf
         {
@@ -137,7 +135,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 if (value != null)
                 {
                     error_dependency_property = WhatIfProperty;
-                    object eval = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(error_dependency_property), this, error_dependency_property, out error_property_name, out tmpErrorPropName);
+                    string eval = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(error_dependency_property), this, error_dependency_property, out error_property_name, out tmpErrorPropName);
                     if (GlobalUtilities.IsValidBooleanValue(eval))
                         base.SetValue(error_dependency_property, eval);
                     else
@@ -155,7 +153,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [LocCategory("PropParameters", typeof(Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.EnableXAApplication))]
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSOutputProperty)]
+        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObjectArray)]
         [BindTypes(new Type[] {typeof(Obrotro.XenApp.Commands.XAApplication[])})]
         public System.Object Applications
         {

@@ -79,7 +79,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [LocCategory("PropParameters", typeof(EnableXAServerLogOn))]
         [LocDescription("PropDescription_ServerName", typeof(EnableXAServerLogOn))]
         [LocDisplayName("PropDisplayName_ServerName", typeof(EnableXAServerLogOn))]
-        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Value)]
+        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Browsable(true)]
@@ -99,7 +99,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// PassThru is hidden from the grid (Browsable false) but still serialized, so a stored
         /// value keeps being saved and passed as a switch.
         /// </summary>
-        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 
@@ -152,7 +152,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Category("Parameters")]
-        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
         public String WhatIf
         {
@@ -192,7 +192,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// through the pipeline, not as a named value.
         /// </summary>
         [Obrotro.WorkflowStudio.CustomActivities.Editors.BindTypes(new System.Type[] { (typeof(XAServer[])) })]
-        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Pipeline)]
+        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Object)]
         [LocCategory("PropParameters", typeof(EnableXAServerLogOn))]
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]

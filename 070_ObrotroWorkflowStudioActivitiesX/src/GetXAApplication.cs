@@ -112,7 +112,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         // ///////////////////////////Parameter Sets////////////////////////////////
         // /////////////////////////////////////////////////////////////////////////
 
-        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Positional)]
+        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayNameAttribute("PropDisplayName_BrowserName", typeof(GetXAApplication))]
         [LocDescriptionAttribute("PropDescription_BrowserName", typeof(GetXAApplication))]
         [LocCategory("PropParameters",typeof(GetXAApplication))]
@@ -128,7 +128,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Like BrowserName, this is passed as a positional cmdlet argument, not as a named switch.
         /// </summary>
-        [CTXPSParameterInfo("FolderPath", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Positional)]
+        [CTXPSParameterInfo("FolderPath", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayNameAttribute("PropDisplayName_FoldePath", typeof(GetXAApplication))]
         [LocDescriptionAttribute("PropDescription_FoldePath", typeof(GetXAApplication))]
         [LocCategory("PropParameters", typeof(GetXAApplication))]
@@ -145,7 +145,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// Hidden from the property grid but still serialized, so a value set elsewhere survives
         /// saving and loading.
         /// </summary>
-        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Positional)]
+        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayNameAttribute("PropDisplayName_ServerName", typeof(GetXAApplication))]
         [LocDescriptionAttribute("PropDescription_ServerName", typeof(GetXAApplication))]
         [LocCategory("PropParameters", typeof(GetXAApplication))]
@@ -162,7 +162,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// Mapped as a named array parameter. It has no text editor, and with Browsable(false) it
         /// never appears in the grid.
         /// </summary>
-        [CTXPSParameterInfo("SessionId", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.NamedValueArr)]
+        [CTXPSParameterInfo("SessionId", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Object)]
         [LocDisplayNameAttribute("PropDisplayName_SessionId", typeof(GetXAApplication))]
         [LocDescriptionAttribute("PropDescription_SessionId", typeof(GetXAApplication))]
         [LocCategory("PropParameters", typeof(AddXAApplicationServer))]
@@ -174,7 +174,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             set { SetValue(SessionIdProperty, value); }
         }
 
-        [CTXPSParameterInfo("FileTypeName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Positional)]
+        [CTXPSParameterInfo("FileTypeName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayNameAttribute("PropDisplayName_FileTypeName", typeof(GetXAApplication))]
         [LocDescriptionAttribute("PropDescription_FileTypeName", typeof(GetXAApplication))]
         [LocCategory("PropParameters", typeof(GetXAApplication))]
@@ -187,7 +187,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             set { SetValue(FileTypeNameProperty, value); }
         }
 
-        [CTXPSParameterInfo("Account", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Positional)]
+        [CTXPSParameterInfo("Account", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayNameAttribute("PropDisplayName_Account", typeof(GetXAApplication))]
         [LocDescriptionAttribute("PropDescription_Account", typeof(GetXAApplication))]
         [LocCategory("PropParameters", typeof(GetXAApplication))]
@@ -200,7 +200,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             set { SetValue(AccountProperty, value); }
         }
 
-        [CTXPSParameterInfo("LoadEvaluatorName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Positional)]
+        [CTXPSParameterInfo("LoadEvaluatorName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayNameAttribute("PropDisplayName_LoadEvaluatorName", typeof(GetXAApplication))]
         [LocDescriptionAttribute("PropDescription_LoadEvaluatorName", typeof(GetXAApplication))]
         [LocCategory("PropParameters", typeof(AddXAApplicationServer))]
@@ -220,7 +220,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [DisplayName("InputObject")]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Description("Retrieves the published applications specified. Use this option to obtain the current settings for apps obtained in a previous cmdlet execution.")]
-        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.ByValue)]
+        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObject)]
         [BindTypes(new Type[] { typeof(Obrotro.XenApp.Commands.XAApplication) })]
         [Category("Parameters")]
         [Browsable(false)]

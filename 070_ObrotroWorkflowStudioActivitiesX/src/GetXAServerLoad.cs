@@ -44,7 +44,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         /// <summary>
         /// An alternative to Servers; the validator accepts it only when Servers is not bound.
         /// </summary>
-        [CTXPSParameterInfoAttribute("ServerName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSSimpleParameter)]
+        [CTXPSParameterInfoAttribute("ServerName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.TextEditor), typeof(UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [LocCategory("PropParameters", typeof(GetXAServerLoad))]
@@ -79,7 +79,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         [DisplayName("WhatIf")]
         [Category("Parameters")]
         [Description("Describes what would happen if you executed the command without actually executing the command.")]
-        [CTXPSParameterInfoAttribute("WhatIf", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSSwitchParameter)]
+        [CTXPSParameterInfoAttribute("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public string WhatIf {
@@ -99,7 +99,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
                     string newPropertyValue;
                     string existingPropertyValue=null;
                     string errorLabel=null;
-                    newPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(tempDependencyProperty), this, tempDependencyProperty,  ref existingPropertyValue, ref errorLabel);
+                    newPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(tempDependencyProperty), this, tempDependencyProperty,  out existingPropertyValue, out errorLabel);
                     
                     if (GlobalUtilities.IsValidBooleanValue(newPropertyValue)) {
                         this.SetValue(tempDependencyProperty, newPropertyValue);
@@ -115,7 +115,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         /// Bound to the cmdlet's InputObject parameter with XAServer[] values; validation rejects
         /// setting it together with a valid ServerName.
         /// </summary>
-        [CTXPSParameterInfoAttribute("InputObject", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSParameterBinder)]
+        [CTXPSParameterInfoAttribute("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObjectArray)]
         [BindTypes(typeof(Obrotro.XenApp.Commands.XAServer[]))]
         [LocDisplayName("PropDisplayName_Servers", typeof(GetXAServerLoad))]
         [LocDescription("PropDescription_Servers", typeof(GetXAServerLoad))]

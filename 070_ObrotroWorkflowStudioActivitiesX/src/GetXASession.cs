@@ -12,6 +12,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
     using System.Workflow.Activities.Rules;
     using Obrotro.WorkflowStudio.Common;
     using Obrotro.WorkflowStudio.User;
+    using Obrotro.XenApp.Commands;
     using Obrotro.WorkflowStudio.ActivityLibrary;
     using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
     using Obrotro.WorkflowStudio.CustomActivities.Designers;
@@ -99,7 +100,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         [LocDescription("PropDescription_ServerName", typeof(GetXASession))]
         [LocDisplayName("PropDisplayName_ServerName", typeof(GetXASession))]
         [LocCategory("PropParameters", typeof(GetXASession))]
-        [CTXPSParameterInfo("ServerName", AttributeType=CTXPSParameterInfoAttribute.CTXAttributeType.NamedParameter)]
+        [CTXPSParameterInfo("ServerName", AttributeType=CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
@@ -120,7 +121,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         [LocDescription("PropDescription_SessionId", typeof(GetXASession))]
         [LocDisplayName("PropDisplayName_SessionId", typeof(GetXASession))]
         [LocCategory("PropParameters", typeof(GetXASession))]
-        [CTXPSParameterInfo("SessionId", AttributeType=CTXPSParameterInfoAttribute.CTXAttributeType.IntegerArray)]
+        [CTXPSParameterInfo("SessionId", AttributeType=CTXPSParameterInfoAttribute.GALRETIAAttributeType.Object)]
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public Int32[] SessionId {
@@ -136,7 +137,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         [LocDescription("PropFull_Description", typeof(GetXASession))]
         [LocDisplayName("PropFull_DisplayName", typeof(GetXASession))]
         [LocCategory("PropParameters", typeof(GetXASession))]
-        [CTXPSParameterInfo("Full", AttributeType=CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("Full", AttributeType=CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [BindTypes(new Type[] {
             typeof(Boolean),
@@ -148,7 +149,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
                 // DropDownList.listEntries is static and shared by every drop-down property. Each
                 // read resets it to the boolean values so the editor offers the right choices for
                 // Full.
-                DropDownList.listEntries = GlobalUtilities.ConvertObjectArrayToStringArray(GlobalUtilities.BoolValues);
+                DropDownList.listEntries = (string[])GlobalUtilities.BoolValues.Clone();
                 return ((object)(base.GetValue(GetXASession.FullProperty)));
             }
             set {
@@ -170,7 +171,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         [LocDescription("PropDescription_BrowserName", typeof(GetXASession))]
         [LocDisplayName("PropDisplayName_BrowserName", typeof(GetXASession))]
         [LocCategory("PropParameters", typeof(GetXASession))]
-        [CTXPSParameterInfo("BrowserName", AttributeType=CTXPSParameterInfoAttribute.CTXAttributeType.NamedParameter)]
+        [CTXPSParameterInfo("BrowserName", AttributeType=CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
@@ -202,7 +203,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         [LocDisplayName("PropDisplayName_Sessions", typeof(GetXASession))]
         [LocDescription("PropDescription_Sessions", typeof(GetXASession))]
         [LocCategory("PropParameters", typeof(GetXASession))]
-        [CTXPSParameterInfo("InputObject", AttributeType=CTXPSParameterInfoAttribute.CTXAttributeType.PipelineVariable)]
+        [CTXPSParameterInfo("InputObject", AttributeType=CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObjectArray)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [BindTypes(new Type[] {
             typeof(XASession[])})]
@@ -237,7 +238,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
                                                    // binding check returns false and the value is not
                                                    // null; the value is trimmed first.
                                                    ValidationErrorCollection tempErrors = new ValidationErrorCollection();
-            if (!ActivityUtilities.LocalUtilities.ValidateObjectBindings(activity, dep_prop, property, ref tempErrors) && property != null && 
+            if (!LocalUtilities.ValidateObjectBindings(activity, dep_prop, property, ref tempErrors) && property != null && 
                 !GlobalUtilities.IsValidBooleanValue(property.ToString().Trim().ToString())) {
                 errs.Add(new ValidationError(string.Format(Properties.Resources.VALERR_BooleanExpression, prop_display_name), 101, false, dep_prop.Name));
             }

@@ -10,10 +10,8 @@ using Obrotro.WorkflowStudio;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.ActivityLibrary;
 using Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.Properties;
-using Obrotro.WorkflowStudio.CustomActivities.Images;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.CustomActivities.TypeConverters;
 using Obrotro.WorkflowStudio.User;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
 using System.Management.Automation;
@@ -22,43 +20,10 @@ using Obrotro.XenApp.Commands;
 
 namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
 {
-    [Obrotro.WorkflowStudio.Common.LocDisplayName("ActImportXALegacyApplication", typeof(Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.ImportXALegacyApplication))]
-    [Obrotro.WorkflowStudio.Common.LocDescription("ActImportXALegacyApplication_Desc", typeof(Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.ImportXALegacyApplication))]
-    [Obrotro.WorkflowStudio.Common.ActivityTreePath("ActivityTreePath", typeof(Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.ImportXALegacyApplication))]
-    [Designer(typeof(BaseActivityDesigner))]
-    [ActivityValidator(typeof(ImportXALegacyApplicationValidator))]
-    [ToolboxBitmap(typeof(Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.ImportXALegacyApplication), "Resources.000_AddApplication_h32bit_16.png")]
-    [CTXPSCmdletInfoAttribute("Import-XALegacyApplication", "Obrotro.XenApp.Commands")]
-    [BaseActivityDesigner(ImageResourceName="Resources.000_AddApplication_h32bit_32.png", AssemblyType=typeof(ImportXALegacyApplication))]
     public partial class ImportXALegacyApplication : XenAppActivityBase
     {
         #region Activity Properties
 
-        /// <summary>
-        /// Required path of the definition file, mapped as the cmdlet's key property. It is hidden
-        /// from the grid but still saved with the workflow, and the validator reports it when null
-        /// or empty.
-        /// </summary>
-        public static DependencyProperty FilePathProperty = DependencyProperty.Register("FilePath", typeof(System.String), typeof(ImportXALegacyApplication));
-
-        [Browsable(false)]
-        [Description("Specifies the path of the .txt file that contains a definition for the application.")]
-        [Category("Parameters")]
-        [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("FilePath", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSKeyProperty)]
-        [DisplayName("FilePath")]
-        public System.String FilePath
-        {
-            get
-            {
-                return ((System.String)(base.GetValue(Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.ImportXALegacyApplication.FilePathProperty)));
-            }
-            set
-            {
-                base.SetValue(Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.ImportXALegacyApplication.FilePathProperty, value);
-            }
-        }
         /// <summary>
         /// Switch parameter held as text. The setter only stores values that IsValidBooleanValue
         /// accepts.
@@ -70,7 +35,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Category("Parameters")]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("SuccessOnly", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSSwitchParameter)]
+        [CTXPSParameterInfo("SuccessOnly", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DisplayName("SuccessOnly")]
         public System.String SuccessOnly
         {
@@ -95,78 +60,13 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 if (value != null)
                 {
                     error_dependency_property = SuccessOnlyProperty;
-                    object eval = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(error_dependency_property), this, error_dependency_property, out error_property_name, out tmpErrorPropName);
+                    string eval = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(error_dependency_property), this, error_dependency_property, out error_property_name, out tmpErrorPropName);
                     if (GlobalUtilities.IsValidBooleanValue(eval))
                         base.SetValue(error_dependency_property, eval);
                     else
                         System.Windows.Forms.MessageBox.Show(String.Format("The \"" + error_property_name + "\" property value of '{0}' is not a boolean value. Please provide a boolean value.", value), "Invalid Property Value", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 }
              }
-        }
-        /// <summary>
-        /// Mapped as a boolean-valued parameter rather than a switch. The validator also checks it
-        /// as an optional boolean.
-        /// </summary>
-        public static DependencyProperty SkipLogOnCheckProperty = DependencyProperty.Register("SkipLogOnCheck", typeof(System.String), typeof(ImportXALegacyApplication));
-
-        [Browsable(false)]
-        [Description("Indicates that the legacy application file has been verified for accuracy and the acceptability of using pass-through credentials.")]
-        [Category("Parameters")]
-        [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("SkipLogOnCheck", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSBoolean)]
-        [DisplayName("SkipLogOnCheck")]
-        public System.String SkipLogOnCheck
-        {
-            get
-            {
-                string[] listEntries = new string[Obrotro.WorkflowStudio.Common.GlobalUtilities.BoolValues.GetLength(0)];
-                Obrotro.WorkflowStudio.Common.GlobalUtilities.BoolValues.CopyTo(listEntries, 0);
-                DropDownList.listEntries = listEntries;
-                return ((System.String)(base.GetValue(Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.ImportXALegacyApplication.SkipLogOnCheckProperty)));
-            }
-            set
-            {
-                // get metadata needed to validate input
-                string error_property_name, tmpErrorPropName;
-                DependencyProperty error_dependency_property;
-
-                // Same rule as SuccessOnly: null is ignored, and non-boolean text is rejected with
-                // a message box.
-                if (value != null)
-                {
-                    error_dependency_property = SkipLogOnCheckProperty;
-                    object eval = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(error_dependency_property), this, error_dependency_property, out error_property_name, out tmpErrorPropName);
-                    if (GlobalUtilities.IsValidBooleanValue(eval))
-                        base.SetValue(error_dependency_property, eval);
-                    else
-                        System.Windows.Forms.MessageBox.Show(String.Format("The \"" + error_property_name + "\" property value of '{0}' is not a boolean value. Please provide a boolean value.", value), "Invalid Property Value", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                }
-             }
-        }
-        /// <summary>
-        /// Declared with new rather than override, and marked Hidden so it is not written to the
-        /// saved workflow. Both accessors still go straight to base.Output, so the value is the
-        /// same through either type.
-        /// </summary>
-        [Browsable(false)]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public new System.Object Output
-        {
-            get
-            {
-                return base.Output;
-            }
-            set
-            {
-                base.Output = value;
-            }
-        }
-        #endregion
-        #region Constructor
-        public ImportXALegacyApplication()
-        {
-            this.InitializeComponent();
         }
         #endregion
     }

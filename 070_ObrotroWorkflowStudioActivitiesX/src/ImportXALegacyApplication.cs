@@ -17,8 +17,6 @@ using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.ComponentModel.Serialization;
 
 using Obrotro.XenApp.Commands;
-using Obrotro.XenApp.Commands.Types.Enums;
-using Obrotro.WorkflowStudio.User.Enums;
 
 namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
 {
@@ -38,7 +36,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
     [ActivityTreePath("ActivityTreePath", typeof(ImportXALegacyApplication))]
     [ActivityValidator(typeof(ImportXALegacyApplicationValidator))]
 
-    public class ImportXALegacyApplication : XenAppActivityBase
+    public partial class ImportXALegacyApplication : XenAppActivityBase
     {
         [DebuggerNonUserCode()]
         private void InitializeComponent()
@@ -73,7 +71,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// A path of a legacy application that should be executed in a new browser instance or the name of that browser instance<br></br><br></br> Default Set: <br></br> <b>None</b>
         /// </summary>
-        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSValidateNoNullOrEmpty)]
+        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocCategory("PropParameters", typeof(ImportXALegacyApplication))]
         [Browsable(false)]
@@ -91,7 +89,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// A string defining the path to the application that will be imported into XenApp.<br></br><br></br> Default Set: <br></br> <b>None</b>
         /// </summary>
-        [CTXPSParameterInfo("FilePath", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSValidateNoNullOrEmpty)]
+        [CTXPSParameterInfo("FilePath", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         [Editor(typeof(OpenFileEditor), typeof(UITypeEditor))]
         [LocCategory("PropParameters", typeof(ImportXALegacyApplication))]
         [LocDisplayName("PropDisplayName_FilePath", typeof(ImportXALegacyApplication))]
@@ -109,7 +107,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Indicates whether the application has been launched before logon whether there are issues with the application."<br></br><br></br> Default Set: <br></br> <b>None</b>
         /// </summary>
-        [CTXPSParameterInfo("SkipLogOnCheck", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.SwitchParameter)]
+        [CTXPSParameterInfo("SkipLogOnCheck", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocCategory("PropParameters", typeof(ImportXALegacyApplication))]
         [BindTypes(new Type[] { typeof(Boolean), typeof(String) })]
@@ -153,7 +151,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// Describes what would happen if you executed the command without actually executing the command.<br></br><br></br> Default Set: <br></br> <b>None</b>
         /// </summary>
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.SwitchParameter)]
+        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [System.ComponentModel.Description("Describes what would happen if you executed the command without actually executing the command.")]
         [System.ComponentModel.Category("Parameters")]
         [DisplayName("WhatIf")]
@@ -175,7 +173,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     DependencyProperty dp = WhatIfProperty;
                     string editorText = null;
                     string propertyName = null;
-                    string valueSet = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(dp), this, dp, ref editorText, ref propertyName);
+                    string valueSet = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(dp), this, dp, out editorText, out propertyName);
                     // Only values that pass GlobalUtilities.IsValidBooleanValue are stored.
                     // Anything else shows a modal error box and leaves the old value in place, so
                     // this setter needs an interactive desktop session.
@@ -200,7 +198,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// An Application object to be imported into the XenApp configuration<br></br><br></br> Default Set: <br></br> <b>None</b>
         /// </summary>
-        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSByValue | CTXPSParameterInfoAttribute.GALRETIAAttributeType.Mandatory | CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSValidateNoNullOrEmpty)]
+        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObject)]
         [BindTypes(new Type[] { typeof(XAApplication) })]
         [LocCategory("PropParameters", typeof(ImportXALegacyApplication))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]

@@ -196,7 +196,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         ///  Specifies the type of application to create. Valid values are Content and Server DesktopApplication.
         /// </summary>
-        [CTXPSParameterInfo("ApplicationType", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enum)]
+        [CTXPSParameterInfo("ApplicationType", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enumeration)]
         [BindTypes(new Type[] { typeof(Obrotro.XenApp.Commands.ApplicationType), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropDisplay_ApplicationType", typeof(NewXAApplication))]
@@ -369,7 +369,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         ///  Specifies whether the application is enabled.
         /// </summary>
-        [CTXPSParameterInfo("Enabled", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("Enabled", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropNewApp_ApplicationEnabled_DisplayName", typeof(NewXAApplication))]
@@ -403,7 +403,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     // The helper receives the new value, the current value, this activity and the
                     // property, and its returned string is what gets stored. propertyType and
                     // propertyName are passed by ref but are not read afterwards in this setter.
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
             }        
@@ -412,7 +412,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Enables/disables whether the application is hidden when it is disabled.
         /// </summary>
-        [CTXPSParameterInfo("HideWhenDisabled", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("HideWhenDisabled", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropHideWhenDisabled", typeof(NewXAApplication))]
@@ -440,7 +440,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
             }
@@ -476,7 +476,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 {
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
                 }
       		}        
@@ -556,7 +556,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies the list of servers on which to add the application in a farm.
         /// </summary>
-        [CTXPSParameterInfo("ServerNames", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.ObjectArray)]
+        [CTXPSParameterInfo("ServerNames", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList)]
         [LocDisplayName("PropServerNames", typeof(NewXAApplication))]
         [LocDescription("PropServerNames_Desc", typeof(NewXAApplication))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
@@ -580,7 +580,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies whether anonymous connections are allowed to the application.
         /// </summary>
-        [CTXPSParameterInfo("AnonymousConnectionsAllowed", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("AnonymousConnectionsAllowed", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropAnonymousConnectionsAllowed", typeof(NewXAApplication))]
@@ -607,7 +607,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
             }
@@ -616,7 +616,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies the list of account names that have access permissions to the application.
         /// </summary>
-        [CTXPSParameterInfo("Accounts", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.ObjectArray)]
+        [CTXPSParameterInfo("Accounts", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList)]
         [LocDisplayName("PropAccounts", typeof(NewXAApplication))]
         [LocDescription("PropAccounts_Desc", typeof(NewXAApplication))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
@@ -711,7 +711,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies whether to add the application to the client start menu. 
         /// </summary>
-        [CTXPSParameterInfo("AddToClientStartMenu", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("AddToClientStartMenu", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropAddToClientStartMenu", typeof(NewXAApplication))]
@@ -738,7 +738,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
     		}        
@@ -747,7 +747,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies whether to add the application to the Programs folder.
         /// </summary>
-        [CTXPSParameterInfo("PlaceUnderProgramsFolder", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("PlaceUnderProgramsFolder", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropPlaceUnderProgramsFolder", typeof(NewXAApplication))]
@@ -774,7 +774,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
             }        
@@ -806,7 +806,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies whether to the application shortcut to the client's desktop.
         /// </summary>
-        [CTXPSParameterInfo("AddToClientDesktop", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("AddToClientDesktop", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropAddToClientDesktop", typeof(NewXAApplication))]
@@ -833,7 +833,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
     		}        
@@ -842,7 +842,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies whether the application allows connections to be made through the Access Gateway.
         /// </summary>
-        [CTXPSParameterInfo("ConnectionsThroughAccessGatewayAllowed", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("ConnectionsThroughAccessGatewayAllowed", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropConnectionsThroughAccessGatewayAllowed", typeof(NewXAApplication))]
@@ -869,7 +869,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
     		}        
@@ -878,7 +878,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Enables/disables the conditions of Access Gateway.
         /// </summary>
-        [CTXPSParameterInfo("AccessSessionConditionsEnabled", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("AccessSessionConditionsEnabled", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropAccessSessionConditionsEnabled", typeof(NewXAApplication))]
@@ -905,7 +905,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
     		}        
@@ -914,7 +914,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies whether to allow connections to be made outside of an Access Gateway.
         /// </summary>
-        [CTXPSParameterInfo("OtherConnectionsAllowed", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("OtherConnectionsAllowed", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropOtherConnectionsAllowed", typeof(NewXAApplication))]
@@ -941,7 +941,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
     		}        
@@ -950,7 +950,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Associates an access session condition in a "Key=Value" pair.
         /// </summary>
-        [CTXPSParameterInfo("AccessSessionConditions", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.ObjectArray)]
+        [CTXPSParameterInfo("AccessSessionConditions", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList)]
         [LocDisplayName("PropAccessSessionConditions", typeof(NewXAApplication))]
         [LocDescription("PropAccessSessionConditions_Desc", typeof(NewXAApplication))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
@@ -974,7 +974,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies file types (example: .html) and/or filename extensions (example: txt) that the application is associated with. 
         /// </summary>
-        [CTXPSParameterInfo("FileTypeNames", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.ObjectArray)]
+        [CTXPSParameterInfo("FileTypeNames", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList)]
         [LocDisplayName("PropFileTypeNames", typeof(NewXAApplication))]
         [LocDescription("PropFileTypeNames_Desc", typeof(NewXAApplication))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
@@ -998,7 +998,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies a limit to the number of instances of this application that can run concurrently in a farm.
         /// </summary>
-        [CTXPSParameterInfo("InstanceLimit", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Integer)]
+        [CTXPSParameterInfo("InstanceLimit", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int)]
         [BindTypes(new Type[] { typeof(int), typeof(string) })]
         [LocDisplayName("PropInstanceLimit", typeof(NewXAApplication))]
         [LocDescription("PropInstanceLimit_Desc", typeof(NewXAApplication))]
@@ -1025,7 +1025,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies whether an additional instance of the application is launched or whether the user is switched to the existing instance, when multiple instances are allowed.
         /// </summary>
-        [CTXPSParameterInfo("MultipleInstancesPerUserAllowed", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("MultipleInstancesPerUserAllowed", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropMultipleInstancesPerUserAllowed", typeof(NewXAApplication))]
@@ -1052,7 +1052,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
     		}        
@@ -1061,7 +1061,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies the CPU priority level for the application.
         /// </summary>
-        [CTXPSParameterInfo("CpuPriorityLevel", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enum)]
+        [CTXPSParameterInfo("CpuPriorityLevel", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enumeration)]
         [BindTypes(new Type[] { typeof(Obrotro.XenApp.Commands.CpuPriorityLevel), typeof(string) })]
         [LocDisplayName("PropCpuPriorityLevel", typeof(NewXAApplication))]
         [LocDescription("PropCpuPriorityLevel_Desc", typeof(NewXAApplication))]
@@ -1096,7 +1096,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies the audio types enabled for the application.
         /// </summary>
-        [CTXPSParameterInfo("AudioType", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enum)]
+        [CTXPSParameterInfo("AudioType", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enumeration)]
         [BindTypes(new Type[] { typeof(Obrotro.XenApp.Commands.AudioType), typeof(string) })]
         [LocDisplayName("PropAudioType", typeof(NewXAApplication))]
         [LocDescription("PropAudioType_Desc", typeof(NewXAApplication))]
@@ -1131,7 +1131,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Enables/disables whether audio (bidirectional) is required for an application to be launched.
         /// </summary>
-        [CTXPSParameterInfo("AudioRequired", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("AudioRequired", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropAudioRequired", typeof(NewXAApplication))]
@@ -1158,7 +1158,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
             }
@@ -1168,7 +1168,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// Specifies whether to enable SSL-only connections for the application.
         /// For information about SSL encryption levels and configuration, see Preparing XenApp to run with SSL.
         /// </summary>
-        [CTXPSParameterInfo("SslConnectionEnabled", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("SslConnectionEnabled", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropSslConnectionEnabled", typeof(NewXAApplication))]
@@ -1195,7 +1195,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
             }
@@ -1204,7 +1204,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies the encryption level for the application.
         /// </summary>
-        [CTXPSParameterInfo("EncryptionLevel", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enum)]
+        [CTXPSParameterInfo("EncryptionLevel", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enumeration)]
         [BindTypes(new Type[] { typeof(Obrotro.XenApp.Commands.EncryptionLevel), typeof(object) })]
         [LocDisplayName("PropEncryptionLevel", typeof(NewXAApplication))]
         [LocDescription("PropEncryptionLevel_Desc", typeof(NewXAApplication))]
@@ -1242,7 +1242,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// Specifies whether connections must use at least SSL to access the application.
         /// For information about SSL encryption levels and configuration, see Preparing XenApp to run with SSL.
         /// </summary>
-        [CTXPSParameterInfo("EncryptionRequired", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("EncryptionRequired", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropEncryptionRequired", typeof(NewXAApplication))]
@@ -1269,7 +1269,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
             }
@@ -1278,7 +1278,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Enables/disables whether a client printer is created for all instances of the application. 
         /// </summary>
-        [CTXPSParameterInfo("WaitOnPrinterCreation", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("WaitOnPrinterCreation", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropWaitOnPrinterCreation", typeof(NewXAApplication))]
@@ -1305,7 +1305,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
     		}        
@@ -1337,7 +1337,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies the color depth for the application.
         /// </summary>
-        [CTXPSParameterInfo("ColorDepth", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enum)]
+        [CTXPSParameterInfo("ColorDepth", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enumeration)]
         [BindTypes(new Type[] { typeof(Obrotro.XenApp.Commands.ColorDepth), typeof(string) })]
         [LocDisplayName("PropColorDepth", typeof(NewXAApplication))]
         [LocDescription("PropColorDepth_Desc", typeof(NewXAApplication))]
@@ -1372,7 +1372,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies whether to hide the title bar of the application.
         /// </summary>
-        [CTXPSParameterInfo("TitleBarHidden", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("TitleBarHidden", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropTitleBarHidden", typeof(NewXAApplication))]
@@ -1399,7 +1399,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
     		}        
@@ -1408,7 +1408,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies whether to start the application maximized.
         /// </summary>
-        [CTXPSParameterInfo("MaximizedOnStartup", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Bool)]
+        [CTXPSParameterInfo("MaximizedOnStartup", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Boolean)]
         [BindTypes(new Type[] { typeof(bool), typeof(string) })]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDisplayName("PropMaximizedOnStartup", typeof(NewXAApplication))]
@@ -1435,7 +1435,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
     		}        
@@ -1514,7 +1514,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Specifies a list of absolute paths of user profile directories to configure alternate user profiles for the application that are used if the primary profile (specified by the ProfileLocation parameter) is unavailable.
         /// </summary>
-        [CTXPSParameterInfo("AlternateProfiles", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.ObjectArray)]
+        [CTXPSParameterInfo("AlternateProfiles", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList)]
         [LocDisplayName("PropAlternateProfiles", typeof(NewXAApplication))]
         [LocDescription("PropAlternateProfiles_Desc", typeof(NewXAApplication))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
@@ -1588,7 +1588,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             	{
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                		SetValue(prop, valueFromTextEditor);
             	}
             }        
@@ -1622,7 +1622,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     DependencyProperty prop = NewXAApplication.WhatIfProperty;
                     string propertyType = null;
                     string propertyName = null;
-                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, ref propertyType, ref propertyName);
+                    string valueFromTextEditor = EditorHelper.GetStringPropertyValueWithTextEditor(value, this.GetValue(prop), this, prop, out propertyType, out propertyName);
                     // Unlike the other boolean properties, WhatIf accepts only text the boolean
                     // check recognizes. Anything else is rejected and the old value is kept.
                     if (GlobalUtilities.IsValidBooleanValue(valueFromTextEditor))
@@ -1634,7 +1634,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                         // Rejection shows a modal message box instead of throwing, so the edit
                         // fails without an exception. The name shown is whatever the helper
                         // returned in propertyName.
-                        MessageBox.Show(string.Format("The \"" + propertyName + "\" property value of '{0}' is not a boolean value. Please provide a boolean value.", value), "Invalid Property Value", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        MessageBox.Show(string.Format("The \"" + propertyName + "\" property value of '{0}' is not a boolean value. Please provide a boolean value.", value), "Invalid Property Value", MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
                     }
                 }
             }

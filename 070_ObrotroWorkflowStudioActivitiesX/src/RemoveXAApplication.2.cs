@@ -12,6 +12,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
     using System.Workflow.Activities.Rules;
     using Obrotro.WorkflowStudio.Common;
     using Obrotro.WorkflowStudio.User;
+    using Obrotro.XenApp.Commands;
     using Obrotro.WorkflowStudio.ActivityLibrary;
     using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
     using Obrotro.WorkflowStudio.CustomActivities.Designers;
@@ -87,7 +88,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         [LocDescription("PropDescription_BrowserName", typeof(RemoveXAApplicationServer))]
         [LocDisplayName("PropDisplayName_BrowserName", typeof(RemoveXAApplicationServer))]
         [LocCategory("PropParameters", typeof(RemoveXAApplicationServer))]
-        [CTXPSParameterInfo("BrowserName", AttributeType=CTXPSParameterInfoAttribute.CTXAttributeType.StringArray)]
+        [CTXPSParameterInfo("BrowserName", AttributeType=CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 
@@ -111,7 +112,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         [LocDescription("PropDescription_ServerName", typeof(RemoveXAApplicationServer))]
         [LocDisplayName("PropDisplayName_ServerName", typeof(RemoveXAApplicationServer))]
         [LocCategory("PropParameters", typeof(RemoveXAApplicationServer))]
-        [CTXPSParameterInfo("ServerNames", AttributeType=CTXPSParameterInfoAttribute.CTXAttributeType.NamedParameter)]
+        [CTXPSParameterInfo("ServerNames", AttributeType=CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
@@ -134,7 +135,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         [Description("Passes the objects processed by this cmdlet through the pipeline.")]
         [Category("Parameters")]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("PassThru", AttributeType=CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("PassThru", AttributeType=CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DisplayName("PassThru")]
         public string PassThru
         {
@@ -142,7 +143,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
             {
                 // The static, shared drop-down list is reset to the boolean values on every read,
                 // so the editor shows true and false for this property.
-                DropDownList.listEntries = GlobalUtilities.ConvertObjectArrayToStringArray(GlobalUtilities.BoolValues);
+                DropDownList.listEntries = (string[])GlobalUtilities.BoolValues.Clone();
                 return ((string)(base.GetValue(RemoveXAApplicationServer.PassThruProperty)));
             }
             set
@@ -175,7 +176,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
                                 string.Format("The \"" + propertyName +
                                               "\" property value of '{0}' is not a boolean value. Please provide a boolean value.",
                                               value), "Invalid Property Value", MessageBoxButtons.OK,
-                                MessageBoxIcon.Error);
+                                System.Windows.Forms.MessageBoxIcon.Error);
                         }
                     
                 }
@@ -191,14 +192,14 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         
         [Description("Describes what would happen if you executed the command without actually executing the command.")]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("WhatIf", AttributeType=CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("WhatIf", AttributeType=CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DisplayName("WhatIf")]
         public string WhatIf
         {
             get
             {
                 // Reset on every read for the same reason as in PassThru.
-                DropDownList.listEntries = GlobalUtilities.ConvertObjectArrayToStringArray(GlobalUtilities.BoolValues);
+                DropDownList.listEntries = (string[])GlobalUtilities.BoolValues.Clone();
                 return ((string)(base.GetValue(RemoveXAApplicationServer.WhatIfProperty)));
             }
             set
@@ -227,7 +228,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
                                 string.Format("The \"" + propertyName +
                                               "\" property value of '{0}' is not a boolean value. Please provide a boolean value.",
                                               value), "Invalid Property Value", MessageBoxButtons.OK,
-                                MessageBoxIcon.Error);
+                                System.Windows.Forms.MessageBoxIcon.Error);
                         }
 
                     
@@ -242,7 +243,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         [LocDescription("PropDescription_Applications", typeof(RemoveXAApplication))]
         [LocDisplayName("PropDisplayName_Applications", typeof(RemoveXAApplication))]
         [LocCategory("PropParameters", typeof(RemoveXAApplication))]
-        [CTXPSParameterInfo("InputObject", AttributeType=CTXPSParameterInfoAttribute.CTXAttributeType.PipelineVariable)]
+        [CTXPSParameterInfo("InputObject", AttributeType=CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObjectArray)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [BindTypes(new Type[] {
             typeof(XAApplication[])})]
@@ -261,7 +262,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
     /// <summary>
     /// Validator to check if Remove-XAApplication is set correctly.
     /// </summary>
-    public class RemoveXAApplicationValidator : ActivityValidator {
+    public partial class RemoveXAApplicationValidator : ActivityValidator {
         /// <summary>
         /// Overrides the validate function of this activity.
         /// </summary>

@@ -76,7 +76,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// grid. DesignerSerializationVisibility.Visible keeps it serialized, so it is set from
         /// code or markup.
         /// </summary>
-        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.REQUIRED)]
+        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Browsable(false)]
         [LocDisplayName("PropDisplayName_BrowserName", typeof(RemoveXAApplication))]
         [LocDescription("PropDescription_BrowserName", typeof(RemoveXAApplication))]
@@ -96,7 +96,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <value>Type: System.String; Value not required.</value>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.OPTIONAL)]
+        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DisplayName("PassThru")]
         [Description("Passes the objects processed by this cmdlet through the pipeline.")]
         [Category("Parameters")]
@@ -129,7 +129,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     // The helper gets both the new and the current value, and its result is what
                     // gets validated and stored. It also fills in myReferenceName for the error
                     // message.
-                    string propVal = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, ref myPropertyName, ref myReferenceName);
+                    string propVal = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, out myPropertyName, out myReferenceName);
 
                     // A rejected value leaves the stored value unchanged.
                     if (GlobalUtilities.IsValidBooleanValue(propVal))
@@ -140,7 +140,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     {
                         // Shows a modal dialog from inside the setter, blocking until dismissed.
                         // The message quotes the raw assigned value, not the resolved propVal.
-                        System.Windows.Forms.MessageBox.Show(String.Format("The \"" + myReferenceName + "\" property value of '{0}' is not a boolean value. Please provide a boolean value.", value), "Invalid Property Value", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        System.Windows.Forms.MessageBox.Show(String.Format("The \"" + myReferenceName + "\" property value of '{0}' is not a boolean value. Please provide a boolean value.", value), "Invalid Property Value", MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     }
                 }
             }
@@ -152,7 +152,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <value>Type: System.String; Value not required.</value>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.OPTIONAL)]
+        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [Description("Describes what would happen if you executed the command without actually executing the command.")]
         [Category("Parameters")]
         [DisplayName("WhatIf")]
@@ -178,7 +178,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     string myPropertyName = null;
                     string myReferenceName = null;
 
-                    string propVal = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, ref myPropertyName, ref myReferenceName);
+                    string propVal = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop), this, prop, out myPropertyName, out myReferenceName);
 
                     // Only strings accepted by IsValidBooleanValue are stored; anything else keeps
                     // the old value and shows the dialog.
@@ -188,7 +188,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     }
                     else
                     {
-                        System.Windows.Forms.MessageBox.Show(String.Format("The \"" + myReferenceName + "\" property value of '{0}' is not a boolean value. Please provide a boolean value.", value), "Invalid Property Value", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        System.Windows.Forms.MessageBox.Show(String.Format("The \"" + myReferenceName + "\" property value of '{0}' is not a boolean value. Please provide a boolean value.", value), "Invalid Property Value", MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     }
                 }
             }
@@ -213,7 +213,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// Passed to the cmdlet as pipeline input under the name InputObject. It is typed object so
         /// any binding can be assigned, while the designer offers only XAApplication[] sources.
         /// </summary>
-        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PIPELINEINPUT)]
+        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObjectArray)]
         [Browsable(true)]
         [LocDisplayName("PropDisplayName_Applications", typeof(RemoveXAApplication))]
         [LocDescription("PropDescription_Applications", typeof(RemoveXAApplication))]
@@ -231,7 +231,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
     /// <summary>
     /// Implements the validator for remove-XAApplication activity.
     /// </summary>
-    public class RemoveXAApplicationValidator : ActivityValidator
+    public partial class RemoveXAApplicationValidator : ActivityValidator
     { }
     #endregion 
 }

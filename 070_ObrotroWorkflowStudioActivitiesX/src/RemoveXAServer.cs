@@ -44,7 +44,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         /// <summary>
         /// Hidden from the grid and never checked by the validator, which requires Servers instead.
         /// </summary>
-        [CTXPSParameterInfoAttribute("ServerName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSSimpleParameter)]
+        [CTXPSParameterInfoAttribute("ServerName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [DisplayName("ServerName")]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.TextEditor), typeof(UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
@@ -60,7 +60,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
             }
         }
         
-        [CTXPSParameterInfoAttribute("PassThru", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSSwitchParameter)]
+        [CTXPSParameterInfoAttribute("PassThru", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DisplayName("PassThru")]
         [Category("Parameters")]
         [Description("Passes the objects processed by this cmdlet through the pipeline.")]
@@ -87,7 +87,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
                     string newPropertyValue;
                     string existingPropertyValue=null;
                     string errorLabel=null;
-                    newPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(tempDependencyProperty), this, tempDependencyProperty,  ref existingPropertyValue, ref errorLabel);
+                    newPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(tempDependencyProperty), this, tempDependencyProperty,  out existingPropertyValue, out errorLabel);
                     
                     if (GlobalUtilities.IsValidBooleanValue(newPropertyValue)) {
                         SetValue(tempDependencyProperty, newPropertyValue);
@@ -99,7 +99,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
             }
         }
         
-        [CTXPSParameterInfoAttribute("WhatIf", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSSwitchParameter)]
+        [CTXPSParameterInfoAttribute("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DisplayName("WhatIf")]
         [Category("Parameters")]
         [Description("Describes what would happen if you executed the command without actually executing the command.")]
@@ -121,7 +121,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
                     string newPropertyValue;
                     string existingPropertyValue=null;
                     string errorLabel=null;
-                    newPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(tempDependencyProperty), this, tempDependencyProperty,  ref existingPropertyValue, ref errorLabel);
+                    newPropertyValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(tempDependencyProperty), this, tempDependencyProperty,  out existingPropertyValue, out errorLabel);
                     
                     if (GlobalUtilities.IsValidBooleanValue(newPropertyValue)) {
                         SetValue(tempDependencyProperty, newPropertyValue);
@@ -137,7 +137,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         /// Bound to the cmdlet's InputObject parameter and expected to carry XAServer[]; the
         /// validator requires a binding here.
         /// </summary>
-        [CTXPSParameterInfoAttribute("InputObject", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSParameterBinder)]
+        [CTXPSParameterInfoAttribute("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObjectArray)]
         [BindTypes(typeof(Obrotro.XenApp.Commands.XAServer[]))]
         [LocDisplayName("PropDisplayName_Servers", typeof(RemoveXAServer))]
         [LocCategory("PropParameters", typeof(RemoveXAServer))]

@@ -71,7 +71,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Category("Parameters")]
-        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSParameterNonMandatory)]
+        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [DisplayName(@"ServerName")]
         [Description("Specifies the names of the servers.")]
         public string ServerName
@@ -95,7 +95,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocCategory("PropParameters", typeof(ResetXAServerLoadEvaluator))]
         [LocDescription("PropDescription_BrowserName", typeof(ResetXAServerLoadEvaluator))]
-        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSParameterPositionalArrayStartsAt0)]
+        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayName("PropDisplayName_BrowserName", typeof(ResetXAServerLoadEvaluator))]
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
@@ -118,7 +118,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Editor(typeof(DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
         [Category("Parameters")]
         [DisplayName("PassThru")]
-        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSParameterSwitch)]
+        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [Description("Passes the objects processed by this cmdlet through the pipeline.")]
         public string PassThru
         {
@@ -143,7 +143,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     // The helper gets the new and the current value and fills displayname. Its
                     // result, not the raw value, is what gets checked and stored.
                     string newValue = EditorHelper.GetStringPropertyValueWithTextEditor(
-                            value, base.GetValue(dp), this, dp, ref errorString, ref displayname);
+                            value, base.GetValue(dp), this, dp, out errorString, out displayname);
 
                     // A non-boolean result keeps the old value and only shows a message box, with
                     // no exception. This also happens when a saved workflow is loaded. The message
@@ -166,7 +166,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Editor(typeof(DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
         [Description("Describes what would happen if you executed the command without actually executing the command.")]
         [DisplayName("WhatIf")]
-        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSParameterSwitch)]
+        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         public string WhatIf
         {
             get
@@ -187,7 +187,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     DependencyProperty dp = WhatIfProperty;
                     string errorString = null, displayname = null;
                     string newValue = EditorHelper.GetStringPropertyValueWithTextEditor(
-                            value, base.GetValue(dp), this, dp, ref errorString, ref displayname);
+                            value, base.GetValue(dp), this, dp, out errorString, out displayname);
 
                     if (GlobalUtilities.IsValidBooleanValue(newValue))
                         base.SetValue(dp, newValue);
@@ -212,7 +212,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [LocCategory("PropParameters", typeof(ResetXAServerLoadEvaluator))]
         [LocDescription("PropRemoveServers_Servers_Desc", typeof(ResetXAServerLoadEvaluator))]
         [LocDisplayName("PropDisplayName_Servers", typeof(ResetXAServerLoadEvaluator))]
-        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.PSParameterPipelineBind)]
+        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Object)]
         public object Servers
         {
             get

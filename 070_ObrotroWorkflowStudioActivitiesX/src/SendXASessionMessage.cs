@@ -105,7 +105,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         // /////////////////////////////////////////////////////////////////////////
 
 
-        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Mandatory)]
+        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [DisplayName("ServerName")]
         [Description("Specifies the name of the server running the session.")]
         [Category("Parameters")]
@@ -121,7 +121,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// <summary>
         /// Hidden like ServerName. It is passed as a named array of session IDs.
         /// </summary>
-        [CTXPSParameterInfo("SessionId", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.NamedValueArr)]
+        [CTXPSParameterInfo("SessionId", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Object)]
         [DisplayName("SessionId")]
         [Description("Specifies the session IDs.")]
         [Category("Parameters")]
@@ -133,7 +133,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             set { SetValue(SessionIdProperty, value); }
         }
 
-        [CTXPSParameterInfo("MessageTitle", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Mandatory)]
+        [CTXPSParameterInfo("MessageTitle", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayName("PropMessageTitle", typeof(SendXASessionMessage))]
         [LocDescription("PropMessageTitle_Desc", typeof(SendXASessionMessage))]
         [LocCategory("PropParameters", typeof(SendXASessionMessage))]
@@ -146,7 +146,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             set { SetValue(MessageTitleProperty, value); }
         }
 
-        [CTXPSParameterInfo("MessageBody", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Mandatory)]
+        [CTXPSParameterInfo("MessageBody", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayName("PropMessageBody", typeof(SendXASessionMessage))]
         [LocDescription("PropMessageBody_Desc", typeof(SendXASessionMessage))]
         [LocCategory("PropParameters", typeof(SendXASessionMessage))]
@@ -159,7 +159,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             set { SetValue(MessageBodyProperty, value); }
         }
 
-        [CTXPSParameterInfo("MessageBoxIcon", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.NamedValueEnum)]
+        [CTXPSParameterInfo("MessageBoxIcon", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enumeration)]
         [LocDisplayName("PropMessageBoxIcon", typeof(SendXASessionMessage))]
         [LocDescription("PropMessageBoxIcon_Desc", typeof(SendXASessionMessage))]
         [LocCategory("PropParameters", typeof(SendXASessionMessage))]
@@ -175,7 +175,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// Sent as a named value. BindTypes accepts many primitive types because the value is
         /// stored as a plain object.
         /// </summary>
-        [CTXPSParameterInfo("Timeout", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.NamedValue)]
+        [CTXPSParameterInfo("Timeout", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int)]
         [LocDisplayName("PropTimeout", typeof(SendXASessionMessage))]
         [LocDescription("PropTimeout_Desc", typeof(SendXASessionMessage))]
         [LocCategory("PropParameters", typeof(SendXASessionMessage))]
@@ -191,7 +191,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
             set { SetValue(TimeoutProperty, value == null ? "0" : value); }
         }
 
-        [CTXPSParameterInfo("Wait", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("Wait", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [LocDisplayName("PropWait", typeof(SendXASessionMessage))]
         [LocDescription("PropWait_Desc", typeof(SendXASessionMessage))]
         [LocCategory("PropParameters", typeof(SendXASessionMessage))]
@@ -231,7 +231,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         /// Hidden from the grid. Its getter and setter follow the same pattern as Wait, plus a
         /// boolean check.
         /// </summary>
-        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DisplayName("WhatIf")]
         [Description("Describes what would happen if you executed the command without actually executing the command.")]
         [Category("Parameters")]
@@ -283,7 +283,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [LocDescription("SendSessionMessage_PropSession_Desc", typeof(SendXASessionMessage))]
         [LocCategory("PropParameters", typeof(SendXASessionMessage))]
         [Browsable(true)]
-        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.ByValueArr)]
+        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObjectArray)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [BindTypes(new Type[] { typeof(XenApp.Commands.XASession[])})]
         public object Sessions

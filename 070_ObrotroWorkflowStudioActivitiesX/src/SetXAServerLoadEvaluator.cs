@@ -9,10 +9,8 @@ using System.Workflow.ComponentModel.Design;
 using Obrotro.WorkflowStudio;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.Properties;
-using Obrotro.WorkflowStudio.CustomActivities.Images;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.CustomActivities.TypeConverters;
 using Obrotro.WorkflowStudio.User;
 using System.Management.Automation;
 
@@ -48,7 +46,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Category("Parameters")]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSKeyProperty)]
+        [CTXPSParameterInfo("ServerName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [DisplayName("ServerName")]
         public System.String ServerName
         {
@@ -71,7 +69,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Browsable(true)]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("LoadEvaluatorName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSRequiredParameter)]
+        [CTXPSParameterInfo("LoadEvaluatorName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public System.String LoadEvaluatorName
         {
             get
@@ -93,7 +91,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Browsable(true)]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSRequiredParameter)]
+        [CTXPSParameterInfo("BrowserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public System.String BrowserName
         {
             get
@@ -116,7 +114,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Category("Parameters")]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSSwitchParameter)]
+        [CTXPSParameterInfo("PassThru", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DisplayName("PassThru")]
         public System.String PassThru
         {
@@ -142,7 +140,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 if (value != null)
                 {
                     error_dependency_property = PassThruProperty;
-                    object eval = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(error_dependency_property), this, error_dependency_property, out error_property_name, out tmpErrorPropName);
+                    string eval = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(error_dependency_property), this, error_dependency_property, out error_property_name, out tmpErrorPropName);
                     // An invalid value is not stored. The user sees a message box and the previous
                     // value stays. No exception is raised, so the grid edit simply does not take
                     // effect.
@@ -160,7 +158,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [Category("Parameters")]
         [Editor(typeof(Obrotro.WorkflowStudio.CustomActivities.Editors.DropDownList), typeof(System.Drawing.Design.UITypeEditor))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSSwitchParameter)]
+        [CTXPSParameterInfo("WhatIf", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DisplayName("WhatIf")]
         public System.String WhatIf
         {
@@ -183,7 +181,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 if (value != null)
                 {
                     error_dependency_property = WhatIfProperty;
-                    object eval = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(error_dependency_property), this, error_dependency_property, out error_property_name, out tmpErrorPropName);
+                    string eval = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(error_dependency_property), this, error_dependency_property, out error_property_name, out tmpErrorPropName);
                     if (GlobalUtilities.IsValidBooleanValue(eval))
                         base.SetValue(error_dependency_property, eval);
                     else
@@ -202,7 +200,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
         [LocCategory("PropParameters", typeof(Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.ResetXAServerLoadEvaluator))]        
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSOutputProperty)]
+        [CTXPSParameterInfo("InputObject", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.PSObjectArray)]
         [BindTypes(new Type[] { typeof(Obrotro.XenApp.Commands.XAServer[]) })]
         public System.Object Servers
         {

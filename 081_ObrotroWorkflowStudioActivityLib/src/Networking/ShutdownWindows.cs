@@ -199,8 +199,8 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking
                 System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo();
                 info.FileName = EnglishOnly.ShutdownEXE;
                 string argument = "";
-                // Every ShutdownType other than shutdown produces the restart switch.
-                if (this.ShutdownType == ShutdownTypeEnum.shutdown)
+                // Every ShutdownType other than Shutdown produces the restart switch.
+                if (this.ShutdownType == ShutdownTypeEnum.Shutdown)
                 {
                     argument += EnglishOnly.ShutdownEXEArgument_s;
                 }

@@ -140,7 +140,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.ProvisioningServer
         {
             get
             {
-                if (HiddenPassword != null && HiddenPassword.encryptionType != GALRETIAPasswordEncryptionType.EnterCredentialHolder)
+                if (HiddenPassword != null && HiddenPassword.encryptionType != CTXPasswordEncryptionType.NotSet)
                     return HiddenPassword.ToString();
                 else
                     return GetValue(PasswordProperty);
@@ -202,7 +202,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.ProvisioningServer
                 EncryptedPasswordInfo encryptedPasswordInfo = new EncryptedPasswordInfo();
                 if (encryptedPasswordInfo.SetData(value))
                 {
-                    if (encryptedPasswordInfo.encryptionType != GALRETIAPasswordEncryptionType.EnterCredentialHolder)
+                    if (encryptedPasswordInfo.encryptionType != CTXPasswordEncryptionType.NotSet)
                     {
                         HiddenPassword = encryptedPasswordInfo;
                     }

@@ -8,7 +8,6 @@ using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.ProvisioningServer.Properties;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.CustomActivities.Editors.Validators;
 using SoapServer;
 
 namespace Obrotro.WorkflowStudio.CustomActivities.ProvisioningServer

@@ -6,7 +6,6 @@ using System.Workflow.ComponentModel.Design;
 using System.Workflow.ComponentModel.Serialization;
 using Obrotro.WorkflowStudio.User;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.CustomActivities.Editors.Validators;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.Common;
 using SoapServer;
