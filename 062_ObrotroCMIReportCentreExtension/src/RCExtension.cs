@@ -296,10 +296,10 @@ namespace Obrotro.CMI.ReportCentreExtension
 
 			m_CEOs.Add(new Ceo(this));
 
-			m_CMOTypes.Add(ReportType.CmoType.Instance);
-			m_CMOTypes.Add(Job.CmoType.Instance);
-			m_CMOTypes.Add(Spec.CmoType.Instance);
-			m_CMOTypes.Add(Schedule.CmoType.Instance);
+			m_CMOTypes.Add(CMOTypes.ReportType.CmoType.Instance);
+			m_CMOTypes.Add(CMOTypes.Job.CmoType.Instance);
+			m_CMOTypes.Add(CMOTypes.Spec.CmoType.Instance);
+			m_CMOTypes.Add(CMOTypes.Schedule.CmoType.Instance);
 
 			m_Framework.RegisterExtension(this);
 

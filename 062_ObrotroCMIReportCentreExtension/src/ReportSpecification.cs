@@ -10,10 +10,12 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using Ironring.Management.MMC;
+using Serialisation = Ironring.Management.MMC.Serialisation;
 
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Configuration;
 using Obrotro.CMI.ReportCentre.Dissemination;
+using Exception = System.Exception;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.WinFormsControls.Forms;
 
@@ -298,7 +300,7 @@ namespace Obrotro.CMI.ReportCentreExtension
         public void GetObjectData(SerializationInfo info,
                 StreamingContext context)
         {
-            Serialisation.GetObjectData(this, info, context);
+            Serialisation.SerialisationHelper.GetObjectData(this, info, context);
         }
 
         /// <summary>
@@ -308,7 +310,7 @@ namespace Obrotro.CMI.ReportCentreExtension
         /// <param name="sender">Not used.</param>
         public void OnDeserialization (object sender)
         {
-            Serialisation.SetObjectData (this, m_serializationInfo, m_streamingContext);
+            Serialisation.DeserialisationHelper.SetObjectData (this, m_serializationInfo, m_streamingContext);
             m_serializationInfo = null;
         }
 

@@ -49,7 +49,7 @@ namespace WFSDesignerLibrary
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {85D55A7E-F4E6-4bee-A3EB-3FBCCC77FEED}.
+        ///   Looks up a localized string holding the default tracking profile XML (workflow, activity and user events).
         /// </summary>
         internal static string DefaultUITrackingProfile {
             get {
@@ -58,7 +58,7 @@ namespace WFSDesignerLibrary
         }
         
         /// <summary>
-        ///   Looks up a localized string holding an AccessTokenElement with a domain security identifier.
+        ///   Looks up a localized string similar to {0}, Version={1}.
         /// </summary>
         internal static string SN_START_FORMAT {
             get {
@@ -67,7 +67,7 @@ namespace WFSDesignerLibrary
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &lt;AccessTokenElement SecurityIdentifier=&quot;S-1-5-21-{0}&quot;/&gt;.
+        ///   Looks up a localized string similar to {0},.
         /// </summary>
         internal static string SN_START_NAMEONLY_FORMAT {
             get {

@@ -20,8 +20,6 @@ using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.ComponentModel.Serialization;
 using System.Xml;
 using System.Xml.Serialization;
-using Obrotro.MetaframeFoundation;
-using Obrotro.MetaframeCommon;
 using Obrotro.WorkflowStudio.WFSDesignerRuntimeHelper;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 using Obrotro.WorkflowStudio.CustomActivities;
@@ -439,7 +437,7 @@ namespace WFSDesignerLibrary
             rootActivity.Name = project.Name;
             // x:Class is set before serializing so the xoml names the class that SerializeToCode
             // declares.
-            if (project.CodeType == WorkflowProject.CodeTypeEnum.Code)
+            if (project.CodeType == WorkflowProject.CodeTypeEnum.XomlCode)
             {
                 //Set the property to indicate that we will be using code to represent the workflow (rather than serializing it to disk)
                 rootActivity.SetValue(WorkflowMarkupSerializer.XClassProperty, project.RootNamespace + "." + rootActivity.Name);
@@ -458,7 +456,7 @@ namespace WFSDesignerLibrary
                 writer.Close();
             }
             //Add to the project
-            if (project.CodeType == WorkflowProject.CodeTypeEnum.Code)
+            if (project.CodeType == WorkflowProject.CodeTypeEnum.XomlCode)
             {
                 //Serialize the inmemory object to a code file
                 SerializeToCode(destxomlfile, project, rootActivity);
@@ -480,7 +478,7 @@ namespace WFSDesignerLibrary
             //Add the root activity file to the project
             project.Files.Add(new ProjectXomlFile(rootActivity.Name + ".xoml"));
 
-            if (project.CodeType == WorkflowProject.CodeTypeEnum.Code)
+            if (project.CodeType == WorkflowProject.CodeTypeEnum.XomlCode)
             {
                 if (project.Language == WorkflowProject.CodeLanguageEnum.CSharp)
                 {
@@ -1341,7 +1339,7 @@ namespace WFSDesignerLibrary
                     return;
                 }
 
-                SubscribeForEventsRequest request = new SubscribeForEventsRequest();
+                SubscribeForEventsRequest request = new SubscribeForEventsRequest(null);
 
                 //This one seems to work via sending one null subscription to unsubscribe everything
                 proxy.UnsubscribeForEvents(request);
@@ -1421,7 +1419,7 @@ namespace WFSDesignerLibrary
                 // request covers a single instance.
                 dictionary.ProfileDictionary.Add(instanceId, profile);
 
-                SubscribeForEventsRequest request = new SubscribeForEventsRequest();
+                SubscribeForEventsRequest request = new SubscribeForEventsRequest(null);
 
                 request.TrackingProfileDictionary = dictionary;
                 proxy.SubscribeForEvents(request);
@@ -1475,7 +1473,7 @@ namespace WFSDesignerLibrary
                     // On failure the callback receives a Terminated event for instanceId, with the
                     // exception message and the current UTC time. A receiver handles it like any
                     // other end of run. No exception leaves this method.
-                    EventNotificationRequest err = new EventNotificationRequest();
+                    EventNotificationRequest err = new EventNotificationRequest(null);
                     WorkflowEventNotificationRecord notification = new WorkflowEventNotificationRecord();
                     notification.SourceWFInstanceId = instanceId;
                     notification.WorkflowEvent = System.Workflow.Runtime.Tracking.TrackingWorkflowEvent.Terminated;

@@ -33,7 +33,7 @@ namespace PreInstaller
         #region CommandExecute
         /// <summary>
         /// Back, Install and Refresh share this rule and should change together. The command is
-        /// disabled while any filtered check on a check page is Unknown or Running, and enabled on
+        /// disabled while any filtered check on a check page is Pending or Running, and enabled on
         /// any other page or when the list is empty.
         /// </summary>
         private void BackCommandCanExecute(object sender, CanExecuteRoutedEventArgs e)
@@ -44,7 +44,7 @@ namespace PreInstaller
             {
                 foreach (PreReqCheck preReqCheck in currentPage.FilteredPreReqChecks)
                 {
-                    if ((preReqCheck.CheckStatus == PreReqCheck.Status.Unknown) ||
+                    if ((preReqCheck.CheckStatus == PreReqCheck.Status.Pending) ||
                         (preReqCheck.CheckStatus == PreReqCheck.Status.Running))
                     {
                         e.CanExecute = false;
@@ -89,7 +89,7 @@ namespace PreInstaller
             {
                 foreach (PreReqCheck preReqCheck in currentPage.FilteredPreReqChecks)
                 {
-                    if ((preReqCheck.CheckStatus == PreReqCheck.Status.Unknown) ||
+                    if ((preReqCheck.CheckStatus == PreReqCheck.Status.Pending) ||
                         (preReqCheck.CheckStatus == PreReqCheck.Status.Running))
                     {
                         e.CanExecute = false;
@@ -208,7 +208,7 @@ namespace PreInstaller
             {
                 foreach (PreReqCheck preReqCheck in currentPage.FilteredPreReqChecks)
                 {
-                    if ((preReqCheck.CheckStatus == PreReqCheck.Status.Unknown) ||
+                    if ((preReqCheck.CheckStatus == PreReqCheck.Status.Pending) ||
                         (preReqCheck.CheckStatus == PreReqCheck.Status.Running))
                     {
                         e.CanExecute = false;

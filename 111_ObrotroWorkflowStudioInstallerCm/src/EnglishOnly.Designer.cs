@@ -213,7 +213,7 @@ namespace Obrotro.WorkflowStudio.InstallerCmdlets {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Policy\.{0}.
+        ///   Looks up a localized string similar to Policy.{0}.{1}.
         /// </summary>
         internal static string Publisher_Policy_Format {
             get {

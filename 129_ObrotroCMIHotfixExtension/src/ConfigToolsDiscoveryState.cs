@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Specialized;
 using System.Security.Principal;
-using Obrotro.CMI.CmiInterface.MachinePolicies;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.DiscoveryManager;
 using Obrotro.CMI.HotfixExtension.Cmos.Management;
 using Obrotro.CMI.HotfixExtension.Cmos.SuiteConfiguration;
 
-using Obrotro.CMI.HotfixExtension.Variables;
 using Obrotro.CMI.HotfixExtension.Utils;
 
 using Obrotro.Diagnostics;

@@ -641,7 +641,7 @@ namespace Obrotro.CMI.HotfixExtension
     public class HotfixExtension : Ironring.Management.MMC.ExtensionBase, IDisposable
     {
         private static Obrotro.Diagnostics.Trace s_trace;
-        private static ICmiFramework s_framework;
+        private static ICmiFramework3 s_framework;
         private static Obrotro.CMI.HotfixExtension.Extension s_cmiExtension;
 
         static HotfixExtension()
@@ -669,7 +669,7 @@ namespace Obrotro.CMI.HotfixExtension
             }
         }
 
-        internal static ICmiFramework Framework
+        internal static ICmiFramework3 Framework
         {
             get
             {

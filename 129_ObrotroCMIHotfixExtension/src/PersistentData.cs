@@ -50,7 +50,7 @@ namespace Obrotro.CMI.HotfixExtension
 		public void OnDeserialization(Object sender)
 		{
 			// Must run before m_serializationInfo is cleared below.
-			Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+			Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
 
 			// Discard no-longer-needed info
 			m_serializationInfo = null;
@@ -58,7 +58,7 @@ namespace Obrotro.CMI.HotfixExtension
 
 		public void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
-			Serialisation.GetObjectData(this, info, context);
+			Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
 		}
 	}
 }

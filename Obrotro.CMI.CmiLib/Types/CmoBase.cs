@@ -56,7 +56,7 @@ namespace Obrotro.CMI.CmiLib.Types
         public virtual Image SmallIcon16Colors { get { return SmallIcon; } }
         public virtual Image LargeIcon16Colors { get { return LargeIcon; } }
 
-        public object FrameworkObject
+        public virtual object FrameworkObject
         {
             get { return m_frameworkObject; }
             set { m_frameworkObject = value; }

@@ -46,6 +46,14 @@ namespace ActiproSoftware.SyntaxEditor
         public int Length { get { return Math.Abs(endOffset - startOffset); } }
     }
 
+    public enum OutliningMode { None, Manual, Automatic }
+
+    /// <summary>How a document folds its text.</summary>
+    public class DocumentOutlining
+    {
+        public OutliningMode Mode { get; set; }
+    }
+
     public class Document
     {
         private string text = string.Empty;
@@ -136,6 +144,23 @@ namespace ActiproSoftware.SyntaxEditor
             if (line < 0)
                 line = ~line - 1;
             return new DocumentPosition(line, offset - starts[line]);
+        }
+
+        /// <summary>What the language's services resolve against (a DotNetProjectResolver).</summary>
+        public object LanguageData { get; set; }
+
+        public bool LineModificationMarkingEnabled { get; set; }
+
+        public DocumentOutlining Outlining
+        {
+            get { return outlining; }
+        }
+
+        private readonly DocumentOutlining outlining = new DocumentOutlining();
+
+        public void LoadFile(string path)
+        {
+            LoadFile(path, Encoding.UTF8);
         }
 
         public void LoadFile(string path, Encoding encoding)

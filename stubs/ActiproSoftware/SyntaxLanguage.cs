@@ -246,7 +246,12 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast
     /// <summary>A node of a parsed .NET source file, spanning a range of its text.</summary>
     public class AstNode
     {
+        private readonly List<AstNode> childNodes = new List<AstNode>();
+
         public int StartOffset { get; set; }
         public int EndOffset { get; set; }
+
+        /// <summary>The nodes this one is made of, in source order.</summary>
+        public List<AstNode> ChildNodes { get { return childNodes; } }
     }
 }

@@ -11,6 +11,9 @@ using Obrotro.CMI.LicensingExtension.Ceos.Ceo1;
 using Xunit;
 using LicenseServerCmo = Obrotro.CMI.LicensingExtension.CmoTypes.LicenseServer.Cmo;
 
+// Mono's WinForms (and its font lookup) is not safe on several threads at once: the forms of these tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ConsoleFramework.Tests
 {
     public class LicensingExtensionTests

@@ -11,7 +11,6 @@ using Ironring.Management.MMC;
 using MMCBasedObjects = Ironring.Management.MMC;
 
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.ReportCentre.Plugin;
 using Obrotro.CMI.ReportCentre.Configuration;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.WinFormsControls.Forms;

@@ -69,7 +69,7 @@ namespace Obrotro.CMI.ReportCentreExtension.Configuration
 			XmlElement root = doc.CreateElement("root");
 			doc.CreateAttribute(c_HintAttributeName);
 			// Any hint other than Roaming is saved as the static profile.
-			root.SetAttribute(c_HintAttributeName, StorageRoot.Hint == StorageRoot.HintType.Roaming
+			root.SetAttribute(c_HintAttributeName, StorageRoot.Hint == StorageRoot.HintType.RoamingProfile
 				? c_RoamingHint
 				: c_StaticHint);
 

@@ -293,7 +293,7 @@ namespace Obrotro.CMI.ReportCentreExtension.ReportGenerator
                         // Only notify the delegates after we have unlocked.
                         if (handlersCopy != null)
                         {
-                            StateChangedEventArgs ev = new StateChangedEventArgs(StateChangedEventArgs.StateChangeAction.Update, Status);
+                            StateChangedEventArgs ev = new StateChangedEventArgs(StateChangedEventArgs.StateChangeAction.StatusChanged, Status);
                             handlersCopy(this, ev);
                         }
 

@@ -1,10 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Obrotro.Tracing;
-using Obrotro.IceWall.Message.CmiMessages;
-using Obrotro.CMI.RCInterfaceV2;
-using Obrotro.CMI.CmiLib.CmiNotification;
 
 #region namespace ReportCentreExtension.ReportGenerator
 
@@ -90,7 +86,7 @@ namespace Obrotro.CMI.ReportCentreExtension.ReportGenerator
         public override void Cancel(Job job)
         {
             // Can't cancel a finished job.
-            throw new Obrotro.CMI.ReportCentre.ReportGenerator.JobCancelException(Obrotro.CMI.ReportCentre.ReportGenerator.JobCancelException.Reason.JobAlreadyFinished);
+            throw new Obrotro.CMI.ReportCentre.ReportGenerator.JobCancelException(Obrotro.CMI.ReportCentre.ReportGenerator.JobCancelException.Reason.JobComplete);
         }
 
         public override void Delete(Job job)

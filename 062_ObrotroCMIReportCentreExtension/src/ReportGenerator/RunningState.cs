@@ -127,14 +127,14 @@ namespace Obrotro.CMI.ReportCentreExtension.ReportGenerator
                         try
                         {
                             // The process is gone: refresh so the state reflects the final Status,
-                            // then report AlreadyComplete; the finally block still deletes the
+                            // then report JobComplete; the finally block still deletes the
                             // directory.
                             job.Refresh();
                         }
                         catch (IndicatorException)
                         {
                         }
-                        throw new JobCancelException(JobCancelException.Reason.AlreadyComplete);
+                        throw new JobCancelException(JobCancelException.Reason.JobComplete);
                     }
 
                     try
@@ -164,14 +164,14 @@ namespace Obrotro.CMI.ReportCentreExtension.ReportGenerator
                     }
                     catch (SystemException e)
                     {
-                        throw new JobCancelException(JobCancelException.Reason.UnableToCancel, e);
+                        throw new JobCancelException(JobCancelException.Reason.ReportDeleteError, e);
                     }
                 }
                 finally
                 {
                     try
                     {
-                        // Runs on every path, including AlreadyComplete: the output directory is
+                        // Runs on every path, including JobComplete: the output directory is
                         // removed, which deletes the Status file and so reports Cancelled to
                         // subscribers. A deletion failure replaces any exception thrown above.
                         if (System.IO.Directory.Exists(job.OutputDirectory))
@@ -179,12 +179,12 @@ namespace Obrotro.CMI.ReportCentreExtension.ReportGenerator
                     }
                     catch (Exception e)
                     {
-                        throw new JobCancelException(JobCancelException.Reason.UnableToCancel, e);
+                        throw new JobCancelException(JobCancelException.Reason.ReportDeleteError, e);
                     }
                 }
             }
             else
-                throw new JobCancelException(JobCancelException.Reason.NotRunning);
+                throw new JobCancelException(JobCancelException.Reason.JobComplete);
         }
         private static RunningState c_Instance = new RunningState();
         #endregion

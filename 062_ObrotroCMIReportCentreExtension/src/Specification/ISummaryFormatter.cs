@@ -26,10 +26,10 @@ namespace Obrotro.CMI.ReportCentreExtension.Specification
     /// The overloads differ only in how the entry text is supplied: one value, a key with a value,
     /// or several values.
     /// </summary>
-    void AddEntry(string[] values);
+    void AddEntry(params string[] values);
 
     // start/end a table
-    void BeginTable(string[] headers);
+    void BeginTable(params string[] headers);
     void EndTable();
   }
   #endregion

@@ -12,8 +12,8 @@ using System.Security.Cryptography;
 
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CustomUI;
+using DescriptionAttribute = Obrotro.CMI.ReportCentre.Interface.DescriptionAttribute;
 
-using ADODB;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.WinFormsControls.Forms;
 
@@ -674,7 +674,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
                 // PromptNew returns null when the user cancels. Otherwise it returns an ADO
                 // connection, whose string is encrypted before it is held. The button caption then
                 // switches to edit, because later clicks go through EditConnection.
-                m_newConnection = new DatabaseConnection(u_NewConnectionName.Text, EncryptConnectionString(((_Connection)(Connection)updatedConnectionString).ConnectionString));
+                m_newConnection = new DatabaseConnection(u_NewConnectionName.Text, EncryptConnectionString((string)((dynamic)updatedConnectionString).ConnectionString));
                 u_Create.Text = LocalisedString.Load("ReportCentre_ReportTypeGenerateTask_", "$EditConnection");
                 UpdateState();
 			}
@@ -708,7 +708,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
             {
                 DatabaseConnection result = null;
                 /// A connection is represented by a COM object, so create one
-                ADODB.Connection conn = new ADODB.ConnectionClass();
+                dynamic conn = Activator.CreateInstance(Type.GetTypeFromProgID("ADODB.Connection"));
                 // The stored string is always in protected form. It is decrypted only into the ADO
                 // object that the dialog edits.
                 conn.ConnectionString = DecryptConnectionString(oldConnection.ConnectionString);
@@ -729,7 +729,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
                     {
                         // PromptEdit edits the connection object in place, so its updated string
                         // is read back from the same object that was passed in.
-                        conn = (ADODB.Connection)modifiableConn;
+                        conn = modifiableConn;
                         result = new DatabaseConnection(oldConnection.Name,EncryptConnectionString(conn.ConnectionString));
                     }
 
@@ -923,20 +923,20 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
 			// After the rows are added, a width of -1 sizes each column to its longest item.
 			if (connection != null)
 			{
-				ADODB.Connection conn = new ADODB.ConnectionClass();
+				dynamic conn = Activator.CreateInstance(Type.GetTypeFromProgID("ADODB.Connection"));
 				conn.ConnectionString = DecryptConnectionString(connection.ConnectionString);
 
 				// update provider the new value
 				u_Provider.UText = conn.Provider;
 
-				ADODB.Properties  datalinks = conn.Properties;
+				dynamic  datalinks = conn.Properties;
 
 				// If a property throws while being enumerated, listing stops there. The rows
 				// already added stay in the list.
 				try
 				{
 					// list the property goodies
-					foreach (ADODB.Property property in datalinks)
+					foreach (dynamic property in datalinks)
 					{
 						// Password and Window Handle are never listed, so secrets and the dialog
 						// parent handle stay off screen.

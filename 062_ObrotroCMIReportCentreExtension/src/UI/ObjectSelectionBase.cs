@@ -207,8 +207,8 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
 
         /// <summary>
         /// Sets the filtered selection to the <see cref="ISelectedObject"/>s that are valid according to the filter. If the
-        /// filter is set to AnyInTree, then any child objects of the selected values will be used. If the
-        /// filter is set to Entire tree, no filtering will actually be performed - the selection will be treated
+        /// filter is set to Descendants or Container, then any child objects of the selected values will be used. If the
+        /// filter is set to None, no filtering will actually be performed - the selection will be treated
         /// as if there was no filter applied to it.
         /// </summary>
         /// <param name="selectedObjects">A collection of <see cref="ISelectedObject"/>s to filter.</param>
@@ -219,16 +219,16 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
             // Filter types not listed here leave FilteredSelection unchanged.
             switch (m_Selection.FilterType)
             {
-                case FilterType.EntireTree:
-                    // EntireTree applies no filtering: the argument is ignored and the full
+                case FilterType.None:
+                    // None applies no filtering: the argument is ignored and the full
                     // selection is reused.
                     m_Selection.FilteredSelection = m_Selection.Selection;
                     break;
-                case FilterType.AnyInTree:
-                case FilterType.NodeInTree:
+                case FilterType.Descendants:
+                case FilterType.Container:
                     // The framework must implement ICmiFramework3. The final argument is true only
-                    // for NodeInTree.
-                    Collection<ISelectedObject> filteredList = (m_RcExtension.Framework as ICmiFramework3).ExpandSelection(selectedObjects, m_FilteredCMOTypeNames, m_Selection.FilterType == FilterType.NodeInTree);
+                    // for Container.
+                    Collection<ISelectedObject> filteredList = (m_RcExtension.Framework as ICmiFramework3).ExpandSelection(selectedObjects, m_FilteredCMOTypeNames, m_Selection.FilterType == FilterType.Container);
 
                     filteredObjects = new List<SelectedObject>();
 

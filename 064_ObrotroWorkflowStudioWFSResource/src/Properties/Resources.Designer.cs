@@ -966,6 +966,15 @@ namespace Obrotro.WorkflowStudio.WFSResources.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to null.
+        /// </summary>
+        public static string PublicKeyToken {
+            get {
+                return ResourceManager.GetString("PublicKeyToken", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The PublicKeyToken can not be null..
         /// </summary>
         public static string NoPublicKeyTokenMsg {

@@ -58,7 +58,7 @@ namespace WFSDesignerLibrary.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {85D55A7E-F4E6-4bee-A3EB-3FBCCC77FEED}.
+        ///   Looks up a localized string holding the default tracking profile XML (workflow, activity and user events).
         /// </summary>
         internal static string DefaultTrackingProfile {
             get {

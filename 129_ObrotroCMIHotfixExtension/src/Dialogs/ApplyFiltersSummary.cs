@@ -279,7 +279,7 @@ public class ApplyFiltersSummary : System.Windows.Forms.Form {
                 Convert.ToInt32(m_cmboHotfixCount.Text);
             }
             catch(Exception ex) {
-                Hfx.Trace.LogErrMsg(ex.ToString());
+                Hfx.HotfixExtension.Trace.LogErrMsg(ex.ToString());
 
                 string msg   = Hfx.Localisation.LocalisedString.Load("Hotfix_Cmo_",
                     "$ErrorInvalidHotfixCountField");

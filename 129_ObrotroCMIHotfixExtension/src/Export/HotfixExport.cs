@@ -201,7 +201,7 @@ namespace Obrotro.CMI.HotfixExtension.Export
             {
                 // Only a failure to create the file is caught and reported here. Exceptions from
                 // the writers propagate to the caller.
-                Trace.LogErrMsg("Export failed to create file  {0}", ex.ToString());
+                HotfixExtension.Trace.LogErrMsg("Export failed to create file  {0}", ex.ToString());
                 string title = LocalisedString.Load("Hotfix_Global_", "$ErrorTitle");
                 string msg = LocalisedString.Load("Hotfix_Global_", "$ErrorExportFileFailure");
                 CtxMessageBox.Show(msg, title, CtxButton.OK, MessageBoxIcon.Exclamation);
@@ -252,7 +252,7 @@ namespace Obrotro.CMI.HotfixExtension.Export
                 if (colAttribute.Length > 0)
                 {
                     // get Localised name
-                    string localizedName = Extension.GetLocalisedStringForID(colAttribute[0].ColumnLocalisedNameID);
+                    string localizedName = HotfixExtension.Extension.GetLocalisedStringForID(colAttribute[0].ColumnLocalisedNameID);
                     // The keys are strings, so they sort as text rather than as numbers. For
                     // example, column numbers 1, 2 and 10 come out in the order 1, 10, 2.
                     sortedList[colAttribute[0].ColumnNumber.ToString()] = new CmoProperty(property.Name, localizedName, property.GetValue(cmo, null));

@@ -102,7 +102,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 			}
 			catch(Exception exp)
 			{
-				Trace.LogErrMsg(exp.ToString());
+				HotfixLibrary.Tracer.LogErrMsg(exp.ToString());
 				string title = LocalisedString.Load("Hotfix_Global_", "$ErrorTitle");
 				string message = LocalisedString.Load("Hotfix_Global_", "$ErrorReadingConfigurationFromFile");
 				CtxMessageBox.Show(message, title, CtxButton.BT_OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -124,12 +124,12 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 	
 		protected static void serializer_UnknownNode (object sender, XmlNodeEventArgs e)
 		{
-			Trace.TraceMsg("Unknown Node: {0}  {1}", e.Name, e.Text);
+			HotfixLibrary.Tracer.TraceMsg("Unknown Node: {0}  {1}", e.Name, e.Text);
 		}
 
 		protected static void serializer_UnknownAttribute(object sender, XmlAttributeEventArgs e)
 		{
-			Trace.TraceMsg("Unknown attribute {0}='{1}'", e.Attr.Name,  e.Attr.Value);
+			HotfixLibrary.Tracer.TraceMsg("Unknown attribute {0}='{1}'", e.Attr.Name,  e.Attr.Value);
 		}
 
 
@@ -146,7 +146,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 			}
 			catch(UnauthorizedAccessException exp)
 			{
-				Trace.LogErrMsg(exp.ToString());
+				HotfixLibrary.Tracer.LogErrMsg(exp.ToString());
 				string title = LocalisedString.Load("Hotfix_Global_", "$ErrorTitle");
 				string message = LocalisedString.Load("Hotfix_Global_", "$ErrorConfigFileCreateAccess");
 				CtxMessageBox.Show(message, title, CtxButton.BT_OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -154,7 +154,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 			}
 			catch(Exception exp)
 			{
-				Trace.LogErrMsg(exp.ToString());
+				HotfixLibrary.Tracer.LogErrMsg(exp.ToString());
 				string title = LocalisedString.Load("Hotfix_Global_", "$ErrorTitle");
 				string message = LocalisedString.Load("Hotfix_Global_", "$ErrorConfigFileCreateGeneral");
 				CtxMessageBox.Show(message, title, CtxButton.BT_OK, System.Windows.Forms.MessageBoxIcon.Exclamation);

@@ -176,7 +176,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 			Interlocked.Exchange(ref m_bBuildLibraryThreadRunning, 1);
 			//Retriving and updation of products
 			bool bInitOK = false;
-			CollectionOfProductServers products = iface.GetInstalledProducts(farmServers, out bInitOK);
+			CollectionOfProductServers products = iface.GetInstalledProducts(farmServers, ref bInitOK);
 			if (bInitOK == false)
 			{
 				Interlocked.Exchange(ref m_bBuildLibraryThreadRunning, 0);
@@ -190,7 +190,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 
 			//Retriving and updation of hotfixes
 			bInitOK = false;
-			CollectionOfHotfix hotfixes = iface.GetInstalledHotfixes(farmServers, out bInitOK);
+			CollectionOfHotfix hotfixes = iface.GetInstalledHotfixes(farmServers, ref bInitOK);
 			if (bInitOK == false)
 			{
 				Interlocked.Exchange(ref m_bBuildLibraryThreadRunning, 0);
@@ -235,7 +235,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 				foreach(IHotfixInterface iface in HotfixPlugins)
 				{
 					string productGoid = iface.ProductGoid;
-					HybridDictionary farmServers = Extension.GetSupportedCmos(productGoid);
+					HybridDictionary farmServers = HotfixExtension.Extension.GetSupportedCmos(productGoid);
 					bDiscoveryStatus = BuildLibraryWorker(iface, farmServers);
 				}
 			}
@@ -257,7 +257,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 					extCmoTreeNode = extCmoTreeNode.Parent;
 				}
 				string extCMOGoid = extCmoTreeNode.Cmo.GlobalObjectIdentifier;
-				HybridDictionary farmServers = Extension.GetSupportedCmos(extCMOGoid);
+				HybridDictionary farmServers = HotfixExtension.Extension.GetSupportedCmos(extCMOGoid);
 				foreach (IHotfixInterface iface in HotfixPlugins)
 				{
 					// If no plugin has this goid, the status stays false and the registry is

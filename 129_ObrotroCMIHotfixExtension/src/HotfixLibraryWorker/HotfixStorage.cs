@@ -25,14 +25,14 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 
 		public void OnDeserialization(object sender)
 		{
-			Ironring.Management.MMC.Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+			Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
 			// Dropped after use so the data is not held for the object's lifetime.
 			m_serializationInfo = null;
 		}
 		
 		public void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
-			Ironring.Management.MMC.Serialisation.GetObjectData(this, info, context);
+			Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
 		}
 
 		/// <summary>

@@ -6,7 +6,6 @@ using System.Globalization;
 using Obrotro.CMI.HotfixInterface.Data;
 using Microsoft.Win32;
 using RegistryKey = Microsoft.Win32.RegistryKey;
-using HotfixLibrary;
 
 namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 {
@@ -107,7 +106,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("GetProducts failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("GetProducts failed.\n{0}", ex.ToString());
                 key.Close();
                 return products;
             }
@@ -148,7 +147,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("GetProduct failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("GetProduct failed.\n{0}", ex.ToString());
                 return null;
             }
             finally
@@ -184,7 +183,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("GetProductServers failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("GetProductServers failed.\n{0}", ex.ToString());
                 return null;
             }
             finally
@@ -218,7 +217,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                         Product product = GetProduct(productUid);
                         if (product == null)
                         {
-                            Tracer.TracePrivate("GetProduct failed for uid = {0}.\n",
+                            HotfixLibrary.Tracer.TracePrivate("GetProduct failed for uid = {0}.\n",
                                 productUid);
                         }
                         else
@@ -236,7 +235,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate(
+                HotfixLibrary.Tracer.TracePrivate(
                     "GetInstalledProductNames failed.\n{0}", ex.ToString());
                 return null;
             }
@@ -261,7 +260,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("Is64Bit failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("Is64Bit failed.\n{0}", ex.ToString());
             }
             return null;
         }
@@ -290,7 +289,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("AddProduct failed to add product.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("AddProduct failed to add product.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -317,7 +316,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                 }
                 catch (Exception ex)
                 {
-                    Tracer.TracePrivate(
+                    HotfixLibrary.Tracer.TracePrivate(
                         "AddProduct failed to add server {1}.\n{0}", ex.ToString(), server);
                 }
                 finally
@@ -383,7 +382,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("AddProduct failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("AddProduct failed.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -449,7 +448,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
                 key.Close();
                 return hotfixes;
             }
@@ -507,7 +506,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                         }
                         catch (Exception ex)
                         {
-                            Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
+                            HotfixLibrary.Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
                             // The finally block still runs before the loop moves on, so both keys
                             // are closed.
                             continue;
@@ -536,7 +535,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                                 }
                                 catch (Exception ex)
                                 {
-                                    Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
+                                    HotfixLibrary.Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
                                     // Skips only this product. The hotfix is still listed for its
                                     // other readable products.
                                     continue;
@@ -625,7 +624,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("AddHotfix failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("AddHotfix failed.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -651,7 +650,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             RegistryKey key = Registry.CurrentUser.OpenSubKey(c_serversPath + "\\" + server);
             if (key == null)
             {
-                Tracer.TraceErr("{0} Server reg key does not exist", server);
+                HotfixLibrary.Tracer.TraceErr("{0} Server reg key does not exist", server);
                 return hotfixes;
             }
 
@@ -662,7 +661,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
                 return hotfixes;
             }
             finally
@@ -715,7 +714,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                     }
                     catch (Exception ex)
                     {
-                        Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
+                        HotfixLibrary.Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
                         continue;
                     }
                     finally
@@ -726,7 +725,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 
                     // Every stored hotfix is expected to list at least one product, because
                     // AddHotfix always inserts its target product's UID.
-                    Tracer.Assert(products != null && products.Length > 0,
+                    HotfixLibrary.Tracer.Assert(products != null && products.Length > 0,
                         "TargetProduct registry is corrupt");
 
                     if (products != null)
@@ -785,7 +784,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                     }
                     catch (Exception ex)
                     {
-                        Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
+                        HotfixLibrary.Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
                         return hotfixes;
                     }
                     finally
@@ -814,7 +813,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                 Registry.CurrentUser.OpenSubKey(c_serversPath + "\\" + server);
             if (serverReg == null)
             {
-                Tracer.TraceErr("GetHotfixSummary:{0} Server reg key does not exist", server);
+                HotfixLibrary.Tracer.TraceErr("GetHotfixSummary:{0} Server reg key does not exist", server);
                 return summaries;
             }
 
@@ -830,7 +829,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("GetHotfixSummary failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("GetHotfixSummary failed.\n{0}", ex.ToString());
                 return summaries;
             }
             finally
@@ -853,7 +852,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                         }
                         catch (Exception ex)
                         {
-                            Tracer.TracePrivate("GetHotfixSummary failed.\n{0}", ex.ToString());
+                            HotfixLibrary.Tracer.TracePrivate("GetHotfixSummary failed.\n{0}", ex.ToString());
                             continue;
                         }
                         finally
@@ -896,7 +895,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                     Product product = GetProduct(productUid);
                     if (product == null)
                     {
-                        Tracer.TracePrivate("GetHotfixSummary GetProduct failed.\n");
+                        HotfixLibrary.Tracer.TracePrivate("GetHotfixSummary GetProduct failed.\n");
                         continue;
                     }
 
@@ -968,7 +967,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                 }
                 catch (Exception ex)
                 {
-                    Tracer.TracePrivate("Clear registry failed.\n{0}", ex.ToString());
+                    HotfixLibrary.Tracer.TracePrivate("Clear registry failed.\n{0}", ex.ToString());
                 }
             }
         }
@@ -986,7 +985,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                 }
                 catch (Exception ex)
                 {
-                    Tracer.TracePrivate("Clear backup registry failed.\n{0}", ex.ToString());
+                    HotfixLibrary.Tracer.TracePrivate("Clear backup registry failed.\n{0}", ex.ToString());
                 }
             }
 
@@ -1017,7 +1016,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("BackupRegistry failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("BackupRegistry failed.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -1049,7 +1048,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("RevertRegistryToBackup failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("RevertRegistryToBackup failed.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -1088,7 +1087,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -1147,7 +1146,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                     }
                     catch (Exception ex)
                     {
-                        Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
+                        HotfixLibrary.Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
                         return false;
                     }
                     finally
@@ -1197,7 +1196,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                     }
                     catch (Exception ex)
                     {
-                        Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
+                        HotfixLibrary.Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
                         return false;
                     }
                     finally
@@ -1228,7 +1227,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("GetInstalledServerCount failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("GetInstalledServerCount failed.\n{0}", ex.ToString());
                 return 0;
             }
             finally
@@ -1263,7 +1262,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                Tracer.TracePrivate("GetAllServerNames failed.\n{0}", ex.ToString());
+                HotfixLibrary.Tracer.TracePrivate("GetAllServerNames failed.\n{0}", ex.ToString());
                 return null;
             }
             finally

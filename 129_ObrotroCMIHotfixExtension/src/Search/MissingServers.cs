@@ -38,12 +38,12 @@ namespace Obrotro.CMI.HotfixExtension.Search
             if(roots.Count == 1 && roots[0].CboType.Name == "HOTFIXMANAGEMENT") // querying entire location
             {
                 CollectionOfCmoTreeNode supportedTree = new CollectionOfCmoTreeNode();
-                supportedTree.Add(Extension.SupportedTree);
-                servers = Extension.HotfixLibrary.GetServers(supportedTree);
+                supportedTree.Add(HotfixExtension.Extension.SupportedTree);
+                servers = HotfixExtension.Extension.HotfixLibrary.GetServers(supportedTree);
             }
             else
             {
-                servers = Extension.HotfixLibrary.GetServers(roots);
+                servers = HotfixExtension.Extension.HotfixLibrary.GetServers(roots);
             }
 
             // A null server map is reported as NoProvider rather than as an empty result.
@@ -52,7 +52,7 @@ namespace Obrotro.CMI.HotfixExtension.Search
                 return SearchStatus.NoProvider;
             }
             
-            StringCollection listofServers = Extension.HotfixLibrary.GetServerWithoutHotfix(ctx.TheMatchString, servers.Values);
+            StringCollection listofServers = HotfixExtension.Extension.HotfixLibrary.GetServerWithoutHotfix(ctx.TheMatchString, servers.Values);
             
             CollectionOfICmo results = new CollectionOfICmo();
 

@@ -9,7 +9,6 @@ using Obrotro.CMI.HotfixInterface;
 using Obrotro.CMI.HotfixInterface.Data;
 using Obrotro.CMI.HotfixExtension;
 using Obrotro.CMI.HotfixExtension.Cmos.HotfixSummary;
-using Obrotro.CMI.HotfixExtension.Extension;
 using Obrotro.CMI.HotfixExtension.Localisation;
 using Obrotro.CMI.HotfixExtension.Dialogs;
 using Obrotro.CMI.HotfixExtension.Export;

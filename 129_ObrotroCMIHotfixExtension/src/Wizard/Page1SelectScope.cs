@@ -200,7 +200,7 @@ namespace Obrotro.CMI.HotfixExtension.Wizard
         /// <param name="helpEvent">Event args.</param>
         public override void OnHelp(HelpEventArgs helpEvent)
         {
-            Framework.ShowHelp(null);
+            HotfixExtension.Framework.ShowHelp(null);
         }
         #endregion
 

@@ -19,6 +19,8 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
     public class CmoExplorer : UserControl
     {
         private readonly ListView m_list;
+        private bool m_enableSingleExplorerCollapse;
+        private bool m_singleExplorerCollapsed;
         private readonly Label m_legend;
         private readonly ImageList m_smallImages;
         private readonly ImageList m_largeImages;
@@ -106,6 +108,28 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
                     selected.Add(row.Tag);
                 }
                 return selected;
+            }
+        }
+
+        /// <summary>Whether the explorer may collapse its list (SingleExplorerCollapsed).</summary>
+        public bool EnableSingleExplorerCollapse
+        {
+            get { return m_enableSingleExplorerCollapse; }
+            set
+            {
+                m_enableSingleExplorerCollapse = value;
+                m_list.Visible = !(m_enableSingleExplorerCollapse && m_singleExplorerCollapsed);
+            }
+        }
+
+        /// <summary>Whether the list is collapsed, when collapsing is enabled.</summary>
+        public bool SingleExplorerCollapsed
+        {
+            get { return m_singleExplorerCollapsed; }
+            set
+            {
+                m_singleExplorerCollapsed = value;
+                m_list.Visible = !(m_enableSingleExplorerCollapse && m_singleExplorerCollapsed);
             }
         }
 

@@ -22,6 +22,11 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
             m_framework = framework;
         }
 
+        public CmoExplorerItem(ICmo cmo, ICmiFramework framework)
+            : this(cmo, framework as ICmiFramework3)
+        {
+        }
+
         /// <summary>The objects the entry stands for; the first is the one it shows.</summary>
         public CollectionOfICmo CMOs
         {

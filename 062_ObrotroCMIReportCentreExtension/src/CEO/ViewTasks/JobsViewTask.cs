@@ -4,11 +4,9 @@ namespace Obrotro.CMI.ReportCentreExtension.CEO.ViewTasks
     using Obrotro.CMI.ReportCentreExtension.ReportGenerator;
     using Obrotro.CMI.CmiInterface;
     using Obrotro.CMI.CmiLib.Types;
-    using Obrotro.CMI.CmiLib.Utilities;
     using System.Windows.Forms;
     using Obrotro.CMI.ReportCentreExtension;
     using Obrotro.CMI.ReportCentreExtension.CMOTypes.Job;
-    using Obrotro.CMI.CmiLib.UiFramework;
     using Obrotro.CMI.ReportCentreExtension.Localisation;
     using System.Drawing;
     [Serializable]

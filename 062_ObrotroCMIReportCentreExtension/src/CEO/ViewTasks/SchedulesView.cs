@@ -2,12 +2,10 @@ namespace Obrotro.CMI.ReportCentreExtension.CEO.ViewTasks
 {
 	using System;
 	using Obrotro.CMI.CmiInterface;
-    using Obrotro.CMI.CmiLib.CustomControls.SimpleTable;
 	using System.Windows.Forms;
 	using Obrotro.CMI.ReportCentreExtension;
     using Obrotro.CMI.ReportCentreExtension.CMOTypes.Schedule;
     using Obrotro.CMI.CmiLib.CustomControls.CmiExplorer;
-    using Obrotro.CMI.CmiLib.UiFramework;
 	using System.Drawing;
     using Obrotro.CMI.ReportCentreExtension.Localisation;
 

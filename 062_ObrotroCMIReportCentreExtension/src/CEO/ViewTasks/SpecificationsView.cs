@@ -1,7 +1,6 @@
 namespace Obrotro.CMI.ReportCentreExtension.CEO.ViewTasks
 {
 	using Obrotro.CMI.CmiInterface;
-    using Obrotro.CMI.CmiLib.CustomControls.SimpleTable;
     using Obrotro.CMI.CmiLib.CustomControls.CmiExplorer;
 	using System.Windows.Forms;
 	using Obrotro.CMI.ReportCentreExtension;

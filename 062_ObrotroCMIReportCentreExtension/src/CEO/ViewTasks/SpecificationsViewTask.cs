@@ -3,11 +3,9 @@ namespace Obrotro.CMI.ReportCentreExtension.CEO.ViewTasks
 	using System;
     using Obrotro.CMI.CmiInterface;
     using Obrotro.CMI.CmiLib.Types;
-    using Obrotro.CMI.CmiLib.Utilities;
 	using System.Windows.Forms;
 	using Obrotro.CMI.ReportCentreExtension;
 	using Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec;
-    using Obrotro.CMI.CmiLib.UiFramework;
 	using System.Drawing;
     using Obrotro.CMI.ReportCentreExtension.Localisation;
 

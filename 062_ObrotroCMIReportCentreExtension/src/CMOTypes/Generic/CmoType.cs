@@ -9,8 +9,6 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Generic
     using System.Runtime.Serialization.Formatters;
     using Obrotro.CMI.CmiInterface;
     using Obrotro.CMI.CmiLib.Types;
-    using Obrotro.CMI.CmiLib.UiFramework;
-    using Obrotro.CMI.CmiLib.CustomControls.SimpleTable;
     using System.Windows.Forms;
     using Obrotro.CMI.ReportCentreExtension;
     using Obrotro.CMI.ReportCentreExtension.Localisation;

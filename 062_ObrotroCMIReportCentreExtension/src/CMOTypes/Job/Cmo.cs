@@ -12,7 +12,6 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Job
     using Obrotro.CMI.ReportCentreExtension.ReportGenerator;
     
     using System.ComponentModel;
-    using Obrotro.CMI.CmiLib.Utilities;
     /// <summary>
     /// One CMO per report job, marked transient. JobsViewTask keeps an instance across refreshes by
     /// matching on job name.

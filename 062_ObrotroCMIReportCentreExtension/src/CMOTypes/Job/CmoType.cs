@@ -285,7 +285,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Job
 							{
 								string captionText = LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption");
 
-								if (jobCancelException.Cause == Obrotro.CMI.ReportCentre.ReportGenerator.JobCancelException.Reason.CannotReadIndicatorFile)
+								if (jobCancelException.Cause == Obrotro.CMI.ReportCentre.ReportGenerator.JobCancelException.Reason.StatusReadError)
 								{
 									string messageText = LocalisedString.Load("ReportCentre_Error_", "$CancelReportTask_CannotReadStatusFile");
 								
@@ -295,7 +295,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Job
 										Obrotro.WinFormsControls.Forms.CtxButton.OK,
 										System.Windows.Forms.MessageBoxIcon.Error);
 								}
-								else if (jobCancelException.Cause == Obrotro.CMI.ReportCentre.ReportGenerator.JobCancelException.Reason.JobFinishedOrCancelled)
+								else if (jobCancelException.Cause == Obrotro.CMI.ReportCentre.ReportGenerator.JobCancelException.Reason.JobComplete)
 								{
 									string messageText = LocalisedString.Load("ReportCentre_Error_", "$CancelReportTask_JobCompleted");
 								
@@ -305,7 +305,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Job
 										Obrotro.WinFormsControls.Forms.CtxButton.OK,
 										System.Windows.Forms.MessageBoxIcon.Error);
 								}
-								else if (jobCancelException.Cause == Obrotro.CMI.ReportCentre.ReportGenerator.JobCancelException.Reason.UnableToWriteCancelFlag)
+								else if (jobCancelException.Cause == Obrotro.CMI.ReportCentre.ReportGenerator.JobCancelException.Reason.ReportDeleteError)
 								{
 									string messageText = LocalisedString.Load("ReportCentre_Error_", "$DeleteReport_Message", jobCmo.Name);
 									string detailsText = jobCancelException.InnerException.Message;

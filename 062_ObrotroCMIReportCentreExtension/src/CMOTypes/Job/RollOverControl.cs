@@ -3,11 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Obrotro.CMI.ReportCentreExtension;
 using Obrotro.CMI.ReportCentreExtension.CMOTypes;
-using Obrotro.CMI.ReportCentreExtension.CMOTypes.Job.Spec;
-using Obrotro.CMI.ReportCentreExtension.Filters;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmiInterface.Properties;
-using ViewFullSpecification = Obrotro.CMI.ReportCentreExtension.UI.Dialogs.ViewFullSpecification;
 using Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec;
 
 namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Job

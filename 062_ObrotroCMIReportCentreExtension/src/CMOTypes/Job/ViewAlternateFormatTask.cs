@@ -4,7 +4,6 @@ using System.Drawing;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
-using Obrotro.CMI.ReportCentreExtension.UI.Nodes;
 using Obrotro.CMI.ReportCentreExtension.UI.Dialogs;
 using Obrotro.CMI.ReportCentre.Interface;
 

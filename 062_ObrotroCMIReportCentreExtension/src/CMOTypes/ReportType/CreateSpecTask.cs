@@ -8,8 +8,6 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
-using Obrotro.CMI.ReportCentreExtension.Collections;
-using Obrotro.CMI.ReportCentreExtension.Devices;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.CMI.ReportCentreExtension.UI.Wizard;
 

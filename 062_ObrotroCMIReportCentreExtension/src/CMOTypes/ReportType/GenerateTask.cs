@@ -8,7 +8,6 @@ using Obrotro.CMI.ReportCentreExtension.UI.Wizard;
 using Obrotro.CMI.ReportCentreExtension.UI;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
-using Obrotro.CMI.ReportCentre.Interface.CommonTypes.Filtering;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
 namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.ReportType

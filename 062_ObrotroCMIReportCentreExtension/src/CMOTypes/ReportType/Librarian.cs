@@ -7,7 +7,6 @@ using System.Threading;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
-using Obrotro.CMI.ReportCentreExtension.Devices;
 
 namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.ReportType
 {

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.Types;
 
-using Obrotro.CMI.ReportCentreExtension.Collections;
-using Obrotro.CMI.ReportCentreExtension.Devices;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.CMI.ReportCentreExtension.UI;
 

@@ -150,27 +150,27 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Schedule
         /// <param name="cmos">The cmos.</param>
         public ICmiTask Activate(object context, ICmiExtension extension, CollectionOfICmo cmos)
         {
-            GalretiaButton okCancel;
+            CtxButton okCancel;
             // One selection names the schedule in the prompt. Any other count, including zero,
             // shows the number instead, e.g. "3".
             if (cmos.Count == 1)
             {
-                okCancel = GalretiaMessageBox.Show(
+                okCancel = CtxMessageBox.Show(
                     String.Format(LocalisedString.Load("ReportCentre_Task_", "$DeleteOneSchedPrompt"), cmos[0].Name),
                     LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
-                    GalretiaButton.YES | GalretiaButton.Cancel, MessageBoxIcon.Warning);
+                    CtxButton.YES | CtxButton.Cancel, MessageBoxIcon.Warning);
             }
             else
             {
-                okCancel = GalretiaMessageBox.Show(
+                okCancel = CtxMessageBox.Show(
                     String.Format(LocalisedString.Load("ReportCentre_Task_", "$DeleteManySchedsPrompt"), cmos.Count.ToString()),
                     LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
-                    GalretiaButton.YES | GalretiaButton.Cancel, MessageBoxIcon.Warning);
+                    CtxButton.YES | CtxButton.Cancel, MessageBoxIcon.Warning);
             }
 
             // Only an explicit YES deletes. Cancel or closing the box leaves every schedule in
             // place.
-            if (okCancel == GalretiaButton.YES)
+            if (okCancel == CtxButton.YES)
             {
                 CollectionOfICmo cmosAffected = new CollectionOfICmo();
                 // Schedules are deleted by name, one at a time, with no try/catch. If a Delete

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.Types;
-using Obrotro.CMI.DataTypes;
-using Obrotro.CMI.ReportCentre.Interface.Types;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.CMI.ReportCentreExtension.UI;
 

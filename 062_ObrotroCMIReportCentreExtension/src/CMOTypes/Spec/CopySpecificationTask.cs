@@ -4,24 +4,16 @@ using System.Runtime.Remoting;
 using System.Drawing;
 
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.AdminUI.MMC;
 
-using Obrotro.CMI.CmiLib.UI;
 using Obrotro.CMI.ReportCentre;
-using Obrotro.CMI.ReportCentre.Interface.Services;
-using Obrotro.CMI.ReportCentre.Interface.Types;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.CmiLib.Types;
 using Obrotro.CMI.CmiInterface;
 
-using Obrotro.CMI.ReportCentreExtension.Resources;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.CMI.ReportCentreExtension.UI;
 using Obrotro.CMI.ReportCentreExtension.UI.Dialogs;
-using Obrotro.CMI.ReportCentreExtension.UI.MmcActions;
 using Obrotro.CMI.ReportCentreExtension.UI.Wizard;
-using Obrotro.CMI.ReportCentreExtension.UI.UserControls;
-using Obrotro.CMI.ReportCentreExtension.UI.UserControls.ReportViewer;
 using Obrotro.CMI.ReportCentreExtension.ReportGenerator;
 
 namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec

@@ -5,7 +5,6 @@ using System.Drawing;
 using Obrotro.WinFormsControls.Forms;
 
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.ReportCentre.Interface.Services;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 
 namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec
@@ -158,26 +157,26 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec
 		/// <param name="cmos"></param>
 		public ICmiTask Activate(object context, ICmiExtension extension, CollectionOfICmo cmos)
 		{
-            GalretiaButton okCancel;
+            CtxButton okCancel;
             // One selection names the spec in the prompt. Any other count shows the number, e.g.
             // "4".
             if (cmos.Count == 1)
             {
-                okCancel = GalretiaMessageBox.Show(
+                okCancel = CtxMessageBox.Show(
                     String.Format(LocalisedString.Load("ReportCentre_Task_", "$DeleteOneSpecPrompt"), ((Cmo)cmos[0]).Name),
                     LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
-                    GalretiaButton.YES | GalretiaButton.Cancel, MessageBoxIcon.Warning);
+                    CtxButton.YES | CtxButton.Cancel, MessageBoxIcon.Warning);
             }
             else
             {
-                okCancel = GalretiaMessageBox.Show(
+                okCancel = CtxMessageBox.Show(
                     String.Format(LocalisedString.Load("ReportCentre_Task_", "$DeleteManySpecsPrompt"), cmos.Count.ToString()),
                     LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
-                    GalretiaButton.YES | GalretiaButton.Cancel, MessageBoxIcon.Warning);
+                    CtxButton.YES | CtxButton.Cancel, MessageBoxIcon.Warning);
             }
 
             // Only an explicit YES deletes anything.
-            if (okCancel == GalretiaButton.YES)
+            if (okCancel == CtxButton.YES)
             {
                 // An exception ends the loop and skips the notification below, with no message
                 // shown.

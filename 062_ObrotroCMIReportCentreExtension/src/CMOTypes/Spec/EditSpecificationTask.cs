@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.ReportCentre.Interface.Types;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.CMI.ReportCentreExtension.UI.Wizard;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
@@ -175,7 +174,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec
                     if (SelectionTypeAttribute.HasSelectionTypeAttribute(selectionCmo.Specification.ReportType.GetType()) && !discoveryHasBeenRun)
                     {
                         // this is a request for a specification or schedule that's OU or site based so we need to have valid objects
-                        Obrotro.WinFormsControls.Forms.GalretiaMessageBox.Show(LocalisedString.Load("ReportCentre_Global_", "$Wizard_RequiresDiscovery"), LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"), Obrotro.WinFormsControls.Forms.GalretiaButton.OK, MessageBoxIcon.Stop);
+                        Obrotro.WinFormsControls.Forms.CtxMessageBox.Show(LocalisedString.Load("ReportCentre_Global_", "$Wizard_RequiresDiscovery"), LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"), Obrotro.WinFormsControls.Forms.CtxButton.OK, MessageBoxIcon.Stop);
                         return null;
                     }
 

@@ -4,15 +4,11 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.AdminUI.MMC;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.CMI.ReportCentreExtension.UI;
-using Obrotro.CMI.ReportCentreExtension.UI.MmcActions;
 using Obrotro.CMI.ReportCentreExtension.UI.Wizard;
-using Obrotro.CMI.ReportCentreExtension.UI.UserControls;
-using Obrotro.CMI.ReportCentreExtension.UI.UserControls.ReportViewer;
 using Obrotro.CMI.ReportCentreExtension.ReportGenerator;
 
 
@@ -165,7 +161,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec
 		/// <param name="cmos">CMOs for which the task is invoked.</param>
 		public ICmiTask Activate(object context, ICmiExtension extension, CollectionOfICmo cmos)
 		{
-            GalretiaButton okCancel;
+            CtxButton okCancel;
 
             // Starts true and is passed by ref to the prompt. After the prompt closes, it holds
             // the check box state the user left.
@@ -175,23 +171,23 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec
             // use the same check box label and default to YES.
             if (cmos.Count == 1)
             {
-                okCancel = GalretiaMessageBox.Show(
+                okCancel = CtxMessageBox.Show(
                     String.Format(LocalisedString.Load("ReportCentre_Task_", "$RunOneSpecPrompt"), cmos[0].Name),
                     LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
-                    GalretiaButton.YES | GalretiaButton.Cancel, GalretiaButton.YES, MessageBoxIcon.Question, null, false, null,
+                    CtxButton.YES | CtxButton.Cancel, CtxButton.YES, MessageBoxIcon.Question, null, false, null,
                     LocalisedString.Load("ReportCentre_Task_", "$RunOneCheckBoxLabel"), ref showViewReport);
             }
             else
             {
-                okCancel = GalretiaMessageBox.Show(
+                okCancel = CtxMessageBox.Show(
                     String.Format(LocalisedString.Load("ReportCentre_Task_", "$RunManySpecsPrompt"), cmos.Count.ToString()),
                     LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
-                    GalretiaButton.YES | GalretiaButton.Cancel, GalretiaButton.YES, MessageBoxIcon.Question, null, false, null,
+                    CtxButton.YES | CtxButton.Cancel, CtxButton.YES, MessageBoxIcon.Question, null, false, null,
                     LocalisedString.Load("ReportCentre_Task_", "$RunOneCheckBoxLabel"), ref showViewReport);
             }
 
             // Only YES runs anything. On Cancel the check box is ignored.
-            if (okCancel == GalretiaButton.YES)
+            if (okCancel == CtxButton.YES)
             {
                 try
                 {
@@ -205,9 +201,9 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec
                 }
                 catch (Exception exp)
                 {
-                    GalretiaMessageBox.Show(LocalisedString.Load("ReportCentre_Error_", "$Specification_RunNow", exp.Message),
+                    CtxMessageBox.Show(LocalisedString.Load("ReportCentre_Error_", "$Specification_RunNow", exp.Message),
                                         LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
-                                        GalretiaButton.OK, MessageBoxIcon.Error);
+                                        CtxButton.OK, MessageBoxIcon.Error);
                 }
 
                 // Checked even after an error, so the jobs view still opens for specs started

@@ -2,9 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Obrotro.CMI.ReportCentre.Interface.Services;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.ReportCentreExtension.Resources;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.CMI.ReportCentreExtension.UI;
 using Obrotro.CMI.ReportCentreExtension.UI.Wizard;

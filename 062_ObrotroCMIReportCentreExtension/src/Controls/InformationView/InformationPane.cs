@@ -3,13 +3,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Obrotro.Tracing;
 using Obrotro.WinFormsControls;
 using Obrotro.WinFormsControls.CmiStyleForms;
-using Obrotro.WinFormsControls.CmiStyleForms.ColourScheme;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmiLib.CmiPropertyDictionary;
 using Obrotro.CMI.CmiLib.CustomControls.InformationView;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Accessibility = Obrotro.WinFormsControls.Accessibility;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CMI.ReportCentreExtension.Common;
 using CommonTypes = Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 
 namespace Obrotro.CMI.ReportCentreExtension.UI.Dialogs

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CMI.ReportCentreExtension.Common;
 
 namespace Obrotro.CMI.ReportCentreExtension.UI.Dialogs
 {

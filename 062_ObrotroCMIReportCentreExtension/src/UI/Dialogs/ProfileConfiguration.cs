@@ -74,7 +74,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Dialogs
         {
             InitializeComponent();
             m_OriginalUseRoaming = SettingsWriter.Instance.StorageRoot.Hint
-                                   == ReportCentre.Configuration.StorageRoot.HintType.Roaming;
+                                   == ReportCentre.Configuration.StorageRoot.HintType.RoamingProfile;
             // The designer checks u_UseLocal, and checking u_UseRoaming here unchecks it, so the
             // pair always starts matching the stored hint.
             u_UseRoaming.Checked = m_OriginalUseRoaming;
@@ -198,11 +198,11 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Dialogs
                 // target paths from StorageRoot after the switch.
                 if( u_UseRoaming.Checked )
                 {
-                    config.Hint = ReportCentre.Configuration.StorageRoot.HintType.Roaming;
+                    config.Hint = ReportCentre.Configuration.StorageRoot.HintType.RoamingProfile;
                 }
                 else
                 {
-                    config.Hint = ReportCentre.Configuration.StorageRoot.HintType.Local;
+                    config.Hint = ReportCentre.Configuration.StorageRoot.HintType.StaticProfile;
                 }
                 try
                 {
@@ -222,16 +222,16 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Dialogs
                 if( !this.MoveObjects() )
                 {
                     // Transfer failed. Restore default storage location.
-                    if( config.Hint == ReportCentre.Configuration.StorageRoot.HintType.Local )
+                    if( config.Hint == ReportCentre.Configuration.StorageRoot.HintType.StaticProfile )
                     {
                         // The hint differs from the original here, so flipping it restores the
                         // original choice; the radio buttons are updated to match.
-                        config.Hint = ReportCentre.Configuration.StorageRoot.HintType.Roaming;
+                        config.Hint = ReportCentre.Configuration.StorageRoot.HintType.RoamingProfile;
                         u_UseRoaming.Checked = true;
                     }
                     else
                     {
-                        config.Hint = ReportCentre.Configuration.StorageRoot.HintType.Local;
+                        config.Hint = ReportCentre.Configuration.StorageRoot.HintType.StaticProfile;
                         u_UseLocal.Checked = true;
                     }
                     SettingsWriter.Instance.Save();

@@ -201,7 +201,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard {
                         if (!foundProblem)
                         {
                             CtxButton choice = CtxMessageBox.Show(validationError.Description + "\n\n" + LocalisedString.Load("ReportCentre_Error_", "$AskContinue"),
-                                LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"), CtxMessageBoxButtons.YesNo,
+                                LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"), CtxButton.YesNo,
                                 CtxButton.No, MessageBoxIcon.Warning);
                             // No is the default button. Only a No answer clears the error, so only
                             // No saves and closes.
@@ -218,7 +218,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard {
                         // A blocking error is only shown, and the dialog stays open, on the faulty
                         // tab if one was found.
                         CtxMessageBox.Show(validationError.Description, LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
-                            CtxMessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            CtxButton.OK, MessageBoxIcon.Warning);
                     }
                 }
             }

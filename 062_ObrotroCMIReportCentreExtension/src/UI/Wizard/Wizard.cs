@@ -229,7 +229,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard {
                 if (validationError != null)
                 {
                     CtxMessageBox.Show(validationError.Description, LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"), 
-                        CtxMessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        CtxButton.OK, MessageBoxIcon.Warning);
                     if (validationError.CanContinue)
                         validationError = null;
                 }

@@ -5,7 +5,7 @@ namespace Obrotro.CMI.LicensingExtension.Ceos.Ceo1
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using Obrotro.CMI.LicensingExtension.Localisation;
-	using Obrotro.CMI.LicensingExtension.CmoTypes;
+	using LicenseServer = Obrotro.CMI.LicensingExtension.CmoTypes.LicenseServer;
 	using Obrotro.CMI.LicensingExtension.CmoTypes.LicenseServer;
 	using Obrotro.WinFormsControls.Forms;
 	using System.Threading;

@@ -4,6 +4,7 @@ namespace Obrotro.CMI.LicensingExtension.Ceos.Ceo1
 	using System.Collections;
 	using Localisation;
 	using CmoTypes.LicenseServer;
+	using LicenseServer = CmoTypes.LicenseServer;
 
 	/// <summary>
 	/// Summary description for Ceo.

@@ -44,13 +44,13 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.BaseTasks
         {
             // Exactly one object is expected. If the assert lets execution continue, only the
             // first object is used, and an empty collection fails on indexing.
-            Trace.Assert(theCmos.Count == 1, "Hotfix Details view task should be invoked only for 1 cmo");
-            CollectionOfCmoTreeNode treeNodes = Framework.GetCmoTreeNodesForObject(theCmos[0]);
+            HotfixExtension.Trace.Assert(theCmos.Count == 1, "Hotfix Details view task should be invoked only for 1 cmo");
+            CollectionOfCmoTreeNode treeNodes = HotfixExtension.Framework.GetCmoTreeNodesForObject(theCmos[0]);
             CollectionOfICmo newCmos = new CollectionOfICmo();
             bool anyInvalid;
             // Each hotfix is wrapped as a cmo for the list. anyInvalid is passed to the view
             // unchanged.
-            CollectionOfHotfix hotfixes = Extension.HotfixLibrary.GetHotfixDetails(treeNodes, out anyInvalid);
+            CollectionOfHotfix hotfixes = HotfixExtension.Extension.HotfixLibrary.GetHotfixDetails(treeNodes, out anyInvalid);
             foreach (HotfixInterface.Data.Hotfix hotfix in hotfixes)
             {
                 newCmos.Add(new HotfixCmo(hotfix));

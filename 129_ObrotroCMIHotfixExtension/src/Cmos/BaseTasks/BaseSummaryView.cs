@@ -42,13 +42,13 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.BaseTasks
         {
             // Exactly one object is expected. If the assert lets execution continue, only the
             // first object is used, and an empty collection fails on indexing.
-            Trace.Assert(theCmos.Count == 1, "Hotfix summary view task should be invoked only for 1 cmo");
-            CollectionOfCmoTreeNode treeNodes = Framework.GetCmoTreeNodesForObject(theCmos[0]);
+            HotfixExtension.Trace.Assert(theCmos.Count == 1, "Hotfix summary view task should be invoked only for 1 cmo");
+            CollectionOfCmoTreeNode treeNodes = HotfixExtension.Framework.GetCmoTreeNodesForObject(theCmos[0]);
             CollectionOfICmo newCmos = new CollectionOfICmo();
             bool anyInvalid;
             // Each summary is wrapped as a cmo for the list. anyInvalid is passed to the view
             // unchanged.
-            CollectionOfHotfixSummary summaries = Extension.HotfixLibrary.GetHotfixSummaries(treeNodes, out anyInvalid);
+            CollectionOfHotfixSummary summaries = HotfixExtension.Extension.HotfixLibrary.GetHotfixSummaries(treeNodes, out anyInvalid);
             foreach (HotfixInterface.Data.HotfixSummary summary in summaries)
             {
                 newCmos.Add(new HotfixSummaryCmo(summary));

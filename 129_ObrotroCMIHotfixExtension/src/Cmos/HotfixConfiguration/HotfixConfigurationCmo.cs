@@ -238,7 +238,7 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.HotfixConfiguration
         {
             // Runs once the whole object graph is deserialised. The info is released afterwards so
             // it is not kept alive.
-            Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+            Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
             m_serializationInfo = null;
         }
         /// <summary>
@@ -248,7 +248,7 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.HotfixConfiguration
         public void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
         {
             // Serialise any automatic columns from this object and all it's parent classes
-            Serialisation.GetObjectData(this, info, context);
+            Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
         }
         #endregion
 

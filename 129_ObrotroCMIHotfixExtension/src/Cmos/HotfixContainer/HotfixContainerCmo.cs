@@ -1,6 +1,5 @@
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.HotfixInterface.Data;
-using Obrotro.WinFormsControls.Tooltips;
 using System;
 using System.Drawing;
 using System.Runtime.Serialization;
@@ -295,7 +294,7 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.HotfixContainer
         /// </summary>
         public void OnDeserialization(object sender)
         {
-            Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+            Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
             m_serializationInfo = null;
         }
 
@@ -307,7 +306,7 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.HotfixContainer
             SerializationInfo info,
             StreamingContext context)
         {
-            Serialisation.GetObjectData(this, info, context);
+            Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
         }
 
         #endregion

@@ -371,7 +371,7 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.HotfixExtra
         /// </summary>
         public void OnDeserialization(object sender)
         {
-            Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+            Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
             m_serializationInfo = null;
         }
 
@@ -379,7 +379,7 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.HotfixExtra
             SerializationInfo info,
             StreamingContext context)
         {
-            Serialisation.GetObjectData(this, info, context);
+            Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
         }
 
         #endregion

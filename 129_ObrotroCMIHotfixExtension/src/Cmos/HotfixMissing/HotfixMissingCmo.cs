@@ -297,7 +297,7 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.HotfixMissing
         /// </summary>
         public void OnDeserialization(object sender)
         {
-            Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+            Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
             m_serializationInfo = null;
         }
 
@@ -305,7 +305,7 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.HotfixMissing
             SerializationInfo info,
             StreamingContext context)
         {
-            Serialisation.GetObjectData(this, info, context);
+            Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
         }
 
         #endregion

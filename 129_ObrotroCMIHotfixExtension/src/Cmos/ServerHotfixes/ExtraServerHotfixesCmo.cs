@@ -245,13 +245,13 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.ServerHotfixes
         
 		public void OnDeserialization(Object sender)
 		{
-			Ironring.Management.MMC.Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+			Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
 			m_serializationInfo = null;
 		}
 
 		public void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
-            Ironring.Management.MMC.Serialisation.GetObjectData(this, info, context);
+            Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
 		}
 		#endregion Serialisation Members
 

@@ -224,7 +224,7 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.SuiteConfiguration
         {
             // Call a utility method to populate all of the class fields with
             // deserialized values
-            Ironring.Management.MMC.Serialisation.SetObjectData(this, m_serializationInfo, m_streamingContext);
+            Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(this, m_serializationInfo, m_streamingContext);
 
             // The info is dropped once it has been applied, so it is not held for the object's
             // lifetime. The streaming context is a struct and stays as it is.
@@ -241,7 +241,7 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.SuiteConfiguration
         {
             // This writes through the same utility that OnDeserialization reads with. Both sides
             // must stay paired, or a saved object will not restore.
-            Ironring.Management.MMC.Serialisation.GetObjectData(this, info, context);
+            Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
 		}
 
 		#endregion

@@ -5,14 +5,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Obrotro.CMI.ReportCentre;
 using Obrotro.CMI.ReportCentre.Interface;
-using Obrotro.CMI.ReportCentre.CustomCategories;
 using Obrotro.CMI.ReportCentreExtension;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.CMI.ReportCentreExtension.UI;
 using Obrotro.CMI.ReportCentreExtension.UI.Wizard;
 
-using Obrotro.CmiSdk;
-using Obrotro.CMI.ReportCentreExtension.UI.Controllers;
 using Obrotro.CMI.ReportCentreExtension.UI.Controls;
 using Obrotro.CMI.ReportCentre.Interface.CustomUI;
 using Obrotro.WinFormsControls.Forms;

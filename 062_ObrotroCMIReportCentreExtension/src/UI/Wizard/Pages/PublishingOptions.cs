@@ -182,7 +182,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard.Pages
                 // When mailing is off, only a warning is shown and the editor stays open.
                 if (false == Obrotro.CMI.ReportCentre.Configuration.Mail.MailingSupported)
                 {
-                    GalretiaMessageBox.Show(LocalisedString.Load("ReportCentre_Global_", "$MailNotEnabled"), LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"), GalretiaButton.OK, MessageBoxIcon.Warning);
+                    CtxMessageBox.Show(LocalisedString.Load("ReportCentre_Global_", "$MailNotEnabled"), LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"), CtxButton.OK, MessageBoxIcon.Warning);
                 }
                 else if (null == Obrotro.CMI.ReportCentre.Configuration.Mail.SMTPServer)
                 {

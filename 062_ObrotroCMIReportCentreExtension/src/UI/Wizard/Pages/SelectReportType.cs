@@ -6,7 +6,6 @@ using System.Text;
 using System.Reflection;
 using System.Resources;
 
-using Obrotro.CMI.ReportCentreExtension.UI.Common;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 
 using Obrotro.WinFormsControls.Forms;

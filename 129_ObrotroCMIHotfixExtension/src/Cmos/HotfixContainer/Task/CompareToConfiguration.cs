@@ -63,7 +63,7 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.HotfixContainer.Task
         {
             // Expects exactly one selected object; only the first object's tree nodes are passed
             // to the wizard.
-            Trace.Assert(theObjects.Count == 1, "Cmo count is not one");
+            HotfixExtension.Trace.Assert(theObjects.Count == 1, "Cmo count is not one");
 
             CollectionOfCmoTreeNode baseConfigurationNodes = framework.GetCmoTreeNodesForObject(theObjects[0]);
             CompareWizard compareWizard = new CompareWizard(baseConfigurationNodes, false);

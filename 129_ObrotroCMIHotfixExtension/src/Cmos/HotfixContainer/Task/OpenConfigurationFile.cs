@@ -5,9 +5,7 @@ using System.Xml.Schema;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.HotfixExtension.Cmos.BaseTasks;
 using Obrotro.CMI.HotfixExtension.Localisation;
-using Obrotro.CMI.HotfixExtension.Util;
 using Obrotro.CMI.HotfixExtension.Wizard;
-using Obrotro.CMI.HotfixExtension.XSD;
 using Obrotro.CMI.HotfixInterface.Data;
 using Obrotro.WinFormsControls.Forms;
 

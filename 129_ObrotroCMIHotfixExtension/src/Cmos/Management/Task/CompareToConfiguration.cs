@@ -4,7 +4,6 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.Management.Task
     using System.Collections.Specialized;
 	using Obrotro.CMI.CmiInterface;
     using Obrotro.CMI.HotfixExtension.Cmos.BaseTasks;
-	using Obrotro.CMI.HotfixExtension.Framework;
 	using Obrotro.CMI.HotfixExtension.Wizard;
 	using Obrotro.CMI.HotfixExtension.Dialogs;
     using Obrotro.CMI.HotfixExtension.Localisation;

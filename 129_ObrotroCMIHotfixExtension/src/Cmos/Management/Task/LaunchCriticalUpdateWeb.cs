@@ -8,7 +8,6 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.Management.Task
     using System.Collections.Specialized;
 	using Obrotro.CMI.CmiInterface;
 	using Obrotro.CMI.HotfixExtension.Localisation;
-	using Obrotro.CMI.HotfixExtension.Framework;
 
 	/// <summary>
 	/// Task to Launch the latest patches
