@@ -11,6 +11,7 @@ using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using DescriptionAttribute = Obrotro.CMI.ReportCentre.Interface.DescriptionAttribute;
+using ObjectSelector = Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
 namespace Alerts
 {
@@ -65,7 +66,7 @@ namespace Alerts
         /// </summary>
         public Alerts()
         {
-            m_ServerSelection.FilterType = FilterType.INCLUSIVE;
+            m_ServerSelection.FilterType = FilterType.None;
         }
 
 
@@ -125,7 +126,7 @@ namespace Alerts
             ValidationError result;
             ValidationError resultToBeReturned = null;
 
-            result = new SDBParams().Validate(this);
+            result = ((ICategoryDescriptor)new SDBParams()).Validate(this);
             if (result != null)
             {
                 // We've found an error
@@ -141,7 +142,7 @@ namespace Alerts
                 }
             }
 
-            result = new FarmParams().Validate(this);
+            result = ((ICategoryDescriptor)new FarmParams()).Validate(this);
             if (result != null)
             {
                 // We've found an error
@@ -156,7 +157,7 @@ namespace Alerts
                 }
             }
 
-            result = new ServerParams().Validate(this);
+            result = ((ICategoryDescriptor)new ServerParams()).Validate(this);
             if (result != null)
             {
                 // We've found an error
@@ -171,7 +172,7 @@ namespace Alerts
                 }
             }
 
-            result = new AlertParams().Validate(this);
+            result = ((ICategoryDescriptor)new AlertParams()).Validate(this);
             if (result != null)
             {
                 // We've found an error
@@ -186,7 +187,7 @@ namespace Alerts
                 }
             }
 
-            result = new ReportSelectionParams().Validate(this);
+            result = ((ICategoryDescriptor)new ReportSelectionParams()).Validate(this);
             if (result != null)
             {
                 // We've found an error
@@ -505,7 +506,7 @@ namespace Alerts
                             }
                         case GranularityEnum.HourEnum:
                             {
-                                requestedGranularity = Granularity.GranularityEnum.Hour;
+                                requestedGranularity = Granularity.GranularityEnum.Hours;
                                 break;
                             }
                         // Week spans are passed as day granularity plus an interval size of 7, 14
@@ -513,34 +514,34 @@ namespace Alerts
                         case GranularityEnum.Week4Enum:
                             {
                                 indicatedIntervalSizeDays = 28;
-                                requestedGranularity = Granularity.GranularityEnum.Day;
+                                requestedGranularity = Granularity.GranularityEnum.Days;
                                 break;
                             }
                         case GranularityEnum.Week2Enum:
                             {
                                 indicatedIntervalSizeDays = 14;
-                                requestedGranularity = Granularity.GranularityEnum.Day;
+                                requestedGranularity = Granularity.GranularityEnum.Days;
                                 break;
                             }
                         case GranularityEnum.WeekEnum:
                             {
                                 indicatedIntervalSizeDays = 7;
-                                requestedGranularity = Granularity.GranularityEnum.Day;
+                                requestedGranularity = Granularity.GranularityEnum.Days;
                                 break;
                             }
                         default:
                             {
                                 // If none of the above matched, we must have gotten a DayRange.
-                                requestedGranularity = Granularity.GranularityEnum.Day;
+                                requestedGranularity = Granularity.GranularityEnum.Days;
                                 break;
                             }
                     }
 
-                    // Sets windowCount and, through the ref, step from the span length and the
+                    // Sets windowCount and, through the out, step from the span length and the
                     // chosen granularity.
                     windowCount = Granularity.HowManyColumns(unAdjEndTime - unAdjstartTime,
                                                              requestedGranularity, indicatedIntervalSizeDays,
-                                                             ref step);
+                                                             out step);
                 }
 
                 row["generated-at"] = ReportParams.FormatGenerationTime(requestTime);

@@ -73,21 +73,21 @@ namespace Alerts
 
                 // Check whether or not the farm we're reporting on is in the database.
                 DBMSInfo.FarmInDB farmInDB = 
-                  DBMSInfo.IsFarmInDB(farm, m_connection, out actualFarmName);
+                  DBMSInfo.IsFarmInDB(farm, m_connection, ref actualFarmName);
 
-                // Any state other than FarmIsInDB logs an error and returns with m_jobID still 0,
+                // Any state other than Present logs an error and returns with m_jobID still 0,
                 // so the later calls skip their database work. m_exceptionMsg is not set on this
                 // path, so SendParametersAndRunSQL produces no Error table for it. The connection
                 // opened above stays open.
-                if (farmInDB != DBMSInfo.FarmInDB.FarmIsInDB)
+                if (farmInDB != DBMSInfo.FarmInDB.Present)
                 {
                     switch (farmInDB)
                     {
-                        case DBMSInfo.FarmInDB.BadSchemaVersion:
+                        case DBMSInfo.FarmInDB.UnsupportedSchema:
                             m_report.LogError(Alerts.Resources.GetString("ErrorDBBadSchemaVersion"));
                             break;
 
-                        case DBMSInfo.FarmInDB.FarmNotInDB:
+                        case DBMSInfo.FarmInDB.NotPresent:
                             m_report.LogError(Alerts.Resources.GetString("ErrorFarmNotInDB"));
                             break;
                         
@@ -474,9 +474,9 @@ namespace Alerts
                 switch (dbType)
                 {
 
-                    case DBMSInfo.DatabaseTypeEnum.OracleDB:
-                    case DBMSInfo.DatabaseTypeEnum.OracleODBC:
-                    case DBMSInfo.DatabaseTypeEnum.OracleOpenLink:
+                    case DBMSInfo.DatabaseTypeEnum.Oracle7:
+                    case DBMSInfo.DatabaseTypeEnum.Oracle8:
+                    case DBMSInfo.DatabaseTypeEnum.Oracle9:
                         startTimeString = "TO_DATE('" + ReportFormatting.SQLDate(startTime.ToUniversalTime()) + "','YYYY-mM-dD hH24:mI:sS')";
                         endTimeString =   "TO_DATE('" + ReportFormatting.SQLDate(endTime.ToUniversalTime()) + "','YYYY-mM-dD hH24:mI:sS')";
 
@@ -755,8 +755,7 @@ WHERE
     TIMESTAMP BETWEEN " + startTimeString + " AND " + endTimeString + @"
 ";
                         break;
-                    case DBMSInfo.DatabaseTypeEnum.MSSQLServerDB:
-                    case DBMSInfo.DatabaseTypeEnum.MSSQLServerDB_WIN:
+                    case DBMSInfo.DatabaseTypeEnum.SQLServer:
                     default:
                         // For DateTime.MinValue the literal 0 is passed, and CONVERT(DATETIME, 0,
                         // 120) yields 1900-01-01 00:00:00, the datetime base date. Any other start

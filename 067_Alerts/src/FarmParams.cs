@@ -36,26 +36,26 @@ namespace Alerts
 			string error = "";
 			int summaryDBSchemaVer;
 
-			// summaryDBSchemaVer is only read in the Succeeded case.
-			DBMSInfo.FarmInDB farmInDB = DBMSInfo.IsFarmInDB( farmSel[0].Name, report.DB, out error, out summaryDBSchemaVer );
+			// summaryDBSchemaVer is only read in the Present case.
+			DBMSInfo.FarmInDB farmInDB = DBMSInfo.IsFarmInDB( farmSel[0].Name, report.DB, ref error, out summaryDBSchemaVer );
 			switch ( farmInDB )
 			{
-				case DBMSInfo.FarmInDB.FarmNotInDB    :
+				case DBMSInfo.FarmInDB.NotPresent    :
 				{
 					return new ValidationError( TypeDescriptor.GetProperties( report )["Farm"],
 						Alerts.Resources.GetString("ErrorFarmNotInDB"), true );
 				}
-				case DBMSInfo.FarmInDB.DBSchemaError    :
+				case DBMSInfo.FarmInDB.UnsupportedSchema    :
 				{
 					return new ValidationError( TypeDescriptor.GetProperties( report )["Farm"],
 						Alerts.Resources.GetString("ErrorDBBadSchemaVersion"), true );
 				}
-				case DBMSInfo.FarmInDB.DBIsNotSDB :
+				case DBMSInfo.FarmInDB.NotSummaryDB :
 				{
 					return new ValidationError( TypeDescriptor.GetProperties( report )["Farm"],
 						Alerts.Resources.GetString("ErrorNotSummaryDB"), true );
 				}
-				case DBMSInfo.FarmInDB.Succeeded :
+				case DBMSInfo.FarmInDB.Present :
 				{
 					// A database without this farm's data at schema version 60 or later is
 					// rejected. Unlike the other failures, it passes false as the third argument.
@@ -64,8 +64,8 @@ namespace Alerts
 						Alerts.Resources.GetString("ErrorDBBadSchemaVersion"), false );
 					break;
 				}
-				case DBMSInfo.FarmInDB.ErrorDuringCheck :
-				// Unknown results are reported like ErrorDuringCheck, with the detail text placed
+				case DBMSInfo.FarmInDB.Error :
+				// Unknown results are reported like Error, with the detail text placed
 				// in the template.
 				default :
 				{

@@ -64,7 +64,7 @@ namespace Alerts
 			u_Selection.Nodes.Add(root);
 
 			//get the current resource file
-			System.Resources.ResourceSet aResourceSet = AlertResources.GetResourceSet(
+			System.Resources.ResourceSet aResourceSet = Alerts.AlertResources.GetResourceSet(
 				System.Globalization.CultureInfo.CurrentCulture,false,true);
 			// With createIfNotExists false, only a resource set the manager has already loaded is
 			// returned.

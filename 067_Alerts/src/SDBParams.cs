@@ -1,6 +1,5 @@
 using System;
 using Obrotro.CMI.ReportCentre.Interface;
-using Obrotro.CMI.ReportCentre.Interface.CommonTypes.DatabaseSelector;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 
 namespace Alerts
@@ -24,24 +23,24 @@ namespace Alerts
 
 			string error = "";
 			DBMSInfo.SummaryDBCheck dbCheck;
-			// Any result other than Suceeded fails validation. The error text is only used for
-			// ErrorDuringCheck.
-			if ( (dbCheck = DBMSInfo.IsSummaryDB( report.DB, out error )) != DBMSInfo.SummaryDBCheck.Suceeded )
+			// Any result other than IsSummaryDB fails validation. The error text is only used for
+			// Error.
+			if ( (dbCheck = DBMSInfo.IsSummaryDB( report.DB, ref error )) != DBMSInfo.SummaryDBCheck.IsSummaryDB )
 			{
 				// The DB is not suitable
 				switch ( dbCheck )
 				{
-					case DBMSInfo.SummaryDBCheck.DBIsNotSDB    :
+					case DBMSInfo.SummaryDBCheck.IsNotSummaryDB    :
 					{
 						// These errors pass null as the property, so they are not tied to a single
 						// field.
 						return new ValidationError( null, Alerts.Resources.GetString("ErrorNotSummaryDB") );
 					}
-					case DBMSInfo.SummaryDBCheck.DBSchemaError :
+					case DBMSInfo.SummaryDBCheck.UnsupportedSchema :
 					{
 						return new ValidationError( null, Alerts.Resources.GetString("ErrorDBBadSchemaVersion") );
 					}
-					case DBMSInfo.SummaryDBCheck.ErrorDuringCheck :
+					case DBMSInfo.SummaryDBCheck.Error :
 					{
 						string error_Template = Alerts.Resources.GetString("ErrorSummaryDBCheckFailed");
 						return new ValidationError( null, String.Format( error_Template, error ) );

@@ -5,6 +5,7 @@ using System.Collections;
 
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
+using ObjectSelector = Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
 namespace ServerAvailability
 {
@@ -41,18 +42,18 @@ namespace ServerAvailability
 				m_connection.Open();
 
 				string seasonDBName = null;
-				DBMSInfo.FarmInDB rc = DBMSInfo.IsFarmInDB(farm, m_connection, out seasonDBName);
-				if (rc != DBMSInfo.FarmInDB.YES)
+				DBMSInfo.FarmInDB rc = DBMSInfo.IsFarmInDB(farm, m_connection, ref seasonDBName);
+				if (rc != DBMSInfo.FarmInDB.Present)
 				{
 					switch (rc)
 					{
-						case DBMSInfo.FarmInDB.SCHEMA_VERSION_MISMATCH:
+						case DBMSInfo.FarmInDB.UnsupportedSchema:
 							m_report.LogError(Resources.GetString("ErrorDBBadSchemaVersion"));
 							break;
-						case DBMSInfo.FarmInDB.NO:
+						case DBMSInfo.FarmInDB.NotPresent:
 							m_report.LogError(Resources.GetString("ErrorFarmNotInDB"));
 							break;
-						case DBMSInfo.FarmInDB.NOT_SUMMARYDB:
+						case DBMSInfo.FarmInDB.NotSummaryDB:
 							m_report.LogError(Resources.GetString("ErrorNotSummaryDB"));
 							break;
 						default:
@@ -166,7 +167,7 @@ namespace ServerAvailability
 			ref DateTime localEndTime, 
 			ref DateTime localUpdateTime, 
 			ObjectSelector.ObjectSelection serverSelection,
-			OrderByEnum orderBy,
+			ServerAvailability.OrderByEnum orderBy,
 			DataSet resultDataSet, 
 			Hashtable folderLookup)
 		{
@@ -251,9 +252,9 @@ namespace ServerAvailability
 
 						switch (DBMSInfo.GetDatabaseType(m_connection))
 						{
-							case DBMSInfo.DatabaseTypeEnum.ORACLE:
-							case DBMSInfo.DatabaseTypeEnum.ORACLE_XPE:
-							case DBMSInfo.DatabaseTypeEnum.ORACLE_CXP:
+							case DBMSInfo.DatabaseTypeEnum.Oracle7:
+							case DBMSInfo.DatabaseTypeEnum.Oracle8:
+							case DBMSInfo.DatabaseTypeEnum.Oracle9:
 							{
 								// Dates are placed into the SQL as text. The farm name is the only
 								// bound parameter, and OLE DB binds it to the single "?".

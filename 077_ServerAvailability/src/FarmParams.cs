@@ -55,23 +55,23 @@ namespace ServerAvailability
 			report.ServerSelection.Scope = farms[0];
 
 			string sr = "";
-			DBMSInfo.FarmInDB isInDB = DBMSInfo.IsFarmInDB(farms[0].Name, report.DB, out sr);
+			DBMSInfo.FarmInDB isInDB = DBMSInfo.IsFarmInDB(farms[0].Name, report.DB, ref sr);
 			switch(isInDB) {
-				case(DBMSInfo.FarmInDB.FARM_NOT_IN_DB):
+				case(DBMSInfo.FarmInDB.NotPresent):
 					// These errors are attached to the Farm property, unlike the report-type error
 					// above.
 					return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorFarmNotInDB"), true);
-				case(DBMSInfo.FarmInDB.BAD_SCHEMA):
+				case(DBMSInfo.FarmInDB.UnsupportedSchema):
 					return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorDBBadSchemaVersion"), true);
-				case(DBMSInfo.FarmInDB.NOT_A_SDB):
+				case(DBMSInfo.FarmInDB.NotSummaryDB):
 					return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorNotSummaryDB"), true);
-				// The default case shares the CHECK_FAILED branch, so any unrecognised result is
-				// an error. Only OK passes.
-				case(DBMSInfo.FarmInDB.CHECK_FAILED):
+				// The default case shares the Error branch, so any unrecognised result is
+				// an error. Only Present passes.
+				case(DBMSInfo.FarmInDB.Error):
 				default:
 					string errMsg5 = Resources.GetString("ErrorFarmInDBFailed");
 					return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], string.Format(errMsg5, sr), true);
-				case(DBMSInfo.FarmInDB.OK):
+				case(DBMSInfo.FarmInDB.Present):
 					break;
 			}
 

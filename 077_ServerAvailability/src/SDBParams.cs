@@ -40,17 +40,17 @@ namespace ServerAvailability
 			}
 
 			string sr = "";
-			// sr receives detail text. It is only used in the CHECK_FAILED message.
-			DBMSInfo.SummaryDBCheck isSummaryDB = DBMSInfo.IsSummaryDB(report.DB, out sr);
+			// sr receives detail text. It is only used in the Error message.
+			DBMSInfo.SummaryDBCheck isSummaryDB = DBMSInfo.IsSummaryDB(report.DB, ref sr);
 			// Any result not listed here, including success, falls through to null and counts as
 			// valid.
 			switch(isSummaryDB) 
 			{
-				case(DBMSInfo.SummaryDBCheck.CHECK_FAILED_NOT_A_DB):
+				case(DBMSInfo.SummaryDBCheck.IsNotSummaryDB):
 					return new ValidationError(null, Resources.GetString("ErrorNotSummaryDB"));
-				case (DBMSInfo.SummaryDBCheck.BAD_SCHEMA):
+				case (DBMSInfo.SummaryDBCheck.UnsupportedSchema):
 					return new ValidationError(null, Resources.GetString("ErrorDBBadSchemaVersion"));
-				case (DBMSInfo.SummaryDBCheck.CHECK_FAILED):
+				case (DBMSInfo.SummaryDBCheck.Error):
 					string errMsg5 = Resources.GetString("ErrorSummaryDBCheckFailed");
 					return new ValidationError(null, string.Format(errMsg5, sr));
 			}

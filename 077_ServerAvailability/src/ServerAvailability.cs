@@ -35,7 +35,7 @@ namespace ServerAvailability
 		{
 			// Only the default constructor sets this. A deserialised report takes its filter type
 			// from the stored m_ServerSelection.
-			m_ServerSelection.FilterType = FilterType.Chosen;
+			m_ServerSelection.FilterType = FilterType.None;
 		}//ctor
 
 		#endregion

@@ -9,14 +9,14 @@ namespace ServerAvailability {
 	/// A comparer for server availability
 	/// </summary>
 	class ServerAvailabilityComparer : IComparer {
-		private OrderByEnum m_sortBy;
+		private ServerAvailability.OrderByEnum m_sortBy;
 		
 		/// <summary>
 		/// Create an instance of this class
 		/// Comparisons will occur in the format specified
 		/// </summary>
 		/// <param name="sortBy">The required oder for sorting</param>
-		public ServerAvailabilityComparer(OrderByEnum sortBy) {
+		public ServerAvailabilityComparer(ServerAvailability.OrderByEnum sortBy) {
 			m_sortBy = sortBy;
 		}
 	
@@ -41,7 +41,7 @@ namespace ServerAvailability {
 
 			// Availability order is ascending by Up + Planned. For example, 90 + 5 = 95 sorts
 			// before 97. Equal totals fall through to the name comparison.
-			if (m_sortBy == OrderByEnum.AvailabilityEnum) {
+			if (m_sortBy == ServerAvailability.OrderByEnum.AvailabilityEnum) {
 				
 				double totalTime1 = (Convert.ToDouble(r1[idxPlanned]) + Convert.ToDouble(r1[idxUp]));
 				double totalTime2 = (Convert.ToDouble(r2[idxPlanned]) + Convert.ToDouble(r2[idxUp]));

@@ -25,7 +25,7 @@ namespace SolvoTro.IxsaVex.Charting
 	[CLSCompliant(true)]
 	[TypeConverter(typeof(ChartConverter))]
 	[Description("What type of description needs to go here?"), Browsable(true)]
-	public class Chart
+	public partial class Chart
 	{
 		#region delegates and events
 

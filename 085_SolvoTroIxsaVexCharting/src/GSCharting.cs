@@ -24,7 +24,7 @@ namespace SolvoTro.IxsaVex.Charting
 	[Browsable(true)]
 	[TypeConverter(typeof(SymbolConverter))]
 	[Description("Expand to see Symbol properties.")]
-	public class Symbol : PropertyObject
+	public partial class Symbol : PropertyObject
 	{
 		//
 		// Symbol object members
@@ -314,8 +314,9 @@ namespace SolvoTro.IxsaVex.Charting
 
 				switch (this.propSymbolShape)
 				{
+					case SymbolShape.Sphere:
 					case SymbolShape.Circle:
-						// Circle and square fill straight from the rectangle, but they are still
+						// A sphere draws as a filled circle. Circle and square fill straight from the rectangle, but they are still
 						// added to the path so the outline has something to trace.
 						gp.AddEllipse(this.boundingRect);
 						this.propBackground.FillEllipse(g, this.boundingRect);

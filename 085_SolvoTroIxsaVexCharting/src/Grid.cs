@@ -7,7 +7,6 @@ using System.Xml;
 using System.Web.UI;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using SolvoTro.GalriRex;
 using SolvoTro.IxsaVex.SeriesData;
 
 namespace SolvoTro.IxsaVex.Charting

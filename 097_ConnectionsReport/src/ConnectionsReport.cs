@@ -5,7 +5,7 @@ using System.Text;
 using System.Reflection;
 using System.Resources;
 using System.Runtime.Serialization;
-using ReportLib;
+using ReportLib = Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
@@ -39,7 +39,7 @@ namespace ConnectionsReport
         {
             // Server choices start as a filtered selection, so only the objects actually picked
             // are reported.
-            m_ServerSelection.FilterType = FilterType.FilteredSelection;
+            m_ServerSelection.FilterType = FilterType.Descendants;
         }
 
         public static ResourceManager Resources

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.OleDb;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using ObjectSelector = Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
+using static global::ConnectionsReport.ConnectionsReport;
 
 namespace ConnectionsReport
 {
@@ -54,21 +55,21 @@ namespace ConnectionsReport
 				string farmName = null;
 				DBMSInfo.FarmInDB farmReportable = DBMSInfo.IsFarmInDB(farm, m_connection, ref farmName);
 				// Any result other than FARM_IN_DB logs an error and returns with m_jobID still 0.
-				if (farmReportable != DBMSInfo.FarmInDB.FARM_IN_DB)
+				if (farmReportable != DBMSInfo.FarmInDB.Present)
 				{
 					// if not out the error in the result and return
 					switch (farmReportable)
 					{
-						case DBMSInfo.FarmInDB.BAD_SCHEMA_VERSION:
+						case DBMSInfo.FarmInDB.UnsupportedSchema:
 							m_report.LogError(Resources.GetString("ErrorDBBadSchemaVersion"));
 							break;
-						case DBMSInfo.FarmInDB.FARM_NOT_IN_DB:
+						case DBMSInfo.FarmInDB.NotPresent:
 							m_report.LogError(Resources.GetString("ErrorFarmNotInDB"));
 							break;
-						case DBMSInfo.FarmInDB.DB_NOT_SUMMARY:
+						case DBMSInfo.FarmInDB.NotSummaryDB:
 							m_report.LogError(Resources.GetString("ErrorNotSummaryDB"));
 							break;
-						case DBMSInfo.FarmInDB.CONNECTION_ERROR:
+						case DBMSInfo.FarmInDB.Error:
 						default:
 							string errorStr = Resources.GetString("ErrorFarmInDBFailed");
 							m_report.LogError(String.Format(errorStr, farmName));
@@ -305,9 +306,9 @@ namespace ConnectionsReport
 						string sql2 = null;
 						switch (m_DBType) 
 						{
-                            case DBMSInfo.DatabaseTypeEnum.ORACLE:
-                            case DBMSInfo.DatabaseTypeEnum.ORACLE_NET_9I:
-                            case DBMSInfo.DatabaseTypeEnum.ORACLE_NET_10G:
+                            case DBMSInfo.DatabaseTypeEnum.Oracle7:
+                            case DBMSInfo.DatabaseTypeEnum.Oracle8:
+                            case DBMSInfo.DatabaseTypeEnum.Oracle9:
 								// Times are sent as UTC. GetStartDateForServers converts stored
 								// timestamps back with ToLocalTime, so the database values are
 								// compared as UTC.
@@ -382,8 +383,8 @@ namespace ConnectionsReport
         NVL(SESSIONEND, " + dbPeriodStart + @" + 1) > " + dbPeriodStart + @"
 ";
 								break;
-							case DBMSInfo.DatabaseTypeEnum.SQL2000:
-							case DBMSInfo.DatabaseTypeEnum.SQL2005:
+							case DBMSInfo.DatabaseTypeEnum.SQLServer:
+							case DBMSInfo.DatabaseTypeEnum.Unknown:
 							default:
                                 sql1 = @"
 BEGIN
@@ -540,7 +541,7 @@ END";
 						int noConnections = 0;
 
 						// Figure out the sampling interval between reported periods
-						Granularity.HowManyColumns(endTime-startTime,Granularity.GranularityEnum.HOUR,1, ref samplePeriod);
+						Granularity.HowManyColumns(endTime-startTime,Granularity.GranularityEnum.Hours,1, out samplePeriod);
 
 						// Constrain how far we go to the updateTime.
 						DateTime maxDateWeNeed = updateTime;
@@ -654,9 +655,9 @@ END";
 			String sql = "";
 			switch (m_DBType)
 			{
-                case DBMSInfo.DatabaseTypeEnum.ORACLE:
-                case DBMSInfo.DatabaseTypeEnum.ORACLE_NET_9I:
-                case DBMSInfo.DatabaseTypeEnum.ORACLE_NET_10G:
+                case DBMSInfo.DatabaseTypeEnum.Oracle7:
+                case DBMSInfo.DatabaseTypeEnum.Oracle8:
+                case DBMSInfo.DatabaseTypeEnum.Oracle9:
 					sql = @"
 SELECT MIN(TIMESTAMP) TIMESTAMP
 FROM
@@ -679,8 +680,8 @@ AND
     FK_JOBID = " + this.m_jobID + @"
 ";
 					break;
-				case DBMSInfo.DatabaseTypeEnum.SQL2000:
-				case DBMSInfo.DatabaseTypeEnum.SQL2005:
+				case DBMSInfo.DatabaseTypeEnum.SQLServer:
+				case DBMSInfo.DatabaseTypeEnum.Unknown:
 					sql = @"
 BEGIN
 DECLARE
@@ -755,9 +756,9 @@ END";
 
 			switch (m_DBType)
 			{
-                case DBMSInfo.DatabaseTypeEnum.ORACLE:
-                case DBMSInfo.DatabaseTypeEnum.ORACLE_NET_9I:
-                case DBMSInfo.DatabaseTypeEnum.ORACLE_NET_10G:
+                case DBMSInfo.DatabaseTypeEnum.Oracle7:
+                case DBMSInfo.DatabaseTypeEnum.Oracle8:
+                case DBMSInfo.DatabaseTypeEnum.Oracle9:
 					dbPeriodStart = "TO_DATE('"+ ReportFormatting.SQLDate(startTime.ToUniversalTime()) +"','YYYY-mM-dD hH24:mI:sS')";
 					dbPeriodEnd = "TO_DATE('" + ReportFormatting.SQLDate(endTime.ToUniversalTime()) + "','YYYY-mM-dD hH24:mI:sS')";
 					sql = @"
@@ -784,8 +785,8 @@ END";
         )
 ";
 					break;
-				case DBMSInfo.DatabaseTypeEnum.SQL2000:
-				case DBMSInfo.DatabaseTypeEnum.SQL2005:
+				case DBMSInfo.DatabaseTypeEnum.SQLServer:
+				case DBMSInfo.DatabaseTypeEnum.Unknown:
 				default:
 					sql = @"
 BEGIN

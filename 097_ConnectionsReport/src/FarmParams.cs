@@ -7,6 +7,7 @@ using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
 using ReportLib = Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+using static global::ConnectionsReport.ConnectionsReport;
 
 namespace ConnectionsReport
 {
@@ -52,13 +53,13 @@ public class FarmParams : ICategoryDescriptor
 		// The farm is looked up in the database by name only.
 		switch (ReportLib.DBMSInfo.IsFarmInDB(farmSelection[0].Name, report.DB, ref reason))
 		{
-		case ReportLib.DBMSInfo.FarmInDB.Not:
+		case ReportLib.DBMSInfo.FarmInDB.NotPresent:
 			return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorFarmNotInDB"), true);
-		case ReportLib.DBMSInfo.FarmInDB.BadSchemaVersion:
+		case ReportLib.DBMSInfo.FarmInDB.UnsupportedSchema:
 			return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorDBBadSchemaVersion"), true);
 		case ReportLib.DBMSInfo.FarmInDB.NotSummaryDB:
 			return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorNotSummaryDB"), true);
-		case ReportLib.DBMSInfo.FarmInDB.Failed:
+		case ReportLib.DBMSInfo.FarmInDB.Error:
 		{
 			string message = Resources.GetString("ErrorFarmInDBFailed");
 			// The reason from IsFarmInDB fills the message's {0} placeholder.

@@ -10,6 +10,7 @@ using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using Obrotro.CMI.ReportCenter.ChartLibrary.Sessions.Connected;
+using static global::ConnectionsReport.ConnectionsReport;
 
 namespace ConnectionsReport
 {

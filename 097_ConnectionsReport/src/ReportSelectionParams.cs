@@ -5,6 +5,7 @@ using System.Resources;
 using Obrotro.CMI.ReportCentre;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
+using static global::ConnectionsReport.ConnectionsReport;
 
 namespace ConnectionsReport
 {

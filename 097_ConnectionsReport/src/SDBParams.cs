@@ -4,6 +4,7 @@ using Obrotro.CMI.ReportCentre;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using ReportLib = Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+using static global::ConnectionsReport.ConnectionsReport;
 
 namespace ConnectionsReport
 {
@@ -41,11 +42,11 @@ public class SDBParams : ICategoryDescriptor
 		// passes.
 		switch (ReportLib.DBMSInfo.IsSummaryDB(report.DB, ref reason))
 		{
-		case ReportLib.DBMSInfo.SummaryDBCheck.Not:
+		case ReportLib.DBMSInfo.SummaryDBCheck.IsNotSummaryDB:
 			return new ValidationError(null, Resources.GetString("ErrorNotSummaryDB"));
-		case ReportLib.DBMSInfo.SummaryDBCheck.BadSchemaVersion:
+		case ReportLib.DBMSInfo.SummaryDBCheck.UnsupportedSchema:
 			return new ValidationError(null, Resources.GetString("ErrorDBBadSchemaVersion"));
-		case ReportLib.DBMSInfo.SummaryDBCheck.Failed:
+		case ReportLib.DBMSInfo.SummaryDBCheck.Error:
 			{
 				string message = Resources.GetString("ErrorSummaryDBCheckFailed");
 				// The reason filled in by IsSummaryDB goes into the message's {0} placeholder.

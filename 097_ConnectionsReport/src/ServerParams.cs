@@ -4,6 +4,7 @@ using System.Resources;
 using Obrotro.CMI.ReportCentre;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
+using static global::ConnectionsReport.ConnectionsReport;
 
 namespace ConnectionsReport
 {

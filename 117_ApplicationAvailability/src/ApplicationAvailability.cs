@@ -150,7 +150,7 @@ namespace ApplicationAvailability
 		/// </summary>
 		public ApplicationAvailability()
 		{
-			m_ApplicationSelection.FilterType = FilterType.NonMember;
+			m_ApplicationSelection.FilterType = FilterType.Descendants;
 			// fudge !!!
 			DateTime	now = DateTime.Now;
 			ReportParams.FormatGenerationTime(now);

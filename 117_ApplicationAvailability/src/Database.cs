@@ -8,6 +8,7 @@ using System.Diagnostics;
 
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+using static global::ApplicationAvailability.ApplicationAvailability;
 
 namespace ApplicationAvailability
 {
@@ -56,21 +57,21 @@ namespace ApplicationAvailability
                 #region Set up the report job
                 DBMSInfo.FarmInDB fiddbCode;
                 string sFarmDBName = null;
-                fiddbCode = DBMSInfo.IsFarmInDB(farm, m_connection, out sFarmDBName);
-                if (fiddbCode != DBMSInfo.FarmInDB.OK)
+                fiddbCode = DBMSInfo.IsFarmInDB(farm, m_connection, ref sFarmDBName);
+                if (fiddbCode != DBMSInfo.FarmInDB.Present)
                 {
                     switch(fiddbCode)
                     {
-                        case DBMSInfo.FarmInDB.WrongSchemaVersion:
+                        case DBMSInfo.FarmInDB.UnsupportedSchema:
                             m_report.LogError(Resources.GetString("ErrorDBBadSchemaVersion"));
                             break;
-                        case DBMSInfo.FarmInDB.NotInDB:
+                        case DBMSInfo.FarmInDB.NotPresent:
                             m_report.LogError(Resources.GetString("ErrorFarmNotInDB"));
                             break;
                         case DBMSInfo.FarmInDB.NotSummaryDB:
                             m_report.LogError(Resources.GetString("ErrorNotSummaryDB"));
                             break;
-                        case DBMSInfo.FarmInDB.Failed:
+                        case DBMSInfo.FarmInDB.Error:
                         default:
                             string sError = Resources.GetString("ErrorFarmInDBFailed");
                             m_report.LogError(string.Format(sError, sFarmDBName));
@@ -410,8 +411,8 @@ namespace ApplicationAvailability
 
             switch( dbTypeEnum )
             {
-            case DBMSInfo.DatabaseTypeEnum.SqlServer7:
-            case DBMSInfo.DatabaseTypeEnum.SqlServer2000:
+            case DBMSInfo.DatabaseTypeEnum.SQLServer:
+            case DBMSInfo.DatabaseTypeEnum.Unknown:
                 // A start of MinValue means no lower bound. The literal 0 converts to SQL Server's
                 // base date, and MinValue would be outside the SQL Server datetime range.
                 if( startTime == DateTime.MinValue )
@@ -480,9 +481,9 @@ BEGIN
 END;";
                 break;
 
-            case DBMSInfo.DatabaseTypeEnum.Oracle8i:
-            case DBMSInfo.DatabaseTypeEnum.Oracle9i:
-            case DBMSInfo.DatabaseTypeEnum.Oracle10g:
+            case DBMSInfo.DatabaseTypeEnum.Oracle7:
+            case DBMSInfo.DatabaseTypeEnum.Oracle8:
+            case DBMSInfo.DatabaseTypeEnum.Oracle9:
                 sqlFrom = "TO_DATE('" + ReportFormatting.SQLDate( startTime ) + "','YYYY-mM-dD hH24:mI:sS')";
                 sqlTo = "TO_DATE('" + ReportFormatting.SQLDate( endTime ) + "','YYYY-mM-dD hH24:mI:sS')";
                 // Primary SELECT gets the date the service went off/on and event code describing the transition.
@@ -825,9 +826,9 @@ WHERE
                 string sqlTo;
                 switch (dbTypeEnum)
                 {
-                    case DBMSInfo.DatabaseTypeEnum.Oracle8i:
-                    case DBMSInfo.DatabaseTypeEnum.Oracle9i:
-                    case DBMSInfo.DatabaseTypeEnum.Oracle10g:
+                    case DBMSInfo.DatabaseTypeEnum.Oracle7:
+                    case DBMSInfo.DatabaseTypeEnum.Oracle8:
+                    case DBMSInfo.DatabaseTypeEnum.Oracle9:
                         sqlFrom = "TO_DATE('" + ReportFormatting.SQLDate(startTime) + "','YYYY-mM-dD hH24:mI:sS')";
                         sqlTo = "TO_DATE('" + ReportFormatting.SQLDate(endTime) + "','YYYY-mM-dD hH24:mI:sS')";
 
@@ -902,8 +903,7 @@ WHERE
                         break;
 
                     case DBMSInfo.DatabaseTypeEnum.Unknown:
-                    case DBMSInfo.DatabaseTypeEnum.SqlServer7:
-                    case DBMSInfo.DatabaseTypeEnum.SqlServer2000:
+                    case DBMSInfo.DatabaseTypeEnum.SQLServer:
                     default:
                         if (startTime == DateTime.MinValue)
                         {

@@ -7,6 +7,7 @@ using System.Reflection;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using Obrotro.CMI.ReportCenter.ChartLibrary.Availability.Application;
+using static global::ApplicationAvailability.ApplicationAvailability;
 
 namespace ApplicationAvailability
 {

@@ -1,7 +1,9 @@
 using System;
 using Obrotro.CMI.ReportCentre.Interface;
+using CommonTypes = Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+using static global::ApplicationAvailability.ApplicationAvailability;
 
 namespace ApplicationAvailability
 {
@@ -61,9 +63,9 @@ namespace ApplicationAvailability
 			// Results not listed fall through to null, meaning the database passed.
 			switch (isSummaryDB)
 			{
-				case DBMSInfo.SummaryDBCheck.NotSummaryDB: return new ValidationError(null, Resources.GetString("ErrorNotSummaryDB"));
-				case DBMSInfo.SummaryDBCheck.BadSchemaVersion: return new ValidationError(null, Resources.GetString("ErrorDBBadSchemaVersion"));
-				case DBMSInfo.SummaryDBCheck.Failed:
+				case DBMSInfo.SummaryDBCheck.IsNotSummaryDB: return new ValidationError(null, Resources.GetString("ErrorNotSummaryDB"));
+				case DBMSInfo.SummaryDBCheck.UnsupportedSchema: return new ValidationError(null, Resources.GetString("ErrorDBBadSchemaVersion"));
+				case DBMSInfo.SummaryDBCheck.Error:
 					string msg = Resources.GetString("ErrorSummaryDBCheckFailed");
 					return new ValidationError(null, string.Format(msg, version));
 			}
@@ -102,10 +104,10 @@ namespace ApplicationAvailability
 			DBMSInfo.FarmInDB farmIn = DBMSInfo.IsFarmInDB(fs[0].Name, ad.DB, ref version);
 			switch (farmIn)
 			{
-				case DBMSInfo.FarmInDB.NoFarm: return new ValidationError(System.ComponentModel.TypeDescriptor.GetProperties(ad)["Farm"], Resources.GetString("ErrorFarmNotInDB"), true);
-				case DBMSInfo.FarmInDB.BadSchemaVersion: return new ValidationError(System.ComponentModel.TypeDescriptor.GetProperties(ad)["Farm"], Resources.GetString("ErrorDBBadSchemaVersion"), true);
+				case DBMSInfo.FarmInDB.NotPresent: return new ValidationError(System.ComponentModel.TypeDescriptor.GetProperties(ad)["Farm"], Resources.GetString("ErrorFarmNotInDB"), true);
+				case DBMSInfo.FarmInDB.UnsupportedSchema: return new ValidationError(System.ComponentModel.TypeDescriptor.GetProperties(ad)["Farm"], Resources.GetString("ErrorDBBadSchemaVersion"), true);
 				case DBMSInfo.FarmInDB.NotSummaryDB: return new ValidationError(System.ComponentModel.TypeDescriptor.GetProperties(ad)["Farm"], Resources.GetString("ErrorNotSummaryDB"), true);
-				case DBMSInfo.FarmInDB.Failed:
+				case DBMSInfo.FarmInDB.Error:
 					string msg = Resources.GetString("ErrorFarmInDBFailed");
 					return new ValidationError(System.ComponentModel.TypeDescriptor.GetProperties(ad)["Farm"], string.Format(msg, version), true);
 			}

@@ -7,6 +7,7 @@ using System.Diagnostics;
 using DBMSInfo = Obrotro.CMI.ReportCentre.ReportTypes.ReportLib.DBMSInfo;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+using ObjectSelector = Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
 namespace DisconnectedSessionsReport
 {
@@ -55,20 +56,20 @@ namespace DisconnectedSessionsReport
                 DBMSInfo.FarmInDB farmInDB = DBMSInfo.IsFarmInDB(farm, m_connection, ref FarmInDBError);
                 // Any result other than YES logs an error and returns before a job is created, so
                 // m_jobID stays 0.
-                if (farmInDB != DBMSInfo.FarmInDB.YES)
+                if (farmInDB != DBMSInfo.FarmInDB.Present)
                 {
                     switch (farmInDB)
                     {
-                        case DBMSInfo.FarmInDB.BAD_SCHEMA_VERSION:
+                        case DBMSInfo.FarmInDB.UnsupportedSchema:
                             m_report.LogError(DisconnectedSessionsReport.Resources.GetString("ErrorDBBadSchemaVersion"));
                             break;
-                        case DBMSInfo.FarmInDB.NO:
+                        case DBMSInfo.FarmInDB.NotPresent:
                             m_report.LogError(DisconnectedSessionsReport.Resources.GetString("ErrorFarmNotInDB"));
                             break;
-                        case DBMSInfo.FarmInDB.INVALID_PRODUCT:
+                        case DBMSInfo.FarmInDB.NotSummaryDB:
                             m_report.LogError(DisconnectedSessionsReport.Resources.GetString("ErrorNotSummaryDB"));
                             break;
-                        case DBMSInfo.FarmInDB.UNKNOWN:
+                        case DBMSInfo.FarmInDB.Error:
                         default:
                             string MsgErrorFarmInDBFailed = DisconnectedSessionsReport.Resources.GetString("ErrorFarmInDBFailed");
                             m_report.LogError(string.Format(MsgErrorFarmInDBFailed, FarmInDBError));
@@ -262,7 +263,7 @@ namespace DisconnectedSessionsReport
                         {
                             // Sets samplePeriod from the span; the caller receives it through the
                             // ref argument.
-                            Granularity.HowManyColumns(endTime - startTime, Granularity.GranularityEnum.Hour, 1, out samplePeriod);
+                            Granularity.HowManyColumns(endTime - startTime, Granularity.GranularityEnum.Hours, 1, out samplePeriod);
 
                             // Add columns for all the data we want for the graph
                             var dt = resultDataSet.Tables.Add("DisconnectedSessions");
@@ -384,9 +385,9 @@ namespace DisconnectedSessionsReport
             string farm = EscapeSqlString(farmName);
             switch (m_DBType)
             {
+                case DBMSInfo.DatabaseTypeEnum.Oracle7:
                 case DBMSInfo.DatabaseTypeEnum.Oracle8:
                 case DBMSInfo.DatabaseTypeEnum.Oracle9:
-                case DBMSInfo.DatabaseTypeEnum.Oracle10:
                     sql = "\r\nSELECT MIN(TIMESTAMP) TIMESTAMP\r\nFROM\r\n    SDB_CONNECTIONHISTORY,\r\n    LU_SERVER,\r\n    LU_SERVERNAME,\r\n    LU_FARMNAME,\r\n    RPT_PARAMETERS\r\nWHERE\r\n    FK_SERVERID = PK_SERVERID\r\nAND\r\n    FK_FARMNAMEID = PK_FARMNAMEID\r\nAND\r\n    FARMNAME = '"
                         + farm
                         + "'\r\nAND\r\n    FK_SERVERNAMEID = PK_SERVERNAMEID\r\nAND\r\n    SERVERNAME = VALUE\r\nAND\r\n    PARAMID = "
@@ -396,7 +397,7 @@ namespace DisconnectedSessionsReport
                         + "\r\n";
                     break;
                 case DBMSInfo.DatabaseTypeEnum.SQLServer:
-                case DBMSInfo.DatabaseTypeEnum.MSDE:
+                case DBMSInfo.DatabaseTypeEnum.Unknown:
                     sql = "\r\nBEGIN\r\nDECLARE\r\n    @pk_JobId   INTEGER,\r\n    @valueId    INTEGER,\r\n    @farmName   NVARCHAR(255)\r\n\r\n    SET @pk_JobId   = "
                         + m_jobID
                         + "\r\n    SET @valueId    = "
@@ -448,9 +449,9 @@ namespace DisconnectedSessionsReport
             // so that each server's state at the start of the period is known.
             switch (m_DBType)
             {
+                case DBMSInfo.DatabaseTypeEnum.Oracle7:
                 case DBMSInfo.DatabaseTypeEnum.Oracle8:
                 case DBMSInfo.DatabaseTypeEnum.Oracle9:
-                case DBMSInfo.DatabaseTypeEnum.Oracle10:
                     // The period bounds are converted to UTC before they are written into the
                     // query.
                     string sqlStart = "TO_DATE('" + ReportFormatting.SQLDate(startTime.ToUniversalTime()) + "','YYYY-mM-dD hH24:mI:sS')";
@@ -470,7 +471,7 @@ namespace DisconnectedSessionsReport
                         + "\r\n        )\r\n    )\r\n    ORDER BY TIMESTAMP ASC\r\n";
                     break;
                 case DBMSInfo.DatabaseTypeEnum.SQLServer:
-                case DBMSInfo.DatabaseTypeEnum.MSDE:
+                case DBMSInfo.DatabaseTypeEnum.Unknown:
                 default:
                     // CONVERT style 120 reads text in the form yyyy-mm-dd hh:mi:ss.
                     sql = "\r\nBEGIN\r\nDECLARE\r\n    @pk_JobId   INTEGER,\r\n    @valueId    INTEGER,\r\n    @pStartTime DATETIME,\r\n    @pEndTime   DATETIME,\r\n    @farmName   NVARCHAR(255)\r\n\r\n    SET @pk_JobId   = "

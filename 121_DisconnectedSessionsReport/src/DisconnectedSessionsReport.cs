@@ -38,7 +38,7 @@ namespace DisconnectedSessionsReport
         {
             // ATOMIC filtering is set for newly created specs; deserialised specs take theirs from
             // the stream.
-            m_ServerSelection.FilterType = FilterType.ATOMIC;
+            m_ServerSelection.FilterType = FilterType.Descendants;
         }
 
         #region Rendering
@@ -61,28 +61,28 @@ namespace DisconnectedSessionsReport
         {
             ValidationError retnVal = null;
             ValidationError error;
-            error = new SDBParams().Validate(this);
+            error = ((ICategoryDescriptor)new SDBParams()).Validate(this);
             if (error != null)
             {
                 if (!error.CanContinue)
                     return error;
                 if (retnVal == null) retnVal = error;
             }
-            error = new FarmParams().Validate(this);
+            error = ((ICategoryDescriptor)new FarmParams()).Validate(this);
             if (error != null)
             {
                 if (!error.CanContinue)
                     return error;
                 if (retnVal == null) retnVal = error;
             }
-            error = new ServerParams().Validate(this);
+            error = ((ICategoryDescriptor)new ServerParams()).Validate(this);
             if (error != null)
             {
                 if (!error.CanContinue)
                     return error;
                 if (retnVal == null) retnVal = error;
             }
-            error = new ReportSelectionParams().Validate(this);
+            error = ((ICategoryDescriptor)new ReportSelectionParams()).Validate(this);
             if (error != null)
             {
                 if (!error.CanContinue)

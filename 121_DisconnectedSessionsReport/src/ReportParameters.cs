@@ -6,6 +6,7 @@ using System.ComponentModel;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+using ObjectSelector = Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
 namespace DisconnectedSessionsReport
 {
@@ -75,26 +76,26 @@ namespace DisconnectedSessionsReport
             // third argument set to true.
             switch (bResult)
             {
-                case DBMSInfo.FarmInDB.NOT_IN_DB: /* Problem. */
+                case DBMSInfo.FarmInDB.NotPresent: /* Problem. */
                     return new ValidationError(TypeDescriptor.GetProperties(pThis)["Farm"],
                                                DisconnectedSessionsReport.Resources.GetString("ErrorFarmNotInDB"),
                                                true);
-                case DBMSInfo.FarmInDB.BAD_SCHEMA: /* Problem. */
+                case DBMSInfo.FarmInDB.UnsupportedSchema: /* Problem. */
                     return new ValidationError(TypeDescriptor.GetProperties(pThis)["Farm"],
                                                DisconnectedSessionsReport.Resources.GetString("ErrorDBBadSchemaVersion"),
                                                true);
-                case DBMSInfo.FarmInDB.NOT_SUMMARY_DB: /* Problem. */
+                case DBMSInfo.FarmInDB.NotSummaryDB: /* Problem. */
                     return new ValidationError(TypeDescriptor.GetProperties(pThis)["Farm"],
                                                 DisconnectedSessionsReport.Resources.GetString("ErrorNotSummaryDB"),
                                                 true);
-                case DBMSInfo.FarmInDB.FAILED_EXCEPTION: /* We don't know what's going on - warn but let through. */
+                case DBMSInfo.FarmInDB.Error: /* We don't know what's going on - warn but let through. */
                     // This resource is a format string whose placeholder receives the database
                     // message.
                     sText = DisconnectedSessionsReport.Resources.GetString("ErrorFarmInDBFailed");
                     return new ValidationError(TypeDescriptor.GetProperties(pThis)["Farm"],
                                                 String.Format(sText, sDBMessage),
                                                 true);
-                case DBMSInfo.FarmInDB.IN_DB: /* Everything is fine. */
+                case DBMSInfo.FarmInDB.Present: /* Everything is fine. */
                 // A result not listed here is treated the same as IN_DB and passes.
                 default:
                     break;

@@ -28,19 +28,19 @@ namespace DisconnectedSessionsReport
             DBMSInfo.SummaryDBCheck summaryDBOk = DBMSInfo.IsSummaryDB(report.DB, ref SDBError);
             switch (summaryDBOk)
             {
-                case DBMSInfo.SummaryDBCheck.NO:
+                case DBMSInfo.SummaryDBCheck.IsNotSummaryDB:
                     {
                         string errorStr = DisconnectedSessionsReport.Resources.GetString("ErrorNotSummaryDB");
                         return new ValidationError(null, errorStr);
                     }
 
-                case DBMSInfo.SummaryDBCheck.BAD_SCHEMA_VERSION:
+                case DBMSInfo.SummaryDBCheck.UnsupportedSchema:
                     {
                         string errorStr = DisconnectedSessionsReport.Resources.GetString("ErrorDBBadSchemaVersion");
                         return new ValidationError(null, errorStr);
                     }
 
-                case DBMSInfo.SummaryDBCheck.UNKNOWN:
+                case DBMSInfo.SummaryDBCheck.Error:
                     {
                         string MsgErrorSummaryDBCheckFailed = DisconnectedSessionsReport.Resources.GetString("ErrorSummaryDBCheckFailed");
                         string errorStr = string.Format(MsgErrorSummaryDBCheckFailed, SDBError);

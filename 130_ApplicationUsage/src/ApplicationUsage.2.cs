@@ -9,6 +9,7 @@ using ChartLibrary = Obrotro.CMI.ReportCenter.ChartLibrary;
 using Interface = Obrotro.CMI.ReportCentre.Interface;
 using ReportLib = Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using SqlClient = System.Data.SqlClient;
+using static global::ApplicationUsage.ApplicationUsage;
 
 namespace ApplicationUsage
 {
@@ -251,13 +252,13 @@ namespace ApplicationUsage
 
             switch (check)
             {
-                case ReportLib.DBMSInfo.SummaryDBCheck.NotReachable:
+                case ReportLib.DBMSInfo.SummaryDBCheck.IsNotSummaryDB:
                     return new Interface.ValidationError(null, Resources.GetString("ErrorNotSummaryDB"));
 
-                case ReportLib.DBMSInfo.SummaryDBCheck.NotSummaryDB:
+                case ReportLib.DBMSInfo.SummaryDBCheck.UnsupportedSchema:
                     return new Interface.ValidationError(null, Resources.GetString("ErrorDBBadSchemaVersion"));
 
-                case ReportLib.DBMSInfo.SummaryDBCheck.GenericFailure:
+                case ReportLib.DBMSInfo.SummaryDBCheck.Error:
                     string errorMsg = Resources.GetString("ErrorSummaryDBCheckFailed");
                     return new Interface.ValidationError(null, string.Format(errorMsg, schemaVersion));
 
@@ -308,16 +309,16 @@ namespace ApplicationUsage
 
             switch (check)
             {
-                case ReportLib.DBMSInfo.FarmInDB.NotFound:
+                case ReportLib.DBMSInfo.FarmInDB.NotPresent:
                     return new Interface.ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorFarmNotInDB"), true);
 
-                case ReportLib.DBMSInfo.FarmInDB.NotSummaryDB:
+                case ReportLib.DBMSInfo.FarmInDB.UnsupportedSchema:
                     return new Interface.ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorDBBadSchemaVersion"), true);
 
-                case ReportLib.DBMSInfo.FarmInDB.NotReachable:
+                case ReportLib.DBMSInfo.FarmInDB.NotSummaryDB:
                     return new Interface.ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorNotSummaryDB"), true);
                 
-                case ReportLib.DBMSInfo.FarmInDB.GenericFailure:
+                case ReportLib.DBMSInfo.FarmInDB.Error:
                     string errorMsg = Resources.GetString("ErrorFarmInDBFailed");
                     return new Interface.ValidationError(TypeDescriptor.GetProperties(report)["Farm"], string.Format(errorMsg, schemaVersion), true);
 

@@ -79,7 +79,7 @@ namespace ApplicationUsage
 		{
 			// ComboStringCondition helps us to select all applications
 			// in the chosen folders and sub-folders, managed and unmanaged.
-			m_ApplicationSelection.FilterType = FilterType.ComboStringCondition;
+			m_ApplicationSelection.FilterType = FilterType.Descendants;
 		}
 
 		/// <summary>
@@ -107,7 +107,7 @@ namespace ApplicationUsage
 			ValidationError myRetval;
 			ValidationError retval = null;
 
-			myRetval = new SDBParams().Validate(this);
+			myRetval = ((ICategoryDescriptor)new SDBParams()).Validate(this);
 			if (myRetval != null)
 			{
 				if (!myRetval.CanContinue)
@@ -120,7 +120,7 @@ namespace ApplicationUsage
 				}
 			}
 
-			myRetval = new FarmParams().Validate(this);
+			myRetval = ((ICategoryDescriptor)new FarmParams()).Validate(this);
 			if (myRetval != null)
 			{
 				if (!myRetval.CanContinue)
@@ -133,7 +133,7 @@ namespace ApplicationUsage
 				}
 			}
 
-			myRetval = new ApplicationParams().Validate(this);
+			myRetval = ((ICategoryDescriptor)new ApplicationParams()).Validate(this);
 			if (myRetval != null)
 			{
 				if (!myRetval.CanContinue)
@@ -146,7 +146,7 @@ namespace ApplicationUsage
 				}
 			}
 
-			myRetval = new ReportSelectionParams().Validate(this);
+			myRetval = ((ICategoryDescriptor)new ReportSelectionParams()).Validate(this);
 			if (myRetval != null)
 			{
 				if (!myRetval.CanContinue)
@@ -255,7 +255,7 @@ namespace ApplicationUsage
 							howManyColumns = Granularity.HowManyColumns(endDate - startDate, Granularity.GranularityEnum.Auto, 1, out timespan);
 							break;
 						case GranularityEnum.HourEnum:
-							howManyColumns = Granularity.HowManyColumns(endDate - startDate, Granularity.GranularityEnum.Hour, 1, out timespan);
+							howManyColumns = Granularity.HowManyColumns(endDate - startDate, Granularity.GranularityEnum.Hours, 1, out timespan);
 							break;
 						case GranularityEnum.Week4Enum:
 							// Week granularities reuse the day calculation with a days-per-column
@@ -271,7 +271,7 @@ namespace ApplicationUsage
 							goto case GranularityEnum.DayEnum;
 						case GranularityEnum.DayEnum:
 						default:
-							howManyColumns = Granularity.HowManyColumns(endDate - startDate, Granularity.GranularityEnum.Day, onColumns, out timespan);
+							howManyColumns = Granularity.HowManyColumns(endDate - startDate, Granularity.GranularityEnum.Days, onColumns, out timespan);
 							break;
 					}
 				}

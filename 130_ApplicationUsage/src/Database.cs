@@ -5,11 +5,10 @@ using System.Collections;
 using System.Text;
 using System.Diagnostics;
 
-using Obrotro.CMI.Event.LogFile.V1_0;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
-using Obrotro.CMI.ReportCentre.Interface.R3S.FarmReport;
+using static global::ApplicationUsage.ApplicationUsage;
 
 namespace ApplicationUsage
 {
@@ -53,26 +52,23 @@ namespace ApplicationUsage
 
                 m_connection.Open();                
 
-                string aFarmName;
+                string aFarmName = null;
 
                 // On any of these results m_jobID stays 0 and the connection stays open, so later
                 // calls skip their queries.
-                switch( DBMSInfo.IsFarmInDB( farm, m_connection, out aFarmName ) )
+                switch( DBMSInfo.IsFarmInDB( farm, m_connection, ref aFarmName ) )
                 {
-                    case DBMSInfo.FarmInDB.ERROR_FARM_IN_DB:
+                    case DBMSInfo.FarmInDB.Error:
                         string errFarm = Resources.GetString("ErrorFarmInDBFailed");
                         m_report.LogError( String.Format( errFarm, aFarmName ));
                         return;
-                    case DBMSInfo.FarmInDB.ERROR_FARM_NOT_IN_DB:
+                    case DBMSInfo.FarmInDB.NotPresent:
                         m_report.LogError( Resources.GetString("ErrorFarmNotInDB") );
                         return;
-                    case DBMSInfo.FarmInDB.ERROR_DB_HAS_NEGATIVE_POLLTIME:
+                    case DBMSInfo.FarmInDB.UnsupportedSchema:
                         m_report.LogError( Resources.GetString("ErrorDBBadSchemaVersion") );
                         return;
-                    case DBMSInfo.FarmInDB.ERROR_NOT_SUMMARY_DB:
-                        m_report.LogError( Resources.GetString("ErrorNotSummaryDB") );
-                        return;
-                    case DBMSInfo.FarmInDB.ERROR_FARM_REPORT_VERSION:
+                    case DBMSInfo.FarmInDB.NotSummaryDB:
                         m_report.LogError( Resources.GetString("ErrorNotSummaryDB") );
                         return;
                 }
@@ -520,9 +516,9 @@ namespace ApplicationUsage
 
                         switch (DBMSInfo.GetDatabaseType( m_connection ))
                         {
-                            case DBMSInfo.DatabaseTypeEnum.ORACLE8I:
-                            case DBMSInfo.DatabaseTypeEnum.ORACLE9I:
-                            case DBMSInfo.DatabaseTypeEnum.ORACLE10G:
+                            case DBMSInfo.DatabaseTypeEnum.Oracle7:
+                            case DBMSInfo.DatabaseTypeEnum.Oracle8:
+                            case DBMSInfo.DatabaseTypeEnum.Oracle9:
                                 // Times are sent as UTC text, so the TO_DATE mask must match what
                                 // ReportFormatting.SQLDate produces.
                                 string dbformatStart = "TO_DATE('" + ReportFormatting.SQLDate(startTime.ToUniversalTime()) + "','YYYY-mM-dD hH24:mI:sS')";
@@ -580,7 +576,7 @@ namespace ApplicationUsage
 ORDER BY APPNAME, SESSIONSTART
 ";                              
                                 break;
-                            case DBMSInfo.DatabaseTypeEnum.MSSQL:
+                            case DBMSInfo.DatabaseTypeEnum.SQLServer:
                             default:
                                 String dateStartVariable;
                                 // DateTime.MinValue is below the range of SQL Server datetime, so
@@ -701,7 +697,7 @@ END";
                                 drFirstTime = localSet.Tables["Application Sessions"].Select(null, sortExpr);
                                 endTime = ((DateTime)drFirstTime[0]["SESSIONEND"]).ToLocalTime();
 
-                                nBars = Granularity.HowManyColumns(endTime - startTime, Granularity.GranularityEnum.DAILY_TIME, 1, out timeSlice );
+                                nBars = Granularity.HowManyColumns(endTime - startTime, Granularity.GranularityEnum.Days, 1, out timeSlice );
                                 // Example: a 10-day span outside the 20-50 range gives 20 bars of
                                 // 240 h / 20 = 12 h each. Only timeSlice is used later, by the
                                 // chart loop.

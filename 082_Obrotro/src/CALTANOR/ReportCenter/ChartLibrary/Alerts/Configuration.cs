@@ -4,7 +4,7 @@ using System.Data;
 using SolvoTro.IxsaVex.Charting;
 using System.Drawing;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Alerts
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 {
 	/// <summary>
 	/// Pie chart settings from AlertsChartConfig.xml. Each field keeps its default here when the

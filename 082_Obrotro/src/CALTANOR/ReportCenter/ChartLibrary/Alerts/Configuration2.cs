@@ -4,7 +4,7 @@ using System.Data;
 using SolvoTro.IxsaVex.Charting;
 using System.Drawing;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Alerts
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 {
 	/// <summary>
 	/// Grid-style alert chart settings from AlertsChart2Config.xml. Each field keeps the default

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.ApplicationUsage
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.ApplicationUsage
 {
 	/// <summary>
 	/// Rows must be grouped by application, each block holding the same samples in the same order.

@@ -1,7 +1,7 @@
 using System.Data;
 using System.Drawing;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Availability
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability
 {
 	/// <summary>
 	/// Shared chart settings. The field initialisers are the defaults that apply when configuration

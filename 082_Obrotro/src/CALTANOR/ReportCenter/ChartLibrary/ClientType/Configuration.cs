@@ -5,7 +5,7 @@ using System.Data;
 
 using SolvoTro.IxsaVex.Charting;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.ClientType
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.ClientType
 {
 	/// <summary>
 	/// Summary description for Configuration.

@@ -1,6 +1,6 @@
 using System.Data;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.ClientType
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.ClientType
 {
 	/// <summary>
 	/// Summary description for GraphData.

@@ -1,4 +1,4 @@
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Localisation {
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Localisation {
 	using System;
 	using System.Resources;
     using System.Reflection;
@@ -9,7 +9,7 @@ namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Localisation {
 	/// </summary>
 	public sealed class LocalisedString {
 
-        private const string DEFAULT_NAMESPACE = "Obrotro.CALTANOR.ReportCenter.ChartLibrary.Localisation.LocalisedStrings";
+        private const string DEFAULT_NAMESPACE = "Obrotro.CMI.ReportCenter.ChartLibrary.Localisation.LocalisedStrings";
         private static ResourceManager s_ResourceManager;
 
 		static LocalisedString() 

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Sessions
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Sessions
 {
 	/// <summary>
 	/// Summary description for Configuration.

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Sessions
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Sessions
 {
     /// <summary>
     /// Wraps a DataTable of samples. Rows are read in table order and are not sorted by time.

@@ -1,4 +1,4 @@
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Availability.Application
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability.Application
 {
 	using System;
 	using System.Data;
@@ -7,7 +7,7 @@ namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Availability.Application
 	/// <summary>
 	/// Summary description for Configuration.
 	/// </summary>
-	internal class Configuration : Obrotro.CALTANOR.ReportCenter.ChartLibrary.Availability.Configuration
+	internal class Configuration : Obrotro.CMI.ReportCenter.ChartLibrary.Availability.Configuration
 	{
 		#region members
 		private Color m_AvailableColor = Color.Green;

@@ -4,7 +4,7 @@ using System.Collections;
 
 using SolvoTro.IxsaVex.Charting;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Availability.Application
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability.Application
 {
 	/// <summary>
 	/// Summary description for Graph.

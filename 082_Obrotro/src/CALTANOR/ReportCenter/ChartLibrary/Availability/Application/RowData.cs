@@ -1,6 +1,6 @@
 using System;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Availability.Application
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability.Application
 {
 	public class RowData
 	{

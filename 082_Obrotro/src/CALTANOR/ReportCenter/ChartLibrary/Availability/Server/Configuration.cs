@@ -3,7 +3,7 @@ using System.Data;
 using System.Data.SqlTypes;
 using System.Drawing;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Availability.Server
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability.Server
 {
 	/// <summary>
 	/// Summary description for Configuration.

@@ -5,7 +5,7 @@ using System.Collections;
 
 using SolvoTro.IxsaVex.Charting;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Availability.Server
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability.Server
 {
 	/// <summary>
 	/// Summary description for Graph.

@@ -1,7 +1,7 @@
 using System;
 using System.Data.SqlTypes;
 
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Availability.Server
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability.Server
 {
 	public class RowData
 	{

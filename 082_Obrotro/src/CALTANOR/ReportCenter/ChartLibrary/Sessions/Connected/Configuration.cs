@@ -1,6 +1,6 @@
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Sessions.Connected
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Sessions.Connected
 {
-    internal class Configuration : Obrotro.CALTANOR.ReportCenter.ChartLibrary.Sessions.Configuration
+    internal class Configuration : Obrotro.CMI.ReportCenter.ChartLibrary.Sessions.Configuration
     {
         /// <summary>
         /// Connected-session settings; the file and section names are passed to the base class.

@@ -1,11 +1,11 @@
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Sessions.Connected
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Sessions.Connected
 {
     using System;
     using System.Data;
     using System.IO;
     using System.Xml;
 
-    using Obrotro.CALTANOR.ReportCenter.ChartLibrary.Localisation;
+    using Obrotro.CMI.ReportCenter.ChartLibrary.Localisation;
 
     using SolvoTro.IxsaVex.Charting;
     using SolvoTro.IxsaVex.SeriesData;

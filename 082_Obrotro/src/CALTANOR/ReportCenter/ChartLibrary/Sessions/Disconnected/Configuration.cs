@@ -1,6 +1,6 @@
-namespace Obrotro.CALTANOR.ReportCenter.ChartLibrary.Sessions.Disconnected
+namespace Obrotro.CMI.ReportCenter.ChartLibrary.Sessions.Disconnected
 {
-    internal class Configuration : Obrotro.CALTANOR.ReportCenter.ChartLibrary.Sessions.Configuration
+    internal class Configuration : Obrotro.CMI.ReportCenter.ChartLibrary.Sessions.Configuration
     {
         /// <summary>
         /// Disconnected-session settings; the file and section names are passed to the base class.
