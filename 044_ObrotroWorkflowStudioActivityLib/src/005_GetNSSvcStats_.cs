@@ -11,9 +11,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
     using System.Workflow.ComponentModel;
     using System.Workflow.ComponentModel.Design;
     using System.Management.Automation;
-    using Obrotro.WorkflowStudio.Activities;
     using Obrotro.WorkflowStudio.User;
-    using Obrotro.WorkflowStudio.DataModel;
     using Obrotro.WorkflowStudio.CustomActivities.Designers;
     using Obrotro.WorkflowStudio.CustomActivities.Editors;
     using Obrotro.WorkflowStudio.Common;
@@ -48,7 +46,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [Browsable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [LocDisplayName("PropName_GetLorsaLinNSServiceStatistics_ServiceName", typeof(GetLorsaLinNSServiceStatistics))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Required)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public object ServiceName
         {
             get

@@ -52,7 +52,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDescription("PropDesc_AddLorsaLinHTTPService_ServiceName", typeof(AddLorsaLinHTTPService))]
         [Browsable(true)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.String)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string ServiceName
         {
             get
@@ -76,7 +76,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDescription("PropDesc_AddLorsaLinHTTPService_IPAddress", typeof(AddLorsaLinHTTPService))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true)]
-        [CTXPSParameterInfo("IPAddress", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.String)]
+        [CTXPSParameterInfo("IPAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string IPAddress
         {
             get
@@ -100,7 +100,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDescription("PropDesc_AddLorsaLinHTTPService_Server", typeof(AddLorsaLinHTTPService))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true)]
-        [CTXPSParameterInfo("Server", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.String)]
+        [CTXPSParameterInfo("Server", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string Server
         {
             get
@@ -129,7 +129,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDefaultValue(typeof(string), "num80", typeof(AddLorsaLinHTTPService))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true)]
-        [CTXPSParameterInfo("Port", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Int32)]
+        [CTXPSParameterInfo("Port", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int32)]
         public object Port
         {
             get
@@ -174,7 +174,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDefaultValue(typeof(string), "CacheTypeRegularServer", typeof(AddLorsaLinHTTPService))]
         [Browsable(true)]
-        [CTXPSParameterInfo("CacheType", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Int32)]
+        [CTXPSParameterInfo("CacheType", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int32)]
         public object CacheType
         {
             get
@@ -213,7 +213,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDefaultValue(typeof(string), "Enabled", typeof(AddLorsaLinHTTPService))]
         [Browsable(true)]
-        [CTXPSParameterInfo("State", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Int32)]
+        [CTXPSParameterInfo("State", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int32)]
         public object State
         {
             get

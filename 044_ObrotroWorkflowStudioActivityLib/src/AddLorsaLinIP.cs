@@ -38,7 +38,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         public static DependencyProperty TypeProperty = DependencyProperty.Register("Type", typeof(Object), typeof(AddLorsaLinIP));
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor)), CTXPSParameterInfo("IPAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Standalone)]
+        [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor)), CTXPSParameterInfo("IPAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocCategory("Parameters", typeof(AddLorsaLinIP)), LocDisplayName("PropName_AddLorsaLinIP_IPAddress", typeof(AddLorsaLinIP)), Browsable(true), LocDescription("PropDesc_AddLorsaLinIP_IPAddress", typeof(AddLorsaLinIP))]
         public string IPAddress
         {
@@ -53,7 +53,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor)), CTXPSParameterInfo("NetMask", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Standalone)]
+        [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor)), CTXPSParameterInfo("NetMask", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocCategory("Parameters", typeof(AddLorsaLinIP)), LocDisplayName("PropName_AddLorsaLinIP_NetMask", typeof(AddLorsaLinIP)), Browsable(true), LocDescription("PropDesc_AddLorsaLinIP_NetMask", typeof(AddLorsaLinIP))]
         public string NetMask
         {
@@ -70,7 +70,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(DropDownList), typeof(System.Drawing.Design.UITypeEditor)), BindTypes(typeof(System.String)), LocDefaultValue(typeof(System.String), "SNIP", typeof(AddLorsaLinIP))]
         [LocCategory("Parameters", typeof(AddLorsaLinIP)), LocDisplayName("PropName_AddLorsaLinIP_Type", typeof(AddLorsaLinIP)), Browsable(true), LocDescription("PropDesc_AddLorsaLinIP_Type", typeof(AddLorsaLinIP))]
-        [CTXPSParameterInfo("Type", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Operator)]
+        [CTXPSParameterInfo("Type", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public object Type
         {
             get

@@ -9,10 +9,10 @@ using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.Runtime;
 using System.Workflow.Activities;
 using System.Management.Automation;
-using Obrotro.WorkflowStudio.ComponentModel.LorsaLin;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 using Obrotro.WorkflowStudio.Common;
+using Obrotro.WorkflowStudio.User;
 using Obrotro.WorkflowStudio.Cmdlets.LorsaLin;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
@@ -48,7 +48,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDescription("PropDesc_AddLorsaLinServiceGroup_Service_Group_Name", typeof(AddLorsaLinServiceGroup))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true)]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Both)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string ServiceGroupName
         {
             get { return ((string)(base.GetValue(AddLorsaLinServiceGroup.ServiceGroupNameProperty))); }
@@ -63,7 +63,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Browsable(true)]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [BindTypes(new Type[] { typeof(string) })]
-        [CTXPSParameterInfo("ServiceType", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.In)]
+        [CTXPSParameterInfo("ServiceType", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public object ServiceType
         {
             get
@@ -100,7 +100,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Browsable(true)]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [BindTypes(new Type[] { typeof(string) })]
-        [CTXPSParameterInfo("CacheType", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.In)]
+        [CTXPSParameterInfo("CacheType", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public object CacheType
         {
             get
@@ -133,7 +133,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Browsable(true)]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [BindTypes(new Type[] { typeof(string) })]
-        [CTXPSParameterInfo("State", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.In)]
+        [CTXPSParameterInfo("State", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public object State
         {
             get

@@ -95,7 +95,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDescription("PropDesc_BindLorsaLinLBVServerToService_Weight", typeof(BindLorsaLinLBVServerToService))]
         [LocDisplayName("PropName_BindLorsaLinLBVServerToService_Weight", typeof(BindLorsaLinLBVServerToService))]
         [LocDefaultValue(typeof(string), "NUM1", typeof(BindLorsaLinLBVServerToService))]
-        [CTXPSParameterInfo("Weight", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Integer)]
+        [CTXPSParameterInfo("Weight", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [BindTypes(typeof(int), typeof(string), typeof(Int16), typeof(Int64), typeof(UInt16), typeof(UInt32), typeof(UInt64), typeof(Single), typeof(Double), typeof(Decimal), typeof(Byte), typeof(Boolean), typeof(SByte))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]

@@ -50,7 +50,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Mandatory)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string ServiceGroupName
         {
             get
@@ -74,7 +74,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("IPAddress", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Mandatory)]
+        [CTXPSParameterInfo("IPAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string IPAddress
         {
             get
@@ -98,7 +98,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("Server", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Mandatory)]
+        [CTXPSParameterInfo("Server", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string Server
         {
             get
@@ -131,7 +131,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                                 typeof(ushort), typeof(uint), typeof(ulong), 
                                 typeof(float), typeof(double), typeof(decimal), 
                                 typeof(byte), typeof(bool), typeof(sbyte) })]
-        [CTXPSParameterInfo("Port", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Input)]
+        [CTXPSParameterInfo("Port", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int32)]
         public object Port
         {
             get
@@ -171,7 +171,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                                 typeof(ushort), typeof(uint), typeof(ulong),
                                 typeof(float), typeof(double), typeof(decimal),
                                 typeof(byte), typeof(bool), typeof(sbyte) })]
-        [CTXPSParameterInfo("Weight", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Input)]
+        [CTXPSParameterInfo("Weight", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int32)]
         public object Weight
         {
             get
@@ -210,7 +210,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                                 typeof(ushort), typeof(uint), typeof(ulong),
                                 typeof(float), typeof(double), typeof(decimal),
                                 typeof(byte), typeof(bool), typeof(sbyte) })]
-        [CTXPSParameterInfo("ServerId", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Input)]
+        [CTXPSParameterInfo("ServerId", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int32)]
         public object ServerId
         {
             get
@@ -245,7 +245,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [BindTypes(new Type[] { typeof(string) })]
-        [CTXPSParameterInfo("State", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Input)]
+        [CTXPSParameterInfo("State", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public object State
         {
             get

@@ -22,7 +22,6 @@ using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.User;
 
 using Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.Properties;
-using Obrotro.WorkflowStudio.Security;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
 {
@@ -89,7 +88,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         }
 
         #region Visible Parameters
-        [CTXPSParameterInfo("NSIP", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Input)]
+        [CTXPSParameterInfo("NSIP", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocDescription("PropDesc_ConnectToDevice_NSIP", typeof(ConnectToDevice))]
         [LocDisplayName("PropName_ConnectToDevice_NSIP", typeof(ConnectToDevice))]
@@ -108,7 +107,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
             }
         }
 
-        [CTXPSParameterInfo("UserName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Input)]
+        [CTXPSParameterInfo("UserName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocDescription("PropDesc_ConnectToDevice_UserName", typeof(ConnectToDevice))]
         [LocDisplayName("PropName_ConnectToDevice_UserName", typeof(ConnectToDevice))]
@@ -215,7 +214,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         }
 
 
-        [CTXPSParameterInfo("StatOnly", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("StatOnly", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [LocDefaultValue(typeof(String), "BoolDropdown_True", typeof(ConnectToDevice))]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDescription("PropDesc_ConnectToDevice_StatOnly", typeof(ConnectToDevice))]
@@ -244,7 +243,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                     DependencyProperty propertyObj = ConnectToDevice.StatOnlyProperty;
                     
                     string newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(propertyObj),
-                        this, propertyObj);
+                        this, propertyObj, out _, out _);
                     base.SetValue(propertyObj, newValue);
                 }
                 else
@@ -252,7 +251,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
             }
         }
 
-        [CTXPSParameterInfo("ConfigOnly", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("ConfigOnly", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [LocDefaultValue(typeof(String), "BoolDropdown_True", typeof(ConnectToDevice))]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
         [LocDescription("PropDesc_ConnectToDevice_ConfigOnly", typeof(ConnectToDevice))]
@@ -280,7 +279,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                     DependencyProperty propertyObj = ConnectToDevice.ConfigOnlyProperty;
 
                     string newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(propertyObj),
-                        this, propertyObj);
+                        this, propertyObj, out _, out _);
                     base.SetValue(propertyObj, newValue);
                 }
                 else

@@ -86,7 +86,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDescription("PropDesc_DisableLorsaLinService_ServiceName", typeof(DisableLorsaLinService))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Browsable(true)]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Static)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         public string ServiceName
         {
@@ -115,7 +115,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDescription("PropDesc_DisableLorsaLinService_Delay", typeof(DisableLorsaLinService))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Browsable(true)]
-        [CTXPSParameterInfo("Delay", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.ScalarOrValueBind)]
+        [CTXPSParameterInfo("Delay", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int32)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [BindTypes(new Type[] { typeof(int), typeof(string), typeof(short), typeof(long), typeof(ushort), typeof(uint), typeof(ulong), typeof(float), typeof(double), typeof(decimal), typeof(byte), typeof(bool), typeof(sbyte) })]
         public object Delay

@@ -11,9 +11,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
     using System.Workflow.ComponentModel;
     using System.Workflow.ComponentModel.Design;
     using System.Management.Automation;
-    using Obrotro.WorkflowStudio.Activities;
     using Obrotro.WorkflowStudio.User;
-    using Obrotro.WorkflowStudio.DataModel;
     using Obrotro.WorkflowStudio.CustomActivities.Designers;
     using Obrotro.WorkflowStudio.CustomActivities.Editors;
     using Obrotro.WorkflowStudio.Common;
@@ -52,7 +50,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [Browsable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [LocCategory("Parameters", typeof(DisableLorsaLinServiceGroup))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Required)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string ServiceGroupName
         {
             get
@@ -72,7 +70,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [Browsable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [LocCategory("Parameters_Optional", typeof(DisableLorsaLinServiceGroup))]
-        [CTXPSParameterInfo("MemberName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Required)]
+        [CTXPSParameterInfo("MemberName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string MemberName
         {
             get
@@ -93,7 +91,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDisplayName("PropName_DisableLorsaLinServiceGroup_Port", typeof(DisableLorsaLinServiceGroup))]
         [Browsable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [BindTypes(new Type[] { typeof(int), typeof(string), typeof(System.Int16), typeof(System.Int64), typeof(System.UInt16), typeof(System.UInt32), typeof(System.UInt64), typeof(System.Single), typeof(System.Double), typeof(System.Decimal), typeof(System.Byte), typeof(System.Boolean), typeof(System.SByte) })]
-        [CTXPSParameterInfo("Port", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.OptionalString)]
+        [CTXPSParameterInfo("Port", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         public object Port
         {
             get
@@ -114,7 +112,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Browsable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [LocCategory("Parameters", typeof(DisableLorsaLinServiceGroup))]
         [BindTypes(new Type[] { typeof(int), typeof(string), typeof(System.Int16), typeof(System.Int64), typeof(System.UInt16), typeof(System.UInt32), typeof(System.UInt64), typeof(System.Single), typeof(System.Double), typeof(System.Decimal), typeof(System.Byte), typeof(System.Boolean), typeof(System.SByte) })]
-        [CTXPSParameterInfo("Delay", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.OptionalString)]
+        [CTXPSParameterInfo("Delay", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         public object Delay
         {
             get

@@ -12,7 +12,6 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
     using Obrotro.WorkflowStudio.CustomActivities.Designers;
     using Obrotro.WorkflowStudio.CustomActivities.Editors;
     using Obrotro.WorkflowStudio.User;
-    using DisplayNameAttribute = Obrotro.WorkflowStudio.Common.DisplayNameAttribute;
 
     /// <summary>
     /// This activity runs Enable-LorsaLin.Feature from LorsaLinPSSnapIn with the features
@@ -51,7 +50,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [BrowsableAttribute(true)]
         [LocCategory("Parameters", typeof(EnableLorsaLinFeature))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("FeatureList", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Multiple)]
+        [CTXPSParameterInfo("FeatureList", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList)]
         [LocDisplayName("PropName_EnableLorsaLinFeature_FeatureName", typeof(EnableLorsaLinFeature))]
         [LocDescription("PropDesc_EnableLorsaLinFeature_FeatureName", typeof(EnableLorsaLinFeature))]
         [Editor(typeof(Obrotro.WorkflowStudio.ActivityLibrary.CustomPropertyEditors.multiSelectEditor), typeof(System.Drawing.Design.UITypeEditor))]
@@ -119,51 +118,4 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         }
     }
 
-    #region Activity Validator
-
-    /// <summary>
-    /// A custom activity valiator
-    /// </summary>
-    public class EnableLorsaLinFeatureValidator : ActivityValidator
-    {        
-        public override ValidationErrorCollection Validate(ValidationManager manager, object obj)
-        {
-            ValidationErrorCollection errs = new ValidationErrorCollection();            
-            EnableLorsaLinFeature callingActivity = obj as EnableLorsaLinFeature;
-
-            if (callingActivity != null)
-            {
-                // Only activities already placed in a workflow are checked.
-                if (callingActivity.Parent != null)
-                {
-                    //Check Connection Binding exists and is associated with connect to device
-                    if (!GlobalUtilities.DependentActivityValidates(callingActivity, Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.EnableLorsaLinFeature.LorsaLinConnectionProperty.Name, typeof(Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.LorsaLinActivityBase)))
-                    {
-                        // Format gets no arguments here, so this resource text must contain no
-                        // placeholders.
-                        errs.Add(new ValidationError(string.Format(Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.Properties.Resources.ERR_NoConnectToDeviceActivity), 101, false, Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.EnableLorsaLinFeature.LorsaLinConnectionProperty.Name));
-                    }
-                    else if (!GlobalUtilities.BindingValidates(callingActivity, Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.EnableLorsaLinFeature.LorsaLinConnectionProperty) && !GlobalUtilities.OnlyOneDependentActivityValidates(callingActivity, Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.EnableLorsaLinFeature.LorsaLinConnectionProperty.Name, typeof(Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.LorsaLinActivityBase)))
-                    {
-                        // This is a warning (true), raised only when the connection property is
-                        // not validly bound and OnlyOneDependentActivityValidates fails.
-                        errs.Add(new ValidationError(string.Format(Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.Properties.Resources.ERR_MultipleConnectToDeviceActivity, Obrotro.WorkflowStudio.Common.GlobalUtilities.GetPropertyDisplayName(callingActivity, Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.EnableLorsaLinFeature.LorsaLinConnectionProperty.Name)), 101, true, Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.EnableLorsaLinFeature.LorsaLinConnectionProperty.Name));
-                    }
-                                         
-                    //Check Connection Binding exists and is associated with connect to device
-                    if (!GlobalUtilities.OptionalBindingValidates(callingActivity, Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.EnableLorsaLinFeature.LorsaLinConnectionProperty))
-                    {
-                        // Independent of the checks above, so both this error and the
-                        // missing-device error can appear together.
-                        errs.Add(new ValidationError(string.Format(Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.Properties.Resources.ERR_InvalidConnectionBinding, Obrotro.WorkflowStudio.Common.GlobalUtilities.GetPropertyDisplayName(callingActivity, Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.EnableLorsaLinFeature.LorsaLinConnectionProperty.Name)), 101, false, Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.EnableLorsaLinFeature.LorsaLinConnectionProperty.Name));
-                    }
-
-                    ActivityUtilities.LocalUtilities.ValidateStopOnError(callingActivity, ref errs);
-                }
-            }
-
-            return errs;
-        }
-    }
-    #endregion
 }

@@ -51,6 +51,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                         errors.Add(new ValidationError(string.Format(Properties.Resources.ERR_InvalidConnectionBinding, GlobalUtilities.GetPropertyDisplayName(activity, LorsaLinActivityBase.LorsaLinConnectionProperty.Name)), 101, false, LorsaLinActivityBase.LorsaLinConnectionProperty.Name));
                     }
 
+                    ActivityUtilities.LocalUtilities.ValidateStopOnError(activity, ref errors);
                 }
             }
 

@@ -50,7 +50,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDescription("PropDesc_EnableLorsaLinServiceGroup_ServiceGroupName", typeof(EnableLorsaLinServiceGroup))]
         [Browsable(true)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.String)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string ServiceGroupName
         {
             get
@@ -71,7 +71,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDescription("PropDesc_EnableLorsaLinServiceGroup_MemberName", typeof(EnableLorsaLinServiceGroup))]
         [Browsable(true)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("MemberName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.String)]
+        [CTXPSParameterInfo("MemberName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string MemberName
         {
             get
@@ -95,7 +95,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [BindTypes(new System.Type[] { typeof(System.Int32), typeof(System.String), typeof(System.Int16), typeof(System.Int64), typeof(System.UInt16), typeof(System.UInt32), typeof(System.UInt64), typeof(System.Single), typeof(System.Double), typeof(System.Decimal), typeof(System.Byte), typeof(System.Boolean), typeof(System.SByte) })]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true)]
-        [CTXPSParameterInfo("Port", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Int32)]
+        [CTXPSParameterInfo("Port", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int32)]
         public object Port
         {
             get
@@ -147,11 +147,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 // A ConnectToDevice step must exist. Only when one does is ambiguity checked: an
                 // unbound connection with more than one ConnectToDevice step gives a warning,
                 // because the step to use cannot be picked.
-                if (!activity.DependentActivityValidates("ConnectToDevice", typeof(LorsaLinActivityBase)))
+                if (!GlobalUtilities.DependentActivityValidates(activity, "ConnectToDevice", typeof(LorsaLinActivityBase)))
                 {
                     retVal.Add(new ValidationError(string.Format(Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.Properties.Resources.ERR_NoConnectToDeviceActivity), 101, false, LorsaLinActivityBase.LorsaLinConnectionProperty.Name));
                 }
-                else if (!activity.BindingValidates(LorsaLinActivityBase.LorsaLinConnectionProperty) && !activity.OnlyOneDependentActivityValidates("ConnectToDevice", typeof(LorsaLinActivityBase)))
+                else if (!GlobalUtilities.BindingValidates(activity, LorsaLinActivityBase.LorsaLinConnectionProperty) && !GlobalUtilities.OnlyOneDependentActivityValidates(activity, "ConnectToDevice", typeof(LorsaLinActivityBase)))
                 {
                     retVal.Add(new ValidationError(string.Format(Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.Properties.Resources.ERR_MultipleConnectToDeviceActivity, activity.GetPropertyDisplayName(LorsaLinActivityBase.LorsaLinConnectionProperty.Name)), 101, true, LorsaLinActivityBase.LorsaLinConnectionProperty.Name));
                 }
@@ -166,9 +166,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 // Bound expressions are skipped because their value is unknown at design time. A
                 // literal must parse as Int32 in 1..65534: "8080" passes, while "0" and "65535"
                 // fail.
-                if (activity.Port != null && !activity.Port.ToString().StringContainsBindingString())
+                if (activity.Port != null && !GlobalUtilities.StringContainsBindingString(activity.Port.ToString()))
                 {
-                    activity.ValidateStringAsInt32(EnableLorsaLinServiceGroup.PortProperty, activity.Port.ToString(), 1, 65534, ref retVal);
+                    ActivityUtilities.LocalUtilities.ValidateStringAsInt32(activity, EnableLorsaLinServiceGroup.PortProperty, activity.Port.ToString(), 1, 65534, ref retVal);
                 }
 
                 // Port and MemberName go together: a port without a member flags MemberName, and a

@@ -102,7 +102,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.ChildArg)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Browsable(true)]
         [BindTypes(new Type[] { typeof(String) })]
         [LocDisplayName("PropName_GetLorsaLinService_ServiceName", typeof(GetLorsaLinService))]
@@ -136,7 +136,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         /// </summary>
         [Browsable(true)]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("All", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.MakeBool)]
+        [CTXPSParameterInfo("All", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [LocCategory("Parameters", typeof(GetLorsaLinService))]
         [LocDescription("PropDesc_GetLorsaLinService_All", typeof(GetLorsaLinService))]
@@ -166,7 +166,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 {
                     DependencyProperty dp = GetLorsaLinService.AllProperty;
                     string displayText = null, actualText = null;
-                    string newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(dp), this, dp, ref displayText, ref actualText);
+                    string newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(dp), this, dp, out displayText, out actualText);
                     SetValue(dp, newValue);
                 }
                 else
@@ -184,7 +184,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         /// </summary>
         [Browsable(true)]
         [Editor(typeof(DropDownList), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("Internal", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.MakeBool)]
+        [CTXPSParameterInfo("Internal", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [LocCategory("Parameters", typeof(GetLorsaLinService))]
         [LocDescription("PropDesc_GetLorsaLinService_InternalProperty", typeof(GetLorsaLinService))]
@@ -211,7 +211,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 {
                     DependencyProperty dp = GetLorsaLinService.InternalProperty;
                     string displayText = null, actualText = null;
-                    string newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(dp), this, dp, ref displayText, ref actualText);
+                    string newValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(dp), this, dp, out displayText, out actualText);
                     SetValue(dp, newValue);
                 }
                 else

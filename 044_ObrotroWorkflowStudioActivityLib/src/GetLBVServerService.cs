@@ -46,7 +46,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         /// holds plain text from the text editor.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.StringValue)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [LocDescription("PropDesc_GetLBVServerService_LBVserverName", typeof(GetLBVServerService))]
         [LocCategory("Parameters", typeof(GetLBVServerService))]
@@ -76,8 +76,8 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         /// </summary>
         [Category("Read-Only Output")]
         [DisplayName("Output")]
-        [Editors.ShowInWFSEditors]
-        [Editors.Output]
+        [CustomActivities.Editors.ShowInWFSEditors]
+        [CustomActivities.Editors.Output]
         [Description("Contains a list of the services attached to a load-balancing vserver. This is a read-only output parameter.")]
         [BindTypes(new Type[] { typeof(String) })]
         [Browsable(true)]

@@ -9,10 +9,10 @@ using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.Runtime;
 using System.Workflow.Activities;
 using System.Management.Automation;
-using Obrotro.WorkflowStudio.ComponentModel.LorsaLin;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 using Obrotro.WorkflowStudio.Common;
+using Obrotro.WorkflowStudio.User;
 using Obrotro.WorkflowStudio.Cmdlets.LorsaLin;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
@@ -61,7 +61,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDescription("PropDesc_GetLorsaLinGlobalLBVServerStatistics_ServerName", typeof(GetLorsaLinGlobalLBVServerStatistics))]
         [Browsable(true)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Both)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string ServerName
         {
             // A stored null comes back as null, and a stored value that is not a string would make

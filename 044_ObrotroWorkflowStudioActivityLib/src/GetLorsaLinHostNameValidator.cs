@@ -12,9 +12,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
     using Obrotro.WorkflowStudio.CustomActivities.Editors;
     using Obrotro.WorkflowStudio.Common;
     using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
-    using Obrotro.WorkflowStudio.CustomActivities.PropertyEditors;
     using Obrotro.WorkflowStudio.User;
-    using Obrotro.WorkflowStudio.ActivityLibrary.Cmdlets.Context;
 
     #region Activity Helper Classes
 

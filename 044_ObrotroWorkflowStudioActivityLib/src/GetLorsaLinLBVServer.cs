@@ -93,7 +93,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.ChildArg)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Browsable(true)]
         [LocCategory("Parameters", typeof(BindLorsaLinLBVServerToService))]
         [LocDisplayName("PropName_GetLorsaLinLBVServer_ServerName", typeof(GetLorsaLinLBVServer))]

@@ -10,6 +10,7 @@ using System.Workflow.ComponentModel.Compiler;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.Cmdlets.LorsaLin;
 using Obrotro.WorkflowStudio.Common;
+using Obrotro.WorkflowStudio.User;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 
 using Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.Properties;

@@ -11,7 +11,6 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
     using Obrotro.WorkflowStudio.CustomActivities.Designers;
     using Obrotro.WorkflowStudio.CustomActivities.Editors;
     using Obrotro.WorkflowStudio.User;
-    using DisplayNameAttribute = Obrotro.WorkflowStudio.Common.DisplayNameAttribute;
 
     /// <summary>
     /// This activity runs the Get-LorsaLin.Version cmdlet from LorsaLinPSSnapIn. It declares no

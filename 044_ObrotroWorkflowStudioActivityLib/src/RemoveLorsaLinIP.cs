@@ -46,7 +46,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDisplayName("PropName_RemoveLorsaLinIP_IPAddress", typeof(RemoveLorsaLinIP))]
         [LocDescription("PropDesc_RemoveLorsaLinIP_IPAddress", typeof(RemoveLorsaLinIP))]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [CTXPSParameterInfo("IPAddress", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Static)]
+        [CTXPSParameterInfo("IPAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true)]
         [BindTypes(new Type[] { typeof(string) })]

@@ -11,8 +11,6 @@ using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Compiler;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.CustomActivities.TypeConverters;
-using Obrotro.WorkflowStudio.CustomActivities.Utilities;
 using Obrotro.WorkflowStudio.User;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
@@ -36,7 +34,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         // bindings to string sources. The value is passed as the named -Name parameter.
         public static DependencyProperty ServerNameProperty = DependencyProperty.Register("ServerName", typeof(object), typeof(RemoveLorsaLinLBVServer));
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Named)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayName("PropName_RemoveLorsaLinLBVServer_ServerName", typeof(RemoveLorsaLinLBVServer))]
         [LocCategory("Parameters", typeof(RemoveLorsaLinLBVServer))]
         [LocDescription("PropDesc_RemoveLorsaLinLBVServer_ServerName", typeof(RemoveLorsaLinLBVServer))]

@@ -11,8 +11,6 @@ using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Compiler;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.CustomActivities.TypeConverters;
-using Obrotro.WorkflowStudio.CustomActivities.Utilities;
 using Obrotro.WorkflowStudio.User;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
@@ -51,7 +49,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         // Typed as string and passed to the cmdlet as the named -Name parameter.
         public static DependencyProperty ServiceNameProperty = DependencyProperty.Register("ServiceName", typeof(string), typeof(RemoveLorsaLinService));
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Named)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayName("PropName_RemoveLorsaLinService_ServiceName", typeof(RemoveLorsaLinService))]
         [LocCategory("Parameters", typeof(RemoveLorsaLinService))]
         [LocDescription("PropDesc_RemoveLorsaLinService_ServiceName", typeof(RemoveLorsaLinService))]

@@ -11,8 +11,6 @@ using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Compiler;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.CustomActivities.TypeConverters;
-using Obrotro.WorkflowStudio.CustomActivities.Utilities;
 using Obrotro.WorkflowStudio.User;
 
 namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
@@ -35,7 +33,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         // A plain string property, passed to the cmdlet as the named -Name parameter.
         public static DependencyProperty ServiceGroupNameProperty = DependencyProperty.Register("ServiceGroupName", typeof(string), typeof(RemoveLorsaLinServiceGroup));
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Named)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayName("PropName_RemoveLorsaLinServiceGroup_ServiceGroupName", typeof(RemoveLorsaLinServiceGroup))]
         [LocCategory("Parameters", typeof(RemoveLorsaLinServiceGroup))]
         [LocDescription("PropDesc_RemoveLorsaLinServiceGroup_ServiceGroupName", typeof(RemoveLorsaLinServiceGroup))]

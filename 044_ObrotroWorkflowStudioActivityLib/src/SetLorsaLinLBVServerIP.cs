@@ -70,7 +70,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         /// Passed to the cmdlet as "Name", not "ServerName". Renaming the attribute argument
         /// changes the cmdlet parameter.
         /// </summary>
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Input)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocDescription("PropDesc_SetLorsaLinLBVServerIP_ServerName", typeof(SetLorsaLinLBVServerIP))]
         [LocDisplayName("PropName_SetLorsaLinLBVServerIP_ServerName", typeof(SetLorsaLinLBVServerIP))]
@@ -95,7 +95,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         /// The value reaches the cmdlet as set. This class does no empty or address-format check of
         /// its own.
         /// </summary>
-        [CTXPSParameterInfo("IPAddress", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Input)]
+        [CTXPSParameterInfo("IPAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocDescription("PropDesc_SetLorsaLinLBVServerIP_IPAddress", typeof(SetLorsaLinLBVServerIP))]
         [LocDisplayName("PropName_SetLorsaLinLBVServerIP_IPAddress", typeof(SetLorsaLinLBVServerIP))]

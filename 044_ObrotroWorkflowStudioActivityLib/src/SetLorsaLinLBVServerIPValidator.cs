@@ -6,8 +6,6 @@ using System.Workflow.Activities;
 using System.Management.Automation.Runspaces;
 using Obrotro.WorkflowStudio.User;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.ActivityLibrary.SDK;
-using Obrotro.WorkflowStudio.ActivityLibrary.Properties;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
 using Obrotro.WorkflowStudio.Common;
 using System.Text.RegularExpressions;

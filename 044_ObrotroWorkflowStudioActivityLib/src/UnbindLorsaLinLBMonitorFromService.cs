@@ -11,7 +11,6 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
     using Obrotro.WorkflowStudio.CustomActivities.Designers;
     using Obrotro.WorkflowStudio.CustomActivities.Editors;
     using Obrotro.WorkflowStudio.User;
-    using DisplayNameAttribute = Obrotro.WorkflowStudio.Common.DisplayNameAttribute;
 
     /// <summary>
     /// This activity runs Unbind-LorsaLin.LBMonitorFromService. LBMonitorName feeds the cmdlet's
@@ -40,7 +39,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [Browsable(true)]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Single)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayName("PropName_UnbindLorsaLinLBMonitorFromService_LBMonitorName", typeof(UnbindLorsaLinLBMonitorFromService))]
         [BindTypes(typeof(string))]
         [LocCategory("Parameters", typeof(UnbindLorsaLinLBMonitorFromService))]
@@ -66,7 +65,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [Browsable(true)]
-        [CTXPSParameterInfo("ServiceName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Single)]
+        [CTXPSParameterInfo("ServiceName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDisplayName("PropName_UnbindLorsaLinLBMonitorFromService_ServiceName", typeof(UnbindLorsaLinLBMonitorFromService))]
         [BindTypes(typeof(string))]
         [LocCategory("Parameters", typeof(UnbindLorsaLinLBMonitorFromService))]

@@ -7,7 +7,6 @@ using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.Runtime;
 using System.Workflow.Activities;
 using System.Management.Automation;
-using Obrotro.WorkflowStudio.ComponentModel.LorsaLin;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 using Obrotro.WorkflowStudio.Common;

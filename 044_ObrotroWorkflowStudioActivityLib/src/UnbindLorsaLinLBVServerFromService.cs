@@ -5,6 +5,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
     using System.ComponentModel;
     using System.Workflow.ComponentModel;
     using System.Workflow.ComponentModel.Compiler;
+    using System.Drawing;
     using System.Drawing.Design;
 
     using Obrotro.WorkflowStudio;
@@ -13,7 +14,6 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
     using Obrotro.WorkflowStudio.CustomActivities;
     using Obrotro.WorkflowStudio.CustomActivities.Designers;
 	using Obrotro.WorkflowStudio.CustomActivities.Editors;
-    using Obrotro.WorkflowStudio.CustomActivities.PropertyEditors;
     using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
 
     #region Activity Helper Classes
@@ -157,7 +157,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDisplayName("PropName_GetLorsaLinLBVServer_ServerName", typeof(GetLorsaLinLBVServer))]
         [LocDescription("PropDesc_GetLorsaLinLBVServer_ServerName", typeof(GetLorsaLinLBVServer))]
         [BindTypes(new Type[] { typeof(String) })]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Mandatory)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public Object ServerName
@@ -176,7 +176,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [Category("Parameters"), Description("Specifies the name of the service to be unbound from the load-balancing virtual server.")]
         [DisplayName("Service Name")]       
         [BindTypes(new Type[] { typeof(String) })]
-        [CTXPSParameterInfo("ServiceName", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Mandatory)]
+        [CTXPSParameterInfo("ServiceName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public Object ServiceName

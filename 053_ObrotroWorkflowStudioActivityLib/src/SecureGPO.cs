@@ -57,7 +57,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.GroupPolicy
             DelegationOperation = DelegationActionType.PerfAction;
 
             TrusteeSidList = new List<string>();
-            delegationPermission = GPMPermissionsGpoDelegation.Delegate;
+            delegationPermission = GPMPermissionsGpoDelegation.permGPORead;
             TaskAction = ActionType.Add;
         }
      
@@ -112,7 +112,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.GroupPolicy
         [LocCategory("Parameters", typeof(ActivityLibrary.GroupPolicy.SecureGPO))]        
         [LocDescription("PropDesc_DelegationPermission", typeof(ActivityLibrary.GroupPolicy.SecureGPO))]
         [LocDisplayName("PropName_DelegationPermission", typeof(ActivityLibrary.GroupPolicy.SecureGPO))]
-        [DefaultValue(GPMPermissionsGpoDelegation.Delegate)]
+        [DefaultValue(GPMPermissionsGpoDelegation.permGPORead)]
         public GPMPermissionsGpoDelegation DelegationPermission
         {
             get
@@ -334,7 +334,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.GroupPolicy
             if (InputGPO != null)
             {
                 GPOObject curGPO = null;
-                this.GetAs<GPOObject>(this.InputGPO, out curGPO);
+                this.GetAs<GPOObject>(this.InputGPO, ref curGPO);
 
                 if (curGPO != null)
                 {
@@ -354,7 +354,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.GroupPolicy
             List<String> TrusteeSidList = null;
             List<String> inputTrustee = new List<string>();
             if (this.InputTrustee != null)
-                this.GetAsList<string>(this.InputTrustee, out inputTrustee);
+                this.GetAsList<string>(this.InputTrustee, ref inputTrustee);
 
             // A non-empty InputTrustee replaces TrusteeSidList entirely; the two lists are never
             // merged. An InputTrustee that converts to null or to an empty list falls back to
