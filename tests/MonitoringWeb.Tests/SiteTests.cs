@@ -15,7 +15,7 @@ namespace MonitoringWeb.Tests
     public class SiteTests
     {
         [Fact]
-        public void StartPageRunsTheAuthModuleUpToTheDatabase()
+        public void StartPageStopsAtTheApplicationsInitError()
         {
             string site = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(site, "079_ObrotroObtaNoWeb")))
@@ -55,11 +55,12 @@ namespace MonitoringWeb.Tests
                     }
                 }
 
-                // No database here: web.config's module loads its providers from the database and stops there.
+                // No installation settings here: Global.asax keeps the configuration error as InitError,
+                // and web.config's module stops the request with it before it reaches the database.
                 Assert.Equal(500, status);
+                Assert.Contains("System.SystemException", body);
+                Assert.Contains(new Obrotro.ObtaNo.Configuration.EsConfigurationException().Message, body);
                 Assert.Contains("Obrotro.ObtaNo.Web.Security.CoreAuthModule.Init", body);
-                Assert.Contains("Obrotro.ObtaNo.BusinessLogic.EntityManager.GetAuthProviders", body);
-                Assert.Contains("Obrotro.ObtaNo.Data.DBHelper.OpenConnection", body);
             }
             finally
             {
