@@ -43,6 +43,7 @@ namespace Obrotro.CMI.CmiInterface
     {
         void AddDiscoveryError(string message, ErrorType errorType);
         void AddDiscoveryError(string message, string details, ErrorType errorType);
+        void AddDiscoveryError(string message, StringCollection details, ErrorType errorType);
 
         /// <summary>Discovers the objects below the path again.</summary>
         void DiscoverCmoTree(StringCollection path);

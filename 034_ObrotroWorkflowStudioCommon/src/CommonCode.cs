@@ -474,6 +474,13 @@ namespace Obrotro.WorkflowStudio.Common
         private string resourceSet;
 
         /// <summary>
+        /// For named arguments: ResourceName and ResourceType are set afterwards.
+        /// </summary>
+        public ActivityTreePathAttribute()
+        {
+        }
+
+        /// <summary>
         /// A null path falls back to the localized TreePath_Other resource.
         /// </summary>
         public ActivityTreePathAttribute(string treePath)
@@ -520,6 +527,26 @@ namespace Obrotro.WorkflowStudio.Common
             set
             {
                 this.treePath = value;
+            }
+        }
+
+        public string ResourceName
+        {
+            get { return desiredRes; }
+            set
+            {
+                desiredRes = value;
+                this.GetLocalizedString();
+            }
+        }
+
+        public Type ResourceType
+        {
+            get { return callerType; }
+            set
+            {
+                callerType = value;
+                this.GetLocalizedString();
             }
         }
 

@@ -163,6 +163,13 @@ namespace Obrotro.WorkflowStudio.Common
         string resourceSet = null;
 
         /// <summary>
+        /// For named arguments: ResourceName and ResourceType are set afterwards.
+        /// </summary>
+        public LocCategoryAttribute()
+        {
+        }
+
+        /// <summary>
         /// No caller type is set here, so the base lookup applies unless CallerType is assigned
         /// later.
         /// </summary>
@@ -194,6 +201,28 @@ namespace Obrotro.WorkflowStudio.Common
         }
 
         public Type CallerType
+        {
+            set
+            {
+                callerType = value;
+            }
+            get
+            {
+                return callerType;
+            }
+        }
+        public string ResourceName
+        {
+            set
+            {
+                desiredRes = value;
+            }
+            get
+            {
+                return desiredRes;
+            }
+        }
+        public Type ResourceType
         {
             set
             {
@@ -257,7 +286,7 @@ namespace Obrotro.WorkflowStudio.Common
                 {
                     // A key missing from an existing resource set yields an empty category rather
                     // than the base lookup.
-                    locStr = rm.GetString(value);
+                    locStr = rm.GetString(desiredRes);
                     if (locStr == null)
                     {
                         locStr = "";

@@ -22,6 +22,13 @@ namespace Obrotro.WorkflowStudio.Common
         private string resourceSet;
 
         /// <summary>
+        /// For named arguments: ResourceName and ResourceType are set afterwards.
+        /// </summary>
+        public LocDescriptionAttribute()
+        {
+        }
+
+        /// <summary>
         /// With no caller type the lookup never runs and Description is "". Set CallerType
         /// afterwards to resolve the resource.
         /// </summary>
@@ -70,6 +77,26 @@ namespace Obrotro.WorkflowStudio.Common
         /// The type that called this constructor - used for finding resource manager
         /// </summary>
         public Type CallerType
+        {
+            get { return callerType; }
+            set
+            {
+                callerType = value;
+                this.GetLocalizedString();
+            }
+        }
+
+        public string ResourceName
+        {
+            get { return desiredRes; }
+            set
+            {
+                desiredRes = value;
+                this.GetLocalizedString();
+            }
+        }
+
+        public Type ResourceType
         {
             get { return callerType; }
             set

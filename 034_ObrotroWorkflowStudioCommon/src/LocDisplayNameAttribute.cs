@@ -17,6 +17,13 @@ namespace Obrotro.WorkflowStudio.Common
         /// <summary>
         /// No caller type is given, so DisplayName stays empty until CallerType is set.
         /// </summary>
+        /// <summary>
+        /// For named arguments: ResourceName and ResourceType are set afterwards.
+        /// </summary>
+        public LocDisplayNameAttribute()
+        {
+        }
+
         public LocDisplayNameAttribute(string displayNameResStr)
         {
             this.desiredRes = displayNameResStr;
@@ -63,6 +70,32 @@ namespace Obrotro.WorkflowStudio.Common
         /// Each setter here re-runs the lookup, so DisplayName follows the new value at once.
         /// </summary>
         public Type CallerType
+        {
+            get
+            {
+                return this.callerType;
+            }
+            set
+            {
+                this.callerType = value;
+                this.GetLocalizedString();
+            }
+        }
+
+        public string ResourceName
+        {
+            get
+            {
+                return this.desiredRes;
+            }
+            set
+            {
+                this.desiredRes = value;
+                this.GetLocalizedString();
+            }
+        }
+
+        public Type ResourceType
         {
             get
             {

@@ -2,11 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.DWExtension.Diagnostics;
-using Obrotro.CMI.DWExtension.EventHandling;
 using Obrotro.CMI.DWExtension.Localisation;
-using Obrotro.CMI.DWExtension.Properties;
-using Obrotro.CMI.DWExtension.TaskHandling;
 using Ironring.Management.MMC;
 
 namespace Obrotro.CMI.DWExtension

@@ -1,3 +1,4 @@
+using StringCollection = System.Collections.Specialized.StringCollection;
 using System;
 using System.Collections.Specialized;
 using System.Collections.Generic;
@@ -7,7 +8,6 @@ using Obrotro.CMI.DWExtension.WMI;
 using Obrotro.CpsSdk;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
-using Obrotro.CMI.CmiInterface.Securable;
 using Obrotro.CMI.DWExtension.Permissions;
 using Obrotro.CMI.DWExtension.Tasks.ServerDefaultMonitoring;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
@@ -15,7 +15,6 @@ using Obrotro.CMI.CmiLib.DiscoveryManager;
 using Obrotro.CMI.DWExtension.EventQueue;
 using Obrotro.CMI.DWExtension.SortComparers;
 using Obrotro.CMI.DWExtension.Interfaces;
-using alert = Obrotro.CMI.DWExtension.CmoTypes.Alerts;
 
 namespace Obrotro.CMI.DWExtension
 {
@@ -212,7 +211,7 @@ namespace Obrotro.CMI.DWExtension
         /// load; then call back with that farm's unstructured cmos. An error in one farm is
         /// reported and the loop moves on to the next farm.
         /// </summary>
-        public void Discover(DiscoveryCallback discoveryCallback, string productLocalisedName, CmoTreeNode cmoTree)
+        public void Discover(FeatureDiscoveryCallback discoveryCallback, string productLocalisedName, CmoTreeNode cmoTree)
         {
             DateTime start = DateTime.Now;
             

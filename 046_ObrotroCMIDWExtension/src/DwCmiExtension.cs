@@ -14,11 +14,7 @@ using System.Diagnostics;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.InterExtensionCommunication;
 using Obrotro.CMI.InterExtensionCommunication.PSE;
-using Obrotro.CMI.InterExtensionCommunication.DW;
-using Obrotro.CMI.Common;
-using Obrotro.CMI.Common.StringResource;
 using Obrotro.CMI.CmiLib;
-using Obrotro.CMI.Common.Definitions;
 using Obrotro.CMI.CmiLib.DiscoveryManager;
 using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CMI.DWExtension.Tasks;
@@ -29,8 +25,6 @@ using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.DWExtension.ActiveContentV2;
 using Obrotro.CMI.DWExtension.CmoTypes;
 using Obrotro.CMI.DWExtension.Permissions;
-using Obrotro.CMI.Common.Helpers;
-using Obrotro.CMI.CmiLib.Structures;
 using Ironring.Management.MMC.Serialisation;
 
 namespace Obrotro.CMI.DWExtension
@@ -223,7 +217,7 @@ namespace Obrotro.CMI.DWExtension
 
             m_discoveryManager = new FeatureDiscoveryManager(this, m_framework, m_productGuid);
 
-            foreach (IConnectionService connectionService in (Framework as IMultipleServiceProvider).GetServices(typeof(IConnectionService)))
+            foreach (IConnectionService connectionService in (Framework as ICmiFramework3).GetServices(typeof(IConnectionService)))
             {
                 if (connectionService.ProviderExtensionsGuid == m_productGuid)
                 {
@@ -231,7 +225,7 @@ namespace Obrotro.CMI.DWExtension
                 }
             }
 
-            foreach (IBasicDataService basicDataService in (Framework as IMultipleServiceProvider).GetServices(typeof(IBasicDataService)))
+            foreach (IBasicDataService basicDataService in (Framework as ICmiFramework3).GetServices(typeof(IBasicDataService)))
             {
                 if (basicDataService.ProviderExtensionsGuid == m_productGuid)
                 {
@@ -501,7 +495,7 @@ namespace Obrotro.CMI.DWExtension
                 {
                     foreach (Obrotro.CMI.DWExtension.CmoTypes.Farm.Cmo farm in ActiveDiscoveryState.DiscoveredFarms)
                     {
-                        if (farm.FarmVersion > Obrotro.CMI.DWExtension.CmoTypes.Farm.Cmo.FarmVersionType.version1)
+                        if (farm.FarmVersion > CpsVersion.PreHudson)
                         {
                             returnV2Tasks = true;
                             break;
@@ -744,7 +738,7 @@ namespace Obrotro.CMI.DWExtension
                 // Farm level and server infrastructure alerts are only
                 // available from farm version 4 onwards
                 AlertPrototypeStatus farmAlertStatus = AlertPrototypeStatus.UnavailableServerFault;
-                if (farmCmo.FarmVersion >= Obrotro.CMI.DWExtension.CmoTypes.Farm.Cmo.FarmVersionType.version4)
+                if (farmCmo.FarmVersion >= CpsVersion.Colorado)
                 {
                     farmAlertStatus = AlertPrototypeStatus.Undefined;
                 }
@@ -919,7 +913,7 @@ namespace Obrotro.CMI.DWExtension
 
         public object GetService(Type serviceType)
         {
-            if (serviceType == typeof(Obrotro.CMI.InterExtensionCommunication.DW.IMonitoringProfileFolderProvider))
+            if (serviceType == typeof(IMonitoringProfileFolderProvider))
             {
                 // Allow DW to look at DW folder so it can update itself
                 return m_monitoringProfileFolderProvider;

@@ -15,18 +15,14 @@ using System.Workflow.Runtime;
 
 //CustomActivityLibrary
 using Obrotro.WorkflowStudio.User;
-using Obrotro.WorkflowStudio.DesignTime;
 using Obrotro.WorkflowStudio.Common;
-using Obrotro.WorkflowStudio.User.Enums;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 using Obrotro.WorkflowStudio.CustomActivities.Serializers;
 
 using System.Workflow.ComponentModel.Serialization;
-using Obrotro.Diagnostics.Recorder;
 using System.IO.Compression;
 using Obrotro.WorkflowStudio;
-using Obrotro.WorkflowStudio.Recorder;
 using System.Diagnostics;
 using ObrotroRADESDK;
 using System.ComponentModel.Design.Serialization;

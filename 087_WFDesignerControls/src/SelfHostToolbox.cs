@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Media;
 
-using Obrotro.WorkflowStudio.Services.WorkflowServices;
 
-using Obrotro.TraceHelper;
+using Obrotro.WorkflowStudio.Helpers;
 
 namespace WFDesignerControls
 {

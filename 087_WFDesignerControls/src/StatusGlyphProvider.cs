@@ -7,9 +7,8 @@ using System.Workflow.ComponentModel.Design;
 using System.Workflow.Runtime.Tracking;
 using System.Workflow.ComponentModel;
 
-using Obrotro.TraceHelper;
+using Obrotro.WorkflowStudio.Helpers;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
-using Obrotro.WorkflowStudio.Services.WorkflowServices;
 
 namespace WFDesignerControls
 {

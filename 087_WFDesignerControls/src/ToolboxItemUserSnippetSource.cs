@@ -4,7 +4,7 @@ using Obrotro.WorkflowStudio.Common;
 using System.Xml.Serialization;
 using System.Xml;
 using System.Reflection;
-using Obrotro.WorkflowStudio.CustomActivities.CustomActivity;
+using static Obrotro.WorkflowStudio.CustomActivities.CustomActivity;
 using Obrotro.WorkflowStudio.WFSResources.Properties;
 using System.IO;
 using Obrotro.WorkflowStudio.Helpers;

@@ -164,7 +164,7 @@ namespace WFDesignerControls
             this.workflowActivityClassName = codeTypeBaseTypeFullName;
             this.baseComponentClassName = codeFullName;
 
-            if (this.workflowProject.CodeType == WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.CodeBeside)
+            if (this.workflowProject.CodeType == WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.XomlCode)
             {
                 string codeBesideFile = string.Empty;
                 if (this.workflowProject.Language == WFSDesignerLibrary.WorkflowProject.CodeLanguageEnum.CSharp)
@@ -173,7 +173,7 @@ namespace WFDesignerControls
                     // appended, e.g. Workflow1.xoml gives Workflow1.xoml.cs.
                     codeBesideFile = this.xomlFile + ".cs";
                 }
-                else if (this.workflowProject.Language == WFSDesignerLibrary.WorkflowProject.CodeLanguageEnum.VB)
+                else if (this.workflowProject.Language == WFSDesignerLibrary.WorkflowProject.CodeLanguageEnum.VisualBasic)
                 {
                     codeBesideFile = this.xomlFile + ".vb";
                 }
@@ -239,7 +239,7 @@ namespace WFDesignerControls
                 {
                     this.codeBesideDocument.Language = new CSharpSyntaxLanguage();
                 }
-                else if (this.workflowProject.Language == WFSDesignerLibrary.WorkflowProject.CodeLanguageEnum.VB)
+                else if (this.workflowProject.Language == WFSDesignerLibrary.WorkflowProject.CodeLanguageEnum.VisualBasic)
                 {
                     this.codeBesideDocument.Language = new ActiproSoftware.SyntaxEditor.Addons.VB.VBSyntaxLanguage();
                 }
@@ -255,7 +255,7 @@ namespace WFDesignerControls
                 // parse of the text uses them.
                 this.codeBesideDocument.LoadFile(codeBesideFile);
             }
-            else if (this.workflowProject.CodeType == WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.XOMLOnly)
+            else if (this.workflowProject.CodeType == WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.Xoml)
                 throw new NotSupportedException(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.XomlOnlyWorkflowsNotSupportedMessage);
             else
                 throw new NotSupportedException(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.UnidentifiedCodeLanguageMessage);
@@ -295,8 +295,8 @@ namespace WFDesignerControls
                 // Host the services needed for full fidelity designing
 
                 if(
-                    (this.workflowProject.CodeType != WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.CodeBeside) &&
-                    (this.workflowProject.CodeType != WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.XOMLOnly)
+                    (this.workflowProject.CodeType != WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.XomlCode) &&
+                    (this.workflowProject.CodeType != WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.Xoml)
                   ) throw new NotSupportedException(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.UnidentifiedCodeLanguageMessage);
 
                 // The true flag promotes the type provider to parent service containers; Dispose
@@ -503,9 +503,9 @@ namespace WFDesignerControls
             // Code-beside markup must name its class, so x:Class is reset to
             // baseComponentClassName on every save. XOML-only saves keep whatever value the markup
             // has.
-            if(this.workflowProject.CodeType == WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.CodeBeside)
+            if(this.workflowProject.CodeType == WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.XomlCode)
               workflow.SetValue(WorkflowMarkupSerializer.XClassProperty, this.baseComponentClassName);
-            else if(this.workflowProject.CodeType != WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.XOMLOnly)
+            else if(this.workflowProject.CodeType != WFSDesignerLibrary.WorkflowProject.CodeTypeEnum.Xoml)
                 throw new System.NotSupportedException(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.UnidentifiedCodeLanguageMessage); 
 
 

@@ -3,7 +3,7 @@ using System.Workflow.ComponentModel.Design;
 using System.Workflow.ComponentModel;
 
 using Obrotro.WorkflowStudio.WFSResources;
-using Obrotro.TraceHelper;
+using Obrotro.WorkflowStudio.Helpers;
 
 namespace WFDesignerControls
 {

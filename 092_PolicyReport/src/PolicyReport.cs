@@ -43,7 +43,7 @@ namespace PolicyReport
 		{
 			// New profiles leave the server selection unfiltered. Deserialised profiles take the
 			// stored selection instead.
-			m_MFCOMServerSelection.FilterType = FilterType.FilterNone;
+			m_MFCOMServerSelection.FilterType = FilterType.None;
         }
 
         // provide resource access

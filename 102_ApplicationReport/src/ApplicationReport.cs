@@ -78,8 +78,8 @@ namespace ApplicationReport {
 			// filters on ApplicationSelection are a bit of a special case... there are streamed and published apps,
 			// and both can have the same name (incredibly) and hence can both be selected.
 
-			m_ApplicationSelection.FilterType = FilterType.OnlyPartialMatch;
-			m_MFCOMServerSelection.FilterType = FilterType.OnlyPartialMatch;
+			m_ApplicationSelection.FilterType = FilterType.Descendants;
+			m_MFCOMServerSelection.FilterType = FilterType.Descendants;
 		}
 
 		/// <summary>

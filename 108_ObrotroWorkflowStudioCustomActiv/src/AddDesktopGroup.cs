@@ -17,9 +17,8 @@ using Obrotro.WorkflowStudio.User;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.ActivityLibrary.Controllers;
+using System.Workflow.ComponentModel.Compiler;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
-using Obrotro.WorkflowStudio.ActivityLibrary.Attributes;
 
 
 namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
@@ -36,7 +35,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
     [LocDescription("ActivityDesc_AddDesktopGroup", typeof(AddDesktopGroup))]
     [Designer(typeof(BaseActivityDesigner))]
     [ActivityValidator(typeof(AddDesktopGroupValidator))]
-    public class AddDesktopGroup : XenDesktopActivityBase
+    public partial class AddDesktopGroup : XenDesktopActivityBase
     {
         // Starts empty. ExtraParameterValidation replaces it with the converted DesktopGroup
         // value.
@@ -56,7 +55,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
 
         #region Dependency Property Definitions
         public static DependencyProperty AdminAddressProperty = DependencyProperty.Register("AdminAddress", typeof(string), typeof(AddDesktopGroup));
-        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.String)]
+        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocCategory("OptionalParameters", typeof(ConnectToFarm))]
         [LocDisplayName("PropName_AddDesktopGroup_AdminAddress", typeof(AddDesktopGroup))]
         [LocDescription("PropDesc_AddDesktopGroup_AdminAddress", typeof(AddDesktopGroup))]
@@ -121,7 +120,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             // is looked up. The messages use the Input property's display name.
             if (this.DesktopGroup != null)
             {
-                this.GetAsList<XdDesktopGroup>(this.DesktopGroup, out groupObjs);
+                this.GetAsList<XdDesktopGroup>(this.DesktopGroup, ref groupObjs);
                 if (groupObjs == null || groupObjs.Count == 0)
                 {
                     throw new Exception(String.Format(Properties.Resources.ERR_InvalidType, GlobalUtilities.GetPropertyDisplayName(this, PSActivityBase.InputProperty.Name)));
@@ -137,7 +136,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             object connObj = this.GetConnectionObject();
             if (connObj != null)
             {
-                this.GetAs<XdAdminConnection>(connObj, out connObject);
+                this.GetAs<XdAdminConnection>(connObj, ref connObject);
                 if (connObject == null)
                 {
                     throw new Exception(String.Format(Properties.Resources.ERR_InvalidType, GlobalUtilities.GetPropertyDisplayName(this, "XenDesktopConnection")));

@@ -78,7 +78,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         }
 
         //XdDesktopGroup with added XdVirtualDesktop
-        [CTXPSParameterInfo("Group", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Out)]
+        [CTXPSParameterInfo("Group", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Object)]
         [Browsable(false)]
         public object Group
         {

@@ -44,7 +44,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
 
         // The property is ControllerName, but the attribute maps it to the cmdlet parameter
         // "Name". Renaming the attribute argument changes the parameter the command receives.
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Name)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocDefaultValue("PropDefaultValue_ConnectToFarm_ControllerName")]
         [LocDisplayName("PropName_ConnectToFarm_ControllerName", typeof(ConnectToFarm))]
@@ -58,7 +58,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             set { SetValue(ControllerNameProperty, value); }
         }
 
-        [CTXPSParameterInfo("OpenTimeoutSeconds", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Integer)]
+        [CTXPSParameterInfo("OpenTimeoutSeconds", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocDefaultValue("PropDefaultValue_ConnectToFarm_OpenTimeoutSeconds")]
         [LocDisplayName("PropName_ConnectToFarm_OpenTimeoutSeconds", typeof(ConnectToFarm))]
@@ -89,7 +89,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             }
         }
 
-        [CTXPSParameterInfo("ImaProxyPort", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Integer)]
+        [CTXPSParameterInfo("ImaProxyPort", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocDefaultValue("PropDefaultValue_ConnectToFarm_ImaProxyPort")]
         [LocDisplayName("PropName_ConnectToFarm_ImaProxyPort", typeof(ConnectToFarm))]
@@ -119,7 +119,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             }
         }
 
-        [CTXPSParameterInfo("HostingManagementPort", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Integer)]
+        [CTXPSParameterInfo("HostingManagementPort", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Int)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocDefaultValue("PropDefaultValue_ConnectToFarm_HostingManagementPort")]
         [LocDisplayName("PropName_ConnectToFarm_HostingManagementPort", typeof(ConnectToFarm))]
@@ -149,7 +149,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             }
         }
 
-        [CTXPSParameterInfo("ImaProxyBinding", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Enum)]
+        [CTXPSParameterInfo("ImaProxyBinding", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enumeration)]
         [System.ComponentModel.DefaultValue(XdWcfBinding.Default)]
         [LocDisplayName("PropName_ConnectToFarm_ImaProxyBinding", typeof(ConnectToFarm))]
         [LocDescription("PropDesc_ConnectToFarm_ImaProxyBinding", typeof(ConnectToFarm))]
@@ -169,7 +169,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             }
         }
 
-        [CTXPSParameterInfo("HostingManagementBinding", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Enum)]
+        [CTXPSParameterInfo("HostingManagementBinding", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Enumeration)]
         [System.ComponentModel.DefaultValue(XdWcfBinding.Default)]
         [LocDisplayName("PropName_ConnectToFarm_HostingManagementBinding", typeof(ConnectToFarm))]
         [LocDescription("PropDesc_ConnectToFarm_HostingManagementBinding", typeof(ConnectToFarm))]

@@ -3,10 +3,10 @@ using System.ComponentModel;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using SDK = Obrotro.PS.Commands;
 using Obrotro.WorkflowStudio.Common;
+using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 using Obrotro.WorkflowStudio.User;
 using System.Management.Automation.Runspaces;
-using Obrotro.PS.Sdk;
 using System.Drawing;
 using System.Workflow.ComponentModel.Compiler;
 using Obrotro.WorkflowStudio.CustomActivities.XenDesktop.Properties;
@@ -43,7 +43,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [CTXPSParameterInfo("Name", CTXPSParameterInfoAttribute.CTXAttributeType.WildcardStringParameter)]
+        [CTXPSParameterInfo("Name", CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string NameFilter
         {
             get { return (string)(this.GetValue(NameFilterProperty)); }
@@ -56,7 +56,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [CTXPSParameterInfo("AdminAddress", CTXPSParameterInfoAttribute.CTXAttributeType.StringParameter)]
+        [CTXPSParameterInfo("AdminAddress", CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string AdminAddress
         {
             get { return (string)(this.GetValue(AdminAddressProperty)); }
@@ -114,10 +114,10 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             // different messages.
             if (c != null)
             {
-                GetAs<SDK.XdAdminConnection>(c, out this.connObject);
+                GetAs<SDK.XdAdminConnection>(c, ref this.connObject);
                 if (connObject == null)
                 {
-                    throw new Exception(string.Format(Resources.ERR_InvalidType, GlobalUtilities.GetPropertyDisplayName(this, GlobalUtilities.GetPropertyName(() => XenDesktopConnection))));
+                    throw new Exception(string.Format(Resources.ERR_InvalidType, GlobalUtilities.GetPropertyDisplayName(this, LocalUtilities.GetPropertyName(() => XenDesktopConnection))));
                 }
             }
             else

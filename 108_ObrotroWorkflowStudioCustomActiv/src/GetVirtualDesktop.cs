@@ -17,9 +17,8 @@ using Obrotro.WorkflowStudio.User;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.ActivityLibrary.Controllers;
+using System.Workflow.ComponentModel.Compiler;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
-using Obrotro.WorkflowStudio.ActivityLibrary.Attributes;
 
 
 namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
@@ -59,7 +58,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         #region Dependency Property Definitions
         public static DependencyProperty RegisteredProperty = DependencyProperty.Register("Registered", typeof(string), typeof(GetVirtualDesktop));
 
-        [CTXPSParameterInfo("Registered", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("Registered", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [LocCategory("Parameters", typeof(GetVirtualDesktop))]
         [LocDefaultValue("FALSE")]
         [LocDescription("PropDesc_GetVirtualDesktop_Registered", typeof(GetVirtualDesktop))]
@@ -112,7 +111,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
 
         public static DependencyProperty UnregisteredProperty = DependencyProperty.Register("Unregistered", typeof(string), typeof(GetVirtualDesktop));
 
-        [CTXPSParameterInfo("Unregistered", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("Unregistered", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [LocCategory("Parameters", typeof(GetVirtualDesktop))]
         [LocDefaultValue("FALSE")]
         [LocDescription("PropDesc_GetVirtualDesktop_Unregistered", typeof(GetVirtualDesktop))]
@@ -159,7 +158,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         public static DependencyProperty GroupProperty = DependencyProperty.Register("Group", typeof(string), typeof(GetVirtualDesktop));
 
         // The parameter is declared as a string array while the property holds one string.
-        [CTXPSParameterInfo("Group", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.StringArray)]
+        [CTXPSParameterInfo("Group", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.StringList)]
         [LocCategory("OptionalParameters", typeof(GetVirtualDesktop))]
         [LocDisplayName("PropName_GetVirtualDesktop_Group", typeof(GetVirtualDesktop))]
         [LocDescription("PropDesc_GetVirtualDesktop_Group", typeof(GetVirtualDesktop))]
@@ -180,7 +179,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
 
         public static DependencyProperty AdminAddressProperty = DependencyProperty.Register("AdminAddress", typeof(string), typeof(GetVirtualDesktop));
 
-        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.String)]
+        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocCategory("OptionalParameters", typeof(GetVirtualDesktop))]
         [LocDisplayName("PropName_GetVirtualDesktop_AdminAddress", typeof(GetVirtualDesktop))]
         [LocDescription("PropDesc_GetVirtualDesktop_AdminAddress", typeof(GetVirtualDesktop))]
@@ -226,7 +225,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             object connObj = this.GetConnectionObject();
             if (connObj != null)
             {
-                this.GetAs<XdAdminConnection>(connObj, out connObject);
+                this.GetAs<XdAdminConnection>(connObj, ref connObject);
                 if (connObject == null)
                 {
                     throw new Exception(String.Format(Properties.Resources.ERR_InvalidType, GlobalUtilities.GetPropertyDisplayName(this, "XenDesktopConnection")));

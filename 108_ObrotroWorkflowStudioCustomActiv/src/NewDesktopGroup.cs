@@ -91,7 +91,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         /// <summary>
         /// This property flags a desktop group as public or not public.
         /// </summary>
-        [CTXPSParameterInfo("Publish", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.IS_SWITCH_PARAMETER)]
+        [CTXPSParameterInfo("Publish", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [LocCategory("Parameters", typeof(NewDesktopGroup))]
         [LocDefaultValue("FALSE")]
         [Browsable(true)]
@@ -118,9 +118,9 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
                     DependencyProperty dp = PublishProperty;
                     string propVal = null;
                     string propName = null;
-                    // propVal and propName are filled by the helper through ref. propName names
+                    // propVal and propName are filled by the helper through out. propName names
                     // the property in the error message below.
-                    string tmpVal = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(dp), this, dp, ref propVal, ref propName);
+                    string tmpVal = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(dp), this, dp, out propVal, out propName);
                     // Only a recognised boolean string is stored. Anything else shows a designer
                     // message box and keeps the previous value.
                     if (GlobalUtilities.IsValidBooleanValue(tmpVal))
@@ -140,7 +140,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         /// <summary>
         /// The name for the new desktop group.
         /// </summary>
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.IS_STRING_PARAMETER)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocCategory("Parameters", typeof(NewDesktopGroup))]
         [LocDisplayName("PropName_NewDesktopGroup_GroupName", typeof(NewDesktopGroup))]
         [LocDescription("PropDesc_NewDesktopGroup_GroupName", typeof(NewDesktopGroup))]
@@ -166,7 +166,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         /// <summary>
         /// A description of the group.
         /// </summary>
-        [CTXPSParameterInfo("Description", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.IS_STRING_PARAMETER)]
+        [CTXPSParameterInfo("Description", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocCategory("OptionalParameters", typeof(NewDesktopGroup))]
         [LocDisplayName("PropName_NewDesktopGroup_GroupDescription", typeof(NewDesktopGroup))]
         [LocDescription("PropDesc_NewDesktopGroup_GroupDescription", typeof(NewDesktopGroup))]
@@ -234,7 +234,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         /// <summary>
         /// The type of assignment of the virtual machines that the desktop group manages. 
         /// </summary>
-        [CTXPSParameterInfo("AssignmentBehavior", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.IS_STRING_PARAMETER)]
+        [CTXPSParameterInfo("AssignmentBehavior", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocCategory("OptionalParameters", typeof(NewDesktopGroup))]
         [LocDisplayName("PropName_NewDesktopGroup_AssignmentBehavior", typeof(NewDesktopGroup))]
         [LocDescription("PropDesc_NewDesktopGroup_AssignmentBehavior", typeof(NewDesktopGroup))]
@@ -294,7 +294,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         /// <summary>
         /// A name specifying the address of Controller the session brokers through (for example "MyController"). 
         /// </summary>
-        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.IS_STRING_PARAMETER)]
+        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocCategory("OptionalParameters", typeof(NewDesktopGroup))]
         [LocDisplayName("PropName_NewDesktopGroup_AdminAddress", typeof(NewDesktopGroup))]
         [LocDescription("PropDesc_NewDesktopGroup_AdminAddress", typeof(NewDesktopGroup))]

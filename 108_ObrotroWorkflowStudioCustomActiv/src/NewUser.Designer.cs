@@ -57,7 +57,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             }
         }
 
-        [CTXPSParameterInfo("Group", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.Switch)]
+        [CTXPSParameterInfo("Group", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Switch)]
         [LocCategory("Parameters", typeof(NewUser))]
         [LocDisplayName("PropName_NewUser_Group", typeof(NewUser))]
         [LocDefaultValue("FALSE")]
@@ -80,7 +80,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
                     DependencyProperty targetProperty = NewUser.GroupProperty;
                     string returnedVal = null; string propName = null;
                     returnedVal = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(targetProperty),
-                                                                                    this, targetProperty, ref returnedVal, ref propName);
+                                                                                    this, targetProperty, out returnedVal, out propName);
                     if (GlobalUtilities.IsValidBooleanValue(returnedVal))
                         base.SetValue(targetProperty, returnedVal);
                     else
@@ -89,7 +89,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             }
         }
 
-        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.String)]
+        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocCategory("OptionalParameters", typeof(NewUser))]
         [LocDisplayName("PropName_NewUser_AdminAddress", typeof(NewUser))]
         [LocDescription("PropDesc_NewUser_AdminAddress", typeof(NewUser))]

@@ -78,7 +78,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         [LocDisplayName("PropName_NewVirtualDesktop_DesktopName", typeof(NewVirtualDesktop))]
         [LocDescription("PropDesc_NewVirtualDesktop_DesktopName", typeof(NewVirtualDesktop))]
         [LocCategory("Parameters", typeof(NewVirtualDesktop))]
-        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.MandatoryString)]
+        [CTXPSParameterInfo("Name", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [Browsable(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
@@ -127,7 +127,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         /// attribute.
         /// </summary>
         [LocDisplayName("PropName_NewVirtualDesktop_AdminAddress", typeof(NewVirtualDesktop))]
-        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.String)]
+        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDescription("PropDesc_NewVirtualDesktop_AdminAddress", typeof(NewVirtualDesktop))]
         [LocCategory("OptionalParameters", typeof(NewVirtualDesktop))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]

@@ -81,7 +81,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         //    applied to the PowerShell Command.
 
         [LocDisplayName("PropName_ConnectToFarm_AdminAddress", typeof(RemoveDesktopGroup))]
-        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.String)]
+        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [LocDescription("PropDesc_RemoveDesktopGroup_AdminAddress", typeof(RemoveDesktopGroup))]
         [LocCategory("OptionalParameters", typeof(RemoveDesktopGroup))]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]

@@ -121,7 +121,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         /// is hidden from the property grid.
         /// </summary>
         [Browsable(false)]
-        [CTXPSParameterInfo("Group", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.CustomProgrammatic)]
+        [CTXPSParameterInfo("Group", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.Object)]
         public object Group
         {
             get

@@ -40,7 +40,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         /// The attribute AdminAddressProperty contains the address
         /// of the XenDesktop machine to which the PowerShell commands will connect.
         /// </summary>
-        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.CTXAttributeType.String)]
+        [CTXPSParameterInfo("AdminAddress", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
         [LocDisplayName("PropName_SetDesktopGroup_AdminAddress", typeof(SetDesktopGroup)),
         LocDescription("PropDesc_SetDesktopGroup_AdminAddress", typeof(SetDesktopGroup)),

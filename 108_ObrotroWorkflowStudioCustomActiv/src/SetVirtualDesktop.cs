@@ -56,7 +56,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]        
         [Browsable(true)]
-        [CTXPSParameterInfo(@"AdminAddress", AttributeType=CTXPSParameterInfoAttribute.CTXAttributeType.ScalarNoMandatorySecurity)]
+        [CTXPSParameterInfo(@"AdminAddress", AttributeType=CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
         public string AdminAddress
         {
             get

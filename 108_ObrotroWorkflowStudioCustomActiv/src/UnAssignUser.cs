@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using Obrotro.WorkflowStudio.CustomActivities.Designers;
 using SDK = Obrotro.PS.Commands;
 using Obrotro.WorkflowStudio.Common;
+using Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
 using Obrotro.WorkflowStudio.User;
 using System.Management.Automation.Runspaces;
@@ -61,7 +62,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             set { this.SetValue(UserProperty, value); }
         }
 
-        [CTXPSParameterInfo("Group", CTXPSParameterInfoAttribute.CTXAttributeType.HiddenOutput)]
+        [CTXPSParameterInfo("Group", CTXPSParameterInfoAttribute.GALRETIAAttributeType.Object)]
         [Browsable(false)]
         public object Group
         {
@@ -110,25 +111,25 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
 
             if (this.DesktopGroup != null)
             {
-                GetAs<SDK.XdDesktopGroup>(this.DesktopGroup, out this.desktopGroup);
+                GetAs<SDK.XdDesktopGroup>(this.DesktopGroup, ref this.desktopGroup);
 
                 if (desktopGroup == null)
                 {
-                    throw new Exception(string.Format(Resources.ERR_InvalidType, GlobalUtilities.GetPropertyDisplayName(this, GlobalUtilities.GetPropertyName(() => DesktopGroup))));
+                    throw new Exception(string.Format(Resources.ERR_InvalidType, GlobalUtilities.GetPropertyDisplayName(this, LocalUtilities.GetPropertyName(() => DesktopGroup))));
                 }
             }
             else
             {
-                throw new Exception(string.Format(Resources.ERR_MandatoryParameterNotProvided, GlobalUtilities.GetPropertyDisplayName(this, GlobalUtilities.GetPropertyName(() => DesktopGroup))));
+                throw new Exception(string.Format(Resources.ERR_MandatoryParameterNotProvided, GlobalUtilities.GetPropertyDisplayName(this, LocalUtilities.GetPropertyName(() => DesktopGroup))));
             }
 
             object c = this.GetConnectionObject();
             if (c != null)
             {
-                GetAs<SDK.XdAdminConnection>(c, out this.connObject);
+                GetAs<SDK.XdAdminConnection>(c, ref this.connObject);
                 if (connObject == null)
                 {
-                    throw new Exception(string.Format(Resources.ERR_InvalidType, GlobalUtilities.GetPropertyDisplayName(this, GlobalUtilities.GetPropertyName(() => XenDesktopConnection))));
+                    throw new Exception(string.Format(Resources.ERR_InvalidType, GlobalUtilities.GetPropertyDisplayName(this, LocalUtilities.GetPropertyName(() => XenDesktopConnection))));
                 }
             }
             else
@@ -183,7 +184,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
             // unchanged.
             if (UserList.Count == 0)
             {
-                throw new Exception(string.Format(Resources.ERR_NoUserFound, GlobalUtilities.GetPropertyDisplayName(this, GlobalUtilities.GetPropertyName(() => User))));
+                throw new Exception(string.Format(Resources.ERR_NoUserFound, GlobalUtilities.GetPropertyDisplayName(this, LocalUtilities.GetPropertyName(() => User))));
             }
         }
 

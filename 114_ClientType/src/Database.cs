@@ -58,19 +58,19 @@ namespace ClientType
                 string actualFarmName = null;
                 // actualFarmName comes back by ref and is used only in the failure message.
                 DBMSInfo.FarmInDB farmInDB = Obrotro.CMI.ReportCentre.ReportTypes.ReportLib.DBMSInfo.IsFarmInDB(farm, m_connection, ref actualFarmName);
-                if ( farmInDB != DBMSInfo.FarmInDB.INDB_OK)
+                if ( farmInDB != DBMSInfo.FarmInDB.Present)
                 {
                     switch(farmInDB){
-                        case DBMSInfo.FarmInDB.INDB_BADSCHEMAVERSION:
+                        case DBMSInfo.FarmInDB.UnsupportedSchema:
                             m_report.LogError(Resources.GetString("ErrorDBBadSchemaVersion"));
                             break;
-                        case DBMSInfo.FarmInDB.INDB_NOT_IN_DB:
+                        case DBMSInfo.FarmInDB.NotPresent:
                             m_report.LogError(Resources.GetString("ErrorFarmNotInDB"));
                             break;
-                        case DBMSInfo.FarmInDB.INDB_DB_IS_NOT_SUMMARY:
+                        case DBMSInfo.FarmInDB.NotSummaryDB:
                             m_report.LogError(Resources.GetString("ErrorNotSummaryDB"));
                             break;
-                        case DBMSInfo.FarmInDB.INDB_FAILED:
+                        case DBMSInfo.FarmInDB.Error:
                         default:
                             string msg = Resources.GetString("ErrorFarmInDBFailed");
                             m_report.LogError(string.Format(msg, actualFarmName));
@@ -593,7 +593,7 @@ namespace ClientType
 
                                 break;
 
-                            case DBMSInfo.DatabaseTypeEnum.NONE:
+                            case DBMSInfo.DatabaseTypeEnum.Unknown:
                             case DBMSInfo.DatabaseTypeEnum.MSOLEDBSQLOLE:
                             default:
 

@@ -45,12 +45,12 @@ namespace ClientType
 			// Any result not listed here falls through and passes.
 			switch (summaryDBCheck)
 			{
-				case DBMSInfo.SummaryDBCheck.NotSummary:
+				case DBMSInfo.SummaryDBCheck.IsNotSummaryDB:
                     return new ValidationError(null, Resources.GetString("ErrorNotSummaryDB"));
 				case DBMSInfo.SummaryDBCheck.Error:	
 					string summaryDBCheckError = Resources.GetString("ErrorSummaryDBCheckFailed");
 					return new ValidationError(null, string.Format(summaryDBCheckError, checkString));
-				case DBMSInfo.SummaryDBCheck.SchemaMismatch:
+				case DBMSInfo.SummaryDBCheck.UnsupportedSchema:
                     return new ValidationError(null, Resources.GetString("ErrorDBBadSchemaVersion"));
 			}
 			return null;
@@ -94,10 +94,10 @@ namespace ClientType
             DBMSInfo.FarmInDB result = DBMSInfo.IsFarmInDB(filtered[0].Name, report.DB, ref checkString);
 			switch (result)
 			{
-				case DBMSInfo.FarmInDB.NoFarmsMatch:
+				case DBMSInfo.FarmInDB.NotPresent:
                     return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorFarmNotInDB"), true);
 			
-				case DBMSInfo.FarmInDB.BadSchema:
+				case DBMSInfo.FarmInDB.UnsupportedSchema:
                     return new ValidationError(TypeDescriptor.GetProperties(report)["Farm"], Resources.GetString("ErrorDBBadSchemaVersion"), true);
 
 				case DBMSInfo.FarmInDB.NotSummaryDB:

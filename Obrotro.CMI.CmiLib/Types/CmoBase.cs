@@ -11,7 +11,7 @@ namespace Obrotro.CMI.CmiLib.Types
     /// and supply their name, identity and whatever else they know better.
     /// </summary>
     [Serializable]
-    public abstract class CmoBase : ICmo
+    public abstract class CmoBase : ICmo2
     {
         private readonly ICboType m_cboType;
         private AlarmState m_alarmState = AlarmState.None;
@@ -93,6 +93,22 @@ namespace Obrotro.CMI.CmiLib.Types
         {
             CollectionOfIRollOverControl controls = RollOverControls;
             return controls != null && controls.Count > 0 ? controls[0].GetControl(extension) : null;
+        }
+
+        /// <summary>No active content of its own unless a derived object offers it.</summary>
+        public virtual bool HasActiveContentControl
+        {
+            get { return false; }
+        }
+
+        public virtual IActiveContentControl CreateActiveContentControl(ICmiExtension iCmiExtension, object activeContentSettings, IActiveContentHost host)
+        {
+            return null;
+        }
+
+        public virtual bool ShowLocalDiscoveryTask
+        {
+            get { return false; }
         }
 
         public override string ToString()

@@ -22,6 +22,7 @@ namespace ConsoleFramework.Tests
         {
             public void AddDiscoveryError(string message, ErrorType errorType) { }
             public void AddDiscoveryError(string message, string details, ErrorType errorType) { }
+            public void AddDiscoveryError(string message, StringCollection details, ErrorType errorType) { }
             public void DiscoverCmoTree(StringCollection path) { }
             public CollectionOfIAlertPrototype AllAvailableAlerts(IAlertScope alertScope) { return new CollectionOfIAlertPrototype(); }
             public CollectionOfILegacyTool LegacyTools { get { return new CollectionOfILegacyTool(); } }

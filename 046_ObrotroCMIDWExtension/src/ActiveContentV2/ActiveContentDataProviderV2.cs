@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 
 using Obrotro.CMI;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmiInterface.Configuration;
 using Obrotro.CpsSdk.Monitoring;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Exceptions;

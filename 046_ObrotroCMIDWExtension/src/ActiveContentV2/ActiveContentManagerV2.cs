@@ -48,7 +48,7 @@ namespace Obrotro.CMI.DWExtension.ActiveContentV2
         {
             // Versions up to the v1 cutoff go to the legacy manager, except NoRM. Any version that
             // is neither v1 nor Ohio registers nothing.
-            if (server.CpsServerVersion <= CpsVersion.MetaFrame_XP_Ka && server.CpsServerVersion != CpsVersion.NoRM)
+            if (server.CpsServerVersion <= CpsVersion.PreHudson && server.CpsServerVersion != CpsVersion.NoRM)
             {
                 //server is a v1 server - delegate to manager V1
                 m_ManagerV1.RegisterActiveContentControl(control, server, bar, left);
@@ -89,7 +89,7 @@ namespace Obrotro.CMI.DWExtension.ActiveContentV2
         {
             // This must use the same version split as registration, so a control is removed from
             // the manager that holds it.
-            if (control.Server.CpsServerVersion <= CpsVersion.MetaFrame_XP_Ka && control.Server.CpsServerVersion != CpsVersion.NoRM)
+            if (control.Server.CpsServerVersion <= CpsVersion.PreHudson && control.Server.CpsServerVersion != CpsVersion.NoRM)
             {
                 //server is a v1 server - delegate to manager V1
                 m_ManagerV1.UnregisterActiveContentControl(control);
@@ -119,7 +119,7 @@ namespace Obrotro.CMI.DWExtension.ActiveContentV2
         {
             // Returns true only if the legacy manager handled the update or a v2 provider exists.
             // Any other version returns false.
-            if (control.Server.CpsServerVersion <= CpsVersion.MetaFrame_XP_Ka && control.Server.CpsServerVersion != CpsVersion.NoRM)
+            if (control.Server.CpsServerVersion <= CpsVersion.PreHudson && control.Server.CpsServerVersion != CpsVersion.NoRM)
             {
                 //server is v1 - delegate to manager
                 return m_ManagerV1.UpdateActiveContentControl(control, bar, left);

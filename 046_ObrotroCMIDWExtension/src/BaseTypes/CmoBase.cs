@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Runtime.Serialization;
 
-using DWIconLibrary;
+using static Obrotro.CMI.DWExtension.DWIconLibrary;
 using Ironring.Management.MMC;
 
 using Obrotro.CMI.CmiLib.DiscoveryManager;
@@ -160,7 +160,7 @@ namespace Obrotro.CMI.DWExtension.BaseTypes
 
 		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
-			Serialisation.GetObjectData(this, info, context);
+			Ironring.Management.MMC.Serialisation.SerialisationHelper.GetObjectData(this, info, context);
 		}
 
 		protected DeserializeInfo GetDeserializeInfo(object sender)
@@ -537,7 +537,7 @@ namespace Obrotro.CMI.DWExtension.BaseTypes
 
 			internal void SetObjectData(CmoBase baseClass)
 			{
-				m_memberInfo = Serialisation.SetObjectData(baseClass, m_serializationInfo, m_streamingContext);
+				m_memberInfo = Ironring.Management.MMC.Serialisation.DeserialisationHelper.SetObjectData(baseClass, m_serializationInfo, m_streamingContext);
 			}
 		}
 		#endregion

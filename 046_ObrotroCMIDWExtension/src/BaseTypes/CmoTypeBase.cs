@@ -57,14 +57,14 @@ namespace Obrotro.CMI.DWExtension.BaseTypes
         }
 
         /// <summary>
-        /// If the options are AddTaskOptions.SetTaskPriority, then the tasks that are added have
+        /// If the options are AddTaskOptions.AutoAssignPriority, then the tasks that are added have
         /// the tasks task priority overwritten so that tasks appear in the order they
         /// are added, however their priorities all stay >10000, which means fixed
         /// tasks will appear first in lists with dynamic tasks.
         /// </summary>
         public void AddTask(CmiTaskBase task, AddTaskOptions options)
         {
-            if (options == AddTaskOptions.SetTaskPriority)
+            if (options == AddTaskOptions.AutoAssignPriority)
             {
                 task.TaskPriority = m_TaskPriority--;
             }

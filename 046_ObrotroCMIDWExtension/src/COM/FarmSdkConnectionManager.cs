@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.IO;
 
-using DWProfileFolderService;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;
 
 namespace Obrotro.CMI.DWExtension.COM

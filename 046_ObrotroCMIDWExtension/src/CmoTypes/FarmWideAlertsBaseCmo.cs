@@ -4,9 +4,8 @@ namespace Obrotro.CMI.DWExtension.CmoTypes
     using System.Reflection;
     using System.Resources;
     using CmiInterface;
-    using DWExtension.Features.RDWSetup;
-    using DWExtension.Tasks.Legacy;
-    using DWExtension.Tasks.Server;
+    using Obrotro.CMI.DWExtension.Tasks.Legacy;
+    using Obrotro.CMI.DWExtension.Tasks.Server;
 
     /// <summary>
     /// Base class for alerts shown in farm wide alerts. Holds the affected object,

@@ -2,11 +2,9 @@ namespace Obrotro.CMI.DWExtension.CmoTypes
 {
     using CmiInterface;
     using CmiLib.Types.Alerts;
-    using DWExtension.Features.RDWSetup;
-    using DWExtension.Localisation;
-    using DWExtension.Tasks.DWAgent;
-    using DWExtension.Tasks.Legacy;
-    using DWExtension.Tasks.Server;
+    using Obrotro.CMI.DWExtension.Localisation;
+    using Obrotro.CMI.DWExtension.Tasks.Legacy;
+    using Obrotro.CMI.DWExtension.Tasks.Server;
     using CmoTypes.Farm;
     using CmoTypes.Server;
 

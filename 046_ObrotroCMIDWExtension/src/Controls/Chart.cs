@@ -18,7 +18,7 @@ namespace Obrotro.CMI.DWExtension.Controls
 
         private bool m_performingZoomDrag = false;
         private bool m_zoomOutPress = false;
-        private Point m_dragOrigin = Point.Empty;
+        private Point m_dragOrigin = System.Drawing.Point.Empty;
         private Rectangle m_lastDrawnDragRectangle = Rectangle.Empty;
         /// <summary>
         /// Shared by all instances and loaded once from resources embedded beside this type.
@@ -214,7 +214,7 @@ namespace Obrotro.CMI.DWExtension.Controls
             if (m_performingZoomDrag && LeftMouseButtonPressed() && !m_zoomOutPress)
                 return m_dragOrigin;
             else
-                return Point.Empty;
+                return System.Drawing.Point.Empty;
         }
 
         private void ZoomInMouseMoveHandler(object sender, MouseEventArgsX e)
@@ -267,7 +267,7 @@ namespace Obrotro.CMI.DWExtension.Controls
                     ClearDragRectangle();
                     m_zoomOutPress = false;
                     m_performingZoomDrag = false;
-                    m_dragOrigin = Point.Empty;
+                    m_dragOrigin = System.Drawing.Point.Empty;
 
                     if (m_insideChartCursor != Cursors.Cross)
                         SetChartAreaCursor(Cursors.Cross);
@@ -317,7 +317,7 @@ namespace Obrotro.CMI.DWExtension.Controls
 
                 m_zoomOutPress = false;
                 m_performingZoomDrag = false;
-                m_dragOrigin = Point.Empty;
+                m_dragOrigin = System.Drawing.Point.Empty;
                 return;
             }
 
@@ -358,7 +358,7 @@ namespace Obrotro.CMI.DWExtension.Controls
                 SetChartAreaCursor(ZoomInCursor);
                 ClearDragRectangle();
                 m_performingZoomDrag = false;
-                m_dragOrigin = Point.Empty;
+                m_dragOrigin = System.Drawing.Point.Empty;
             }
         }
 

@@ -15,7 +15,6 @@ namespace Obrotro.CMI.DWExtension.Controls
 	using System.Threading;
 	using System.Windows.Forms;
 
-	using Obrotro.CmiLib.CustomControls.Explorer;
 	using Obrotro.CMI.CmiInterface;
 	using Obrotro.CMI.DWExtension.CmoTypes.Server;
 	using Obrotro.CMI.DWExtension.Forms;
@@ -24,12 +23,15 @@ namespace Obrotro.CMI.DWExtension.Controls
 	using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 	using Obrotro.CMI.ReportCentre.Interface.ReportGenerator;
 	using Obrotro.CMI.ReportCentre.ReportGenerator;
+	using Obrotro.CMI.CmiLib.CustomControls.Explorer;
 	using Obrotro.CpsSdk;
 	using Obrotro.CpsSdk.Monitoring;
 	using Obrotro.WinFormsControls;
 	using Obrotro.WinFormsControls.Forms;
 
 	using SysaVo.ChartFX;
+	using GalretiaMessageBox = Obrotro.WinFormsControls.Forms.CtxMessageBox;
+	using GalretiaButton = Obrotro.WinFormsControls.Forms.CtxButton;
 
 	/// <summary><para>Contains a graph using Chart FX and a number of instruments/controls to control 
 	/// that graph</para></summary>

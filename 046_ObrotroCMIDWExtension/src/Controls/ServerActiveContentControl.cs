@@ -177,7 +177,7 @@ namespace Obrotro.CMI.DWExtension.Controls
 				case State.NotMonitored :
 					// Servers at CpsServerVersion.CPS5_OHIO or later get a different not-monitored
 					// message.
-					if ( m_Server.CpsServerVersion >= CpsServerVersion.CPS5_OHIO)
+					if ( m_Server.CpsServerVersion >= CpsVersion.Ohio)
 					{
 						s = LocalisedString.Load("$ActiveContentNotMonitoredOhioToolTip",
 							m_LeftCounterDisplayName);
@@ -218,7 +218,7 @@ namespace Obrotro.CMI.DWExtension.Controls
 						break;
 
 					case State.NotMonitored :
-						if ( m_Server.CpsServerVersion >= CpsServerVersion.CPS5_OHIO)
+						if ( m_Server.CpsServerVersion >= CpsVersion.Ohio)
 						{
 							s += LocalisedString.Load("$ActiveContentNotMonitoredOhioToolTip",
 								m_RightCounterDisplayName);

@@ -105,7 +105,7 @@ namespace Obrotro.CMI.DWExtension.Controls
         #region Tasks
 
         // All tasks that this control supports
-        class CopyTask : DWExtension.Tasks.Server.BaseTask
+        class CopyTask : Obrotro.CMI.DWExtension.Tasks.Server.BaseTask
         {
             System.Windows.Forms.ListView m_ListView;
 
@@ -305,7 +305,7 @@ namespace Obrotro.CMI.DWExtension.Controls
         #region WMI Delegates
 
         delegate void RMServerLogReplyDelegate(System.Array chunks,
-                                                  DWExtension.WMI.WMIBase.State state,
+                                                  Obrotro.CMI.DWExtension.WMI.WMIBase.State state,
                                                   uint errorCode,
                                                   string exceptionMessage);
 
@@ -315,7 +315,7 @@ namespace Obrotro.CMI.DWExtension.Controls
         /// disposed.
         /// </summary>
         void RMServerLogReciever(System.Array chunks,
-                               DWExtension.WMI.WMIBase.State state,
+                               Obrotro.CMI.DWExtension.WMI.WMIBase.State state,
                                uint errorCode,
                                string exceptionMessage)
         {
@@ -336,7 +336,7 @@ namespace Obrotro.CMI.DWExtension.Controls
         /// from the main thread only.
         /// </summary>
         void RMServerLogReply(System.Array chunks,
-                                DWExtension.WMI.WMIBase.State state,
+                                Obrotro.CMI.DWExtension.WMI.WMIBase.State state,
                                 uint errorCode,
                                 string exceptionMessage)
         {
@@ -344,7 +344,7 @@ namespace Obrotro.CMI.DWExtension.Controls
             {
                 // Any state other than MetricsValid is treated as a failure. The chunks are not
                 // read.
-                if (state != DWExtension.WMI.WMIBase.State.MetricsValid)
+                if (state != Obrotro.CMI.DWExtension.WMI.WMIBase.State.MetricsValid)
                 {
                     // Error
                     ShowLoadingStatus(false);
@@ -354,9 +354,9 @@ namespace Obrotro.CMI.DWExtension.Controls
                     string errorMessage, errorDetails, errorTitle;
 
                     // get the Error Caption
-                    errorTitle = DWExtension.Localisation.LocalisedString.Load("$ErrorCaption");
+                    errorTitle = Obrotro.CMI.DWExtension.Localisation.LocalisedString.Load("$ErrorCaption");
 
-                    DWExtension.WMI.WMIBase.StateMessage(state, errorCode,
+                    Obrotro.CMI.DWExtension.WMI.WMIBase.StateMessage(state, errorCode,
                         exceptionMessage, m_Server.Name, out errorMessage, out errorDetails);
 
                     // Show the message box
@@ -665,9 +665,9 @@ namespace Obrotro.CMI.DWExtension.Controls
                     m_menuAndVerbsChangeCallback();
 
                 // Get the Server Log
-                DWExtension.WMI.ServerLogManager smgr =
-                    new DWExtension.WMI.ServerLogManager(m_Server.Name);
-                smgr.GetRMServerLog(new DWExtension.WMI.ServerLogManager.RMServerLogReplyDelegate(
+                Obrotro.CMI.DWExtension.WMI.ServerLogManager smgr =
+                    new Obrotro.CMI.DWExtension.WMI.ServerLogManager(m_Server.Name);
+                smgr.GetRMServerLog(new Obrotro.CMI.DWExtension.WMI.ServerLogManager.RMServerLogReplyDelegate(
                     RMServerLogReciever));
             }
         }
@@ -701,9 +701,9 @@ namespace Obrotro.CMI.DWExtension.Controls
             ShowLoadingStatus(true);
 
             // Get the Server Log
-            DWExtension.WMI.ServerLogManager smgr =
-                new DWExtension.WMI.ServerLogManager(m_Server.Name);
-            smgr.GetRMServerLog(new DWExtension.WMI.ServerLogManager.RMServerLogReplyDelegate(
+            Obrotro.CMI.DWExtension.WMI.ServerLogManager smgr =
+                new Obrotro.CMI.DWExtension.WMI.ServerLogManager(m_Server.Name);
+            smgr.GetRMServerLog(new Obrotro.CMI.DWExtension.WMI.ServerLogManager.RMServerLogReplyDelegate(
                 RMServerLogReciever));
         }
     }

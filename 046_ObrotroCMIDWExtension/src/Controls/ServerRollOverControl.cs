@@ -224,7 +224,7 @@ namespace Obrotro.CMI.DWExtension.Controls
             if (!m_Disposed)
             {
                 // Alert state
-                if (m_Server.Monitoring.AlertState == CpsSdk.Monitoring.AlertsState.AlertsStopped)
+                if (m_Server.Monitoring.AlertState == CpsSdk.Monitoring.AlertsState.Disabled)
                 {
                     u_AlarmIconLabel.Image =
                         Obrotro.CMI.DWExtension.DWIconLibrary.GetSmallImage(
@@ -232,7 +232,7 @@ namespace Obrotro.CMI.DWExtension.Controls
                     u_AlarmTextLabel.UText = Localisation.LocalisedString.Load("$RollOverAlarmStopped");
                     u_TextBox.UText = Localisation.LocalisedString.Load("$RollOverAlarmStoppedMessage");
                 }
-                else if (m_Server.Monitoring.AlertState == CpsSdk.Monitoring.AlertsState.AlertsSnoozed)
+                else if (m_Server.Monitoring.AlertState == CpsSdk.Monitoring.AlertsState.Snoozed)
                 {
                     // The snooze end is converted to local time and formatted with the current
                     // culture's full date and time pattern.

@@ -15,7 +15,7 @@ namespace Obrotro.CMI.DWExtension.EventQueue
         /// </summary>
         event EventHandler eventReceived;
 
-        public EventProxy(EventManager eventManager) : base(eventManager)
+        public EventProxy(EventManager eventManager) : base(eventManager.EventProxyDelegate)
         {
             this.realEventDelegate = new EventHandler(OnRealEvent);
         }

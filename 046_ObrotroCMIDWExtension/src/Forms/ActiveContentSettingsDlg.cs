@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.DWExtension.Types;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CMILib;
 using Obrotro.CMI.DWExtension.Localisation;
 
 namespace Obrotro.CMI.DWExtension.Forms

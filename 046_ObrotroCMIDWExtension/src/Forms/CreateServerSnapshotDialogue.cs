@@ -8,7 +8,6 @@ using Obrotro.CMI.ReportCentre.Interface.ReportGenerator;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Globalisation;
 using Obrotro.CMI.ReportCentre.Controls;
-using Obrotro.CMI.Framework;
 using Obrotro.CMI.DWExtension.Localisation;
 
 namespace Obrotro.CMI.DWExtension.Forms

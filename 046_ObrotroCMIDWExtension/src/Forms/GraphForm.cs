@@ -565,7 +565,7 @@ namespace Obrotro.CMI.DWExtension.Forms
             TimeZoneInformation remoteTimeZone;
             // Remote is assumed unless the lookup throws. Any failure falls back to local time
             // with no remote zone.
-            Controls.ChartContainer.TimeZone timeZone = Controls.ChartContainer.TimeZone.Remote;
+            Obrotro.CMI.DWExtension.Controls.ChartContainer.TimeZone timeZone = Obrotro.CMI.DWExtension.Controls.ChartContainer.TimeZone.Remote;
 
             try
             {
@@ -592,7 +592,7 @@ namespace Obrotro.CMI.DWExtension.Forms
             }
         }
 
-        private void SetTzInUiThread(TimeZoneInformation tz, Controls.ChartContainer.TimeZone zone)
+        private void SetTzInUiThread(TimeZoneInformation tz, Obrotro.CMI.DWExtension.Controls.ChartContainer.TimeZone zone)
         {
             // The lookup can finish after the window starts closing.
             if (!m_FormClosing)
@@ -624,7 +624,7 @@ namespace Obrotro.CMI.DWExtension.Forms
             // Version 5 and later servers stream values through the SDK monitor. Older servers get
             // one historical fetch through MetricGraphManager, which calls back into the array
             // overload of SetChartData.
-            if (m_MetricCmo.Server.CpsServerVersion >= CPSServerVersion.Version5)
+            if (m_MetricCmo.Server.CpsServerVersion >= CpsVersion.Ohio)
             {
                 // get ServerMetricMonitor from the SDK first. 
                 // Need to start this first so we don't miss any updates while querying the historical data
@@ -817,7 +817,7 @@ namespace Obrotro.CMI.DWExtension.Forms
 
         private void ChartTimeZoneChanged(object sender, EventArgs e)
         {
-            if (u_ChartContainer.TimeZoneCoordinates == Controls.ChartContainer.TimeZone.Local)
+            if (u_ChartContainer.TimeZoneCoordinates == Obrotro.CMI.DWExtension.Controls.ChartContainer.TimeZone.Local)
             {
                 // Reuses the menu handlers so the chart and the menu agree. Their Checked guard
                 // means a zone that is already selected is not set again.
@@ -838,7 +838,7 @@ namespace Obrotro.CMI.DWExtension.Forms
                 u_LocalTimeZoneMenuItem.Checked = true;
                 u_RemoteTimeZoneMenuItem.Checked = !u_LocalTimeZoneMenuItem.Checked;
 
-                u_ChartContainer.TimeZoneCoordinates = Controls.ChartContainer.TimeZone.Local;
+                u_ChartContainer.TimeZoneCoordinates = Obrotro.CMI.DWExtension.Controls.ChartContainer.TimeZone.Local;
             }
         }
 
@@ -849,7 +849,7 @@ namespace Obrotro.CMI.DWExtension.Forms
                 u_RemoteTimeZoneMenuItem.Checked = true;
                 u_LocalTimeZoneMenuItem.Checked = !u_RemoteTimeZoneMenuItem.Checked;
 
-                u_ChartContainer.TimeZoneCoordinates = Controls.ChartContainer.TimeZone.Remote;
+                u_ChartContainer.TimeZoneCoordinates = Obrotro.CMI.DWExtension.Controls.ChartContainer.TimeZone.Remote;
             }
         }
 
@@ -874,7 +874,7 @@ namespace Obrotro.CMI.DWExtension.Forms
                 SnapshotActivity activity = new SnapshotActivity(m_ServerSnapshotDialogue.Job, m_MetricCmo.Server.Name);
 
                 // The activity reports times in the zone the chart is currently showing.
-                if (u_ChartContainer.TimeZoneCoordinates == Controls.ChartContainer.TimeZone.Remote)
+                if (u_ChartContainer.TimeZoneCoordinates == Obrotro.CMI.DWExtension.Controls.ChartContainer.TimeZone.Remote)
                 {
                     activity.TimeZone = u_ChartContainer.RemoteTimeZone;
                 }

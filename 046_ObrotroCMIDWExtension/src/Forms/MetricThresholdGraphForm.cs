@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
 
-using MMCLib;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Monitoring;
 
@@ -17,7 +16,6 @@ using Obrotro.CMI.DWExtension.WMI;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.ReportCentre.Globalisation;
-using Obrotro.Wizard.Common.Utilities;
 
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
 
@@ -536,7 +534,7 @@ namespace Obrotro.CMI.DWExtension.Forms
 
                     // StateMessage turns the state, error code and exception text into the user
                     // message and the detail text.
-                    DWExtension.WMI.WMIBase.StateMessage( 
+                    Obrotro.CMI.DWExtension.WMI.WMIBase.StateMessage( 
                         state, errorCode, exceptionMessage, 
                         m_Server.Name, out userMessage, out details 
                         );
@@ -1172,7 +1170,7 @@ namespace Obrotro.CMI.DWExtension.Forms
 
             // Newer servers are read through the SDK monitor, and older ones through
             // MetricGraphManager and the database.
-            if (m_Server.CpsServerVersion >= CpsServiceVersions.XenDesktop45)
+            if (m_Server.CpsServerVersion >= CpsVersion.Ohio)
             {
                 // Check if the server is licensed
                 if (!m_ServerIsLicensed && m_ShowLicenseWarning)

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmiInterface.Ui;
 using Obrotro.CMI.DWExtension;
 using Obrotro.CMI.DWExtension.Forms;
 using Obrotro.CMI.DWExtension.Localisation;

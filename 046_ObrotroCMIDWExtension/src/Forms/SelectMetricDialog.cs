@@ -11,7 +11,6 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CpsSdk.Monitoring;
 using Obrotro.CpsSdk;
-using Obrotro.CMI.DWExtension.Logging;
 
 namespace Obrotro.CMI.DWExtension.Forms
 {
@@ -222,7 +221,7 @@ namespace Obrotro.CMI.DWExtension.Forms
                 return true;
             }
 
-            return server.CpsServerVersion < ServerVersion.Version40;
+            return server.CpsServerVersion < CpsVersion.Colorado;
         }
 
         private void metricSourceServerBrowseButton_Click(object sender, System.EventArgs e)
@@ -248,7 +247,7 @@ namespace Obrotro.CMI.DWExtension.Forms
                     {
                         // Root nodes must hold farm CMOs or the cast throws. Roots the framework
                         // cannot map are skipped, so the picker may get an empty collection.
-                        selectionNode = framework.GetCmoTreeNodeForPath(((Obrotro.CMI.DWExtension.CmoTypes.Farm.Cmo)rootNode.Cmo).Path, m_extension.ProductGuid);
+                        selectionNode = framework.GetCmoTreeNodeForPath(((Obrotro.CMI.DWExtension.CmoTypes.Farm.Cmo)rootNode.Cmo).Path, m_extension.ProductGuid.ToString());
                         if (selectionNode != null)
                         {
                             selectionNodes.Add(selectionNode);

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.CmoSelector;
 using Obrotro.CMI.DWExtension.Types;
-using Obrotro.CMI.DWExtension.CmoTypes.Config.CPI;
 using Obrotro.CMI.DWExtension.Localisation;
 
 namespace Obrotro.CMI.DWExtension.Forms

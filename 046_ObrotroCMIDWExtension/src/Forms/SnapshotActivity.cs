@@ -8,6 +8,8 @@ using Obrotro.CMI.ReportCentre.Globalisation;
 using Obrotro.CMI.ReportCentre.ReportGenerator;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.DWExtension.Localisation;
+using GalretiaMessageBox = Obrotro.WinFormsControls.Forms.CtxMessageBox;
+using GalretiaButton = Obrotro.WinFormsControls.Forms.CtxButton;
 
 namespace Obrotro.CMI.DWExtension.Forms
 {
@@ -141,7 +143,7 @@ namespace Obrotro.CMI.DWExtension.Forms
 			catch (JobCancelException exc)
 			{
 				// Both causes leave nothing to cancel, so the form closes as if the job had ended.
-				if (exc.Cause == JobCancelException.Reason.CompletedBeforeCancel || exc.Cause == JobCancelException.Reason.CancelFailedBecauseJobHasNotStarted)
+				if (exc.Cause == JobCancelException.Reason.JobComplete || exc.Cause == JobCancelException.Reason.StatusReadError)
 				{
 					// Job that the activity bar is representing has completed.
 					// Unhook the state changed event handler and close this form.
@@ -149,12 +151,12 @@ namespace Obrotro.CMI.DWExtension.Forms
 					m_Job = null;
 					this.Close();
 				}
-				else if (exc.Cause == JobCancelException.Reason.CancelSucceeded)
+				else if (exc.Cause == JobCancelException.Reason.OtherError)
 				{
 					m_Job = null;
 					this.Close();
 				}
-				else if (exc.Cause == JobCancelException.Reason.CancelFailed)
+				else if (exc.Cause == JobCancelException.Reason.ReportDeleteError)
 				{
 					m_Job.StateChanged -= new StateChangedHandler(JobStateChanged);
 					string capMessage = LocalisedString.Load("$GlobalMessageDialogCaption");
@@ -176,7 +178,7 @@ namespace Obrotro.CMI.DWExtension.Forms
 
 		/// <summary>
 		/// Any close that did not go through a handled path leaves m_Job set, so the job is
-		/// cancelled here. Only a CancelFailed cause is reported; other causes are ignored.
+		/// cancelled here. Only a ReportDeleteError cause is reported; other causes are ignored.
 		/// </summary>
 		protected override void OnClosed(System.EventArgs args)
 		{
@@ -191,7 +193,7 @@ namespace Obrotro.CMI.DWExtension.Forms
 				}
 				catch (JobCancelException exc)
 				{
-					if (exc.Cause == JobCancelException.Reason.CancelFailed)
+					if (exc.Cause == JobCancelException.Reason.ReportDeleteError)
 					{
 						string capMessage = LocalisedString.Load("$GlobalMessageDialogCaption");
 						string txtMessage = LocalisedString.Load("$DeleteReportMessage");

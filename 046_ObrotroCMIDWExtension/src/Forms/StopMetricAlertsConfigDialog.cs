@@ -54,11 +54,11 @@ namespace Obrotro.CMI.DWExtension.Forms
             {
                 if (!u_disableIndefinately.Checked)
                 {
-                    return AlertsState.DisabledForPeriodOfTime;
+                    return AlertsState.Snoozed;
                 }
                 else
                 {
-                    return AlertsState.DisabledIndefinitely;
+                    return AlertsState.Disabled;
                 }
             }
         }

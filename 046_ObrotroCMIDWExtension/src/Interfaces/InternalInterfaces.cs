@@ -1,20 +1,12 @@
 using System.Collections.Generic;
 using System.Threading;
 
-using CmiErrors = Obrotro.CMI.CmiErrorsInterface;
 using CmiInterface = Obrotro.CMI.CmiInterface;
-using CmiQueryInterface = Obrotro.CMI.CmiQueryInterface;
 using DwTypes = Obrotro.CMI.DWExtension.Types;
 using FarmCmoTypes = Obrotro.CMI.DWExtension.CmoTypes.Farm;
-using HwTypes = Obrotro.CMI.DWExtension.CmoTypes.Hardware;
-using MrTypes = Obrotro.CMI.DWExtension.CmoTypes.MachineRole;
-using PublishedTypes = Obrotro.CMI.DWExtension.CmoTypes.Published;
-using SecTypes = Obrotro.CMI.DWExtension.CmoTypes.Security;
-using SettingsTypes = Obrotro.CMI.DWExtension.CmoTypes.Settings;
 using Timer = System.Timers.Timer;
 
 using Obrotro.CMI.DWExtension.COM;
-using Obrotro.CMI.DWExtension.UIItems;
 
 using CM = Obrotro.CMI.DWExtension.CmoTypes;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using Obrotro.CpsSdk;
-using Obrotro.CpsSdk.Configuration;
 using Obrotro.CpsSdk.Monitoring;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls;
@@ -13,7 +12,6 @@ using Obrotro.CMI.DWExtension.CmoTypes.Server;
 using Obrotro.CMI.DWExtension.Forms;
 using Obrotro.CMI.DWExtension.Forms.ActivityDialog;
 using Obrotro.CMI.DWExtension.Localisation;
-using CpsSdkAliases;
 
 namespace Obrotro.CMI.DWExtension.LookupTables
 {

@@ -7,8 +7,6 @@ using Obrotro.CMI.DWExtension.Permissions;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
-using Obrotro.CMI.Extension.Config;
-using Obrotro.CMI.InterExtensionCommunication.DW;
 using FarmCmo = Obrotro.CMI.DWExtension.CmoTypes.Farm.Cmo;
 
 namespace Obrotro.CMI.DWExtension.Permissions

@@ -140,11 +140,11 @@ namespace Obrotro.CMI.DWExtension.Permissions
                 else if (context.MonitoringProfileFolderCmo != null)
                     folderType = MetaFrameObjectType.MetaFrameObjectType_MonitorProfileFolder;
 
-                return context.FarmCmo.HasFolderPrivilege(context.FolderDN, folderType, permission);
+                return context.FarmCmo.HasFolderPrivilege(context.FolderDN, folderType, (MetaFrameAdminPrivilege)permission);
             }
             else
             {
-                return context.FarmCmo.HasPrivilege(permission);
+                return context.FarmCmo.HasPrivilege((MetaFrameAdminPrivilege)permission);
             }
 
         }

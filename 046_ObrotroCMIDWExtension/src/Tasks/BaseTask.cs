@@ -2,9 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension.BaseTypes;
-using Obrotro.CmiCpsInterface; 
 using Obrotro.CMI.DWExtension.Localisation;
-using Obrotro.CMI.DWExtension.DataInterface;
 
 namespace Obrotro.CMI.DWExtension.Tasks
 {

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;
 using Obrotro.CMI.DWExtension.BaseTypes;
-using Obrotro.CmiCpsInterface; 
 using Obrotro.CMI.DWExtension.CmoTypes;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension.Localisation;

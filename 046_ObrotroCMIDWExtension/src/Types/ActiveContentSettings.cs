@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Runtime.Serialization;
 
-using Obrotro.CMI.DWExtension.Extension;
 using Obrotro.CMI.CmiInterface;
 
 namespace Obrotro.CMI.DWExtension.Types
@@ -203,7 +202,7 @@ namespace Obrotro.CMI.DWExtension.Types
             System.IO.MemoryStream stream = new System.IO.MemoryStream(serialized);
             System.Runtime.Serialization.IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
             
-            Albelix.Management.MMC.Serialisation.DeserialisationHelper deserializationBinder = new Albelix.Management.MMC.Serialisation.DeserialisationHelper();
+            Ironring.Management.MMC.Serialisation.DeserialisationHelper deserializationBinder = new Ironring.Management.MMC.Serialisation.DeserialisationHelper();
             deserializationBinder.AddAssemblyMapping(typeof(ActiveContentSettings).Assembly);
             formatter.Binder = deserializationBinder;
 

@@ -1,8 +1,6 @@
 using System;
-using Obrotro.CMI.DWExtension.CmoTypes.FarmFolder;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension;
-using Obrotro.CMI.DWExtension.Extension;
 
 namespace Obrotro.CMI.DWExtension.Types
 {

@@ -1,6 +1,5 @@
 using System;
 
-using Obrotro.IMA;
 
 namespace Obrotro.CMI.DWExtension.Types
 {

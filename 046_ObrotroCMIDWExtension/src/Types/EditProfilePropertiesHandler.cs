@@ -2,15 +2,8 @@ using System;
 using Obrotro.CMI.DWExtension.Forms;
 using Obrotro.CMI.DWExtension.Controls.PropertyPages;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
-using Obrotro.CMI.DWExtension.Controls.PropertyPages.CbaTypeDialog;
-using Obrotro.CMI.DWExtension.Controls.PropertyPages.ActionTypeDialog;
 using Obrotro.CMI.DWExtension.Types;
-using Albelix.Situation.Common;
-using Obrotro.CMI.DWExtension.Types.DataHandler;
-using Obrotro.IMA;
-using Obrotro.CpsSdk.CustomMetrics;
 using CmiInterface = Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.DWExtension.Extension;
 
 namespace Obrotro.CMI.DWExtension.Types
 {

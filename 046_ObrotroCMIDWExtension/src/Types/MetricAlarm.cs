@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using Obrotro.CMI.DWExtension.Localisation;
-using Obrotro.CMI.DWExtension.Resources;
 
 namespace Obrotro.CMI.DWExtension.Types
 {

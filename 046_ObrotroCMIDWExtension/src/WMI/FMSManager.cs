@@ -246,7 +246,7 @@ namespace Obrotro.CMI.DWExtension.WMI
             {
                 string serverName = m_Farm.Extension.SdkConnectionService.GetConnectionServerForNewFarm(m_Farm.Name);
                 Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo server = null;
-                lock (m_Farm.DiscoveredObjectsLookup.PseServers.SyncRoot)
+                lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.PseServers).SyncRoot)
                 {
                     if (m_Farm.DiscoveredObjectsLookup.PseServers.ContainsKey(serverName))
                     {
@@ -332,7 +332,7 @@ namespace Obrotro.CMI.DWExtension.WMI
             {
                 // The scan holds the PseServers lock while each candidate is probed, so discovery
                 // updates wait for the whole search.
-                lock (m_Farm.DiscoveredObjectsLookup.PseServers.SyncRoot)
+                lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.PseServers).SyncRoot)
                 {
                     foreach (Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo server in m_Farm.DiscoveredObjectsLookup.PseServers.Values)
                     {
@@ -406,7 +406,7 @@ namespace Obrotro.CMI.DWExtension.WMI
                         Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo localServer = FindLocalMachine();
 
                         // Try first anyone who claims to be a FMS candidate
-                        lock (m_Farm.DiscoveredObjectsLookup.PseServers.SyncRoot)
+                        lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.PseServers).SyncRoot)
                         {
                             foreach (Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo serverCMO in m_Farm.DiscoveredObjectsLookup.PseServers.Values)
                             {
@@ -873,7 +873,7 @@ namespace Obrotro.CMI.DWExtension.WMI
                 // We need to identify the rm servers the old way
                 if (m_Farm.FarmVersion < CpsVersion.Ohio && numberOfRMServers > 0 && !m_rmServersIdentifiedViaCom)
                 {
-                    lock (m_Farm.DiscoveredObjectsLookup.RmServers.SyncRoot)
+                    lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.RmServers).SyncRoot)
                     {
                         m_Farm.DiscoveredObjectsLookup.RmServers.Clear();
                     }
@@ -882,8 +882,8 @@ namespace Obrotro.CMI.DWExtension.WMI
 
                     // Where both lookups are locked, PseServers is taken before RmServers. Code
                     // that locks both must keep this order to avoid deadlocking with this block.
-                    lock (m_Farm.DiscoveredObjectsLookup.PseServers.SyncRoot)
-                    lock (m_Farm.DiscoveredObjectsLookup.RmServers.SyncRoot)
+                    lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.PseServers).SyncRoot)
+                    lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.RmServers).SyncRoot)
                     {
                         for (int i = 0; i < numberOfRMServers; i++)
                         {
@@ -1155,7 +1155,7 @@ namespace Obrotro.CMI.DWExtension.WMI
                     uint[] sequenceNos = (uint[])outParams["sequence"];
 
                     Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo[] rmServers;
-                    lock (m_Farm.DiscoveredObjectsLookup.RmServers.SyncRoot)
+                    lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.RmServers).SyncRoot)
                     {
                         rmServers = new Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo[m_Farm.DiscoveredObjectsLookup.RmServers.Values.Count];
                         m_Farm.DiscoveredObjectsLookup.RmServers.Values.CopyTo(rmServers, 0);
@@ -1195,7 +1195,7 @@ namespace Obrotro.CMI.DWExtension.WMI
         {
             // The RmServers key is tried first. On a miss, PseServers is scanned by host id,
             // because that lookup is keyed by name.
-            lock (m_Farm.DiscoveredObjectsLookup.RmServers.SyncRoot)
+            lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.RmServers).SyncRoot)
             {
                 if (m_Farm.DiscoveredObjectsLookup.RmServers.ContainsKey(imaHostID))
                 {
@@ -1223,7 +1223,7 @@ namespace Obrotro.CMI.DWExtension.WMI
                 // The upper-cased DNS host name is matched against the upper-case PseServers keys.
                 // Any failure yields null.
                 string hostName = Dns.GetHostName().ToUpper() ;
-                lock (m_Farm.DiscoveredObjectsLookup.PseServers.SyncRoot)
+                lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.PseServers).SyncRoot)
                 {
                     if (m_Farm.DiscoveredObjectsLookup.PseServers.ContainsKey(hostName))
                     {
@@ -1240,7 +1240,7 @@ namespace Obrotro.CMI.DWExtension.WMI
         // FindApplication
         private Obrotro.CMI.DWExtension.CmoTypes.Application.Cmo FindApplication(long mfAppUid)
         {
-            lock (m_Farm.DiscoveredObjectsLookup.FarmApplications.SyncRoot)
+            lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.FarmApplications).SyncRoot)
             {
                 // This is a cached lookup by MfAppUid. On a miss, the id is converted, and only
                 // when isPub is 0 is the application found by its common id. The application is
@@ -1487,7 +1487,7 @@ namespace Obrotro.CMI.DWExtension.WMI
 
                         if (fullSet && numberServersDown > 0)
                         {
-                            lock (m_Farm.DiscoveredObjectsLookup.RmServers.SyncRoot)
+                            lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.RmServers).SyncRoot)
                             {
                                 foreach (Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo server in m_Farm.DiscoveredObjectsLookup.RmServers.Values)
                                 {
@@ -1557,7 +1557,7 @@ namespace Obrotro.CMI.DWExtension.WMI
             {
                 // Load failures are only traced. Every server CMO is still reloaded and reported
                 // as changed afterwards.
-                serverCollection.LoadPropertyGroups(PropertyGroups.Core | PropertyGroups.ReconnectInformation, true);
+                serverCollection.LoadPropertyGroups(Server.GroupIds.Basic | Server.GroupIds.Profile | Server.GroupIds.RmServer | Server.GroupIds.RmAlerts | Server.GroupIds.LicenceState | Server.GroupIds.Parent, true);
             }
             catch (Exception e)
             {
@@ -1609,7 +1609,7 @@ namespace Obrotro.CMI.DWExtension.WMI
                 Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo[] rmServers;
                 // The RM servers are copied under the lock so the per-server subscription tests
                 // run without holding it.
-                lock (m_Farm.DiscoveredObjectsLookup.RmServers.SyncRoot)
+                lock (((System.Collections.ICollection)m_Farm.DiscoveredObjectsLookup.RmServers).SyncRoot)
                 {
                     rmServers = new Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo[m_Farm.DiscoveredObjectsLookup.RmServers.Values.Count];
                     m_Farm.DiscoveredObjectsLookup.RmServers.Values.CopyTo(rmServers, 0);

@@ -1,16 +1,16 @@
 namespace Obrotro.CMI.DWExtension.CmoTypes.Application
 {
+	using Farm = Obrotro.CMI.DWExtension.CmoTypes.Farm;
 	using System;
 	using System.Reflection;
 	using Obrotro.CpsSdk;
 	using Obrotro.CpsSdk.Exceptions;
 	using Obrotro.CMI.CmiInterface;
 	using Obrotro.CMI.CmiLib.Types;
-    using Obrotro.CMI.DWExtension.Features.RDWSetup;
 	using Obrotro.CMI.DWExtension.Localisation;
 	using Obrotro.CMI.DWExtension.Permissions;
 	using Obrotro.CMI.DWExtension.Interfaces;
-	using DWIconLibrary;
+	using static DWIconLibrary;
 
 	[Serializable]
 	public class Cmo : CmoBase, IDiscoveryDelete
@@ -102,7 +102,7 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Application
 		{
 			// Both lookups change under the FarmApplications lock, so code taking that lock never
 			// sees one entry gone and the other still present.
-			lock (m_farmCmo.DiscoveredObjectsLookup.FarmApplications.SyncRoot)
+			lock (((System.Collections.ICollection)m_farmCmo.DiscoveredObjectsLookup.FarmApplications).SyncRoot)
 			{
 				m_farmCmo.DiscoveredObjectsLookup.FarmApplications.Remove(m_CommonAppUID);
 

@@ -1,5 +1,6 @@
 namespace Obrotro.CMI.DWExtension.CmoTypes.Config
 {
+    using Farm = Obrotro.CMI.DWExtension.CmoTypes.Farm;
     using System;
     using System.Windows.Forms;
     using System.Runtime.Serialization;
@@ -10,7 +11,6 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
     using Obrotro.CpsSdk.Exceptions;
     using Obrotro.CMI.DWExtension.CmoTypes.Farm;
     using Obrotro.CMI.DWExtension.Localisation;
-    using Obrotro.CMI.DWExtension.Features.RDWSetup;
 
     /// <summary>
     /// Represents the type of user Farm root farmwide monitoring CMO.

@@ -1,5 +1,6 @@
 namespace Obrotro.CMI.DWExtension.CmoTypes.Config
 {
+    using Farm = Obrotro.CMI.DWExtension.CmoTypes.Farm;
     using System;
     using System.Windows.Forms;
     using System.Runtime.Serialization;
@@ -12,7 +13,6 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
     using Obrotro.CMI.DWExtension.Localisation;
     using Obrotro.CMI.DWExtension.Tasks;
     using Obrotro.CMI.DWExtension.Permissions;
-    using Obrotro.CMI.DWExtension.Features.RDWSetup;
 
     /// <summary>
     /// Represents the type of user Monitoring config farm root CMO.

@@ -5,12 +5,9 @@ using System.Runtime.Serialization;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension;
 using Obrotro.CMI.DWExtension.Permissions;
-using Obrotro.CMI.DWExtension.CmoTypes.Server;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;
-using Obrotro.CMI.DWExtension.CmoTypes.Folder;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Monitoring;
-using CPS = Obrotro.CpsSdk.CPSServerPlugin;
 using Obrotro.CpsSdk.Base;
 using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CMI.DWExtension.Tasks.MonitoringProfile;
@@ -314,7 +311,7 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
 
                 try
                 {
-                    m_sdkObject.LoadPropertyGroups(PropertyGroups.ServerPerformanceMetricProp, true);
+                    m_sdkObject.LoadPropertyGroups(MonitoringProfile.GroupIds.ServerPerformanceMetrics, true);
 
                     foreach (ServerPerformanceMetric metric in m_sdkObject.ServerPerformanceMetrics)
                     {
@@ -415,12 +412,12 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
                         cmo.Extension.SDKErrorHandler.HandleSdkException(e, false);
                     }
 
-                    if ((updatePropertyFlags & PropertyGroups.ServerPerformanceMetricProp) > 0)
+                    if ((updatePropertyFlags & MonitoringProfile.GroupIds.ServerPerformanceMetrics) > 0)
                     {
                         cmo.Extension.Framework.RefreshView(cmo, PerfmonMetricsTask.Instance);
                     }
 
-                    if ((updatePropertyFlags & PropertyGroups.GeneralProp) > 0)
+                    if ((updatePropertyFlags & MonitoringProfile.GroupIds.Basic) > 0)
                     {
                         if (nameChanged)
                         {

@@ -11,7 +11,6 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
     using Obrotro.CMI.DWExtension.Tasks;
     using Obrotro.CMI.DWExtension.Tasks.MonitoringProfile;
     using Obrotro.CMI.DWExtension.Permissions;
-    using Obrotro.CMI.DWExtension.Features.RDWSetup;
 
     /// <summary>
     /// Static class for MonitoringProfileCmo type instance.

@@ -1,13 +1,12 @@
 namespace Obrotro.CMI.DWExtension.CmoTypes.Config
 {
+    using Farm = Obrotro.CMI.DWExtension.CmoTypes.Farm;
     using System;
     using System.Collections.Generic;
     using Obrotro.CMI;
     using Obrotro.WinFormsControls.Forms;
     using Obrotro.CpsSdk;
     using Obrotro.CpsSdk.Base;
-    using Obrotro.CpsSdk.Biz;
-    using Obrotro.CpsSdk.Internal;
     using Obrotro.CMI.DWExtension.COM;
     using Obrotro.CMI.CmiInterface;
     using Obrotro.CMI.DWExtension.BaseTypes;
@@ -357,26 +356,26 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
 
             if (RootFolder)
             {
-                if (tasks.Contains(Tasks.MonitoringProfileFolder.DeleteMpfTask.Instance))
+                if (tasks.Contains(Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder.DeleteMpfTask.Instance))
                 {
-                    tasks.Remove(Tasks.MonitoringProfileFolder.DeleteMpfTask.Instance);
+                    tasks.Remove(Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder.DeleteMpfTask.Instance);
                 }
 
-                if (tasks.Contains(Tasks.MonitoringProfileFolder.MoveMpfTask.Instance))
+                if (tasks.Contains(Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder.MoveMpfTask.Instance))
                 {
-                    tasks.Remove(Tasks.MonitoringProfileFolder.MoveMpfTask.Instance);
+                    tasks.Remove(Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder.MoveMpfTask.Instance);
                 }
             }
 
             if (FarmCmo.AdminType != MetaFrameAdminPermissionType.petFullAdmin)
             {
-                if (tasks.Contains(Tasks.MonitoringProfileFolder.PermissionsMpfTask.Instance))
+                if (tasks.Contains(Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder.PermissionsMpfTask.Instance))
                 {
-                    tasks.Remove(Tasks.MonitoringProfileFolder.PermissionsMpfTask.Instance);
+                    tasks.Remove(Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder.PermissionsMpfTask.Instance);
                 }
-                if (tasks.Contains(Tasks.MonitoringProfileFolder.NewMpfTask.Instance))
+                if (tasks.Contains(Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder.NewMpfTask.Instance))
                 {
-                    tasks.Remove(Tasks.MonitoringProfileFolder.NewMpfTask.Instance);
+                    tasks.Remove(Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder.NewMpfTask.Instance);
                 }
             }
 

@@ -731,28 +731,28 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
             {
                 // Remove default server perfmon metric tasks, because this perfmon metric
                 //  is a member of a monitoring profile.
-                if (tasks.Contains(Tasks.PerfmonMetrics.EditServerDefaultPerfmonMetricTask.Instance))
+                if (tasks.Contains(Obrotro.CMI.DWExtension.Tasks.PerfmonMetrics.EditServerDefaultPerfmonMetricTask.Instance))
                 {
-                    tasks.Remove(Tasks.PerfmonMetrics.EditServerDefaultPerfmonMetricTask.Instance);
+                    tasks.Remove(Obrotro.CMI.DWExtension.Tasks.PerfmonMetrics.EditServerDefaultPerfmonMetricTask.Instance);
                 }
 
-                if (tasks.Contains(Tasks.PerfmonMetrics.DeleteDefaultServerPerfmonMetricTask.Instance))
+                if (tasks.Contains(Obrotro.CMI.DWExtension.Tasks.PerfmonMetrics.DeleteDefaultServerPerfmonMetricTask.Instance))
                 {
-                    tasks.Remove(Tasks.PerfmonMetrics.DeleteDefaultServerPerfmonMetricTask.Instance);
+                    tasks.Remove(Obrotro.CMI.DWExtension.Tasks.PerfmonMetrics.DeleteDefaultServerPerfmonMetricTask.Instance);
                 }
             }
             else
             {
                 // Remove monitoring profile perfmon tasks, because this perfmon is 
                 //  a member of the server default profile.
-                if (tasks.Contains(Tasks.PerfmonMetrics.EditPerfmonMetricTask.Instance))
+                if (tasks.Contains(Obrotro.CMI.DWExtension.Tasks.PerfmonMetrics.EditPerfmonMetricTask.Instance))
                 {
-                    tasks.Remove(Tasks.PerfmonMetrics.EditPerfmonMetricTask.Instance);
+                    tasks.Remove(Obrotro.CMI.DWExtension.Tasks.PerfmonMetrics.EditPerfmonMetricTask.Instance);
                 }
 
-                if (tasks.Contains(Tasks.PerfmonMetrics.DeletePerfmonMetricTask.Instance))
+                if (tasks.Contains(Obrotro.CMI.DWExtension.Tasks.PerfmonMetrics.DeletePerfmonMetricTask.Instance))
                 {
-                    tasks.Remove(Tasks.PerfmonMetrics.DeletePerfmonMetricTask.Instance);
+                    tasks.Remove(Obrotro.CMI.DWExtension.Tasks.PerfmonMetrics.DeletePerfmonMetricTask.Instance);
                 }
             }
 

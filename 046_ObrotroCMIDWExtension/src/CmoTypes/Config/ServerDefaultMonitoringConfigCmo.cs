@@ -1,24 +1,21 @@
 namespace Obrotro.CMI.DWExtension.CmoTypes.Config
 {
+    using Farm = Obrotro.CMI.DWExtension.CmoTypes.Farm;
     using System;
     using System.Windows.Forms;
     using System.Runtime.Serialization;
     using Obrotro.CMI.CmiInterface;
-    using Obrotro.CMI.DWExtension.CmoTypes.Users;
     using Obrotro.CMI.DWExtension.Interfaces;
     using Obrotro.CpsSdk.Base;
     using Obrotro.CMI.DWExtension.BaseTypes;
     using Obrotro.CpsSdk;
     using Obrotro.CpsSdk.Monitoring;
     using Obrotro.CpsSdk.Exceptions;
-    using Obrotro.CMI.DWExtension.Exceptions;
     using Obrotro.CMI.DWExtension.CmoTypes.Farm;
     using Obrotro.CMI.DWExtension.Localisation;
-    using Obrotro.CMI.DWExtension.Logging;
     using Obrotro.CMI.DWExtension.Tasks;
     using Obrotro.CMI.DWExtension.Tasks.ServerDefaultMonitoring;
     using Obrotro.CMI.DWExtension.Permissions;
-    using Obrotro.CMI.DWExtension.Features.RDWSetup;
 
     /// <summary>
     /// Static class for ServerDefaultMonitoringConfigCmo type instance.

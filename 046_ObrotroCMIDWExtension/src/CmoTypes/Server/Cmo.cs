@@ -1,5 +1,6 @@
 namespace Obrotro.CMI.DWExtension.CmoTypes.Server {
   using System;
+  using StringCollection = System.Collections.Specialized.StringCollection;
   using System.Collections;
   using System.Collections.Generic;
   using System.Collections.Specialized;
@@ -22,7 +23,6 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Server {
   using Obrotro.CpsSdk.Monitoring;
   using Obrotro.CMI.DWExtension.CmoTypes.Config;
   using Obrotro.CMI.DWExtension.COM;
-  using Obrotro.CMI.DWExtension.CmoTypes.MFarmTypes;
   using FarmCmo = Obrotro.CMI.DWExtension.CmoTypes.Farm.Cmo;
 
   //---------------------------------------------------------------------------
@@ -178,9 +178,9 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Server {
 
       if (AssociatedProfileCmo != null) {
         if (AssociatedProfileCmo is ServerDefaultMonitoringConfigCmo) {
-          Extension.Framework.RefreshView(AssociatedProfileCmo, Tasks.ServerDefaultMonitoring.ServersTask.Instance);
+          Extension.Framework.RefreshView(AssociatedProfileCmo, Obrotro.CMI.DWExtension.Tasks.ServerDefaultMonitoring.ServersTask.Instance);
         } else {
-          Extension.Framework.RefreshView(AssociatedProfileCmo, Tasks.MonitoringProfile.ServersTask.Instance);
+          Extension.Framework.RefreshView(AssociatedProfileCmo, Obrotro.CMI.DWExtension.Tasks.MonitoringProfile.ServersTask.Instance);
         }
       }
     }
@@ -197,7 +197,7 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Server {
               m_alertsStateText = LocalisedString.Load("$AlertsState_Snoozed",
                 Monitoring.EndOfSnoozeTime.ToLocalTime().ToString("F"));
               break;
-            case AlertsState.Off:
+            case AlertsState.Disabled:
               m_alertsStateText = LocalisedString.Load("$AlertsState_Off");
               break;
             case AlertsState.Unknown:
@@ -383,14 +383,14 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Server {
         if (CpsServerVersion >= CpsVersion.NoRM) {
           // Unknown removes both the start and stop tasks. On keeps only stop, while Snoozed and
           // Off keep only start. Below NoRM, neither task is removed by alert state.
-          if (Monitoring.AlertState == AlertsState.On || Monitoring.AlertState == AlertsState.Unknown) { //Enabled
+          if (Monitoring.AlertState == AlertsState.Enabled || Monitoring.AlertState == AlertsState.Unknown) { //Enabled
             if (tasksToDisplay.Contains(StartAlertsTask.Instance)) {
               tasksToDisplay.Remove(StartAlertsTask.Instance);
             }
           }
 
           // Remove the stop alerts task if the alerts are snoozed, disabled or unknown.
-          if (Monitoring.AlertState == AlertsState.Snoozed || Monitoring.AlertState == AlertsState.Off || Monitoring.AlertState == AlertsState.Unknown) { //Snoozed or Disabled
+          if (Monitoring.AlertState == AlertsState.Snoozed || Monitoring.AlertState == AlertsState.Disabled || Monitoring.AlertState == AlertsState.Unknown) { //Snoozed or Disabled
             if (tasksToDisplay.Contains(StopAlertsTask.Instance)) {
               tasksToDisplay.Remove(StopAlertsTask.Instance);
             }
@@ -705,9 +705,9 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Server {
       // been removed from the lookups.
       if (AssociatedProfileCmo != null) {
         if (AssociatedProfileCmo is ServerDefaultMonitoringConfigCmo) {
-          Extension.Framework.RefreshView(AssociatedProfileCmo, Tasks.ServerDefaultMonitoring.ServersTask.Instance);
+          Extension.Framework.RefreshView(AssociatedProfileCmo, Obrotro.CMI.DWExtension.Tasks.ServerDefaultMonitoring.ServersTask.Instance);
         } else {
-          Extension.Framework.RefreshView(AssociatedProfileCmo, Tasks.MonitoringProfile.ServersTask.Instance);
+          Extension.Framework.RefreshView(AssociatedProfileCmo, Obrotro.CMI.DWExtension.Tasks.MonitoringProfile.ServersTask.Instance);
         }
       }
     }
@@ -782,16 +782,16 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Server {
 
       // Update the parent nodes as necessary.
       foreach (CmoBase profile in profilesToUpdate.Keys) {
-        profile.Extension.Framework.RefreshView(profile, Tasks.MonitoringProfile.ServersTask.Instance);
+        profile.Extension.Framework.RefreshView(profile, Obrotro.CMI.DWExtension.Tasks.MonitoringProfile.ServersTask.Instance);
       }
 
       foreach (CmoBase light in lightsToUpdate.Keys) {
-        light.Extension.Framework.RefreshView(light, LightBoard.Instance);
+        light.Extension.Framework.RefreshView(light, Obrotro.CMI.DWExtension.Tasks.Server.LightBoard.Instance);
       }
 
       if (preUpdatedAssociatedProfile != null) {
         preUpdatedAssociatedProfile.Extension.Framework.RefreshView(preUpdatedAssociatedProfile,
-         Tasks.ServerDefaultMonitoring.ServersTask.Instance);
+         Obrotro.CMI.DWExtension.Tasks.ServerDefaultMonitoring.ServersTask.Instance);
       }
     }
 

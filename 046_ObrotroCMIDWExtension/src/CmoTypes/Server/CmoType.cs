@@ -1,12 +1,11 @@
 namespace Obrotro.CMI.DWExtension.CmoTypes.Server {
 	using Obrotro.CMI.CmiInterface;
 	using Obrotro.CMI.DWExtension.Localisation;
-	using Obrotro.CMI.DWExtension.DataStore.UserWorkspaceCacheModel;
 
 	/// <summary>
 	///  Describes how to create Server Cmos. 
 	/// </summary>
-	public class CmoType : DWExtension.BaseTypes.CmoTypeBase {
+	public class CmoType : Obrotro.CMI.DWExtension.BaseTypes.CmoTypeBase {
 		public static CmoType Instance
 		{
 			get { return s_instance; }

@@ -1,4 +1,3 @@
-using Obrotro.Utility;
 using System.Windows.Forms;
 
 namespace Obrotro.CMI.DWExtension.Controls.MetricSummaryScheduleUI

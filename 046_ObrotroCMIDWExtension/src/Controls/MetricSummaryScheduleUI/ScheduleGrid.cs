@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Obrotro.Utility;
 using Obrotro.CMI.DWExtension.Localisation;
 
 namespace Obrotro.CMI.DWExtension.Controls.MetricSummaryScheduleUI

@@ -8,6 +8,8 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CMI.DWExtension.Controls.PropertyPages.Forms;
+using GalretiaMessageBox = Obrotro.WinFormsControls.Forms.CtxMessageBox;
+using GalretiaButton = Obrotro.WinFormsControls.Forms.CtxButton;
 
 namespace Obrotro.CMI.DWExtension.Controls.PropertyPages
 {

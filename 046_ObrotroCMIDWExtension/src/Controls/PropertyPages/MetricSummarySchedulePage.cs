@@ -7,7 +7,6 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CpsSdk.Base;
-using Obrotro.CpsSdk.Base.Services;
 using Obrotro.CpsSdk.Monitoring;
 
 namespace Obrotro.CMI.DWExtension.Controls.PropertyPages

@@ -5,8 +5,6 @@ using CpsSdk = Obrotro.CpsSdk;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.CmoSelector;
-using Obrotro.CMI.CmiLib.UserInterface;
-using Obrotro.CMI.CmiLib.UserInterface.Editor;
 using Obrotro.CMI.CmiLib.DiscoveryManager;
 
 using Obrotro.CMI.DWExtension.Types;
@@ -14,10 +12,11 @@ using Obrotro.CMI.DWExtension.CmoTypes;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Forms.Common;
-using Obrotro.CMI.DWExtension.PLV;
 using Obrotro.CMI.DWExtension.Permissions;
 using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.WinFormsControls.Forms;
+using GalretiaMessageBox = Obrotro.WinFormsControls.Forms.CtxMessageBox;
+using GalretiaButton = Obrotro.WinFormsControls.Forms.CtxButton;
 
 namespace Obrotro.CMI.DWExtension.Forms.MonitoringProfile
 {
@@ -226,7 +225,7 @@ namespace Obrotro.CMI.DWExtension.Forms.MonitoringProfile
             {
                 Cmo removedCmo = (Cmo) currentCmo;
                 CpsSdk.Server sdkServer = removedCmo.SdkObject.Clone();
-                sdkServer.Monitoring.AssociatedMonitoringProfileTypedKey = baseProfileCmo.Key;
+                sdkServer.Monitoring.AssociatedMonitoringProfileTypedKey = (Obrotro.CpsSdk.TypedKey<Obrotro.CpsSdk.MonitoringProfile>)baseProfileCmo.Key;
                 serversToModify.Add(sdkServer);
             }
 
@@ -234,7 +233,7 @@ namespace Obrotro.CMI.DWExtension.Forms.MonitoringProfile
             {
                 Cmo addedCmo = (Cmo) currentCmo;
                 CpsSdk.Server sdkServer = addedCmo.SdkObject.Clone();
-                sdkServer.Monitoring.AssociatedMonitoringProfileTypedKey = m_profileCmo.Key;
+                sdkServer.Monitoring.AssociatedMonitoringProfileTypedKey = (Obrotro.CpsSdk.TypedKey<Obrotro.CpsSdk.MonitoringProfile>)m_profileCmo.Key;
                 serversToModify.Add(sdkServer);
             }
 

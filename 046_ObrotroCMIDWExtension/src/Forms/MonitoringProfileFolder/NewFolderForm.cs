@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using CpsSdk = Obrotro.CpsSdk;
-using Obrotro.CMI.CmiLib.UserInterface;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 
 namespace Obrotro.CMI.DWExtension.Forms.MonitoringProfileFolder
@@ -137,7 +136,7 @@ namespace Obrotro.CMI.DWExtension.Forms.MonitoringProfileFolder
 				CpsSdk.MonitoringProfileFolder newFolder = m_rootFolder.SdkObject.FarmConnection.CreateObject<CpsSdk.MonitoringProfileFolder>();
 				newFolder.Name = newFolderName;
 				// Places the new folder under m_rootFolder before it is saved.
-				newFolder.ParentFolderTypedKey = m_rootFolder.Key;
+				newFolder.ParentFolderTypedKey = (Obrotro.CpsSdk.TypedKey<Obrotro.CpsSdk.MonitoringProfileFolder>)m_rootFolder.Key;
 				newFolder.Save();
 			}
 			catch (Exception exception)

@@ -6,9 +6,7 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;
-using Obrotro.CMI.DWExtension.CmoTypes.Base;
 using Obrotro.CMI.DWExtension.Localisation;
-using Obrotro.CmsSdk;
 using Obrotro.CpsSdk.Base;
 using Obrotro.CMI.DWExtension.Permissions;
 

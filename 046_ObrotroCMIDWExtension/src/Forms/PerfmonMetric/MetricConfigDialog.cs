@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CpsSdk.Monitoring;
 using Obrotro.CpsSdk;
-using Obrotro.CmsSdk;
-using Obrotro.CMI.DWExtension.Framework;
 using Obrotro.CMI.DWExtension.Forms.MonitoringProfileFolder;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Localisation;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CpsSdk.Configuration;
 using Obrotro.CpsSdk.Monitoring;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib;
@@ -11,7 +10,6 @@ using Obrotro.CMI.DWExtension.CmoTypes.Server;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Forms;
 using Obrotro.CMI.DWExtension.Localisation;
-using CpsSdkAliases;
 
 namespace Obrotro.CMI.DWExtension.Forms.Server
 {

@@ -7,7 +7,6 @@ using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CMI.DWExtension.Types;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension.Controls;
-using Obrotro.CMI.DWExtension.CmoTypes.CMO;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
 using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.DWExtension.Permissions;

@@ -4,9 +4,7 @@ using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
 using Obrotro.CMI.DWExtension.CmoTypes.Server.Metric;
 using Obrotro.CMI.DWExtension.Localisation;
-using Obrotro.CMI.DWExtension.DataInterface;
 using Obrotro.CMI.DWExtension.Types;
-using Obrotro.CmiCpsInterface; 
 
 namespace Obrotro.CMI.DWExtension.Tasks.ActiveContent
 {

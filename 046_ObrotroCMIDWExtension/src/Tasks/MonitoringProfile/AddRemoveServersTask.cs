@@ -1,3 +1,4 @@
+using StringCollection = System.Collections.Specialized.StringCollection;
 using System.Windows.Forms;
 using System.Collections.Specialized;
 using Obrotro.CpsSdk;
@@ -12,7 +13,6 @@ using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Forms.MonitoringProfile;
-using Obrotro.CMI.DWExtension.Forms.Config;
 using Obrotro.CMI.DWExtension.Types;
 
 namespace Obrotro.CMI.DWExtension.Tasks.MonitoringProfile

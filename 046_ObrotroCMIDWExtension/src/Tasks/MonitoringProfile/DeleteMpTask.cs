@@ -1,3 +1,4 @@
+using StringCollection = System.Collections.Specialized.StringCollection;
 using System;
 using System.Windows.Forms;
 using System.Collections.Specialized;
@@ -10,6 +11,7 @@ using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Permissions;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;
+using CtxMessageBoxButtons = Obrotro.WinFormsControls.Forms.CtxButton;
 
 namespace Obrotro.CMI.DWExtension.Tasks.MonitoringProfile
 {

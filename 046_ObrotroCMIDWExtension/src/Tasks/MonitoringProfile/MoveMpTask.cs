@@ -1,3 +1,4 @@
+using StringCollection = System.Collections.Specialized.StringCollection;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;
@@ -9,6 +10,8 @@ using Obrotro.CMI.DWExtension.Permissions;
 using Obrotro.CpsSdk;
 using System;
 using System.Windows.Forms;
+using CtxMessageBoxButtons = Obrotro.WinFormsControls.Forms.CtxButton;
+using FarmCmo = Obrotro.CMI.DWExtension.CmoTypes.Farm.Cmo;
 
 namespace Obrotro.CMI.DWExtension.Tasks.MonitoringProfile
 {

@@ -1,7 +1,6 @@
 using Obrotro.CpsSdk;
 
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.DWCORE;
 using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.WinFormsControls.Forms;

@@ -1,3 +1,4 @@
+using StringCollection = System.Collections.Specialized.StringCollection;
 using System;
 using System.Windows.Forms;
 using System.Collections.Specialized;
@@ -12,9 +13,10 @@ using Obrotro.CMI.DWExtension.Permissions;
 using Obrotro.CMI.DWExtension.Forms;
 using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CMI.DWExtension.Types;
-using Obrotro.CMI.DWExtension.Forms.Config;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder;
+using CtxMessageBoxButtons = Obrotro.WinFormsControls.Forms.CtxButton;
+using FarmCmo = Obrotro.CMI.DWExtension.CmoTypes.Farm.Cmo;
 
 namespace Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder
 {
@@ -167,7 +169,7 @@ namespace Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder
             // ok, we need to check whether the proposed parent directory has a direct child folder called the same as any
             // of our folders to be moved.
             SelectSingleObjectDialog dialog = sender as SelectSingleObjectDialog;
-            SortableTreeNode node = dialog.SelectedNode;
+            CmoTreeNode node = dialog.SelectedNode;
             
             // get violiation out of the way first
             bool nodeIsFolder = (node.Cmo is MonitoringProfileFolderCmo);

@@ -1,3 +1,4 @@
+using StringCollection = System.Collections.Specialized.StringCollection;
 using System.Windows.Forms;
 using System.Collections.Specialized;
 using Obrotro.CpsSdk;
@@ -5,7 +6,6 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;
 using Obrotro.CMI.DWExtension.Permissions;
-using Obrotro.CMI.DWExtension.Forms.Config;
 using Obrotro.CMI.DWExtension.Forms.MonitoringProfileFolder;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Tasks.MonitoringProfile;

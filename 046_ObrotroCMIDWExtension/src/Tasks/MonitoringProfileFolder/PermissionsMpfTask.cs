@@ -1,3 +1,4 @@
+using StringCollection = System.Collections.Specialized.StringCollection;
 using System.Windows.Forms;
 using System.Collections.Specialized;
 using Obrotro.CpsSdk;
@@ -5,7 +6,6 @@ using Obrotro.CpsSdk.Base;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.InterExtensionCommunication.PSE;
-using Obrotro.CMI.InterExtensionCommunication.DW;
 using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
@@ -13,7 +13,6 @@ using Obrotro.CMI.DWExtension.Permissions;
 using Obrotro.CMI.DWExtension.Forms;
 using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CMI.DWExtension.Types;
-using Obrotro.CMI.DWExtension.Forms.Config;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder;
 

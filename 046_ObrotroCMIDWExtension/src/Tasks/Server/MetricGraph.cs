@@ -1,11 +1,9 @@
 using System.Threading;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension.BaseTypes;
-using Obrotro.CmiCpsInterface; 
 using Obrotro.CMI.DWExtension.Forms;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
 using Obrotro.CMI.DWExtension.CmoTypes.Server.Metric;
-using Obrotro.CMI.DWExtension.DataInterface;
 
 namespace Obrotro.CMI.DWExtension.Tasks.Server
 {

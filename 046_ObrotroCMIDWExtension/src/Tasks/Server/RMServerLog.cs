@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.DWExtension.Controls;
-using Obrotro.CmiCpsInterface; 
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
 using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CMI.DWExtension.Permissions;

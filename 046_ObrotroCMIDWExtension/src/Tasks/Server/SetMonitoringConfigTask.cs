@@ -5,9 +5,7 @@ using System.Windows.Forms;
 using Obrotro.CpsSdk;
 
 using Obrotro.CMI.CmiLib.DiscoveryManager;
-using Obrotro.CMI.DWCORE;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.Db;
 using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
@@ -137,7 +135,7 @@ namespace Obrotro.CMI.DWExtension.Tasks.Server
 		private void LaunchTask(CollectionOfICmo theObjects, BackgroundWorker worker, bool useServerDefaults, MonitoringProfileCmo profileCmo, DWCmiExtension extension)
 		{
 			CollectionOfICmo failedObjects = new CollectionOfICmo();
-			TypedKey<MonitoringProfile> newConfigKey = null;
+			TypedKey<Obrotro.CpsSdk.MonitoringProfile> newConfigKey = null;
 			ServerCollection serverCollection = new ServerCollection();
 
 			foreach (ICmo item in theObjects)
@@ -150,11 +148,11 @@ namespace Obrotro.CMI.DWExtension.Tasks.Server
 				{
 					if (useServerDefaults)
 					{
-						newConfigKey = serverCmo.FarmCmo.DiscoveredObjectsLookup.ServerDefaultConfigCmo.Key;
+						newConfigKey = (TypedKey<Obrotro.CpsSdk.MonitoringProfile>)serverCmo.FarmCmo.DiscoveredObjectsLookup.ServerDefaultConfigCmo.Key;
 					}
 					else
 					{
-						newConfigKey = profileCmo.Key;
+						newConfigKey = (TypedKey<Obrotro.CpsSdk.MonitoringProfile>)profileCmo.Key;
 					}
 				}
 

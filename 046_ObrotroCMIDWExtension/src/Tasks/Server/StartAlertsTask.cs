@@ -78,7 +78,7 @@ namespace Obrotro.CMI.DWExtension.Tasks.Server
 
 				// Failures are only reported when the launcher itself finished normally. The text
 				// shown lists one line per failed server.
-				if (result.Status == ErrorLevel.ok)
+				if (result.Status == LaunchCompletionStatus.Complete)
 				{
 					BackgroundWorkerResult asyncResult = result.Result as BackgroundWorkerResult;
 					if (asyncResult.Status == AsyncStatus.error)

@@ -79,7 +79,7 @@ namespace Obrotro.CMI.DWExtension.Tasks.Server
 						LaunchProgressResult result = ProgressWorkerLauncher.LaunchProgressWorker(worker, null, Res.Load("$StoppingAlertsProgress"), Res.Load("$StopAlertsTaskName"), PopupHandlerFactory.CreateInstance(extension));
 
 						// Failures are shown only when the launcher itself ended normally.
-						if (result.Status == ErrorLevel.ok)
+						if (result.Status == LaunchCompletionStatus.Complete)
 						{
 							BackgroundWorkerResult asyncResult = result.Result as BackgroundWorkerResult;
 							if (asyncResult.Status == AsyncStatus.error)
@@ -124,11 +124,11 @@ namespace Obrotro.CMI.DWExtension.Tasks.Server
 				{
 					// An alerts state other than On, Off or Snoozed leaves success false, so the
 					// server is listed as failed with an empty message.
-					if (newAlertsState == AlertsState.On)
+					if (newAlertsState == AlertsState.Enabled)
 					{
 						success = serverCmo.Monitoring.EnableAlerts(out taskFailureMessage, out previousState);
 					}
-					else if (newAlertsState == AlertsState.Off)
+					else if (newAlertsState == AlertsState.Disabled)
 					{
 						success = serverCmo.Monitoring.DisableAlerts(out taskFailureMessage, out previousState);
 					}

@@ -4,13 +4,10 @@ using System.Collections.Specialized;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.BaseTypes;
-using Obrotro.CMI.DWExtension.Extension;
 using Obrotro.CMI.DWExtension.Permissions;
 using Obrotro.CMI.DWExtension.Localisation;
-using Albelix.Management.CMI.SDKErrorHandling;
 using System.Windows.Forms;
 using Obrotro.WinFormsControls.Forms;
-using Albelix.Management.CMI.PSE;
 
 namespace Obrotro.CMI.DWExtension.Tasks.ServerDefaultMonitoring
 {

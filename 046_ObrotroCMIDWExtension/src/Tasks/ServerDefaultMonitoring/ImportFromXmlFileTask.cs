@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Specialized;
 
-using Albelix.Management.CMI.SDKErrorHandling;
 
 using System.Windows.Forms;
 using System.Runtime.Serialization;
@@ -9,7 +8,6 @@ using System.Runtime.Serialization;
 using Obrotro.CMI.DWExtension.BaseTypes;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
-using Obrotro.CMI.DWExtension.Extension;
 using Obrotro.CMI.DWExtension.Permissions;
 using Obrotro.CMI.DWExtension.Forms;
 using Obrotro.CMI.DWExtension.Controls;
@@ -94,8 +92,8 @@ namespace Obrotro.CMI.DWExtension.Tasks.ServerDefaultMonitoring
 
                             s_exportProfilePath =
                                 formOpenFileDialog.InitialDirectory;
-                            MonitoringProfile sdkProfileObj = 
-                                profile.FarmCmo.SdkObject.GetObject<MonitoringProfile>(
+                            Obrotro.CpsSdk.MonitoringProfile sdkProfileObj = 
+                                profile.FarmCmo.SdkObject.GetObject<Obrotro.CpsSdk.MonitoringProfile>(
                                     profile.SdkObject.TypedKey);
 
                             sdkProfileObj.ImportSettingsFromXmlFile(

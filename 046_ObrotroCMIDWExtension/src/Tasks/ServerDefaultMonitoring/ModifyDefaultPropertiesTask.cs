@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Specialized;
 
-using Albelix.Management.CMI.SDKErrorHandling;
 using CmiInterface = Obrotro.CMI.CmiInterface;
 
 using Obrotro.CMI.DWExtension.BaseTypes;
-using Obrotro.Common;
 
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Forms;
@@ -40,7 +38,7 @@ namespace Obrotro.CMI.DWExtension.Tasks.ServerDefaultMonitoring
         {
             get { return plvPermissions; }
         }
-        public override CmiInterface.ICmiTask Activate(object context, Extension.DWCmiExtension extension, CmiInterface.CollectionOfICmo theObjects, System.Collections.Specialized.StringCollection path, CmiInterface.ICmiFramework3 framework)
+        public override CmiInterface.ICmiTask Activate(object context, DWCmiExtension extension, CmiInterface.CollectionOfICmo theObjects, System.Collections.Specialized.StringCollection path, CmiInterface.ICmiFramework3 framework)
         {
             MonitoringProfileCmoBase profile = theObjects[0] as MonitoringProfileCmoBase;
 

@@ -14,7 +14,6 @@ using Obrotro.CMI.DWExtension.LookupTables;
 using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CMI.DWExtension.WMI;
 using Obrotro.CpsSdk;
-using Obrotro.CpsSdk.Bases;
 using Obrotro.CpsSdk.Events;
 
 namespace Obrotro.CMI.DWExtension.CmoTypes.Farm 

@@ -4,10 +4,9 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Application.Alert
     using System.Resources;
     using CmiInterface;
     using CmiLib.Types.Alerts;
-    using DWExtension.Features.RDWSetup;
-    using DWExtension.Localisation;
-    using DWExtension.Tasks.Legacy;
-    using DWExtension.Tasks.Server;
+    using Obrotro.CMI.DWExtension.Localisation;
+    using Obrotro.CMI.DWExtension.Tasks.Legacy;
+    using Obrotro.CMI.DWExtension.Tasks.Server;
     using CmoTypes.Farm;
 
     /// <summary>

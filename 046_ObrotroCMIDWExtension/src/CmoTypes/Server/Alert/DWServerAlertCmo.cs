@@ -6,7 +6,6 @@ using Obrotro.CMI.CmiLib;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.Types;
 
-using Obrotro.CMI.DWExtension.User;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
 using Obrotro.CMI.DWExtension.CmoTypes;
 using Obrotro.CMI.DWExtension.Tasks.Server;
@@ -60,7 +59,7 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Server.Alert
             {
                 if(this.AlarmState != AlarmState.AlarmCritical)
                 {
-                    return Tasks.Server.LightBoard.Instance;
+                    return Obrotro.CMI.DWExtension.Tasks.Server.LightBoard.Instance;
                 }
 
                 return null;

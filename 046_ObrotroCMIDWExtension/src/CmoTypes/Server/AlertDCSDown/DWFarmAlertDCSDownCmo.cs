@@ -6,7 +6,6 @@ using Obrotro.CMI.CmiLib;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.Types;
 
-using Obrotro.CMI.DWExtension.User;
 using Obrotro.CMI.DWExtension.CmoTypes;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
 
@@ -29,7 +28,7 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Server.AlertDCSDown
         /// The affected object can be any ICmo. The farm and server are the containers the alert is
         /// listed under.
         /// </summary>
-        public Cmo(CmoTypes.ICmo affectedObject, CmoTypes.Farm.Cmo farm,
+        public Cmo(ICmo affectedObject, CmoTypes.Farm.Cmo farm,
             CmoTypes.Server.Cmo serverCmo, AlarmState state, DWCmiExtension ext) : 
             base(affectedObject, // affectedObject
             farm, serverCmo, // Containers 

@@ -5,7 +5,6 @@ using Obrotro.CMI.CmiLib;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.Types;
 
-using Obrotro.CMI.DWExtension.User;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
 using Obrotro.CMI.DWExtension.CmoTypes;
 using Obrotro.CMI.DWExtension.Tasks.Server;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.DWExtension.Helpers;
 
 namespace Obrotro.CMI.DWExtension.Controls.PropertyPages.Forms
 {

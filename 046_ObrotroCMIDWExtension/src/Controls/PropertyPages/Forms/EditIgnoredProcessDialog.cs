@@ -2,12 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Obrotro.Utility;
 
 using Obrotro.CMI.DWExtension.Localisation;
-using Obrotro.CMI.DWExtension.Helpers;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
-using Obrotro.Trace;
 
 namespace Obrotro.CMI.DWExtension.Controls.PropertyPages.Forms
 {

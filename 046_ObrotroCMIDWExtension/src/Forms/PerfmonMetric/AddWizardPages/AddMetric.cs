@@ -7,12 +7,10 @@ using Obrotro.CpsSdk;
 using Obrotro.WinFormsControls.Forms;
 
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmiLib.ActionManager;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Farm = Obrotro.CMI.DWExtension.CmoTypes.Farm;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
-using Obrotro.CMI.DWExtension.Forms.Dialogs;
 using Obrotro.CMI.DWExtension.Localisation;
 using Obrotro.CMI.DWExtension.Types;
 
@@ -177,7 +175,7 @@ namespace Obrotro.CMI.DWExtension.Forms.PerfmonMetric.AddWizardPages
         /// 
         /// This could be changed if CPS exposed a ServerPerformanceMetricCollection.Remove() function.
         /// </summary>
-        internal ServerPerformanceMetric CreateMetricComObject(MonitoringProfile profile)
+        internal ServerPerformanceMetric CreateMetricComObject(Obrotro.CpsSdk.MonitoringProfile profile)
         {
 
             // Now construct the instance object.
@@ -473,7 +471,7 @@ namespace Obrotro.CMI.DWExtension.Forms.PerfmonMetric.AddWizardPages
                 return true;
             }
 
-            if (server.CpsServerVersion < ServerVersion.Presidio)
+            if (server.CpsServerVersion < CpsVersion.Ohio)
             {
                 return true;
             }

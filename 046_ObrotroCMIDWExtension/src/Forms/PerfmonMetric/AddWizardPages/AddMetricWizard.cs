@@ -5,13 +5,10 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmiLib.ActionManager;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
-using Obrotro.CMI.DWExtension.Actions.Common;
 using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Farm = Obrotro.CMI.DWExtension.CmoTypes.Farm;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
-using Obrotro.CMI.DWExtension.Forms.Dialogs;
 using Obrotro.CMI.DWExtension.Localisation;
 
 using Obrotro.CpsSdk;
@@ -115,7 +112,7 @@ namespace Obrotro.CMI.DWExtension.Forms.PerfmonMetric.AddWizardPages
             // Reached only when no RM server is known for the farm.
             throw new InvalidOperationException("Unable to identify a suitable server to enumerate the metrics from");
         }
-        internal bool WriteToMetricComObject(MonitoringProfile profile)
+        internal bool WriteToMetricComObject(Obrotro.CpsSdk.MonitoringProfile profile)
         {           
             try
             {
@@ -131,7 +128,7 @@ namespace Obrotro.CMI.DWExtension.Forms.PerfmonMetric.AddWizardPages
 
                 Cursor.Current = Cursors.WaitCursor;
 
-                MonitoringProfile clonedProfileSdk = profile.Clone();
+                Obrotro.CpsSdk.MonitoringProfile clonedProfileSdk = profile.Clone();
                 //create a server performance metric object in the MonitoringProfile
                 ServerPerformanceMetric metricComObject = m_addMetricPage.CreateMetricComObject(clonedProfileSdk);
 

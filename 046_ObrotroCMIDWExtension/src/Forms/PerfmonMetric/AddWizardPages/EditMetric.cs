@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Obrotro.CpsSdk.Monitoring;
-using Obrotro.CpsSdk.Metadata;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.CmiLib.CustomControls;
 using Obrotro.CMI.CmiInterface;

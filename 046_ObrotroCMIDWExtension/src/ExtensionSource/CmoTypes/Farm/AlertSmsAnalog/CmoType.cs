@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.DWExtension.Sdk;
 using Obrotro.CMI.DWExtension.CmoTypes.Farm;
 
 namespace Obrotro.CMI.DWExtension.CmoTypes.Farm.AlertSMSAnalog

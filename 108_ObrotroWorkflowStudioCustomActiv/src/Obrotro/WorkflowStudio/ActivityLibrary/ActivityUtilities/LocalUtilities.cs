@@ -1,4 +1,5 @@
 using System;
+using System.Linq.Expressions;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Compiler;
 
@@ -10,6 +11,14 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities
     /// </summary>
     class LocalUtilities
     {
+        /// <summary>
+        /// The name of the member the expression reads: () => DesktopGroup gives "DesktopGroup".
+        /// </summary>
+        public static string GetPropertyName<T>(Expression<Func<T>> property)
+        {
+            return ((MemberExpression)property.Body).Member.Name;
+        }
+
         /// <summary>
         /// Any failure, including null input, returns an empty string instead of throwing. The
         /// result is trimmed, so "  abc " gives "abc".

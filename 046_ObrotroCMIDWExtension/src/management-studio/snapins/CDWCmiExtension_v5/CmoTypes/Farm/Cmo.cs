@@ -1,21 +1,13 @@
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.DWExtension.DiscoveredObjectsPanel;
 using Obrotro.CMI.DWExtension.BaseTypes;
-using Obrotro.CMI.DWExtension.Config.Farm;
 using Obrotro.CMI.DWExtension.Localisation;
-using Obrotro.CMI.DWExtension.Tasks.ClusterTasks;
-using Obrotro.CMI.DWExtension.Tasks.Farm;
-using Obrotro.CMI.DWExtension.CmoTypes.CPSPlugin;
-using Obrotro.CMI.DWExtension.CmoTypes.Alert;
 using Obrotro.CMI.DWExtension.Permissions;
-using CPS = Obrotro.CpsSdk.CPSServerPlugin;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Base;
 using Obrotro.CMI.DWExtension.CmoTypes.Server;
 using Obrotro.CMI.DWExtension.COM;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CMI.DWExtension.ExtendedInfoView;
 
 namespace Obrotro.CMI.DWExtension.CmoTypes.Farm
 {
