@@ -28,12 +28,13 @@ namespace ConnectionsReport
         private int m_Version = c_CurrentVersion;
         private bool m_showFolderContents = false;
 
-        private static IReportFormat[] c_AllFormats = {
-                                                          HTMLFormat.Instance, CSVFormat.Instance,
-                                                      };
         private static ResourceManager c_Resources =
                    new ResourceManager("ConnectionsReport.Localisation.LocalisedStrings",
                                        Assembly.GetExecutingAssembly());
+
+        private static IReportFormat[] c_AllFormats = {
+                                                          HTMLFormat.Instance, CSVFormat.Instance,
+                                                      };
 
         public ConnectionsReport()
         {

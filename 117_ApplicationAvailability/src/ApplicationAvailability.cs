@@ -45,12 +45,13 @@ namespace ApplicationAvailability
 		bool							m_showFolderContents;	// show the folder contents or not
 
 		double							m_SLA;					// SLA percentage
+		static ResourceManager s_Resources = new ResourceManager("ApplicationAvailability.Localisation.LocalisedStrings", Assembly.GetExecutingAssembly());
+
 		static IReportFormat[]	c_AllFormats = new IReportFormat[] {
 			HTMLFormat.Instance,
 			CSVFormat.Instance
 		};
 		
-		static ResourceManager s_Resources = new ResourceManager("ApplicationAvailability.Localisation.LocalisedStrings", Assembly.GetExecutingAssembly());
 		/// <summary>
 		/// Resources
 		/// </summary>

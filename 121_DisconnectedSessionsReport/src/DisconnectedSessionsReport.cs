@@ -98,6 +98,14 @@ namespace DisconnectedSessionsReport
         #region Formats
 
         /// <summary>
+        /// The base name must match the embedded resource name in this assembly, or every GetString
+        /// lookup fails.
+        /// </summary>
+        private static ResourceManager c_Resources = new
+         ResourceManager("DisconnectedSessionsReport.Localisation.LocalisedStrings",
+            Assembly.GetExecutingAssembly());
+
+        /// <summary>
         /// The order matters: DefaultFormat takes the first entry, so HTML is the default.
         /// </summary>
         private static IReportFormat[] c_AllFormats = new IReportFormat[]
@@ -125,13 +133,6 @@ namespace DisconnectedSessionsReport
 
         #region Localisation
 
-        /// <summary>
-        /// The base name must match the embedded resource name in this assembly, or every GetString
-        /// lookup fails.
-        /// </summary>
-        private static ResourceManager c_Resources = new
-         ResourceManager("DisconnectedSessionsReport.Localisation.LocalisedStrings",
-            Assembly.GetExecutingAssembly());
 
         public static ResourceManager Resources
         {

@@ -51,6 +51,11 @@ namespace ApplicationUsage
 		private bool m_showFolderContents = false;
 
 		/// <summary>
+		/// The report name's and descriptor's resource manager
+		/// </summary>
+		private static readonly ResourceManager c_Resources = new ResourceManager("ApplicationUsage.Localisation.LocalisedStrings", Assembly.GetExecutingAssembly());
+
+		/// <summary>
 		/// Allowed formats for this report
 		/// </summary>
 		private static readonly IReportFormat[] c_AllFormats = new IReportFormat[2]
@@ -59,10 +64,6 @@ namespace ApplicationUsage
 			CSVFormat.Instance,
 		};
 
-		/// <summary>
-		/// The report name's and descriptor's resource manager
-		/// </summary>
-		private static readonly ResourceManager c_Resources = new ResourceManager("ApplicationUsage.Localisation.LocalisedStrings", Assembly.GetExecutingAssembly());
 
 		/// <summary>
 		/// Resource manager for localised strings.
