@@ -1,0 +1,95 @@
+using System;
+using System.Data;
+using System.IO;
+using Obrotro.CMI.ReportCenter.ChartLibrary;
+using Xunit;
+using Sessions = Obrotro.CMI.ReportCenter.ChartLibrary.Sessions;
+
+namespace ReportCharts.Tests
+{
+	// The connected-sessions chart as a report hands it its XML, and the axis rules it rests on.
+	public class ChartTests
+	{
+		// Reads back the axes the real graph sets up; m_GSChart is the chart it renders.
+		class ConnectedGraph : Sessions.Connected.Graph
+		{
+			public SolvoTro.IxsaVex.Charting.Chart Chart { get { return m_GSChart.Chart; } }
+		}
+
+		static DataTable Samples(DateTime start, params int[] counts)
+		{
+			DataTable connections = new DataTable("Connections");
+			connections.Columns.Add("Time", typeof(DateTime));
+			connections.Columns.Add("Connections", typeof(int));
+			for (int i = 0; i < counts.Length; i++)
+				connections.Rows.Add(start.AddHours(i), counts[i]);
+			return connections;
+		}
+
+		[Fact]
+		public void ConnectedSessionsGraph_WritesAPngFromTheReportXml()
+		{
+			DateTime start = new DateTime(2024, 3, 5, 8, 0, 0);
+			DataSet report = new DataSet("connections-report-output");
+			DataTable parameters = report.Tables.Add("report-parameters");
+			parameters.Columns.Add("start-time-datetime", typeof(DateTime));
+			parameters.Columns.Add("end-time-datetime", typeof(DateTime));
+			parameters.Rows.Add(start, start.AddHours(6));
+			report.Tables.Add(Samples(start, 3, 7, 5, 12));
+			MemoryStream xml = new MemoryStream();
+			report.WriteXml(xml, XmlWriteMode.WriteSchema);
+			string png = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+
+			try
+			{
+				new Sessions.Connected.Graph().Generate(xml, png);
+
+				byte[] bytes = File.ReadAllBytes(png);
+				Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, new[] { bytes[0], bytes[1], bytes[2], bytes[3] });
+			}
+			finally
+			{
+				File.Delete(png);
+			}
+		}
+
+		[Fact]
+		public void BuildGraph_SnapsTheTimeAxisToHoursAndRoundsTheCountAxisToATick()
+		{
+			DateTime start = new DateTime(2024, 3, 5, 9, 20, 0);
+			ConnectedGraph graph = new ConnectedGraph();
+
+			// 9:20 to 19:00 with 8 ticks preferred: the axis starts at 9:00 and keeps hourly ticks
+			// (10 is nearer 8 than 5 two-hourly ticks). A top count of 37 gives steps of 5 up to 40.
+			graph.BuildGraph(start, new DateTime(2024, 3, 5, 19, 0, 0),
+				new Sessions.GraphData(Samples(start, 4, 37, 20), "Time", "Connections"));
+
+			Assert.Equal(10, graph.Chart.Grid.AxisX.MajorTickCount);
+			Assert.Equal(TimeSpan.FromHours(10).Ticks, graph.Chart.Grid.AxisX.MaxAxisValueUser);
+			Assert.Equal(5d, graph.Chart.Grid.AxisY.MajorTickInterval);
+			Assert.Equal(4, graph.Chart.Grid.AxisY.MinorTicks);
+			Assert.Equal(40d, graph.Chart.Grid.AxisY.MaxAxisValueUser);
+		}
+
+		[Fact]
+		public void DateAxis_OverTwoDaysSnapsToDaysAndStretchesTheEndToAWholeInterval()
+		{
+			DateTime start = new DateTime(2024, 3, 1, 6, 0, 0);
+			DateTime end = new DateTime(2024, 3, 14, 0, 0, 0);
+			int major = 0, minor = 0;
+			string format = null;
+			long adjustment = 0;
+
+			ChartBase.CalculateDateAxisRangeAndTickCounts(ref start, ref end, ref major, ref minor, ref format,
+				ref adjustment, 8, "d", "t", "g");
+
+			// 13 days: two-day steps (7 ticks) are nearer 8 than daily ones (13), so the end moves to day 14.
+			Assert.Equal(new DateTime(2024, 3, 1), start);
+			Assert.Equal(TimeSpan.FromHours(6).Ticks, adjustment);
+			Assert.Equal(new DateTime(2024, 3, 15), end);
+			Assert.Equal(7, major);
+			Assert.Equal(1, minor);
+			Assert.Equal("d", format);
+		}
+	}
+}
