@@ -46,3 +46,38 @@ public class CPUOptimizationReportTests
         Assert.Equal("Span", details.InvalidProperty.Name);
     }
 }
+
+public class ReportRenderTests
+{
+    private const string Data = "<NewDataSet><Server><Name>SRV\"1</Name><CPU>12.5</CPU></Server><Server><Name>SRV2</Name><CPU>7</CPU></Server></NewDataSet>";
+
+    private static string RenderTo(IReportFormat format, out string dir)
+    {
+        dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Directory.CreateDirectory(Path.Combine(dir, format.ToString()));
+        Report report = new Report();
+        return report.Render(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(Data)), dir, format);
+    }
+
+    [Fact]
+    public void Render_Html_WritesATableRowPerDataRow()
+    {
+        string dir;
+        string file = RenderTo(CPUOptimizationReport.HTMLFormat.Instance, out dir);
+
+        string html = File.ReadAllText(Path.Combine(Path.Combine(dir, "HTML"), file));
+        Assert.Contains("<th>CPU</th>", html);
+        Assert.Contains("<td>SRV2</td>", html);
+    }
+
+    [Fact]
+    public void Render_Csv_QuotesValuesAndDoublesInnerQuotes()
+    {
+        string dir;
+        string file = RenderTo(CPUOptimizationReport.CSVFormat.Instance, out dir);
+
+        string[] lines = File.ReadAllLines(Path.Combine(Path.Combine(dir, "CSV"), file));
+        Assert.Equal("\"Name\",\"CPU\"", lines[0]);
+        Assert.Equal("\"SRV\"\"1\",\"12" + System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator + "5\"", lines[1]);
+    }
+}
