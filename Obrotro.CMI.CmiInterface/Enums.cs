@@ -101,22 +101,14 @@ namespace Obrotro.CMI.CmiInterface
     /// <summary>How a property page or wizard page is being left or entered.</summary>
     public enum EditorNavigation
     {
+        // Other spellings of one move are the same value, so a page sees the move whichever name it checks.
         Undefined,
         Activated,
         LoadPage,
         Next,
-        NextPage,
-        Forward,
-        FORWARD,
-        Previous,
-        PreviousPage,
         Back,
-        Backward,
         Finish,
-        FINISH,
         OK,
-        Ok,
-        OKButton,
         Apply,
         Cancel,
         Exit,
@@ -125,16 +117,25 @@ namespace Obrotro.CMI.CmiInterface
         NEW,
         REPEAT,
         RemovePage,
-        PropertyPage_OK,
-        PropertyPage_Apply,
-        PropertyPage_Next,
         PropertyPage_Previous,
-        Wizard_Next,
-        Wizard_Previous,
-        Wizard_Finish,
-        enOK,
-        enApply,
-        enKillFocus
+        enKillFocus,
+        NextPage = Next,
+        Forward = Next,
+        FORWARD = Next,
+        Previous = Back,
+        PreviousPage = Back,
+        Backward = Back,
+        FINISH = Finish,
+        Ok = OK,
+        OKButton = OK,
+        PropertyPage_OK = OK,
+        PropertyPage_Apply = Apply,
+        PropertyPage_Next = Next,
+        Wizard_Next = Next,
+        Wizard_Previous = Back,
+        Wizard_Finish = Finish,
+        enOK = OK,
+        enApply = Apply
     }
 
     /// <summary>The size a property editor or wizard asks for.</summary>

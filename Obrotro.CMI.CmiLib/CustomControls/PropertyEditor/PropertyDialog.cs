@@ -24,6 +24,8 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
         private readonly Dictionary<string, TreeNode> m_nodes = new Dictionary<string, TreeNode>();
         private readonly List<IEditorPage> m_visited = new List<IEditorPage>();
         private string m_startingPageID;
+        private ExpandPropertyPages m_expandPages;
+        private string m_prefixToCurrentPageTitle = string.Empty;
         private bool m_changingNode;
 
         public PropertyDialog()
@@ -81,6 +83,20 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
             set { m_startingPageID = value; }
         }
 
+        /// <summary>How the tree of pages is shown: every node is expanded on load unless Compact or dontexpand.</summary>
+        public ExpandPropertyPages ExpandPages
+        {
+            get { return m_expandPages; }
+            set { m_expandPages = value; }
+        }
+
+        /// <summary>Put before the current page's title above the page.</summary>
+        public string PrefixToCurrentPageTitle
+        {
+            get { return m_prefixToCurrentPageTitle; }
+            set { m_prefixToCurrentPageTitle = value ?? string.Empty; }
+        }
+
         public void AddPage(Control page)
         {
             AddPage(null, page);
@@ -128,6 +144,11 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
             u_applyButton.Enabled = enable;
         }
 
+        protected override string PageTitleOf(PageBase page)
+        {
+            return m_prefixToCurrentPageTitle + base.PageTitleOf(page);
+        }
+
         protected override Button ButtonFor(EditorButton button)
         {
             if (button == EditorButton.Apply)
@@ -140,7 +161,10 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            u_treeView.ExpandAll();
+            if (m_expandPages != ExpandPropertyPages.Compact && m_expandPages != ExpandPropertyPages.dontexpand)
+            {
+                u_treeView.ExpandAll();
+            }
             TreeNode start = null;
             if (m_startingPageID != null)
             {

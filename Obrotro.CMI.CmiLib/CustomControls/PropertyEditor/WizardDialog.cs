@@ -156,6 +156,13 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
             return true;
         }
 
+        /// <summary>The number of the place right after the page: its index + 1, counted from 1 when oneBased (as InsertPage counts).</summary>
+        public int NextPage(IWizardPage page, bool oneBased)
+        {
+            int next = m_pages.IndexOf(ToEditorPage(page)) + 1;
+            return oneBased ? next + 1 : next;
+        }
+
         public virtual void RemovePage(IWizardPage wizardPage)
         {
             IEditorPage page = ToEditorPage(wizardPage);
