@@ -50,7 +50,18 @@ namespace Obrotro.WI.Management
         UnsupportedVersion = Misconfigured,
         BROKEN = Misconfigured,
         MarlinSite = Unconfigured,
-        NONE = Unconfigured
+        NONE = Unconfigured,
+        // The names the console extension gives the same states.
+        Normal = Intact,
+        Ok = Intact,
+        Connected = Intact,
+        Modifiable = Intact,
+        Accepted = Intact,
+        PresentOnServer = Intact,
+        IdleNeedsUpgrade = Upgraded,
+        Offline = Misconfigured,
+        New = Unconfigured,
+        NotFound = Unconfigured
     }
 
     /// <summary>

@@ -28,6 +28,10 @@ namespace Obrotro.WinFormsControls.PropertyGrid
 			base.OnSelectedObjectsChanged(e);
 		}
 
+		/// <summary>
+		/// Wraps the selected objects that need it: every one when ReadOnly, and each
+		/// IDynamicPropertyInfo, which chooses its own properties for one or several selected objects.
+		/// </summary>
 		private void ApplyReadOnly()
 		{
 			object[] selected = SelectedObjects;
@@ -35,36 +39,58 @@ namespace Obrotro.WinFormsControls.PropertyGrid
 			{
 				return;
 			}
-			bool wrapped = selected[0] is ReadOnlyWrapper;
-			if (m_readOnly && !wrapped)
+			PropertyDisplayContext context = selected.Length > 1 ? PropertyDisplayContext.Multi : PropertyDisplayContext.Single;
+			object[] shown = new object[selected.Length];
+			bool changed = false;
+			for (int i = 0; i < selected.Length; i++)
 			{
-				object[] wrappers = new object[selected.Length];
-				for (int i = 0; i < selected.Length; i++)
+				ReadOnlyWrapper wrapper = selected[i] as ReadOnlyWrapper;
+				object inner = wrapper == null ? selected[i] : wrapper.Inner;
+				bool wrap = m_readOnly || inner is IDynamicPropertyInfo;
+				if (wrap && (wrapper == null || wrapper.ReadOnly != m_readOnly || wrapper.Context != context))
 				{
-					wrappers[i] = new ReadOnlyWrapper(selected[i]);
+					shown[i] = new ReadOnlyWrapper(inner, m_readOnly, context);
+					changed = true;
 				}
-				SelectedObjects = wrappers;
+				else if (!wrap && wrapper != null)
+				{
+					shown[i] = inner;
+					changed = true;
+				}
+				else
+				{
+					shown[i] = selected[i];
+				}
 			}
-			else if (!m_readOnly && wrapped)
+			if (changed)
 			{
-				object[] inner = new object[selected.Length];
-				for (int i = 0; i < selected.Length; i++)
-				{
-					inner[i] = ((ReadOnlyWrapper)selected[i]).Inner;
-				}
-				SelectedObjects = inner;
+				SelectedObjects = shown;
 			}
 		}
 
-		/// <summary>Shows an object's properties, each marked read-only.</summary>
+		/// <summary>Shows an object's properties (those it chooses when it is an IDynamicPropertyInfo), each marked read-only when asked.</summary>
 		private sealed class ReadOnlyWrapper : CustomTypeDescriptor
 		{
 			private readonly object m_inner;
+			private readonly bool m_readOnly;
+			private readonly PropertyDisplayContext m_context;
 
-			internal ReadOnlyWrapper(object inner)
+			internal ReadOnlyWrapper(object inner, bool readOnly, PropertyDisplayContext context)
 				: base(TypeDescriptor.GetProvider(inner).GetTypeDescriptor(inner))
 			{
 				m_inner = inner;
+				m_readOnly = readOnly;
+				m_context = context;
+			}
+
+			internal bool ReadOnly
+			{
+				get { return m_readOnly; }
+			}
+
+			internal PropertyDisplayContext Context
+			{
+				get { return m_context; }
 			}
 
 			internal object Inner
@@ -74,7 +100,12 @@ namespace Obrotro.WinFormsControls.PropertyGrid
 
 			public override PropertyDescriptorCollection GetProperties(System.Attribute[] attributes)
 			{
-				PropertyDescriptorCollection properties = base.GetProperties(attributes);
+				IDynamicPropertyInfo dynamic = m_inner as IDynamicPropertyInfo;
+				PropertyDescriptorCollection properties = dynamic != null ? dynamic.GetProperties(m_context) : base.GetProperties(attributes);
+				if (!m_readOnly)
+				{
+					return properties;
+				}
 				PropertyDescriptor[] readOnly = new PropertyDescriptor[properties.Count];
 				for (int i = 0; i < properties.Count; i++)
 				{

@@ -134,6 +134,12 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
             AddNode(parentPageId, pageId, node);
         }
 
+        /// <summary>Shows the page and selects its node, as choosing it in the tree does.</summary>
+        public void SwitchToPage(IEditorPage page)
+        {
+            SelectPage(page);
+        }
+
         public bool ContainsPage(string pageId)
         {
             return pageId != null && m_nodes.ContainsKey(pageId);

@@ -163,6 +163,17 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
             return oneBased ? next + 1 : next;
         }
 
+        /// <summary>Whether the page is among the wizard's pages now.</summary>
+        public bool ContainsPage(IWizardPage page)
+        {
+            return m_pages.Contains(ToEditorPage(page));
+        }
+
+        public void SetFinishText(string text)
+        {
+            u_finishButton.Text = text;
+        }
+
         public virtual void RemovePage(IWizardPage wizardPage)
         {
             IEditorPage page = ToEditorPage(wizardPage);
