@@ -81,6 +81,31 @@ namespace Dazzle.Install
                 }
             }
         }
+
+        /// <summary>
+        /// Deletes one shortcut of the application and takes it out of the record; the record
+        /// goes when it was the last.
+        /// </summary>
+        public static void RemoveLink(string obrotroId, string linkPath, IShortcutProvider shortcuts)
+        {
+            using (Tracer.Install.Block("RemoveLink {0} at {1}", obrotroId, linkPath))
+            {
+                shortcuts.Delete(linkPath);
+                string path = UninstallKey + "\\" + RecordName(obrotroId);
+                using (RegistryKey record = Registry.CurrentUser.OpenSubKey(path, true))
+                {
+                    if (record == null)
+                        return;
+                    List<string> links = (record.GetValue("Shortcut") as string[] ?? new string[0]).Where(l => l != linkPath).ToList();
+                    if (links.Count > 0)
+                    {
+                        record.SetValue("Shortcut", links.ToArray(), RegistryValueKind.MultiString);
+                        return;
+                    }
+                }
+                Registry.CurrentUser.DeleteSubKeyTree(path, false);
+            }
+        }
     }
 
     /// <summary>

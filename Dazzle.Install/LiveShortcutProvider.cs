@@ -11,6 +11,10 @@ namespace Dazzle.Install
     /// </summary>
     public interface IShortcutProvider
     {
+        /// <summary>
+        /// The folder the paths are relative to.
+        /// </summary>
+        string Root { get; }
         void Create(string linkPath, string target, string arguments, string description);
         string GetTarget(string linkPath);
         void Delete(string linkPath);

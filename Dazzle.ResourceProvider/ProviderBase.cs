@@ -70,8 +70,10 @@ namespace Dazzle.ResourceProvider
 
         /// <summary>
         /// Brings the global resource list in line with the store: a known resource takes the
-        /// store's changes, a new one is added, and one of this provider that the store no longer
-        /// publishes is marked RemovedFromStore when subscribed, or dropped otherwise.
+        /// store's changes (one known only locally is replaced by it; a subscribed one whose name or
+        /// description changed has UpdatesAvailable), a new one is added, and one
+        /// of this provider that the store no longer publishes is marked ProviderRemovedResource
+        /// when subscribed, or dropped otherwise.
         /// </summary>
         public void RefreshResources()
         {
@@ -91,14 +93,31 @@ namespace Dazzle.ResourceProvider
                 published.Add(r.RID);
                 IResource known = Global.Resources.FirstOrDefault(x => x.RID == r.RID);
                 if (known != null)
-                    known.MergeChangesFromServer(r);
+                {
+                    // A subscribed resource the store renamed or described anew has an update
+                    // for its shortcuts (one known only locally has no description to compare).
+                    bool update = known.State == SubscriptionState.Subscribed
+                        && (known.FriendlyName != r.FriendlyName || (known.Description ?? "") != (r.Description ?? ""));
+                    // A resource known only locally hands its place to the published one, which
+                    // takes over its subscription and shortcuts.
+                    IResource merged = known.MergeChangesFromServer(r);
+                    if (merged != known)
+                    {
+                        merged.State = known.State;
+                        foreach (string link in known.Playlists.Where(l => !merged.Playlists.Contains(l)).ToList())
+                            merged.Playlists.Add(link);
+                        Global.Resources[Global.Resources.IndexOf(known)] = merged;
+                    }
+                    else if (update)
+                        known.State = SubscriptionState.UpdatesAvailable;
+                }
                 else
                     Global.Resources.Add(r);
             }
             foreach (IResource r in Global.Resources.Where(x => x.Provider == this && !published.Contains(x.RID)).ToList())
             {
                 if (SubscriptionStateUtils.IsSubscribed(r.State))
-                    r.State = SubscriptionState.RemovedFromStore;
+                    r.State = SubscriptionState.ProviderRemovedResource;
                 else
                     Global.Resources.Remove(r);
             }

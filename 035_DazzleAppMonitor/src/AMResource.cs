@@ -107,6 +107,11 @@ namespace Dazzle.AppMonitor
             get { return ResourceManager.GetString("RemoveFolderWithAppsWarning", Culture); }
         }
 
+        public static string NewPlaylistName
+        {
+            get { return ResourceManager.GetString("NewPlaylistName", Culture); }
+        }
+
         public static string SelectMoreApps
         {
             get { return ResourceManager.GetString("SelectMoreApps", Culture); }

@@ -11,11 +11,7 @@ namespace Dazzle.AppMonitor
     using System.Windows.Forms;
     using System.Windows.Forms.Integration;
 
-    using Obrotro.AppMonitor.Plugins.Merchandised;
-
     using Credentials;
-
-    using DazzleConfig;
 
     using DB;
 
@@ -26,8 +22,6 @@ namespace Dazzle.AppMonitor
     using Launcher;
 
     using Model;
-
-    using RadeMonitor;
 
     using ResourceProvider;
 

@@ -12,12 +12,27 @@ namespace DesktopTools.Tests
     /// <summary>
     /// The test store (088) through the provider registry and refresh of Dazzle.ResourceProvider.
     /// </summary>
+    [Collection("Dazzle")]
     public class DummyProviderTests : IDisposable
     {
         private sealed class State : IGlobalState
         {
             public ObservableCollection<IProvider> Providers { get; } = new ObservableCollection<IProvider>();
             public ObservableCollection<IResource> Resources { get; } = new ObservableCollection<IResource>();
+            public ObservableCollection<string> PlayListsDirectories { get; } = new ObservableCollection<string>();
+            public string DefaultPlayListDirectory { get { return ""; } }
+            public bool DownloadPaused { get { return false; } }
+            public bool HasDownloads { get { return false; } }
+            public bool IsRefreshInProgress { get { return false; } }
+            public bool SecondaryDialogOpen { get { return false; } }
+            public UIState CurrentUiState { get { return UIState.Background; } }
+            public System.Windows.Threading.Dispatcher Dispatcher { get { return null; } }
+            public IProgressInfo GlobalProgress { get { return NullProgressInfo.Singleton; } }
+            public IStatusMessage StatusMessage { get { return null; } }
+            public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged { add { } remove { } }
+            public IProvider GetProviderById(string pid) { return null; }
+            public IList<IResource> GetResourcesSubscribedButRemovedFromProvider() { return new List<IResource>(); }
+            public IList<IResource> GetResourcesWithUpdatesAvailable() { return new List<IResource>(); }
         }
 
         private readonly string sitesPath = @"Software\DesktopToolsTests\Sites" + Guid.NewGuid().ToString("N");
@@ -85,7 +100,7 @@ namespace DesktopTools.Tests
             // A subscribed resource the store drops stays, marked as removed from the store.
             Test.ProcessTestCommand(new[] { "delete", "a" });
             provider.RefreshResources();
-            Assert.Equal(SubscriptionState.RemovedFromStore, Assert.Single(state.Resources).State);
+            Assert.Equal(SubscriptionState.ProviderRemovedResource, Assert.Single(state.Resources).State);
         }
 
         [Fact]

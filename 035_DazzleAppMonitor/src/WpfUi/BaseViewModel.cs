@@ -6,12 +6,9 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using Dazzle.DB;
-using Dazzle.WpfUi.Controls;
 using System.Runtime.CompilerServices;
 using Dazzle.Model;
-using Dazzle.WpfUI.Controls;
 using System.Windows.Threading;
-using Dazzle.PNAClient;
 
 namespace Dazzle.AppMonitor.WpfUi
 {

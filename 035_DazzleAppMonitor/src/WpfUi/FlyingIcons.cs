@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using Dazzle.UI.Core;
-using Dazzle.AppMonitor.WpfUi.ViewModel.Resources;
 
 namespace Dazzle.AppMonitor.WpfUi
 {

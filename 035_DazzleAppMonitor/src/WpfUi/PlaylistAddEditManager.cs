@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using System.Collections.ObjectModel;
-using RadeMonitor;
 using Dazzle.DB;
 using Dazzle.AppMonitor.Control;
 

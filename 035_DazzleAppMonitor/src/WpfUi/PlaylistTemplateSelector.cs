@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Dazzle.AppMonitor.WpfUi.ViewModel.Resources;
 using System.Windows.Controls.Primitives;
 
 namespace Dazzle.AppMonitor.WpfUi
