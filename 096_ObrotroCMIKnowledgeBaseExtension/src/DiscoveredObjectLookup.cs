@@ -2,16 +2,11 @@ using System;
 using System.Collections.Generic;
 using Obrotro.CMI.InterExtensionCommunication;
 using Obrotro.CMI.InterExtensionCommunication.PSE;
-using Obrotro.CMI.KnowledgeBaseExtension.Parser;
-using Obrotro.MFCOMAutomation;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Application;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Server;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Zone;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.SmaLib;
-using Obrotro.CMSMALib;
-using Obrotro.CMI.Logging;
 
 using Ironring.Management.MMC;
 

@@ -6,7 +6,6 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.DiscoveryManager;
 using Obrotro.CMI.CmiLib.DiscoveryManager.EventQueuing;
 
-using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Registry;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.MonitoringConfiguration;
 using Server = Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Server;
 using Farm = Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;

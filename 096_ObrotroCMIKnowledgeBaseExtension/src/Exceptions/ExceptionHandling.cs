@@ -35,7 +35,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Exceptions
             string message = messagePrefix + "\r\n\r\n" + title;
             // The main text is the caller's prefix, a blank line, then the title. The longer
             // details go into the box's extra-information text.
-            CtxMessageBox msgBox = new CtxMessageBox(message, caption, buttons, buttons, MessageBoxIcon.Error, details);
+            CtxMessageBox msgBox = new CtxMessageBox(message, caption, buttons, buttons, MessageBoxIcon.Error, details, false, null, null, false);
 
             return msgBox.ShowDialog();
 		}

@@ -219,13 +219,6 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.KBArticles
     }
 
     /// <summary>
-    /// Event delegate for handling events about Knowledge Base Articles.
-    /// </summary>
-    /// <param name="sender">object generating the delegate.</param>
-    /// <param name="e">an KnowledgeArticleEventArgs instance.</param>
-    public delegate void KnowledgeArticleEventHandler( object sender, KnowledgeArticleEventArgs e );
-
-    /// <summary>
     /// Base class for cancellable events about Knowledge Base Articles
     /// </summary>
     public class KnowledgeArticleCancelEventArgs : KnowledgeArticleEventArgs

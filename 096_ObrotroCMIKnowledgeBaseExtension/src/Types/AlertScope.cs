@@ -148,7 +148,6 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 		/// Handlers of these events run on the configuration listener thread, not on the caller's
 		/// thread.
 		/// </summary>
-		public delegate void SmaEnabledEventHandler(Object sender, SmaEnabledEventArgs args);
 		public event SmaEnabledEventHandler SmaEnabledUpdate;
 		protected virtual void OnSmaEnabledUpdate(SmaEnabledEventArgs args) 
 		{
@@ -156,7 +155,6 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 		}
 
 
-		public delegate void AlertEnabledEventHandler(Object sender, AlertEnabledEventArgs args);
 		public event AlertEnabledEventHandler AlertEnabledUpdate;
 		protected virtual void OnAlertEnabledUpdate(AlertEnabledEventArgs args) 
 		{
@@ -164,14 +162,12 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 		}
 
 
-		public delegate void VariableChangedEventHandler(Object sender, VariableChangedEventArgs args);
 		public event VariableChangedEventHandler VariableChangedUpdate;
 		protected virtual void OnVariableChangedUpdate(VariableChangedEventArgs args) 
 		{
 			if (VariableChangedUpdate != null) VariableChangedUpdate(this, args);
 		}
 
-		public delegate void ConnectionChangedEventHandler(Object sender, ConnectionChangedEventArgs args);
 		public event ConnectionChangedEventHandler ConnectionChangedUpdate;
 		protected virtual void OnConnectionChangedUpdate(ConnectionChangedEventArgs args) 
 		{

@@ -5,6 +5,7 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.SMA;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Alert;
+using Alert = Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Alert;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 {

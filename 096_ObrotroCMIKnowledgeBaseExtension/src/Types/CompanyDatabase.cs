@@ -10,7 +10,6 @@ using System.Diagnostics;
 using Obrotro.CMI.KnowledgeBaseExtension.Exceptions;
 using Obrotro.CMI.KnowledgeBaseExtension.KBArticles;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
-using Obrotro.CMI.KnowledgeBaseExtension.PropertiesPage;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.DiscoveryManager;

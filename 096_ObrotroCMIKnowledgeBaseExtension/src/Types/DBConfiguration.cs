@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Diagnostics;
 
 using Obrotro.CMI.KnowledgeBaseExtension.UI;
+using DatabaseConfiguration = Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 {

@@ -1,13 +1,10 @@
 using Obrotro.CMI.KnowledgeBaseExtension;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Server;
-using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Sys;
-using Obrotro.CMI.KnowledgeBaseExtension.DataTypes;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
 using Obrotro.CMI.KnowledgeBaseExtension.Exceptions;
 
-using Obrotro.CmiInterface;
-using CmiInterface = Obrotro.CMI.KnowledgeBaseExtension.CmiInterface;
+using Obrotro.CMI.CmiInterface;
 using Obrotro.SMA;
 using MetaFrameCOM;
 

@@ -6,6 +6,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 	using System.Xml;
 	
 	using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes;
+	using AlertPrototypes = Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.AlertPrototypes;
 	
 	/// <summary>
     /// Loads the alert prototypes from the alerts XML file.

@@ -4,13 +4,10 @@ using System.Diagnostics;
 using Obrotro.CMI.KnowledgeBaseExtension;
 using Farm = Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;
 using Server = Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Server;
-using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Sys;
-using Obrotro.CMI.KnowledgeBaseExtension.DataTypes;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
 using Obrotro.CMI.KnowledgeBaseExtension.Exceptions;
 
-using Obrotro.CmiInterface;
-using CmiInterface = Obrotro.CMI.KnowledgeBaseExtension.CmiInterface;
+using Obrotro.CMI.CmiInterface;
 using Obrotro.SMA;
 using MetaFrameCOM;
 

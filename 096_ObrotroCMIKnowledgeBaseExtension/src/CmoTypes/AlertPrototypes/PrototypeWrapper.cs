@@ -5,7 +5,7 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
 using Obrotro.CMI.KnowledgeBaseExtension.UI.Rollovers;
-using Obrotro.CMI.KnowledgeBaseExtension.Types.CompanyDatabase;
+using static Obrotro.CMI.KnowledgeBaseExtension.Types.CompanyDatabase;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.AlertPrototypes
 {

@@ -10,13 +10,10 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.CmiLib.Types;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.KnowledgeBaseExtension.HelperFunctions;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;
 using Obrotro.CMI.KnowledgeBaseExtension.UI.Rollovers;
 using Obrotro.CMI.KnowledgeBaseExtension.Tasks.Alert;
-using Obrotro.CMI.KnowledgeBaseExtension.HostInterface;
-using Obrotro.CMI.Kb.SmaAlertPrototypes.Component;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.AlertPrototypes 
 {

@@ -3,8 +3,6 @@ using System.Reflection;
 
 using Obrotro.CMI.CmiLib.Types;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.KnowledgeBaseExtension.HelperFunctions;
-using Obrotro.CMI.KnowledgeBaseExtension.Configuration;
 using Obrotro.CMI.KnowledgeBaseExtension.UI.Rollovers;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;

@@ -5,7 +5,7 @@ using Obrotro.CMI.KnowledgeBaseExtension.Tasks.DatabaseConfiguration;
 using Obrotro.CMI.KnowledgeBaseExtension.Tasks.Alert;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
-using Obrotro.CMI.KnowledgeBaseExtension.Types.DBConnection;
+using static Obrotro.CMI.KnowledgeBaseExtension.Types.DBConnection;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
 using Obrotro.CMI.CmiLib.Types;
 using Obrotro.CMI.CmiInterface;

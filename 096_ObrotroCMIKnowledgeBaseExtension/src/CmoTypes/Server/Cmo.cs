@@ -3,13 +3,8 @@ using System.ComponentModel;
 using System.Reflection;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.Types;
-using Obrotro.CMI.CmiLib.Loading;
-using Obrotro.CMI.KnowledgeBaseExtension.Loading;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;
-using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Common;
 using CmiLib = Obrotro.CMI.CmiLib;
-using KsdkLib = Obrotro.CMI.KnowledgeBaseExtension.SDK.Loading;
-using ExtensionLib = Obrotro.CMI.KnowledgeBaseExtension.Loading;
 using Obrotro.CMI.KnowledgeBaseExtension.Tasks.Alert;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Server

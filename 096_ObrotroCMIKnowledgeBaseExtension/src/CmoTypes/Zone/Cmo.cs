@@ -1,5 +1,4 @@
 using System;
-using Obrotro.CMI.CmiLib.Framework;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.Types;
 

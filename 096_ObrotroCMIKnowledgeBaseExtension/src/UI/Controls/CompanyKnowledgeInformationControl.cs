@@ -1,10 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Obrotro.Common;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
-using Obrotro.CmiClientLibrary.View;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls {
 	/// <summary>

@@ -1,7 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Obrotro.Common;
-using Obrotro.CmiClientLibrary.View;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
 {

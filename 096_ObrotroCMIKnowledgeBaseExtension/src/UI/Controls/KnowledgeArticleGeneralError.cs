@@ -7,7 +7,6 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
 using Obrotro.CMI.KnowledgeBaseExtension.Exceptions;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
-using Obrotro.CMI.KnowledgeBaseExtension.UI.Forms;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
 {

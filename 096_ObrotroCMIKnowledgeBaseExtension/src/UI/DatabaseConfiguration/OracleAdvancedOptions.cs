@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Resources;
 
-using Obrotro.CMI.Gui;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
 

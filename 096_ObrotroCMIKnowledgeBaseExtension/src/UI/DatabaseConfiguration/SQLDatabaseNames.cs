@@ -4,8 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Obrotro.CMI;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
-using Obrotro.CMI.CommonInterfaces.OnlineParsers;
-using Obrotro.CMI.CommonInterfaces.CMIConfigurator;
 using System.Data.OracleClient;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration

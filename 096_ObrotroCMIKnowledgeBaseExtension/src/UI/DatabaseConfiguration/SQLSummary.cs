@@ -3,16 +3,12 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CMI.ServiceFramework.Core;
-using Obrotro.CMI.KnowledgeBaseExtension.BLL;
-using Obrotro.CMI.KnowledgeBaseExtension.DAL;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
-using Obrotro.CMI.KnowledgeBaseExtension.UI.ConfigurationStorageRepositorySetup;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration
 {
-    internal class SQLSummary : UserControl
+    internal class SQLSummary : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// These labels are static, so they are loaded once per process and do not follow a later

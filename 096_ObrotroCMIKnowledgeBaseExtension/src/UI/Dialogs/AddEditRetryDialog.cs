@@ -6,12 +6,9 @@ using System.Data;
 using System.Data.OracleClient;
 
 using Obrotro.CMI;
-using Obrotro.CMI.KnowledgeBaseExtension.LocalObject;
 using Obrotro.CMI.KnowledgeBaseExtension.Exceptions;
 
-using Obrotro.MMC;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.WinFormsControls.Property;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Dialogs
 {

@@ -4,12 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using System.Resources;
-using Obrotro.Common;
-using Obrotro.DocFramework;
-using Obrotro.IMA.Presentation;
-using Obrotro.IMA.Common;
-using Obrotro.CMI.KnowledgeBaseExtension.ConfigurationCache;
-using Obrotro.CMI.KnowledgeBaseExtension.Logging;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
 

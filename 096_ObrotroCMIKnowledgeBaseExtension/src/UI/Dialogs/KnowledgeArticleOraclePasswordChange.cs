@@ -3,8 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using Obrotro.MMCLib;
-using Obrotro.CmiInterface;
+using Obrotro.CMI.CmiInterface;
 
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Dialogs

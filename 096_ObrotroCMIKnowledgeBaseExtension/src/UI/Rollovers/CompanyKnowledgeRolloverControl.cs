@@ -7,7 +7,6 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.KnowledgeBaseExtension.KBArticles;
 using System.Runtime.Remoting.Messaging;
 using System.ComponentModel;
-using Obrotro.CMI.KnowledgeBaseExtension.Helpers;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
 using Obrotro.CMI.KnowledgeBaseExtension.Exceptions;
 using Obrotro.CMI.KnowledgeBaseExtension.UI.Dialogs;
@@ -16,7 +15,6 @@ using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;
 using System.Threading;
 using MetaFrameCOM;
-using Obrotro.CMI.KnowledgeBaseExtension.RemoteLogonServices;
 using Obrotro.CMI.KnowledgeBaseExtension.UI.Controls;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Rollovers
@@ -24,7 +22,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Rollovers
     /// <summary>
     /// A rollover control for the CompanyKnowledge.
     /// </summary>
-    public class CompanyKnowledgeRolloverControl : Obrotro.WinFormsControls.Forms.UserControl
+    public class CompanyKnowledgeRolloverControl : System.Windows.Forms.UserControl
     {
         //used as callback for BeginInvoke
         private delegate CollectionOfKnowledgeArticle LoadCompanyKnowledgeDelegate(Guid guid);
@@ -397,7 +395,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Rollovers
 
         private void InitializeComponent()
         {
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(CompanyKnowledgeRolloverControl));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CompanyKnowledgeRolloverControl));
             this.u_companyKnowledgeLoadProgress = new Obrotro.CMI.KnowledgeBaseExtension.UI.Controls.CompanyKnowledgeLoadProgress();
             this.u_knowledgeArticleGeneralError = new Obrotro.CMI.KnowledgeBaseExtension.UI.Controls.KnowledgeArticleGeneralError();
             this.u_knowledgeArticleCollectionControl = new Obrotro.CMI.KnowledgeBaseExtension.UI.Controls.KnowledgeArticleCollectionControl();

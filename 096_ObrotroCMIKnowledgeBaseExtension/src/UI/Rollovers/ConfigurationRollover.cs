@@ -3,7 +3,6 @@ using Obrotro.CMI.KnowledgeBaseExtension.UI.Controls;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.AlertPrototypes;
-using Obrotro.CMI.KnowledgeBaseExtension.ArticleFiltering;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Rollovers
 {

@@ -37,7 +37,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Rollovers
 
 		public System.Windows.Forms.UserControl GetControl(ICmiExtension extension)
 		{
-			Obrotro.WinFormsControls.Forms.UserControl control = new Obrotro.WinFormsControls.Forms.UserControl();
+			System.Windows.Forms.UserControl control = new System.Windows.Forms.UserControl();
 			ResultPaneRTFBox resultPaneRTFBox = new ResultPaneRTFBox();
 
 			resultPaneRTFBox.ReadOnly = true;

@@ -8,20 +8,14 @@ using Obrotro.WinFormsControls.Forms;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib;
-using Obrotro.CMI.CmiLib.CmiObject;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;
+using Farm = Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm;
 
-using Obrotro.CMI.KnowledgeBaseExtension.Integration;
-using Obrotro.CMI.KnowledgeBaseExtension.Integration.Executor;
-using Obrotro.CMI.KnowledgeBaseExtension.Integration.Operations;
-using Obrotro.CMI.KnowledgeBaseExtension.Integration.Results;
 
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
-using Obrotro.CMI.KnowledgeBaseExtension.Logging;
 
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
-using Obrotro.CMI.KnowledgeBaseExtension.CmiResultCodes;
 using Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration.Wizard;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration.PropertySheets

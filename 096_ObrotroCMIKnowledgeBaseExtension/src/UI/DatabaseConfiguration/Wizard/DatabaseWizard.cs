@@ -7,7 +7,6 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
-using Obrotro.CMI.KnowledgeBaseExtension.Logging;
 using Obrotro.WinFormsControls.Forms;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration.Wizard

@@ -2,20 +2,14 @@ using System;
 using System.ComponentModel;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.Types;
-using Obrotro.CMI.CmiLib.Loading;
-using Obrotro.CMI.KnowledgeBaseExtension.Loading;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Server;
 using Obrotro.CMI.KnowledgeBaseExtension.Tasks.DatabaseConfiguration;
 using Obrotro.CMI.KnowledgeBaseExtension.Tasks.Alert;
-using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Common;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.MonitoringConfiguration;
 using Obrotro.CMI.InterExtensionCommunication.PSE;
 using CmiLib = Obrotro.CMI.CmiLib;
-using KsdkLib = Obrotro.CMI.KnowledgeBaseExtension.SDK.Loading;
-using ExtensionLib = Obrotro.CMI.KnowledgeBaseExtension.Loading;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.FarmWideMonitoring;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.ServerDefaultMonitoring;
-using Obrotro.CMI.KnowledgeBaseExtension.Tasks.Farm;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Farm
 {
