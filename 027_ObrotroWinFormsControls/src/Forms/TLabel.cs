@@ -80,6 +80,14 @@ namespace Obrotro.WinFormsControls.Forms
 			set { m_label.UseMnemonic = value; }
 		}
 
+		/// <summary>The image of the label's image list shown beside the text.</summary>
+		[DefaultValue(-1)]
+		public int ImageIndex
+		{
+			get { return m_label.ImageIndex; }
+			set { m_label.ImageIndex = value; }
+		}
+
 		/// <summary>The tooltip component that shows the truncated and untruncated texts.</summary>
 		[DefaultValue(null)]
 		public ToolTip ToolTip

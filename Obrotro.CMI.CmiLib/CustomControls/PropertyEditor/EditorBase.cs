@@ -33,7 +33,8 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
     public enum WizardGraphic
     {
         None,
-        ServicesTopLeft
+        ServicesTopLeft,
+        WizardCustom1
     }
 
     /// <summary>

@@ -25,6 +25,8 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
         private Image m_customIntroImage;
         private Image m_customHeaderImage;
         private WizardGraphic m_headerImage = WizardGraphic.None;
+        private WizardGraphic m_introImage = WizardGraphic.None;
+        private bool m_showStepNumbers = true;
 
         public WizardDialog()
         {
@@ -123,6 +125,31 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
         {
             get { return m_headerImage; }
             set { m_headerImage = value; }
+        }
+
+        public WizardGraphic IntroImage
+        {
+            get { return m_introImage; }
+            set { m_introImage = value; }
+        }
+
+        /// <summary>Whether each step is listed with its number ("1. Caption").</summary>
+        public bool ShowStepNumbers
+        {
+            get { return m_showStepNumbers; }
+            set
+            {
+                m_showStepNumbers = value;
+                UpdateSteps();
+            }
+        }
+
+        /// <summary>The outer size of a wizard of the size: its client size with the window frame and caption.</summary>
+        public static Size DialogSize(EditorSize size)
+        {
+            Size client = ClientSizeFor(size);
+            Size frame = SystemInformation.FrameBorderSize;
+            return new Size(client.Width + 2 * frame.Width, client.Height + 2 * frame.Height + SystemInformation.CaptionHeight);
         }
 
         /// <summary>The number of the page shown, from 1; 0 before the wizard is shown.</summary>
@@ -328,6 +355,10 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
                 Label step = new Label();
                 step.AutoSize = false;
                 step.Text = page == null ? string.Empty : page.WizardStepCaption;
+                if (m_showStepNumbers)
+                {
+                    step.Text = (i + 1) + ". " + step.Text;
+                }
                 step.Location = new Point(8 + (page == null ? 0 : page.PageStepIndent * 12), top);
                 step.Size = new Size(u_navPanel.Width - step.Left - 4, 18);
                 if (i == m_current)
