@@ -6,9 +6,10 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using Obrotro.CMI.ReportCentre;
-using Obrotro.ReportCentre.CmiData;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CustomUI;
+
+using static global::UsageReport.UsageReport;
 
 namespace UsageReport
 {

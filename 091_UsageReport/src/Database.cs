@@ -7,11 +7,13 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Text;
 using System.DirectoryServices;
-using Interop.ActiveDs;
+using ActiveDs;
 
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using Obrotro.CMI;
 using Obrotro.CMI.CmiInterface;
+
+using static global::UsageReport.UsageReport;
 
 namespace UsageReport
 {
@@ -52,21 +54,21 @@ namespace UsageReport
 
                 // verify that the farm is there, and that the database has the correct schema version
                 string shortErrorMsg = null;
-                DBMSInfo.FarmInDB farmInDB = DBMSInfo.IsFarmInDB(farm, m_connection, out shortErrorMsg);
+                DBMSInfo.FarmInDB farmInDB = DBMSInfo.IsFarmInDB(farm, m_connection, ref shortErrorMsg);
                 // Only YES continues. Every other outcome logs an error and returns with m_jobID
                 // still 0, so SendParametersAndRunSQL and DeleteJob later skip all database work.
-                if (farmInDB != DBMSInfo.FarmInDB.YES)
+                if (farmInDB != DBMSInfo.FarmInDB.Present)
                 {
                     // handle errors in a user friendly manner
                     switch (farmInDB)
                     {
-                        case (DBMSInfo.FarmInDB.BADSCHEMAVERSION):
+                        case (DBMSInfo.FarmInDB.UnsupportedSchema):
                             m_report.LogError(Resources.GetString("ErrorDBBadSchemaVersion"));
                             break;
-                        case (DBMSInfo.FarmInDB.NO):
+                        case (DBMSInfo.FarmInDB.NotPresent):
                             m_report.LogError(Resources.GetString("ErrorFarmNotInDB"));
                             break;
-                        case (DBMSInfo.FarmInDB.NOT_SUMMARY):
+                        case (DBMSInfo.FarmInDB.NotSummaryDB):
                             m_report.LogError(Resources.GetString("ErrorNotSummaryDB"));
                             break;
                         default:
@@ -311,9 +313,9 @@ namespace UsageReport
 
                             switch (dbmsType)
                             {
-                                case DBMSInfo.DatabaseTypeEnum.ORACLE8:
-                                case DBMSInfo.DatabaseTypeEnum.ORACLE9:
-                                case DBMSInfo.DatabaseTypeEnum.ORACLE10:
+                                case DBMSInfo.DatabaseTypeEnum.Oracle7:
+                                case DBMSInfo.DatabaseTypeEnum.Oracle8:
+                                case DBMSInfo.DatabaseTypeEnum.Oracle9:
                                     // The text from ReportFormatting.SQLDate must match this
                                     // TO_DATE mask. A MinValue start is not special-cased for
                                     // Oracle.
@@ -409,8 +411,8 @@ SELECT
     ORDER BY 1,2
 ";
                                     break;
-                                case DBMSInfo.DatabaseTypeEnum.UNKNOWN:
-                                case DBMSInfo.DatabaseTypeEnum.MSSQL:
+                                case DBMSInfo.DatabaseTypeEnum.Unknown:
+                                case DBMSInfo.DatabaseTypeEnum.SQLServer:
                                 default:
                                     if (startTime == DateTime.MinValue)
                                     {

@@ -40,21 +40,21 @@ namespace UsageReport
 			DBMSInfo.FarmInDB check = DBMSInfo.IsFarmInDB(res[0].Name, Report.DB, ref errorReturn);
 			switch(check)
 			{
-				case DBMSInfo.FarmInDB.NOT_IN_DB:
+				case DBMSInfo.FarmInDB.NotPresent:
 					// Farm errors are tied to the Farm property, so the editor can point at that
 					// argument.
 					return new ValidationError(TypeDescriptor.GetProperties(Report)["Farm"], UsageReport.Resources.GetString("ErrorFarmNotInDB"), true);
-				case DBMSInfo.FarmInDB.BAD_SCHEMA_VERSION:
+				case DBMSInfo.FarmInDB.UnsupportedSchema:
 					return new ValidationError(TypeDescriptor.GetProperties(Report)["Farm"], UsageReport.Resources.GetString("ErrorDBBadSchemaVersion"), true);
-				case DBMSInfo.FarmInDB.NOT_SUMMARYDB:
+				case DBMSInfo.FarmInDB.NotSummaryDB:
 					return new ValidationError(TypeDescriptor.GetProperties(Report)["Farm"], UsageReport.Resources.GetString("ErrorNotSummaryDB"), true);
-				case DBMSInfo.FarmInDB.OTHER_ERRORS:
+				case DBMSInfo.FarmInDB.Error:
 				// Any unlisted result, not only OTHER_ERRORS, is reported as a failed check with
 				// errorReturn in the message. Only OKAY passes.
 				default:
 					String msg = UsageReport.Resources.GetString("ErrorFarmInDBFailed");
 					return new ValidationError(TypeDescriptor.GetProperties(Report)["Farm"], String.Format(msg, errorReturn), true);
-				case DBMSInfo.FarmInDB.OKAY:
+				case DBMSInfo.FarmInDB.Present:
 					break;
 			}
 			return null;

@@ -35,11 +35,11 @@ namespace UsageReport
 			DBMSInfo.SummaryDBCheck check = DBMSInfo.IsSummaryDB(Report.DB, ref errorReturn);
 			switch(check)
 			{
-				case DBMSInfo.SummaryDBCheck.NOT_SUMMARYDB:
+				case DBMSInfo.SummaryDBCheck.IsNotSummaryDB:
 					return new ValidationError(null, UsageReport.Resources.GetString("ErrorNotSummaryDB"));
-				case DBMSInfo.SummaryDBCheck.BAD_SCHEMA_VERSION:
+				case DBMSInfo.SummaryDBCheck.UnsupportedSchema:
 					return new ValidationError(null, UsageReport.Resources.GetString("ErrorDBBadSchemaVersion"));
-				case DBMSInfo.SummaryDBCheck.OTHER_ERRORS:
+				case DBMSInfo.SummaryDBCheck.Error:
 					string msg = UsageReport.Resources.GetString("ErrorSummaryDBCheckFailed");
 					return new ValidationError(null, String.Format(msg, errorReturn));
 			}

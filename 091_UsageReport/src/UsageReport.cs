@@ -12,6 +12,7 @@ using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
+using DescriptionAttribute = Obrotro.CMI.ReportCentre.Interface.DescriptionAttribute;
 
 namespace UsageReport
 {

@@ -4,6 +4,8 @@ using System.Runtime.Serialization;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 
+using static global::PolicyReport.PolicyReport;
+
 namespace PolicyReport
 {
 	/// <summary>

@@ -29,15 +29,14 @@ namespace PolicyReport
         /// </summary>
         private int m_Version = c_CurrentVersion;
 
-        // what report formats do we have
-        private static IReportFormat[] c_AllFormats = 
-            new IReportFormat[] { HTMLFormat.Instance, CSVFormat.Instance };
-
-        
         // provide access to the resources (not necessary - just convenient)
         private static ResourceManager c_Resources =
             new ResourceManager("PolicyReport.Localisation.LocalisedStrings",
             Assembly.GetExecutingAssembly());
+
+        // what report formats do we have
+        private static IReportFormat[] c_AllFormats = 
+            new IReportFormat[] { HTMLFormat.Instance, CSVFormat.Instance };
         
 		public PolicyReport()
 		{
@@ -181,7 +180,7 @@ namespace PolicyReport
             ValidationError error;
             ValidationError errorOrWarning = null;
 
-            error = new FarmParams().Validate(this);
+            error = ((ICategoryDescriptor)new FarmParams()).Validate(this);
             if (error != null)
             {
                 if (!error.CanContinue)
@@ -190,7 +189,7 @@ namespace PolicyReport
                     errorOrWarning = error;
             }
 
-            error = new ServerParams().Validate(this);
+            error = ((ICategoryDescriptor)new ServerParams()).Validate(this);
             if (error != null)
             {
                 if (!error.CanContinue)
@@ -199,7 +198,7 @@ namespace PolicyReport
                     errorOrWarning = error;
             }
 
-            error = new ReportSelectionParams().Validate(this);
+            error = ((ICategoryDescriptor)new ReportSelectionParams()).Validate(this);
             if (error != null)
             {
                 if (!error.CanContinue)

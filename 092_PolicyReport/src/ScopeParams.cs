@@ -2,6 +2,8 @@ using System.ComponentModel;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
+using static global::PolicyReport.PolicyReport;
+
 namespace PolicyReport
 {
 	[WizardDescription("FarmCategory_WizardName", "FarmCategory_WizardDescription", StepDescriptionID = "FarmCategory_WizardStepDescription")]//#res

@@ -9,15 +9,10 @@ using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.Reflection;
 
-using Obrotro.Win32.ADSI2;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
-using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ActiveDirectorySelector;
-using Obrotro.CMI.ReportCentre.Interface.CommonTypes.SecuredProperties;
-using Obrotro.CMI.ReportCentre.Interface.CommonTypes.FileSelector;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
-using Obrotro.ZA.Utilities;
-using Obrotro.MFCOM.Interop;
+using ObjectSelector = Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
 namespace ApplicationReport
 {

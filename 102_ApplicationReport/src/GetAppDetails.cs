@@ -9,6 +9,8 @@ using Obrotro.MfcomClient;
 using Obrotro.MfcomClient.WrapperTypes;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
+using static global::ApplicationReport.ApplicationReport;
+
 namespace ApplicationReport
 {
     internal partial class GetAppDetails : IDisposable
@@ -726,12 +728,12 @@ namespace ApplicationReport
                     break;
             }
             string buf = "";
-            if ((winApp3.MFAttributes & MetaFrameCOM.MFWinAppAttributes.WINAPP_HIDETITLEBAR_FLAG) != 0)
+            if (((MetaFrameCOM.MFWinAppAttributes)winApp3.MFAttributes & MetaFrameCOM.MFWinAppAttributes.WINAPP_HIDETITLEBAR_FLAG) != 0)
             {
                 buf = c_HideTitleBar;
             }
 
-            if ((winApp3.MFAttributes & MetaFrameCOM.MFWinAppAttributes.WINAPP_MAXONSTARTUP_FLAG) != 0)
+            if (((MetaFrameCOM.MFWinAppAttributes)winApp3.MFAttributes & MetaFrameCOM.MFWinAppAttributes.WINAPP_MAXONSTARTUP_FLAG) != 0)
             {
                 if (buf.Length > 0)
                 {

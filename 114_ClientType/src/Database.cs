@@ -11,7 +11,8 @@ namespace ClientType
 
     using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
     using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
-    using ChartLibrary;
+    using ChartLibrary = Obrotro.CMI.ReportCenter.ChartLibrary;
+    using static global::ClientType.ClientType;
 
     #endregion
 
@@ -375,9 +376,9 @@ namespace ClientType
 
                         switch (dbtype)
                         {
-                            case DBMSInfo.DatabaseTypeEnum.MSODBC:
-                            case DBMSInfo.DatabaseTypeEnum.MSOLEDB:
-                            case DBMSInfo.DatabaseTypeEnum.ORACLEODBC:
+                            case DBMSInfo.DatabaseTypeEnum.Oracle7:
+                            case DBMSInfo.DatabaseTypeEnum.Oracle8:
+                            case DBMSInfo.DatabaseTypeEnum.Oracle9:
                                 // These three types get TO_DATE, NVL and || syntax. Every other
                                 // type falls to the default branch, which uses CONVERT style 120,
                                 // ISNULL and +.
@@ -594,7 +595,7 @@ namespace ClientType
                                 break;
 
                             case DBMSInfo.DatabaseTypeEnum.Unknown:
-                            case DBMSInfo.DatabaseTypeEnum.MSOLEDBSQLOLE:
+                            case DBMSInfo.DatabaseTypeEnum.SQLServer:
                             default:
 
                                 // CONVERT of the integer 0 gives the SQL Server datetime base of

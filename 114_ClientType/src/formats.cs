@@ -9,6 +9,7 @@ using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Obrotro.CMI.ReportCenter.ChartLibrary.ClientType;
+using static global::ClientType.ClientType;
 
 namespace ClientType
 {

@@ -6,6 +6,7 @@ using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
+using static global::ClientType.ClientType;
 
 namespace ClientType
 {

@@ -8,7 +8,8 @@ using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 
-using Obrotro.CMI.Utils;
+using PolicyReport;
+using static global::DLLOptimization.DLLOptimization;
 namespace DLLOptimization
 {
 	[ WizardDescription("ServerCategory_WizardName", "ServerCategory_WizardDescription", StepDescriptionID = "ServerCategory_WizardStepDescription") ]

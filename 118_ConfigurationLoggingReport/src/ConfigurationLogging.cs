@@ -10,19 +10,17 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Runtime.Serialization;
 
-using ADODB;
 
 using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes;
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
-using Obrotro.CMI.Common.Logging;
 
 using DescriptionAttribute = Obrotro.CMI.ReportCentre.Interface.DescriptionAttribute;
 
 namespace ConfigurationLoggingReport
 {
 	[ReportType, Description("ReportName", "ReportDescription"), Serializable()]
-	public class ConfigurationLogging : DataSetReportType, ISerializable
+	public partial class ConfigurationLogging : DataSetReportType, ISerializable
 	{
 		LDBDatabaseConnection m_LDB;
 		string m_UserName;
@@ -54,7 +52,7 @@ namespace ConfigurationLoggingReport
 		/// Set only by the deserialization constructor.
 		/// </summary>
 		public bool s_DeserialziationDone = false;
-		static IReportFormat[] c_AllFormats = { HTMLFormat.Instance, CSVFormat.Instance };
+		static IReportFormat[] c_AllFormats;
 
 		internal bool persistAllProperties;
 		internal bool showingAllEntries;
@@ -146,6 +144,8 @@ namespace ConfigurationLoggingReport
 			c_LogResources[1] = new ResourceManager("ConfigurationLoggingReport.Localisation.SMALogResource", Assembly.GetExecutingAssembly());
 			c_LogResources[2] = new ResourceManager("ConfigurationLoggingReport.Localisation.RMLogResource", Assembly.GetExecutingAssembly());
 			c_LogResources[3] = new ResourceManager("ConfigurationLoggingReport.Localisation.IMLogResource", Assembly.GetExecutingAssembly());
+			// The formats read the strings while they are built.
+			c_AllFormats = new IReportFormat[] { HTMLFormat.Instance, CSVFormat.Instance };
 
 		}
 

@@ -8,14 +8,12 @@ namespace ConfigurationLoggingReport
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
 
-    using ADODB;
 
     using Obrotro.CMI.ReportCentre.Interface;
     using Obrotro.CMI.ReportCentre.Interface.CustomUI;
-    using Obrotro.CMI.ReportCentre.Interface.ReportTypes.ConfigurationLogging;
     using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 
-    using ConfigurationLogging;
+    using static global::ConfigurationLoggingReport.ConfigurationLogging;
 
     /// <summary>
     /// Custom UI step responsible for choosing a log database connection.
@@ -488,7 +486,7 @@ namespace ConfigurationLoggingReport
             {
                 // The name comes from the text box. The connection string is encrypted before it
                 // is stored and decrypted wherever it is read back.
-                m_newConnection = new LDBDatabaseConnection(u_NewConnectionName.Text, DBMSInfo.EncryptConnectionString((connStruct as Connection).ConnectionString));
+                m_newConnection = new LDBDatabaseConnection(u_NewConnectionName.Text, DBMSInfo.EncryptConnectionString((string)((dynamic)connStruct).ConnectionString));
 
                 if (m_newConnection == null)
                 {
@@ -542,7 +540,7 @@ namespace ConfigurationLoggingReport
                 LDBDatabaseConnection newConnection = null;
                 c_DataLinksType.InvokeMember("hWnd", BindingFlags.SetProperty, null, DataLinks, new object[] { this.Handle });
 
-                ADODB.Connection conn = new ADODB.Connection();
+                dynamic conn = Activator.CreateInstance(Type.GetTypeFromProgID("ADODB.Connection"));
                 conn.ConnectionString = DBMSInfo.DecryptConnectionString(oldConnection.ConnectionString);
                 object connStruct = conn;
 
@@ -560,8 +558,8 @@ namespace ConfigurationLoggingReport
                                                                       new object[] { connStruct });
                     if (DialogResult)
                     {
-                        conn = (Connection)connStruct;
-                        newConnection = new LDBDatabaseConnection(oldConnection.Name, DBMSInfo.EncryptConnectionString(conn.ConnectionString));
+                        conn = connStruct;
+                        newConnection = new LDBDatabaseConnection(oldConnection.Name, DBMSInfo.EncryptConnectionString((string)conn.ConnectionString));
                     }
                     m_InEditConnection = false;
                     u_Edit.Enabled = true;
@@ -877,21 +875,19 @@ namespace ConfigurationLoggingReport
 
             if (connection != null)
             {
-                // ADODB parses the decrypted string, so the provider and properties shown are the
+                // The decrypted string is parsed, so the provider and properties shown are the
                 // ones that string resolves to.
-                ADODB.Connection conn = new ADODB.Connection();
-                conn.ConnectionString = DBMSInfo.DecryptConnectionString(connection.ConnectionString);
+                System.Data.OleDb.OleDbConnectionStringBuilder conn = new System.Data.OleDb.OleDbConnectionStringBuilder(DBMSInfo.DecryptConnectionString(connection.ConnectionString));
                 u_Provider2.Text = conn.Provider;
 
-                ADODB.Properties props = conn.Properties;
                 try
                 {
-                    foreach (Property property in props)
+                    foreach (string name in conn.Keys)
                     {
                         // The password and window handle are never listed.
-                        if (!property.Name.Equals("Password") && !property.Name.Equals("Window Handle"))
+                        if (!name.Equals("Password", StringComparison.OrdinalIgnoreCase) && !name.Equals("Window Handle", StringComparison.OrdinalIgnoreCase) && !name.Equals("Provider", StringComparison.OrdinalIgnoreCase))
                         {
-                            u_Properties.Items.Add(new ListViewItem(new string[] { property.Name, Convert.ToString(property.Value) }));
+                            u_Properties.Items.Add(new ListViewItem(new string[] { name, Convert.ToString(conn[name]) }));
                         }
                     }
                 }

@@ -170,7 +170,7 @@ namespace ConfigurationLoggingReport
             // The stored connection string is encrypted and is decrypted only for this call.
             err = ldb.connectToLDB(DBMSInfo.DecryptConnectionString( RealReport.LDB.ConnectionString ));
 
-            if ( err != LogDBConnection.ConfigLogError.ERR_NONE )
+            if ( err != LogDBConnection.ConfigLogError.success )
             {
                 Trace.WriteLine("ReportSelectionParams.Validate: Received logdberror from connectToLDB().");
                 String strConnError = ConfigurationLogging.ProgramResources.GetString("ErrorUnexpectedError") + "\n" + ConfigurationLogging.ProgramResources.GetString("LogDBConnect");
@@ -199,7 +199,7 @@ namespace ConfigurationLoggingReport
             
             // A count failure does not return an error. Validation goes on to disconnect and
             // compare whatever iResultEntries holds.
-            if ( err != LogDBConnection.ConfigLogError.ERR_NONE )
+            if ( err != LogDBConnection.ConfigLogError.success )
             {
                 String strCountError = ConfigurationLogging.ProgramResources.GetString("ErrorUnexpectedError") + "\n" + ConfigurationLogging.ProgramResources.GetString("ErrorGetCountsSP");
                 strCountError += "\n" + LogDBConnection.lastEx.Message;
@@ -208,7 +208,7 @@ namespace ConfigurationLoggingReport
             // Disconnect runs whether or not the counts succeeded.
             err = ldb.disconnFromLDB();
 
-            if ( err != LogDBConnection.ConfigLogError.ERR_NONE )
+            if ( err != LogDBConnection.ConfigLogError.success )
             {
                 String strConnError = ConfigurationLogging.ProgramResources.GetString("ErrorUnexpectedError") + "\n" + ConfigurationLogging.ProgramResources.GetString("ErrorGetCountsSP");
                 strConnError += "\n" + LogDBConnection.lastEx.Message;              

@@ -1,7 +1,7 @@
 using System;
 using System.Data.OleDb;
 using System.Globalization;
-using ConfigurationLogging;
+using static global::ConfigurationLoggingReport.ConfigurationLogging;
 
 namespace ConfigurationLoggingReport
 {

@@ -1,6 +1,5 @@
 using System;
 
-using ADODB;
 
 using Obrotro.CMI.ReportCentre.ReportTypes.ReportLib;
 using Obrotro.CMI;

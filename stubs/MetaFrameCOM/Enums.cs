@@ -417,7 +417,7 @@ namespace MetaFrameCOM
     }
     public enum MetaFrameTriValue
     {
-        TRIVALUE_ENABLED = 0,
+        TRIVALUE_ENABLED = 1,
     }
     public enum MetaFrameVCClass
     {

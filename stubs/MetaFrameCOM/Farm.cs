@@ -65,7 +65,7 @@ namespace MetaFrameCOM
     }
 
     /// <summary>An object of the library: its data, and its record in the farm's store.</summary>
-    public abstract class MFObject
+    public abstract partial class MFObject
     {
         internal Dictionary<string, object> Data = new Dictionary<string, object>();
 
@@ -345,7 +345,7 @@ namespace MetaFrameCOM
         }
 
         public IMetaFrameSpeedScreen SpeedScreen { get { return Part<MetaFrameSpeedScreenClass>(); } }
-        public IMetaFramePolicies get_Policies(MetaFrameObjectType type) { return new MetaFramePoliciesClass(); }
+        public IMetaFramePolicies get_Policies(MetaFrameObjectType type) { return MFList<IMetaFramePolicy5>.Of<MetaFramePoliciesClass>(All<MetaFramePolicyClass>(null)); }
     }
 
     public partial class MetaFrameServerClass

@@ -214,7 +214,7 @@ namespace MetaFrameCOM
         MFWinAppPNAttribute PNAttributes { get; set; }
         MFWinAppDesktopIntegrate DesktopIntegrate { get; set; }
         MFWinEncryptionLevel DefaultEncryption { get; set; }
-        int PublishingFlags { get; set; }
+        MFWinAppProgDescriptionFlags PublishingFlags { get; set; }
         object IMAppID { get; set; }
     }
     public interface IMetaFrameWinApp2 : IMetaFrameWinApp { }
@@ -239,7 +239,7 @@ namespace MetaFrameCOM
         public MFWinAppPNAttribute PNAttributes { get { return Get<MFWinAppPNAttribute>(); } set { Set(value); } }
         public MFWinAppDesktopIntegrate DesktopIntegrate { get { return Get<MFWinAppDesktopIntegrate>(); } set { Set(value); } }
         public MFWinEncryptionLevel DefaultEncryption { get { return Get<MFWinEncryptionLevel>(); } set { Set(value); } }
-        public int PublishingFlags { get { return Get<int>(); } set { Set(value); } }
+        public MFWinAppProgDescriptionFlags PublishingFlags { get { return Get<MFWinAppProgDescriptionFlags>(); } set { Set(value); } }
         public object IMAppID { get { return Get<object>(); } set { Set(value); } }
     }
     public interface IMetaFrameStreamedApp
@@ -962,7 +962,7 @@ namespace MetaFrameCOM
     public partial class MetaFrameMultiStringClass : MFObject, IMetaFrameMultiString2
     {
     }
-    public interface IMetaFramePolicy
+    public partial interface IMetaFramePolicy
     {
         void LoadData(int level);
         void LoadFilterData(int level);

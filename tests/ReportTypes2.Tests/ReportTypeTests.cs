@@ -25,6 +25,12 @@ namespace ReportTypes2.Tests
 		{
 			Assert.Equal("Server Reboot", DescriptionAttribute.GetLocalisedName(typeof(ServerReboot.ServerReboot)));
 			Assert.Equal("Server Utilisation", DescriptionAttribute.GetLocalisedName(typeof(ServerUtilisation.ServerUtilisation)));
+			Assert.Equal("Usage Report", DescriptionAttribute.GetLocalisedName(typeof(UsageReport.UsageReport)));
+			Assert.Equal("Policy Report", DescriptionAttribute.GetLocalisedName(typeof(PolicyReport.PolicyReport)));
+			Assert.Equal("Application Report", DescriptionAttribute.GetLocalisedName(typeof(ApplicationReport.ApplicationReport)));
+			Assert.Equal("Client Type", DescriptionAttribute.GetLocalisedName(typeof(ClientType.ClientType)));
+			Assert.Equal("DLL Optimization", DescriptionAttribute.GetLocalisedName(typeof(DLLOptimization.DLLOptimization)));
+			Assert.Equal("Configuration Logging Report", DescriptionAttribute.GetLocalisedName(typeof(ConfigurationLoggingReport.ConfigurationLogging)));
 		}
 
 		[Fact]
