@@ -223,7 +223,11 @@ namespace Obrotro.WI.Configuration.Authentication
         MSAD,
         DomainAndUsernameOnly,
         UPNOnly,
-        DomainAndUPN
+        DomainAndUPN,
+        // Sign-in with a smart card, which the self-service page offers no password reset for.
+        SmartCard,
+        // A site older than 4.5 has no credential format policy and takes every format.
+        Classic = All
     }
 
     public enum ShowPasswordExpiryWarning

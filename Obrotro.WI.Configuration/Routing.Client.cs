@@ -31,6 +31,7 @@ namespace Obrotro.WI.Configuration.Routing.Client
     public interface IClientProxyRule
     {
         IAddressMaskCondition CreateMaskCondition(string subnet, string mask);
+        IAddressMaskCondition CreateMaskCondition(IPAddress subnet, IPAddress mask);
         IAddressMaskCondition Condition { get; set; }
         IProxySpecification CreateProxySpecification(ProxyType type);
         IProxySpecification Result { get; set; }
@@ -52,7 +53,9 @@ namespace Obrotro.WI.Configuration.Routing.Client
         Socks,
         Secure,
         WpadAuto,
-        Https,
-        HTTP
+        // The implementation names the secure proxy Https as well, and the console's proxy dialog
+        // calls the SOCKS proxy HTTP: the two proxies that have an address and port.
+        Https = Secure,
+        HTTP = Socks
     }
 }

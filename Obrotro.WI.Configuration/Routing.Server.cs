@@ -56,6 +56,7 @@ namespace Obrotro.WI.Configuration.Routing.Server
     public interface IConnectionRoutingRule
     {
         IAddressMaskCondition CreateMaskCondition(string subnet, string mask);
+        IAddressMaskCondition CreateMaskCondition(IPAddress subnet, IPAddress mask);
         IAddressMaskCondition Condition { get; set; }
         IConnectionRoute Result { get; set; }
     }

@@ -174,7 +174,9 @@ namespace Obrotro.WI.Configuration.UI
         Low,
         compact,
         normalGraphics,
-        lowGraphics
+        lowGraphics,
+        // The site layout pages call the normal (full graphics) layout Full.
+        Full = Normal
     }
 
     public enum ReconnectOption

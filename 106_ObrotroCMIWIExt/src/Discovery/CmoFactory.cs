@@ -2,7 +2,6 @@ using System;
 
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Management;
-using Obrotro.WI.Management.Constants;
 
 using Obrotro.CMI.WIExt;
 using Obrotro.CMI.CmiInterface;

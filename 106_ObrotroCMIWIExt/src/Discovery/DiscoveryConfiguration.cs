@@ -5,10 +5,7 @@ using System.Windows.Forms;
 using System.Diagnostics.SymbolStore;
 using System.Collections.Generic;
 
-using Obrotro.CmiLib;
-using Obrotro.CmiLib.v10002;
-using Obrotro.CmiLib.v10002.UIModule.Controls;
-using Obrotro.CmiLib.v10002.UIModule.Storage;
+using Obrotro.CMI.CmiLib;
 using Obrotro.WinFormsControls;
 
 using Obrotro.CMI.WIExt;
@@ -16,7 +13,6 @@ using Obrotro.CMI.WIExt.ConsolePersistence;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.WIForms.Discovery;
 
-using Obrotro.WI.Management.Constants;
 using Obrotro.CMI.CmiInterface;
 
 namespace Obrotro.CMI.WIExt.Discovery

@@ -82,7 +82,7 @@ namespace Obrotro.CMI.WIExt.Discovery
 		/// Core implementation method to query discovery infrastructure (e.g. WI Management)
 		/// and populate the returned CmoTreeNode tree structure.
 		/// </summary>
-		public void Discover(DiscoveryCallback discoveryCallback, string productLocalisedName, CmoTreeNode cmoTree)
+		public void Discover(FeatureDiscoveryCallback discoveryCallback, string productLocalisedName, CmoTreeNode cmoTree)
         {
             // Discover clears the old per-site alerts before PopulateFrom runs, so the clearing
             // sees the states those alerts were raised for.

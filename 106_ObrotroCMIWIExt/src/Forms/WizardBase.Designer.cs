@@ -41,7 +41,7 @@ namespace Obrotro.CMI.WIExt.Forms
         /// <param name="controls">Controls.</param>
         /// <param name="name">Name.</param>
         /// <returns>The matching control, or null if none is found.</returns>
-        private static T FindControl<T>(ControlCollection controls, string name) where T : Control
+        private static T FindControl<T>(Control.ControlCollection controls, string name) where T : Control
         {
             foreach (Control control in controls)
             {

@@ -6,7 +6,6 @@ namespace Obrotro.CMI.WIExt.Forms
 	using System.Collections.Generic;
 	using System.Drawing;
 	using Obrotro.CMI.WIExt.WIForms;
-	using Obrotro.CMI.ConfigLibrary.DCommon.Settings;
 	using Obrotro.CMI.WIExt.Resources;
 
 

@@ -10,7 +10,6 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.WIExt;
 using Obrotro.CMI.WIExt.WIForms;
 using Obrotro.CMI.WIExt.WIForms.Controls;
-using Obrotro.CMI.WIExt.WIForms.Extensions;
 
 using UITests.Support;
 

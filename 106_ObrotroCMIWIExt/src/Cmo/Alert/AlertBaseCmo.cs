@@ -11,7 +11,7 @@ namespace Obrotro.CMI.WIExt.Cmo.Alert
     /// <summary>
     /// Alert base class implementing the alert interfaces of the extension model.
     /// </summary>
-    public abstract class AlertBaseCmo : IAlert2
+    public abstract class AlertBaseCmo : IAlert2, IAlertPrototype
     {
         private Object m_FrameworkObject;
         WIExtension m_Extension;
@@ -149,7 +149,7 @@ namespace Obrotro.CMI.WIExt.Cmo.Alert
             }
         }
 
-        AlertStatus IAlert2.Status
+        AlertStatus IAlert.Status
         {
             get
             {

@@ -9,7 +9,6 @@ namespace Obrotro.CMI.WIExt.Cmo.Alert
 	using Obrotro.CMI.WIExt;
 	using Obrotro.CMI.WIExt.Cmo;
 	using Obrotro.WI.Management;
-	using Obrotro.WI.Service;
     using Obrotro.WI.Configuration;
 
     using Obrotro.CMI.WIExt.Cmo.GeneralTasks;

@@ -5,15 +5,11 @@ using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 
 using Obrotro.CMI.WIExt.Cmo;
-using Obrotro.CMI.WIExt.Cmo.General;
 using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
-using Obrotro.CMI.WIExt.Cmo.GroupTasks;
-using Obrotro.CMI.WIExt.Cmo.GroupTasks.SharedCmos;
 using Obrotro.CMI.WIExt.Cmo.AppAccess.Task;
 using Obrotro.CMI.WIExt.Cmo.LocalSiteTasks;
 using Obrotro.CMI.WIExt.Cmo.MCMTasks;
 using Obrotro.CMI.WIExt.Cmo.PNATasks;
-using Obrotro.CMI.WIExt.Cmo.WebTasks;
 using Obrotro.CMI.WIExt.Cmo.WITasks;
 using Obrotro.CMI.WIExt.Discovery;
 using Obrotro.CMI.WIExt.Resources;

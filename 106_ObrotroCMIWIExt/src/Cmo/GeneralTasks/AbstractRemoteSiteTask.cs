@@ -1,4 +1,3 @@
-using Obrotro.CMI.WIExt.Cmo.WebTasks;
 using Obrotro.WI.ConfigLibraryImpl.Management;
 using Obrotro.WI.Management;
 

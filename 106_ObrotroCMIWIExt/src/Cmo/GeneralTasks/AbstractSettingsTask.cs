@@ -1,7 +1,6 @@
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Management;
 
-using Obrotro.CMI.WIExt.Cmo.WebTasks;
 
 namespace Obrotro.CMI.WIExt.Cmo.GeneralTasks
 {

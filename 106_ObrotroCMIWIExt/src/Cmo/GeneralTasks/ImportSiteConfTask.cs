@@ -3,29 +3,20 @@ using System.IO;
 using System.Windows.Forms;
 
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog;
+using static Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog;
 
-using Obrotro.Common.Commands;
 
-using Obrotro.CMI.WIExt.Static;
-using Obrotro.CMI.WIExt.Model;
-using Obrotro.CMI.WIExt.Share;
-using Obrotro.CMI.WIExt.AdminDelegate;
 
 using Obrotro.CMI.WIExt.Cmo.Site;
 using Obrotro.CMI.WIExt.Cmo.Alert;
-using Obrotro.CMI.WIExt.Cmo.Presentation.View;
-using Obrotro.CMI.WIExt.Cmo.Presentation.View.Form;
 
 using Obrotro.CMI.WIExt.WIForms;
 using Obrotro.CMI.WIExt.WIForms.SecureAccess;
 using Obrotro.CMI.WIExt.WIForms.SecureAccess.Wizard;
-using Obrotro.CMI.WIExt.WIForms.Settings;
 using Obrotro.CMI.WIExt.Util;
 
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.WI.Configuration;
-using Obrotro.WI.Configuration.ProtocolSetting;
 using Obrotro.WI.Management;
 using Obrotro.WI.Management.Provider;
 using Obrotro.WI.Configuration.Authentication;

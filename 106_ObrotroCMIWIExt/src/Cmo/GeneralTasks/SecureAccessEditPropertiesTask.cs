@@ -3,7 +3,8 @@ using System.Collections.Specialized;
 
 using Obrotro.CMI.CmiInterface;
 
-using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog;
+using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
+using static Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog;
 
 using Obrotro.CMI.WIExt.Cmo.Site;
 using Obrotro.CMI.WIExt.WIForms.SecureAccess.Wizard;

@@ -566,7 +566,7 @@ namespace Obrotro.CMI.WIExt.Cmo.GeneralTasks
         protected ArrayList GetEffectiveConfigurables(
             ICmiExtension extension, 
             CollectionOfICmo theObjects,
-            State? state)
+            State? state = null)
         {
             CollectionOfICmo effectiveCmos = GetEffectiveCmos(extension, theObjects);
             ArrayList configurables = new ArrayList();

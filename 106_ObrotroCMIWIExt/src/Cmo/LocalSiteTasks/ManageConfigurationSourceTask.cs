@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
 using Obrotro.CMI.WIExt.WIForms.LocalSiteTasks;
-using Obrotro.WI.ConfigLibraryImpl.FeatureSpecific.Applications;
-using Obrotro.WI.ConfigLibraryImpl.FeatureSpecific.IIS;
 using Obrotro.WI.Management;
 
 namespace Obrotro.CMI.WIExt.Cmo.LocalSiteTasks

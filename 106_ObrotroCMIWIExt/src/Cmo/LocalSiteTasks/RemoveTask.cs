@@ -7,8 +7,6 @@ using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.CMI.WIExt.WIForms;
 using Obrotro.CMI.WIExt.WIForms.LocalSiteTasks;
 using Obrotro.CMI.WIExt.Util;
-using Obrotro.WI.ConfigLibraryImpl.FeatureSpecific.Applications;
-using Obrotro.WI.ConfigLibraryImpl.FeatureSpecific.IIS;
 using Obrotro.WI.Management;
 using Obrotro.WinFormsControls.Forms;
 

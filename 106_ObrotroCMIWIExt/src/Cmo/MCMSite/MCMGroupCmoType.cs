@@ -1,11 +1,9 @@
 using System;
-using Obrotro.CMI.WIExt.Resx.Resources;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
 using Obrotro.CMI.WIExt.Cmo.MCMTasks;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.WI.Management;
-using Obrotro.CMI.WIExt.Cmo.OtherTasks;
 
 namespace Obrotro.CMI.WIExt.Cmo.MCMSite
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Obrotro.CMI.WIExt.Resx.Resources;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.WI.Configuration;
 using Obrotro.CMI.WIExt.Cmo.Site;
@@ -8,7 +7,6 @@ using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
 using Obrotro.CMI.WIExt.Cmo.MCMTasks;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.WI.Management;
-using Obrotro.CMI.WIExt.Cmo.OtherTasks;
 using Obrotro.CMI.WIExt.Cmo.LocalSiteTasks;
 
 namespace Obrotro.CMI.WIExt.Cmo.MCMSite

@@ -1,10 +1,8 @@
 using System;
 using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
 using Obrotro.CMI.WIExt.Cmo.MCMTasks;
-using Obrotro.CMI.WIExt.Resx.Resources;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Cmo.Site.Task;
-using Obrotro.CMI.WIExt.Cmo.OtherTasks;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.WIExt.Cmo.LocalSiteTasks;
 

@@ -1,7 +1,8 @@
 using System.Collections.Specialized;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog;
+using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
+using static Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog;
 using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
 using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.CMI.WIExt.Resources;

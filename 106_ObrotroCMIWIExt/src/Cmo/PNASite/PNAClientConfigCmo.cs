@@ -1,19 +1,15 @@
 using System;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.WIExt.Cmo.Collection;
-using Obrotro.CMI.WIExt.Config;
 using Obrotro.CMI.WIExt.Forms;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Management;
-using Obrotro.WinFormsControls.DataGridControl;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.CmiLib.DiscoveryManager;
 using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
 using Obrotro.WI.ConfigLibraryImpl.Management;
-using Obrotro.WI.ConfigLibraryImpl.Utility;
 using System.Xml.Serialization;
 
 namespace Obrotro.CMI.WIExt.Cmo.PNASite
@@ -71,7 +67,7 @@ namespace Obrotro.CMI.WIExt.Cmo.PNASite
 			{
 				// For example, owner identifier "S1" and name "a.xml" give
 				// "PNAClientConfig:S1:a.xml". A rename changes the identifier.
-				return "PNAClientConfig:" + Owner.GlobalObjectIdentifier + ":"
+				return "PNAClientConfig:" + ParentSite.GlobalObjectIdentifier + ":"
 					+ this.m_Name;
 			}
 		}

@@ -5,8 +5,6 @@ using Obrotro.WI.Configuration;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib;
-using Obrotro.CMI.WIExt.Cmo.Collection;
-using Obrotro.CMI.WIExt.Config;
 using Obrotro.WI.Management;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Cmo.Group;

@@ -6,7 +6,6 @@ using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Cmo.PNASite.Task;
 using Obrotro.CMI.WIExt.Cmo.PNATasks;
-using Obrotro.WinFormsControls.DataGridControl;
 using Obrotro.CMI.WIExt.Cmo.Group;
 using Obrotro.CMI.WIExt.WIForms.ImportExport;
 

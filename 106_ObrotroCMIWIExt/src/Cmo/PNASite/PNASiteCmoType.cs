@@ -5,7 +5,6 @@ using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
 using Obrotro.CMI.WIExt.Cmo.PNASite.Task;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Cmo.PNATasks;
-using Obrotro.WinFormsControls.DataGridControl;
 using Obrotro.CMI.WIExt.WIForms.ImportExport;
 
 namespace Obrotro.CMI.WIExt.Cmo.PNASite

@@ -13,7 +13,10 @@ namespace Obrotro.CMI.WIExt.Cmo.Site
         NotApplicable,
         AGE,
         Direct,
-        ADFS
+        ADFS,
+        // The names the 4.1 authentication point check gives the same two modes.
+        AccessGateway = AGE,
+        Standard = Direct
     }
 
     /// <summary>

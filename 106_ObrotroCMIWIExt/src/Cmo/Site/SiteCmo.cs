@@ -8,9 +8,7 @@ using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Management;
-using Obrotro.WI.Management.Alerts;
 using Obrotro.CMI.WIExt.Util;
-using Obrotro.CMI.WIExt.Cmo.ConfigBuilderProgress;
 
 namespace Obrotro.CMI.WIExt.Cmo.Site
 {

@@ -1,7 +1,6 @@
 using System;
 
 using Obrotro.WI.Configuration;
-using Obrotro.WI.ConfigLibraryIfs;
 using Obrotro.WI.Management;
 using Obrotro.CMI.CmiInterface;
 

@@ -12,7 +12,6 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.WI.Configuration.Authentication;
 using Obrotro.WI.ConfigLibraryImpl.Authentication;
 using Obrotro.WI.ConfigLibraryImpl;
-using Obrotro.WI.Management.Constants;
 using Obrotro.WI.Management;
 using Obrotro.WI.ConfigurationImpl;
 using Obrotro.CMI.WIExt.WIForms.ManageAuth;
@@ -57,7 +56,7 @@ namespace Obrotro.CMI.WIExt.Cmo.WISite
             Form frm;
             // An ADFS sign-in point gets its own form. A configuration that does not implement
             // IAuthenticationConfiguration45 always falls through to the methods form.
-            if( (authNext != null) && (authNext.AuthPoint.IsADFS()))
+            if( (authNext != null) && (AuthPoint.IsADFS(authNext.AuthPoint)))
             {
                 frm = new WIAuthADFSForm(tnx);
             }
@@ -100,7 +99,7 @@ namespace Obrotro.CMI.WIExt.Cmo.WISite
                     IAuthenticationConfiguration45 authNext = (IAuthenticationConfiguration45)config.AuthenticationConfiguration;
                     // From 5.0, the task shows only for ADFS or IAuthPointWI sign-in points. Sites
                     // older than 4.1 keep the base result.
-                    visible = (authNext.AuthPoint.IsADFS() || authNext.AuthPoint is IAuthPointWI);
+                    visible = (AuthPoint.IsADFS(authNext.AuthPoint) || authNext.AuthPoint is IAuthPointWI);
                 }
                 else if (config != null && config.Version.MajorMinor.GreaterThanOrEqual(MajorMinorVersion.WI41))
                 {

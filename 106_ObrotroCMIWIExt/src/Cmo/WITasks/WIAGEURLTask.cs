@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib;
-using Obrotro.WI.ConfigLibraryIfs;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.Authentication;
 using Obrotro.WI.ConfigLibraryImpl;

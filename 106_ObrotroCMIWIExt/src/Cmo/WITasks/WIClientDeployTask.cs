@@ -4,15 +4,15 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.WI.Configuration;
-using Obrotro.WI.ConfigLibraryIfs;
 using Obrotro.WI.Management;
 using Obrotro.CMI.CmiLib;
-using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog;
+using static Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog;
 
 using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.WIForms.ClientDeploy.Property;
 using Obrotro.CMI.WIExt.Forms.Controls;
+using Obrotro.CMI.WIExt.WIForms;
 
 namespace Obrotro.CMI.WIExt.Cmo.WITasks
 {

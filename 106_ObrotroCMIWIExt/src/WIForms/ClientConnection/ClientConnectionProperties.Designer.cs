@@ -1,5 +1,3 @@
-using Obrotro.CMI.WIExt.Forms.Control;
-using Obrotro.CMI.WIExt.Forms.PageControl;
 using Obrotro.CMI.WIExt.Forms.Property;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.CmiInterface;

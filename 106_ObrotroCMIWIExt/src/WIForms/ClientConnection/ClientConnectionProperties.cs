@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Obrotro.CMI.WIExt.Forms.Control;
-using Obrotro.CMI.WIExt.Forms.PageControl;
 using Obrotro.CMI.WIExt.Forms.Property;
 using Obrotro.CMI.WIExt.Util;
 using System.Resources;

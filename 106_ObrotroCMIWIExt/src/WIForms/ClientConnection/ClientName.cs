@@ -2,14 +2,12 @@ using System;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.WIExt.Forms.Property;
-using Obrotro.CMI.WIExt.Settings;
 using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.CMI.WIExt.Properties;
 using Obrotro.WI.Configuration.Client;
 using Obrotro.WI.Configuration.UI;
 using Obrotro.WI.Configuration;
 using Obrotro.WI;
-using Obrotro.CMI.WIExt.WIForms.Util;
 
 namespace Obrotro.CMI.WIExt.WIForms.ClientConnection
 {

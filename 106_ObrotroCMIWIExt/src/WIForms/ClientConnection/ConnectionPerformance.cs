@@ -5,7 +5,6 @@ using Obrotro.CMI.WIExt.Forms.Property;
 using Obrotro.WI.Configuration.Client;
 using Obrotro.WI.Configuration;
 using Obrotro.CMI.WIExt.Properties;
-using Obrotro.CMI.WIExt.WIForms.Util;
 
 namespace Obrotro.CMI.WIExt.WIForms.ClientConnection
 {

@@ -6,7 +6,6 @@ using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.Client;
 using Obrotro.CMI.WIExt.Properties;
 using Obrotro.CMI.WIExt.Forms.Controls;
-using Obrotro.CMI.WIExt.WIForms.Util;
 
 namespace Obrotro.CMI.WIExt.WIForms.ClientConnection
 {

@@ -81,7 +81,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy
 			// 
 			resources.ApplyResources(this, "$this");
 			this.Controls.Add(this.u_bodyPanel);
-			this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WindowSpecificHelpTopics.HelpTopic.defaultPage);
+			this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.defaultPage);
 			this.KeyPreview = true;
 			this.Name = "AppTypeChooser";
 			this.Controls.SetChildIndex(this.u_bottomPanel, 0);

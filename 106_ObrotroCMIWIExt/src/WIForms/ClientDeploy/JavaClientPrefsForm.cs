@@ -13,7 +13,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy
     /// Dialog for Java client packages and certificate settings. Controls commit or roll back their
     /// edits on OK or Cancel. UpdateConfiguration then copies them into a configuration.
     /// </summary>
-    public class JavaClientPrefsForm : Obrotro.CMI.WIExt.Forms.BasicForm
+    public class JavaClientPrefsForm : Obrotro.CMI.WIExt.WIForms.BasicForm
     {
         #region Private Members
         private System.Windows.Forms.Panel u_bodyPanel;

@@ -11,7 +11,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy
 	/// Dialog for the remote desktop web client version. Edits are committed or rolled back on
 	/// close and copied out by UpdateConfiguration.
 	/// </summary>
-	public class RdpClientPrefsForm : Obrotro.CMI.WIExt.Forms.BasicForm
+	public class RdpClientPrefsForm : Obrotro.CMI.WIExt.WIForms.BasicForm
 	{
         #region Private Members
         private System.ComponentModel.Container components = null;
@@ -106,7 +106,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy
             // 
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_bodyPanel);
-            u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.Util.HelpTopic.manageClientDeployment);
+            u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.manageClientDeployment);
             this.Name = "RdpClientPrefsForm";
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);
             this.Controls.SetChildIndex(this.u_bodyPanel, 0);

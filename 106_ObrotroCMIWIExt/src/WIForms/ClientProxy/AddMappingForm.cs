@@ -182,7 +182,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientProxy
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_clientSubnet);
             this.Controls.Add(this.u_proxyGroup);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.Forms.Controls.HelpTopic.clientSideProxy);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.clientSideProxy);
             this.Name = "AddMappingForm";
             this.Controls.SetChildIndex(this.u_proxyGroup, 0);
             this.Controls.SetChildIndex(this.u_clientSubnet, 0);

@@ -9,7 +9,6 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientProxy
     using Obrotro.CMI.WIExt.Resources;
     using Obrotro.CMI.WIExt.Util;
     using Obrotro.WI.Configuration;
-    using Obrotro.WI.Configuration.Appearance;
     using Obrotro.WI.Configuration.Routing.Client;
     using Obrotro.WinFormsControls.Forms;
 
@@ -227,7 +226,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientProxy
             this.Controls.Add(this.u_icaOnlySettingsMsg);
             this.Controls.Add(this.u_ButtonSepBar);
             this.Controls.Add(this.u_bodyPanel);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.Forms.Controls.HelpTopic.clientSideProxy);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.clientSideProxy);
             this.Name = "ClientProxyForm";
             this.Controls.SetChildIndex(this.u_bodyPanel, 0);
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
-using Obrotro.CMI.MMCLib.Utilities;
 using Obrotro.WI.Configuration.Routing.Server;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.WIForms.ManageFarms;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.Forms.Controls.ManagedList;
-using Obrotro.WI.Configuration.Service;
 using Obrotro.WI.Configuration.UI;
 using Obrotro.WI.Configuration;
 using UITests.Support;
@@ -30,7 +29,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
         {
             InitializeComponent();
 
-            u_customisedLanguagesList.UseShortcutKeySet = ManagedListViewBase.ShortcutKeySet.WuShortcutKeys;
+            u_customisedLanguagesList.UseShortcutKeySet = (int)ManagedListViewBase.ShortcutKeys.DuplicateSupport;
             MaintainAccessibility();
         }
 
@@ -43,7 +42,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
             InitializeComponent();
 
             u_customisedLanguagesList.UseShortcutKeySet = 
-                ManagedListViewBase.ShortcutKeySet.WuShortcutKeys;
+                (int)ManagedListViewBase.ShortcutKeys.DuplicateSupport;
             MaintainAccessibility();
 
             m_configTransaction = configTransaction;
@@ -276,7 +275,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
             // 
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_bodyPanel);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.HelpTopic.defaultPage);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.defaultPage);
             this.Name = "ContentForm50";
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);
             this.Controls.SetChildIndex(this.u_bodyPanel, 0);

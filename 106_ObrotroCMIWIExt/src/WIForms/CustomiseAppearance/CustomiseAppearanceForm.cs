@@ -287,7 +287,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
             // 
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_flowLayoutPanel);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.HelpTopic.customizingUserExperience);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.customizingUserExperience);
             this.Name = "CustomiseAppearanceForm";
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);
             this.Controls.SetChildIndex(this.u_flowLayoutPanel, 0);

@@ -178,7 +178,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
             // 
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_bodyPane);
-            u_helpExtender.SetHelpTopic(this, Obrotro.CMI.CmiLib.CustomControls.HelpTopic.customizingUserExperience);
+            u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.customizingUserExperience);
             this.Name = "CustomiseAppearanceForm50";
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);
             this.Controls.SetChildIndex(this.u_bodyPane, 0);

@@ -8,7 +8,6 @@ using Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.UI;
-using Obrotro.WidgetFramework;
 
 namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
 {
@@ -150,7 +149,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
         {
             get
             {
-                IUIConfiguration uiConfig = m_configTransaction.Configuration.UIConfiguration;
+                IUIConfiguration uiConfig = ((IWIConfiguration)m_configTransaction.Configuration).UIConfiguration;
                 return uiConfig.SiteLayout;
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Obrotro.CMI.WIExt.Resources;
-using ConfigurationLibrary;
 
 namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
 {

@@ -188,7 +188,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
             // 
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_bodyPanel);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.NFuse.Configuration.HelpTopic.defaultPage);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.defaultPage);
             this.Name = "LayoutForm";
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);
             this.Controls.SetChildIndex(this.u_bodyPanel, 0);

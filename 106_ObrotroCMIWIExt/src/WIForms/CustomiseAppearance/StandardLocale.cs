@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using ConfigurationLibrary;
 
 namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
 {

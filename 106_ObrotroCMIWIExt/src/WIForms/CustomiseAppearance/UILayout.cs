@@ -1,4 +1,3 @@
-using Obrotro.NFuse.Configuration;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.WI.Configuration.UI;
 

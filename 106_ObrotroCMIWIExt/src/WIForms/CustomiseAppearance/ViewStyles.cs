@@ -1,4 +1,3 @@
-using Obrotro.NFuse.Configuration;
 using Obrotro.CMI.WIExt.Resources;
 
 namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance

@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using ConfigCommon = Obrotro.WI.Configuration.ConfigurationServerCommon;
 
 using CmiInterface = Obrotro.CMI.CmiInterface;
 using CmiCustomControls = Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 
 using Obrotro.CMI.WIExt.Discovery;
-using Obrotro.CMI.WIExt.Information;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.Forms;
-using Obrotro.CMI.WIExt.WIForms.Editors;
 
 namespace Obrotro.CMI.WIExt.WIForms.Discovery
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using System.Windows.Forms;
-using Obrotro.CMI.CmiLib.CustomControls.BasicForm;
 using Obrotro.CMI.WIExt.Util;
 #endregion Namespaces and Assemblies
 
@@ -80,7 +79,7 @@ namespace Obrotro.CMI.WIExt.WIForms.Discovery
             // EditServerForm
             // 
             resources.ApplyResources(this, "$this");
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.HelpTopic.defaultPage);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.defaultPage);
             this.Name = "EditServerForm";
             this.ResumeLayout(false);
             this.PerformLayout();

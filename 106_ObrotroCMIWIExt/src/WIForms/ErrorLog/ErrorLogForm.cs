@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Obrotro.WinFormsControls;
 using CmiLib = Obrotro.CMI.CmiLib;
 
-using ConfigModel = Obrotro.WI.Configuration.ConfigurationServer;
-using Obrotro.CMI.WIExt.Information;
 using Obrotro.CMI.WIExt.Forms;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.Forms.Controls;
@@ -76,7 +74,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ErrorLog
             // 
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_logging);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.HelpTopic.defaultPage);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.defaultPage);
             this.Name = "ErrorLogForm";
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);
             this.Controls.SetChildIndex(this.u_logging, 0);

@@ -4,10 +4,8 @@ using System.Drawing;
 using Obrotro.WinFormsControls;
 using CmiLib = Obrotro.CMI.CmiLib;
 
-using ConfigModel = Obrotro.WI.Configuration.ConfigurationServer;
 using Obrotro.WI.Configuration.Logging;
 
-using Obrotro.CMI.WIExt.Information;
 using Obrotro.CMI.WIExt.Forms;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.Forms.Controls;

@@ -171,7 +171,7 @@ namespace Obrotro.CMI.WIExt.WIForms.Groups
             if (retVal)
             {
                 DiscoveryController discController = m_wiExtension.WIDiscoveryController;
-                IConfigurableGroup[] groups = discController.GetGroups();
+                System.Collections.Generic.IList<IConfigurableGroup> groups = discController.GetGroups();
                 foreach (IConfigurableGroup group in groups)
                 {
                     // The comparison is ordinal and case sensitive, so "Web" and "web" count as

@@ -146,7 +146,7 @@ namespace Obrotro.CMI.WIExt.WIForms.GuidedConfiguration
             IConfigurablePNAProvider pnaProvider = provider.PNAProvider;
             // A "config.xml" client configuration is created only when a PNA provider exists and
             // has none yet.
-            if (pnaProvider != null && pnaProvider.ClientConfigurations.IsEmpty())
+            if (pnaProvider != null && IEnumerableHelper.IsEmpty(pnaProvider.ClientConfigurations))
             {
                 pnaProvider.CreateClientConfig("config.xml");
             }

@@ -155,7 +155,7 @@ namespace Obrotro.CMI.WIExt.WIForms.GuidedConfiguration
                 u_ECSSettingsCtrl.Visible = true;
                 // A whitespace-only ECS URL counts as empty and blocks Next and Finish on VDI
                 // sites.
-                ecsURLisValid = !u_ECSSettingsCtrl.ECSURL.IsTrimmedEmpty();
+                ecsURLisValid = !UIStringsHelper.IsTrimmedEmpty(u_ECSSettingsCtrl.ECSURL);
             }
             else
             {
@@ -184,7 +184,7 @@ namespace Obrotro.CMI.WIExt.WIForms.GuidedConfiguration
         private void u_ServersList_Add(object sender, ItemManagementEventArgs e)
         {
             // The dialog receives the current addresses and an empty starting value.
-            AddServerForm activityDlg = new AddServerForm(e.ManagedList.ToStringCollection(), "");
+            AddServerForm activityDlg = new AddServerForm(UIStringsHelper.ToStringCollection(e.ManagedList), "");
             this.ParentForm.AddOwnedForm(activityDlg);
             if (activityDlg.ShowDialog() == DialogResult.OK)
             {
@@ -205,7 +205,7 @@ namespace Obrotro.CMI.WIExt.WIForms.GuidedConfiguration
             {
                 ListViewItem selectedListViewItem = e.ManagedList.SelectedItems[0];
 
-                EditServerForm activityDlg = new EditServerForm(e.ManagedList.ToStringCollection(), selectedListViewItem.Text);
+                EditServerForm activityDlg = new EditServerForm(UIStringsHelper.ToStringCollection(e.ManagedList), selectedListViewItem.Text);
                 this.ParentForm.AddOwnedForm(activityDlg);
                 if (activityDlg.ShowDialog() == DialogResult.OK)
                 {

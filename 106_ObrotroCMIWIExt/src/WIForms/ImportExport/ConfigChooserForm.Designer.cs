@@ -3,7 +3,6 @@ namespace Obrotro.CMI.WIExt.WIForms.ImportExport
     using System;
     using System.Windows.Forms;
 
-    using Obrotro.Management.Controls;
 
     [UITests.Support.UITestsIgnoreClass(UITests.Support.IgnoreCategory.TabOrder)]
     public class ConfigChooserForm : BasicForm

@@ -3,7 +3,6 @@ namespace Obrotro.CMI.WIExt.WIForms.ImportExport
     using System;
     using System.Windows.Forms;
 
-    using Obrotro.Management.Controls;
     using Obrotro.CMI.WIExt.Forms.Controls;
 
     public class ImportPNASiteSingleClient : ImportPNAForm

@@ -9,7 +9,6 @@ namespace Obrotro.CMI.WIExt.WIForms.LocalSiteTasks
     using System.Collections.Generic;
     using System.Windows.Forms;
 
-    using Obrotro.Management.Controls;
     using Obrotro.CMI.WIExt.Discovery;
     using Obrotro.CMI.WIExt.Util;
    

@@ -9,7 +9,6 @@ namespace Obrotro.CMI.WIExt.WIForms.LocalSiteTasks
     using System.ComponentModel;
     using System.Collections.Generic;
 
-    using Obrotro.Management.Controls;
     using Obrotro.WinFormsControls.Forms;
     using Obrotro.CMI.WIExt.Util;
 

@@ -5,12 +5,9 @@ using System.Windows.Forms;
 using System.Threading;
 
 using Obrotro.CMI.WIExt.Forms.Controls;
-using Obrotro.CMI.WIExt.Wrapper;
 using Obrotro.WI.ConfigLibraryImpl.Management.Local;
 using Obrotro.WI.ConfigLibraryImpl.Management.Local.Manager;
-using Obrotro.WI.Management.Local;
 using Obrotro.WI.Management;
-using Obrotro.WI.Management.IIS;
 using Obrotro.WI.Management.Provider;
 using Obrotro.CMI.WIExt.Util;
 
@@ -18,11 +15,10 @@ using Obrotro.CMI.WIExt.Resources;
 
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Management.Deployer;
-using Obrotro.WI.Wrapper.Extentions;
 using Obrotro.WI.ConfigLibraryImpl.Management;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CMI.WIExt.Forms.WICSWrappers;
+using Validator = Obrotro.CMI.WIExt.Util.Validator;
 
 namespace Obrotro.CMI.WIExt.WIForms.LocalSiteTasks
 {

@@ -47,8 +47,8 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
         {
             InitializeComponent();
 
-            u_searchContextList.UseShortcutKeySet = ManagedListViewHotKeySet.Add;
-            u_ldapServersList.UseShortcutKeySet = ManagedListViewHotKeySet.Default;
+            u_searchContextList.UseShortcutKeySet = (int)Obrotro.CMI.WIExt.Forms.Controls.ManagedList.ManagedListViewBase.ShortcutKeys.DuplicateSupport;
+            u_ldapServersList.UseShortcutKeySet = (int)Obrotro.CMI.WIExt.Forms.Controls.ManagedList.ManagedListViewBase.ShortcutKeys.NoChanges;
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
             // 
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_flowPanel);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.Util.HelpTopic.defaultPage);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.defaultPage);
             this.Name = "NDSSettingsForm";
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);
             this.Controls.SetChildIndex(this.u_flowPanel, 0);

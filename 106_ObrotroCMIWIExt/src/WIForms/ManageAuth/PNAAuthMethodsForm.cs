@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog;
+using static Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.PNAClient.Authentication;
 using Obrotro.CMI.WIExt.Util;
@@ -279,7 +279,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
             this.Controls.Add(this.u_defaultButton);
             this.Controls.Add(this.u_properties);
             this.Controls.Add(this.u_allMethods);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.Util.HelpTopic.configuringAuthentication);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.configuringAuthentication);
             this.Name = "PNAAuthMethodsForm";
             this.Controls.SetChildIndex(this.u_allMethods, 0);
             this.Controls.SetChildIndex(this.u_properties, 0);
@@ -340,7 +340,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
             // The list state is written first so the pages are built from the current method
             // choices. On OK the form reloads from the transaction.
             UpdateConfiguration();
-            System.Collections.Generic.IList<Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog.BasicPropertyPage> pages = m_AuthPageBuilder.BuildPages();
+            System.Collections.Generic.IList<Obrotro.CMI.WIExt.WIForms.BasicPropertyPage> pages = m_AuthPageBuilder.BuildPages();
 
             m_PropertyDialog = new Obrotro.CMI.WIExt.WIForms.ManageAuth.PropertyDialogs.AuthPropertyDialog(
                  Commit,

@@ -4,14 +4,10 @@ using System.Windows.Forms;
 using UITests.Support;
 
 using Obrotro.CMI.CmiLib;
-using Obrotro.CMI.CommunicationLayer;
 
 using Obrotro.CMI.WIExt.WIForms.ManageAuth.Controls;
 using Obrotro.CMI.WIExt.Forms.Controls;
 
-using Obrotro.CMI.CommunicationLayer.Config;
-using Obrotro.CMI.CmiLib.Wrappers;
-using Obrotro.CMI.DataProvider.Experimental;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.WI.Configuration;

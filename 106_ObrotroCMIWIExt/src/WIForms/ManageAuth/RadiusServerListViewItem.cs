@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Obrotro.CMI.DataProvider.Experimental;
 using Obrotro.CMI.WIExt.Properties;
 using Obrotro.CMI.WIExt.Resources;
 

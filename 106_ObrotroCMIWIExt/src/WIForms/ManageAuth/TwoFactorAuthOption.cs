@@ -1,8 +1,5 @@
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.Authentication;
-using Obrotro.CMI.CommunicationLayer.Config;
-using Obrotro.CMI.CommunicationLayer.Interfaces;
-using Obrotro.CMI.CmiLib.Wrappers;
 using Obrotro.CMI.WIExt.Resources;
 
 namespace Obrotro.CMI.WIExt.WIForms.ManageAuth

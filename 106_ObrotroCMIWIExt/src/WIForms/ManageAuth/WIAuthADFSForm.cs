@@ -3,10 +3,6 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.CMI.WIExt.Util;
-using Obrotro.CMI.CommunicationLayer;
-using Obrotro.CMI.CommunicationLayer.Config;
-using Obrotro.CMI.CmiLib.Wrappers;
-using Obrotro.CMI.DataProvider.Experimental;
 
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.Authentication;

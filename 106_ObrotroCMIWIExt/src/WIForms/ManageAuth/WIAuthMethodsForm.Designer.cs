@@ -14,11 +14,7 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.Authentication;
 
-using Obrotro.CMI.CommunicationLayer;
 
-using Obrotro.WIExt;
-using Obrotro.WIExt.wrappers;
-using Obrotro.WIExt.ViewModel;
 
 namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
 {

@@ -13,11 +13,7 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.Authentication;
 
-using Obrotro.CMI.CommunicationLayer;
 
-using Obrotro.WIExt;
-using Obrotro.WIExt.wrappers;
-using Obrotro.WIExt.ViewModel;
 using Obrotro.CMI.CmiLib;
 using Obrotro.CMI.WIExt.Properties;
 using Obrotro.CMI.WIExt.WIForms.ManageAuth.Controls;

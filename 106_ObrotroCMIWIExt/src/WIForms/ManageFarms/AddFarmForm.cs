@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Obrotro.CMI.WIExt.Forms.Base;
 using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.WI.Configuration;
@@ -175,10 +174,10 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageFarms
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AddFarmForm));
             this.u_FarmNameLabel = new System.Windows.Forms.Label();
             this.u_FarmName = new System.Windows.Forms.TextBox();
-            this.u_ServersCtrl = new Obrotro.CMI.WIExt.Forms.ManageFarms.ServersCtrl();
+            this.u_ServersCtrl = new Obrotro.CMI.WIExt.WIForms.ManageFarms.ServersCtrl();
             this.u_ServersSeparator = new Obrotro.CMI.WIExt.Forms.Controls.SeparatorBar();
             this.u_farmNamePanel = new System.Windows.Forms.Panel();
-            this.u_FarmSettingsCtrl = new Obrotro.CMI.WIExt.Forms.ManageFarms.FarmSettingsCtrl();
+            this.u_FarmSettingsCtrl = new Obrotro.CMI.WIExt.WIForms.ManageFarms.FarmSettingsCtrl();
             this.u_farmNamePanel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -226,7 +225,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageFarms
             this.Controls.Add(this.u_ServersCtrl);
             this.Controls.Add(this.u_ServersSeparator);
             this.Controls.Add(this.u_farmNamePanel);
-            this.u_helpExtender.SetHelpTopic(this, global::Obrotro.CMI.WIExt.Util.HelpTopic.manageFarms);
+            this.u_helpExtender.SetHelpTopic(this, global::Obrotro.CMI.WIExt.WIForms.HelpTopic.manageFarms);
             this.Name = "AddFarmForm";
             this.Controls.SetChildIndex(this.u_farmNamePanel, 0);
             this.Controls.SetChildIndex(this.u_ServersSeparator, 0);

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using Obrotro.CMI.WIExt.Presenter;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Util;
 

@@ -4,12 +4,10 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.WIExt;
 using Obrotro.CMI.WIExt.Forms.Controls;
-using Obrotro.CMI.WIExt.Presenter;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.WIForms.ManageFarms;
 
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.WI.ConfigLibraryIfs;
 using Obrotro.WI.ConfigLibraryImpl;
 
 namespace Obrotro.CMI.WIExt.WIForms.ManageFarms

@@ -354,7 +354,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageFarms
             // 
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_flowLayoutPanel);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.Help.HelpTopic.manageFarms);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.manageFarms);
             this.Name = "ConfigureTicketingForm";
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);
             this.Controls.SetChildIndex(this.u_flowLayoutPanel, 0);

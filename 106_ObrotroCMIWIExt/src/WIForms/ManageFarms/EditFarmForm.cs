@@ -72,7 +72,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageFarms
             // EditFarmForm
             // 
             resources.ApplyResources(this, "$this");
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.Help.HelpTopic.manageFarms);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.manageFarms);
             this.Name = "EditFarmForm";
             this.ResumeLayout(false);
         }

@@ -68,7 +68,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageFarms
             // EditServerForm
             // 
             resources.ApplyResources(this, "$this");
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.Help.HelpTopic.manageFarms);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.manageFarms);
             this.Name = "EditServerForm";
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -8,7 +8,6 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageFarms
 
     using Obrotro.WI.Configuration.Routing.Server;
     using Obrotro.CMI.WIExt.Forms.Controls;
-    using Obrotro.CMI.WIExt.ClientConfigDecode;
     using Obrotro.CMI.WIExt.Util;
 
     #endregion

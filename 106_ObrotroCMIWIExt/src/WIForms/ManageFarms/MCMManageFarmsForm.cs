@@ -142,7 +142,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageFarms
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MCMManageFarmsForm));
             this.u_mcmManageFarmsLeaf = new Obrotro.CMI.WIExt.WIForms.ManageFarms.MCMManageFarmsLeaf();
-            this.u_advancedGroupBoxCtrl = new Obrotro.CMI.WIExt.WIForms.AdvancedGroupBoxCtrl();
+            this.u_advancedGroupBoxCtrl = new Obrotro.CMI.WIExt.WIForms.ManageFarms.AdvancedGroupBoxCtrl();
             this.u_flowLayoutPanel = new System.Windows.Forms.FlowLayoutPanel();
             this.u_flowLayoutPanel.SuspendLayout();
             this.SuspendLayout();

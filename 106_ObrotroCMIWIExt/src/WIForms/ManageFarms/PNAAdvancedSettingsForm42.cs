@@ -129,7 +129,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageFarms
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PNAAdvancedSettingsForm42));
-            this.u_AdvancedSettingsCommsPanel = new Obrotro.CMI.WIExt.WIForms.AdvancedSettingsCommsPanel();
+            this.u_AdvancedSettingsCommsPanel = new Obrotro.CMI.WIExt.WIForms.ManageFarms.AdvancedSettingsCommsPanel();
             this.u_contentRedirectionGroup = new System.Windows.Forms.GroupBox();
             this.u_contentRedirectionLabel = new Obrotro.WinFormsControls.Forms.TLabel();
             this.u_contentRedirectionCheckBox = new System.Windows.Forms.CheckBox();

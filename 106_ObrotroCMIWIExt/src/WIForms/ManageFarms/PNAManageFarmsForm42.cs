@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.WI.Configuration;
-using Obrotro.WI.Configuration.Application.EnumNS;
 
 namespace Obrotro.CMI.WIExt.WIForms.ManageFarms
 {
@@ -132,7 +131,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageFarms
             //
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_flowLayoutPanel);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.ManageFarms.HelpTopic.manageFarms);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.manageFarms);
             this.Name = "PNAManageFarmsForm42";
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);
             this.Controls.SetChildIndex(this.u_flowLayoutPanel, 0);

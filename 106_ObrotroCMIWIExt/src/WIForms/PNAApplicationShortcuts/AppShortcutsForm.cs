@@ -111,7 +111,7 @@ namespace Obrotro.CMI.WIExt.WIForms.PNAApplicationShortcuts
 			// $this
 			//
 			resources.ApplyResources(this, "$this");
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.ManageFarms.HelpTopic.defaultPage);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.defaultPage);
 			this.Name = "AppShortcutsForm";
 			this.u_topPanel.ResumeLayout(false);
 			this.u_navPanel.ResumeLayout(false);

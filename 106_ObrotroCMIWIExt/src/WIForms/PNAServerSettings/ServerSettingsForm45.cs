@@ -1,5 +1,4 @@
 using Obrotro.WI.Configuration;
-using ctxutil = Obrotro.Utilities;
 
 namespace Obrotro.CMI.WIExt.WIForms.PNAServerSettings
 {
@@ -9,9 +8,6 @@ namespace Obrotro.CMI.WIExt.WIForms.PNAServerSettings
 	using System.Windows.Forms;
 	using Obrotro.CMI.WIExt.Forms;
 	using Obrotro.CMI.WIExt.Forms.Controls;
-	using Obrotro.CMI.WIExt.Forms.Expiration;
-	using Obrotro.CMI.WIExt.Forms.MasterUsers;
-	using Obrotro.CMI.WIExt.Localization;
 	using Obrotro.CMI.WIExt.Resources;
 	using Obrotro.CMI.WIExt.Util;
 	using Obrotro.WI.Configuration.PNAClient;

@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.PNAClient;
-using Obrotro.CMI.WIExt.Localization;
 using Obrotro.CMI.WIExt.Resources;
-using ctxutil = Obrotro.Utilities;
 
 namespace Obrotro.CMI.WIExt.WIForms.PNAServerSettings {
 	/// <summary>

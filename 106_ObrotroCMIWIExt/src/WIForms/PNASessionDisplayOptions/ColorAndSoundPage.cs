@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.PNAClient;
 using Obrotro.WI.Configuration.PNAClient.Session;
-using Obrotro.CMI.WIExt.Localization;
-using Obrotro.CMI.WIExt.Controls;
 using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.CMI.WIExt.Resources;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CMI.WIExt.WahoolaLib;
 using Obrotro.WI.Configuration.PNAClient.Session;
 
 namespace Obrotro.CMI.WIExt.WIForms.PNASessionDisplayOptions

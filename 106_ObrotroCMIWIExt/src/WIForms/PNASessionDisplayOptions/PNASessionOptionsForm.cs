@@ -79,7 +79,7 @@ namespace Obrotro.CMI.WIExt.WIForms.PNASessionDisplayOptions
             // $this
             // 
             resources.ApplyResources(this, "$this");
-            u_helpExtender.SetHelpTopic(this, Util.HelpTopic.defaultPage);
+            u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.defaultPage);
             this.Name = "PNASessionOptionsForm";
             this.u_topPanel.ResumeLayout(false);
             this.u_navPanel.ResumeLayout(false);

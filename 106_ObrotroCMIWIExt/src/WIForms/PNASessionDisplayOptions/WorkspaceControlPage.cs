@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.WI.Configuration.PNAClient.UI;
-using Obrotro.WI.LogLibWrapper;
 using Obrotro.CMI.WIExt.WIForms.WorkspaceCtrl;
 
 

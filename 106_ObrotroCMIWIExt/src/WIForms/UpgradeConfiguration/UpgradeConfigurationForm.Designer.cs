@@ -1,6 +1,5 @@
 using UITests.Support;
 using System.Resources;
-using Obrotro.CMI.WIExt.Resources.Properties;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Obrotro.CMI.WIExt.Resources;

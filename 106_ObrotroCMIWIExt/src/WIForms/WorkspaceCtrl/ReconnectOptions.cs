@@ -5,7 +5,6 @@ using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.PNAClient.UI;
 using Obrotro.WI.Configuration.UI;
 using Obrotro.CMI.CmiLib;
-using Obrotro.CMI.WIExt.Config;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.CMI.WIExt.WIForms;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Obrotro.CmiMessaging;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib;
 using Obrotro.CMI.WIExt;

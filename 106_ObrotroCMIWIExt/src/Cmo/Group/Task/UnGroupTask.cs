@@ -42,7 +42,7 @@ namespace Obrotro.CMI.WIExt.Cmo.Group.Task
 					{
 						// A GroupCmo's configurable is used here as an IConfigurableGroup.
 						IConfigurableGroup cg = g.Configurable as IConfigurableGroup;
-						System.Collections.Generic.List<IConfigurableSite> sitesInGroup = cg.Sites;
+						System.Collections.Generic.List<IConfigurableSite> sitesInGroup = new System.Collections.Generic.List<IConfigurableSite>(System.Linq.Enumerable.Cast<IConfigurableSite>(cg.Sites));
 					
 						// Every site is taken out of the group before the group's provider is
 						// deleted below.

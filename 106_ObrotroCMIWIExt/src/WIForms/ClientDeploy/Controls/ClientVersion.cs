@@ -5,8 +5,6 @@ using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.WI.Configuration.Client;
-using Obrotro.CMI.WIExt.WIConfig;
-using Obrotro.CMI.WIExt.WIConfig.ConfigAccessor;
 
 namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Controls
 {

@@ -294,7 +294,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Property
 				IWIConfiguration45 config45 = m_Config as IWIConfiguration45;
 				if (config45 != null)
 				{
-					adfs = AuthPoint.IsADFS(config45.AuthenticationConfiguration.AuthPoint);
+					adfs = AuthPoint.IsADFS(((Obrotro.WI.Configuration.Authentication.IAuthenticationConfiguration41)config45.AuthenticationConfiguration).AuthPoint);
 				}
 				return adfs;
 			}
@@ -313,7 +313,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Property
 				IWIConfiguration45 config45 = m_Config as IWIConfiguration45;
 				if (config45 != null)
 				{
-					federated = AuthPoint.IsFederated(config45.AuthenticationConfiguration.AuthPoint);
+					federated = AuthPoint.IsFederated(((Obrotro.WI.Configuration.Authentication.IAuthenticationConfiguration41)config45.AuthenticationConfiguration).AuthPoint);
 				}
 				return federated;
 			}
@@ -332,7 +332,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Property
 				IWIConfiguration45 config45 = m_Config as IWIConfiguration45;
 				if (config45 != null)
 				{
-					webserver = AuthPoint.IsWebServer(config45.AuthenticationConfiguration.AuthPoint);
+					webserver = AuthPoint.IsWebServer(((Obrotro.WI.Configuration.Authentication.IAuthenticationConfiguration41)config45.AuthenticationConfiguration).AuthPoint);
 				}
 				return webserver;
 			}

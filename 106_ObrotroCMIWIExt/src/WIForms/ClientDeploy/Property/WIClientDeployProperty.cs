@@ -5,17 +5,13 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
-using Obrotro.CMI.CmiLib.UI.Property;
 using Obrotro.CMI.WIExt.Forms.Property;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.WIForms.Controls;
-using Obrotro.CMI.WIForms.FarmSetup.Property;
 
 using Obrotro.WI.Configuration;
-using Obrotro.WI.Configuration.Admin;
 using Obrotro.WI.Configuration.Client;
 using Obrotro.WI.ConfigLibraryImpl;
-using Obrotro.WI.WIConfigurationImpl;
 
 using UITests.Support;
 
@@ -141,14 +137,14 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Property
             {
                 // A 4.6 or later site's deployment configuration must implement
                 // IApplicationDeploymentConfiguration46, or this cast throws InvalidCastException.
-                IPropertyPage2 generalPage = new ClientDetectionPage46((IApplicationDeploymentConfiguration46)AppDeployConfig);
+                BasicPropertyPage generalPage = new ClientDetectionPage46((IApplicationDeploymentConfiguration46)AppDeployConfig);
                 AddPage(m_generalPage.PageID, generalPage);
 
             }
             else
             {
                 // old pre-4.6 sites used to have InstallCaptionPage.
-                IPropertyPage2 generalPage = new InstallCaptionPage(AppDeployConfig.InstallCaptionConfig);
+                BasicPropertyPage generalPage = new InstallCaptionPage(AppDeployConfig.InstallCaptionConfig);
                 AddPage(m_generalPage.PageID, generalPage);
             }
 
@@ -160,7 +156,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Property
                 {
                     // DefaultLaunchMethodPage should be enabled only when 
                     // both remote and streaming tabs are visible
-                    IPropertyPage2 launchMethodPage = new DefaultLaunchMethodPage((IWIConfiguration)m_Config);
+                    BasicPropertyPage launchMethodPage = new DefaultLaunchMethodPage((IWIConfiguration)m_Config);
                     AddPage(m_generalPage.PageID, launchMethodPage);
                 }
             }
@@ -174,18 +170,18 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Property
                 // support page.
                 IRemoteClientDeploymentConfiguration remoteConfig = AppDeployConfig.RemoteClientDeploymentConfiguration;
 
-                IPropertyPage2 remotePage = new RemoteClientPage(this, m_Config);
+                BasicPropertyPage remotePage = new RemoteClientPage(this, m_Config);
                 AddPage(m_remotePage.PageID, remotePage);
 
                 // Client updates are offered only on PNAgent sites older than 4.6 that have
                 // streaming turned off.
                 if (!streamingEnabled && m_Config.Type == SiteType.PNAgent && !IsVersion46OrLater)
                 {
-                    IPropertyPage2 clientUpdatesPage = new ClientUpdatesPage(remoteConfig.LocalICAClientConfig);
+                    BasicPropertyPage clientUpdatesPage = new ClientUpdatesPage(remoteConfig.LocalICAClientConfig);
                     AddPage(m_remotePage.PageID, clientUpdatesPage);
                 }
 
-                IPropertyPage2 versionSupportPage = new VersionSupportPage(this, remoteConfig);
+                BasicPropertyPage versionSupportPage = new VersionSupportPage(this, remoteConfig);
                 AddPage(m_remotePage.PageID, versionSupportPage);
             }
 
@@ -194,7 +190,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Property
                 m_streamingPage = new CategoryPage(c_Streaming);
                 AddCategoryPage("", m_streamingPage.PageID, m_streamingPage.PageTitle);
 
-                IPropertyPage2 streamingPage = new StreamingClientPage(AppDeployConfig.StreamingClientDeploymentConfiguration, m_Config.Technology);
+                BasicPropertyPage streamingPage = new StreamingClientPage(AppDeployConfig.StreamingClientDeploymentConfiguration, m_Config.Technology);
                 AddPage(m_streamingPage.PageID, streamingPage);
             }
 

@@ -107,7 +107,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Property
             // 
 			resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_clientVersion);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.Util.HelpTopic.manageClientDeployment);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.manageClientDeployment);
 			this.Name = "WebClientPrefsForm";
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);
             this.Controls.SetChildIndex(this.u_clientVersion, 0);

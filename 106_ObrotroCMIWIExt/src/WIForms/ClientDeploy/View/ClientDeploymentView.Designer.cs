@@ -1,4 +1,4 @@
-using Obrotro.CMI.WIExt.Resources.IconLibrary;
+using static Obrotro.CMI.WIExt.Resources.IconLibrary;
 using Obrotro.CMI.WIExt.WIForms.Controls;
 using Obrotro.WinFormsControls.Forms;
 using System.Windows.Forms;

@@ -203,7 +203,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.View
                 IWIConfiguration45 _WIConfig = m_Config as IWIConfiguration45;
                 if (_WIConfig != null)
                 {
-                    _isADFS = AuthPoint.IsADFS(_WIConfig.AuthenticationConfiguration.AuthPoint);
+                    _isADFS = AuthPoint.IsADFS(((Obrotro.WI.Configuration.Authentication.IAuthenticationConfiguration41)_WIConfig.AuthenticationConfiguration).AuthPoint);
                 }
             }
 

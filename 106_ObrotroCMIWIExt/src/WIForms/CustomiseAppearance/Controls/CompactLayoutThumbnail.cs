@@ -1,10 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Obrotro.CMI.WIExt.Language;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.UI;
-using Res = Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls.Resources.CompactLayoutThumbnail;
-using ThumbnailRes = Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls.Resources.ThumbnailBase;
 using IconLibraryRes = Obrotro.CMI.WIExt.Resources.IconLibrary;
 using UITests.Support;
 
@@ -129,7 +126,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls
             this.u_footerBar = new System.Windows.Forms.Label();
             this.u_footerLabel = new System.Windows.Forms.Label();
             this.u_leftPanel = new System.Windows.Forms.Panel();
-            this.u_icons = new Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls.SmallAppIcons();
+            this.u_icons = new Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.SmallAppIcons();
             this.u_hScrollBar = new System.Windows.Forms.HScrollBar();
             this.u_leftTitleBar = new System.Windows.Forms.Label();
             this.u_MessagesDisplayLabel = new System.Windows.Forms.Label();

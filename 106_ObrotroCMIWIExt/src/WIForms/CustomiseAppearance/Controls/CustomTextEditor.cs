@@ -7,9 +7,6 @@ using Obrotro.WinFormsControls.Forms;
 
 using Obrotro.WI.Configuration;
 using NS=Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls;
-using Res=Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls.Resources.CustomTextEditor;
-using ResLib=Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls.Resources.CustomTextEditorLib;
-using Obrotro.CMI.WIExt.Language;
 using System.Drawing.Design;
 using UITests.Support;
 

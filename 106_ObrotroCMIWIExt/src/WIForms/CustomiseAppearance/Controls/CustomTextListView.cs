@@ -8,18 +8,11 @@ using Obrotro.CMI.WIExt;
 using Obrotro.CMI.WIExt.Forms;
 using Obrotro.CMI.WIExt.Forms.Controls.ManagedList;
 using Obrotro.CMI.WIExt.WIForms.CustomiseAppearance;
-using Obrotro.CMI.WIExt.ListViewExtension;
-using Obrotro.CMI.WIExt.Resources.IconLibrary;
+using static Obrotro.CMI.WIExt.Resources.IconLibrary;
 using Obrotro.WinFormsControls.Forms;
 
-using Obrotro.CMI.WIExt.Databinding;
-using Obrotro.CMI.WIExt.WIForms.Language;
-using Obrotro.CMI.WIExt.Resources.IconLibrary.Converters;
-using Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controller;
 
-using Obrotro.CMI.WIExt.Language;
 
-using Res = Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls.Resources.CustomTextListView;
 using UITests.Support;
 
 using Obrotro.WI.Configuration;

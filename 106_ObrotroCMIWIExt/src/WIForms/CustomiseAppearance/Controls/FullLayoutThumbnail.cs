@@ -6,8 +6,7 @@ using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.UI;
 
 using Obrotro.CMI.WIExt.WIForms.Controls;
-using Obrotro.CMI.WIExt.Resources.IconLibrary;
-using Obrotro.CMI.WIExt.Resources.StringsLibrary;
+using static Obrotro.CMI.WIExt.Resources.IconLibrary;
 using UITests.Support;
 
 namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.UI;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.WinFormsControls.Design;
-using Obrotro.WinFormsControls.Resources.StringsLibrary;
 
 namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls
 {

@@ -2,11 +2,8 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Obrotro.CMI.WIExt.ForegroundServices;
-using Obrotro.CMI.WIExt.WIGlue.CustomiseAppearance;
-using Obrotro.CMI.WIExt.Resources.IconLibrary;
-using Obrotro.CMI.WIExt.Resources.StringsLibrary;
-using Obrotro.CMI.WIExt.Resources.StyleUtility;
+using Obrotro.CMI.WIExt.Resources;
+using static Obrotro.CMI.WIExt.Resources.IconLibrary;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.WIExt.Forms.Controls;
 using UITests.Support;

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.WI.Configuration;
-using WIC = WfcLib.Locale.LocalCache;
-using Obrotro.Collections.Specialised;
 using Obrotro.WI.Configuration.UI;
 
 namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls

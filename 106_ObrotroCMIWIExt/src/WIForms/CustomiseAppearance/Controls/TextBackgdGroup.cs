@@ -8,7 +8,6 @@ using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Property;
 using Obrotro.CMI.WIExt.Util;
 
-using WIC = WfcLib.Locale.LocalCache;
 
 using UITests.Support;
 using System.Drawing;

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
-using Obrotro.CMI.WIExt.Resources.IconLibrary;
+using static Obrotro.CMI.WIExt.Resources.IconLibrary;
 using Obrotro.WI.Configuration.UI;
 using Obrotro.WI.Configuration;
 

@@ -5,7 +5,6 @@ using System.Drawing;
 
 using Obrotro.CMI.WIExt.Util;
 
-using WIC = WfcLib.Locale.LocalCache;
 
 using UITests.Support;
 

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using Obrotro.CMI.WIForms.CustomiseAppearance;
 using Obrotro.CMI.WIExt.Forms.Property;
 using Obrotro.WI.Configuration;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
-using Obrotro.Collections.Specialised;
 using Obrotro.CMI.WIExt.Util;
-using WIC = WfcLib.Locale.LocalCache;
 
 using UITests.Support;
 

@@ -1,10 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-using Obrotro.CMI.WIForms.CustomiseAppearance.Controls;
 using Obrotro.WI.Configuration;
-using WIC = WfcLib.Locale.LocalCache;
-using Obrotro.Collections.Specialised;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls;
 

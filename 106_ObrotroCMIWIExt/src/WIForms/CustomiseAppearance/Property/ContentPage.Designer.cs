@@ -84,7 +84,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Property
         {
             get
             {
-                return m_configTransaction.Configuration.BrandingConfiguration as WI.Configuration.UI.IBrandingConfiguration50;
+                return ((Obrotro.WI.Configuration.IWIConfiguration)m_configTransaction.Configuration).BrandingConfiguration as WI.Configuration.UI.IBrandingConfiguration50;
             }
         }
 

@@ -1,11 +1,9 @@
 using System.Windows.Forms;
 using Obrotro.CMI.WIExt.Util;
-using Obrotro.CMI.WIExt.Util.UITestsSupport;
 using Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.UI;
 using Obrotro.CMI.WIExt.Forms.Controls;
-using Obrotro.CMI.WIExt.Forms.Util;
 using UITests.Support;
 
 namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Property

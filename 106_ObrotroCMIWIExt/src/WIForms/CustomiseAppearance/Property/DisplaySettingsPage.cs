@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Obrotro.CMI.WIExt.Util;
-using Obrotro.CMI.WIExt.Util.UITestsSupport;
 using Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.UI;

@@ -171,7 +171,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Property
         {
             get
             {
-                return m_configTransaction.Configuration.BrandingConfiguration as WI.Configuration.UI.IBrandingConfiguration50;
+                return ((Obrotro.WI.Configuration.IWIConfiguration)m_configTransaction.Configuration).BrandingConfiguration as WI.Configuration.UI.IBrandingConfiguration50;
             }
         }
        
@@ -182,7 +182,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Property
         {
             get
             {
-                WI.Configuration.UI.IUIConfiguration uiConfig = m_configTransaction.Configuration.UIConfiguration;
+                WI.Configuration.UI.IUIConfiguration uiConfig = ((Obrotro.WI.Configuration.IWIConfiguration)m_configTransaction.Configuration).UIConfiguration;
                 return uiConfig.SiteLayout;
             }
         }

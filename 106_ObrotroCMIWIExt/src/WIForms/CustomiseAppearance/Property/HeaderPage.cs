@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Obrotro.CMI.WIExt.Util;
-using Obrotro.CMI.WIExt.Util.UITestsSupport;
 
 using Obrotro.WI.Configuration.UI;
 using Obrotro.WI.Configuration;

@@ -75,7 +75,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Wizard
         /// </summary>
         protected void EnableForwardButton(bool enable)
         {
-            if (m_WizBase.NextPage(this, true) != null)
+            if (m_WizBase.NextPage(this, false) < m_WizBase.Pages.Count)
             {
                 m_WizBase.EnableButton(EditorButton.NEXT, enable);
             }

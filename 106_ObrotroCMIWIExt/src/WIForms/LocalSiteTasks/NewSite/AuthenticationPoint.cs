@@ -1,8 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Obrotro.CMI.WIExt.Forms;
-using Obrotro.CMI.WIExt.Configuration;
-using Obrotro.CMI.WIExt.Celsius;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.WI.Configuration;

@@ -7,7 +7,6 @@ using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.WIForms.Controls;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.Authentication;
-using Obrotro.WI.Configuration.Feature;
 using Obrotro.WI.ConfigLibraryImpl;
 using Obrotro.WI.ConfigLibraryImpl.Management;
 

@@ -9,6 +9,7 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.WIExt.Forms.Controls;
+using Obrotro.CMI.WIExt.Discovery;
 
 namespace Obrotro.CMI.WIExt.WIForms.LocalSiteTasks.NewSite
 {
@@ -159,12 +160,12 @@ namespace Obrotro.CMI.WIExt.WIForms.LocalSiteTasks.NewSite
             {
                 // Runs on the worker thread from PageActivate, so no control may be touched here.
                 // warnings is filled by ref and may stay null.
-                newSite = WIManagement.GetInstance().DeploymentManager.CreateNewSite(m_WizInfo, ref warnings);
+                newSite = (IConfigurableSite)WIManagement.GetInstance().DeploymentManager.CreateNewSite(m_WizInfo, out warnings);
                 
-                IDiscoveryConfiguration discoveryConfig = m_WIExt.WIDiscoveryController.DiscoveryConfiguration;
+                DiscoveryConfiguration discoveryConfig = m_WIExt.WIDiscoveryController.DiscoveryConfiguration;
                 // Contacted servers are added only when discovery uses config servers, the source
                 // is remote and the list is not empty.
-                if (discoveryConfig.UseConfigServers)
+                if (discoveryConfig.PersistInfo.ContactConfigurationServers)
                 {
                     // populate the contacted server list (if any)
                     if (cfgsource.Remote && contacted.Count > 0)

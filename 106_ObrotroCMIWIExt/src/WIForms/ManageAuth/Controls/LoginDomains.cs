@@ -37,7 +37,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Controls
         {
             InitializeComponent();
             MaintainAccessibility();
-            u_domainList.UseShortcutKeySet = AERUDManagedListViewHelper.KeySet.Up;
+            u_domainList.UseShortcutKeySet = (int)AERUDManagedListView.ShortcutKeys.DuplicateSupport;
         }
 
         private void MaintainAccessibility()

@@ -4,7 +4,6 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.Forms.Property;
 using Obrotro.CMI.WIExt.WIForms.Controls;
-using Obrotro.CMI.WIExt.WIForms.ManageAuth.AuthOptions;
 using Obrotro.WI.ConfigLibraryImpl;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.AccountSelfService;

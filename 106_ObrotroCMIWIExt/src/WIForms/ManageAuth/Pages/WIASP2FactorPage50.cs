@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.Forms.Controls;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.Forms.Property;
 using Obrotro.CMI.WIExt.WIForms.ManageAuth.Controls;

@@ -4,6 +4,7 @@ using Obrotro.CMI.WIExt.Forms.Property;
 using Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages;
 using System.Collections.Generic;
 using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.WI.ConfigLibraryImpl;
 
@@ -77,7 +78,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.PropertyDialogs
             remove { ChangePageRequestEvent -= value; }
         }
 
-        protected void RaiseChangePageRequest(IPropertyPage page)
+        protected void RaiseChangePageRequest(IEditorPage page)
         {
             // With no subscriber the request is dropped without effect.
             if (ChangePageRequestEvent != null)

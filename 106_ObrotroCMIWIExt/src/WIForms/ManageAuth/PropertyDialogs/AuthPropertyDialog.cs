@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiLib.CustomControls;
 using Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages;
-using Obrotro.CMI.WIExt.Forms.Base;
 using Obrotro.WI.Configuration;
 using Obrotro.CMI.WIExt.Forms.Property;
 using System.Collections.Generic;
@@ -49,13 +48,13 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.PropertyDialogs
 
         }
 
-        internal delegate void ChangePageRequestHandler(IPropertyPage page);
+        internal delegate void ChangePageRequestHandler(IEditorPage page);
 
         /// <summary>
         /// Matches ChangePageRequestHandler, so it can be attached to a builder's ChangePageRequest
         /// event.
         /// </summary>
-        internal void OnChangePageRequest(IPropertyPage page)
+        internal void OnChangePageRequest(IEditorPage page)
         {
             SwitchToPage(page);
         }
@@ -129,7 +128,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.PropertyDialogs
             // 
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.u_helpExtender.SetHelpTopic(this, global::Obrotro.CMI.WIExt.Util.HelpTopic.defaultPage);
+            this.u_helpExtender.SetHelpTopic(this, global::Obrotro.CMI.WIExt.WIForms.HelpTopic.defaultPage);
             this.Name = "AuthPropertyDialog";
             ShowApplyButton = false;
             this.u_topPanel.ResumeLayout(false);

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Net;
 
 using Obrotro.WI.Configuration;
-using Obrotro.CMI.WIExt.Forms.Helpers;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.CMI.WIExt.Resources;
@@ -333,7 +332,7 @@ namespace Obrotro.CMI.WIExt.WIForms.SecureAccess.ClientAddress
             this.Controls.Add(this.u_AccessMethodLabel);
             this.Controls.Add(this.u_MaskLabel);
             this.Controls.Add(this.u_ClientIPAddressLabel);
-            u_helpExtender.SetHelpTopic(this, Util.HelpTopic.dmzSettings);
+            u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.dmzSettings);
             this.Name = "AddClientRouteForm";
             this.Controls.SetChildIndex(u_bottomPanel, 0);
             this.Controls.SetChildIndex(u_ClientIPAddressLabel, 0);

@@ -4,12 +4,8 @@
 using System;
 using System.Windows.Forms;
 using Obrotro.CMI.WIExt.Resources;
-using Obrotro.CMI.WIExt.Tree;
 using Obrotro.CMI.WIExt.Util;
 using WIC = Obrotro.WI.Configuration;
-using CTV1 = Obrotro.CmiInterfaces.Version1;
-using CML = Obrotro.MMC;
-using Obrotro.CMI.WIExt.Exceptions;
 using System.Drawing;
 using Obrotro.CMI.WIExt.Forms;
 using Obrotro.CMI.WIExt.Forms.Controls;
@@ -54,7 +50,7 @@ namespace Obrotro.CMI.WIExt.WIForms.SecureAccess.SGSettings
             // 
             // u_BypassDuration
             // 
-            this.u_BypassDuration.GalretiaAccessibilityName = null;
+            this.u_BypassDuration.CtxAccessibilityName = null;
             this.u_BypassDuration.CurrentUnit = DurationPicker.Unit.Minutes;
             this.u_BypassDuration.Duration = 0;
             this.u_BypassDuration.GreatestUnit = DurationPicker.Unit.Years;

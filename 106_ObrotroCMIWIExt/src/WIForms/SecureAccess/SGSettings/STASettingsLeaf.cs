@@ -6,7 +6,6 @@ using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.WI.Configuration.Routing.Server;
 using System.Collections.Specialized;
-using Obrotro.CMI.WIExt.Exceptions;
 using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.CMI.WIExt.WIForms.SecureAccess.Wizard;
 #endregion
@@ -39,7 +38,7 @@ namespace Obrotro.CMI.WIExt.WIForms.SecureAccess.SGSettings
         }
 
         private void MaintainAccessibility() {
-            u_BypassDuration.GalretiaAccessibilityName = UIStringsHelper.TrimAccessibleName(u_BypassDurationLabel.Text);
+            u_BypassDuration.CtxAccessibilityName = UIStringsHelper.TrimAccessibleName(u_BypassDurationLabel.Text);
         }
 
         private void PopulateFromData(ISGConnectionRoute sgRoute) {

@@ -4,12 +4,8 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Obrotro.CMI.WIExt.Resources;
-using Obrotro.CMI.WIExt.Tree;
 using Obrotro.CMI.WIExt.Util;
 using WIC = Obrotro.WI.Configuration;
-using CTV1 = Obrotro.CmiInterfaces.Version1;
-using CML = Obrotro.MMC;
-using Obrotro.CMI.WIExt.Exceptions;
 using System.Drawing;
 using Obrotro.CMI.WIExt.Forms;
 using Obrotro.CMI.WIExt.Forms.Controls;

@@ -6,7 +6,6 @@ using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.WI.Configuration.Routing.Server;
 using Obrotro.CMI.WIExt.Forms.Controls;
-using Obrotro.CMI.WIExt.Exceptions;
 
 namespace Obrotro.CMI.WIExt.WIForms.SecureAccess.Translations {
     partial class AddTranslationForm {
@@ -128,7 +127,7 @@ namespace Obrotro.CMI.WIExt.WIForms.SecureAccess.Translations {
             this.Controls.Add(this.u_ExtPortLabel);
             this.Controls.Add(this.u_IntPort);
             this.Controls.Add(this.u_ExtAddressLabel);
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.HelpTopic.alternateAddress);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.alternateAddress);
             this.Name = "AddTranslationForm";
             this.Controls.SetChildIndex(this.u_ExtAddressLabel, 0);
             this.Controls.SetChildIndex(this.u_bottomPanel, 0);

@@ -6,7 +6,6 @@ using WIC = Obrotro.WI.Configuration;
 using Obrotro.CMI.WIExt.Resources;
 using System.Collections.Specialized;
 using Obrotro.WI.Configuration.Routing.Server;
-using Obrotro.CMI.WIExt.Exceptions;
 using Obrotro.CMI.WIExt.Forms.Controls;
 #endregion
 

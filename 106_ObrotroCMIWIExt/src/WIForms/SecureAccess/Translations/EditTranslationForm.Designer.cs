@@ -5,7 +5,6 @@ using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Util;
 using WIC = Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.Routing.Server;
-using Obrotro.CMI.WIExt.Exceptions;
 using Obrotro.CMI.WIExt.Forms;
 using Obrotro.CMI.WIExt.Forms.Controls;
 using Obrotro.CMI.WIExt.WIForms.SecureAccess.Translations;
@@ -29,7 +28,7 @@ namespace Obrotro.CMI.WIExt.WIForms.SecureAccess.Translations {
             // $this
             // 
             resources.ApplyResources(this, "$this");
-            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.HelpTopic.alternateAddress);
+            this.u_helpExtender.SetHelpTopic(this, Obrotro.CMI.WIExt.WIForms.HelpTopic.alternateAddress);
             this.Name = "EditTranslationForm";
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Obrotro.CMI.WIExt.Resources;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.CMI.WIExt.WIForms.SecureAccess.Translations;
-using Obrotro.CMI.WIExt.Exceptions;
 using WIC = Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.Routing.Server;
 using System.Collections.Specialized;

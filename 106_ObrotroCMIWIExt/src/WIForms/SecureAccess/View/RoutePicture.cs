@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
-using Obrotro.CMI.WIExt.Resources.IconLibrary;
+using static Obrotro.CMI.WIExt.Resources.IconLibrary;
 using Obrotro.CMI.WIExt.WIForms.SecureAccess.ClientAddress;
 
 namespace Obrotro.CMI.WIExt.WIForms.SecureAccess.View

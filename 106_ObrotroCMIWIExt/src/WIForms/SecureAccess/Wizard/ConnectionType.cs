@@ -1,7 +1,7 @@
 using UITests.Support;
+using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.WIExt.WIForms.SecureAccess.ClientAddress;
-using Obrotro.CMI.WIExt.WIForms.SecureAccess.ConfigInterface;
 using Obrotro.WI.Configuration.Routing.Server;
 using System;
 using System.ComponentModel;

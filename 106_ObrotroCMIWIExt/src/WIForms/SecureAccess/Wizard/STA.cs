@@ -1,6 +1,5 @@
 using UITests.Support;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
-using Obrotro.CMI.WIExt.WIForms.SecureAccess.ConfigInterface;
 using Obrotro.CMI.WIExt.WIForms.SecureAccess.SGSettings;
 using Obrotro.WI.Configuration.Routing.Server;
 using System;

@@ -2,7 +2,6 @@ using UITests.Support;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.WIExt.WIForms.Controls;
 using Obrotro.CMI.WIExt.WIForms.SecureAccess.ClientAddress;
-using Obrotro.CMI.WIExt.WIForms.SecureAccess.ConfigInterface;
 using Obrotro.CMI.WIExt.WIForms.SecureAccess.SGSettings;
 using Obrotro.WI.Configuration.Routing.Server;
 using System;

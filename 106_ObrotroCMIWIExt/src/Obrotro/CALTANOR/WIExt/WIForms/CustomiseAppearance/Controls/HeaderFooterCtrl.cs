@@ -5,13 +5,13 @@ using System.Drawing;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.UI;
 
-using Obrotro.CALTANOR.WIExt.Util;
-using Obrotro.CALTANOR.WIExt.Resources.IconLibrary;
-using Obrotro.CALTANOR.WIExt.Forms.Controls;
+using Obrotro.CMI.WIExt.Util;
+using Obrotro.CMI.WIExt.Forms.Controls;
 
-using Obrotro.CALTANOR.WIExt.WIForms.Controls;
+using Obrotro.CMI.WIExt.WIForms.Controls;
+using static Obrotro.CMI.WIExt.Resources.IconLibrary;
 
-namespace Obrotro.CALTANOR.WIExt.WIForms.CustomiseAppearance.Controls
+namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls
 {
 
     /// <summary>
@@ -330,8 +330,8 @@ namespace Obrotro.CALTANOR.WIExt.WIForms.CustomiseAppearance.Controls
             this.u_logoLocationLabel = new System.Windows.Forms.Label();
             this.u_headerLocationLabel = new System.Windows.Forms.Label();
             this.u_HFGroup = new System.Windows.Forms.GroupBox();
-            this.u_siteLogo = new Obrotro.CALTANOR.WIExt.WIForms.Controls.IconLibraryHolder();
-            this.u_colorButton = new Obrotro.CALTANOR.WIExt.Forms.Controls.ColorButton();
+            this.u_siteLogo = new Obrotro.CMI.WIExt.WIForms.Controls.IconLibraryHolder();
+            this.u_colorButton = new Obrotro.CMI.WIExt.Forms.Controls.ColorButton();
             this.u_linkLocationValue = new System.Windows.Forms.TextBox();
             this.u_logoLinkCheckbox = new System.Windows.Forms.CheckBox();
             this.u_displayHeader = new System.Windows.Forms.CheckBox();
@@ -368,7 +368,7 @@ namespace Obrotro.CALTANOR.WIExt.WIForms.CustomiseAppearance.Controls
             this.u_HFGroup.TabStop = false;
             resources.ApplyResources(this.u_siteLogo, "u_siteLogo");
             this.u_siteLogo.BackColor = System.Drawing.Color.Transparent;
-            this.u_siteLogo.ImageID = Obrotro.CALTANOR.WIExt.Resources.IconLibrary.ImageID.WISite;
+            this.u_siteLogo.ImageID = Obrotro.CMI.WIExt.Resources.IconLibrary.ImageID.WISite;
             this.u_siteLogo.Name = "u_siteLogo";
             this.u_colorButton.ButtonColor = System.Drawing.Color.IndianRed;
             this.u_colorButton.CtxAccessibleName = "";

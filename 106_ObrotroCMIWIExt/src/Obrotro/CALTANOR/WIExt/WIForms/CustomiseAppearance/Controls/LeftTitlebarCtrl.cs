@@ -2,10 +2,10 @@ using System;
 using System.Windows.Forms;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.Configuration.UI;
-using Obrotro.CALTANOR.WIExt.Util;
-using Obrotro.CALTANOR.WIExt.Forms.Controls;
+using Obrotro.CMI.WIExt.Util;
+using Obrotro.CMI.WIExt.Forms.Controls;
 
-namespace Obrotro.CALTANOR.WIExt.WIForms.CustomiseAppearance.Controls
+namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls
 {
 	/// <summary>
 	/// Panel for the title bar background colour, text colour and optional background image.
@@ -211,8 +211,8 @@ namespace Obrotro.CALTANOR.WIExt.WIForms.CustomiseAppearance.Controls
             this.u_image = new System.Windows.Forms.CheckBox();
             this.u_leftGroupbox = new System.Windows.Forms.GroupBox();
             this.u_imageValue = new System.Windows.Forms.TextBox();
-            this.u_textColorButton = new Obrotro.CALTANOR.WIExt.Forms.Controls.ColorButton();
-            this.u_backColorButton = new Obrotro.CALTANOR.WIExt.Forms.Controls.ColorButton();
+            this.u_textColorButton = new Obrotro.CMI.WIExt.Forms.Controls.ColorButton();
+            this.u_backColorButton = new Obrotro.CMI.WIExt.Forms.Controls.ColorButton();
             this.u_leftGroupbox.SuspendLayout();
             this.SuspendLayout();
             resources.ApplyResources(this.u_textLabel, "u_textLabel");
