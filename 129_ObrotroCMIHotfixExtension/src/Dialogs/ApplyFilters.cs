@@ -159,7 +159,7 @@ namespace Obrotro.CMI.HotfixExtension.Dialogs
             m_cmboLanguage.Items.Clear();
             m_cmboLanguage.Items.AddRange(stringArray);
 
-            return false;
+            return true;
         }
 
         /// <summary>
