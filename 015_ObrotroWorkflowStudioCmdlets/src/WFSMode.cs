@@ -18,6 +18,19 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         /// <summary>
         /// Workflow Studio is running in Active Directory mode.
         /// </summary>
-        ActiveDirectory
+        ActiveDirectory,
+
+        // The management console's names: the editions it tells apart (nothing in this suite runs in one of
+        // them yet), and the other spellings of the two modes.
+        Viewer,
+        Administrator,
+        WFSFull,
+        Studio,
+        Security,
+        RushAnalytics,
+        Single = SingleComputer,
+        Standalone = SingleComputer,
+        Multi = ActiveDirectory,
+        WFSServer = ActiveDirectory
     }
 }

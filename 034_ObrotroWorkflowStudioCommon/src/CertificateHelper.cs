@@ -134,5 +134,31 @@ namespace Obrotro.WorkflowStudio.Common
                 store.Close();
             }
         }
+
+        /// <summary>
+        /// Lets the user pick one certificate of the current user's personal store; null when none is picked.
+        /// </summary>
+        public static X509Certificate2 SelectCertificate(IntPtr hwndParent)
+        {
+            X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadOnly | OpenFlags.OpenExistingOnly);
+            try
+            {
+                X509Certificate2Collection picked = X509Certificate2UI.SelectFromCollection(store.Certificates, null, null, X509SelectionFlag.SingleSelection, hwndParent);
+                return picked.Count == 1 ? picked[0] : null;
+            }
+            finally
+            {
+                store.Close();
+            }
+        }
+
+        /// <summary>
+        /// Shows the certificate in the system's certificate dialog.
+        /// </summary>
+        public static void DisplayCertificate(X509Certificate2 certificate, IntPtr hwndParent)
+        {
+            X509Certificate2UI.DisplayCertificate(certificate, hwndParent);
+        }
     }
 }

@@ -353,9 +353,12 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
             get { return m_productGuid; }
         }
 
+        /// <summary>The factory of the discovery states; the manager itself when none is set.</summary>
+        protected IProductDiscoveryFactory DiscoveryFactory { get; set; }
+
         private IProductDiscoveryFactory Factory
         {
-            get { return (IProductDiscoveryFactory)this; }
+            get { return DiscoveryFactory ?? (IProductDiscoveryFactory)this; }
         }
 
         public virtual bool StartDiscovery(DiscoveryProgressCallback discoveryProgressCallBack, DiscoveryCallback discoveryCallBack, DiscoveryCompleteCallback discoveryCompleteCallBack)

@@ -36,6 +36,12 @@ namespace ActiveDs
             components = null;
         }
 
+        /// <summary>Init with the credentials to bind with; there is no directory to bind to here, so they are not used.</summary>
+        public void InitEx(int lnSetType, string bstrADsPath, string bstrUserID, string bstrDomain, string bstrPassword)
+        {
+            Init(lnSetType, bstrADsPath);
+        }
+
         /// <summary>Sets the name to translate, given in the form lnSetType names.</summary>
         public void Set(int lnSetType, string bstrADsPath)
         {

@@ -23,6 +23,11 @@ namespace Obrotro.WinFormsControls.Forms
 		{
 		}
 
+		public ImageComboBoxItem(string text, int imageIndex)
+			: this(text, imageIndex, 0)
+		{
+		}
+
 		public ImageComboBoxItem(string text, int imageIndex, int indentLevel)
 		{
 			m_text = text;

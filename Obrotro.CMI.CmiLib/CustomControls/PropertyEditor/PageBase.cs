@@ -23,6 +23,7 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
         private EditorSize m_parentSize = EditorSize.Medium;
         private int m_pagePriority;
         private int m_pageStepIndent;
+        private bool m_subSectionHeader;
         private bool m_disposeOnClose = true;
         private bool m_isDirty;
         private IEditorBase m_hostDialog;
@@ -124,6 +125,13 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
         {
             get { return m_pageStepIndent; }
             set { m_pageStepIndent = value; }
+        }
+
+        /// <summary>Whether the page heads a section of the steps that follow it in a wizard's list of steps.</summary>
+        public bool SubSectionHeader
+        {
+            get { return m_subSectionHeader; }
+            set { m_subSectionHeader = value; }
         }
 
         /// <summary>Whether the dialog disposes of the page when it closes.</summary>

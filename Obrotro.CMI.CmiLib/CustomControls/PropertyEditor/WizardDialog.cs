@@ -355,7 +355,11 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
                 Label step = new Label();
                 step.AutoSize = false;
                 step.Text = page == null ? string.Empty : page.WizardStepCaption;
-                if (m_showStepNumbers)
+                if (page != null && page.SubSectionHeader)
+                {
+                    step.Font = new Font(Font, FontStyle.Underline);
+                }
+                else if (m_showStepNumbers)
                 {
                     step.Text = (i + 1) + ". " + step.Text;
                 }
