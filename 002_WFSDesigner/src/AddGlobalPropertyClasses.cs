@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Input;
 using System.Windows;
 using Obrotro.WorkflowStudio.WFSResources.Properties;
-using Microsoft.Windows.Controls;
 using System.Windows.Controls;
 using System.Text.RegularExpressions;
 using System.Workflow.ComponentModel.Compiler;

@@ -12,12 +12,8 @@ using Obrotro.WorkflowStudio.Helpers;
 using Obrotro.WorkflowStudio.Services;
 using System.Workflow.ComponentModel;
 using System.Workflow.Runtime.Tracking;
-using Obrotro.WorkflowStudio.Services.WorkflowContracts.UserSession;
 using System.Workflow.ComponentModel.Compiler;
-using Obrotro.WorkflowStudio.Services.ServiceContracts;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
-using Obrotro.WorkflowStudio.Services.WorkflowContracts.UserRunner;
-using Obrotro.WorkflowStudio.Services.WorkflowManagement.ServiceClient;
 using WFSDesignerLibrary;
 
 namespace WFSDesigner
@@ -174,7 +170,7 @@ namespace WFSDesigner
             LogEntry logEntry = null;            
             if (activityRecord.ExecutionStatus == ActivityExecutionStatus.Closed)
             {
-                LogEntry.Status logStatus = LogEntry.Status.Closed;
+                LogEntry.Status logStatus = LogEntry.Status.ActivityExecutionStatus_Closed;
                 //if there was an exception, the ActivityExecutionStatus.Faulting event record
                 //will be logged as Closed by WF runtime's SqlTrackingService. the following
                 //logic infers the real status and logs it accordingly.            
@@ -190,17 +186,17 @@ namespace WFSDesigner
                 {
                     if (r.ExecutionStatus == ActivityExecutionStatus.Faulting)
                     {
-                        logStatus = LogEntry.Status.Faulting;
+                        logStatus = LogEntry.Status.ActivityExecutionStatus_Closed_Faulted;
                         break;
                     }
                     else if (r.ExecutionStatus == ActivityExecutionStatus.Compensating)
                     {
-                        logStatus = LogEntry.Status.Compensating;
+                        logStatus = LogEntry.Status.ActivityExecutionStatus_Closed_Compensated;
                         break;
                     }
                     else if (r.ExecutionStatus == ActivityExecutionStatus.Canceling)
                     {
-                        logStatus = LogEntry.Status.Canceling;
+                        logStatus = LogEntry.Status.ActivityExecutionStatus_Closed_Cancelled;
                         break;
                     }
                     else if (r.ExecutionStatus == ActivityExecutionStatus.Closed)
@@ -211,7 +207,7 @@ namespace WFSDesigner
                         }
                         else
                         {
-                            logStatus = LogEntry.Status.Closed;
+                            logStatus = LogEntry.Status.ActivityExecutionStatus_Closed;
                             break;
                         }
                     }
@@ -251,19 +247,19 @@ namespace WFSDesigner
             }
             else if (userRecord.DataName == ActivityBase.TrackDataKeyUser)
             {
-                logStatus = LogEntry.Status.UserMessage;
+                logStatus = LogEntry.Status.UserTrackingData;
             }
             else if (userRecord.DataName == ActivityBase.TrackDataKeyUserError)
             {
-                logStatus = LogEntry.Status.UserError;
+                logStatus = LogEntry.Status.UserTrackingDataError;
             }
             else if (userRecord.DataName == ActivityBase.TrackDataKeyUserInformation)
             {
-                logStatus = LogEntry.Status.UserInformation;
+                logStatus = LogEntry.Status.UserTrackingDataInformation;
             }            
             else if (userRecord.DataName == ActivityBase.TrackDataKeyUserWarning)
             {
-                logStatus = LogEntry.Status.UserWarning;
+                logStatus = LogEntry.Status.UserTrackingDataWarning;
             }
             else if (userRecord.DataName == ActivityBase.TrackDataKeyWarning)
             {

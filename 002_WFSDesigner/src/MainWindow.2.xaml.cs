@@ -29,24 +29,18 @@ using WFDesignerControls;
 using System.Media;
 using System.ServiceModel;
 using WFSDesignerLibrary;
+using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 using Obrotro.WorkflowStudio.Helpers;
 using System.Reflection;
 using Obrotro.WorkflowStudio.User;
-using Obrotro.Authorization.Model;
-using Obrotro.Authorization.Model.Helpers;
-using Obrotro.WorkflowStudio.DAL;
+using DAL;
 using UIHelper;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet;
 using System.Timers;
-using CommonCopyPasteHandler;
-using CommonCopyPasteHandler.Contracts;
 using System.Windows.Resources;
 using Obrotro.WorkflowStudio.Common;
-using WFSDesignerLibrary.MigrationHelpers;
 using System.CodeDom;
 using System.Collections.Concurrent;
-using Obrotro.Authorization.Model.WorkflowExternalActivities;
-using Obrotro.Authorization.Model.Constants;
 
 namespace WFSDesigner
 {

@@ -22,10 +22,8 @@ using System.Workflow.Runtime.Tracking;
 using System.Workflow.ComponentModel.Serialization;
 using System.Workflow.Activities.Rules;
 
-using Obrotro.WorkflowStudio.Workflows;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.Services;
-using Obrotro.Xml.Serialization;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 
 

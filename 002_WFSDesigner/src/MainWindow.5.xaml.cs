@@ -15,44 +15,34 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Workflow.Activities.Rules;
 using System.Workflow.ComponentModel.Design;
-using CustomActivityDesigners;
 using ActiproSoftware.SyntaxEditor;
-using ActiproSoftware.Text;
-using ActiproSoftware.Windows.Controls.Ribbon.Docking;
-using Obrotro.Common.UIHelper;
 using Obrotro.WorkflowStudio.CustomActivities;
-using Obrotro.WorkflowStudio.DAL;
+using DAL;
 using Obrotro.WorkflowStudio.Helpers;
-using Obrotro.WorkflowStudio.PropertyEditors;
 using System.Workflow.ComponentModel.Serialization;
 using Microsoft.Win32;
 using System.CodeDom.Compiler;
-using Obrotro.WorkflowStudio.Properties;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.ServiceModel.Description;
-using CustomActivities;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.WFSResources.Properties;
-using Obrotro.WorkflowStudio.Eventing;
 using System.ServiceModel;
-using Obrotro.WorkflowStudio.ServicesContext;
-using WWF.Studio;
 using Obrotro.WorkflowStudio.WFSResources;
 using System.Windows.Media.Imaging;
 using WFDesignerControls;
+using ToolboxService = WFDesignerControls.ToolboxService;
 using System.Windows.Threading;
 using WFSDesignerLibrary;
+using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 using System.Windows.Interop;
 using System.Collections.Specialized;
 using System.Windows.Media;
 using System.Windows.Controls.Primitives;
-using DBSave;
 using System.ServiceModel.Web;
 using System.CodeDom.Compiler;
 using System.Drawing.Design;
 using System.ServiceModel.Channels;
-using Obrotro.WorkflowStudio.ServicesContext.Host;
 using System.Web;
 using System.Xml.Linq;
 using System.Collections;
@@ -62,7 +52,6 @@ using BitmapEffect = System.Windows.Media.Effects.BitmapEffect;
 using System.Windows.Media.Imaging;
 using System.Runtime.CompilerServices;
 using Obrotro.WorkflowStudio.Helpers.Properties;
-using Obrotro.WorkflowStudio.CustomActivityPropertyEditors;
 
 namespace WFSDesigner
 {
@@ -327,7 +316,6 @@ namespace WFSDesigner
                 DataContext = this;             
                 this.Model.WorkflowDesignerTitle = Obrotro.WorkflowStudio.WFSResources.Properties.Resources.WorkflowStudioDesigner;
 
-                InitTypeProviders();
 
                 // If the first application window is a MainWindow, the designer is running
                 // standalone and keeps its file commands but drops the database save. Otherwise it
@@ -996,7 +984,7 @@ namespace WFSDesigner
                         {
                             // Yes saves and then closes, and No closes without saving. Cancel
                             // keeps the window open and leaves the project loaded.
-                            this.FileSaveCommand.Execute(null, this);
+                            FileSaveCommand.Execute(null, this);
                             CloseWorkflowProject();
                             e.Cancel = false;
                         }
@@ -1054,7 +1042,7 @@ namespace WFSDesigner
                         MessageBoxResult messageBoxResult = MessageBox.Show(WFSDesigner.Properties.Resources.SaveChangesPrompt, Model.Project.Name + " - " + WFSDesigner.Properties.Resources.WorkflowStudio, MessageBoxButton.YesNoCancel, MessageBoxImage.Question, MessageBoxResult.Yes);
                         if (messageBoxResult == MessageBoxResult.Yes)
                         {
-                            this.FileSaveToDatabaseCommand.Execute(null, this);
+                            FileSaveToDatabaseCommand.Execute(null, this);
                             // Compile errors after the save are only shown as a warning. The
                             // window still closes.
                             if (model.CompilerResults.Errors.HasErrors)
@@ -1109,14 +1097,6 @@ namespace WFSDesigner
                 }
             }
             return cntDesignerWindows;
-        }
-
-        private void InitTypeProviders()
-        {                       
-            // Each call puts another provider on top for ExtendedActivity, so this should run once
-            // per window load.
-            TypeDescriptor.AddProvider(new ActivityTypeDescriptionProvider(typeof(ExtendedActivity), this.Model),
-                typeof(ExtendedActivity));           
         }
 
         private void InitServices()

@@ -28,25 +28,19 @@ using System.Xml.Serialization;
 using ActiproSoftware.SyntaxEditor;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast;
-using ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom;
 using Obrotro.WorkflowStudio;
-using Obrotro.WorkflowStudio.CodeModel.Configuration;
 using Obrotro.WorkflowStudio.Common;
 using Obrotro.WorkflowStudio.CustomActivities;
-using Obrotro.WorkflowStudio.DebugLog;
 using Obrotro.WorkflowStudio.Helpers;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
-using Obrotro.WorkflowStudio.UIHelper;
-using CustomActivityPropertyEditors;
 using WFDesignerControls;
-using WFDesignerControls.Helpers;
+using static WFDesignerControls.Helpers;
 using WFSDesignerLibrary;
 using Obrotro.WorkflowStudio.WFSResources.Properties;
 using Microsoft.Win32;
 using System.Windows.Controls.Primitives;
 using WFSDesigner.Properties;
 using System.Windows.Interop;
-using Obrotro.WorkflowStudio.CustomActivities.ActionDescription.ToolboxDescription;
 using System.Security.AccessControl;
 using System.Security.Principal;
 
@@ -537,6 +531,8 @@ namespace WFSDesigner
             Dispatcher.Invoke(Delegate.CreateDelegate(typeof(EventNotificationDelegate), this, "EventNotificationDelegateMethod"), Parameters);
         }
 
+        private delegate void EventNotificationDelegate(EventNotificationRequest eventNotificationRequest);
+
         private void EventNotificationDelegateMethod(EventNotificationRequest eventNotificationRequest)
         {
             // Ignore notifications until the workflow core is successfully created.
@@ -664,7 +660,7 @@ namespace WFSDesigner
             {
                 codeFilename = baseFilename + ".cs";
             }
-            else if (model.Project.Language == WorkflowProject.CodeLanguageEnum.VB)
+            else if (model.Project.Language == WorkflowProject.CodeLanguageEnum.VisualBasic)
             {
                 codeFilename = baseFilename + ".vb";
             }

@@ -34,6 +34,7 @@ using UIHelper;
 
 using WFDesignerControls;
 using WFSDesignerLibrary;
+using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 
 using WFSDesigner.Properties;
 using TracingHelper = Obrotro.WorkflowStudio.Helpers.TraceHelper;
@@ -376,6 +377,7 @@ namespace WFSDesigner
                         }
                         view.Refresh();
 
+                        EventHandler n = SearchChanged;
                         if (n != null)
                         {
                             n(this, new EventArgs());

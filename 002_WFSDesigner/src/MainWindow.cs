@@ -18,21 +18,12 @@ namespace WFSDesigner
     using System.Workflow.ComponentModel.Compiler;
     using System.Workflow.ComponentModel.Design;
     using System.Workflow.Runtime.Tracking;
-    using ActiproSoftware.Windows.Controls.Docking;
-    using ActiproSoftware.Windows.Controls.Docking.Serialization;
-    using Obrotro.Common.CollectionHelpers;
-    using Obrotro.Common.ExceptionHelpers;
-    using Obrotro.MessageUI;
     using Obrotro.WorkflowStudio;
     using Obrotro.WorkflowStudio.Common;
-    using Obrotro.WorkflowStudio.Extensibility;
     using Obrotro.WorkflowStudio.Helpers;
     using Obrotro.WorkflowStudio.Services;
     using Obrotro.WorkflowStudio.Services.WorkflowContracts;
-    using Obrotro.WorkflowStudio.WorkflowEventClient;
-    using CustomActivityLibrary;
     using DAL;
-    using NativeMethods;
     using WFDesignerControls;
     using WFSDesigner.Properties;
     using WFSDesignerLibrary;
@@ -172,7 +163,7 @@ namespace WFSDesigner
 
                         // build the workflow, then run the code
 
-                        if (this.Model.Project.CodeType == WorkflowProject.CodeTypeEnum.Compiled)
+                        if (this.Model.Project.CodeType == WorkflowProject.CodeTypeEnum.XomlCode)
                         {
                             // The build is run through its routed command, so its handler runs
                             // here and the outcome is read back from model.CompilerResults. While
@@ -252,7 +243,7 @@ namespace WFSDesigner
                                         else
                                         {
                                             this.controller.AddLogEntry(
-                                                new LogEntry(LogEntry.Status.Message, string.Empty, Properties.Resources.RestartWorkflowMessage, DateTime.Now));
+                                                new LogEntry(LogEntry.Status.Information, string.Empty, Properties.Resources.RestartWorkflowMessage, DateTime.Now));
                                         }
 
                                         if (Globals.ExpressRuntime == null)
@@ -293,7 +284,7 @@ namespace WFSDesigner
                                 }
                             }
                         }
-                        else if (this.Model.Project.CodeType == WorkflowProject.CodeTypeEnum.Declarative)
+                        else if (this.Model.Project.CodeType == WorkflowProject.CodeTypeEnum.Xoml)
                         {
                             // Declarative projects are not run; only a message is shown.
                             System.Windows.MessageBox.Show(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.XomlOnlyWorkflowsNotSupportedMessage);
@@ -835,7 +826,7 @@ namespace WFSDesigner
                     }
 
                     this.controller.AddLogEntry(
-                        new LogEntry(LogEntry.Status.Message, string.Empty, Properties.Resources.BuildSuccessfull, DateTime.Now, -100));
+                        new LogEntry(LogEntry.Status.Information, string.Empty, Properties.Resources.BuildSuccessfull, DateTime.Now, -100));
                 }
             }
             finally

@@ -15,6 +15,7 @@ namespace WFSDesigner
 
     using Obrotro.WorkflowStudio.Common;
     using WFSDesignerLibrary;
+    using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 
     using System.Linq;
     using System.Windows.Threading;
@@ -52,31 +53,31 @@ namespace WFSDesigner
         /// <summary>
         /// Command for creating a new workflow project
         /// </summary>
-        public static RoutedUICommand FileNewProjectCommand = new RoutedUICommand(Resources.FileNewProjectCommandText, "FileNewProjectCommand", typeof(MainWindow));
+        public static RoutedUICommand FileNewProjectCommand = new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileNewProjectCommandText, "FileNewProjectCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for creating a new project from a template
         /// </summary>
         public static RoutedUICommand FileNewProjectFromTemplateCommand =
-            new RoutedUICommand(Resources.FileNewProjectFromTemplateCommandText, "FileNewProjectFromTemplateCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileNewProjectFromTemplateCommandText, "FileNewProjectFromTemplateCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for opening a workflow project
         /// </summary>
         public static RoutedUICommand FileOpenProjectCommand =
-             new RoutedUICommand(Resources.FileOpenProjectCommandText, "FileOpenProjectCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileOpenProjectCommandText, "FileOpenProjectCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for closing the current project
         /// </summary>
         public static RoutedUICommand FileCloseProjectCommand =
-             new RoutedUICommand(Resources.FileCloseProjectCommandText, "FileCloseProjectCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileCloseProjectCommandText, "FileCloseProjectCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for saving the current workflow
         /// </summary>
         public static RoutedUICommand FileSaveCommand =
-            new RoutedUICommand(Resources.FileSaveCommandText, "FileSaveCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileSaveCommandText, "FileSaveCommand", typeof(MainWindow));
 
         /// <summary>
         /// The second argument is the command's Name, here "FileSaveToDatabase" without the
@@ -84,211 +85,211 @@ namespace WFSDesigner
         /// string.
         /// </summary>
         public static RoutedUICommand FileSaveToDatabaseCommand =
-            new RoutedUICommand(Resources.FileSaveToDatabaseCommandText, "FileSaveToDatabase", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileSaveToDatabaseCommandText, "FileSaveToDatabase", typeof(MainWindow));
 
         /// <summary>
         /// Command for saving the current workflow as an image
         /// </summary>
         public static RoutedUICommand FileSaveAsImageCommand =
-            new RoutedUICommand(Resources.FileSaveAsImageCommandText, "FileSaveAsImage", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileSaveAsImageCommandText, "FileSaveAsImage", typeof(MainWindow));
 
         /// <summary>
         /// Command for saving the current project
         /// </summary>
         public static RoutedUICommand FileSaveProjectCommand =
-             new RoutedUICommand(Resources.FileSaveProjectCommandText, "FileSaveProjectCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileSaveProjectCommandText, "FileSaveProjectCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for saving the current project as a new name
         /// </summary>
         public static RoutedUICommand FileSaveProjectAsCommand =
-             new RoutedUICommand(Resources.FileSaveProjectAsCommandText, "FileSaveProjectAsCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileSaveProjectAsCommandText, "FileSaveProjectAsCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for saving the current project as a new template
         /// </summary>
         public static RoutedUICommand FileSaveProjectAsTemplateCommand =
-             new RoutedUICommand(Resources.FileSaveProjectAsTemplateCommandText, "FileSaveProjectAsTemplateCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileSaveProjectAsTemplateCommandText, "FileSaveProjectAsTemplateCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for choosing page setup options
         /// </summary>
         public static RoutedUICommand FilePageSetupCommand =
-            new RoutedUICommand(Resources.FilePageSetupCommandText, "FilePageSetupCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FilePageSetupCommandText, "FilePageSetupCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for printing a workflow
         /// </summary>
         public static RoutedUICommand FilePrintCommand =
-             new RoutedUICommand(Resources.FilePrintCommandText, "FilePrintCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FilePrintCommandText, "FilePrintCommand", typeof(MainWindow));
      
         /// <summary>
         /// Command for exiting the designer
         /// </summary>
         public static RoutedUICommand FileExitCommand =
-             new RoutedUICommand(Resources.FileExitCommandText, "FileExitCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileExitCommandText, "FileExitCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for opening a list of recently-used workflows
         /// </summary>
         public static RoutedUICommand FileRecentWorkflowsCommand =
-                     new RoutedUICommand(Resources.FileRecentWorkflowsCommandText, "FileRecentWorkflowsCommand", typeof(MainWindow));
+                     new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileRecentWorkflowsCommandText, "FileRecentWorkflowsCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for opening a particular recently-used workflow
         /// </summary>
         public static RoutedUICommand FileRecentWorkflowCommand =
-                     new RoutedUICommand(Resources.FileRecentWorkflowCommandText, "FileRecentWorkflowCommand", typeof(MainWindow));
+                     new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.FileRecentWorkflowCommandText, "FileRecentWorkflowCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for cutting the selection to the Windows clipboard.
         /// </summary>
         public static RoutedUICommand EditCutCommand =
-             new RoutedUICommand(Resources.EditCutCommandText, "EditCutCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.EditCutCommandText, "EditCutCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for copying the selection to the Windows clipboard.
         /// </summary>
         public static RoutedUICommand EditCopyCommand =
-            new RoutedUICommand(Resources.EditCopyCommandText, "EditCopyCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.EditCopyCommandText, "EditCopyCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for pasting the content of the Windows clipboard at the insertion point. 
         /// </summary>
         public static RoutedUICommand EditPasteCommand =
-             new RoutedUICommand(Resources.EditPasteCommandText, "EditPasteCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.EditPasteCommandText, "EditPasteCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for deleting the selection without copying it to the Windows clipboard.
         /// </summary>
         public static RoutedUICommand EditDeleteCommand =
-            new RoutedUICommand(Resources.EditDeleteCommandText, "EditDeleteCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.EditDeleteCommandText, "EditDeleteCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for saving a workflow as a snippet
         /// </summary>
         public static RoutedUICommand EditSaveAsSnippetCommand =
-             new RoutedUICommand(Resources.EditSaveAsSnippetCommandText, "EditSaveAsSnippetCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.EditSaveAsSnippetCommandText, "EditSaveAsSnippetCommand", typeof(MainWindow));
         
         /// <summary>
         /// Command for pasting a snippet
         /// </summary>
         public static RoutedUICommand EditPasteSnippetCommand =
-             new RoutedUICommand(Resources.EditPasteSnippetCommandText, "EditPasteSnippetCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.EditPasteSnippetCommandText, "EditPasteSnippetCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for managing snippets
         /// </summary>
         public static RoutedUICommand EditManageSnippetsCommand
-            = new RoutedUICommand(Resources.EditManageSnippetsCommandText, "EditManageSnippetsCommand", typeof(MainWindow));
+            = new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.EditManageSnippetsCommandText, "EditManageSnippetsCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for managing global properties
         /// </summary>
         public static RoutedUICommand EditManageGlobalPropertiesCommand
-            = new RoutedUICommand(Resources.EditManageGlobalPropertiesCommandText, "EditManageGlobalPropertiesCommand", typeof(MainWindow));
+            = new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.EditManageGlobalPropertiesCommandText, "EditManageGlobalPropertiesCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for hiding or showing the project window
         /// </summary>
         public static RoutedUICommand ViewProjectWindowCommand =
-             new RoutedUICommand(Resources.ViewProjectWindowCommandText, "ViewProjectWindowCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ViewProjectWindowCommandText, "ViewProjectWindowCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for hiding or showing the outline window
         /// </summary>
         public static RoutedUICommand ViewOutlineWindowCommand =
-             new RoutedUICommand(Resources.ViewOutlineWindowCommandText, "ViewOutlineWindowCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ViewOutlineWindowCommandText, "ViewOutlineWindowCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for hiding or showing the toolbox window
         /// </summary>
         public static RoutedUICommand ViewToolboxWindowCommand =
-             new RoutedUICommand(Resources.ViewToolboxWindowCommandText, "ViewToolboxWindowCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ViewToolboxWindowCommandText, "ViewToolboxWindowCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for hiding or showing the left window
         /// </summary>
         public static RoutedUICommand ViewLeftWindowCommand =
-             new RoutedUICommand(Resources.ViewLeftWindowCommandText, "ViewLeftWindowCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ViewLeftWindowCommandText, "ViewLeftWindowCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for hiding or showing the bottom window
         /// </summary>
         public static RoutedUICommand ViewBottomWindowCommand =
-             new RoutedUICommand(Resources.ViewBottomWindowCommandText, "ViewBottomWindowCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ViewBottomWindowCommandText, "ViewBottomWindowCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for hiding or showing the right window
         /// </summary>
         public static RoutedUICommand ViewRightWindowCommand =
-             new RoutedUICommand(Resources.ViewRightWindowCommandText, "ViewRightWindowCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ViewRightWindowCommandText, "ViewRightWindowCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for hiding or showing the commands pane
         /// </summary>
         public static RoutedUICommand ViewCommandsPaneCommand =
-             new RoutedUICommand(Resources.ViewCommandsPaneCommandText, "ViewCommandsPaneCommand", typeof(MainWindow));
+             new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ViewCommandsPaneCommandText, "ViewCommandsPaneCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for starting a new workflow run
         /// </summary>
         public static RoutedUICommand WorkflowStartCommand =
-            new RoutedUICommand(Resources.WorkflowStartCommandText, "WorkflowStartCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.WorkflowStartCommandText, "WorkflowStartCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for resuming execution of a paused workflow
         /// </summary>
         public static RoutedUICommand WorkflowResumeCommand =
-            new RoutedUICommand(Resources.WorkflowResumeCommandText, "WorkflowResumeCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.WorkflowResumeCommandText, "WorkflowResumeCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for pausing execution of a running workflow
         /// </summary>
         public static RoutedUICommand WorkflowPauseCommand =
-            new RoutedUICommand(Resources.WorkflowPauseCommandText, "WorkflowPauseCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.WorkflowPauseCommandText, "WorkflowPauseCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for stopping execution of a running workflow
         /// </summary>
         public static RoutedUICommand WorkflowStopCommand =
-            new RoutedUICommand(Resources.WorkflowStopCommandText, "WorkflowStopCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.WorkflowStopCommandText, "WorkflowStopCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for adding an assembly reference to a project
         /// </summary>
         public static RoutedUICommand ProjectAddReferenceCommand =
-            new RoutedUICommand(Resources.ProjectAddReferenceCommandText, "ProjectAddReferenceCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ProjectAddReferenceCommandText, "ProjectAddReferenceCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for building (compiling, sandboxing etc) a project
         /// </summary>
         public static RoutedUICommand BuildBuildProjectCommand =
-            new RoutedUICommand(Resources.BuildBuildProjectCommandText, "BuildBuildProjectCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.BuildBuildProjectCommandText, "BuildBuildProjectCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for switching back and forth between different design views.
         /// </summary>
         public static RoutedUICommand ToggleViewModeCommand
-            = new RoutedUICommand(Resources.ToggleViewModeCommandText, "ToggleViewModeCommand", typeof(MainWindow));
+            = new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ToggleViewModeCommandText, "ToggleViewModeCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for hiding or showing the data binding connectors.
         /// </summary>
         public static RoutedUICommand ToggleShowDataBindingConnectorsCommand
-            = new RoutedUICommand(Resources.ToggleShowDataBindingConnectorsCommandText, "ToggleShowDataBindingConnectorsCommand", typeof(MainWindow));
+            = new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ToggleShowDataBindingConnectorsCommandText, "ToggleShowDataBindingConnectorsCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for hiding or showing the input data-binding connectors of the currently selected activity.
         /// </summary>
         public static RoutedUICommand ToggleHighlightSelectedInputDataBindingConnectorsCommand
-            = new RoutedUICommand(Resources.ToggleHighlightSelectedInputDataBindingConnectorsCommandText, "ToggleHighlightSelectedInputDataBindingConnectorsCommand", typeof(MainWindow));
+            = new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ToggleHighlightSelectedInputDataBindingConnectorsCommandText, "ToggleHighlightSelectedInputDataBindingConnectorsCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for hiding or showing the output data-binding connectors of the currently selected activity.
         /// </summary>
         public static RoutedUICommand ToggleHighlightSelectedOutputDataBindingConnectorsCommand
-            = new RoutedUICommand(Resources.ToggleHighlightSelectedOutputDataBindingConnectorsCommandText, "ToggleHighlightSelectedOutputDataBindingConnectorsCommand", typeof(MainWindow));
+            = new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ToggleHighlightSelectedOutputDataBindingConnectorsCommandText, "ToggleHighlightSelectedOutputDataBindingConnectorsCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for selecting certificate used in Certificate Authentication Settings.
@@ -306,67 +307,67 @@ namespace WFSDesigner
         /// Command for copying logging message
         /// </summary>
         public static RoutedUICommand CopyDebugListViewCommand = 
-            new RoutedUICommand(Resources.CopyDebugListViewCommandText, "CopyDebugListViewCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.CopyDebugListViewCommandText, "CopyDebugListViewCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for clearing logging message
         /// </summary>
         public static RoutedUICommand LogWindowClearCommand = 
-            new RoutedUICommand(Resources.LogWindowClearCommandText, "LogWindowClearCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.LogWindowClearCommandText, "LogWindowClearCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for showing User Guide
         /// </summary>
         public static RoutedUICommand HelpUserGuideCommand = 
-            new RoutedUICommand(Resources.HelpUserGuideCommandText, "HelpUserGuideCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.HelpUserGuideCommandText, "HelpUserGuideCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for Choose Activities dialog
         /// </summary>
         public static RoutedUICommand ChooseActivitiesCommand = 
-            new RoutedUICommand(Resources.ChooseActivitiesCommandText, "ChooseActivitiesCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ChooseActivitiesCommandText, "ChooseActivitiesCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for Delete Snippet
         /// </summary>
         public static RoutedUICommand DeleteSnippetCommand =
-            new RoutedUICommand(Resources.DeleteSnippetCommandText, "DeleteSnippetCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.DeleteSnippetCommandText, "DeleteSnippetCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for Export Snippet
         /// </summary>
         public static RoutedUICommand ExportSnippetCommand = 
-            new RoutedUICommand(Resources.ExportSnippetCommandText, "ExportSnippetCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ExportSnippetCommandText, "ExportSnippetCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for Import Snippet
         /// </summary>
         public static RoutedUICommand ImportSnippetCommand = 
-            new RoutedUICommand(Resources.ImportSnippetCommandText, "ImportSnippetCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ImportSnippetCommandText, "ImportSnippetCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for Preview Snippet
         /// </summary>
         public static RoutedUICommand PreviewSnippetCommand = 
-            new RoutedUICommand(Resources.PreviewSnippetCommandText, "PreviewSnippetCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.PreviewSnippetCommandText, "PreviewSnippetCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for removing an assembly reference from a project
         /// </summary>
         public static RoutedUICommand RemoveAssemblyReferenceCommand =
-            new RoutedUICommand(Resources.RemoveAssemblyReferenceCommandText, "RemoveAssemblyReferenceCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.RemoveAssemblyReferenceCommandText, "RemoveAssemblyReferenceCommand", typeof(MainWindow));
         
         /// <summary>
         /// Command for closing the active tab in the editor
         /// </summary>
         public static RoutedUICommand CloseEditorTabCommand = 
-            new RoutedUICommand(Resources.CloseEditorTabCommandText, "CloseEditorTabCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.CloseEditorTabCommandText, "CloseEditorTabCommand", typeof(MainWindow));
 
         /// <summary>
         /// Command for showing/hiding logging window column
         /// </summary>
         public static RoutedUICommand ToggleEventOrderLogColumnVisibilityCommand =
-            new RoutedUICommand(Resources.ToggleEventOrderLogColumnVisibilityCommandText, "ToggleEventOrderLogColumnVisibilityCommand", typeof(MainWindow));
+            new RoutedUICommand(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.ToggleEventOrderLogColumnVisibilityCommandText, "ToggleEventOrderLogColumnVisibilityCommand", typeof(MainWindow));
 #pragma warning restore CS8618 // Non-nullable field must contain a non-null value. Consider declaring as nullable.
 
         #endregion

@@ -16,6 +16,7 @@ using System.Xml.Serialization;
 using Obrotro.WorkflowStudio.CustomActivities;
 using Obrotro.WorkflowStudio.Helpers;
 using WFDesignerControls;
+using ToolboxService = WFDesignerControls.ToolboxService;
 using Res = Obrotro.WorkflowStudio.WFSResources.Properties.Resources;
 
 using Microsoft.Win32;

@@ -195,7 +195,7 @@ namespace WFSDesigner
             {
                 // Notify the user, about any loader errors that occur
                 Exception workflowLoaderException = new Exception(workflowCore.WorkflowLoader.LoaderErrorMessage);
-                TraceHelper.TraceException(SourceNameConstants.DUI, System.Diagnostics.TraceEventType.Error, workflowLoaderException, EventID.GenerateCodeError);
+                TraceHelper.TraceException(SourceNameConstants.DUI, System.Diagnostics.TraceEventType.Error, workflowLoaderException, 8307);
             }
 
             // Update the workflow designer title with the workflow name

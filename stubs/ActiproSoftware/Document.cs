@@ -1,5 +1,6 @@
 // Stand-in for ActiproSoftware.SyntaxEditor.Document (Actipro SyntaxEditor): the text of an
-// editor, with offset and position arithmetic, word lookup, file loading and the modified flag.
+// editor, with offset and position arithmetic, its lines and their indents, word lookup, file
+// loading and saving and the modified flag.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,7 +13,84 @@ namespace ActiproSoftware.SyntaxEditor
         Typing,
         PositionBased,
         Replace,
-        Custom
+        Custom,
+        Smart,
+        Delete
+    }
+
+    /// <summary>The line ending a document is saved with.</summary>
+    public enum LineTerminator
+    {
+        CarriageReturnNewline,
+        Newline,
+        CarriageReturn
+    }
+
+    /// <summary>One line of a document: its range and the width of its leading white space.</summary>
+    public class DocumentLine
+    {
+        private readonly Document document;
+        private readonly int startOffset;
+        private readonly int endOffset;
+
+        internal DocumentLine(Document document, int startOffset, int endOffset)
+        {
+            this.document = document;
+            this.startOffset = startOffset;
+            this.endOffset = endOffset;
+        }
+
+        public int StartOffset { get { return startOffset; } }
+        public int EndOffset { get { return endOffset; } }
+
+        /// <summary>Columns of leading white space, a tab reaching the next multiple of TabSize.</summary>
+        public int IndentAmount
+        {
+            get
+            {
+                string text = document.Text;
+                int columns = 0;
+                for (int i = startOffset; i < endOffset && (text[i] == ' ' || text[i] == '\t'); i++)
+                {
+                    columns = text[i] == '\t' ? (columns / document.TabSize + 1) * document.TabSize : columns + 1;
+                }
+                return columns;
+            }
+        }
+    }
+
+    /// <summary>The lines of a document, as they are when asked for.</summary>
+    public class DocumentLineCollection
+    {
+        private readonly Document document;
+
+        internal DocumentLineCollection(Document document)
+        {
+            this.document = document;
+        }
+
+        public int Count
+        {
+            get { return document.LineStarts().Count; }
+        }
+
+        public DocumentLine this[int index]
+        {
+            get
+            {
+                List<int> starts = document.LineStarts();
+                int end = index + 1 < starts.Count ? starts[index + 1] : document.Length;
+                while (end > starts[index] && (document.Text[end - 1] == '\n' || document.Text[end - 1] == '\r'))
+                    end--;
+                return new DocumentLine(document, starts[index], end);
+            }
+        }
+
+        /// <summary>The index of the line that holds the offset.</summary>
+        public int IndexOf(int offset)
+        {
+            return document.OffsetToPosition(offset).Line;
+        }
     }
 
     public struct DocumentPosition
@@ -92,6 +170,22 @@ namespace ActiproSoftware.SyntaxEditor
             }
         }
 
+        /// <summary>The file the document was loaded from.</summary>
+        public string Filename { get; set; }
+
+        public int TabSize
+        {
+            get { return tabSize; }
+            set { tabSize = value; }
+        }
+
+        private int tabSize = 4;
+
+        public DocumentLineCollection Lines
+        {
+            get { return new DocumentLineCollection(this); }
+        }
+
         public SyntaxLanguage Language
         {
             get { return language; }
@@ -102,6 +196,14 @@ namespace ActiproSoftware.SyntaxEditor
         {
             offset = Math.Max(0, Math.Min(offset, text.Length));
             SetText(text.Insert(offset, insertText ?? string.Empty), true);
+        }
+
+        public void DeleteText(DocumentModificationType type, TextRange range)
+        {
+            int start = Math.Max(0, Math.Min(range.StartOffset, range.EndOffset));
+            int end = Math.Min(text.Length, Math.Max(range.StartOffset, range.EndOffset));
+            if (end > start)
+                SetText(text.Remove(start, end - start), true);
         }
 
         public string GetSubstring(TextRange range)
@@ -166,6 +268,16 @@ namespace ActiproSoftware.SyntaxEditor
         public void LoadFile(string path, Encoding encoding)
         {
             SetText(File.ReadAllText(path, encoding), false);
+            Filename = path;
+            Modified = false;
+        }
+
+        /// <summary>Writes the text with every line ending made the given terminator.</summary>
+        public void SaveFile(string path, LineTerminator terminator)
+        {
+            string ending = terminator == LineTerminator.CarriageReturnNewline ? "\r\n" : terminator == LineTerminator.Newline ? "\n" : "\r";
+            string normalized = text.Replace("\r\n", "\n").Replace('\r', '\n').Replace("\n", ending);
+            File.WriteAllText(path, normalized, Encoding.UTF8);
             Modified = false;
         }
 
@@ -192,7 +304,7 @@ namespace ActiproSoftware.SyntaxEditor
                 TextChanged(this, EventArgs.Empty);
         }
 
-        private List<int> LineStarts()
+        internal List<int> LineStarts()
         {
             if (lineStarts == null)
             {

@@ -1,7 +1,8 @@
 // Stand-in for the .NET languages add-on of Actipro SyntaxEditor (C# and VB languages, the
 // project resolver with its source project content, the semantic parser service and the AST of
-// classes and methods): source files are parsed, as they are loaded, into class declarations with
-// their method members, and type names are resolved against the referenced assemblies.
+// classes, methods, properties and fields): source files are parsed, as they are loaded or as a
+// parse of a document is requested, into class declarations with their members, and type names are
+// resolved against the referenced assemblies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,12 +14,69 @@ using ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast;
 
 namespace ActiproSoftware.SyntaxEditor
 {
-    /// <summary>Parses run as they are requested, so waiting only checks that the key was parsed.</summary>
+    [Flags]
+    public enum SemanticParseFlags
+    {
+        None = 0,
+        StartParse = 1
+    }
+
+    /// <summary>A parse of a document's text into a project's source content, under the document's key.</summary>
+    public class SemanticParserServiceRequest
+    {
+        public SemanticParserServiceRequest(int priority, Document document, TextRange textRange, SemanticParseFlags flags, SyntaxLanguage language, object target)
+        {
+            Document = document;
+            Language = language;
+            Target = target as SourceProjectContent;
+            ParseHashKey = string.IsNullOrEmpty(document.Filename) ? "Document" + document.GetHashCode() : Path.GetFullPath(document.Filename);
+        }
+
+        public Document Document { get; private set; }
+        public SyntaxLanguage Language { get; private set; }
+        public SourceProjectContent Target { get; private set; }
+        public string ParseHashKey { get; private set; }
+    }
+
+    /// <summary>
+    /// Parses run as they are requested while the service is started; requests made while it is
+    /// stopped run when it starts again. Waiting only checks that the key was parsed.
+    /// </summary>
     public static class SemanticParserService
     {
+        private static readonly List<SemanticParserServiceRequest> pending = new List<SemanticParserServiceRequest>();
+        private static bool stopped;
+
         public static bool WaitForParse(string parseHashKey)
         {
             return SourceProjectContent.IsParsed(parseHashKey);
+        }
+
+        public static bool WaitForParse(string parseHashKey, int timeout)
+        {
+            return WaitForParse(parseHashKey);
+        }
+
+        public static void Stop()
+        {
+            stopped = true;
+        }
+
+        public static void Start()
+        {
+            stopped = false;
+            List<SemanticParserServiceRequest> requests = new List<SemanticParserServiceRequest>(pending);
+            pending.Clear();
+            foreach (SemanticParserServiceRequest request in requests)
+                Parse(request);
+        }
+
+        public static void Parse(SemanticParserServiceRequest request)
+        {
+            if (stopped)
+                pending.Add(request);
+            else if (request.Target != null)
+                request.Target.Load(request.Language, request.ParseHashKey, request.Document.Text);
         }
     }
 }
@@ -118,8 +176,12 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet
         /// <summary>Parses the file with the language and returns its key.</summary>
         public string LoadForFile(SyntaxLanguage language, string path)
         {
-            string key = Path.GetFullPath(path);
-            types[key] = ((DotNetSyntaxLanguage)language).Parse(File.ReadAllText(path), resolver);
+            return Load(language, Path.GetFullPath(path), File.ReadAllText(path));
+        }
+
+        internal string Load(SyntaxLanguage language, string key, string text)
+        {
+            types[key] = ((DotNetSyntaxLanguage)language).Parse(text, resolver);
             lock (parsedKeys)
             {
                 parsedKeys.Add(key);
@@ -185,6 +247,28 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast
         public QualifiedIdentifier Name { get; set; }
         public TypeReference ReturnType { get; set; }
         public List<AstNode> Parameters { get { return parameters; } }
+    }
+
+    public class PropertyDeclaration : AstNode
+    {
+        private readonly List<AstNode> attributeSections = new List<AstNode>();
+        public QualifiedIdentifier Name { get; set; }
+        /// <summary>The [...] sections written before the declaration, outside its range.</summary>
+        public List<AstNode> AttributeSections { get { return attributeSections; } }
+    }
+
+    public class VariableDeclarator : AstNode
+    {
+        public string DisplayText { get; set; }
+    }
+
+    public class FieldDeclaration : AstNode
+    {
+        private readonly List<AstNode> attributeSections = new List<AstNode>();
+        private readonly List<AstNode> variables = new List<AstNode>();
+        public List<AstNode> Variables { get { return variables; } }
+        /// <summary>The [...] sections written before the declaration, outside its range.</summary>
+        public List<AstNode> AttributeSections { get { return attributeSections; } }
     }
 
     public class ClassDeclaration : AstNode, IDomType
@@ -259,6 +343,10 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
         private static readonly Regex classRegex = new Regex(@"\bclass\s+(\w+)[^{;]*\{");
         private static readonly Regex methodRegex = new Regex(@"(?:\b(?:public|private|protected|internal|static|virtual|override|new|sealed|abstract|extern)\s+)*([\w.]+(?:<[^>]*>)?(?:\[\])?)\s+(\w+)\s*\(([^)]*)\)\s*\{");
         private static readonly Regex parameterRegex = new Regex(@"^\s*(?:ref\s+|out\s+|params\s+)?([\w.]+(?:<[^>]*>)?(?:\[\])?)\s+(\w+)\s*$");
+        private const string Skip = @"\G(?:\s+|//[^\n]*\n|/\*[\s\S]*?\*/)*";
+        private static readonly Regex attributeRegex = new Regex(Skip + @"(\[[^\]]*\])");
+        private static readonly Regex memberRegex = new Regex(Skip + @"((?:\b(?:public|private|protected|internal|static|readonly|virtual|override|new|const|volatile)\s+)*([\w.]+(?:<[^>]*>)?(?:\[\])?)\s+(\w+)\s*([{=;]))");
+        private static readonly List<string> notTypes = new List<string> { "class", "struct", "interface", "enum", "namespace", "return", "using" };
 
         internal override List<ClassDeclaration> Parse(string text, DotNetProjectResolver resolver)
         {
@@ -295,9 +383,53 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
                     }
                     m = methodRegex.Match(text, end);
                 }
+                AddPropertiesAndFields(text, open, declaration);
                 classes.Add(declaration);
             }
             return classes;
+        }
+
+        /// <summary>The properties and fields declared at the class's own level (not in nested bodies).</summary>
+        private static void AddPropertiesAndFields(string text, int open, ClassDeclaration declaration)
+        {
+            List<int> starts = new List<int> { open + 1 };
+            int depth = 0;
+            for (int i = open + 1; i < declaration.EndOffset - 1; i++)
+            {
+                if (text[i] == '{') depth++;
+                else if (text[i] == '}' && --depth == 0) starts.Add(i + 1);
+                else if (text[i] == ';' && depth == 0) starts.Add(i + 1);
+            }
+            foreach (int start in starts)
+            {
+                List<AstNode> attributes = new List<AstNode>();
+                int at = start;
+                Match a;
+                while ((a = attributeRegex.Match(text, at)).Success)
+                {
+                    attributes.Add(new AstNode { StartOffset = a.Groups[1].Index, EndOffset = a.Groups[1].Index + a.Groups[1].Length });
+                    at = a.Index + a.Length;
+                }
+                Match d = memberRegex.Match(text, at);
+                if (!d.Success || d.Index >= declaration.EndOffset || notTypes.Contains(d.Groups[2].Value))
+                    continue;
+                int declarationStart = d.Groups[1].Index;
+                Group name = d.Groups[3];
+                if (d.Groups[4].Value == "{")
+                {
+                    PropertyDeclaration property = new PropertyDeclaration { StartOffset = declarationStart, EndOffset = SourceParser.MatchBrace(text, d.Groups[4].Index) };
+                    property.Name = new QualifiedIdentifier(name.Value) { StartOffset = name.Index, EndOffset = name.Index + name.Length };
+                    property.AttributeSections.AddRange(attributes);
+                    declaration.Members.Add(property);
+                }
+                else
+                {
+                    FieldDeclaration field = new FieldDeclaration { StartOffset = declarationStart, EndOffset = text.IndexOf(';', d.Groups[4].Index) + 1 };
+                    field.Variables.Add(new VariableDeclarator { DisplayText = name.Value, StartOffset = name.Index, EndOffset = name.Index + name.Length });
+                    field.AttributeSections.AddRange(attributes);
+                    declaration.Members.Add(field);
+                }
+            }
         }
     }
 }

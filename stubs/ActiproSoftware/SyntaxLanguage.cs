@@ -243,13 +243,22 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Dynamic
 
 namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast
 {
+    /// <summary>A node of a parsed source file.</summary>
+    public interface IAstNode
+    {
+        int StartOffset { get; }
+        int EndOffset { get; }
+    }
+
     /// <summary>A node of a parsed .NET source file, spanning a range of its text.</summary>
-    public class AstNode
+    public class AstNode : IAstNode
     {
         private readonly List<AstNode> childNodes = new List<AstNode>();
 
         public int StartOffset { get; set; }
         public int EndOffset { get; set; }
+
+        public TextRange TextRange { get { return new TextRange(StartOffset, EndOffset); } }
 
         /// <summary>The nodes this one is made of, in source order.</summary>
         public List<AstNode> ChildNodes { get { return childNodes; } }

@@ -11,6 +11,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Management.Automation;
+using System.Management.Automation.Runspaces;
 using System.Net;
 using System.Reflection;
 using System.Threading;
@@ -457,7 +458,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                 // An unplaced child is left out of the tree. It only produces a log warning.
                 if (invokingTrackingWorkflowInstanceWrapper == null)
                 {
-                    LogEntry logEntry = new LogEntry(LogEntry.Status.InformationWarning, "", "Invoking workflow instance for workflow instance ID = " + childTrackingWorkflowInstanceWrapper.GALRETIATrackingWorkflowInstance.InvokingWorkflowInstanceId + " was not found", System.DateTime.Now);
+                    LogEntry logEntry = new LogEntry(LogEntry.Status.Warning, "", "Invoking workflow instance for workflow instance ID = " + childTrackingWorkflowInstanceWrapper.GALRETIATrackingWorkflowInstance.InvokingWorkflowInstanceId + " was not found", System.DateTime.Now);
                     AddLogEntry(logEntry);
                 }
                 else
@@ -531,7 +532,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
             // The snap-in must be registered on the machine for Get-Workflow and
             // Get-DeployedWorkflow to resolve. The caller opens and disposes the runspace.
             System.Management.Automation.Runspaces.RunspaceConfiguration rsConfig = System.Management.Automation.Runspaces.RunspaceConfiguration.Create();
-            System.Management.Automation.Runspaces.PSSnapInException warning;
+            System.Management.Automation.PSSnapInException warning;
             rsConfig.AddPSSnapIn("Obrotro.WorkflowStudio.Core", out warning);
             System.Management.Automation.Runspaces.Runspace invokeCommandRunspace = System.Management.Automation.Runspaces.RunspaceFactory.CreateRunspace(rsConfig);
             return invokeCommandRunspace;
@@ -634,7 +635,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                 // not in event order.
                 if (!IsEventInLog(workflowRecord.EventOrder))
                 {
-                    EventNotificationRequest eventNotificationRequest = new EventNotificationRequest();
+                    EventNotificationRequest eventNotificationRequest = new EventNotificationRequest(null);
                     eventNotificationRequest.EventNotificationRecord = workflowRecord;
                     // Passing false avoids scrolling after every replayed row. The single scroll
                     // below covers the whole replay.
@@ -647,7 +648,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
             {
                 if (!IsEventInLog(activityRecord.EventOrder))
                 {
-                    EventNotificationRequest eventNotificationRequest = new EventNotificationRequest();
+                    EventNotificationRequest eventNotificationRequest = new EventNotificationRequest(null);
                     eventNotificationRequest.EventNotificationRecord = activityRecord;
                     EventNotificationDelegateMethod(eventNotificationRequest, false);
                 }
@@ -658,7 +659,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
             {
                 if (!IsEventInLog(userRecord.EventOrder))
                 {
-                    EventNotificationRequest eventNotificationRequest = new EventNotificationRequest();
+                    EventNotificationRequest eventNotificationRequest = new EventNotificationRequest(null);
                     eventNotificationRequest.EventNotificationRecord = userRecord;
                     EventNotificationDelegateMethod(eventNotificationRequest, false);
                 }
@@ -865,7 +866,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
             // Work out how a closed activity ended from its recorded statuses
             if (activityRecord.ExecutionStatus == ActivityExecutionStatus.Closed)
             {
-                LogEntry.Status status = LogEntry.Status.Closed;
+                LogEntry.Status status = LogEntry.Status.ActivityExecutionStatus_Closed;
 
                 // This lookup assumes UpdateActivityFromEvent has already queued the current
                 // record under its qualified name. A closed record for an activity that has never
@@ -886,17 +887,17 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                 {
                     if (activityInstanceStatusRecord.ExecutionStatus == ActivityExecutionStatus.Faulting)
                     {
-                        status = LogEntry.Status.ClosedFaulted;
+                        status = LogEntry.Status.ActivityExecutionStatus_Closed_Faulted;
                         break;
                     }
                     else if (activityInstanceStatusRecord.ExecutionStatus == ActivityExecutionStatus.Compensating)
                     {
-                        status = LogEntry.Status.ClosedCompensating;
+                        status = LogEntry.Status.ActivityExecutionStatus_Closed_Compensated;
                         break;
                     }
                     else if (activityInstanceStatusRecord.ExecutionStatus == ActivityExecutionStatus.Canceling)
                     {
-                        status = LogEntry.Status.ClosedCanceling;
+                        status = LogEntry.Status.ActivityExecutionStatus_Closed_Cancelled;
                         break;
                     }
                     else if (activityInstanceStatusRecord.ExecutionStatus == ActivityExecutionStatus.Closed)
@@ -904,7 +905,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                         // An earlier close of the same activity ends the search with a plain close
                         if (firstClosedRecordEncountered)
                         {
-                            status = LogEntry.Status.Closed;
+                            status = LogEntry.Status.ActivityExecutionStatus_Closed;
                             break;
                         }
 
@@ -948,36 +949,36 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
             string logDescription = userRecord.DataValue.ToString();
 
             string logEntryDescription = logDescription;
-            LogEntry.Status logEntryStatus = LogEntry.Status.InformationUser;
+            LogEntry.Status logEntryStatus = LogEntry.Status.Information;
 
             // Keys that are not listed here keep the InformationUser status.
             if (userRecord.DataName == ActivityBase.TrackDataKeyError)
             {
-                logEntryStatus = LogEntry.Status.InformationProdError;
+                logEntryStatus = LogEntry.Status.Error;
             }
             else if (userRecord.DataName == ActivityBase.TrackDataKeyInformation)
             {
-                logEntryStatus = LogEntry.Status.InformationUser;
+                logEntryStatus = LogEntry.Status.Information;
             }
             else if (userRecord.DataName == ActivityBase.TrackDataKeyUser)
             {
-                logEntryStatus = LogEntry.Status.UserMessage;
+                logEntryStatus = LogEntry.Status.UserTrackingData;
             }
             else if (userRecord.DataName == ActivityBase.TrackDataKeyUserError)
             {
-                logEntryStatus = LogEntry.Status.UserError;
+                logEntryStatus = LogEntry.Status.UserTrackingDataError;
             }
             else if (userRecord.DataName == ActivityBase.TrackDataKeyUserInformation)
             {
-                logEntryStatus = LogEntry.Status.UserInformation;
+                logEntryStatus = LogEntry.Status.UserTrackingDataInformation;
             }
             else if (userRecord.DataName == ActivityBase.TrackDataKeyUserWarning)
             {
-                logEntryStatus = LogEntry.Status.UserWarning;
+                logEntryStatus = LogEntry.Status.UserTrackingDataWarning;
             }
             else if (userRecord.DataName == ActivityBase.TrackDataKeyWarning)
             {
-                logEntryStatus = LogEntry.Status.InformationWarning;
+                logEntryStatus = LogEntry.Status.Warning;
             }
 
             logEntry = new LogEntry(logEntryStatus, userRecord.QualifiedName, logEntryDescription, userRecord.EventDateTime.ToLocalTime(), userRecord.EventOrder);
@@ -1419,7 +1420,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                     // runtime's service name is not registered under it.
                     UISecurityHelper.Runtime runtime = server.Runtimes.FindRuntimeByName(this.SelectedWorkflowInstance.GALRETIATrackingWorkflowInstance.WorkflowRuntime.ServiceName);
                     if (runtime != null
-                        && UISecurityHelper.UISecurityHelper.Instance.CheckPermission(UISecurityHelper.UISecurityHelper.Permissions.Resume, runtime))
+                        && UISecurityHelper.UISecurityHelper.Instance.CheckPermission(UISecurityHelper.UISecurityHelper.Permissions.CanResumeWorkflow, runtime))
                     {
                         e.CanExecute = true;
                     }
@@ -1501,7 +1502,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                 }
                 catch (Exception exc)
                 {
-                    LogEntry errorLog = new LogEntry(LogEntry.Status.InformationProdError, "", WFSResources.Properties.Resources.LogErrorPrefix + exc.Message, System.DateTime.Now);
+                    LogEntry errorLog = new LogEntry(LogEntry.Status.Error, "", WFSResources.Properties.Resources.LogErrorPrefix + exc.Message, System.DateTime.Now);
                     AddLogEntry(errorLog);
                 }
             }
@@ -1565,7 +1566,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                 {
                     UISecurityHelper.Runtime runtime = server.Runtimes.FindRuntimeByName(this.SelectedWorkflowInstance.GALRETIATrackingWorkflowInstance.WorkflowRuntime.ServiceName);
                     if (runtime != null
-                        && UISecurityHelper.UISecurityHelper.Instance.CheckPermission(UISecurityHelper.UISecurityHelper.Permissions.Suspend, runtime))
+                        && UISecurityHelper.UISecurityHelper.Instance.CheckPermission(UISecurityHelper.UISecurityHelper.Permissions.CanSuspendWorkflow, runtime))
                     {
                         e.CanExecute = true;
                     }
@@ -1639,7 +1640,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                 }
                 catch (Exception exc)
                 {
-                    LogEntry errorLog = new LogEntry(LogEntry.Status.InformationProdError, "", WFSResources.Properties.Resources.LogErrorPrefix + exc.Message, System.DateTime.Now);
+                    LogEntry errorLog = new LogEntry(LogEntry.Status.Error, "", WFSResources.Properties.Resources.LogErrorPrefix + exc.Message, System.DateTime.Now);
                     AddLogEntry(errorLog);
                 }
             }
@@ -1702,7 +1703,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                 {
                     UISecurityHelper.Runtime runtime = server.Runtimes.FindRuntimeByName(this.SelectedWorkflowInstance.GALRETIATrackingWorkflowInstance.WorkflowRuntime.ServiceName);
                     if (runtime != null
-                        && UISecurityHelper.UISecurityHelper.Instance.CheckPermission(UISecurityHelper.UISecurityHelper.Permissions.Terminate, runtime))
+                        && UISecurityHelper.UISecurityHelper.Instance.CheckPermission(UISecurityHelper.UISecurityHelper.Permissions.CanStopWorkflow, runtime))
                     {
                         e.CanExecute = true;
                     }
@@ -1756,7 +1757,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                 }
                 catch (Exception exc)
                 {
-                    LogEntry errorLog = new LogEntry(LogEntry.Status.InformationProdError, "", WFSResources.Properties.Resources.LogErrorPrefix + exc.Message, System.DateTime.Now);
+                    LogEntry errorLog = new LogEntry(LogEntry.Status.Error, "", WFSResources.Properties.Resources.LogErrorPrefix + exc.Message, System.DateTime.Now);
                     AddLogEntry(errorLog);
                 }
             }

@@ -25,8 +25,8 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
     {
 
         #region Fields
-        public static readonly DependencyProperty CTXTrackingWorkflowInstanceProperty = DependencyProperty.Register("CTXTrackingWorkflowInstance",
-            typeof(CTXTrackingWorkflowInstance), typeof(TrackingWorkflowInstanceWrapper));
+        public static readonly DependencyProperty GALRETIATrackingWorkflowInstanceProperty = DependencyProperty.Register("GALRETIATrackingWorkflowInstance",
+            typeof(GALRETIATrackingWorkflowInstance), typeof(TrackingWorkflowInstanceWrapper));
         public static readonly DependencyProperty LastEventProperty = DependencyProperty.Register("LastEvent",
             typeof(TrackingWorkflowEvent), typeof(TrackingWorkflowInstanceWrapper));
         public static readonly DependencyProperty ChildWorkflowInstancesProperty = DependencyProperty.Register("ChildWorkflowInstances",
@@ -35,7 +35,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
             typeof(ObservableCollection<NamedObservableCollection>), typeof(TrackingWorkflowInstanceWrapper));
         #endregion
 
-        CTXTrackingWorkflowInstance ctxTrackingWorkflowInstance;
+        GALRETIATrackingWorkflowInstance ctxTrackingWorkflowInstance;
 
         /// <summary>
         /// Holds every record seen for this instance, both the initial ones and those received
@@ -58,9 +58,9 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
         /// <summary>
         /// Initialize may open a live subscription, so Dispose must be called to release it.
         /// </summary>
-        public TrackingWorkflowInstanceWrapper(CTXTrackingWorkflowInstance ctxTrackingWorkflowInstance, TrackingProfile uiTrackingProfile)
+        public TrackingWorkflowInstanceWrapper(GALRETIATrackingWorkflowInstance ctxTrackingWorkflowInstance, TrackingProfile uiTrackingProfile)
         {
-            this.CTXTrackingWorkflowInstance = ctxTrackingWorkflowInstance;
+            this.GALRETIATrackingWorkflowInstance = ctxTrackingWorkflowInstance;
             this.ChildWorkflowInstances = new ObservableCollection<TrackingWorkflowInstanceWrapper>();
             this.ChildWorkflowCollections = new ObservableCollection<NamedObservableCollection>();
             this.uiTrackingProfile = uiTrackingProfile;
@@ -68,10 +68,10 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
         }
 
         #region Properties
-        public CTXTrackingWorkflowInstance CTXTrackingWorkflowInstance
+        public GALRETIATrackingWorkflowInstance GALRETIATrackingWorkflowInstance
         {
-            get { return GetValue(CTXTrackingWorkflowInstanceProperty) as CTXTrackingWorkflowInstance; }
-            set { SetValue(CTXTrackingWorkflowInstanceProperty, value); }
+            get { return GetValue(GALRETIATrackingWorkflowInstanceProperty) as GALRETIATrackingWorkflowInstance; }
+            set { SetValue(GALRETIATrackingWorkflowInstanceProperty, value); }
         }
 
         public TrackingWorkflowEvent LastEvent
@@ -95,21 +95,21 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
 
         private void Initialize()
         {
-            // Initialize the events from CTXTrackingWorkflowInstance
+            // Initialize the events from GALRETIATrackingWorkflowInstance
             // WorkflowEvents will be each WorkflowEventNotificationRecordof WorkflowInstance
-            if (CTXTrackingWorkflowInstance.WorkflowStatus == WorkflowStatus.Running ||
-                CTXTrackingWorkflowInstance.WorkflowStatus == WorkflowStatus.Created || 
-                CTXTrackingWorkflowInstance.WorkflowStatus == WorkflowStatus.Suspended)
+            if (GALRETIATrackingWorkflowInstance.WorkflowStatus == WorkflowStatus.Running ||
+                GALRETIATrackingWorkflowInstance.WorkflowStatus == WorkflowStatus.Created || 
+                GALRETIATrackingWorkflowInstance.WorkflowStatus == WorkflowStatus.Suspended)
             {
-                this.instanceWorkflowEvents.AddRange(CTXTrackingWorkflowInstance.WorkflowEvents);
+                this.instanceWorkflowEvents.AddRange(GALRETIATrackingWorkflowInstance.WorkflowEvents);
                 SetLatEventValue();
                 // The runtime's server name is resolved and the first IPv4 address is preferred.
                 // If none is IPv4, the server name itself is used. A host with no addresses gets
                 // no subscription.
-                System.Net.IPHostEntry hostEntry = Dns.GetHostEntry(CTXTrackingWorkflowInstance.WorkflowRuntime.ServerName);
+                System.Net.IPHostEntry hostEntry = Dns.GetHostEntry(GALRETIATrackingWorkflowInstance.WorkflowRuntime.ServerName);
                 if (hostEntry != null && hostEntry.AddressList.Length > 0)
                 {
-                    string serverAddress = CTXTrackingWorkflowInstance.WorkflowRuntime.ServerName;
+                    string serverAddress = GALRETIATrackingWorkflowInstance.WorkflowRuntime.ServerName;
                     foreach (IPAddress address in hostEntry.AddressList)
                     {
                         if (address.AddressFamily == AddressFamily.InterNetwork)
@@ -120,17 +120,17 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                     }
                     // The dispatcher is passed so notifications can reach the UI thread that owns
                     // this object.
-                    designerLib.SubscribeToWorkflowEvents(CTXTrackingWorkflowInstance.WorkflowInstanceId, CTXTrackingWorkflowInstance.WorkflowRuntime.ServiceName, this, serverAddress, this.Dispatcher);
+                    designerLib.SubscribeToWorkflowEvents(GALRETIATrackingWorkflowInstance.WorkflowInstanceId, GALRETIATrackingWorkflowInstance.WorkflowRuntime.ServiceName, this, serverAddress, this.Dispatcher);
                 }
                 // Stored even when no subscription was made. Dispose resolves the same server
                 // again to choose the address to unsubscribe from.
-                this.SubscriptionServiceName = CTXTrackingWorkflowInstance.WorkflowRuntime.ServiceName;
+                this.SubscriptionServiceName = GALRETIATrackingWorkflowInstance.WorkflowRuntime.ServiceName;
                 this.SubscriptionServiceImpl = this;
-                this.SubsriptionServer = CTXTrackingWorkflowInstance.WorkflowRuntime.ServerName;
+                this.SubsriptionServer = GALRETIATrackingWorkflowInstance.WorkflowRuntime.ServerName;
             }
             else
             {
-                this.instanceWorkflowEvents.AddRange(CTXTrackingWorkflowInstance.WorkflowEvents);
+                this.instanceWorkflowEvents.AddRange(GALRETIATrackingWorkflowInstance.WorkflowEvents);
                 SetLatEventValue();
             }
         }
