@@ -10,7 +10,7 @@ namespace ConsoleFramework.Tests
     public class CmcLaunchExtensionTests
     {
         /// <summary>The snap-in as MMC starts it: MMC hands it the console's object.</summary>
-        private sealed class StartedSnapin : CMCLaunchExt
+        internal sealed class StartedSnapin : CMCLaunchExt
         {
             public StartedSnapin(ICmiFramework framework)
             {

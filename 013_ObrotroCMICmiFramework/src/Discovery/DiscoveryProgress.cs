@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Threading;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.CmiFramework.Localisation;
-using Obrotro.CMI.CmiFramework.Properties;
 
 namespace Obrotro.CMI.CmiFramework.Discovery
 {

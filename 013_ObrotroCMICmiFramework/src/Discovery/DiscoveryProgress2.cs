@@ -9,7 +9,7 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.CmiFramework.Localisation;
 using Obrotro.CMI.CmiFramework.Discovery.Controls;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmiFramework.Properties;
+using ErrorMessageType = Obrotro.WinFormsControls.Forms.ErrorMessageType;
 
 namespace Obrotro.CMI.CmiFramework.Discovery
 {

@@ -2,7 +2,6 @@ using System.Text.RegularExpressions;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiFramework;
 using Obrotro.CMI.CmiFramework.Localisation;
-using Obrotro.CMI.CmiInterface.FilterEntities;
 
 
 namespace Obrotro.CMI.CmiFramework.ExtSearches

@@ -9,7 +9,6 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiFramework;
 using Obrotro.CMI.CmiFramework.Localisation;
 using Obrotro.CMI.CmiFramework.Controls;
-using Obrotro.CMI.CmiFramework.Controls.Alert;
 using Obrotro.WinFormsControls;
 using Obrotro.WinFormsControls.Forms;
 

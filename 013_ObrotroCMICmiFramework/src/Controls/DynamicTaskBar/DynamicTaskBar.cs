@@ -14,7 +14,7 @@ using SystemFonts = Obrotro.WinFormsControls.SystemFonts;
 
 namespace Obrotro.CMI.CmiFramework.Controls.DynamicTaskBar
 {
-	public class DynamicTaskBar : Obrotro.WinFormsControls.Forms.UserControl
+	public class DynamicTaskBar : System.Windows.Forms.UserControl
 	{
 
 		/// <summary>

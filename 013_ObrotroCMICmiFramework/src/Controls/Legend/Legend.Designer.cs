@@ -8,7 +8,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.Legend {
 	/// <summary>
 	/// Summary description for Legend.
 	/// </summary>
-	public class Legend : Obrotro.WinFormsControls.Forms.UserControl{
+	public class Legend : System.Windows.Forms.UserControl{
 		
 		private Obrotro.WinFormsControls.Forms.TLinkLabel u_LinkLabel;
 		private Panel u_LegendPanel;

@@ -11,7 +11,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.LoadedProductLinks
 	/// <summary>
 	/// Summary description for LoadedLinksPanel.
 	/// </summary>
-	public class LoadedLinksPanel : Obrotro.WinFormsControls.Forms.UserControl
+	public class LoadedLinksPanel : System.Windows.Forms.UserControl
 	{
 		private VerticalColumnFlowLayout u_linkPanel;
 
@@ -178,7 +178,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.LoadedProductLinks
 		}
 	}
 
-	public class IconLink : Obrotro.WinFormsControls.Forms.UserControl
+	public class IconLink : System.Windows.Forms.UserControl
 	{
 		private PictureBox u_pictureBox;
 		private Obrotro.CMI.CmiFramework.Controls.TopLevelNode.CMILink u_cmiLink;
@@ -223,7 +223,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.LoadedProductLinks
 			this.Height = Math.Max(u_cmiLink.Height, u_pictureBox.Height);
 		}
 
-		protected override bool CanResizeAsynchronously
+		protected virtual bool CanResizeAsynchronously
 		{
 			get
 			{

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Obrotro.CMI.CmiFramework.Controls.MFAccessSuite
 {
-	public class MFAccessSuiteResultPane : Obrotro.WinFormsControls.Forms.UserControl
+	public class MFAccessSuiteResultPane : System.Windows.Forms.UserControl
 	{
 		/// <summary> 
 		/// Required designer variable.

@@ -15,7 +15,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.ProductNode
 	/// <summary>
 	/// Summary description for ProductLinks.
 	/// </summary>
-	public class ProductLinks : Obrotro.WinFormsControls.Forms.UserControl
+	public class ProductLinks : System.Windows.Forms.UserControl
 	{
         private Image m_newWindowImage = CmiIconLibrary.GetOpensInNewWindowImage(Obrotro.WinFormsControls.ObrotroColors.LowResColorMode);
 

@@ -10,7 +10,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.ProductNode
     /// <summary>
     /// Summary description for ProductPiecePanel.
     /// </summary>
-    public class ProductPiecePanel : Obrotro.WinFormsControls.Forms.UserControl
+    public class ProductPiecePanel : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// A piece whose Image is null cannot be shown: UpdateData reads its size.

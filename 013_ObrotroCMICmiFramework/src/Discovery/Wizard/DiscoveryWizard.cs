@@ -1,0 +1,289 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.CmiFramework.Discovery.Wizard.Pages;
+using Obrotro.CMI.CmiFramework.Localisation;
+
+namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
+{
+	/// <summary>
+	/// One line of the discovery wizard's product tree: a product, or a feature below it, and the
+	/// extension that discovers it.
+	/// </summary>
+	internal class ProductEntry : IEnumerable
+	{
+		private readonly string m_name;
+		private readonly ICmiExtension m_extension;
+		private readonly ArrayList m_features = new ArrayList();
+		private bool m_discover = true;
+		private bool m_wasSelected;
+
+		internal ProductEntry(string name, ICmiExtension extension)
+		{
+			m_name = name;
+			m_extension = extension;
+		}
+
+		internal string Name
+		{
+			get { return m_name; }
+		}
+
+		internal ICmiExtension Extension
+		{
+			get { return m_extension; }
+		}
+
+		internal Image Icon
+		{
+			get { return m_extension.SmallIcon != null ? m_extension.SmallIcon : new Bitmap(16, 16); }
+		}
+
+		/// <summary>Whether the user wants it discovered.</summary>
+		internal bool Discover
+		{
+			get { return m_discover; }
+			set { m_discover = value; }
+		}
+
+		/// <summary>Whether it was chosen when the user last moved on from the product page.</summary>
+		internal bool WasSelected
+		{
+			get { return m_wasSelected; }
+			set { m_wasSelected = value; }
+		}
+
+		internal void Add(ProductEntry feature)
+		{
+			m_features.Add(feature);
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return m_features.GetEnumerator();
+		}
+	}
+
+	/// <summary>
+	/// The registered extensions sorted for the discovery wizard: one entry per product, with the
+	/// features of that product below it; features whose product has no extension of its own go below
+	/// the common infrastructure entry, and extensions of no product are cross-product: always discovered.
+	/// </summary>
+	internal class ExtensionSorter : IEnumerable
+	{
+		private readonly ArrayList m_products = new ArrayList();
+		private readonly ArrayList m_crossProducts = new ArrayList();
+		private bool m_wasSelected;
+
+		internal ExtensionSorter(CmiFramework framework)
+		{
+			Hashtable byName = new Hashtable();
+			string commonName = LocalisedString.Load("Framework_", "$CommonInfrastructure_Name");
+			ArrayList features = new ArrayList();
+			foreach (ICmiExtension extension in framework.RegisteredExtensions)
+			{
+				string productName = framework.ProductNameOfExtension(extension);
+				if (extension.ProductFeatureLocalisedName != null)
+				{
+					features.Add(extension);
+				}
+				else if (productName == null)
+				{
+					m_crossProducts.Add(new ProductEntry(extension.ProductLocalisedName, extension));
+				}
+				else if (!byName.ContainsKey(productName))
+				{
+					ProductEntry product = new ProductEntry(productName, extension);
+					byName[productName] = product;
+					m_products.Add(product);
+				}
+			}
+			m_products.Sort(new EntryNameComparer());
+
+			ProductEntry common = null;
+			foreach (ICmiExtension feature in features)
+			{
+				string productName = framework.ProductNameOfExtension(feature);
+				ProductEntry product = productName == null ? null : (ProductEntry)byName[productName];
+				if (product == null)
+				{
+					if (common == null)
+					{
+						common = new ProductEntry(commonName, feature);
+						m_products.Add(common);
+					}
+					product = common;
+				}
+				product.Add(new ProductEntry(feature.ProductFeatureLocalisedName, feature));
+			}
+		}
+
+		internal string Name
+		{
+			get { return LocalisedString.Load("Framework_", "$DiscoveryWizard_AllProducts"); }
+		}
+
+		internal Image SmallIcon
+		{
+			get { return new Bitmap(16, 16); }
+		}
+
+		internal bool WasSelected
+		{
+			get { return m_wasSelected; }
+			set { m_wasSelected = value; }
+		}
+
+		internal ICollection CrossProductList
+		{
+			get { return m_crossProducts; }
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return m_products.GetEnumerator();
+		}
+
+		private sealed class EntryNameComparer : IComparer
+		{
+			public int Compare(object x, object y)
+			{
+				return string.Compare(((ProductEntry)x).Name, ((ProductEntry)y).Name, StringComparison.CurrentCultureIgnoreCase);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The discovery wizard: a welcome page (unless the user chose to skip it), the choice of products
+	/// and features to discover, then the configuration pages of the chosen extensions that need
+	/// configuring. Finish saves their configuration; cancel drops it.
+	/// </summary>
+	internal class DiscoveryWizard : Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.WizardDialog
+	{
+		private readonly CmiFramework m_framework;
+		private readonly ExtensionSorter m_sorter;
+		private readonly SelectComponents m_selectComponents;
+		private readonly ArrayList m_configurationPages = new ArrayList();
+		private readonly ArrayList m_configuredExtensions = new ArrayList();
+		private WelcomePage m_welcomePage;
+		private ArrayList m_selectedProducts;
+		private ArrayList m_selectedFeatures;
+
+		internal DiscoveryWizard(CmiFramework framework)
+		{
+			m_framework = framework;
+			m_sorter = new ExtensionSorter(framework);
+			object skip = framework.DiscoverySettings["SkipWizardWelcomePage"];
+			if (!(skip is bool && (bool)skip))
+			{
+				m_welcomePage = new WelcomePage(framework, false);
+				AddPage(m_welcomePage);
+			}
+			m_selectComponents = new SelectComponents(m_sorter, framework);
+			AddPage(m_selectComponents);
+		}
+
+		/// <summary>The products chosen when the wizard finished; null means all.</summary>
+		internal ArrayList SelectedProducts
+		{
+			get { return m_selectedProducts; }
+		}
+
+		/// <summary>The features chosen when the wizard finished; null means all.</summary>
+		internal ArrayList SelectedFeatures
+		{
+			get { return m_selectedFeatures; }
+		}
+
+		/// <summary>The discovery of what the user chose.</summary>
+		internal DiscoveryRequest CreateDiscoveryRequest()
+		{
+			return DiscoveryRequest.CreateGlobalDiscoveryRequest(m_framework, m_selectedProducts, m_selectedFeatures);
+		}
+
+		/// <summary>Once the user has read the welcome page, the wizard goes on without it.</summary>
+		internal void OnWelcomeExit()
+		{
+			if (m_welcomePage != null)
+			{
+				WelcomePage welcome = m_welcomePage;
+				m_welcomePage = null;
+				BeginInvoke(new System.Windows.Forms.MethodInvoker(delegate { RemovePage(welcome); }));
+			}
+		}
+
+		/// <summary>Adds the configuration pages of the chosen extensions that need configuring.</summary>
+		internal void AddConfigurationPages()
+		{
+			RemoveConfigurationPages();
+			foreach (ProductEntry product in m_sorter)
+			{
+				if (product.Discover)
+				{
+					AddConfigurationPagesOf(product.Extension);
+				}
+				foreach (ProductEntry feature in product)
+				{
+					if (feature.Discover)
+					{
+						AddConfigurationPagesOf(feature.Extension);
+					}
+				}
+			}
+			foreach (ProductEntry crossProduct in m_sorter.CrossProductList)
+			{
+				AddConfigurationPagesOf(crossProduct.Extension);
+			}
+		}
+
+		private void AddConfigurationPagesOf(ICmiExtension extension)
+		{
+			ICmiExtension2 extension2 = extension as ICmiExtension2;
+			if (extension2 == null || !extension2.RequiresDiscoveryConfiguration || m_configuredExtensions.Contains(extension2))
+			{
+				return;
+			}
+			m_configuredExtensions.Add(extension2);
+			if (extension2.ConfigurationPages != null)
+			{
+				foreach (IWizardPage page in extension2.ConfigurationPages)
+				{
+					m_configurationPages.Add(page);
+					AddPage(page);
+				}
+			}
+		}
+
+		/// <summary>Takes the configuration pages away again; the extensions' changes are dropped.</summary>
+		internal void RemoveConfigurationPages()
+		{
+			foreach (IWizardPage page in m_configurationPages)
+			{
+				RemovePage(page);
+			}
+			m_configurationPages.Clear();
+			foreach (ICmiExtension2 extension in m_configuredExtensions)
+			{
+				extension.CancelDiscoveryConfiguration();
+			}
+			m_configuredExtensions.Clear();
+		}
+
+		protected override bool OnFinish(EventArgs e)
+		{
+			m_selectComponents.GetSelectedProductsAndFeatures(out m_selectedProducts, out m_selectedFeatures);
+			foreach (ICmiExtension2 extension in m_configuredExtensions)
+			{
+				extension.SaveDiscoveryConfiguration();
+			}
+			return base.OnFinish(e);
+		}
+
+		protected override void OnCancel(EventArgs e)
+		{
+			RemoveConfigurationPages();
+			base.OnCancel(e);
+		}
+	}
+}
