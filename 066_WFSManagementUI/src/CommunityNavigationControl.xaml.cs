@@ -81,7 +81,7 @@ namespace WFSManagementUI
                 sp.Orientation = Orientation.Horizontal;
 
                 // Define the Image element
-                fileName = "pack://application:,,/Images/" + iconName;
+                fileName = "pack://application:,,,/Images/" + iconName;
                 Image img = new Image();
                 img.Width = 16;
                 img.Height = 16;

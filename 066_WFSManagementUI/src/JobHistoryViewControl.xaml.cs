@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Threading;
 using SchedHelper = Obrotro.WorkflowStudio.Helpers;
 using WFSManagementUI.Properties;
-using PS = Obrotro.WorkflowStudio.PowerShellProvider.Actions;
 using Xceed.Wpf.DataGrid;
 
 namespace WFSManagementUI

@@ -523,7 +523,7 @@ namespace WFSManagementUI
             // none, reading NavigationControl fails.
             this.LayoutColLeft.Width = new System.Windows.GridLength(140.0, GridUnitType.Pixel);
             Group selectedGroup = this.OutlookBar.SelectedGroup;
-            INavigation navigation = selectedGroup.NavigationControl;
+            INavigation navigation = (INavigation)selectedGroup.NavigationControl;
             navigation.SetExpansionState(true);
             this.OutlookBar.SetExpandMode(false);
         }
@@ -576,7 +576,7 @@ namespace WFSManagementUI
             // the target, so repeated drag events do not flip it back and forth.
             if (this.LeftPane.ActualWidth <= this.LayoutColLeft.MinWidth)
             {
-                INavigation nav = selectedGroup.NavigationControl;
+                INavigation nav = (INavigation)selectedGroup.NavigationControl;
                 nav.SetExpansionState(false);
 
                 if (this.OutlookBar.IsCollapsed == false)
@@ -586,7 +586,7 @@ namespace WFSManagementUI
             }
             else if (this.LeftPane.ActualWidth >= this.LayoutColLeft.MinWidth)
             {
-                INavigation nav = selectedGroup.NavigationControl;
+                INavigation nav = (INavigation)selectedGroup.NavigationControl;
                 nav.SetExpansionState(true);
 
                 if (this.OutlookBar.IsCollapsed == true)
@@ -621,7 +621,7 @@ namespace WFSManagementUI
             //// If there is no currently selected group, then we are done...
             if (selectedGroup != null)
             {
-                INavigation navigation = selectedGroup.NavigationControl;
+                INavigation navigation = (INavigation)selectedGroup.NavigationControl;
                 navigation.DeactivateGroup();
             }
         }
@@ -638,7 +638,7 @@ namespace WFSManagementUI
 
             if (selectedGroup != null)
             {
-                INavigation navigation = selectedGroup.NavigationControl;
+                INavigation navigation = (INavigation)selectedGroup.NavigationControl;
                 navigation.ActivateGroup();
 
                 if (this.OutlookBar.IsCollapsed == true)
@@ -674,7 +674,7 @@ namespace WFSManagementUI
             // collapsed bar stays reachable.
             this.LayoutColLeft.Width = new System.Windows.GridLength(this.LayoutColLeft.MinWidth, GridUnitType.Pixel);
             Group selectedGroup = this.OutlookBar.SelectedGroup;
-            INavigation navigation = selectedGroup.NavigationControl;
+            INavigation navigation = (INavigation)selectedGroup.NavigationControl;
             navigation.SetExpansionState(false);
         }
 
@@ -719,7 +719,7 @@ namespace WFSManagementUI
         private void MainWindow_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
             // Pass the wfstore database datasource to the UISecurityHelper, which is used universally
-            UISecurityHelper.UISecurityHelper.Instance.WorkflowStore = this.WorkflowStore;
+            Obrotro.WorkflowStudio.Helpers.UISecurityHelper.UISecurityHelper.Instance.WorkflowStore = this.WorkflowStore;
 
             // The security helper receives the store before RestoreSettings activates a group.
             // Placement is restored before the resolution check so the adjustment sees the
@@ -862,7 +862,7 @@ namespace WFSManagementUI
                     {
                         WINDOWPLACEMENT oPlacement = new WINDOWPLACEMENT();
                         IntPtr handle = new WindowInteropHelper(this).Handle;
-                        WindowsPlacementData.GetWindowPlacement(handle, ref oPlacement);
+                        WindowsPlacementData.GetWindowPlacement(handle, out oPlacement);
                         windowsPlacement.WindowsPlacement = oPlacement;
                     }
 

@@ -10,7 +10,6 @@ using System.Windows.Navigation;
 using System.ComponentModel;
 using WFSManagementUI.Properties;
 using System.Diagnostics;
-using WFSManagementUI.ResultsView.TableView;
 using System.Windows.Threading;
 using Obrotro.WorkflowStudio.Cmdlets;
 using Obrotro.WorkflowStudio.Helpers;

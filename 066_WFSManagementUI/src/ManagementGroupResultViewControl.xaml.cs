@@ -421,7 +421,7 @@ namespace WFSManagementUI
                         {
                             if (selectedJob.Status != JobStatus.Deleted)
                             {
-                                bool hasPerm = this.HasPermission(selectedJob, UISecurityHelper.Permissions.DeployJobs);
+                                bool hasPerm = this.HasPermission(selectedJob, UISecurityHelper.Permissions.CanDeploy);
                                 if (!hasPerm)
                                 {
                                     canEnableAll = false;
@@ -470,7 +470,7 @@ namespace WFSManagementUI
                             GALRETIAWorkflowRuntime runtime = this.runtimeHelper.FindRuntimeByName(job.Runtime);
                             if (runtime != null)
                             {
-                                if (runtime.ServiceStatus == RuntimeStatus.Started)
+                                if (runtime.ServiceStatus == RuntimeStatus.Running)
                                 {
                                     // Run down in this thread.
                                     // because its fast! 
@@ -528,7 +528,7 @@ namespace WFSManagementUI
                         {
                             if (selectedJob.Status != JobStatus.Deleted)
                             {
-                                bool hasPerm = this.HasPermission(selectedJob, UISecurityHelper.Permissions.DeployJobs);
+                                bool hasPerm = this.HasPermission(selectedJob, UISecurityHelper.Permissions.CanDeploy);
                                 if (!hasPerm)
                                 {
                                     canDisableAll = false;
@@ -574,7 +574,7 @@ namespace WFSManagementUI
                             GALRETIAWorkflowRuntime runtime = this.runtimeHelper.FindRuntimeByName(job.Runtime);
                             if (runtime != null)
                             {
-                                if (runtime.ServiceStatus == RuntimeStatus.Started)
+                                if (runtime.ServiceStatus == RuntimeStatus.Running)
                                 {
                                     // Run down in this thread.
                                     // because its fast! 
@@ -622,7 +622,7 @@ namespace WFSManagementUI
                 for (int i = 0; i < this.GridWrapper.InnerGrid.SelectedItems.Count; i++)
                 {
                     RuntimeJob selectedJob = (RuntimeJob)this.GridWrapper.InnerGrid.SelectedItems[i];
-                    bool hasPermissions = this.HasPermission(selectedJob, UISecurityHelper.Permissions.UnDeployJobs);
+                    bool hasPermissions = this.HasPermission(selectedJob, UISecurityHelper.Permissions.CanDeleteJob);
                     if (!hasPermissions)
                     {
                         canDeleteAll = false;
@@ -634,7 +634,7 @@ namespace WFSManagementUI
                     RuntimeJob selectedJob = (RuntimeJob)this.GridWrapper.InnerGrid.SelectedItems[i];
                     if (selectedJob.Status != JobStatus.Deleted)
                     {
-                        bool hasPermissions = this.HasPermission(selectedJob, UISecurityHelper.Permissions.UnDeployJobs);
+                        bool hasPermissions = this.HasPermission(selectedJob, UISecurityHelper.Permissions.CanDeleteJob);
                         if (!hasPermissions)
                         {
                             canDeleteAll = false;
@@ -684,7 +684,7 @@ namespace WFSManagementUI
                                 GALRETIAWorkflowRuntime runtime = this.runtimeHelper.FindRuntimeByName(job.Runtime);
                                 if (runtime != null)
                                 {
-                                    if (runtime.ServiceStatus == RuntimeStatus.Started)
+                                    if (runtime.ServiceStatus == RuntimeStatus.Running)
                                     {
                                         // Run down in this thread.
                                         // because its fast! 
@@ -1248,7 +1248,7 @@ namespace WFSManagementUI
             // false.
             foreach (GALRETIAWorkflowRuntime run in runtime.Runtimes)
             {
-                if (run.ServiceStatus == RuntimeStatus.Started)
+                if (run.ServiceStatus == RuntimeStatus.Running)
                 {
                     hasRuntime = true;
                 }

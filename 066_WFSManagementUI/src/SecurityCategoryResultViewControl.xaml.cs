@@ -12,9 +12,7 @@ using System.Windows.Input;
 
 using Obrotro.WorkflowStudio.Helpers;
 using Obrotro.WorkflowStudio.Cmdlets;
-using Obrotro.WorkflowStudio.Security.Models;
 
-using SecurityHelper;
 using UIHelper;
 
 using Xceed.Wpf.DataGrid;

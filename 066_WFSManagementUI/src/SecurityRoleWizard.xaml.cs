@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Collections.Generic;
 using WFSManagementUI.Properties;
 using UIHelper;
-using DAL = Obrotro.WorkflowStudio.ServiceAccess.DataContracts;
 using Editors = Obrotro.WorkflowStudio.CustomActivities.Editors;
 
 namespace WFSManagementUI

@@ -17,7 +17,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
-using Obrotro.WorkflowStudio.DAL;
 using Obrotro.WorkflowStudio.Helpers;
 using Obrotro.WorkflowStudio.Helpers.UISecurityHelper;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
@@ -25,7 +24,6 @@ using UIHelper;
 using CTXUIHelper = Obrotro.WorkflowStudio.Helpers;
 using Application = System.Windows.Application;
 using ContextMenu = System.Windows.Controls.ContextMenu;
-using Group = Obrotro.WorkflowStudio.Helpers.UISecurityHelper.Group;
 using ListBox = System.Windows.Controls.ListBox;
 using MenuItem = System.Windows.Controls.MenuItem;
 using MessageBox = System.Windows.MessageBox;
@@ -60,7 +58,7 @@ namespace WFSManagementUI
         private bool hideEmptyRoles;
         private User selectedUser;
         private ServerTreeNode currentServer;
-        private Group selectedGroup;
+        private Obrotro.WorkflowStudio.Helpers.UISecurityHelper.Group selectedGroup;
         private Role selectedRole;
         private CTXUIHelper.UISecurityHelper.Runtime selectedRuntime;
         private Server selectedServer;
@@ -1014,14 +1012,14 @@ namespace WFSManagementUI
 
         public void OnGroupSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (e.RemovedItems.Count > 0 && e.RemovedItems[0] is Group)
+            if (e.RemovedItems.Count > 0 && e.RemovedItems[0] is Obrotro.WorkflowStudio.Helpers.UISecurityHelper.Group)
             {
                 selectedGroup = null;
             }
 
-            if (e.AddedItems.Count > 0 && e.AddedItems[0] is Group)
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is Obrotro.WorkflowStudio.Helpers.UISecurityHelper.Group)
             {
-                selectedGroup = e.AddedItems[0] as Group;
+                selectedGroup = e.AddedItems[0] as Obrotro.WorkflowStudio.Helpers.UISecurityHelper.Group;
                 var selectedSender = sender as ListBox;
 
                 groupListBoxes.Add(selectedSender);

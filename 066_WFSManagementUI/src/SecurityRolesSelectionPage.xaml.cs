@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
+using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 
 using UIHelper;
@@ -110,7 +111,7 @@ namespace WFSManagementUI
                 // Add the WFS snapin
                 PSSnapInException snapInException = null;
 
-                runspaceConfiguration.AddPSSnapIn("Obrotro.WorkflowStudio.Core", out snapInException);
+                runspaceConfiguration.AddPSSnapIn("Obrotro.WorkflowStudio.Cmdlets", out snapInException);
 
                 Runspace runspace = RunspaceFactory.CreateRunspace(runspaceConfiguration);
                 runspace.Open();

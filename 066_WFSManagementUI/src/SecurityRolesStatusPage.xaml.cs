@@ -17,6 +17,8 @@ using Obrotro.WorkflowStudio.CustomActivities;
 
 namespace WFSManagementUI
 {
+    using Runtime = Obrotro.WorkflowStudio.Helpers.UISecurityHelper.Runtime;
+
     /// <summary>
     /// Interaction logic for RolesStatusPage.xaml
     /// </summary>
@@ -347,9 +349,9 @@ namespace WFSManagementUI
         /// <summary>
         /// Same matching rules as FindUserInRole, applied to the role's groups.
         /// </summary>
-        private static Group FindGroupInRole(Role roleObject, ADObject groupObject)
+        private static Obrotro.WorkflowStudio.Helpers.UISecurityHelper.Group FindGroupInRole(Role roleObject, ADObject groupObject)
         {
-            foreach (Group Group in roleObject.Groups)
+            foreach (Obrotro.WorkflowStudio.Helpers.UISecurityHelper.Group Group in roleObject.Groups)
             {
                 String testName = Group.Name.Replace(@"\", @"/");
 
@@ -407,7 +409,7 @@ namespace WFSManagementUI
             if (user != null)
                 return true;
 
-            Group group = FindGroupInRole(roleObject, userObject);
+            Obrotro.WorkflowStudio.Helpers.UISecurityHelper.Group group = FindGroupInRole(roleObject, userObject);
             if (group != null)
                 return true;
 

@@ -387,7 +387,7 @@ namespace WFSManagementUI
                             {
                                 bool exists = false;
                                 // Check to see if User exists on the server
-                                List<DAL.User> users = this.mainWindow.WorkflowStore.GetStoreRoleAssignment(DAL.RoleType.StoreAdmin);
+                                List<DAL.User> users = this.mainWindow.WorkflowStore.GetStoreRoleAssignment(new DAL.RoleType[] { DAL.RoleType.Admin });
                                 if (null != users)
                                 {
                                     foreach (DAL.User serverUser in users)
@@ -404,7 +404,7 @@ namespace WFSManagementUI
                                 {
                                     // newUser stays null when the trustee already holds
                                     // StoreAdmin, so the principal's DALUser is null in that case.
-                                    newUser = this.mainWindow.WorkflowStore.AddStoreRoleAssignment(trusteeStrings[i], DAL.RoleType.StoreAdmin);
+                                    newUser = this.mainWindow.WorkflowStore.AddStoreRoleAssignment(trusteeStrings[i], DAL.RoleType.Admin);
                                     if (null == newUser)
                                     {
                                         if (false == threadSafeMode)
@@ -441,7 +441,7 @@ namespace WFSManagementUI
                             // Every other class becomes a User.
                             if (objectTypes[i].Equals("Group"))
                             {
-                                Group principal = new Group(trusteeStrings[i], securityIDStrings[i]);
+                                Obrotro.WorkflowStudio.Helpers.UISecurityHelper.Group principal = new Obrotro.WorkflowStudio.Helpers.UISecurityHelper.Group(trusteeStrings[i], securityIDStrings[i]);
                                 principal.DALUser = newUser;
                                 try
                                 {

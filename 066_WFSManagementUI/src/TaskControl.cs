@@ -9,7 +9,6 @@ namespace WFSManagementUI
 
     using Obrotro.WorkflowStudio.Helpers;
     using UIHelper;
-    using Xceed.Wpf.DataGrid.Export;
 
     /// <summary>
     /// Interaction logic for TaskControl.xaml

@@ -14,7 +14,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Controls.Primitives;
 using Xceed.Wpf.DataGrid;
-using Xceed.Wpf.DataGrid.Comparers;
 using System.Diagnostics.Eventing.Reader;
 using DAL;
 using WFSDesigner;
@@ -535,7 +534,7 @@ namespace WFSManagementUI
             Controller designer = new Controller(new Model());
             designer.Model.MUIInterface = mainWindow;
             designer.Model.MUIDalWorkflow = workflow;
-            designer.Show(workflowFiles[0], null);
+            designer.Show(workflowFiles[0], null, DesignerViewMode.Normal);
 
             // The project's output folder inside the working copy is removed after the designer
             // has loaded the project.

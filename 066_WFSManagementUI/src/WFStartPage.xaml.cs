@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Obrotro.WorkflowStudio.WorkflowSchedulingLib;
 using Obrotro.WorkflowStudio.Helpers;
 
 namespace WFSManagementUI

@@ -9,7 +9,6 @@ using System.Windows.Documents;
 
 using DAL;
 using UIHelper;
-using WFSMessage;
 
 using System.Collections.ObjectModel;
 using System.Diagnostics;

@@ -291,7 +291,7 @@ namespace WFSConfiguration
                 // If this logon fails, SSPIHelper is tried instead. In every branch the account
                 // must hold the Administrator role. Any return leaves AreCredsValid false with no
                 // message shown.
-                if (Obrotro.WorkflowStudio.Helpers.Impersonator.LogonUser(username, domain, tbPassword.Password, 3, 0, ref handle))
+                if (Obrotro.WorkflowStudio.Helpers.Impersonator.LogonUser(username, domain, tbPassword.Password, 3, 0, out handle))
                 {
                     WindowsPrincipal multi = new WindowsPrincipal(new WindowsIdentity(handle));
                     if (!multi.IsInRole(WindowsBuiltInRole.Administrator))

@@ -556,7 +556,7 @@ namespace WFSConfiguration
         }
 
         /// <summary>
-        /// Tasks count as completed when none is NotStarted or Running. Any other status counts as
+        /// Tasks count as completed when none is Pending or Running. Any other status counts as
         /// done. An empty list counts as completed.
         /// </summary>
         private void SetAreTasksCompleted()
@@ -564,7 +564,7 @@ namespace WFSConfiguration
             bool taskStillWorking = false;
             foreach (WFSConfigTaskBase task in this.Tasks)
             {
-                if (WFSConfigTaskBase.Status.NotStarted == task.TaskStatus
+                if (WFSConfigTaskBase.Status.Pending == task.TaskStatus
                 || WFSConfigTaskBase.Status.Running == task.TaskStatus)
                 {
                     taskStillWorking = true;
@@ -591,7 +591,7 @@ namespace WFSConfiguration
             bool taskStillWorking = false;
             foreach (WFSConfigTaskBase task in this.Tasks)
             {
-                if (WFSConfigTaskBase.Status.NotStarted == task.TaskStatus
+                if (WFSConfigTaskBase.Status.Pending == task.TaskStatus
                 || WFSConfigTaskBase.Status.Running == task.TaskStatus)
                 {
                     taskStillWorking = true;
@@ -671,7 +671,7 @@ namespace WFSConfiguration
             // This handler runs on the UI thread because the workers were started from it, so it
             // can change dependency properties and pages. Each worker calls it once. Pages are
             // enabled again and the cursor is restored only after the last task has left the
-            // NotStarted and Running states.
+            // Pending and Running states.
             this.SetAreTasksExecuting();
             if (false == this.AreTasksExecuting)
             {

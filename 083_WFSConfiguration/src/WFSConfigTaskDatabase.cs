@@ -464,7 +464,7 @@ namespace WFSConfiguration
             {
                 //  varibale user is just a local variable to hold results from the function call.
                 // adding administrator rights to the user..
-                DAL.User user = storeDB.AddStoreRoleAssignment(username, DAL.RoleType.StoreAdministrator);
+                DAL.User user = storeDB.AddStoreRoleAssignment(username, DAL.RoleType.Admin);
                 // A null user with no LastError text is not treated as an error.
                 if ((user == null) && (storeDB.LastError != null && storeDB.LastError.Length > 0))
                 {

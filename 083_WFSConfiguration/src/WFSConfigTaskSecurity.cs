@@ -201,7 +201,7 @@ namespace WFSConfiguration
                 if (string.IsNullOrEmpty(activeDirectoryDomain))
                 {
                     //default the server running the ad helper service
-                    activeDirectoryDomain = Obrotro.WorkflowStudio.Helpers.ADHelper.GetDefaultDC();
+                    activeDirectoryDomain = Obrotro.WorkflowStudio.Helpers.ADHelper.GetDefaultDC(null, null);
                 }
                 string containerLocal = uri.LocalPath;
 
@@ -448,7 +448,7 @@ namespace WFSConfiguration
                         SecurityIdentifier sidB = new SecurityIdentifier(WellKnownSidType.BuiltinAdministratorsSid, null);
                         
                         // Always include the Runtime service accounts in all of the installed Workflow Runtimes.
-                        CTXWorkflowRuntime[] installedRuntimes = GetWorkflowRuntimeCommand.GetInstalledRuntimes();
+                        GALRETIAWorkflowRuntime[] installedRuntimes = GetWorkflowRuntimeCommand.GetInstalledRuntimes();
 
                         string azmanStoreFileName = InstallHelpers.GetAzmanRoleStoreFilename(fullFilePath);//Do not need to strip off ".exe" from that variable, since we already strip it off.
 
@@ -459,7 +459,7 @@ namespace WFSConfiguration
                         List<IdentityReference> accounts = new List<IdentityReference>();
                         // LocalSystem runtimes are skipped here because the LocalSystem SID is
                         // added once below, whatever the runtimes run as.
-                        foreach (CTXWorkflowRuntime runtime in installedRuntimes)
+                        foreach (GALRETIAWorkflowRuntime runtime in installedRuntimes)
                         {
                             // re-setacl on all installed runtimes
                             if (!runtime.ServiceUsername.Equals(EnglishOnly.LOCALSYSTEM, StringComparison.OrdinalIgnoreCase))
