@@ -41,6 +41,7 @@ namespace Obrotro.CpsSdk
         private FarmMonitoring m_monitoring;
         private RebootOptions m_rebootOptions;
         private Hmr m_Hmr;
+        private FarmSettings m_cps;
         private PrivilegeType m_privilege;
         private ValueCollection<AdminTask> m_permissions;
         private CssFarm m_CssFarm;
@@ -70,6 +71,7 @@ namespace Obrotro.CpsSdk
             m_monitoring = new FarmMonitoring();
             m_rebootOptions = new RebootOptions();
             m_Hmr = new Hmr();
+            m_cps = new FarmSettings();
             m_CssFarm = new CssFarm();
         }
 
@@ -301,6 +303,20 @@ namespace Obrotro.CpsSdk
         /// </summary>
         /// <exception cref="Obrotro.CpsSdk.Exceptions.ServerException">If a server error occurs</exception>
         /// <exception cref="Obrotro.CpsSdk.Exceptions.ConnectionException">If a connectivity error occurs</exception>
+        /// <summary>
+        /// The farm-wide settings (the Cps group).
+        /// </summary>
+        [PropertyGroup(GroupIds.Cps)]
+        public virtual FarmSettings Cps
+        {
+            get
+            {
+                this.FarmConnection.ThrowIfNotCps();
+                OnPropertyAccessed("Cps");
+                return m_cps;
+            }
+        }
+
         [PropertyGroup(GroupIds.Hmr)]
         public virtual Hmr Hmr
         {
@@ -820,7 +836,7 @@ namespace Obrotro.CpsSdk
                 return;
             }
 
-            // Group ids without a case here, such as Inherent and Cps, load nothing locally and go
+            // Group ids without a case here, such as Inherent, load nothing locally and go
             // straight to the base class.
             switch (groupId)
             {
@@ -847,6 +863,10 @@ namespace Obrotro.CpsSdk
                 case GroupIds.Hmr:
                     Hmr.LoadFarmData(this);
                     break;
+
+                case GroupIds.Cps:
+                    FarmSettings.LoadFarmData(this);
+                    break;
             }
             
             base.LoadGroup(groupId, errors);
@@ -855,6 +875,12 @@ namespace Obrotro.CpsSdk
         internal void InitGroup(int groupId)
         {
             OnGroupLoaded(groupId);
+        }
+
+        internal void InitSettingsGroup(XmlDataObj obj)
+        {
+            m_cps.InitPropertyGroup(obj);
+            OnGroupLoaded(GroupIds.Cps);
         }
 
         /// <summary>
@@ -961,6 +987,9 @@ namespace Obrotro.CpsSdk
                     break;
                 case GroupIds.RebootOptions:
                     farm.SaveRebootOptions();
+                    break;
+                case GroupIds.Cps:
+                    FarmSettings.SaveFarmData(farm);
                     break;
             }
             farm.OnGroupSaved(groupId);

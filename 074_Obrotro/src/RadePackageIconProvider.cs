@@ -6,6 +6,7 @@ using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
 using Obrotro.CMI.PSE.Core.Classes;
 
 using NetRadePkg;
+using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro .CMI.PSE.CommonUI.Dialogs.IconBrowser
 {

@@ -2117,6 +2117,91 @@ namespace Obrotro.MfcomClient
         /// </summary>
         /// <param name="comMgr">COM manager.</param>
         /// <returns>the IMA configuration com object.</returns>
+        /// <summary>
+        /// Creates a new (not yet saved) isolation environment in the given folder.
+        /// </summary>
+        public IMetaFrameAIE2 CreateIsolationEnvironment(ComMgr comMgr, string name, string parentFolderDN)
+        {
+            if (comMgr == null)
+            {
+                throw new ArgumentNullException("comMgr");
+            }
+            if (String.IsNullOrEmpty(name))
+            {
+                throw new ArgumentNullException("name");
+            }
+            if (String.IsNullOrEmpty(parentFolderDN))
+            {
+                throw new ArgumentNullException("parentFolderDN");
+            }
+
+            IMetaFrameAIE2 aie = this.GetCom<IMetaFrameAIE2, MetaFrameAIEClass>(comMgr);
+            aie.AIEName = name;
+            aie.ParentFolderDN = parentFolderDN;
+            return aie;
+        }
+
+        /// <summary>Gets the id of an isolation environment (0 before it is saved).</summary>
+        public IMetaFrameID GetIsolationEnvironmentUid(ComMgr comMgr, IMetaFrameAIE aie)
+        {
+            if (comMgr == null)
+            {
+                throw new ArgumentNullException("comMgr");
+            }
+            if (aie == null)
+            {
+                throw new ArgumentNullException("aie");
+            }
+
+            IMetaFrameID id = (IMetaFrameID)aie.AIEID;
+            comMgr.SetClientSecurity<IMetaFrameID>(id);
+            return id;
+        }
+
+        /// <summary>Gets the isolation environments directly in a folder.</summary>
+        public ReadOnlyCollection<IMetaFrameAIE2> GetIsolationEnvironments(ComMgr comMgr, IMetaFrameFolder6 folder)
+        {
+            if (comMgr == null)
+            {
+                throw new ArgumentNullException("comMgr");
+            }
+            if (folder == null)
+            {
+                throw new ArgumentNullException("folder");
+            }
+
+            List<IMetaFrameAIE2> environments = new List<IMetaFrameAIE2>();
+            foreach (object item in (System.Collections.IEnumerable)folder.IsolationEnvironments)
+            {
+                IMetaFrameAIE2 aie = (IMetaFrameAIE2)item;
+                comMgr.SetClientSecurity<IMetaFrameAIE2>(aie);
+                environments.Add(aie);
+            }
+            return new ReadOnlyCollection<IMetaFrameAIE2>(environments);
+        }
+
+        /// <summary>Gets the applications installed into an isolation environment.</summary>
+        public ReadOnlyCollection<IMetaFrameAIEApp> GetIsolationEnvironmentApps(ComMgr comMgr, IMetaFrameAIE aie)
+        {
+            if (comMgr == null)
+            {
+                throw new ArgumentNullException("comMgr");
+            }
+            if (aie == null)
+            {
+                throw new ArgumentNullException("aie");
+            }
+
+            List<IMetaFrameAIEApp> apps = new List<IMetaFrameAIEApp>();
+            foreach (object item in (System.Collections.IEnumerable)aie.Applications)
+            {
+                IMetaFrameAIEApp app = (IMetaFrameAIEApp)item;
+                comMgr.SetClientSecurity<IMetaFrameAIEApp>(app);
+                apps.Add(app);
+            }
+            return new ReadOnlyCollection<IMetaFrameAIEApp>(apps);
+        }
+
         public IMetaFrameIMConfig GetIMConfig(ComMgr comMgr)
         {
             if (comMgr == null)

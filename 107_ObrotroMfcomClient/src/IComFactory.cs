@@ -93,6 +93,10 @@ namespace Obrotro.MfcomClient
         IMetaFrameFile GetFile(ComMgr comMgr, string server, string path);
         ComFileCollection EnumerateDirectory(ComMgr comMgr, string server, string path);
         IMetaFrameIMConfig GetIMConfig(ComMgr comMgr);
+        IMetaFrameAIE2 CreateIsolationEnvironment(ComMgr comMgr, string name, string parentFolderDN);
+        IMetaFrameID GetIsolationEnvironmentUid(ComMgr comMgr, IMetaFrameAIE aie);
+        ReadOnlyCollection<IMetaFrameAIE2> GetIsolationEnvironments(ComMgr comMgr, IMetaFrameFolder6 folder);
+        ReadOnlyCollection<IMetaFrameAIEApp> GetIsolationEnvironmentApps(ComMgr comMgr, IMetaFrameAIE aie);
         ComIMAppCollection GetIMApps(ComMgr comMgr, IMetaFrameIMConfig config);
         IMetaFrameIMApp GetIMApp(ComMgr comMgr, Int64 appUid);
         ComIMPackagesCollection GetIMPackageGroups(ComMgr comMgr, IMetaFrameIMConfig config);

@@ -564,11 +564,6 @@ namespace MetaFrameCOM
         public void LoadData() { }
     }
 
-    public partial class MetaFrameStreamedAppClass
-    {
-        public IMetaFrameAppPackages AlternatePackages { get { return MFList<IMetaFrameAppPackage>.Of<MetaFrameAppPackagesClass>(List<IMetaFrameAppPackage>("AlternatePackages")); } }
-    }
-
     public partial class MetaFrameContentClass
     {
         public void LoadData() { }
@@ -1044,6 +1039,9 @@ namespace MetaFrameCOM
             VIPRangeID = NewId();
             Save();
         }
+
+        /// <summary>Removes the range from the farm.</summary>
+        public void Delete() { Remove(); }
 
         private long ServerId(object server)
         {

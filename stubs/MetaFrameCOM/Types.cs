@@ -130,6 +130,7 @@ namespace MetaFrameCOM
         void InitByAppID(MetaFrameID id);
         void LoadData(int level);
         void SaveData2();
+        void SaveData2(int flags);
         void SaveAs(string name, int flags);
         void Delete();
         string AppName { get; set; }
@@ -169,6 +170,10 @@ namespace MetaFrameCOM
         void RemoveAccounts(object accounts);
         void AddServer(object binding);
         void AttachLEByID64(long evaluatorId, ref object servers);
+        MFAccountConnectionType ConnectionType { get; set; }
+        IMetaFrameIcon IconObject { get; set; }
+        void AddServersByVariant(ref object servers);
+        void RemoveServersByVariant(ref object servers);
     }
     public interface IMetaFrameApplication6 : IMetaFrameApplication { }
     public partial class MetaFrameApplicationClass : MFObject, IMetaFrameApplication6
@@ -197,6 +202,9 @@ namespace MetaFrameCOM
     public interface IMetaFrameWinApp
     {
         void LoadData();
+        void ExportICAFile(string fileName, int windowHeight, int windowWidth, int windowScale, int colorDepth,
+            MFWinEncryptionLevel encryption, MFWinSoundType sound, int absoluteSize, int seamless, int useXmlService,
+            string xmlServerName, int xmlServerPort);
         string DefaultInitProg { get; set; }
         string DefaultWorkDir { get; set; }
         int InstanceLimit { get; set; }
@@ -250,7 +258,7 @@ namespace MetaFrameCOM
         string PackageProgramArguments { get; set; }
         MFBoolValueType DowngradeUserPrivileges { get; set; }
         MFBoolValueType IsOffline { get; set; }
-        IMetaFrameAppPackages AlternatePackages { get; }
+        IMetaFrameAppPackages AlternatePackages { get; set; }
     }
     public partial class MetaFrameStreamedAppClass : MFObject, IMetaFrameStreamedApp
     {
@@ -264,6 +272,7 @@ namespace MetaFrameCOM
     public interface IMetaFrameContent
     {
         void LoadData();
+        IMetaFrameIcon IconObject { get; set; }
         string ContentAddress { get; set; }
         int AllowAnonymousConnections { get; set; }
     }
@@ -312,6 +321,7 @@ namespace MetaFrameCOM
         string ExeArgs { get; set; }
         string WorkDir { get; set; }
         object AppID { get; set; }
+        IMetaFrameIcon IconObject { get; set; }
     }
     public partial class MetaFrameAIEAppClass : MFObject, IMetaFrameAIEApp
     {
@@ -324,6 +334,10 @@ namespace MetaFrameCOM
     public interface IMetaFrameAIE
     {
         void SaveData();
+        string AIEName { get; set; }
+        string ParentFolderDN { get; set; }
+        object AIEID { get; }
+        object Applications { get; }
     }
     public interface IMetaFrameAIE2 : IMetaFrameAIE { }
     public partial class MetaFrameAIEClass : MFObject, IMetaFrameAIE2
@@ -339,6 +353,7 @@ namespace MetaFrameCOM
         string FolderDN { get; set; }
         MetaFrameObjectType FolderType { get; set; }
         IMetaFrameFolders SubFolders { get; }
+        object IsolationEnvironments { get; }
         IMetaFrameAppFolder AppFolder { get; }
         IMetaFrameSrvFolder SrvFolder { get; }
         IMetaFrameAccountFolder5 AccountFolder5 { get; }
@@ -779,6 +794,7 @@ namespace MetaFrameCOM
     {
         void LoadData(int level);
         void SaveData();
+        void Delete();
         string StartAddress { get; set; }
         string EndAddress { get; set; }
         string SubnetMask { get; set; }
@@ -1091,6 +1107,7 @@ namespace MetaFrameCOM
         IMetaFrameAppPackage this[int index] { get; }
         IEnumerator GetEnumerator();
         void Add(object item);
+        void AddAppPackage(object package);
     }
     [System.Runtime.InteropServices.ComImport, System.Runtime.InteropServices.Guid("ca0e9dee-83a5-5632-9c37-3e65d76ea844"), System.Runtime.InteropServices.CoClass(typeof(MetaFrameAppPackagesClass))]
     public interface MetaFrameAppPackages : IMetaFrameAppPackages { }

@@ -24,6 +24,9 @@ namespace Obrotro.CpsSdk.Base
         // Farm groups (Farm.GroupIds)
         public const int General = Farm.GroupIds.Monitoring;
         public const int HmrFarm = Farm.GroupIds.Hmr;
+
+        // Session group under the name that other versions of the farm extension load.
+        public const int ConnectionStatus = Session.GroupIds.Status;
     }
 
     /// <summary>
@@ -40,5 +43,25 @@ namespace Obrotro.CpsSdk.Base
         public const int STATISTICS = Session.GroupIds.Status;
 
         public const int Connection = Farm.GroupIds.Permissions;
+
+        // The groups under the names that other versions of the farm extension load.
+        public const int ServerInformation = Server.GroupIds.Basic;
+        public const int ApplicationInformation = App.GroupIds.CommonApp;
+    }
+
+    /// <summary>Session groups under the names that other versions of the farm extension load.</summary>
+    public static class CpsPropertyGroupIds
+    {
+        public const int ClientInfo = Session.GroupIds.Client;
+        public const int TimeInfo = Session.GroupIds.Time;
+    }
+
+    /// <summary>
+    /// Hints that a server change event may carry beside the server's group ids.
+    /// </summary>
+    public static class ServerPropertyGroupAttributes
+    {
+        /// <summary>Only the server's last access time changed; no group of the server did.</summary>
+        public const int LastAccessTime = 0x40000000;
     }
 }

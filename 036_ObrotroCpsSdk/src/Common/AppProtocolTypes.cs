@@ -38,6 +38,59 @@ namespace Obrotro.CpsSdk.Common
         RMApp = 0x0040,
 
         /// <summary>Desktop/RDB support</summary>
-        RdbDesktop = 0x0080
+        RdbDesktop = 0x0080,
+
+        // The same values under the names that other versions of the farm extension use.
+        AppProtocolContent = Content,
+        ProtocolAppTypeContent = Content,
+        Desktop = DesktopIca,
+        ServerDesktop = DesktopIca,
+        AppProtocolDesktopAnon = DesktopIca,
+        App = InstalledIca,
+        Installed = InstalledIca,
+        ICA_Installed = InstalledIca,
+        ServerInstalled = InstalledIca,
+        AppProtocolServerOS = InstalledIca,
+        HostedApp = InstalledIca,
+        Hosted = InstalledIca,
+        Ica = InstalledIca,
+        ProtocolAppTypeIca = InstalledIca,
+        Terminal = InstalledIca,
+        Streamed = StreamedIca,
+        StreamedApp = StreamedIca,
+        InstreamedApp = StreamedIca,
+        ICA_Streamed = StreamedIca,
+        ServerStreamed = StreamedIca,
+        Streaming = StreamedIca,
+        StreamFile = StreamedIca,
+        StreamedToClient = StreamedToDesktop,
+
+        // Kinds of application that other versions of the farm extension name and this farm does not publish.
+        AccessSuiteFileType = 0x0100,
+        AppNoCache = 0x0200,
+        AppProtocolServerRole = 0x0400,
+        AppProtocolServerVM = 0x0800,
+        Cdm = 0x1000,
+        ContentProhibited = 0x2000,
+        File = 0x4000,
+        HTTP = 0x8000,
+        ICA25 = 0x10000,
+        ICA25_OE = 0x20000,
+        ICA25_Zero = 0x40000,
+        ICA30 = 0x80000,
+        ICA40 = 0x100000,
+        Offline = 0x200000,
+        Plugin = 0x400000,
+        RemotePC = 0x800000,
+        Rtc = 0x1000000,
+        VM_Hosted_Apps = 0x2000000,
+        WEBINSTALL_CLIENT = 0x4000000,
+
+        // Names that other versions of the farm extension switch on beside one of the names above,
+        // so each keeps its own value.
+        Application = 0x8000000,
+        PresentationServer = 0x10000000,
+        Server = 0x20000000,
+        Stream = 0x40000000
     }
 }

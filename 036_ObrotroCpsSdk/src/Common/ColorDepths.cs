@@ -26,6 +26,24 @@ namespace Obrotro.CpsSdk.Common
         HighColor = 0x0004,
 
         /// <summary>True color</summary>
-        TrueColor = 0x0008
+        TrueColor = 0x0008,
+
+        // The same values under the names that other versions of the farm extension use.
+        BitsPerPixel16 = HighColor,
+        BitsPerPixel24 = TrueColor,
+        BitsPerPixel256 = Colors256,
+        Color16 = Colors16,
+        Color256 = Colors256,
+        bpp_16colors = Colors16,
+        bpp_256colors = Colors256,
+        bpp_8bit = Colors256,
+        bpp_65KColors = HighColor,
+        DepthUnknown = None,
+        NotSet = None,
+        Unknown = None,
+
+        // Names that other versions of the farm extension switch on beside one of the names above,
+        // so each keeps its own value.
+        BitsPerPixel32 = 0x10
     }
 }

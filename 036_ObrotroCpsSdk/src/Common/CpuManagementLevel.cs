@@ -21,6 +21,17 @@ namespace Obrotro.CpsSdk.Common
         FairShareMalooCPU = 2,
 
         /// <summary>Use Resource Shares with Users option in Access Management Console as CPU management algorithm</summary>
-        ResourceSharesBased = 3
+        ResourceSharesBased = 3,
+
+        // The same values under the names that other versions of the farm extension use.
+        NotSet = Unknown,
+        NoCpuMgmt = None,
+        Fair = FairShareMalooCPU,
+        FairShare = FairShareMalooCPU,
+        UserPreferential = ResourceSharesBased,
+
+        // Names that other versions of the farm extension switch on beside one of the names above,
+        // so each keeps its own value.
+        Arbitrary = 4
     };
 }

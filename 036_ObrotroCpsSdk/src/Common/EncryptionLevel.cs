@@ -25,6 +25,14 @@ namespace Obrotro.CpsSdk.Common
         Bits56 = 4,
 
         /// <summary>128-bit</summary>
-        Bits128 = 5
+        Bits128 = 5,
+
+        // The same values under the names that other versions of the farm extension use.
+        Bit40 = Bits40,
+        Bit56 = Bits56,
+        Bit128 = Bits128,
+        Encryption_40Bit = Bits40,
+        Encryption_56Bit = Bits56,
+        Encryption_128Bit = Bits128
     };
 }

@@ -20,5 +20,17 @@ namespace Obrotro.CpsSdk.Common
 
         /// <summary>Customized view</summary>
         Custom = 16,
+
+        // The same values under the names that other versions of the farm extension use.
+        Admin = Full,
+        FullAdmin = Full,
+        FullAdministrator = Full,
+        All = Full,
+        Manage = Full,
+        CanObjectManageAndChangePermissions = Full,
+        CustomAdmin = Custom,
+        ByRole = Custom,
+        Read = ViewOnly,
+        ReadOnly = ViewOnly
     }
 }

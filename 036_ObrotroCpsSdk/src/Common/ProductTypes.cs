@@ -27,6 +27,28 @@ namespace Obrotro.CpsSdk.Common
         Vds = 0x0004,
 
         ///<summary>Integrated VDS</summary>
-        IntegratedVds = 0x0005
+        IntegratedVds = 0x0005,
+
+        // The same values under the names that other versions of the farm extension use.
+        MetaFrame = Cps,
+        PresentationServer = Cps,
+        XenApp = Cps,
+        ProductId6 = Cps,
+        IMA = Cps,
+        ProductTypeIMA = Cps,
+        MFCOM = Cps,
+        MpsEnterprise = Cps,
+        Rade = Css,
+
+        // Products and product flags that other versions of the farm extension name; each its own bit.
+        ControlPoint = 0x0100,
+        EnterpriseFlag = 0x0200,
+        EtNfuse = 0x0400,
+        FmaFlag = 0x0800,
+        Hydra = 0x1000,
+        MMB = 0x2000,
+        PerServer = 0x4000,
+        Rdp = 0x8000,
+        SMB = 0x10000
     }
 }

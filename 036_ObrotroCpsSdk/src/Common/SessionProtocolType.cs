@@ -25,5 +25,12 @@ namespace Obrotro.CpsSdk.Common
 
         /// <summary>Console protocol</summary>
         Console = 4,
+
+        // The same values under the names that other versions of the farm extension use.
+        ICA = Ica,
+        SessionProtocolIca = Ica,
+        RDP = Rdp,
+        SessionProtocolRdp = Rdp,
+        SessionProtocolCsg = Streaming
     }
 }

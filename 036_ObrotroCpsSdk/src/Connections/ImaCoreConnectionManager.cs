@@ -29,6 +29,7 @@ namespace Obrotro.CpsSdk.Connections
             c_itfClassMap.Add(typeof(IIMAServer), typeof(CIMAServerClass));
             c_itfClassMap.Add(typeof(IIMAServer2), typeof(CIMAServerClass));
             c_itfClassMap.Add(typeof(ICPSServer), typeof(CCPSServerClass));
+            c_itfClassMap.Add(typeof(ICPSFarm), typeof(CCPSFarmClass));
             c_itfClassMap.Add(typeof(IIMAFarm), typeof(CIMAFarmClass));
             c_itfClassMap.Add(typeof(IIMAFarm2), typeof(CIMAFarmClass));
             c_itfClassMap.Add(typeof(ICPSSession), typeof(CCPSSessionClass));

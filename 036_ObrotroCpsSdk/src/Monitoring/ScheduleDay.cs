@@ -103,7 +103,7 @@ namespace Obrotro.CpsSdk.Monitoring
         /// Bit i of rawData sets hour i. For example, 0x3 activates hours 0 and 1. Bits 24 and
         /// above are ignored, and a new day is always returned.
         /// </summary>
-        internal static ScheduleDay FromInt( int rawData )
+        public static ScheduleDay FromInt( int rawData )
         {
             ScheduleDay day = new ScheduleDay();
 
@@ -118,7 +118,7 @@ namespace Obrotro.CpsSdk.Monitoring
         /// <summary>
         /// The inverse of FromInt. The result lies between 0 and 0xFFFFFF, so it is never negative.
         /// </summary>
-        internal static int ToInt( ScheduleDay day )
+        public static int ToInt( ScheduleDay day )
         {
             int val = 0;
 

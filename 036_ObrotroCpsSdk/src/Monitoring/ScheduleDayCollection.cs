@@ -47,7 +47,7 @@ namespace Obrotro.CpsSdk.Monitoring
         /// days must have at least seven entries, or the loop throws IndexOutOfRangeException.
         /// Entries past index 6 are ignored.
         /// </summary>
-        internal static ScheduleDayCollection Create( ScheduleDay[] days ) {
+        public static ScheduleDayCollection Create( ScheduleDay[] days ) {
             ScheduleDayCollection col = new ScheduleDayCollection();
 
             //this loop guarantees that the order in which we

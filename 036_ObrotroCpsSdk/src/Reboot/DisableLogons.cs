@@ -33,6 +33,13 @@ namespace Obrotro.CpsSdk.Reboot
         /// <summary>
         /// Disable 60 minutes before reboot
         /// </summary>
-        Disable60MinutesBeforeReboot = 60
+        Disable60MinutesBeforeReboot = 60,
+
+        // The same values under the names that other versions of the farm extension use.
+        Five = Disable05MinutesBeforeReboot,
+        Ten = Disable10MinutesBeforeReboot,
+        Fifteen = Disable15MinutesBeforeReboot,
+        Thirty = Disable30MinutesBeforeReboot,
+        Sixty = Disable60MinutesBeforeReboot
     }
 }

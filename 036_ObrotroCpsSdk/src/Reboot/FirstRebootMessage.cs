@@ -33,6 +33,13 @@ namespace Obrotro.CpsSdk.Reboot
         /// <summary>
         /// Send first message at 60 minutes before reboot
         /// </summary>
-        Warn60MinutesBeforeReboot = 60
+        Warn60MinutesBeforeReboot = 60,
+
+        // The same values under the names that other versions of the farm extension use.
+        Five = Warn05MinutesBeforeReboot,
+        Ten = Warn10MinutesBeforeReboot,
+        Fifteen = Warn15MinutesBeforeReboot,
+        Thirty = Warn30MinutesBeforeReboot,
+        Sixty = Warn60MinutesBeforeReboot
     }
 }

@@ -33,6 +33,13 @@ namespace Obrotro.CpsSdk.Reboot
         /// <summary>
         /// Send reminder message every fifteen minutes
         /// </summary>
-        Every15Minutes = 15
+        Every15Minutes = 15,
+
+        // The same values under the names that other versions of the farm extension use.
+        One = Every01Minute,
+        Three = Every03Minutes,
+        Five = Every05Minutes,
+        Ten = Every10Minutes,
+        Fifteen = Every15Minutes
     }
 }

@@ -17,6 +17,9 @@ namespace Obrotro.CpsSdk.Servers
         Resolution = 1,
 
         /// <summary>Avoid Color Depth Degradation</summary>
-        ColorDepth = 2
+        ColorDepth = 2,
+
+        // The same values under the names that other versions of the farm extension use.
+        Color = ColorDepth
     };
 }

@@ -11,6 +11,12 @@ namespace Obrotro.CpsSdk.Servers
     [Serializable]
     public class DirEntry : Base.PropertyObject
     {
+        /// <summary>The attribute values under the names that other versions of the farm extension use.</summary>
+        public static class AttributeValues
+        {
+            public const DirEntryAttributes ATTR_DIRECTORY = DirEntryAttributes.Folder;
+        }
+
         // attributes
         private string m_search = "\\*";
         // other attributes

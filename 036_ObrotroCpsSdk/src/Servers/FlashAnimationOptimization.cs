@@ -19,6 +19,10 @@ namespace Obrotro.CpsSdk.Servers
         AllConnections = 2,
 
         /// <summary>Use optimized mode when users are connected via remote access over a limited bandwidth connection</summary>
-        RestrictedBandwidth = 3
+        RestrictedBandwidth = 3,
+
+        // The same values under the names that other versions of the farm extension use.
+        DoNotOptimize = None,
+        RestrictedConnections = RestrictedBandwidth
     };
 }

@@ -23,7 +23,10 @@ namespace Obrotro.CpsSdk.Sessions
 		/// <summary>
 		/// Use to display letter i illustrated in a circle
 		/// </summary>
-		Information = 0x00000040 
+		Information = 0x00000040,
+
+		// The same values under the names that other versions of the farm extension use.
+		IconInformation = Information
 	} ;
 
 	/// <summary>
@@ -90,6 +93,23 @@ namespace Obrotro.CpsSdk.Sessions
 		/// <summary>
 		/// Indicates that the session is reconnected
 		/// </summary>
-		Reconnected=14
+		Reconnected=14,
+
+		// The same values under the names that other versions of the farm extension use.
+		StateActive = Active,
+		StateConnected = Connected,
+		StateReserved3 = Connecting,
+		ShadowConnected = Shadowing,
+		StateDisconnected = Disconnected,
+		StateListen = Listening,
+		StateReset = Resetting,
+		StateDown = Down,
+		StateInit = Init,
+		// A shadow session that ended counts as disconnected.
+		ShadowDisconnected = Disconnected,
+
+		// Names that other versions of the farm extension switch on beside one of the names above,
+		// so each keeps its own value.
+		StateReserved10 = 15
 	}
 }

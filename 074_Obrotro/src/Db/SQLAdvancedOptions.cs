@@ -4,7 +4,6 @@ using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Database;
 using Obrotro.CMI.PSE.Cmo.Farm.AuditLog;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
-using Obrotro.CMI.PSE.Core.Client;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using System;

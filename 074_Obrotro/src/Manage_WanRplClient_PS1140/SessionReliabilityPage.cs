@@ -3,10 +3,9 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.PSE.Core.Classes.Binding;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
-using Obrotro.CMI.PSE.Core.Logging;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.PropertyPages

@@ -6,7 +6,10 @@ namespace Obrotro.MfcomClient.WrapperTypes
     {
         NT,
         NDS,
-        Unknown
+        Unknown,
+
+        // The authority of the user's own account, as other versions of the farm extension name it.
+        USER_AA
     }
 
     [FlagsAttribute]
@@ -37,5 +40,25 @@ namespace Obrotro.MfcomClient.WrapperTypes
         EnumStandardUsers = AcctTypeUser | AcctTypeLocal | AcctTypeGlobal | AcctTypeUniversal,
         EnumStandardGroups = AcctTypeGroup | AcctTypeLocal | AcctTypeGlobal | AcctTypeUniversal | AcctTypeDomainLocal,
         EnumFolders = AcctTypeCountry | AcctTypeOrganization | AcctTypeOrgUnit | AcctTypeFolder | AcctTypeLocality | AcctTypeADOrgUnit,
+
+        // The same values under the names that other versions of the farm extension use.
+        ACCTTYPE_ALL = EnumStandardUsers | EnumStandardGroups,
+        ACCTTYPE_DOMAINUSER = AcctTypeUser | AcctTypeGlobal,
+        ACCTTYPE_GROUP = AcctTypeGroup,
+        ACCTTYPE_LOCALUSER = AcctTypeUser | AcctTypeLocal,
+        ACCTTYPE_USERFOLDER = AcctTypeFolder,
+        ATAlias = AcctTypeAlias,
+        ATDomain = AcctTypeGlobal,
+        ATServerLocal = AcctTypeLocal,
+        ATUnknown = AcctTypeUnknown,
+        ATval_IsGroup = AcctTypeGroup,
+        ATval_IsLocalGroup = AcctTypeGroup | AcctTypeLocal,
+        ATval_IsNonLocalGroup = AcctTypeGroup | AcctTypeGlobal,
+        Local = AcctTypeLocal,
+
+        // Kinds of account that other versions of the farm extension name, each its own bit.
+        ATAnonymous = 0x4000,
+        ATBuiltin = 0x8000,
+        ATPrimary = 0x10000
     }
 }

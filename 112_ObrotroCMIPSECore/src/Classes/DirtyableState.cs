@@ -8,5 +8,12 @@ namespace Obrotro.CMI.PSE.Core.Classes
         Default,
         Clean,
         Dirty,
+        // The same values under the names that the other pieces of the extension use.
+        NotDirty = Clean,
+        Loaded = Clean,
+        SameAsRegistry = Clean,
+        CleanAndSynctoServer = Clean,
+        Modified = Dirty,
+        ValueExplicitlyChanged = Dirty,
     }
 }

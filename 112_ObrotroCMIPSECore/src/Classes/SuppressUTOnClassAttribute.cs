@@ -20,6 +20,13 @@ namespace Obrotro.CMI.PSE.Core.Classes
             m_message = message;
 		}	// constructor
 
+		/// <summary>
+		/// A suppression that gives no message.
+		/// </summary>
+		public SuppressUTOnClassAttribute(UTTypes utTypes) : this(utTypes, null)
+		{
+		}
+
 		public UTTypes UTTypes
 		{
 			get

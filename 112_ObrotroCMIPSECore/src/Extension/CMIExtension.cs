@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiInterface.Discovery;
-using Obrotro.CMI.InterExtensionCommunication.DW;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Core.Resources;
 using Ironring.Management.MMC;

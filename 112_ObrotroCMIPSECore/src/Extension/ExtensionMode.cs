@@ -11,5 +11,9 @@ namespace Obrotro.CMI.PSE.Core.Extension
     {
         Cps,
         Tarpon,
+        // The modes that other pieces of the extension name.
+        Both,
+        Cmc,
+        StreamingServer,
     }
 }

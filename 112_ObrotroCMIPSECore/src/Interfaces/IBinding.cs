@@ -16,6 +16,20 @@ namespace Obrotro.CMI.PSE.Core.Interfaces
         /// Equals 5. It does not include DataOnKeyStroke.
         /// </summary>
         BothWays        = DataOnLeave | View,
+        // The same flags under the names that the other pieces of the extension use.
+        Never               = None,
+        Both                = BothWays,
+        SyncInGroup         = BothWays,
+        OnValueChanged      = View,
+        FromSource          = View,
+        Destination         = View,
+        Source              = DataOnLeave,
+        OnValidate          = DataOnLeave,
+        OnSave              = DataOnLeave,
+        OnPropertyValidated = DataOnLeave,
+        Add                 = DataOnLeave,
+        Modify              = DataOnLeave,
+        Control             = DataOnKeyStroke,
     }
 
     public interface IBinding

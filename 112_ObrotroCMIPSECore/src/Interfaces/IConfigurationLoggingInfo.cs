@@ -19,6 +19,9 @@ namespace Obrotro.CMI.PSE.Core.Interfaces
         Sql,
         Oracle,
         DB2,
+        // The same values under the names that other pieces of the extension use.
+        None = Unknown,
+        Db2 = DB2,
     }
     /// <summary>
     /// Password is a SecureString. Clone comes from ICloneable.

@@ -8,6 +8,18 @@ namespace Obrotro.CMI.PSE.Core.Interfaces
         Data        = 0,
         View        = 1,
         ViewAndData = 2,
+        // The same values under the names that the other pieces of the extension use.
+        FromControl = Data,
+        FromForm = Data,
+        WriteToModel = Data,
+        SyncToSource = Data,
+        SourceToDataSource = Data,
+        OnValidate = Data,
+        SyncFromSource = View,
+        DataObjectToControl = View,
+        Both = ViewAndData,
+        ControlAndSource = ViewAndData,
+        Strict = ViewAndData,
     }
 
     public enum SyncAction
@@ -15,6 +27,8 @@ namespace Obrotro.CMI.PSE.Core.Interfaces
         Validate,
         Commit,
         ValidateThenCommit,
+        // Syncing when a page is shown: neither validates nor commits.
+        Activate,
     }
 
 }

@@ -8,5 +8,9 @@ namespace Obrotro.CMI.PSE.Core.Interfaces
         NotValidated,
         Invalid,     
         Valid,        
+        // The same value under the name that other pieces of the extension use.
+        Failed = Invalid,
+        // A page that is skipped counts as passing.
+        BypassMode = Valid,
     }
 }

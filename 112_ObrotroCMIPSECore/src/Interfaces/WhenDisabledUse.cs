@@ -8,5 +8,9 @@ namespace Obrotro.CMI.PSE.Core.Interfaces
         CurrentValue,
         CheckedValue,
         UncheckedValue,
+        // The same value under the names that other pieces of the extension use: the value
+        // is left as it is while the control is disabled.
+        DefaultValue = CurrentValue,
+        DataObjectValue = CurrentValue,
     }
 }

@@ -18,10 +18,10 @@ namespace Obrotro.CMI.PSE.Core.Resources
             this.rootNameSpacesToResources = new ReadOnlyCollection<string>(rootNameSpaces);
         }
 
-        public Assembly ExecutingAssembly
+        public System.Reflection.Assembly ExecutingAssembly
         {
             // Returns the assembly this class is compiled into, whichever assembly calls it.
-            get { return Assembly.GetExecutingAssembly(); }
+            get { return System.Reflection.Assembly.GetExecutingAssembly(); }
         }
 
         public ReadOnlyCollection<string> RootNameSpacesToResources

@@ -516,7 +516,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
                         }
                         catch (Exception ex)
                         {
-                            Obrotro.CMI.PSE.Core.Services.Exception.DumpException(ex);
+                            Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception.DumpException(ex);
                             continue;
                         }
                     }

@@ -92,7 +92,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
             {
                 // Retry: Check to see if the executable resides in the same path
                 // as oursleves
-                path = Assembly.GetExecutingAssembly().Location;
+                path = System.Reflection.Assembly.GetExecutingAssembly().Location;
                 lastSlash = path.LastIndexOf('\\');
                 if( lastSlash >= 0 ) { path = path.Substring(0, lastSlash + 1) + file; }
                 Services.Tracer.Main.Info("Look in: " + path);

@@ -2,12 +2,12 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.CmiLib;
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Core.Services;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Core.ServiceManager
 {
@@ -58,7 +58,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
         {
             Tracer.Main.Assert(m_frameworks.Count > 0, "HelpService used without being initialized");
 
-            if( File.Exists(HelpFile) == false)
+            if( System.IO.File.Exists(HelpFile) == false)
             {
                 Services.Message.ShowError(parent, "$HelpFileNotFound");
                 return;
@@ -104,14 +104,14 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
 
         private static string GetLocalizedHelpFile(string filename)
         {
-            string toxicPath = Utils.HelpFileInstallPath;
+            string toxicPath = Obrotro.CMI.CmiLib.Utils.HelpFileInstallPath;
             string basePath = Path.Combine(toxicPath, CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
             string langPath = Path.Combine(basePath, filename);
-            if (File.Exists(langPath) == false)
+            if (System.IO.File.Exists(langPath) == false)
             {
                 // Try standing path instead
                 langPath = Path.Combine(toxicPath, filename);
-                if (File.Exists(langPath) == false)
+                if (System.IO.File.Exists(langPath) == false)
                 {
                     Tracer.Main.Warning("HelpService: Can't find asc_help_pse.chm in " + toxicPath);
                     return "";

@@ -37,6 +37,8 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
         /// </summary>
         bool ShowConfirm(Control parent, string messageOrMessageId, string titleOrTitleId, CtxButton defaultButton);
         bool ShowConfirm(Control parent, string messageOrMessageId, CtxButton defaultButton);
+        bool ShowConfirm(Control parent, string messageOrMessageId, string titleOrTitleId);
+        bool ShowConfirm(Control parent, string messageOrMessageId);
         bool ShowConfirm(Control parent, PSESubsystem subsystem, string messageOrMessageId, string titleOrTitleId, CtxButton defaultButton);
         bool ShowConfirm(Control parent, PSESubsystem subsystem, string messageOrMessageId, CtxButton defaultButton);
         bool ShowConfirm(CMIExtension ext, string messageOrMessageId, string titleOrTitleId, CtxButton defaultButton);

@@ -1,3 +1,5 @@
+using Obrotro.Diagnostics;
+
 namespace Obrotro.CMI.PSE.Core.ServiceManager
 {
     /// <summary>
@@ -15,6 +17,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
         void Warning(Severity severity, string format, params object[] args);
 
         void Info(string format, params object[] args);
+        void TraceMsg(string message);
         void Info(Severity severity, string format, params object[] args);
 
         /// <summary>

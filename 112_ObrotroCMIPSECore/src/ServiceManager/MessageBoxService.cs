@@ -362,6 +362,23 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
         }
 
         /// <summary>
+        /// Displays a confirm message box with Yes as the default button.
+        /// </summary>
+        public bool ShowConfirm(Control parent, string messageOrMessageId, string titleOrTitleId)
+        {
+            return ShowConfirm(parent, messageOrMessageId, titleOrTitleId, CtxButton.Yes);
+        }
+
+        /// <summary>
+        /// Displays a confirm message box with the product suite name as title and Yes as the
+        /// default button.
+        /// </summary>
+        public bool ShowConfirm(Control parent, string messageOrMessageId)
+        {
+            return ShowConfirm(parent, messageOrMessageId, CtxButton.Yes);
+        }
+
+        /// <summary>
         /// Displays a confirm message box.
         /// Typically used in a stand-alone tester environment.
         /// The icon for the message box is a quesiton mark.

@@ -39,7 +39,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
             try
             {
                 // Get the assembly file
-                Assembly asm = System.Reflection.Assembly.Load(ExtensionFileName);
+                System.Reflection.Assembly asm = System.Reflection.Assembly.Load(ExtensionFileName);
 
                 // Get the extension type
                 Type type = asm.GetType(TYPE_NAME);

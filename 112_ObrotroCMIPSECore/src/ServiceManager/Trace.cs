@@ -212,6 +212,14 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
 		}
 
 		/// <summary>
+		/// Logs a plain message, taken as it is rather than as a format.
+		/// </summary>
+		public void TraceMsg(string message)
+		{
+			Info("{0}", message);
+		}
+
+		/// <summary>
 		/// Implements Info
 		/// </summary>
 		/// <param name="format">string format</param>
@@ -335,6 +343,14 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
 		public void Info(string format, params object[] args)
 		{
 			System.Diagnostics.Trace.TraceInformation(format, args);
+		}
+
+		/// <summary>
+		/// Logs a plain message, taken as it is rather than as a format.
+		/// </summary>
+		public void TraceMsg(string message)
+		{
+			Info("{0}", message);
 		}
 
 		/// <summary>

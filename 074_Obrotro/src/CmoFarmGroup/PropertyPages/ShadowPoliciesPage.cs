@@ -5,20 +5,14 @@ using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.Cmo.App.Dialog;
-using Obrotro.CMI.PSE.Cmo.App.Controls;
-using Obrotro.CMI.PSE.Cmo.Server.Controls;
-using Obrotro.CMI.PSE.Cmo.App.DataModel;
-using Obrotro.CMI.PSE.Cmo.App.BackgroundTasks;
-using Obrotro.CMI.PSE.Core.Classes.BackgroundTask;
+using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Cmo.App;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Cmo.App.PropertyPages;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.PSE.Base.Cmo.AppFolder;
 using Obrotro.CMI.PSE.Cmo.Server.Task;
 using Obrotro.CMI.PSE.Cmo.Server.PropertyPages.PageFactories;
-using Obrotro.CMI.PSE.ViewControlCmos.Cmo.App.PropertyPages.PageFactories;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.PropertyPages
 {

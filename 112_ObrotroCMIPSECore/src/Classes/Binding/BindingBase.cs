@@ -8,7 +8,6 @@ using System.ComponentModel;
 using Obrotro.CMI.PSE.Core.Classes.CustomTypeDescriptor;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using ExceptionService = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
 
 namespace Obrotro.CMI.PSE.Core.Classes.Binding
 {
@@ -421,7 +420,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
                 }
                 catch (Exception ex)
                 {
-                    ExceptionService.DumpException(ex);
+                    Services.Exception.DumpException(ex);
                     if (!SimpleConvert(action, value))
                     {
                         throw;
@@ -445,7 +444,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
                     catch (Exception ex)
                     {
                         // log it
-                        ExceptionService.DumpException(ex);
+                        Services.Exception.DumpException(ex);
                     }
                 }
                 return false;
@@ -1391,7 +1390,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
             }
             catch (Exception ex)
             {
-                ExceptionService.DumpException(ex);
+                Services.Exception.DumpException(ex);
                 if (m_errorProvider != null)
                 {
                     m_errorProvider.SetError((Control)ViewBinding.Object, ex.Message);
@@ -1422,7 +1421,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
             }
             catch (Exception ex)
             {
-                ExceptionService.DumpException(ex);
+                Services.Exception.DumpException(ex);
                 if (m_errorProvider != null)
                 {
                     m_errorProvider.SetError((Control)ViewBinding.Object, ex.Message);
@@ -1460,7 +1459,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
             }
             catch (Exception ex)
             {
-                ExceptionService.DumpException(ex);
+                Services.Exception.DumpException(ex);
                 throw;
             }
         }
@@ -1560,7 +1559,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
             catch (Exception ex)
             {
                 //FIX: certain exceptions can't be passed up the trace chain
-                ExceptionService.DumpException(ex);
+                Services.Exception.DumpException(ex);
             }
             finally
             {
@@ -1588,7 +1587,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
             catch (Exception ex)
             {
                 //FIX: certain exceptions can't be passed up the trace chain
-                ExceptionService.DumpException(ex);
+                Services.Exception.DumpException(ex);
             }
             finally
             {
@@ -1620,7 +1619,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
             catch (Exception ex)
             {
                 //FIX: certain exceptions can't be passed up the trace chain
-                ExceptionService.DumpException(ex);
+                Services.Exception.DumpException(ex);
                 // Only exceptions reach here; a failed validator returns false from ValidateInput
                 // instead. Focus is kept on the control only when no ErrorProvider can show the
                 // error beside it.
@@ -1659,7 +1658,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
             catch (Exception ex)
             {
                 //FIX: certain exceptions can't be passed up the trace chain
-                ExceptionService.DumpException(ex);
+                Services.Exception.DumpException(ex);
             }
             finally
             {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Core.ThreadSafety;
 
 
 

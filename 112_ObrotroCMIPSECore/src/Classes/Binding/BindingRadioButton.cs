@@ -3,8 +3,7 @@ using System.Collections;
 using System.Windows.Forms;
 
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Core.ThreadSafety;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 
 namespace Obrotro.CMI.PSE.Core.Classes.Binding

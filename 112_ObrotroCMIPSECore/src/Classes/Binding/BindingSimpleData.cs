@@ -1,9 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using Obrotro.CMI.PSE.Core.Exports;
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Core.Classes.Binding
 {

@@ -381,7 +381,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
         /// Radio box's are different because they are group based... meaning that there may be more than 1 control
         /// for a data source (ie one for True, another for False)
         /// </summary>
-        public IBinding Add(string dataPropertyName, RadioButton[] viewSources, object[] dataSourceValues)
+        public IBinding Add(string dataPropertyName, RadioButton[] viewSources, params object[] dataSourceValues)
         {
             IBinding binding = BindingFactory.CreateInstance(DataSourceType, dataPropertyName, viewSources, dataSourceValues);
             return InternalAdd(binding);

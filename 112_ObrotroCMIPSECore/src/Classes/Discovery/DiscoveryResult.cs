@@ -17,5 +17,17 @@ namespace Obrotro.CMI.PSE.Core.Classes.Discovery
         IsDisabled,      // Installation has been disabled.
 	    WrongProduct,	// Wrong product
         NoEnterpriseServices // Enterprice services are not available (e.g. SessionManager)
+        ,
+        // The results that farm discovery reports, beside the names above.
+        Success = Ok,
+        Cancelled = Canceled,
+        AccessDenied = NoEnterpriseServices + 1,   // The admin may not connect to the farm server
+        BadVersion,                // The farm runs a product this console mode does not manage
+        CannotDetermineVersion,    // The farm server did not tell its version
+        CannotFindFarmServer,      // No farm server answered at the name given
+        ConflictingDiscovery,      // The farm is already discovered through another server
+        NotFarm,                   // The server named is no farm server
+        UnauthorizedOperation,     // The admin may not manage the farm's servers
+        VersionTooLow              // The farm runs a version older than the console supports
     }
 }

@@ -1,4 +1,3 @@
-using Obrotro.CMI.PSE.Core.Classes.Values;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Core.ServiceManager;
@@ -13,5 +12,15 @@ namespace Obrotro.CMI.PSE.Core.Classes.UIController
     {
         Checked,
         Unchecked,
+        // The same values under the names that the other pieces of the extension use.
+        CheckBoxChecked = Checked,
+        CheckBoxIsChecked = Checked,
+        MasterChecked = Checked,
+        ParentIsChecked = Checked,
+        True = Checked,
+        CheckedOrEmpty = Checked,
+        CheckBoxIsNotChecked = Unchecked,
+        // Another piece's name; the controller treats it as any value other than Checked.
+        ChildIsVisible,
     }
 }

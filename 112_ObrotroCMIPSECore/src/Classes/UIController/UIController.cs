@@ -25,6 +25,12 @@ namespace Obrotro.CMI.PSE.Core.Classes.UIController
             }
         }
 
+        /// <summary>Children of the master are enabled while the master is checked.</summary>
+        public UIControllerNode Add(Control master)
+        {
+            return Add(master, EnableChildrenWhen.Checked);
+        }
+
         public UIControllerNode Add(Control master, EnableChildrenWhen enableWhenChecked)
         {
             // Passes true only for EnableChildrenWhen.Checked. Every other value gives false.

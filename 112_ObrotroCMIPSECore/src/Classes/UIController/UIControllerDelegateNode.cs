@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Services = Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Core.Classes.UIController

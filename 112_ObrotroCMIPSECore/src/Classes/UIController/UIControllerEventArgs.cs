@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Core.Classes.UIController
 {

@@ -17,7 +17,9 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Database
         /// <summary>
         /// This enum represents the possible types of connections for these settings.
         /// </summary>
-        public enum ConnectionType { None, ORACLE8I, SQLSERVER };
+        public enum ConnectionType { None, ORACLE8I, SQLSERVER,
+            // The same values under the names that other pieces of the extension use.
+            Oracle = ORACLE8I, MSSQL = SQLSERVER, MsSQL = SQLSERVER, MicrosoftSQLServer = SQLSERVER, MSDATABASE = SQLSERVER };
 
         // This is the common regex format to parse key-value pairs in connection strings.
         private const string keyValueMatchString = @"{0}=(?<value>[^;]*)";

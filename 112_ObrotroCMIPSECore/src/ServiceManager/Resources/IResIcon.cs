@@ -2,6 +2,7 @@ using System.Drawing;
 
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Resources;
+using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
 {
@@ -12,6 +13,9 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
     public interface IResIcon
     {
         Image GetCachedImage(IconId id, IconType imageSize, IconColorDepth requestedColorDepth);
+        Image GetCachedImage(IconId id);
+        Image GetCachedImage(IconId id, IconType imageSize);
+        Image GetCustomLargeImage(byte[] imageData);
         Icon GetCachedIcon(IconId id);
         CustomImagesEntry GetCachedCustomImages(byte[] imageData);
         Icon GetUncachedIcon(IconId id, IconType imageSize, IconColorDepth requestedColorDepth);

@@ -12,6 +12,6 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
         string GetGlobal(string messageOrId);
         string GetGlobal(string messageOrId, params object[] args);
         string GetColumnName(string columnNameOrId);
-        void Register(Assembly assembly, string resourceName);
+        void Register(System.Reflection.Assembly assembly, string resourceName);
     }
 }

@@ -11,6 +11,7 @@ using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.WinFormsControls;
+using Obrotro.CMI.PSE.Utils;
 using ColorDepth=Obrotro.CMI.PSE.Core.Resources.IconColorDepth;
 
 namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
@@ -65,6 +66,22 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
         /// One hasher instance is shared by all service instances.
         /// </summary>
         static readonly SHA1CryptoServiceProvider hasher = new SHA1CryptoServiceProvider();
+
+        /// <summary>
+        /// The small (16x16) image of the icon, in the best colour depth there is.
+        /// </summary>
+        public System.Drawing.Image GetCachedImage(IconId id)
+        {
+            return GetCachedImage(id, IconType.Normal16x16, IconColorDepth.Best);
+        }
+
+        /// <summary>
+        /// The image of the icon in the given size, in the best colour depth there is.
+        /// </summary>
+        public System.Drawing.Image GetCachedImage(IconId id, IconType imageSize)
+        {
+            return GetCachedImage(id, imageSize, IconColorDepth.Best);
+        }
 
         /// <summary>
         /// Gets the Image cached by a project level resource file.
@@ -187,6 +204,16 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
             m_customImages.Add(key, entry);
 
             return entry;
+        }
+
+        /// <summary>
+        /// The large image made from custom icon data, through the custom image cache; null when
+        /// the cache is full.
+        /// </summary>
+        public System.Drawing.Image GetCustomLargeImage(byte[] imageData)
+        {
+            CustomImagesEntry entry = GetCachedCustomImages(imageData);
+            return (entry == null) ? null : entry.LargeImage;
         }
 
         /// <summary>

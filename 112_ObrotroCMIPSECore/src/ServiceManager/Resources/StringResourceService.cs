@@ -46,7 +46,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
         {
             m_resourceNames = new ArrayList();
             m_managers = new List<ResourceManager>();
-            Register(Assembly.GetExecutingAssembly());
+            Register(System.Reflection.Assembly.GetExecutingAssembly());
             return true;
         }
 
@@ -67,7 +67,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
         /// Each manifest name is handled only once. A manager is kept only if its resource set for
         /// the current UI culture holds a string entry whose key starts with PSE_.
         /// </summary>
-        public void Register(Assembly assembly, string resourceName)
+        public void Register(System.Reflection.Assembly assembly, string resourceName)
         {
             if (null == assembly)
             {
@@ -104,31 +104,31 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
         public string Get(PSESubsystem subsystem, string messageOrId)
         {
             string token = CreateToken(subsystem, messageOrId);
-            return GetFromKnownResources(token) ?? GetFromCallingAssembly(Assembly.GetCallingAssembly(), token, null);
+            return GetFromKnownResources(token) ?? GetFromCallingAssembly(System.Reflection.Assembly.GetCallingAssembly(), token, null);
         }
 
         public string Get(PSESubsystem subsystem, string messageOrId, params object[] args)
         {
             string token = CreateToken(subsystem, messageOrId);
-            return GetFromKnownResources(token, args) ?? GetFromCallingAssembly(Assembly.GetCallingAssembly(), token, args);
+            return GetFromKnownResources(token, args) ?? GetFromCallingAssembly(System.Reflection.Assembly.GetCallingAssembly(), token, args);
         }
 
         public string GetGlobal(string messageOrId)
         {
             string token = CreateToken(PSE_GLOBAL, messageOrId);
-            return GetFromKnownResources(token) ?? GetFromCallingAssembly(Assembly.GetCallingAssembly(), token, null);
+            return GetFromKnownResources(token) ?? GetFromCallingAssembly(System.Reflection.Assembly.GetCallingAssembly(), token, null);
         }
 
         public string GetGlobal(string messageOrId, params object[] args)
         {
             string token = CreateToken(PSE_GLOBAL, messageOrId);
-            return GetFromKnownResources(token, args) ?? GetFromCallingAssembly(Assembly.GetCallingAssembly(), token, args);
+            return GetFromKnownResources(token, args) ?? GetFromCallingAssembly(System.Reflection.Assembly.GetCallingAssembly(), token, args);
         }
 
         public string GetColumnName(string columnNameOrId)
         {
             string token = CreateToken(PSE_COLUMN, columnNameOrId);
-            return GetFromKnownResources(token) ?? GetFromCallingAssembly(Assembly.GetCallingAssembly(), token, null);
+            return GetFromKnownResources(token) ?? GetFromCallingAssembly(System.Reflection.Assembly.GetCallingAssembly(), token, null);
         }
         #endregion // IResString Member
         #region Private Methods
@@ -156,7 +156,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
         /// result is the token in brackets, e.g. "($PSE_Global_Ok)", so the gap shows in the UI
         /// instead of null.
         /// </summary>
-        private string GetFromCallingAssembly(Assembly assembly, string token, object[] args)
+        private string GetFromCallingAssembly(System.Reflection.Assembly assembly, string token, object[] args)
         {
             Register(assembly);
             string rval = GetFromKnownResources(token, args);
@@ -225,7 +225,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
             return '$' + prefix + messageOrId.Substring(1);
         }
 
-        private void Register(Assembly assembly)
+        private void Register(System.Reflection.Assembly assembly)
         {
             foreach (string resource in assembly.GetManifestResourceNames())
             {

@@ -5,10 +5,8 @@ using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.Utility;
 using Obrotro.CMI.PSE.Core.Resources;
 using System.Windows.Forms;
-using Res = Obrotro.CMI.PSE.Core.ServiceManager.Resources.PSECmoStrings;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.AuditLog
 {

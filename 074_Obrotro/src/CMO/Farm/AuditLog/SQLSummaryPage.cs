@@ -1,16 +1,15 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Obrotro.CALTANOR.PSE.Core.Controls;
-using Obrotro.CALTANOR.PSE.Core.ServiceManager.Database;
-using Obrotro.CALTANOR.PSE.Core.ServiceManager.Services;
-using LineStyle = Obrotro.CALTANOR.PSE.Core.ServiceManager.Resources.LineStyle;
-using PSESubsystem = Obrotro.CALTANOR.PSE.Core.ServiceManager.Resources.PSESubsystem;
+using Obrotro.CMI.PSE.Core.ServiceManager.Database;
+using Obrotro.CMI.PSE.Core.ServiceManager;
+using PSESubsystem = Obrotro.CMI.PSE.Core.ServiceManager.Resources.PSESubsystem;
 using Obrotro.WinFormsControls;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CALTANOR.PSE.Core.Classes;
+using Obrotro.CMI.PSE.Core.Classes;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
-namespace Obrotro.CALTANOR.PSE.Cmo.Farm.AuditLog
+namespace Obrotro.CMI.PSE.Cmo.Farm.AuditLog
 {
     [SuppressUTOnClass(Core.Classes.UTTypes.NeedsTest, "Uses strings common with other pages")]
     internal class SQLSummaryPage : UserControl
@@ -47,7 +46,7 @@ namespace Obrotro.CALTANOR.PSE.Cmo.Farm.AuditLog
             InitializeComponent();
             // The page takes keyboard focus only when a screen reader is on. This is read once, at
             // construction.
-            TabStop = Accessibility.IsScreenReaderOn;
+            TabStop = Obrotro.WinFormsControls.Accessibility.IsScreenReaderOn;
         }
 
         /// <summary>

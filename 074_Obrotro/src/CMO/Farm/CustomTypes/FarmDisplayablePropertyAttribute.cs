@@ -1,7 +1,7 @@
 using System;
 using Obrotro.WinFormsControls.PropertyGrid;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.CustomTypes
@@ -10,7 +10,7 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.CustomTypes
     /// An attribute identifying a property to include in the property grid
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
-    public sealed class FarmDisplayablePropertyAttribute : CtxDisplayablePropertyAttribute
+    public sealed class FarmDisplayablePropertyAttribute : GalretiaDisplayablePropertyAttribute
     {
         /// <summary>
         /// Constructor
@@ -50,11 +50,11 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.CustomTypes
             LocalizedCategoryID = String.Format("$Prop_Category_{0}", categoryName);
             // Any value other than NotExpandable makes the property expandable.
             Expandable = (isExpandable == IsExpandable.NotExpandable ? false : true);
-            IsDynamic = (isDynamicProperty == IsDynamicProperty.IsDynamic ? false : true);
+            IsDynamic = (isDynamicProperty == IsDynamicProperty.IsDynamic);
         }
         
         /*
-         * Inherited from CtxDisplayablePropertyAttribute
+         * Inherited from GalretiaDisplayablePropertyAttribute
          */
         public override string GetLocalisedString(string localizedStringID)
         {
@@ -63,7 +63,7 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.CustomTypes
         }
 
         /*
-         * Inherited from CtxDisplayablePropertyAttribute
+         * Inherited from GalretiaDisplayablePropertyAttribute
          */
         public override string GetLocalisedString(Type type, PropertyDisplayPart part, string curPartValue)
         {

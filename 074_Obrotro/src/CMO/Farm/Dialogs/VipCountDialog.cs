@@ -4,7 +4,6 @@ using Obrotro.CMI.PSE.Core.ServiceManager;
 using SM = Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.Controls.FarmProperties;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.Dialogs
 {

@@ -7,10 +7,8 @@ using Obrotro.CMI.PSE.Cmo;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using SM = Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core;
-using Obrotro.CMI.PSE.Core.Constants;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.Controls.FarmProperties;
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
 using System.Resources;
 

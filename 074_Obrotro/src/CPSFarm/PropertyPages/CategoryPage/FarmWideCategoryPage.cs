@@ -1,6 +1,6 @@
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.PropertyPages
 {

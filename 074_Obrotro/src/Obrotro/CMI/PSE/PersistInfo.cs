@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Runtime.Serialization.Formatters.Binary;
 using Obrotro.CMI.PSE;
 using Obrotro.CMI.PSE.BaseClasses;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Ironring.Management.MMC.Serialisation;
 
 namespace Obrotro.CMI.PSE

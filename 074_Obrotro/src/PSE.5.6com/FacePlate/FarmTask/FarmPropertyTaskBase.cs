@@ -2,10 +2,8 @@ using Obrotro.CMI.CmiInterface;
 
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.BaseClasses;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.Data;
-using Obrotro.CMI.PSE.Cmo.Machine;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.Task.Properties
 {

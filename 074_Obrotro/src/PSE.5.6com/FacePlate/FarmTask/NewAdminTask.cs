@@ -7,15 +7,13 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CpsSdk.Common;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Core.Extension;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Cmo.Farm.PropertyPages;
 using Obrotro.CMI.PSE.Interfaces;
-using Obrotro.CMI.PSE.Plugins;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.Admin;
-using Obrotro.CMI.PSE.Core.Data;
 using Obrotro.MfcomClient;
 
 using Obrotro.CMI.PSE.Utils;

@@ -1,4 +1,5 @@
 using System;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CpsSdk.Common;
@@ -7,20 +8,16 @@ using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Cmo.AppFolder;
 using Obrotro.CMI.PSE.Cmo.App;
 using Obrotro.CMI.PSE.Cmo.Farm;
-using Obrotro.CMI.PSE.Cmo.OU;
 using Obrotro.CMI.PSE.Cmo.App.PropertyPages.PageFactories;
-using Obrotro.CMI.PSE.Cmo.App.NewApplication.UI;
 using Obrotro.CMI.PSE.Cmo.AppFolder.Task;
 
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.CommonUI.Controls.DynamicWizard;
 
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.Data;
 using Obrotro.CMI.PSE.Core.Classes;
 
-using Exception = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
 
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.Task
@@ -83,7 +80,7 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.Task
                 {
                     // Only TaskFailureException is reported here, as an error box with its
                     // message. Any other exception leaves this method.
-                    Exception.DumpException(e);
+                    Services.Exception.DumpException(e);
                     Message.ShowError(context.CMIExtension, PSESubsystem.PublishedApplication, e.Message, "$ErrorPublishFailedTitle");
                 }
             }

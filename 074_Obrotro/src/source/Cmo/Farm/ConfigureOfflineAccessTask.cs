@@ -1,7 +1,8 @@
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Cmo.Farm.PropertyPages;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.Task.Properties
 {

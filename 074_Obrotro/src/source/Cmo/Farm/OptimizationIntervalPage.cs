@@ -10,15 +10,15 @@ using System.Security;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Cmo.Farm.Dialogs;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
-using Obrotro.CMI.PSE.Core.Classes.Logging;
-using Obrotro.CMI.PSE.Core.Classes.Profiler;
+using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Utils;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 #endregion
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.PropertyPages

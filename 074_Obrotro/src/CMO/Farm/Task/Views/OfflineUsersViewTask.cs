@@ -1,17 +1,17 @@
 #region Using
 
 using System;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Cmo.User;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 
 using Exception = System.Exception;
-using PSEException = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
 
 #endregion
 
@@ -76,7 +76,7 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.View
                 }
                 catch (Exception e)
                 {
-                    PSEException.DumpException(e);
+                    Services.Exception.DumpException(e);
                     exceptionCount++;
 
                     // Continue when exceptions are thrown.  If any exception was thrown, an error

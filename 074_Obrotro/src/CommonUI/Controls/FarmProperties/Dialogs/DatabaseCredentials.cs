@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Obrotro.CMI.PSE.Core.Classes;
 using MetaFrameCOM;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.Dialogs
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 using Obrotro.CMI.PSE.Assembly;
 using Obrotro.CMI.PSE.BaseClasses;
@@ -9,34 +10,25 @@ using Obrotro.CMI.PSE.Cmo.App;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Cmo.ZoneFolder;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.PSE.Core.Adapters;
-using Obrotro.CMI.PSE.Core.ConnectionTracking;
 using Obrotro.CMI.PSE.Core.CommonUI.Dialogs.CredUI;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
-using Obrotro.CmiLibrary;
-using AdvSearchUI = Obrotro.CMI.PSE.AdvSearches.AdvancedSearchView;
-using IMAObjectPicker = Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker.IMAObjectPicker;
-using Exception = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
-using Message = Obrotro.CMI.PSE.Core.ServiceManager.Services.Message;
+using Obrotro.CMI.CmiLib;
 using Obrotro.CMI.PSE.Cmo.Zone;
 using Obrotro.MfcomClient;
 
 using System.Security;
 using System.Globalization;
-using Obrotro.CMI.PSE.Core.Database;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using MetaFrameCOM;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.PSE.Interfaces;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services.ResourceStrings;
 using Obrotro.MfcomClient.WrapperTypes;
-using Obrotro.SDK.ImaAdmin;
 namespace Obrotro.CMI.PSE.AdvSearches
 {
     public class UserAppSearch :  AdvSearchBase
@@ -88,14 +80,14 @@ namespace Obrotro.CMI.PSE.AdvSearches
                     {
                         // A failure on one app is logged and counted, and the search goes on with
                         // the next app. One error message is shown at the end.
-                        Exception.DumpException(e);
+                        Services.Exception.DumpException(e);
                         ++numErrors;
                     }
                 }
             }
             if (numErrors > 0)
             {
-                Message.ShowError(context.Extension, "$TaskErrorMessage");
+                Services.Message.ShowError(context.Extension, "$TaskErrorMessage");
             }
             // This is reached even after errors, so the matches found so far are kept.
             return SearchStatus.Search;
@@ -160,7 +152,7 @@ namespace Obrotro.CMI.PSE.AdvSearches
                                 {
                                     // A failed group lookup also leaves the farm out, but the loop
                                     // still ends if another farm succeeded.
-                                    Exception.DumpException(e);
+                                    Services.Exception.DumpException(e);
                                 }
                             }
                         }
@@ -184,7 +176,7 @@ namespace Obrotro.CMI.PSE.AdvSearches
             foreach (SimpleUser user in searchUsers)
                 if (user.MfAAType == MFAccountAuthorityType.External)
                 {
-                    doDeepSearch = Message.ShowConfirm(extension, PSESubsystem.PSE, "$DeepSearch", CtxButton.Yes);
+                    doDeepSearch = Services.Message.ShowConfirm(extension, PSESubsystem.PSE, "$DeepSearch", CtxButton.Yes);
                     break;
                 }
             return doDeepSearch;
@@ -268,11 +260,11 @@ namespace Obrotro.CMI.PSE.AdvSearches
                 try
                 {
                     // Passes 1 for a deep search and 0 otherwise.
-                    ids = m_userMyAccount.get_GroupIDs(deepSearch ? 1 : 0);
+                    ids = (object[])m_userMyAccount.get_GroupIDs(deepSearch ? 1 : 0);
                 }
                 catch (COMException e)
                 {
-                    Exception.DumpException(e);
+                    Services.Exception.DumpException(e);
                     // If group lookup fails, only the user's own id is used, so apps match only
                     // through direct listing or that id.
                     ids = new object[] { m_userMyAccount.UserID };

@@ -9,12 +9,10 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmiLib.Cbo;
-using Obrotro.CMI.CmiLib.Cmo;
+using Obrotro.CMI.CmiLib;
 using Obrotro.CMI.CmiInterface.Discovery;
-using Obrotro.CMI.CmiLib.WizardPageCollection;
 using Obrotro.CMI.PSE.BaseClasses;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Cmo.Alert;
 using Obrotro.CMI.PSE.Cmo.Administrators;
@@ -34,8 +32,6 @@ using Obrotro.CMI.PSE.Cmo.User;
 using Obrotro.CMI.PSE.Cmo.Zone;
 using Obrotro.CMI.PSE.Cmo.ZoneFolder;
 using Obrotro.CMI.PSE.AdvSearches;
-using Obrotro.CMI.CmiLib.Utilities;
-using Obrotro.CMI.CmiLib.CmoTree;
 using System.Collections.Generic;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Utils.Discovery;
@@ -43,6 +39,9 @@ using Obrotro.CMI.PSE.Utils.Utils;
 using Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule;
 using Obrotro.CMI.PSE.Utils.Hmr;
 using Obrotro.CMI.PSE.Utils.PrefetchCmos;
+using Obrotro.CpsSdk.Monitoring;
+using Ironring.Management.MMC;
+using Ironring.Management.MMC.Serialisation;
 
 namespace Obrotro.CMI.PSE.Assembly
 {
@@ -279,7 +278,7 @@ namespace Obrotro.CMI.PSE.Assembly
 		/// <returns>The given service or null.</returns>
 		public override object GetService(Type serviceType)
 		{
-			if (serviceType == typeof(InterExtensionCommunication.PSE.IPermissionsDialogProvider))
+			if (serviceType == typeof(Obrotro.CMI.CmiInterface.IPermissionsDialogProvider))
 			{
 				return m_permissionsDialogProvider;
 			}

@@ -1,12 +1,10 @@
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Assembly;
-using AdvSearchUI = Obrotro.CMI.PSE.AdvSearches.AdvancedSearchView;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CmiLibrary;
+using Obrotro.CMI.CmiLib;
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Core.CommonUI.Views;
 
 namespace Obrotro.CMI.PSE.BaseClasses
 {

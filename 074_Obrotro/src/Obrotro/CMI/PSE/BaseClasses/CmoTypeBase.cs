@@ -4,7 +4,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
 
     using Obrotro.CMI.CmiInterface;
     using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-    using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+    using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
     using Obrotro.CMI.PSE.Utils;
 
     /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Specialized;
+using StringCollection = System.Collections.Specialized.StringCollection;
 using System.ComponentModel;
 using System.Globalization;
 using System.Text;
@@ -12,20 +13,15 @@ using Obrotro.CMI.PSE.Cmo.Admin.Task;
 using Obrotro.CMI.PSE.Cmo.Alert;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Cmo.Server;
-using Obrotro.CMI.PSE.Cmo.TemporaryCmo;
 using Obrotro.CMI.PSE.Interfaces;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Core.Classes.PersistentData;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.Connection;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Common;
 using Obrotro.CpsSdk.Base;
-using Obrotro.CpsSdk.Config;
-using Obrotro.CpsSdk.Admin;
 using MetaFrameCOM;
 
 namespace Obrotro.CMI.PSE.BaseClasses
@@ -199,7 +195,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
 
             // First we have to figure out what type of Cmo we need to make 
             // based on the ID, then make it.
-            long childId = id.UID;
+            long childId = ((CmoBaseIdentifier)id).UID;
             CmoBase newCmo = null;
 
             // An id whose type equals this folder's own type is treated as a subfolder. Enum.Parse

@@ -8,6 +8,7 @@ using Obrotro.CMI.PSE.Assembly;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.CommonUI.Controls;
 using Obrotro.CMI.PSE.Core.ServiceManager;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.BaseClasses
 {

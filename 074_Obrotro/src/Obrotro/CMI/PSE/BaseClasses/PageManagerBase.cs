@@ -6,6 +6,7 @@ using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.PSE.Assembly;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Interfaces;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.BaseClasses
 {

@@ -1,17 +1,16 @@
 using System;
 using System.Windows.Forms;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 using Obrotro.CMI.PSE.Assembly;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI;
 using Obrotro.CMI.CmiInterface;
 
 using Exception = System.Exception;
-using PSEException = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
-using Message = Obrotro.CMI.PSE.Core.ServiceManager.Services.Message;
 
 namespace Obrotro.CMI.PSE.BaseClasses
 {
@@ -146,7 +145,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
 					// dialog is closed as soon as it loads. ClosedHandler is then called directly
 					// with a null sender, so it resumes events and disposes whatever was created,
 					// but does not call DialogCanceled.
-					PSEException.DisplayExceptionError(m_extension, e, "$ErrorLoadPropertyPages", FailureErrorTitle);
+					Services.Exception.DisplayExceptionError(m_extension, e, "$ErrorLoadPropertyPages", FailureErrorTitle);
 					Form editorForm = editor as Form;
 					if (editorForm != null)
 						editorForm.Load += delegate { editorForm.Close(); };
@@ -168,8 +167,8 @@ namespace Obrotro.CMI.PSE.BaseClasses
 				catch (Exception e)
 				{
 					// Dump exception
-					PSEException.DumpException(e);
-					Message.ShowError(m_extension, "$ErrorLoadPropertyPages");
+					Services.Exception.DumpException(e);
+					Services.Message.ShowError(m_extension, "$ErrorLoadPropertyPages");
 				}
 			}
 		}
@@ -190,7 +189,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
 			}
 			catch (Exception e)
 			{
-				PSEException.DisplayExceptionError((Core.Extension.CMIExtension)extension, e, FailureErrorText, FailureErrorTitle);
+				Services.Exception.DisplayExceptionError((Core.Extension.CMIExtension)extension, e, FailureErrorText, FailureErrorTitle);
 				return false;
 			}
 		}

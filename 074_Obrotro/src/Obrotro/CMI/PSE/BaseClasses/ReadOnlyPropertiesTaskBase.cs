@@ -4,6 +4,7 @@ using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Cmo.App.UserControls;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.BaseClasses
 {

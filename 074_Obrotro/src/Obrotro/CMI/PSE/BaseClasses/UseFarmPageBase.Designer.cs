@@ -2,16 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Resources;
 using System.Windows.Forms;
-using Obrotro.CMI.PSE.Core.Classes.ApplicationModel.Networking;
-using Obrotro.CMI.PSE.Core.Classes.ApplicationModel.XenDesktop;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
-using Obrotro.CMI.PSE.Core.Classes.Common;
-using Obrotro.CMI.PSE.Core.Classes.General;
+using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
-using Obrotro.CMI.PSE.Core.Classes.UIControlHelpers;
-using Obrotro.CMI.PSE.Shared.FeaturesSupported;
-using Obrotro.Wizard;
-using Obrotro.XenDesktop.CPSDK;
 
 namespace Obrotro.CMI.PSE.BaseClasses
 {

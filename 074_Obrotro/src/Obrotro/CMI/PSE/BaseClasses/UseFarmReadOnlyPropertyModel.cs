@@ -2,13 +2,14 @@ using System.ComponentModel;
 using System.Globalization;
 using Obrotro.CMI.PSE.Cmo.Farm.CustomTypes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CpsSdk.Common;
 using Obrotro.CpsSdk.Servers;
 using Obrotro.WinFormsControls.PropertyGrid;
+using Obrotro.CMI.PSE.Utils.Hmr;
 
 namespace Obrotro.CMI.PSE.BaseClasses
 {
@@ -80,7 +81,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
                 // server the comparison relies on OperatingSystemType being ordered, with
                 // Windows2003 and every later system at or above it. Reordering that enum would
                 // change which servers show the group.
-                return serverCmo == null || serverCmo.OSType >= OperatingSystemType.Windows2003;
+                return serverCmo == null || serverCmo.OSType >= OsType.Windows2003;
             }
         }
 

@@ -6,11 +6,12 @@ namespace Obrotro.CMI.PSE.BaseClasses
     using Obrotro.CMI.CmiInterface;
     using Obrotro.CMI.PSE.Cmo.Farm;
     using Obrotro.CMI.PSE.Interfaces;
-    using Obrotro.CMI.PSE.Properties;
     using Obrotro.CMI.PSE.Utils;
     using Obrotro.CMI.PSE.Utils.Hmr;
+    using HmrTest = Obrotro.CMI.PSE.Utils.Hmr.HmrTest;
     using Obrotro.CpsSdk.Common;
     using Obrotro.CpsSdk.Servers;
+    using Obrotro.CMI.PSE.Core.Classes;
 
     /// <summary>
     /// Base class for all PropertyModels for CMOs that implement <see cref="IUseFarmSettings"/>
@@ -28,6 +29,14 @@ namespace Obrotro.CMI.PSE.BaseClasses
         /// </summary>
         /// <value><c>true</c> if this instance can edit settings; otherwise, <c>false</c>.</value>
         public abstract bool CanEditSettings { get; }
+
+        /// <summary>
+        /// Whether the admin may edit application isolation environments, as the CMO says.
+        /// </summary>
+        public bool CanEditApplicationIsolationSettings
+        {
+            get { return this.TheCmo.CanEditApplicationIsolationSettings; }
+        }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="UseFarmSettingsPropertyModelBase" /> class.

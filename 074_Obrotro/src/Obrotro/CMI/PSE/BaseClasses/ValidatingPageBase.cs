@@ -7,6 +7,7 @@ using Obrotro.CMI.PSE.Core.Classes.Binding;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Interfaces;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.BaseClasses
 {

@@ -13,8 +13,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
     using Obrotro.CMI.PSE.Core.Classes;
     using Obrotro.CMI.PSE.Core.Extension;
     using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-    using Obrotro.CMI.PSE.Core.ServiceManager.Services;
-    using Obrotro.CMI.PSE.Properties;
+    using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
     using Obrotro.CMI.PSE.Utils;
 
     using Services = Obrotro.CMI.PSE.Core.ServiceManager.Services;

@@ -13,9 +13,8 @@ namespace Obrotro.CMI.PSE.BaseClasses
     using Obrotro.CMI.PSE.Core.Classes;
     using Obrotro.CMI.PSE.Core.Extension;
     using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-    using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+    using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
     using Obrotro.CMI.PSE.Interfaces;
-    using Obrotro.CMI.PSE.Properties;
     using Obrotro.CMI.PSE.Utils;
 
     using Services = Obrotro.CMI.PSE.Core.ServiceManager.Services;

@@ -1,12 +1,12 @@
 using System;
 using Obrotro.CMI.PSE.Utils.Hmr;
+using HmrTest = Obrotro.CMI.PSE.Utils.Hmr.HmrTest;
 using System.Collections.ObjectModel;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Common;
 using Obrotro.CpsSdk.Servers;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CpsSdk.Services;
 
 
 namespace Obrotro.CMI.PSE.Interfaces
@@ -41,6 +41,9 @@ namespace Obrotro.CMI.PSE.Interfaces
         /// implementation, not chosen by the caller.
         /// </summary>
         bool CanEditSettings { get; }
+
+        /// <summary>Whether the admin may edit application isolation environments.</summary>
+        bool CanEditApplicationIsolationSettings { get; }
         /// <summary>
         /// This flag belongs with the UseFarmSettingsFor list above even though it comes after
         /// CanEditSettings.

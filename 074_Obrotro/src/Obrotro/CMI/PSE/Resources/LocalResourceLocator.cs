@@ -27,7 +27,7 @@ namespace Obrotro.CMI.PSE.Resources
         }
 
         #region IAssemblyResourceLocator Members
-        public Assembly ExecutingAssembly
+        public System.Reflection.Assembly ExecutingAssembly
         {
             get
             {

@@ -3,18 +3,11 @@ using System.Collections.Generic;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
-using Obrotro.CMI.PSE.Cmo.Credential;
-using Obrotro.CMI.PSE.Cmo.License;
-using Obrotro.CMI.PSE.Cmo.Mmc;
-using Obrotro.CMI.PSE.Cmo.Printer;
 using Obrotro.CMI.PSE.Cmo.Process;
 using Obrotro.CMI.PSE.Cmo.Server;
-using Obrotro.CMI.PSE.Cmo.Server.PolicyObjects.Resources;
 using Obrotro.CMI.PSE.Cmo.ServerFolder;
 using Obrotro.CMI.PSE.Cmo.Session;
 using Obrotro.CMI.PSE.Cmo.User;
-using Obrotro.CMI.PSE.Cmo.UserGroup;
-using Obrotro.CMI.PSE.Cmo.BuiltInUserGroup;
 
 namespace Obrotro.CMI.PSE.Utils
 {

@@ -5,7 +5,7 @@ namespace Obrotro.CMI.PSE.Utils
     using System.Globalization;
     using System.Collections.Generic;
     using System.Reflection;
-    using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+    using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
     using Obrotro.WinFormsControls.PropertyGrid;
     using Obrotro.CMI.PSE.Core.Classes;
     using Obrotro.CMI.PSE.Interfaces;

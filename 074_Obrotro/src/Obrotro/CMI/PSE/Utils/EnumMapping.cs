@@ -58,6 +58,30 @@ namespace Obrotro.CMI.PSE.Utils
             m_collection.Add(new EnumMappingItem<T, U>(left, right));
         }
 
+        /// <summary>The value of the left enum that was added with the given right value; the
+        /// first pair wins. A right value that was never added throws.</summary>
+        public T From(U right)
+        {
+            foreach (EnumMappingItem<T, U> item in m_collection)
+            {
+                if (item.Right.Equals(right))
+                    return item.Left;
+            }
+            throw new ArgumentOutOfRangeException("right", right, "No value is mapped to " + right);
+        }
+
+        /// <summary>The value of the right enum that was added with the given left value; the
+        /// first pair wins. A left value that was never added throws.</summary>
+        public U From(T left)
+        {
+            foreach (EnumMappingItem<T, U> item in m_collection)
+            {
+                if (item.Left.Equals(left))
+                    return item.Right;
+            }
+            throw new ArgumentOutOfRangeException("left", left, "No value is mapped to " + left);
+        }
+
         private Collection<EnumMappingItem<T, U>> m_collection;
     }
 

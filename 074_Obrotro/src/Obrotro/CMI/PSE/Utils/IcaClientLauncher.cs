@@ -2,11 +2,14 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Common;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
+using EncryptionLevel = Obrotro.CMI.PSE.Cmo.App.CustomTypes.EncryptionLevel;
 using System.Globalization;
+using Obrotro.CMI.PSE.Core.ServiceManager;
+using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro.CMI.PSE.Utils
 {

@@ -1,6 +1,6 @@
 using System;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.CmiInterface;
 
 namespace Obrotro.CMI.PSE.Utils

@@ -17,7 +17,7 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
 using Obrotro.CMI.PSE.CommonUI;
@@ -440,7 +440,7 @@ namespace Obrotro.CMI.PSE.Utils
                     myAccount.AAName = user.AAName;
                     myAccount.AccountName = user.UnlocalizedAccountName;
                     myAccount.AccountType = user.MfAcctType;
-                    user.UserId = myAccount.UserID;
+                    user.UserId = (string)myAccount.UserID;
                     return true;
                 }
                 catch (System.Exception e)

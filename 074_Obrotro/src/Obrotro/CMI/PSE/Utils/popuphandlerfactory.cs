@@ -5,10 +5,10 @@ namespace Obrotro.CMI.PSE.Utils
     using Obrotro.CMI.PSE.Assembly;
     using Obrotro.CMI.PSE.CommonUI.Dialogs;
     using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-    using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+    using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
     using Obrotro.CMI.PSE.Interfaces;
+    using Obrotro.CMI.PSE.Core.ServiceManager;
 
-    using MessageCore = Obrotro.CMI.PSE.Core.ServiceManager.Services.Message;
 
     /// <summary>
     /// Builds IPopupHandler objects that give dialogs, progress dialogs and error messages an
@@ -116,11 +116,11 @@ namespace Obrotro.CMI.PSE.Utils
                 // With no localizer subsystem, the ShowError overload without one is used.
                 if (m_localizerSubsystem != null)
                 {
-                    MessageCore.ShowError(m_parent, m_localizerSubsystem.Value, message, title);
+                    Services.Message.ShowError(m_parent, m_localizerSubsystem.Value, message, title);
                 }
                 else
                 {
-                    MessageCore.ShowError(m_parent, message, title);
+                    Services.Message.ShowError(m_parent, message, title);
                 }
             }
         }
@@ -165,11 +165,11 @@ namespace Obrotro.CMI.PSE.Utils
             {
                 if (m_localizerSubsystem != null)
                 {
-                    MessageCore.ShowError(m_extension, m_localizerSubsystem.Value, message, title);
+                    Services.Message.ShowError(m_extension, m_localizerSubsystem.Value, message, title);
                 }
                 else
                 {
-                    MessageCore.ShowError(m_extension, message, title);
+                    Services.Message.ShowError(m_extension, message, title);
                 }
             }
         }

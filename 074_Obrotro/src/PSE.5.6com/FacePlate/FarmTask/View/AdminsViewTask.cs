@@ -1,4 +1,5 @@
 using System;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 using MetaFrameCOM;
 
@@ -8,14 +9,12 @@ using Obrotro.CpsSdk.Common;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.Data;
 using Obrotro.CMI.PSE.Cmo.Administrators;
 using Obrotro.CMI.PSE.Cmo.Admin;
 using Obrotro.MfcomClient;
 using Obrotro.MfcomClient.WrapperTypes;
-using Exception = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.View
 {
@@ -84,7 +83,7 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.View
                     }
                     catch (System.Exception e)
                     {
-                        Exception.DumpException(e);
+                        Services.Exception.DumpException(e);
                         errorCount++;
                     }
     			}

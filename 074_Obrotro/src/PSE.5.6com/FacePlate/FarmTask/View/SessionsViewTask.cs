@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 using MetaFrameCOM;
 
@@ -9,7 +10,6 @@ using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.MfcomClient;
 
-using Exception = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.View
 {

@@ -12,7 +12,7 @@ using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.Resources;
 
 using Obrotro.CMI.PSE.Interfaces;
@@ -20,6 +20,7 @@ using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties;
 
 using Obrotro.CMI.PSE.Utils;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.PropertyPages

@@ -9,7 +9,7 @@ using Obrotro.CMI.PSE.Core.ServiceManager.Database;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Cmo.Farm.AuditLog.Wizard;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 
 #endregion using directives

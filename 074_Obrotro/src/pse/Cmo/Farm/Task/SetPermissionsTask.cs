@@ -4,7 +4,7 @@ using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.Admin.View;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.Task
 {

@@ -1,6 +1,6 @@
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.BaseClasses;
 

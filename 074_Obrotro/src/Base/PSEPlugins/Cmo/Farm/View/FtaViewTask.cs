@@ -7,10 +7,10 @@ using MetaFrameCOM;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App;
 using Obrotro.CMI.PSE.Cmo.Fta;
-using Obrotro.CMI.PSE.Core.Classes.Enumerations;
+using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using NetRadePkg;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.View

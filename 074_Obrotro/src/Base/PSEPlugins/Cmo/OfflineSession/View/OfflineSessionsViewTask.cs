@@ -6,10 +6,10 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Cmo.OfflineSession;
-using Obrotro.CMI.PSE.Core.Classes.Enumerations;
+using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.View
 {

@@ -7,10 +7,9 @@ using Obrotro.CpsSdk.Common;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
-using Exception = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
 
 using MetaFrameCOM;
 using Obrotro.MfcomClient;
@@ -383,7 +382,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin
                     // this occurs if underlying admin permissions object does not conform to Pse format,
                     // since this format restriction is specific to Pse, the PSE code should be handled here
                     // (as opposed to in the DisplayExceptionError method used below)
-                    Exception.DisplayExceptionError(
+                    Services.Exception.DisplayExceptionError(
                         Extension, aex,
                         ResString.Get(PSESubsystem.PSE, "$FailedNotAdminText", this.Name),
                         ResString.Get(PSESubsystem.PSE, "$FailedReadAdminTitle")
@@ -391,7 +390,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin
                 }
                 catch (System.Exception ex)
                 {
-                    Exception.DisplayExceptionError(
+                    Services.Exception.DisplayExceptionError(
                         Extension, ex,
                         ResString.Get(PSESubsystem.PSE, "$FailedReadAdminText", this.Name),
                         ResString.Get(PSESubsystem.PSE, "$FailedReadAdminTitle")

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Security.Principal;
 using System.Windows.Forms;
-using Obrotro.CMI.InterExtensionCommunication.DW;
 using Obrotro.CMI.PSE.Cmo.AppFolder;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Cmo.MonitoringFolder;
@@ -10,10 +9,11 @@ using Obrotro.CMI.PSE.Cmo.ServerFolder;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CpsSdk.Common;
+using Obrotro.CMI.CmiInterface;
 
 namespace Obrotro.CMI.PSE.Cmo.Admin
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Obrotro.CpsSdk.Common;
 using CPSCommon = Obrotro.CpsSdk.Common;
-using CPSAccess = Obrotro.CpsSdk.Common.Access;
-using Obrotro.CpsSdk.Common.Exceptions;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.CmiInterface;
 

@@ -1,12 +1,8 @@
 using System;
 using Obrotro.CpsSdk.Common;
-using CPSAccess = Obrotro.CpsSdk.Common.Access;
-using Obrotro.CpsSdk.Common.Exceptions;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.Services;
-using Obrotro.CMI.PSE.Core.Services.Logging;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Cmo;
@@ -15,7 +11,7 @@ using Obrotro.CMI.PSE.Cmo.Farm.View;
 using Obrotro.CMI.PSE.Cmo.Farm.Task;
 using Obrotro.CMI.PSE.Cmo.Administrators.Task;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.Administrators
 {

@@ -9,12 +9,10 @@ namespace Obrotro.CMI.PSE.Cmo.Administrators
     using Obrotro.CMI.PSE.Cmo.Farm.Task;
     using Obrotro.CMI.PSE.Core.Classes;
     using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-    using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+    using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
     using Obrotro.CMI.PSE.Interfaces;
-    using Obrotro.CMI.PSE.Interfaces.Admin;
-    using Obrotro.CMI.PSE.Properties;
     using Obrotro.CMI.PSE.Utils;
-    using Obrotro.CpsSdk.MachineConfig;
+    using Obrotro.CpsSdk;
 
     /// <summary>
     /// Defines the Administrators CMO type.

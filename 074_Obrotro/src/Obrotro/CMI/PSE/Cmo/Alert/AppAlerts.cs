@@ -14,7 +14,7 @@ namespace Obrotro.CMI.PSE.Cmo.Alert
 
     using Obrotro.CMI.PSE.Assembly;
     using Obrotro.CMI.PSE.BaseClasses;
-    using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+    using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
     using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 
     public abstract class AppAlert : AlertPrototypeBase
@@ -95,7 +95,7 @@ namespace Obrotro.CMI.PSE.Cmo.Alert
         private AppNotFoundOnServerAlertType()
             : base(typeof(AppNotFoundOnServerAlertCmo),
                 CmoTypeName.APPNOTFOUNDALERT,
-                Resources.PSESubsystem.APPALERTS,
+                PSESubsystem.APPALERTS,
                 "$AppNotFoundAlert")
         {
         }
@@ -219,7 +219,7 @@ namespace Obrotro.CMI.PSE.Cmo.Alert
         private static void PostAlert(AlertPrototypeBase prototype, AppCmo app, string server)
         {
             prototype.PostAlert(app, app.Farm,
-                ResString.Get(Resources.PSESubsystem.APPALERTS, "$AppNotFoundAlertSpecific",
+                ResString.Get(PSESubsystem.APPALERTS, "$AppNotFoundAlertSpecific",
                 server));
         }
 
@@ -257,7 +257,7 @@ namespace Obrotro.CMI.PSE.Cmo.Alert
         private AppWithIncompatibleServerAlertType()
             : base(typeof(AppWithIncompatibleServerAlertCmo),
                 CmoTypeName.APPBADSERVERALERT,
-                Resources.PSESubsystem.APPALERTS,
+                PSESubsystem.APPALERTS,
                 "$AppWithIncompatibleServerAlert")
         {
         }
@@ -298,7 +298,7 @@ namespace Obrotro.CMI.PSE.Cmo.Alert
         private static void PostAlert(AlertPrototypeBase prototype, AppCmo app, string server)
         {
             prototype.PostAlert(app, app.Farm,
-                ResString.Get(Resources.PSESubsystem.APPALERTS, "$AppWithIncompatibleServerAlertSpecific",
+                ResString.Get(PSESubsystem.APPALERTS, "$AppWithIncompatibleServerAlertSpecific",
                 server));
         }
 
@@ -324,7 +324,7 @@ namespace Obrotro.CMI.PSE.Cmo.Alert
         private AppWithoutServersAlertType()
             : base(typeof(AppWithoutServersAlertCmo),
                 CmoTypeName.APPNOSERVERSALERT,
-                Resources.PSESubsystem.APPALERTS,
+                PSESubsystem.APPALERTS,
                 "$AppWithoutServersAlert")
         {
         }
@@ -375,7 +375,7 @@ namespace Obrotro.CMI.PSE.Cmo.Alert
         private AppWithoutUsersAlertType()
             : base(typeof(AppWithoutUsersAlertCmo),
                 CmoTypeName.APPNOUSERSALERT,
-                Resources.PSESubsystem.APPALERTS,
+                PSESubsystem.APPALERTS,
                 "$AppWithoutUsersAlert")
         {
         }

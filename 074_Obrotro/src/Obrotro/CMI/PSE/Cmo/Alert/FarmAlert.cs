@@ -6,7 +6,7 @@ using Obrotro.CMI.PSE.Cmo;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CpsSdk.Base;
 
 namespace Obrotro.CMI.PSE.Cmo.Alert

@@ -2,7 +2,7 @@ using System;
 
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.Farm;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;

@@ -9,13 +9,12 @@ namespace Obrotro.CMI.PSE.Cmo.App {
   using Obrotro.CMI.PSE.Cmo.AppFolder;
   using Obrotro.CMI.PSE.Cmo.Farm;
   using Obrotro.CMI.PSE.Interfaces;
-  using Obrotro.CMSvrSdk;
   using Obrotro.CpsSdk;
   using Obrotro.CpsSdk.Base;
   using Obrotro.CpsSdk.Exceptions;
-  using Obrotro.Shared.WMIServices;
   using Obrotro.CMI.PSE.BaseClasses;
   using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
+  using EncryptionLevel = Obrotro.CMI.PSE.Cmo.App.CustomTypes.EncryptionLevel;
   using Obrotro.CMI.PSE.Core;
   using Obrotro.CMI.PSE.Core.Classes;
   using Obrotro.CMI.PSE.Core.Extension;
@@ -23,9 +22,7 @@ namespace Obrotro.CMI.PSE.Cmo.App {
   using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
   using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
   using Obrotro.CMI.PSE.Utils;
-  using IMA;
   using NetRadePkg;
-  using Obrotro.CMI.PSE.Enumerations;
   using Obrotro.CpsSdk.Common;
   
   /// <summary>
@@ -758,7 +755,7 @@ namespace Obrotro.CMI.PSE.Cmo.App {
       }
 
       // See if the supplied app name is unique in the subfolders of the current folder
-      foreach (var curSubFolder in folder.SubFolders) {
+      foreach (IBaseFolderCmo curSubFolder in folder.SubFolders) {
         // An app may not share its name with a direct subfolder of the same folder either.
         if (curSubFolder.FolderName.Equals(appName, StringComparison.CurrentCultureIgnoreCase))
           return false;

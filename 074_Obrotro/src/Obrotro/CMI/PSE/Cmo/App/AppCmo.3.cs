@@ -24,7 +24,6 @@ namespace Obrotro.CMI.PSE.Cmo.App
     using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
     using Obrotro.CMI.PSE.Interfaces;
     using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
-    using Obrotro.CMI.PSE.AdminApp;
     using Obrotro.CMI.PSE.BaseClasses;
     using Obrotro.CMI.PSE.Cmo.Alert;
     using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
@@ -43,9 +42,9 @@ namespace Obrotro.CMI.PSE.Cmo.App
     using Obrotro.CpsSdk.Common;
     using Obrotro.CpsSdk.Base;
     using Obrotro.CpsSdk.Exceptions;
+    using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 
-    using ResString = Core.ServiceManager.Services.ResString;
 
     /// <summary>
     /// MetaFrame Application CMO.
@@ -120,7 +119,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
             if (app == null)
             {
                 args.IsValid = false;
-                args.ErrorMessage = ResString.Get(PSESubsystem.AppFolder, "$ErrorStreamedPackageApplicationEmpty");
+                args.ErrorMessage = Services.ResString.Get(PSESubsystem.AppFolder, "$ErrorStreamedPackageApplicationEmpty");
                 return;
             }
 
@@ -196,8 +195,8 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 ServiceManager.Services.Exception.DisplayExceptionError(
                     Extension,
                     x,
-                    ResString.Get(PSESubsystem.Application, "$FailedReadAppPropertiesText", Name),
-                    ResString.Get(PSESubsystem.Application, "$FailedReadAppPropertiesTitle"));
+                    Services.ResString.Get(PSESubsystem.Application, "$FailedReadAppPropertiesText", Name),
+                    Services.ResString.Get(PSESubsystem.Application, "$FailedReadAppPropertiesTitle"));
                 
                 return false;
             }
@@ -367,7 +366,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
 
             // A single server is wrapped in a collection. Passing aas lets the later step skip
             // fetching authorities from COM.
-            PublishOnServer(new CollectionOfICmo(server), aas);
+            PublishOnServer(new CollectionOfICmo(new ICmo[] { server }), aas);
         }
 
         /// <summary>
@@ -426,9 +425,9 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 // A resource key is passed here, while the detail text is resolved before the
                 // call.
                 string text = "$Warning_SomeServersInvalid_QuestionText";
-                string warningDetail = ResString.Get(PSESubsystem.AppFolder, "$Warning_SomeServersInvalid_DetailsText") +
+                string warningDetail = Services.ResString.Get(PSESubsystem.AppFolder, "$Warning_SomeServersInvalid_DetailsText") +
                     "\n\n" + invalidServers.ToString();
-                string warningCaption = ResString.GetGlobal("$ProductSuiteName");
+                string warningCaption = Services.ResString.GetGlobal("$ProductSuiteName");
                 // check if user still wants to go ahead and publish on valid servers
                 if (!ServiceManager.Services.Message.ShowConfirmWithDetails(
                     Extension, 
@@ -478,7 +477,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                     // if all new servers do not know about all users
                     if (!userVerifier.VerifyUsers(aas, userData))
                     {
-                        userVerifier.ErrorText = ResString.Get(PSESubsystem.AppFolder, "$Error_SomeUsersInvalid_Server_QuestionText", Name);
+                        userVerifier.ErrorText = Services.ResString.Get(PSESubsystem.AppFolder, "$Error_SomeUsersInvalid_Server_QuestionText", Name);
                         // Only Yes continues. Any other button leaves the app unchanged.
                         if (userVerifier.ShowError(this.Extension, CtxButton.Yes | CtxButton.Cancel) != CtxButton.Yes)
                         {
@@ -714,7 +713,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 return true;
             }
 
-            if (task == Session.Task.AutoRefreshTask.Instance(AppCmoType.Instance, IsACommonTask.No))
+            if (task == Obrotro.CMI.PSE.Cmo.Session.Task.AutoRefreshTask.Instance(AppCmoType.Instance, IsACommonTask.No))
             {
                 return AppParentFolder.HasPermission(AdminTask.FarmViewMMC);
             }
@@ -916,7 +915,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
             // Names with leading or trailing whitespace are rejected.
             if (newName != newName.Trim())
             {
-                ServiceManager.Services.Message.ShowError(Extension, ResString.Get(PSESubsystem.AppFolder, "$ErrorNameBadChars", badAppNameChars));
+                ServiceManager.Services.Message.ShowError(Extension, Services.ResString.Get(PSESubsystem.AppFolder, "$ErrorNameBadChars", badAppNameChars));
                 return false;
             }
 
@@ -964,8 +963,8 @@ namespace Obrotro.CMI.PSE.Cmo.App
                     LaunchProgressResult result = ProgressWorkerLauncher.LaunchProgressWorker(
                         worker,
                         newName,
-                        ResString.GetGlobal("$RenamingObjectText"),
-                        ResString.GetGlobal("$RenamingObjectTitle"),
+                        Services.ResString.GetGlobal("$RenamingObjectText"),
+                        Services.ResString.GetGlobal("$RenamingObjectTitle"),
                         PopupHandlerFactory.CreateInstance(Extension));
 
                     // A missing result counts as a failed rename.
@@ -979,7 +978,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
             }
             catch (Exception x)
             {
-                ServiceManager.Services.Exception.DisplayExceptionError(Extension, x, ResString.Get(PSESubsystem.Application, "$FailedRenameText", Name), ResString.Get(PSESubsystem.Application, "$FailedRenameTitle"));
+                ServiceManager.Services.Exception.DisplayExceptionError(Extension, x, Services.ResString.Get(PSESubsystem.Application, "$FailedRenameText", Name), Services.ResString.Get(PSESubsystem.Application, "$FailedRenameTitle"));
                 return false;
             }
         }

@@ -7,6 +7,7 @@ using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.MfcomClient;
 using Obrotro.MfcomClient.WrapperTypes;
 using MetaFrameCOM;
+using Obrotro.CMI.PSE.Utils;
 using AppProtocolTypes = Obrotro.CpsSdk.Common.AppProtocolTypes;
 using ColorDepths = Obrotro.CpsSdk.Common.ColorDepths;
 
@@ -131,7 +132,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 // The list is cleared first so that a reload replaces the protocol types instead
                 // of appending to them.
                 AppTypes.Clear();
-                foreach (var appType in cpsApp.ProtocolTypes)
+                foreach (AppProtocolTypes appType in cpsApp.ProtocolTypes)
                 {
                     AppTypes.Add(appType);
                 }

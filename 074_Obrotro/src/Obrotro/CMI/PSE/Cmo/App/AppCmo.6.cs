@@ -11,23 +11,16 @@ using Pse = Obrotro.CMI.PSE;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
-using Obrotro.CMI.PSE.Cmo.App.UI;
-using Obrotro.CMI.PSE.Cmo.Common;
-using Obrotro.CMI.PSE.Cmo.Common.UI;
+using EncryptionLevel = Obrotro.CMI.PSE.Cmo.App.CustomTypes.EncryptionLevel;
 using Obrotro.CMI.PSE.Cmo.Farm;
-using Obrotro.CMI.PSE.Cmo.Farm.UI;
-using Obrotro.CMI.PSE.Cmo.Common.Shared;
 using Obrotro.CMI.PSE.Interfaces;
-using Obrotro.CMI.PSE.UI;
-using Obrotro.CMI.PSE.UI.Type1;
 using Obrotro.CMI.PSE.Core;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.Controls;
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Core.PSConfigMgmt;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Utils;
 using NetRadePkg;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 /*
  * 

@@ -7,18 +7,15 @@ using System.Text;
 
 using Obrotro.CMI.PSE.Utils.PrefetchCmos;
 using Obrotro.CMI.PSE.BaseClasses;
-using Obrotro.CMI.PSE.Cmo.PersistentCache.Dialog;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
 using Obrotro.CMI.PSE.Cmo.App.Dialog;
 using Obrotro.CMI.PSE.Cmo.AppFolder;
 using Obrotro.CMI.PSE.Cmo.Farm;
-using Obrotro.CMI.PSE.Cmo.Farm.FarmUIX;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
-using Obrotro.CMI.PSE.IMAControlProxy;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
 
@@ -31,16 +28,12 @@ using Obrotro.MfcomClient;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core;
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Core.Extensions;
-using Obrotro.CMI.PSE.Core.LicensingUi;
-using Obrotro.CMI.PSE.CmiUi.PublishApp;
 
 
 
 
 namespace Obrotro.CMI.PSE.Cmo.App
 {
-    [Serializable()]
     public partial class AppCmo : CmoBase, IFolderChild, ICmoInFarm, ICloneable, ICmoClipboardSupporter, ISupportEditionChecks, IValidateServersForApp
     {
         #region Fields

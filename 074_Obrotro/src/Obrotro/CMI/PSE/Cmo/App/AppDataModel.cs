@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
+using EncryptionLevel = Obrotro.CMI.PSE.Cmo.App.CustomTypes.EncryptionLevel;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.Core.Classes;
@@ -24,11 +25,8 @@ using Obrotro.CpsSdk.Common;
 using Obrotro.CpsSdk.Exceptions;
 using Obrotro.MfcomClient;
 using Obrotro.WinFormsControls.Forms;
-using Icon = Obrotro.CMI.PSE.Core.Classes.CtxIcon;
-using ResString = Obrotro.CMI.PSE.Core.ServiceManager.Services.ResString;
-using File = Obrotro.CMI.PSE.Core.ServiceManager.Services.File;
-using Message = Obrotro.CMI.PSE.Core.ServiceManager.Services.Message;
-using ExceptionService = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
+using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
+using Icon = Obrotro.CMI.PSE.Utils.CtxIcon;
 
 namespace Obrotro.CMI.PSE.Cmo.App
 {
@@ -331,7 +329,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
 
             // At this point, there are FTA's that are selected that don't appear to exist.
             StringBuilder sb = new StringBuilder();
-            sb.Append(ResString.Get(Resources.PSESubsystem.PSE, "$ChangedLocationRemovesFtaDetails"));
+            sb.Append(Services.ResString.Get(PSESubsystem.PSE, "$ChangedLocationRemovesFtaDetails"));
 
             foreach (FtaData fta in invalidFtas)
             {
@@ -346,7 +344,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 }
             }
 
-            if (!Message.ShowConfirmWithDetails(parent, Resources.PSESubsystem.PSE, "$ChangedLocationRemovesFtaText", 
+            if (!Services.Message.ShowConfirmWithDetails(parent, PSESubsystem.PSE, "$ChangedLocationRemovesFtaText", 
                 sb.ToString(), "$ChangedLocationRemovesFtaTitle", CtxButton.OKCancel))
             {
                 return false;
@@ -485,7 +483,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
             {
                 // When addIfMissing is false and a placeholder is missing, the only choices are to
                 // clear every configured FTA or to cancel. Nothing is appended on this path.
-                if (!Message.ShowConfirm(parent, Resources.PSESubsystem.PSE, 
+                if (!Services.Message.ShowConfirm(parent, PSESubsystem.PSE, 
                     "$WarningRemovingFtaText", "$WarningRemovingFtaTitle", CtxButton.OKCancel))
                 {
                     return false;
@@ -515,7 +513,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
             else if (AppTypes.Count > 0 && AppTypes[0] == AppProtocolTypes.ServerInstalled)
             {
                 if (!string.IsNullOrEmpty(TheApp.CommandLine))
-                    m_originalCmdExe = File.GetExeFromCmdLine(TheApp.CommandLine);
+                    m_originalCmdExe = Services.File.GetExeFromCmdLine(TheApp.CommandLine);
                 else
                     m_originalCmdExe = string.Empty;
 
@@ -554,7 +552,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                     if (string.IsNullOrEmpty(TheApp.CommandLine))
                         return false;
 
-                    return File.GetExeFromCmdLine(TheApp.CommandLine).Equals(m_originalCmdExe, StringComparison.CurrentCultureIgnoreCase);
+                    return Services.File.GetExeFromCmdLine(TheApp.CommandLine).Equals(m_originalCmdExe, StringComparison.CurrentCultureIgnoreCase);
                 }
 
                 // For other app types the location counts as unchanged only if the last snapshot
@@ -658,7 +656,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
             }
             catch (Exception serverException)
             {
-                ExceptionService.DumpException(serverException);
+                Services.Exception.DumpException(serverException);
                 lastex = serverException;
             }
 
@@ -700,7 +698,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 {
                     // A failure to get the online list is only logged. The server is then still
                     // tried for its icon below.
-                    ExceptionService.DumpException(merror);
+                    Services.Exception.DumpException(merror);
                     // This shouldn't die if we can't get a UA list or something
                 }
 
@@ -714,7 +712,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 }
                 catch (Exception clerror)
                 {
-                    ExceptionService.DumpException(clerror);
+                    Services.Exception.DumpException(clerror);
 
                     // Don't overwrite it if it has a more useful cause.
                     if (lastex == null)
@@ -727,7 +725,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
             if (lastex != null)
             {
                 m_iconError = lastex;
-                m_iconErrorMsg = ResString.Get(Resources.PSESubsystem.PSE, 
+                m_iconErrorMsg = Services.ResString.Get(PSESubsystem.PSE, 
                     "$FailedReadIconsText", localfile.Substring(1));
             }
 
@@ -739,8 +737,8 @@ namespace Obrotro.CMI.PSE.Cmo.App
             // The result always starts with a backslash so it can be joined directly after the
             // server name in the IMA path. For example, notepad becomes \notepad.exe, and app.exe
             // stays \app.exe.
-            string localfile = @"\" + File.GetExecutable(commandline);
-            if (!File.HasExeExtension(localfile))
+            string localfile = @"\" + Services.File.GetExecutable(commandline);
+            if (!Services.File.HasExeExtension(localfile))
             {
                 localfile += ".exe";
             }
@@ -839,7 +837,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
             catch (Exception ex)
             {
                 m_iconError = ex;
-                m_iconErrorMsg = ResString.Get(Resources.PSESubsystem.PSE,"$FailedReadContentIconText", ContentLocation);
+                m_iconErrorMsg = Services.ResString.Get(PSESubsystem.PSE,"$FailedReadContentIconText", ContentLocation);
             }
 
             SetIcon(null);
@@ -893,8 +891,8 @@ namespace Obrotro.CMI.PSE.Cmo.App
             }
             else
             {
-                ExceptionService.DisplayExceptionError(parent, m_iconError, m_iconErrorMsg,
-                                  ResString.Get(Resources.PSESubsystem.PSE, "$FailedReadIconsTitle"));
+                Services.Exception.DisplayExceptionError(parent, m_iconError, m_iconErrorMsg,
+                                  Services.ResString.Get(PSESubsystem.PSE, "$FailedReadIconsTitle"));
                 // The error is cleared after it is shown, so each failure is reported at most
                 // once.
                 m_iconError = null;
@@ -935,7 +933,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
 
                     if (Mode != AppDataModelMode.Properties)
                     {
-                        throw new TaskFailureException(ResString.Get(Resources.PSESubsystem.PSE, 
+                        throw new TaskFailureException(Services.ResString.Get(PSESubsystem.PSE, 
                             "$ErrorPublishFailedText", ((ICbo)TheApp.ParentFolder).Name), TheApp, exception);
                     }
                     else
@@ -2055,10 +2053,182 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 return TheApp.IMPackageId;
             }
 
-            private set
+            set
             {
                 TheApp.IMPackageId = value;
             }
+        }
+
+        /// <summary>
+        /// The applications the farm's installation manager knows, each linked to its packages and
+        /// package groups. Read from the farm on first use, together with IMPackages and
+        /// IMPackageGroups.
+        /// </summary>
+        public IMAppCollection IMApps
+        {
+            get
+            {
+                LoadIMConfiguration();
+                return m_imApps;
+            }
+        }
+
+        /// <summary>The installation manager's packages, each with the applications it installs.</summary>
+        public IMPackageCollection IMPackages
+        {
+            get
+            {
+                LoadIMConfiguration();
+                return m_imPackages;
+            }
+        }
+
+        /// <summary>
+        /// The installation manager's package groups. Packages in no group form one more group
+        /// without a name (found by indexing with null), listed last.
+        /// </summary>
+        public IMPackageGroupCollection IMPackageGroups
+        {
+            get
+            {
+                LoadIMConfiguration();
+                return m_imPackageGroups;
+            }
+        }
+
+        private IMAppCollection m_imApps;
+        private IMPackageCollection m_imPackages;
+        private IMPackageGroupCollection m_imPackageGroups;
+
+        /// <summary>
+        /// Reads applications, packages and groups once. Apps come first: building a package links
+        /// it to its apps, and building a group links its packages and apps to the group.
+        /// </summary>
+        private void LoadIMConfiguration()
+        {
+            if (m_imApps != null)
+                return;
+
+            IComFactory comFactory = Farm.ComFactory;
+            List<IMApp> apps = new List<IMApp>();
+            List<IMPackage> packages = new List<IMPackage>();
+            List<IMPackageGroup> groups = new List<IMPackageGroup>();
+            using (ComMgr mgr = new ComMgr())
+            {
+                IMetaFrameIMConfig config = comFactory.GetIMConfig(mgr);
+                foreach (IMetaFrameIMApp imApp in comFactory.GetIMApps(mgr, config))
+                    apps.Add(new IMApp(comFactory, (MetaFrameIMApp)imApp));
+
+                foreach (IMetaFrameIMPackage imPackage in comFactory.GetIMPackages(mgr, config))
+                {
+                    long packageId = ((IMetaFrameID)imPackage.PackageID).ID64;
+                    List<IMApp> appsInPackage = apps.FindAll(delegate(IMApp app) { return app.PackageIds.Contains(packageId); });
+                    packages.Add(new IMPackage((MetaFrameIMPackage)imPackage, new IMAppCollection(appsInPackage)));
+                }
+
+                List<IMPackage> ungrouped = new List<IMPackage>(packages);
+                foreach (IMetaFrameIMPackages imGroup in comFactory.GetIMPackageGroups(mgr, config))
+                {
+                    List<IMPackage> inGroup = new List<IMPackage>();
+                    foreach (IMetaFrameIMPackage member in imGroup)
+                    {
+                        long memberId = ((IMetaFrameID)member.PackageID).ID64;
+                        IMPackage package = packages.Find(delegate(IMPackage p) { return p.Id == memberId; });
+                        if (package != null && !inGroup.Contains(package))
+                        {
+                            inGroup.Add(package);
+                            ungrouped.Remove(package);
+                        }
+                    }
+                    groups.Add(new IMPackageGroup((MetaFrameIMPackages)imGroup, new IMPackageCollection(inGroup)));
+                }
+                groups.Add(new IMPackageGroup(null, new IMPackageCollection(ungrouped)));
+            }
+
+            m_imPackages = new IMPackageCollection(packages);
+            m_imPackageGroups = new IMPackageGroupCollection(groups);
+            m_imApps = new IMAppCollection(apps);
+        }
+
+        /// <summary>The farm folder holding the isolation environments and their containers.</summary>
+        internal const string IsolationEnvironmentsFolderDN = "Isolation Environments";
+
+        /// <summary>The image of a container node in the isolation environment tree; environments use 1.</summary>
+        internal const int IsolationContainerImageIndex = 0;
+        internal const int IsolationEnvironmentImageIndex = 1;
+
+        private readonly Dictionary<long, IMetaFrameAIE2> m_isolationEnvironments = new Dictionary<long, IMetaFrameAIE2>();
+
+        /// <summary>
+        /// The farm's isolation environments, read afresh each time: the root node is the top
+        /// folder, containers (image 0, no tag) hold sub-containers and environments (image 1, the
+        /// environment's uid as a long in the tag).
+        /// </summary>
+        public TreeNode IsolationEnvironmentTree
+        {
+            get
+            {
+                lock (m_isolationEnvironments)
+                {
+                    m_isolationEnvironments.Clear();
+                }
+                using (ComMgr mgr = new ComMgr())
+                {
+                    IMetaFrameFolder6 root = Farm.ComFactory.GetFolderCom(mgr, IsolationEnvironmentsFolderDN, MetaFrameObjectType.FolderAll);
+                    return BuildIsolationContainerNode(mgr, root, root.FolderName);
+                }
+            }
+        }
+
+        private TreeNode BuildIsolationContainerNode(ComMgr mgr, IMetaFrameFolder6 folder, string text)
+        {
+            TreeNode node = new TreeNode(text, IsolationContainerImageIndex, IsolationContainerImageIndex);
+            foreach (IMetaFrameFolder6 subFolder in folder.SubFolders)
+            {
+                node.Nodes.Add(BuildIsolationContainerNode(mgr, subFolder, subFolder.FolderName));
+            }
+            foreach (IMetaFrameAIE2 aie in Farm.ComFactory.GetIsolationEnvironments(mgr, folder))
+            {
+                long uid = Farm.ComFactory.GetIsolationEnvironmentUid(mgr, aie).ID64;
+                TreeNode aieNode = new TreeNode(aie.AIEName, IsolationEnvironmentImageIndex, IsolationEnvironmentImageIndex);
+                aieNode.Tag = uid;
+                node.Nodes.Add(aieNode);
+                lock (m_isolationEnvironments)
+                {
+                    m_isolationEnvironments[uid] = aie;
+                }
+            }
+            return node;
+        }
+
+        /// <summary>
+        /// The applications installed into the isolation environment with the given uid, as the
+        /// last IsolationEnvironmentTree read found them. An unknown uid has none.
+        /// </summary>
+        public IEnumerable<IsolatedApp> AppsForAie(long aieUid)
+        {
+            IMetaFrameAIE2 aie;
+            lock (m_isolationEnvironments)
+            {
+                if (!m_isolationEnvironments.TryGetValue(aieUid, out aie))
+                    return new IsolatedApp[0];
+            }
+            List<IsolatedApp> apps = new List<IsolatedApp>();
+            using (ComMgr mgr = new ComMgr())
+            {
+                foreach (IMetaFrameAIEApp app in Farm.ComFactory.GetIsolationEnvironmentApps(mgr, aie))
+                {
+                    apps.Add(new IsolatedApp(app, app.IconObject));
+                }
+            }
+            return apps;
+        }
+
+        /// <summary>The name of the job that installs the application's package on its servers.</summary>
+        public string IMScheduledJobName
+        {
+            get { return TheApp.IMScheduledJobName; }
+            set { TheApp.IMScheduledJobName = value; }
         }
         
         public bool IsAdf
@@ -2207,9 +2377,9 @@ namespace Obrotro.CMI.PSE.Cmo.App
             catch (Exception error)
             {
                 // Errors are shown to the user and not rethrown, and FtaDatas stays as it was.
-                ExceptionService.DisplayExceptionError(TheApp.Extension, error, ResString.Get(
-                    Resources.PSESubsystem.PSE, "$FailedGetFileTypesText", AppName),
-                    ResString.Get(Resources.PSESubsystem.PSE, "$FailedGetFileTypesTitle"));
+                Services.Exception.DisplayExceptionError(TheApp.Extension, error, Services.ResString.Get(
+                    PSESubsystem.PSE, "$FailedGetFileTypesText", AppName),
+                    Services.ResString.Get(PSESubsystem.PSE, "$FailedGetFileTypesTitle"));
             }
         }
         
@@ -2218,15 +2388,15 @@ namespace Obrotro.CMI.PSE.Cmo.App
             List<FtaData> selectedTypes = new List<FtaData>();
             using (ComMgr comMgr = new ComMgr())
             {
-                string localfile = File.GetExecutable(CommandLine);
-                if (!File.HasExeExtension(localfile))
+                string localfile = Services.File.GetExecutable(CommandLine);
+                if (!Services.File.HasExeExtension(localfile))
                 {
                     localfile += ".exe";
                 }
 
                 ReadOnlyCollection<IMetaFrameFileType3> comtypesregistered = 
                     Farm.ComFactory.GetFileTypesForExecutable(comMgr, 
-                    File.GetShortFileName(localfile));
+                    Services.File.GetShortFileName(localfile));
 
                 // A null result leaves FtaDatas null rather than empty, so a later
                 // PopulateFtaDatas call asks the farm again.
@@ -2260,7 +2430,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 }
 
                 bRet = m_userVerifier.VerifyUsers(serversToVerify, usersToVerify);
-                m_userVerifier.ErrorText = ResString.Get(Resources.PSESubsystem.PSE, "$Error_SomeUsersInvalid_ServerText");
+                m_userVerifier.ErrorText = Services.ResString.Get(PSESubsystem.PSE, "$Error_SomeUsersInvalid_ServerText");
             }
             else
             {
@@ -2302,7 +2472,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 return true;
             }
 
-            string exe = File.GetExecutable(commandLine);
+            string exe = Services.File.GetExecutable(commandLine);
 
             // A space in an unquoted command line needs quoting if it comes before ".exe". If
             // there is no ".exe", any space needs quoting. For example, C:\Program
@@ -2322,10 +2492,10 @@ namespace Obrotro.CMI.PSE.Cmo.App
                     {
                         if (!exe.EndsWith(".exe", StringComparison.CurrentCultureIgnoreCase))
                             exe += ".exe";
-                        string message = ResString.Get(Resources.PSESubsystem.PSE,
+                        string message = Services.ResString.Get(PSESubsystem.PSE,
                             "$WarningQuoteCommandLineText", exe);
 
-                        if (!Message.ShowConfirm(parent, Resources.PSESubsystem.PSE, message,
+                        if (!Services.Message.ShowConfirm(parent, PSESubsystem.PSE, message,
                             "$WarningQuoteCommandLineTitle", CtxButton.OKCancel))
                         {
                             return false;
@@ -2360,11 +2530,11 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 idx = modified.IndexOf('"');
             }
 
-            if (!File.IsValidPathName(modified))
+            if (!Services.File.IsValidPathName(modified))
             {
-                Message.ShowError(parent,
-                    ResString.Get(Resources.PSESubsystem.PSE, "$ErrorCmdLineBadChars",
-                    File.InvalidPathNameChars));
+                Services.Message.ShowError(parent,
+                    Services.ResString.Get(PSESubsystem.PSE, "$ErrorCmdLineBadChars",
+                    Services.File.InvalidPathNameChars));
                 return false;
             }
             return true;
@@ -2384,11 +2554,11 @@ namespace Obrotro.CMI.PSE.Cmo.App
             }
             
             string modified = workingDir.Replace(",", "");
-            if (!File.IsValidPathName(modified))
+            if (!Services.File.IsValidPathName(modified))
             {
-                Message.ShowError(parent, 
-                    ResString.Get(Resources.PSESubsystem.PSE, "$ErrorWorkingDirBadChars",
-                    File.InvalidPathNameChars));
+                Services.Message.ShowError(parent, 
+                    Services.ResString.Get(PSESubsystem.PSE, "$ErrorWorkingDirBadChars",
+                    Services.File.InvalidPathNameChars));
                 return false;
             }
             
@@ -2396,11 +2566,11 @@ namespace Obrotro.CMI.PSE.Cmo.App
             {
                 // The ref argument is replaced only when minimizing succeeds. An ArgumentException
                 // is reported as the path not being absolute, and workingDir is left as it was.
-                workingDir = File.MinimizePath(workingDir);
+                workingDir = Services.File.MinimizePath(workingDir);
             }
             catch (System.ArgumentException)
             {
-                Message.ShowError(parent, Resources.PSESubsystem.PSE, "$ErrorWorkingDirMustBeAbsolutePath");
+                Services.Message.ShowError(parent, PSESubsystem.PSE, "$ErrorWorkingDirMustBeAbsolutePath");
                 return false;
             }
        

@@ -11,5 +11,6 @@ namespace Obrotro.CMI.PSE.Cmo.App
         Publishing = 0,     // Used by PublishAppWizard
         Properties = 1,     // Used by AppPropertiesEditor
         ChangeType = 2,     // Used by ChangeAppTypeWizard
+        CreateNew = Publishing,  // The same mode under the name other pieces use
     }
 }

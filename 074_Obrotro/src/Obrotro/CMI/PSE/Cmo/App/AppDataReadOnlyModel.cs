@@ -5,12 +5,14 @@ using System.Text;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
+using EncryptionLevel = Obrotro.CMI.PSE.Cmo.App.CustomTypes.EncryptionLevel;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CpsSdk.Common;
 using Obrotro.WinFormsControls.PropertyGrid;
 using NetRadePkg;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Cmo.App
 {

@@ -12,7 +12,6 @@ using Obrotro.MfcomClient;
 using System.Collections;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
-using Obrotro.CMI.PSE.Properties;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
 using Obrotro.CMI.PSE.Cmo.Server;
 
@@ -187,7 +186,9 @@ namespace Obrotro.CMI.PSE.Cmo.App
                         object accts = l.ToArray();
                         wtp.QueueUserWorkItem(delegate(object a)
                         {
-                            AppCom.Users = accts;
+                            // The application's accounts become exactly the given ones.
+                            AppCom.RemoveAccounts(AppCom.get_Accounts(null));
+                            AppCom.AddAccounts(accts);
                         }
                         );
                     }
@@ -229,8 +230,8 @@ namespace Obrotro.CMI.PSE.Cmo.App
                         // HideDisabledApp is written only while the app is disabled, so a changed
                         // hide flag on an enabled app is not sent.
                         if (AppData.Status.IsDirty)
-                            AppCom.EnableApp = AppData.Status == AppStatus.Enabled ?
-                                MfCom.MFBoolValueType.MFBOOLV_TRUE : MfCom.MFBoolValueType.MFBOOLV_FALSE;
+                            AppCom.EnableApp = (int)(AppData.Status == AppStatus.Enabled ?
+                                MfCom.MFBoolValueType.MFBOOLV_TRUE : MfCom.MFBoolValueType.MFBOOLV_FALSE);
                         if (AppData.Status == AppStatus.Disabled &&
                             AppData.HideWhenDisabled.IsDirty)
                             AppCom.HideDisabledApp = AppData.HideWhenDisabled ?

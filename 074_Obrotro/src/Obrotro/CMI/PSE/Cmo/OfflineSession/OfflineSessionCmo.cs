@@ -11,11 +11,11 @@ using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Cmo.Server;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.Classes.Enumerations;
+using Obrotro.CMI.PSE.Core.Classes;
 
 namespace Obrotro.CMI.PSE.Cmo.OfflineSession
 {

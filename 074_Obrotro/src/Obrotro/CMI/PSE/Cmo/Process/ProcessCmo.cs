@@ -2,19 +2,19 @@ using System;
 using MetaFrameCOM;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CpsSdk.Common;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.MfcomClient;
 
-using Exception = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
-using Message = Obrotro.CMI.PSE.Core.ServiceManager.Services.Message;
 
 using Obrotro.CMI.PSE.Core.Interfaces;
+using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 
 namespace Obrotro.CMI.PSE.Cmo.Process
 {
@@ -354,7 +354,7 @@ namespace Obrotro.CMI.PSE.Cmo.Process
 				{
 					// Errors are only logged. Fields read before the failure keep their new values
 					// and the rest keep their old ones.
-					Exception.DumpException(e);
+					Services.Exception.DumpException(e);
 				}
 			}
 		}
@@ -382,7 +382,7 @@ namespace Obrotro.CMI.PSE.Cmo.Process
 			}
 			catch (System.Exception e)
 			{
-				Exception.DisplayExceptionError(
+				Services.Exception.DisplayExceptionError(
 					(CMIExtension) Extension,
 					e,
 					ResString.Get(PSESubsystem.Processes, "$FailedGetProcessInfoText"),

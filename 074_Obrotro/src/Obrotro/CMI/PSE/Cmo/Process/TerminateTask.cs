@@ -4,7 +4,7 @@ using MetaFrameCOM;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Core.Extension;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.Process;

@@ -1,5 +1,5 @@
 using Obrotro.CMI.PSE.BaseClasses;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.Product
 {

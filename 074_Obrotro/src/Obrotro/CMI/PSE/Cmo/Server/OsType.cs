@@ -24,5 +24,12 @@ namespace Obrotro.CMI.PSE.Cmo.Server
         Windows_2003x64         = 4,
         Windows_Longhorn        = 5,
         Windows_Longhornx64     = 6,
+        // The same values under the names that other pieces of the extension use.
+        Windows_XP_2003_32      = Windows_2003,
+        Windows_XP_2003_64      = Windows_2003x64,
+        OBROTRO_DEFAULT_32      = Windows_Longhorn,
+        OBROTRO_DEFAULT_64      = Windows_Longhornx64,
+        NotAvailable            = Windows_Unknown,
+        Windows2003             = Windows_2003,
     }    
 }

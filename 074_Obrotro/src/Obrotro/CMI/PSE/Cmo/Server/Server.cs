@@ -8,14 +8,12 @@ using Obrotro.CpsSdk.Common;
 using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties;
 using Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
-using Obrotro.CMI.PSE.Core.Classes.MPM;
-using Obrotro.CMI.PSE.Core.Classes.Queue;
+using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.BaseClasses;
-using Obrotro.CMI.PSE.Auth;
 
 #endregion
 

@@ -5,12 +5,11 @@ using System.Text;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Cmo.Server.Task;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.CommonUI.Tasks.Folders;
-using Obrotro.CMI.PSE.Core.Managers.Dialog;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Cmo.Server.Task.Properties;
 using Obrotro.CMI.PSE.Utils;
@@ -522,7 +521,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server
             int minorVer = CpsServer.OperatingSystem.VersionMinor;
             // The resource key is "$OS_" plus the enum member name, so renaming an OSTypes member
             // changes the key looked up.
-            m_OSTypeName = (OSType==OSTypes.NotAvailable) ? "" : ResString.GetGlobal("$OS_" + OSType.ToString());
+            m_OSTypeName = (OSType==OsType.NotAvailable) ? "" : ResString.GetGlobal("$OS_" + OSType.ToString());
             string verString = ResString.GetGlobal("$ServerOSVersion");
             // For example, major 5 and minor 2 give "5.2". The resource format then takes the
             // version as {0}, the build as {1} and the service pack as {2}.

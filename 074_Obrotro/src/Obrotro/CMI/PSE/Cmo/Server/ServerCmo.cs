@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using StringCollection = System.Collections.Specialized.StringCollection;
 using System.Text;
 
 using Obrotro.CpsSdk;
@@ -398,7 +399,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server
                     return HasPermission(AdminTask.QuerySessions);
                 }
             }
-            else if (task == Session.Task.AutoRefreshTask.Instance(ServerCmoType.Instance, IsACommonTask.No))
+            else if (task == Obrotro.CMI.PSE.Cmo.Session.Task.AutoRefreshTask.Instance(ServerCmoType.Instance, IsACommonTask.No))
             {
                 return HasPermission(AdminTask.QuerySessions);
             }

@@ -12,6 +12,7 @@ using Obrotro.MfcomClient.WrapperTypes;
 using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties;
 using Core = Obrotro.CMI.PSE.Core;
 using Obrotro.CMI.PSE.Utils.Hmr;
+using HmrTest = Obrotro.CMI.PSE.Utils.Hmr.HmrTest;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Core.Classes;
 
@@ -47,6 +48,11 @@ namespace Obrotro.CMI.PSE.Cmo.Server
                 // IncludeTask.
                 return HasPermission(AdminTask.ModifyServerProperties);
             }
+        }
+
+        public bool CanEditApplicationIsolationSettings
+        {
+            get { return HasPermission(AdminTask.EditIE); }
         }
 
         #region SDK to PSE

@@ -16,6 +16,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server
     using Obrotro.CMI.PSE.Utils.CustomTypes;
     using Obrotro.CpsSdk.Exceptions;
     using Obrotro.WinFormsControls.PropertyGrid;
+    using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
     /// <summary>
     /// Read-only grid model of a server's settings, with every value shown as text. VIP values are

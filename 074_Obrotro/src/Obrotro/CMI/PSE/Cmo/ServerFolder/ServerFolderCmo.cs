@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using CMiLib        = Obrotro.CMI.PSE.CMiLib;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.BaseClasses;
@@ -10,13 +9,13 @@ using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Core.Classes.Discovery;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Cmo.Session;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Common;
 using Obrotro.CpsSdk.Base;
 using Obrotro.CpsSdk.Exceptions;
-using CpsSdkWrapper = Obrotro.CpsSdkWrapper;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Cmo.ServerFolder
 {
@@ -441,7 +440,7 @@ namespace Obrotro.CMI.PSE.Cmo.ServerFolder
             }
             catch (Exception ex)
             {
-                Exception.DumpException(ex);
+                Services.Exception.DumpException(ex);
                 return false;
             }
             finally

@@ -1,5 +1,4 @@
 using System;
-using CMiLib        = Obrotro.CMI.PSE.CMiLib;
 using Obrotro.CMI.PSE.BaseClasses;
 
 namespace Obrotro.CMI.PSE.Cmo.ServerFolder

@@ -2,22 +2,21 @@ using System.Globalization;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
-using Obrotro.CMI.PSE.Cmo.Connection;
-using Obrotro.CMI.PSE.Cmo.Extension;
+using EncryptionLevel = Obrotro.CMI.PSE.Cmo.App.CustomTypes.EncryptionLevel;
 using Obrotro.CMI.PSE.Cmo.Farm;
-using Obrotro.CMI.PSE.Cmo.Model;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Utils.PrefetchCmos;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Common;
 using Obrotro.CpsSdk.Exceptions;
 using Obrotro.CpsSdk.Sessions;
+using Obrotro.CpsSdk.Base;
 
 namespace Obrotro.CMI.PSE.Cmo.Session
 {
@@ -103,8 +102,10 @@ namespace Obrotro.CMI.PSE.Cmo.Session
         /// <param name="farm"></param>
         /// <param name="permissions"></param>
         /// <param name="session"></param>
-        internal SessionCmo(FarmCmo farm, Obrotro.CpsSdk.Session session, AdminPermissions permissions)
-            : base(farm)
+        /// <param name="isUserSession">True for a session listed under its user, false for one
+        /// listed under its server; it picks the cmo type.</param>
+        internal SessionCmo(FarmCmo farm, Obrotro.CpsSdk.Session session, AdminPermissions permissions, bool isUserSession)
+            : base(farm, isUserSession ? (ICboType)UserSessionCmoType.Instance : ServerSessionCmoType.Instance)
         {
             m_session = session;
             m_permissions = permissions;

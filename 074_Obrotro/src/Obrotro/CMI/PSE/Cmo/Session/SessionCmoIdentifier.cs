@@ -3,8 +3,6 @@ using System.Text;
 using MetaFrameCOM;
 using Obrotro.Diagnostics;
 
-using Obrotro.Beacon;
-using Obrotro.CmiApi;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Common;
@@ -17,20 +15,15 @@ using Obrotro.CMI.PSE.Assembly;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core;
 using Obrotro.CMI.PSE.CommonUI.Dialogs;
-using Obrotro.CMI.PSE.CommonUI.Pane;
-using Obrotro.CMI.PSE.CommonUI.ResultsView;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.Farm;
-using Obrotro.CMI.PSE.Session;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Cmo.User;
 using Obrotro.CMI.PSE.Cmo.Session.Dialogs;
 using Obrotro.CMI.PSE.Cmo.Session.Task;
 using Obrotro.CMI.PSE.Cmo.Session.View;
-using Obrotro.CMI.PSE.Cmo.Session.View.Model;
 
 
 
@@ -46,7 +39,7 @@ namespace Obrotro.CMI.PSE.Cmo.Session
         /// The base call runs before the body, so a null cmo is handled inline here and the
         /// ArgumentNullException below is still the one thrown.
         /// </summary>
-        public SessionCmoIdentifier(SessionCmo cmo) : base((cmo is UserSessionCmo) ? CmoTypeName.USERSESSION : CmoTypeName.ICASESSION, (cmo != null? cmo.Farm.Name: null))
+        public SessionCmoIdentifier(SessionCmo cmo) : base((cmo is UserSessionCmo) ? CmoTypeName.USERSESSION : CmoTypeName.SERVERSESSION, (cmo != null? cmo.Farm.Name: null))
         {
             if (cmo == null)
             {

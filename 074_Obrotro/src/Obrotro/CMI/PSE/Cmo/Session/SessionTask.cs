@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using ObrotroWinFormsControls;
 using MetaFrameCOM;
 
-using Obrotro.CmiApi;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Common;
@@ -15,18 +13,16 @@ using Obrotro.MfcomClient.WrapperTypes;
 using Obrotro.CMI.PSE.Assembly;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.CommonUI.Dialogs;
-using Obrotro.CMI.PSE.CommonUI.Dialogs.SleepDialog;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
+using EncryptionLevel = Obrotro.CMI.PSE.Cmo.App.CustomTypes.EncryptionLevel;
 using Obrotro.CMI.PSE.Cmo.Module;
 using Obrotro.CMI.PSE.Cmo.Process;
 using Obrotro.CMI.PSE.Cmo.Session.Task;
 using Obrotro.CMI.PSE.Cmo.Session.View;
-using Obrotro.CMI.PSE.Session;
 using Obrotro.CMI.PSE.Utils;
-using Obrotro.CMI.PSE.Farm;
 using Obrotro.CMI.PSE.Cmo.Session.Dialogs;
 
 namespace Obrotro.CMI.PSE.Cmo.Session
@@ -368,7 +364,7 @@ namespace Obrotro.CMI.PSE.Cmo.Session
                 }
             }
 
-            Server server = sessionCmo.CpsServer;
+            Obrotro.CpsSdk.Server server = sessionCmo.CpsServer;
             // With no server object, no client launches and nothing is reported.
             if (server != null)
             {

@@ -5,23 +5,18 @@ namespace Obrotro.CMI.PSE.Cmo.Session
 
 	using Obrotro.CMI;
 	using Obrotro.CMI.CmiInterface;
-	using Obrotro.CMI.Common.Helpers.CpsSdkUtil;
-	using Obrotro.CMI.Common.Model.SDK;
 	using Obrotro.CMI.PSE.BaseClasses;
-	using Obrotro.CMI.PSE.Cmo.Application;
 	using Obrotro.CMI.PSE.Cmo.Farm;
 	using Obrotro.CMI.PSE.Cmo.ServerFolder;
 	using Obrotro.CMI.PSE.Cmo.Server;
 	using Obrotro.CMI.PSE.Cmo.ZoneFolder;
-	using Obrotro.CMI.PSE.Common.IMA;
 	using Obrotro.CMI.PSE.Cmo.Session.Task;
 	using Obrotro.CMI.PSE.Core.Extension;
 	using Obrotro.CMI.PSE.Core.ServiceManager;
-	using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+	using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 	using Obrotro.CMI.PSE.Core.Classes;
 	using Obrotro.CMI.PSE.Utils;
 	using Obrotro.CMI.PSE.Utils.PrefetchCmos;
-	using Obrotro.CMI.PSE.Cmo.PolicyClasses;
 	using Obrotro.CpsSdk.Common;
 	using Obrotro.CpsSdk;
 	using Obrotro.CpsSdk.Sessions;

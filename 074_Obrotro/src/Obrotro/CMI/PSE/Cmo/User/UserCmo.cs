@@ -6,7 +6,6 @@ using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
-using Obrotro.CMI.PSE.Session;
 
 namespace Obrotro.CMI.PSE.Cmo.User
 {

@@ -6,9 +6,10 @@ using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.Core;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.PSEResources;
 using Obrotro.MfcomClient;
 using MetaFrameCOM;
+using Obrotro.MfcomClient.WrapperTypes;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Cmo.Zone
 {

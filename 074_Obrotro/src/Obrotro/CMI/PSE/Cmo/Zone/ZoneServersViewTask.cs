@@ -3,10 +3,11 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.Core.TaskFramework.Context;
 using Obrotro.MfcomClient;
 using Obrotro.MfcomClient.WrapperTypes;
 using MetaFrameCOM;
+using Obrotro.CMI.PSE.Assembly;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Cmo.Zone
 {
@@ -59,7 +60,7 @@ namespace Obrotro.CMI.PSE.Cmo.Zone
             }
 
             // One message for all failed zones, shown after the loop rather than once per zone.
-            if (errors > 0) ServiceManager.Services.Message.ShowError((Extension.CMIExtension)context.Extension, "$TaskErrorMessage");
+            if (errors > 0) ServiceManager.Services.Message.ShowError((Core.Extension.CMIExtension)context.Extension, "$TaskErrorMessage");
 
             return SearchStatus.NoMoreMatches;
         }

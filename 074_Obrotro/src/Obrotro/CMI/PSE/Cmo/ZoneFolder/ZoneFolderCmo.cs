@@ -11,6 +11,9 @@ using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.MfcomClient;
 using Obrotro.MfcomClient.WrapperTypes;
 using Obrotro.CMI.PSE.Utils;
+using Obrotro.CMI.CmiInterface;
+using MetaFrameCOM;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Cmo.ZoneFolder
 {

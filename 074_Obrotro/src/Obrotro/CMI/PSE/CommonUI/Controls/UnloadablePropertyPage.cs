@@ -5,20 +5,16 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls
 	using System.ComponentModel;
 	using System.Windows.Forms;
 
-	using Obrotro.Management.SnapIn.Common.Service;
-	using Obrotro.CMI.PSE.Core.Support.Control;
 
 	using Obrotro.CMI.CmiLib;
 	using Obrotro.CMI.CmiLib.CustomControls;
 	using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
-	using Obrotro.CMI.CmiLib.Common;
-	using Obrotro.CMI.CmiLib.Models;
 
 	using Obrotro.CMI.PSE;
 	using Obrotro.CMI.PSE.BaseClasses;
 
     using Obrotro.CMI.PSE.Core.ServiceManager;
-	using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+	using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 	using Obrotro.CMI.PSE.Core.Resources;
 
 

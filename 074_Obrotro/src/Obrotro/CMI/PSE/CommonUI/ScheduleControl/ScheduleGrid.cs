@@ -2,7 +2,7 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl {
 	using System.Windows.Forms;
 	using Obrotro.CMI.PSE.Core.Classes;
 	using Obrotro.CMI.PSE.Core.ServiceManager;
-	using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+	using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 	using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 	using Obrotro.CMI.PSE.Core.Resources;
 

@@ -6,7 +6,7 @@ using System.ComponentModel;
 using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Utils.CustomTypes
 {

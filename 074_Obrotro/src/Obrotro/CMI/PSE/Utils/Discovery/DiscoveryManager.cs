@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using StringCollection = System.Collections.Specialized.StringCollection;
 using System.Diagnostics;
 using System.Globalization;
 using System.Runtime.InteropServices;
@@ -25,7 +26,7 @@ using Obrotro.CMI.PSE.Core.Classes.Discovery;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils.Dispatcher;
 using Obrotro.CpsSdk;
@@ -33,7 +34,6 @@ using Obrotro.CpsSdk.Base;
 using Obrotro.CpsSdk.Common;
 using Obrotro.CpsSdk.Events;
 using Obrotro.CpsSdk.Exceptions;
-using Exception = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
 using Farm = Obrotro.CpsSdk.Farm;
 using PSEExtension = Obrotro.CMI.PSE.Assembly.Extension;
 using Services = Obrotro.CMI.PSE.Core.ServiceManager.Services;
@@ -374,7 +374,7 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
             }
             catch (System.Exception e)
             {
-                Exception.DumpException(e);
+                Services.Exception.DumpException(e);
                 ((ICmiFramework2)Framework).AddDiscoveryError(e.Message, ErrorType.Fatal);
                 return false;
             }
@@ -946,7 +946,7 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
                     catch (ConnectionException e)
                     {
                         Tracer.Discovery.Error("ConnectionException in DiscoveryState.DiscoverOneFarm");
-                        Exception.DumpException(e);
+                        Services.Exception.DumpException(e);
 
                         // The whole inner-exception chain is searched, so an access failure
                         // wrapped at any depth maps to AccessDenied.
@@ -1001,7 +1001,7 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
                     catch (ServerException e)
                     {
                         Tracer.Discovery.Error("ServerException in DiscoveryState.DiscoverOneFarm");
-                        Exception.DumpException(e);
+                        Services.Exception.DumpException(e);
 
                         ImaException exception = e.InnerException as ImaException;
                         // This special case handles downlevel from server (with admin) to a client (without server) to a 3.0 server (without admin) to the server again (with admin)
@@ -1014,14 +1014,14 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
                     catch (DiscoveryException e)
                     {
                         Tracer.Discovery.Error("DiscoveryException in DiscoveryState.DiscoverOneFarm");
-                        Exception.DumpException(e);
+                        Services.Exception.DumpException(e);
                         // A DiscoveryException already carries the result to report.
                         return e.DiscoveryResult;
                     }
                     catch (System.Exception e)
                     {
                         Tracer.Discovery.Error("Exception in DiscoveryState.DiscoverOneFarm");
-                        Exception.DumpException(e);
+                        Services.Exception.DumpException(e);
                         return DiscoveryResult.NotFarm;
                     }
                     
@@ -1095,7 +1095,7 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
                     {
                         Tracer.Discovery.Error("=========================================");
                         Tracer.Discovery.Error("Exception: LoadAllBackgroundDataWorker on thread " + Thread.CurrentThread.ManagedThreadId);
-                        Exception.DumpException(e);
+                        Services.Exception.DumpException(e);
                     }
                     finally
                     {
@@ -1136,7 +1136,7 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
                 {
                     Tracer.Discovery.Error("=========================================");
                     Tracer.Discovery.Error("Exception: LoadBackgroundDataWorker on thread " + Thread.CurrentThread.ManagedThreadId);
-                    Exception.DumpException(e);
+                    Services.Exception.DumpException(e);
                 }
                 finally
                 {
@@ -1442,7 +1442,7 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
                     catch (System.Exception ex)
                     {
                         Tracer.Discovery.Warning("AppUpdated received for unknown app.");
-                        Exception.DumpException(ex);
+                        Services.Exception.DumpException(ex);
                         continue;
                     }
                     
@@ -2235,7 +2235,7 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
                 }
                 catch (System.Exception e)
                 {
-                    Exception.DumpException(e);
+                    Services.Exception.DumpException(e);
                     LoggedInAdminChanged(farm);
                 }
 
@@ -2477,6 +2477,8 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
         {
             FarmSet Farms { get; }
 
+            void Pause();
+            void Resume();
             void UpdateCmosAsynchronously(CollectionOfICmo cmos);
             void RaiseAlerts(CollectionOfIAlert2 alerts);
         }

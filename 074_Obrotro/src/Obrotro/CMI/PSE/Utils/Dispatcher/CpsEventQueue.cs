@@ -3,7 +3,6 @@ namespace Obrotro.CMI.PSE.Utils.Dispatcher
     using System;
     using System.Collections.Generic;
     using System.Threading;
-    using CpsInterfaceV2;
 
     /// <summary>
     /// Queue of CPS change events shared by producers and consumers. Every access to the list

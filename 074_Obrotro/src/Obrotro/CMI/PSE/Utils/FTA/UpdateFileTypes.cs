@@ -3,7 +3,7 @@ using Obrotro.CMI.PSE.Cmo.Alert;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.MfcomClient;
 using MetaFrameCOM;
 using NetRadePkg;
@@ -11,6 +11,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using Obrotro.CMI.PSE.Core.ServiceManager;
+using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro.CMI.PSE.Utils.FTA
 {
@@ -42,7 +44,7 @@ namespace Obrotro.CMI.PSE.Utils.FTA
                 LaunchProgressResult result = ProgressWorkerLauncher.LaunchProgressWorker(worker, context, Services.ResString.GetGlobal("$UpdatingFtaText"), Services.ResString.GetGlobal("$UpdatingFtaTitle"), PopupHandlerFactory.CreateInstance((Extension)context.CMIExtension));
                 // Assumes the worker puts a LaunchCompletionStatus in its result. Any other type
                 // makes the cast throw, and the catch below handles it.
-                if (result.Status == LaunchStatus.Complete && ((LaunchCompletionStatus)result.Result) == LaunchCompletionStatus.Complete)
+                if (result.Status == LaunchCompletionStatus.Complete && ((LaunchCompletionStatus)result.Result) == LaunchCompletionStatus.Complete)
                 {
                     // The operation completed.  Alerts may have been submitted though depending on the cause of failure
                     return;

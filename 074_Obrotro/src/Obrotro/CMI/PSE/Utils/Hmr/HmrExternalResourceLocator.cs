@@ -1,7 +1,8 @@
 using System;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 using System.Reflection;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Utils.Hmr
 {
@@ -10,7 +11,7 @@ namespace Obrotro.CMI.PSE.Utils.Hmr
         // Assembly name pulled from post-installed GAC.
         const string s_asmPath = "HmrResource, PublicKeyToken=eb00f40954ff89e8";
 
-        private static Assembly m_hmrResAssembly;
+        private static System.Reflection.Assembly m_hmrResAssembly;
 
         /// <summary>
         /// The string table is registered only if the assembly loads. Otherwise nothing is
@@ -29,7 +30,7 @@ namespace Obrotro.CMI.PSE.Utils.Hmr
         /// again. A missing file is logged as a warning, and any other exception is dumped, with
         /// the field left null.
         /// </summary>
-        private static Assembly ExecutingAssembly
+        private static System.Reflection.Assembly ExecutingAssembly
         {
             get
             {
@@ -37,7 +38,7 @@ namespace Obrotro.CMI.PSE.Utils.Hmr
                 {
                     try
                     {
-                        m_hmrResAssembly = Assembly.Load(s_asmPath);
+                        m_hmrResAssembly = System.Reflection.Assembly.Load(s_asmPath);
                         Services.Tracer.Main.Info("Loaded Hmr External Resource assembly");
                     }
                     catch (System.IO.FileNotFoundException) 

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using StringCollection = System.Collections.Specialized.StringCollection;
 using System.Reflection;
 
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.UI;
 using Obrotro.CMI.PSE.Cmo.Session;
 using Obrotro.CMI.PSE.Cmo.App;
 using Obrotro.CMI.PSE.Cmo.Server;
@@ -15,7 +15,7 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Base;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Utils.PrefetchCmos
 {

@@ -5,8 +5,8 @@ using Obrotro.CMI.PSE.Cmo.Admin.Model;
 using Obrotro.CMI.PSE.Cmo.Admin.View;
 using Obrotro.CMI.PSE.Cmo.MonitoringFolder;
 using Obrotro.CMI.PSE.Assembly;
-using Obrotro.CMI.InterExtensionCommunication.DW;
 using Obrotro.CMI.InterExtensionCommunication.PSE;
+using Obrotro.CMI.CmiInterface;
 
 namespace Obrotro.CMI.PSE.Utils.Utils
 {

@@ -6,9 +6,10 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Database;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.PSE.Core.Interfaces;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.AuditLog.Wizard
@@ -17,7 +18,7 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.AuditLog.Wizard
     /// Builds the wizard pages in a fixed order: connection type, an optional SQL database name
     /// page, advanced options, then summary.
     /// </summary>
-    [SuppressUTOnClassAttribute(UTTypes.Condition, Common.TEST_AWAIT_UI_TEST)]
+    [SuppressUTOnClassAttribute(UTTypes.Condition)]
     internal class Wizard
         : WizardDialog
     {

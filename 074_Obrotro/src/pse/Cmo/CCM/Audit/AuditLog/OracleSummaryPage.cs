@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Obrotro.WinFormsControls.Forms;
 
 using Obrotro.CMI.PSE.Core.ServiceManager.Database;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.Classes;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.AuditLog

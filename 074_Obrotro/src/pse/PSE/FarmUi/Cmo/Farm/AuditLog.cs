@@ -1,10 +1,10 @@
 using System;
 using System.Globalization;
 using System.Windows.Forms;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Cmo.Farm.CustomTypes;
-using Obrotro.CMI.PSE.Core.ServiceManager.Elements;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Database;
 using ReadOnlyAttribute = System.ComponentModel.ReadOnlyAttribute;
 using TypeConverterAttribute = System.ComponentModel.TypeConverterAttribute;

@@ -3,7 +3,7 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties;
 using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties.HCA;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CpsSdk.Common;

@@ -9,11 +9,9 @@ using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Cmo.Classes;
 
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
 using Obrotro.CMI.PSE.Core.ServiceManager.Database;
-using Obrotro.CMI.PSE.Core.Wizard;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.AuditLog
 {

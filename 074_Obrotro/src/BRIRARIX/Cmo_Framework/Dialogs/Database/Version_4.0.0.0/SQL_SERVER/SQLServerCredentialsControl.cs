@@ -2,13 +2,11 @@ using System;
 
 using System.Windows.Forms;
 using System.ComponentModel;
-using Obrotro.CMI.PSE.Cmo.Classes;
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
 using Obrotro.CMI.PSE.Core.ServiceManager.Database;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
-using Obrotro.CMI.PSE.Core.Wizard.Controls;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using System.Security;
 
 

@@ -10,7 +10,7 @@ using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Cmo.Farm.CustomTypes;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Utils.CustomTypes;
 using Obrotro.WinFormsControls.PropertyGrid;

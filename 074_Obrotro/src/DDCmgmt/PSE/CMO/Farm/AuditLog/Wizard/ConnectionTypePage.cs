@@ -4,17 +4,15 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Obrotro.CmiInterface;
-using Obrotro.CMI.CmiLive.CmiDatabase;
+using Obrotro.CMI.CmiInterface;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.Common.CmiResources;
 
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.PSE.Core.ServiceManager.Database;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
 using Obrotro.CMI.PSE.Cmo.Farm.AuditLog.Controls;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.Farm.AuditLog.Wizard
 {

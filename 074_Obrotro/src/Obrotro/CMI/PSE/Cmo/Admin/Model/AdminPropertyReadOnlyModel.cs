@@ -1,19 +1,16 @@
 using System;
 using System.ComponentModel;
 using Obrotro.CpsSdk.Common;
-using CPSAccess = Obrotro.CpsSdk.Common.Access;
-using Obrotro.CpsSdk.Common.Exceptions;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Resources;
-using Obrotro.CMI.PSE.Core.Services;
 using Obrotro.WinFormsControls.PropertyGrid;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo;
 using Obrotro.CMI.PSE.Cmo.Admin;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.Admin.Model
 {
@@ -477,7 +474,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin.Model
     }
 
     [AttributeUsage(AttributeTargets.Property)]
-    public sealed class AdminDisplayablePropertyAttribute : CtxDisplayablePropertyAttribute
+    public sealed class AdminDisplayablePropertyAttribute : GalretiaDisplayablePropertyAttribute
     {
         public AdminDisplayablePropertyAttribute()
         { }

@@ -311,7 +311,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin.Model
         List<string> SubfolderDNs(IBaseFolderCmo folder)
         {
             var dnList = new List<string>();
-            foreach (var subfolder in folder.SubFolders)
+            foreach (IBaseFolderCmo subfolder in folder.SubFolders)
             {
                 dnList.Add(subfolder.FolderDN);
                 dnList.AddRange(SubfolderDNs(subfolder));

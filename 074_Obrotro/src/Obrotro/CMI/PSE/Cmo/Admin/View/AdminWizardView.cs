@@ -5,7 +5,7 @@ using Obrotro.CpsSdk.Common;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Cmo.Admin.Model;

@@ -5,8 +5,7 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
-using Obrotro.CMI.PSE.Cmo.Admin.ViewModel;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CpsSdk.Common;
 #endregion

@@ -8,15 +8,13 @@ using System.Text;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
-using Obrotro.Wsp.Core;
 using Obrotro.CMI.PSE.Core;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Cmo.Admin.Model;
-using Obrotro.CMI.PSE.Cmo.Admin.Controller;
 using Obrotro.CMI.PSE.CommonUI.Controls;
 using Obrotro.CMI.PSE.CommonUI.Dialogs;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
@@ -25,8 +23,6 @@ using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
 using Obrotro.CpsSdk.Common;
-using Exception = Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception;
-using Message = Obrotro.CMI.PSE.Core.ServiceManager.Services.Message;
 
 namespace Obrotro.CMI.PSE.Cmo.Admin.View
 {
@@ -312,7 +308,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin.View
                     AdminCmo cmo = (AdminCmo)u_admins.SelectedItems[0].Tag;
                     name = cmo.Name;
                 }
-                Exception.DisplayExceptionError(
+                Services.Exception.DisplayExceptionError(
                     this, //Parent window for error dialog
                     ex, //Exception to be reported
                     ResString.Get(PSESubsystem.Roles, "$FailedReadAdminText", name), //Message to be printed.
@@ -360,7 +356,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin.View
                     {
                         // The error does not stop the add. The loop below still runs, but skips
                         // existing full admins so none of them is turned into a custom admin.
-                        Message.ShowError(this, "$Exception_LastFullAdmin");
+                        Services.Message.ShowError(this, "$Exception_LastFullAdmin");
                     }
 
                     ListViewItem originalItem = null;
@@ -415,7 +411,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin.View
             }
             catch (System.Exception ex)
             {
-                Exception.DisplayExceptionError(
+                Services.Exception.DisplayExceptionError(
                     this, //Parent window for error dialog
                     ex, //Exception to be reported
                     ResString.Get(PSESubsystem.Roles, "$FailedNewAdminText"), //Message to be printed.
@@ -468,7 +464,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin.View
                 {
                     string Text = u_strings.Format("ConfirmRemove", Model.FolderName);
 
-                    if (Message.ShowConfirm(this, Text, CtxButton.Button2))
+                    if (Services.Message.ShowConfirm(this, Text, CtxButton.Button2))
                         Model.RemoveSelectedAdmin(false);
                 }
                 else
@@ -488,7 +484,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin.View
             }
             catch (System.Exception ex)
             {
-                Exception.DisplayExceptionError(
+                Services.Exception.DisplayExceptionError(
                     this, //Parent window for error dialog
                     ex, //Exception to be reported
                     ResString.Get(PSESubsystem.Roles, "$FailedRemoveAdminText"), //Message to be printed.
@@ -574,7 +570,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin.View
             {
                 // The button's DialogResult is OK, so the form still closes after this handler
                 // returns, even when Commit has thrown.
-                Exception.DisplayExceptionError(
+                Services.Exception.DisplayExceptionError(
                     this, //Parent window for error dialog
                     ex, //Exception to be reported
                     ResString.Get(PSESubsystem.Roles, "$FailedWriteAdminText"), //Message to be printed.

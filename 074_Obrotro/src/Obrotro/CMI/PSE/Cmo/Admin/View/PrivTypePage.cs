@@ -2,21 +2,16 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.CmiLib.CustomControls.ListController;
-using Obrotro.CMI.CmiLib.CustomControls.ListViewResizing;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
-using Obrotro.CMI.CmiLib.CustomControls.DropDownWithTable;
-using Obrotro.CMI.CmiLib.CustomControls.FilteringListViewEx;
 using Obrotro.CMI.PSE.Cmo.Admin;
-using Obrotro.CMI.PSE.Cmo.Admin.BLL;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
-using Obrotro.CMI.CmiLib.CustomControls.PrivilegePage.PrivilegePage;
-using Obrotro.CpsSdk.ManagementV1;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Common;
 using Obrotro.CpsSdk.Base;
 using Obrotro.CpsSdk.Exceptions;
+using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 
 namespace Obrotro.CMI.PSE.Cmo.Admin.View
 {
@@ -149,9 +144,9 @@ namespace Obrotro.CMI.PSE.Cmo.Admin.View
                 // treat any error as nonfatal
                 Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception.DisplayExceptionError(
                     this, thrown,
-                    ResString.Get(Resources.PSESubsystem.CMOADMIN,
+                    ResString.Get(PSESubsystem.CMOADMIN,
                         "$FailedChangeTypeText"),
-                    ResString.Get(Resources.PSESubsystem.CMOADMIN,
+                    ResString.Get(PSESubsystem.CMOADMIN,
                         "$FailedChangeTypeTitle"));
             }
         }

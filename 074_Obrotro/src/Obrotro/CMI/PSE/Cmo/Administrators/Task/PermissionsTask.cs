@@ -1,8 +1,6 @@
 using Obrotro.CMI.CmiInterface;
 
 using Obrotro.CpsSdk.Common;
-using CPSAccess = Obrotro.CpsSdk.Common.Access;
-using Obrotro.CpsSdk.Common.Exceptions;
 
 using Obrotro.CMI.PSE.BaseClasses;
 
@@ -12,9 +10,7 @@ using Obrotro.CMI.PSE.Cmo.Admin.Model;
 using Obrotro.CMI.PSE.Cmo.Admin.View;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
-using Obrotro.CMI.PSE.Core.Services;
-using Obrotro.CMI.PSE.Core.Services.Logging;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Cmo;
 using Obrotro.CMI.PSE.Cmo.Admin;

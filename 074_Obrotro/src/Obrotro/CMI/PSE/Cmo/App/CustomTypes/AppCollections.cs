@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-using Obrotro.CMI.PSE.Classes;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using Obrotro.CMI.PSE.Core.Classes;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
 {

@@ -3,12 +3,10 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Net;
 
-using Obrotro.CMI.PSE.Classes;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Exceptions;
-using Obrotro.CMI.PSE.Interfaces.Controls;
+using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes

@@ -1,6 +1,6 @@
 using System;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.WinFormsControls.PropertyGrid;
 using System.Drawing;
 using Obrotro.CMI.PSE.Cmo.App;
@@ -11,7 +11,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
     /// Resolves the property grid's resource IDs against the AppEditor subsystem strings.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
-    public sealed class AppDisplayablePropertyAttribute : CtxDisplayablePropertyAttribute
+    public sealed class AppDisplayablePropertyAttribute : GalretiaDisplayablePropertyAttribute
     {
         public AppDisplayablePropertyAttribute() : base() {}
 

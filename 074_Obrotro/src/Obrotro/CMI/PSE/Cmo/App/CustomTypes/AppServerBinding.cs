@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 
 using Obrotro.CMI.PSE.Cmo.Farm;
-using Obrotro.CMI.PSE.Core.Utilities;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.MfcomClient;
@@ -12,8 +11,6 @@ using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Common;
 using Obrotro.MfcomClient.WrapperTypes;
-using Obrotro.MfcomClient.Utilities;
-using Obrotro.MfcomClient.DataTypes;
 using Obrotro.CMI.PSE.Interfaces;
 using System.Globalization;
 

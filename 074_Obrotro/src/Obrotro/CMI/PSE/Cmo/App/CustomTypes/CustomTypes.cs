@@ -8,16 +8,13 @@ using System.Text;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Cmo.App;
 using Obrotro.CMI.PSE.Cmo.App.PropertyPages;
-using Obrotro.CMI.PSE.Cmo.Load;
 using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.Core.Utility;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CpsSdk.Common;
 using NetRadePkg;
-using Res = Obrotro.CMI.PSE.Core.ServiceManager.Resources.PSECmoStrings;
 
 namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
 {

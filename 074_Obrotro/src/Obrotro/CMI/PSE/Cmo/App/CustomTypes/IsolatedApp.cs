@@ -5,6 +5,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
     using System.Runtime.InteropServices;
     using Obrotro.CMI.PSE.Core.ServiceManager;
     using MetaFrameCOM;
+    using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
     /// <summary>
     /// Represents a streamed application or hosted server desktop.

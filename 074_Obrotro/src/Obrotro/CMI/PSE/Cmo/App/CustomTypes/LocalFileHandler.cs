@@ -7,6 +7,8 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
     using System.Windows.Forms;
     using Obrotro.CMI.PSE.Core.ServiceManager;
     using Obrotro.WinFormsControls.Forms;
+    using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
+    using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
     #endregion Using directives
 
@@ -46,7 +48,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
             browser.AddExtension = true;
             // The filter needs description|pattern pairs. The resource text is paired with *.ica,
             // then the all-files pair follows.
-            browser.Filter = ServiceManager.Services.ResString.Get(Resources.PSESubsystem.Applications, "$IcaFileFilter") + "|*.ica|" + ServiceManager.Services.File.AllFilesFilter;
+            browser.Filter = ServiceManager.Services.ResString.Get(PSESubsystem.Applications, "$IcaFileFilter") + "|*.ica|" + ServiceManager.Services.File.AllFilesFilter;
             // Reopens the dialog until the target folder exists or has been created. Cancel
             // returns null.
             do
@@ -86,7 +88,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
             if (directory == null)
             {
                 string errorMsg = ServiceManager.Services.ResString.Get(
-                    Resources.PSESubsystem.Applications, "$CreateDirectoryFailed", path);
+                    PSESubsystem.Applications, "$CreateDirectoryFailed", path);
                 string errorTitle = ServiceManager.Services.ResString.GetGlobal("$ProductSuiteName");
                 ServiceManager.Services.Message.ShowError(owner, errorMsg, errorTitle);
                 return false;
@@ -97,7 +99,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
             if ((directory.Length > 0) && !System.IO.Directory.Exists(directory))
             {
                 string confirmMsg = ServiceManager.Services.ResString.Get(
-                    Resources.PSESubsystem.Applications, "$CreateDirectory", directory);
+                    PSESubsystem.Applications, "$CreateDirectory", directory);
                 // Declining returns false, so Browse shows the dialog again.
                 if (ServiceManager.Services.Message.ShowConfirm(owner, confirmMsg, CtxButton.Yes))
                 {
@@ -110,7 +112,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
                     catch (Exception exception)
                     {
                         string errorMsg = ServiceManager.Services.ResString.Get(
-                             Resources.PSESubsystem.Applications, "$CreateDirectoryFailed", directory);
+                             PSESubsystem.Applications, "$CreateDirectoryFailed", directory);
                         string errorTitle = ServiceManager.Services.ResString.GetGlobal("$ProductSuiteName");
                         ServiceManager.Services.Exception.DisplayExceptionError(owner, exception, errorMsg, errorTitle);
                     }
@@ -136,7 +138,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
             }
 
             string confirmMsg = ServiceManager.Services.ResString.Get(
-                        Resources.PSESubsystem.Applications, "$ConfirmOverwrite", path);
+                        PSESubsystem.Applications, "$ConfirmOverwrite", path);
 
             return ServiceManager.Services.Message.ShowConfirm(owner, confirmMsg, CtxButton.Yes);
         }

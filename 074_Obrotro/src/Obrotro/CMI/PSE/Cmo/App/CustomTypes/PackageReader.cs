@@ -10,7 +10,7 @@ using Obrotro.CMI.PSE.CommonUI.Dialogs;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
 #endregion
@@ -108,7 +108,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
 
             // Any non-success status collapses to null, so callers cannot tell it apart from a
             // worker that set a null Result.
-            if (result.Status != LaunchProgressStatus.Success)
+            if (result.Status != LaunchCompletionStatus.Complete)
             {
                 return null;
             }

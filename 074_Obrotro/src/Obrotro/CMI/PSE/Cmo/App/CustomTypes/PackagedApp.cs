@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Interfaces;
+using Obrotro.CMI.PSE.Utils;
 #endregion
 
 namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes

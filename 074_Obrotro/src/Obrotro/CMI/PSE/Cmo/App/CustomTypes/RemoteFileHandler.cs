@@ -11,6 +11,8 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
     using Obrotro.CMI.PSE.Core.ServiceManager;
     using Obrotro.CpsSdk.Exceptions;
     using Obrotro.WinFormsControls.Forms;
+    using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
+    using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
     using FarmServer = Obrotro.CpsSdk.Server;
     #endregion Using directives
@@ -99,7 +101,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
             browser.RestrictPath(discoveryServer, string.Empty);
             browser.SelectedFile = fileSystem.PathToServer(discoveryServer) + originalSelection;
             browser.ExtensionFilter = ServiceManager.Services.ResString.Get(
-                        Resources.PSESubsystem.Applications, "$IcaFileFilter");
+                        PSESubsystem.Applications, "$IcaFileFilter");
 
             string fileName = null;
             // Overwrite is confirmed here rather than in the chooser. Refusing either prompt
@@ -150,7 +152,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
             }
 
             string errorStr = ServiceManager.Services.ResString.Get(
-                    Resources.PSESubsystem.Applications, "$DirectoryDoesNotExist",
+                    PSESubsystem.Applications, "$DirectoryDoesNotExist",
                     folder);
 
             ServiceManager.Services.Message.ShowError(owner, errorStr);
@@ -169,7 +171,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
             }
 
             string confirmMsg = ServiceManager.Services.ResString.Get(
-                        Resources.PSESubsystem.Applications, "$ConfirmOverwrite", path);
+                        PSESubsystem.Applications, "$ConfirmOverwrite", path);
 
             return ServiceManager.Services.Message.ShowConfirm(owner, confirmMsg, CtxButton.Yes);
         }
@@ -222,7 +224,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
                 }
 
                 string name = Path.GetFileName(directory);
-                foreach (var e in list)
+                foreach (Obrotro.CpsSdk.Servers.DirEntry e in list)
                 {
                     // The comparison ignores case. The first entry with a matching name decides
                     // the result, so a file with that name gives false.

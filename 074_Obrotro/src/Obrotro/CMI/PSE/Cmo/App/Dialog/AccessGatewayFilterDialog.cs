@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Obrotro.CMI.PSE.Cmo.App;
-using Obrotro.WinFormsControls.Misc;
+using Obrotro.WinFormsControls;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
 using Obrotro.CMI.PSE.Resources;
 using Obrotro.CMI.PSE.Core.Classes;

@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using System.Net;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
@@ -14,7 +14,6 @@ using Obrotro.CMI.PSE.Core.Classes.UIController;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services.FaultReportTool;
 using Obrotro.CMI.PSE.Resources;
 
 namespace Obrotro.CMI.PSE.Cmo.App.Dialog

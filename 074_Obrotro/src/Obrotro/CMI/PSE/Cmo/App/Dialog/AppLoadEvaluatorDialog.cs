@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.PSE.Cmo.Server.Dialog;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.CommonUI.Controls;
 using Obrotro.CMI.PSE.CommonUI.Dialogs;

@@ -8,7 +8,7 @@ using MetaFrameCOM;
 using Obrotro.MfcomClient;
 using Obrotro.MfcomClient.WrapperTypes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Cmo.Server;
 

@@ -7,6 +7,7 @@ using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CpsSdk;
 using System.Globalization;
 using Obrotro.WinFormsControls.Forms;
+using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro.CMI.PSE.Cmo.App.Dialog
 {
@@ -89,7 +90,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.Dialog
             // once per dialog.
             u_remoteLabel.UText = String.Format(CultureInfo.CurrentUICulture, u_remoteLabel.UText, m_farm.RawComServerName);
 
-            Server com = m_farm.ComServer;
+            Obrotro.CpsSdk.Server com = m_farm.ComServer;
             
             // A null ComServer counts as remote; otherwise it is local only when its name matches
             // the local server name, ignoring case.

@@ -6,10 +6,11 @@ using System.Drawing;
 using Obrotro.CMI.PSE.Core;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser;
 using Obrotro.CMI.PSE.Resources;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Cmo.App.Dialog
 {

@@ -8,7 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.MfcomClient;
 using MetaFrameCOM;
 using Obrotro.CMI.PSE.CommonUI.Dialogs;
@@ -562,7 +562,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.Dialog
             this.u_tree.ImageList = this.u_icons;
             this.u_tree.Name = "u_tree";
             this.u_tree.Nodes.AddRange(new System.Windows.Forms.TreeNode[] {
-                ((System.Windows.Forms.TreeNode)(resources.GetObject("u_tree.Nodes")))});
+                new System.Windows.Forms.TreeNode(s_TopDN)});
             this.u_tree.PathSeparator = "/";
             this.u_tree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.u_tree_AfterSelect);
             // 

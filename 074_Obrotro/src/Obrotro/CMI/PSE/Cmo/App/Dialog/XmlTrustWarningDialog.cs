@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 
 namespace Obrotro.CMI.PSE.Cmo.App.Dialog

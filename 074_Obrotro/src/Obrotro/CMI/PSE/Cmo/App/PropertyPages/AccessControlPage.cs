@@ -1,10 +1,11 @@
 using System;
 using System.ComponentModel;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.Collections.ObjectModel;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App.Dialog;
@@ -16,7 +17,6 @@ using Obrotro.CMI.PSE.CommonUI.Controls;
 using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
-using Message = Obrotro.CMI.PSE.Core.ServiceManager.Services.Message;
 
 namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
 {
@@ -189,7 +189,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             {
                 if (this.AppDataModel.FilterMsamConnections && filtersToStore.Count == 0)
                 {
-                    Message.ShowError(this, this.strings["ErrorMSAMFilterListEmptyText"], this.strings["ErrorMSAMFilterListEmptyTitle"]);
+                    Services.Message.ShowError(this, this.strings["ErrorMSAMFilterListEmptyText"], this.strings["ErrorMSAMFilterListEmptyTitle"]);
                     return false;
                 }
             }
@@ -351,7 +351,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
                 ListViewItem item = this.filterListView.Items[i];
                 if (item.Text == farm && item.SubItems[1].Text == filter)
                 {
-                    Message.ShowError(this, this.strings["ErrorMSAMFilterExistsText"], this.strings["ErrorMSAMFilterExistsTitle"]);
+                    Services.Message.ShowError(this, this.strings["ErrorMSAMFilterExistsText"], this.strings["ErrorMSAMFilterExistsTitle"]);
                     return true;
                 }
             }

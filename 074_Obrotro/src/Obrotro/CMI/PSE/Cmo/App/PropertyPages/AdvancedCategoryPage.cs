@@ -1,4 +1,3 @@
-using Res = Obrotro.CMI.PSE.Core.ServiceManager.Resources.PSECmoStrings;
 
 namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
 {

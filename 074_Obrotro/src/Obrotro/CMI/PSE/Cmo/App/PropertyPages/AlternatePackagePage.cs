@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.Collections.ObjectModel;
 
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CpsSdk.Common;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App.Dialog;

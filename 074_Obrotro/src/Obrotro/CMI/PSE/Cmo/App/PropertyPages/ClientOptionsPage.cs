@@ -11,7 +11,7 @@ using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 
 namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages

@@ -10,20 +10,18 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CpsSdk;
 using Obrotro.CpsSdk.Common;
 using Obrotro.CMI.PSE;
-using Obrotro.CMI.PSE.ApplicationManagement;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Cmo.Server;
-using Obrotro.CMI.PSE.Cmo.Worker;
 using Obrotro.CMI.PSE.Core;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.MfcomClient;
-using Obrotro.MfcomClient.TypeConverter;
 using Obrotro.MfcomClient.WrapperTypes;
 using Obrotro.WinFormsControls.Forms;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
 {
@@ -137,13 +135,13 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
                     // Launch the progress worker and show a progress dialog.
                     progressResult = ProgressWorkerLauncher.LaunchProgressWorker(worker, 
                         null,
-                        ServiceManager.ResString.Get(PSESubsystem.AppStr, "$GettingIMStatusText"),
-                        ServiceManager.ResString.Get(PSESubsystem.AppStr, "$GettingIMStatusTitle"),
+                        ServiceManager.Services.ResString.Get(PSESubsystem.AppStr, "$GettingIMStatusText"),
+                        ServiceManager.Services.ResString.Get(PSESubsystem.AppStr, "$GettingIMStatusTitle"),
                         PopupHandlerFactory.CreateInstance(this));
                 }
                 catch (System.Exception ex)
                 {
-                    ServiceManager.Exception.DisplayExceptionError(this, ex, ServiceManager.ResString.Get(PSESubsystem.AppStr, "$ErrorReadingIMStatusText"), ServiceManager.ResString.Get(PSESubsystem.AppStr, "$ErrorReadingIMStatusTitle"));
+                    ServiceManager.Services.Exception.DisplayExceptionError(this, ex, ServiceManager.Services.ResString.Get(PSESubsystem.AppStr, "$ErrorReadingIMStatusText"), ServiceManager.Services.ResString.Get(PSESubsystem.AppStr, "$ErrorReadingIMStatusTitle"));
                     // The tree was already cleared, so after an error it stays empty.
                     return;
                 }
@@ -162,11 +160,11 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             switch(result)
             {
                 case GetJobStatusResult.JobNotFound:
-                    ServiceManager.Message.ShowError (this, PSESubsystem.AppStr, "$IMJobNotFound", "$ErrorReadingIMStatusTitle");
+                    ServiceManager.Services.Message.ShowError (this, PSESubsystem.AppStr, "$IMJobNotFound", "$ErrorReadingIMStatusTitle");
                     break;
 
                 case GetJobStatusResult.Fail:
-                    ServiceManager.Message.ShowError (this, PSESubsystem.AppStr, "$ErrorReadingIMStatusText", "$ErrorReadingIMStatusTitle");
+                    ServiceManager.Services.Message.ShowError (this, PSESubsystem.AppStr, "$ErrorReadingIMStatusText", "$ErrorReadingIMStatusTitle");
                     break;
 
                 default:
@@ -230,7 +228,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
 
                         // Coming message strings <X> out of <Y Y Y Y>
 
-                        TreeNode pendingNode = progressTreeView.Nodes.Add("Pending", ServiceManager.ResString.Get(PSESubsystem.AppStr, "$IMInstallPending", new object[] { stateIMJobInProgress.Count, serverNumber }), 0);
+                        TreeNode pendingNode = progressTreeView.Nodes.Add("Pending", ServiceManager.Services.ResString.Get(PSESubsystem.AppStr, "$IMInstallPending", new object[] { stateIMJobInProgress.Count, serverNumber }), 0);
                         // Pending, Failed and Completed nodes are always added, even with a count
                         // of zero. Their image indexes 0, 1 and 2 pick the waiting, failed and
                         // completed icons set in the designer.
@@ -242,7 +240,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
                                 pendingNode.Nodes.Add(new TreeNode(serverName, imageIndex, imageIndex));
                             }
                         }
-                        TreeNode failedNode = progressTreeView.Nodes.Add("Failed", ServiceManager.ResString.Get(PSESubsystem.AppStr, "$IMInstallFailed", new object[] { stateIMJobFailed.Count, serverNumber }), 1);
+                        TreeNode failedNode = progressTreeView.Nodes.Add("Failed", ServiceManager.Services.ResString.Get(PSESubsystem.AppStr, "$IMInstallFailed", new object[] { stateIMJobFailed.Count, serverNumber }), 1);
                         if (stateIMJobFailed.Count > 0)
                         {
                             // These server names are failed to be applied, the failure can be due to:
@@ -256,7 +254,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
                                 failedNode.Nodes.Add(new TreeNode(serverName, imageIndex, imageIndex));
                             }
                         }
-                        TreeNode successNode = progressTreeView.Nodes.Add("Completed", ServiceManager.ResString.Get(PSESubsystem.AppStr, "$IMInstallCompleted", new object[] { stateIMJobSuccess.Count, serverNumber }), 2);
+                        TreeNode successNode = progressTreeView.Nodes.Add("Completed", ServiceManager.Services.ResString.Get(PSESubsystem.AppStr, "$IMInstallCompleted", new object[] { stateIMJobSuccess.Count, serverNumber }), 2);
                         if (stateIMJobSuccess.Count > 0)
                         {
                             stateIMJobSuccess.Sort();
@@ -269,14 +267,14 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
                         // and an error message is then shown as well.
                         if (stateIMJobUnknown.Count > 0)
                         {
-                            TreeNode unknownNode = progressTreeView.Nodes.Add("Unknown", ServiceManager.ResString.Get(PSESubsystem.AppStr, "$IMInstallUnknown", new object[] { stateIMJobUnknown.Count, serverNumber }), 3);
+                            TreeNode unknownNode = progressTreeView.Nodes.Add("Unknown", ServiceManager.Services.ResString.Get(PSESubsystem.AppStr, "$IMInstallUnknown", new object[] { stateIMJobUnknown.Count, serverNumber }), 3);
                             stateIMJobUnknown.Sort();
                             foreach (string serverName in stateIMJobUnknown)
                             {
                                 unknownNode.Nodes.Add(new TreeNode(serverName, imageIndex, imageIndex));
                             }
                             // Tell the user that we can not find some status for some servers.
-                            ServiceManager.Message.ShowError(this, PSESubsystem.AppStr, "$IMJobServerStatusNotFound", "$ErrorReadingIMStatusTitle");
+                            ServiceManager.Services.Message.ShowError(this, PSESubsystem.AppStr, "$IMJobServerStatusNotFound", "$ErrorReadingIMStatusTitle");
                         }
                         Cursor.Current = Cursors.Default;
                     }

@@ -10,9 +10,7 @@ using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Utils;
-using AppContentReqFlags = Obrotro.CpsSdk.Common.AppContentReqFlags;
 using AppProtocolTypes = Obrotro.CpsSdk.Common.AppProtocolTypes;
-using Res = Obrotro.CMI.PSE.Core.ServiceManager.Resources.PSECmoStrings;
 
 namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
 {

@@ -7,11 +7,10 @@ using System.Text;
 using System.Windows.Forms;
 
 using Obrotro.CMI.PSE.Utils;
-using Obrotro.CmiInterfaceV1.NamedType;
+using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
-using Obrotro.CMI.PSE.Core.CommonUI.Constants;
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
 

@@ -7,13 +7,11 @@ using Obrotro.CMI.PSE.Core.Classes.Binding;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
 using Obrotro.CMI.PSE.Core.Resources;
-using Obrotro.CMI.PSE.CommonUI.CommonUIServices;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CpsSdk.Common;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
-using Obrotro.CMI.PSE.Core.ServiceManager.Interface;
 
 
 namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
@@ -151,7 +149,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             // enableOfflineCB
             // 
             resources.ApplyResources(this.enableOfflineCB, "enableOfflineCB");
-            this.errorProvider.SetIconAlignment(this.enableOfflineCB, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("enableOfflineCB.IconAlignment"))));
+            this.errorProvider.SetIconAlignment(this.enableOfflineCB, System.Windows.Forms.ErrorIconAlignment.MiddleRight);
             this.enableOfflineCB.Name = "enableOfflineCB";
             this.enableOfflineCB.UseVisualStyleBackColor = true;
             // 
@@ -161,7 +159,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             this.cachePrefGroup.Controls.Add(this.launchCacheRB);
             this.cachePrefGroup.Controls.Add(this.loginCacheRB);
             this.cachePrefGroup.Controls.Add(this.cacheHelpLbl);
-            this.errorProvider.SetIconAlignment(this.cachePrefGroup, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("cachePrefGroup.IconAlignment"))));
+            this.errorProvider.SetIconAlignment(this.cachePrefGroup, System.Windows.Forms.ErrorIconAlignment.MiddleRight);
             this.cachePrefGroup.Name = "cachePrefGroup";
             this.cachePrefGroup.TabStop = false;
             // 
@@ -171,11 +169,11 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             this.launchCacheRB.Name = "launchCacheRB";
             this.launchCacheRB.TabStop = true;
             this.launchCacheRB.UseVisualStyleBackColor = true;
-            this.errorProvider.SetIconAlignment(this.launchCacheRB, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("launchCacheRB.IconAlignment"))));
+            this.errorProvider.SetIconAlignment(this.launchCacheRB, System.Windows.Forms.ErrorIconAlignment.MiddleRight);
             // 
             // loginCacheRB
             // 
-            this.errorProvider.SetIconAlignment(this.loginCacheRB, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("loginCacheRB.IconAlignment"))));
+            this.errorProvider.SetIconAlignment(this.loginCacheRB, System.Windows.Forms.ErrorIconAlignment.MiddleRight);
             resources.ApplyResources(this.loginCacheRB, "loginCacheRB");
             this.loginCacheRB.Name = "loginCacheRB";
             this.loginCacheRB.TabStop = true;
@@ -184,7 +182,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             // cacheHelpLbl
             // 
             resources.ApplyResources(this.cacheHelpLbl, "cacheHelpLbl");
-            this.errorProvider.SetIconAlignment(this.cacheHelpLbl, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("cacheHelpLbl.IconAlignment"))));
+            this.errorProvider.SetIconAlignment(this.cacheHelpLbl, System.Windows.Forms.ErrorIconAlignment.MiddleRight);
             this.cacheHelpLbl.Name = "cacheHelpLbl";
             this.cacheHelpLbl.TabStop = true;
             this.cacheHelpLbl.UseCompatibleTextRendering = true;
@@ -194,7 +192,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             this.pnInfoLbl.AccessibleName = null;
             resources.ApplyResources(this.pnInfoLbl, "pnInfoLbl");
             this.pnInfoLbl.BackColor = System.Drawing.SystemColors.Control;
-            this.errorProvider.SetIconAlignment(this.pnInfoLbl, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("pnInfoLbl.IconAlignment"))));
+            this.errorProvider.SetIconAlignment(this.pnInfoLbl, System.Windows.Forms.ErrorIconAlignment.MiddleRight);
             this.pnInfoLbl.LinkArea = new System.Windows.Forms.LinkArea(0, 0);
             this.pnInfoLbl.MultiLine = true;
             this.pnInfoLbl.Name = "pnInfoLbl";
@@ -214,7 +212,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             this.Controls.Add(this.pnInfoLbl);
             this.Controls.Add(this.cachePrefGroup);
             this.Controls.Add(this.enableOfflineCB);
-            this.errorProvider.SetIconAlignment(this, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("$this.IconAlignment"))));
+            this.errorProvider.SetIconAlignment(this, System.Windows.Forms.ErrorIconAlignment.MiddleRight);
             this.Name = "OfflineAccessPage";
             resources.ApplyResources(this, "$this");
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).EndInit();

@@ -6,8 +6,8 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
-using Obrotro.CMI.PSE.Core.CommonUI.Dialogs.Controls;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using Obrotro.CMI.PSE.Core.CommonUI.Dialogs;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
 
 namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages

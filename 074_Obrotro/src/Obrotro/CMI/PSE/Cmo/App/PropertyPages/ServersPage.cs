@@ -17,14 +17,13 @@ using Obrotro.CMI.PSE.Core.Classes.UIController;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.TermServices;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CpsSdk.Common;
 using Obrotro.MfcomClient;
-using OSCommPlugins = Obrotro.CMI.PSE.Core.ServiceManager.OSComm;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.PSE.BaseClasses;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
 {

@@ -3,7 +3,6 @@ using Obrotro.CMI.PSE.Cmo.App;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Core;
-using Res = Obrotro.CMI.PSE.Core.ServiceManager.Resources.PSECmoStrings;
 using Obrotro.CMI.PSE.Interfaces;
 using AppProtocolTypes = Obrotro.CpsSdk.Common.AppProtocolTypes;
 using Obrotro.CpsSdk.Common;

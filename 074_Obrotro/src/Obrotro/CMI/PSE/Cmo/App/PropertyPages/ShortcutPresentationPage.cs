@@ -8,15 +8,15 @@ using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IconBrowser;
-using Obrotro.CMI.PSE.Core.CommonUI.Dialogs.Controls;
+using Obrotro.CMI.PSE.Core.CommonUI.Dialogs;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Cmo.App.Dialogs.MetaFile;
 using System.ComponentModel;
 using Obrotro.CMI.PSE.Core.ServiceManager;
+using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 
 namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
 {
@@ -103,7 +103,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
                 Bindings.SyncOnlyDirtyData(Sync.FromControl);
                 if (!Services.File.IsValidPathName(this.pnFolderTextBox.Text))
                 {
-                    Services.Message.ShowError(this, Services.ResString.Get(Resources.PSESubsystem.CMI, "$ErrorNameBadChars", Services.File.InvalidPathNameChars));
+                    Services.Message.ShowError(this, Services.ResString.Get(PSESubsystem.CMI, "$ErrorNameBadChars", Services.File.InvalidPathNameChars));
                     this.pnFolderTextBox.Focus();
                     return false;
                 }
@@ -122,7 +122,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
                 // the one shown when both are bad.
                 if (this.addtoStartMenuCB.Checked && !Services.File.IsValidPathName(this.startMenuFolderTextBox.Text))
                 {
-                    Services.Message.ShowError(this, Services.ResString.Get(Resources.PSESubsystem.CMI, "$ErrorNameBadChars", Services.File.InvalidPathNameChars));
+                    Services.Message.ShowError(this, Services.ResString.Get(PSESubsystem.CMI, "$ErrorNameBadChars", Services.File.InvalidPathNameChars));
                     this.startMenuFolderTextBox.Focus();
                     return false;
                 }
@@ -190,7 +190,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             // folder label and the folder text box.
             uiController = new UIController();
             //Adding AddToStartMenu Contols and Method delegates
-            uiController.Add(addtoStartMenuCB, UIController.EnableChildrenWhen.CheckedOrEmpty)
+            uiController.Add(addtoStartMenuCB, EnableChildrenWhen.CheckedOrEmpty)
                 .Add(placeUnderProgramsCB)
                 .Add(startMenuFolderLbl)
                 .Add(startMenuFolderTextBox);
@@ -318,7 +318,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
                     // Allow FileNotFoundException and MissingMethodException because the required library may not be installed
                     if (exception is System.IO.FileNotFoundException || exception is System.MissingMethodException)
                     {
-                        Services.Exception.DisplayExceptionError(this, exception, Services.ResString.Get(Resources.PSESubsystem.ALL, "$ErrorLoadLibrary"), Services.ResString.Get(Resources.PSESubsystem.ALL, "$ErrorLoadLibraryTitle"));
+                        Services.Exception.DisplayExceptionError(this, exception, Services.ResString.Get(PSESubsystem.ALL, "$ErrorLoadLibrary"), Services.ResString.Get(PSESubsystem.ALL, "$ErrorLoadLibraryTitle"));
                     }
                     else
                     {

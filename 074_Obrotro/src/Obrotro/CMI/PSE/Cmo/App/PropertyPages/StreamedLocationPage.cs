@@ -13,11 +13,10 @@ using Obrotro.CMI.PSE.Core.Interfaces;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
-using Obrotro.CmiLib;
-using ObrotroMessageBox = Obrotro.CMI.PSE.Core.CommonUI.Controls.ObrotroMessageBox;
+using Obrotro.CMI.CmiLib;
 
 namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
 {

@@ -5,7 +5,7 @@ using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
 using Obrotro.CMI.PSE.Cmo.App.Dialog;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CpsSdk.Common;
 using Obrotro.MfcomClient;

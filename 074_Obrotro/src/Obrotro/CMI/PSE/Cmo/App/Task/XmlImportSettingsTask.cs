@@ -10,7 +10,7 @@ using Obrotro.CMI.PSE.Cmo.AppFolder.Task;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.MfcomClient;
 using Obrotro.WinFormsControls.Forms;

@@ -3,7 +3,6 @@ namespace Obrotro.CMI.PSE.Cmo.App.UserControls
     using System;
     using System.Windows.Forms;
     using Obrotro.CMI.PSE.BaseClasses;
-    using Obrotro.CMI.PSE.Cmo.Properties;
     using Obrotro.CMI.PSE.Core.Classes;
     using Obrotro.CMI.PSE.Core.Interfaces;
     using Obrotro.CMI.PSE.Utils;

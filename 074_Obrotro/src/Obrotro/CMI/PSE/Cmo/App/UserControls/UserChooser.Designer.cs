@@ -6,7 +6,6 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.UserGroupControl;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
-using Obrotro.CMI.PSE.Core.Classes.Helpers;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
 using Obrotro.CMI.PSE.Core.CommonUI;
 using Obrotro.CMI.PSE.Interfaces;

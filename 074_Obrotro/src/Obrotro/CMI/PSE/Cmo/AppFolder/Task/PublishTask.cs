@@ -6,7 +6,7 @@ using Obrotro.CMI.PSE.Cmo.App.PropertyPages.PageFactories;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 
 namespace Obrotro.CMI.PSE.Cmo.AppFolder.Task

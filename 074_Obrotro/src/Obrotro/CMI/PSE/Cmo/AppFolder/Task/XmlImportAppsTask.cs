@@ -14,7 +14,6 @@ using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker;
-using Obrotro.CMI.PSE.Core.Classes.IO;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.MfcomClient;

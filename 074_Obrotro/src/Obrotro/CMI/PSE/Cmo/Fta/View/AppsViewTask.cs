@@ -2,7 +2,7 @@ using Obrotro.CMI.CmiInterface;
 
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App;
-using Obrotro.CMI.PSE.Core.Classes.Enumerations;
+using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 

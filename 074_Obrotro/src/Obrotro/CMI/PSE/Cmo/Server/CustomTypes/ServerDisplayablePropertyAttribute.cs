@@ -6,7 +6,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.CustomTypes
     using System;
 
     [AttributeUsage(AttributeTargets.Property)]
-    public sealed class ServerDisplayablePropertyAttribute : CtxDisplayablePropertyAttribute
+    public sealed class ServerDisplayablePropertyAttribute : GalretiaDisplayablePropertyAttribute
     {
         /// <summary>
         /// The parameterless form sets no resource IDs and no flags.

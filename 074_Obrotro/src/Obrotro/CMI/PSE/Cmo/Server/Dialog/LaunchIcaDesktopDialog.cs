@@ -3,12 +3,12 @@ using System.Windows.Forms;
 using Obrotro.WinFormsControls.Forms;
 
 using Obrotro.CMI.PSE.Core.Resources;
-using Obrotro.CMI.PSE.Core.Registry;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.BaseClasses;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Cmo.Server.Dialog
 {

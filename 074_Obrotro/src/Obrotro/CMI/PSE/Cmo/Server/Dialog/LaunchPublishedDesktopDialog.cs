@@ -9,7 +9,7 @@ using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.CommonUI.Controls;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
-using Obrotro.CpsSdk.Resource;
+using Obrotro.CpsSdk;
 
 namespace Obrotro.CMI.PSE.Cmo.Server.Dialog
 {

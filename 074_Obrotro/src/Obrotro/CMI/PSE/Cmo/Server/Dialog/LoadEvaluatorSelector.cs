@@ -9,7 +9,7 @@ using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.CmiInterface;
 
 using MetaFrameCOM;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.MfcomClient;

@@ -2,14 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CmiAdminFramework;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
-using Obrotro.CMI.PSE.Client.ObrotroClientIntegration;
-using Obrotro.CmiMmcLib;
-using Obrotro.CMI.PSE.Client.GUIConfigAPI;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.Server.Dialog
 {

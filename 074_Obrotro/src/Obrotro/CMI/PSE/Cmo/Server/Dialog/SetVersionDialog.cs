@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
-using Obrotro.CMI.PSE.Core.Resources.Strings;
+using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.WinFormsControls.Forms;
 
 namespace Obrotro.CMI.PSE.Cmo.Server.Dialog

@@ -6,9 +6,8 @@ using Obrotro.CMI.PSE.Cmo.Server.Dialog;
 using Obrotro.CMI.PSE.Cmo.Server.Task;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
-using Obrotro.CMI.PSE.ViewControlCmos.Cmo.PropertyPages.PageFactories;
 using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties;
 
 namespace Obrotro.CMI.PSE.Cmo.Server.PropertyPages

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.CommonUI.Dialogs;

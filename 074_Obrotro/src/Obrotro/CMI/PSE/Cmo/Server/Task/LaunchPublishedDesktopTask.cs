@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.CommonUI.Dialogs;
@@ -79,7 +79,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Task
             }
 
             // A null result or any status other than Completed ends the task without a message.
-            if (desktopAppResult != null && desktopAppResult.Status == LaunchProgressStatus.Completed)
+            if (desktopAppResult != null && desktopAppResult.Status == LaunchCompletionStatus.Complete)
             {
                 ServerCmo thisServer = (ServerCmo)context.Cmos[0];
                 CollectionOfICmo appResult;

@@ -16,6 +16,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Task
 
     using Obrotro.CpsSdk;
     using Obrotro.CpsSdk.Exceptions;
+    using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
     /// <summary>
     /// Removes the selected servers from their farms on a background worker, in one RemoveFromFarm

@@ -6,11 +6,10 @@ using Obrotro.MfcomClient;
 using Obrotro.CMI.PSE.Assembly;
 using Obrotro.CMI.PSE.Cmo.Server.Dialog;
 using Obrotro.CMI.PSE.Cmo.Farm;
-using InterfaceCpsSdkClient = Obrotro.CpsSdk.ClientSdk.V1;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using System.Collections.Generic;
 
 namespace Obrotro.CMI.PSE.Cmo.Server.Task

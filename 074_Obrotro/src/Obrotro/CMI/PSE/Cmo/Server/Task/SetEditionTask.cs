@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Obrotro.CMI.PSE.Core.Service.Interface;
 using Obrotro.CMI.PSE.Cmo;
-using Obrotro.CMI.PSE.Core.ServiceManager.Interfaces.CmoCollectionService;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.ViewControlCmos.Cmo;
 using Obrotro.CMI.PSE.Cmo.App;
 using Obrotro.CMI.PSE.Cmo.Server;
-using Obrotro.CMI.PSE.Cmo.App.DataModel;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CpsSdk;
 using Obrotro.CMI.PSE.Cmo.Server.Dialog;

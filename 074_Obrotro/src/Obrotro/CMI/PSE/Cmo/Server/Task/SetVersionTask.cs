@@ -11,7 +11,7 @@ using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.CommonUI.Dialogs;
 using Obrotro.CMI.PSE.Cmo.Server.Dialog;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Core.Classes;
 

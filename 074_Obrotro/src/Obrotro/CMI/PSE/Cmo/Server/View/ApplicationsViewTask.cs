@@ -4,10 +4,10 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.MfcomClient;
 using Obrotro.MfcomClient.WrapperTypes;
 using MetaFrameCOM;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
-using Obrotro.CMI.PSE.Cmo.Application;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.CMI.PSE.Core.Extension;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Cmo.Server.View
 {
@@ -70,7 +70,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.View
                     }
                     catch (Exception e)
                     {
-                        Exception.DumpException(e);
+                        Services.Exception.DumpException(e);
                         numException++;
                     }//___try-catch
                 }//__for

@@ -5,9 +5,8 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CpsSdk;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Classes;
-using Obrotro.CMI.PSE.Core.Classes.Queue;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Cmo.Server;
 

@@ -7,9 +7,9 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.MfcomClient;
 using Obrotro.MfcomClient.WrapperTypes;
 using MetaFrameCOM;
-using Obrotro.CpsSdk.ClientSdk.V1;
 using Obrotro.CMI.PSE.Cmo.Process;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using Obrotro.CMI.PSE.Core.ServiceManager;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.Server.View
 {
@@ -92,7 +92,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.View
                     {
                         // A failure on one server is counted, and the other servers are still
                         // listed.
-                        Exception.DumpException(e);
+                        Services.Exception.DumpException(e);
                         numException++;
                         // Continue processing each server.
                     }//__try-catch
@@ -158,7 +158,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.View
                 }
                 catch (Exception ex)
                 {
-                    Exception.DumpException(ex);
+                    Services.Exception.DumpException(ex);
                 }
 
                 filteredServers.Add(currServerCmo);

@@ -1,8 +1,7 @@
-using Obrotro.CMI.PSE.CommonDatatypes;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Utils;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Core.Extension;
 
 

@@ -1,10 +1,9 @@
 using Obrotro.CMI.PSE.Cmo.Session;
-using Obrotro.CMI.PSE.CommonDatatypes;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Utils;
-using Obrotro.CpsSdk.ClientSdk.V1;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using Obrotro.CMI.PSE.Cmo.Server;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.ServerFolder.View
 {

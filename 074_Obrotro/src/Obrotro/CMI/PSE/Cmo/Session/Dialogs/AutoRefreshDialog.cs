@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
-using Obrotro.CMI.PSE.Core.Logging;
 using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 

@@ -6,6 +6,8 @@ using Obrotro.CMI.PSE.Assembly;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CpsSdk;
+using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
+using Obrotro.CpsSdk.Base;
 
 namespace Obrotro.CMI.PSE.Cmo.Session.Dialogs
 {
@@ -111,7 +113,7 @@ namespace Obrotro.CMI.PSE.Cmo.Session.Dialogs
             {
                 // Any failure while refreshing or reading counters is reported as an unreachable
                 // session, and the dialog closes.
-                Services.Exception.DisplayExceptionError(this, ex, Services.ResString.Get(Resources.PSESubsystem.Text, "$ErrorSessionUnreachableText"), Services.ResString.Get(Resources.PSESubsystem.Text, "$ErrorSessionUnreachableTitle"));
+                Services.Exception.DisplayExceptionError(this, ex, Services.ResString.Get(PSESubsystem.Text, "$ErrorSessionUnreachableText"), Services.ResString.Get(PSESubsystem.Text, "$ErrorSessionUnreachableTitle"));
                 Close();
             }
         }

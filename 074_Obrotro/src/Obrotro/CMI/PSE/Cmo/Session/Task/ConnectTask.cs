@@ -5,9 +5,10 @@ using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.CommonUI.Dialogs.CredUI;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CpsSdk;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.Cmo.Session.Task
 {
@@ -43,7 +44,7 @@ namespace Obrotro.CMI.PSE.Cmo.Session.Task
         {
             // The task is single-select, so the first CMO is the only one.
             SessionCmo cmo = (SessionCmo) context.Cmos[0];
-            Server cpsServer = cmo.CpsServer;
+            Obrotro.CpsSdk.Server cpsServer = cmo.CpsServer;
             // 0 is passed as the server id when the session has no CPS server.
             long serverUid = cpsServer == null ? 0 : cpsServer.Uid;
 
@@ -84,7 +85,7 @@ namespace Obrotro.CMI.PSE.Cmo.Session.Task
                             // password wrong, prompt again
                             if (exc.ErrorCode == ErrorBadPassword)
                             {
-                                Message.ShowError(context.CMIExtension,
+                                Services.Message.ShowError(context.CMIExtension,
                                                   "$Bad_Password",
                                                   "$Bad_Password");
                                 // The error message is shown before the dialog opens again, and

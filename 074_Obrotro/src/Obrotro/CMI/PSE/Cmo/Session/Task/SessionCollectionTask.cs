@@ -14,7 +14,7 @@ namespace Obrotro.CMI.PSE.Cmo.Session.Task
   using Obrotro.CMI.CmiInterface;
   using Obrotro.CMI.PSE.Core.Classes;
   using Obrotro.CMI.PSE.Core.ServiceManager;
-  using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+  using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
   using Obrotro.CMI.PSE.Utils;
   using Obrotro.CpsSdk;
   using Obrotro.CpsSdk.Exceptions;

@@ -5,7 +5,7 @@ using Obrotro.CMI.PSE.Cmo.Session.Dialogs;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CmiLib;
+using Obrotro.CMI.CmiLib;
 
 namespace Obrotro.CMI.PSE.Cmo.Session.Task
 {

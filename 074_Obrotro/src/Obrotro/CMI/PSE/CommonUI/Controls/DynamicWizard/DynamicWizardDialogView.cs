@@ -6,9 +6,8 @@ using System.Collections.Generic;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.PSE.BaseClasses;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
-using Obrotro.CMI.PSE.Properties;
 using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro.CMI.PSE.CommonUI.Controls.DynamicWizard
@@ -16,7 +15,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.DynamicWizard
     /// <summary>
     /// A dynamic dialog view that can support pages being created and removed dynamically.
     /// </summary>
-    public class DynamicWizardDialogView: IDialogView
+    public class DynamicWizardDialogView: IDialogView, IDisposable
     {
         WizardDialogWrapper m_wizard;
         IPageManager        m_pageManager;
@@ -97,7 +96,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.DynamicWizard
                             PopupHandlerFactory.CreateInstance (m_wizard));
                         // Any status other than Completed vetoes the finish, so the user stays on
                         // the page with the settings still entered.
-                        if (result.Status != AsyncCompletedState.Completed)
+                        if (result.Status != LaunchCompletionStatus.Complete)
                         {
                             // Something went wrong, stay in the wizard.
                             e.Success = false;

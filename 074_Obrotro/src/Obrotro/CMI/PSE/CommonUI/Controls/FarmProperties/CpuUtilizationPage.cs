@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Obrotro.CMI.PSE.App.Properties;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
 using Obrotro.CMI.PSE.Core.Classes.UIController;

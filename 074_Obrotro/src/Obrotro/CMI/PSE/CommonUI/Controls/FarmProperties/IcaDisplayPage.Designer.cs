@@ -3,18 +3,12 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Obrotro.CpsSdk.Servers;
-using Obrotro.CDF.Common;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App;
 using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
-using Obrotro.CMI.PSE.Core.Classes.FormController;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
-using Obrotro.CMI.PSE.Core.ExceptionManagement;
-using Obrotro.CMI.PSE.Core.ObjectModel;
-using Obrotro.CMI.PSE.Core.Util;
-using Obrotro.CMI.PSE.Core.Util.Licensing;
 using Obrotro.CMI.PSE.Interfaces;
 
 

@@ -16,9 +16,9 @@ using Obrotro.CMI.PSE.Core.Classes.UIController;
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.Interfaces;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
-using Message = Obrotro.CMI.PSE.Core.ServiceManager.Services.Message;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 #endregion
 namespace Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties {
 
@@ -131,7 +131,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties {
             // skip the server check.
             if (u_txtName.Enabled && String.IsNullOrEmpty(serverName))
             {
-                m_continueAnyway = !Message.ShowConfirm(
+                m_continueAnyway = !Services.Message.ShowConfirm(
                     this,
                     u_strings["LS_BlankServerName"],
                     u_strings["LS_Title"],
@@ -199,7 +199,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties {
 
                     // Answering yes keeps the values the server rejected and suppresses re-checks
                     // until an edit. The default, No, stops the apply.
-                    m_continueAnyway = Message.ShowConfirm(this, txtStatus, u_strings["LS_Title"], CtxButton.No);
+                    m_continueAnyway = Services.Message.ShowConfirm(this, txtStatus, u_strings["LS_Title"], CtxButton.No);
                     return m_continueAnyway;
                 }
 

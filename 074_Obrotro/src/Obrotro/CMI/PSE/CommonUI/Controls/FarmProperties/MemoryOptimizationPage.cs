@@ -11,7 +11,7 @@ using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.CMI.PSE.Cmo.Server;
 using Obrotro.CMI.PSE.Core.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 #endregion
 
 

@@ -60,7 +60,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties
             ServerPropertyModel serverDataModel = dataModel as ServerPropertyModel;
             // Only a server model is OS-checked, so the farm-level page always passes this step.
             // The test relies on the enum's ordering: any value before Windows2003 hides the page.
-            if ((serverDataModel != null) && (serverDataModel.OSType < OSType.Windows2003))
+            if ((serverDataModel != null) && (serverDataModel.OSType < OsType.Windows2003))
             {
                 return false;
             }

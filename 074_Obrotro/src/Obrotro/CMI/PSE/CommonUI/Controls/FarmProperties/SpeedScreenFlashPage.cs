@@ -6,6 +6,7 @@ using Obrotro.CMI.PSE.Core.Resources;
 using Obrotro.CpsSdk.Servers;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.CMI.PSE.Utils;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties
 {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Obrotro.CMI.PSE.Core.CommonUI.Controls;
 using Obrotro.CMI.PSE.Utils;
 using Obrotro.WinFormsControls.Forms;
+using Obrotro.CMI.PSE.Core.Classes.UIController;
 
 namespace Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties
 {
@@ -59,7 +60,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties
 
             // The spin box is enabled only while the default radio is unchecked, that is, while
             // the custom size is chosen.
-            UIController.Add(u_rbDefaultBufferSize, UIController.EnableChildrenWhen.Unchecked)
+            UIController.Add(u_rbDefaultBufferSize, EnableChildrenWhen.Unchecked)
                 .Add(u_customBufferSize);
 
             UIController.InitializeController();

@@ -10,6 +10,9 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.CmoBrowsers
         /// </summary>
         None,
         SupportsIM,
-        Enterprise
+        Enterprise,
+        // The same filter under the names that other pieces of the extension use.
+        EnterpriseOnly = Enterprise,
+        EnterpriseOrIsa = Enterprise
     }
 }

@@ -10,6 +10,9 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.CmoBrowsers
         /// </summary>
         UserSelectable,
         ForceOn,
-        ForceOff
+        ForceOff,
+        // The edition a published application needs: its servers are filtered by it, always.
+        RequiresEnterprise = ForceOn,
+        RequiresPlatinum = ForceOn
     }
 }

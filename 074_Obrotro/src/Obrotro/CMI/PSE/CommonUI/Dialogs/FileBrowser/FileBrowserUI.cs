@@ -171,6 +171,15 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser
         return u_fileTypeField.Text;
     }
 
+    /// <summary>
+    /// Puts a file type, written like "Programs (*.exe)", first in the list and selects it,
+    /// which filters the contents by it.
+    /// </summary>
+    public void AddFileType(string fileType) {
+        u_fileTypeField.Items.Insert(0, fileType);
+        u_fileTypeField.SelectedIndex = 0;
+    }
+
     ///
     /// Event handling
     ///

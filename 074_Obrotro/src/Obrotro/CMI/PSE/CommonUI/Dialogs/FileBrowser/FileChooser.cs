@@ -8,6 +8,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser
     using Obrotro.CMI.PSE.Core;
     using Obrotro.CMI.PSE.Core.ServiceManager;
     using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
+    using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
     /// <summary>
     /// A class which implements selection of files or folders from a virtual file system
@@ -145,6 +146,16 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser
                     m_ui.SelectedFile = f.LastElement.Text;
                 }
             }
+        }
+
+        /// <summary>
+        /// The file type shown, written like "Programs (*.exe)". Setting it adds the type to the
+        /// choices and selects it.
+        /// </summary>
+        public string ExtensionFilter
+        {
+            get { return m_ui.GetCurrentFileType(); }
+            set { m_ui.AddFileType(value); }
         }
 
         /// <summary>

@@ -53,6 +53,8 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser
         /// <returns>the current file type filter</returns>
         string GetCurrentFileType();
 
+        void AddFileType(string fileType);
+
         // FileSystemControl specific
         /// <summary>
         /// Gets or sets a value indicating whether we should just browse

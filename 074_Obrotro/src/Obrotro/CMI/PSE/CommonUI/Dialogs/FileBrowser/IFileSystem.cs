@@ -1,4 +1,5 @@
 using Obrotro.CMI.PSE.Core.Classes;
+using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser
 {
@@ -13,6 +14,6 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser
         /// <summary>
         /// Returns an IconList for one file, so a single file can supply several icons.
         /// </summary>
-        Obrotro.CMI.PSE.Core.Classes.IconList GetIcons(string file);
+        Obrotro.CMI.PSE.Utils.IconList GetIcons(string file);
     }
 }

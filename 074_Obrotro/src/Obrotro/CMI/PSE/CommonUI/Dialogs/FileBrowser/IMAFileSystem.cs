@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Diagnostics.CodeAnalysis;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Cmo.Farm;
+using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser
 {

@@ -6,7 +6,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using Obrotro.WinFormsControls.Forms;
 using Obrotro.MfcomClient.WrapperTypes;
-using Obrotro.CmiLib;
+using Obrotro.CMI.CmiLib;
 using Obrotro.MfcomClient;
 
 
@@ -98,7 +98,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker
 
             ImageIndex = IMAUserPicker.ImageIndexFor(account.AccountType);
             m_isUser = GetIsUser(account.AccountType);
-            m_userId = account.UserID;
+            m_userId = (string)account.UserID;
         }
 
         public UserAccount(SimpleUser account)
@@ -141,7 +141,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker
             Text = TranslateName(account.AccountName);
             m_shortName = Text;
             Parent = aa;
-            m_userId = account.UserID;
+            m_userId = (string)account.UserID;
 
             MfAcctType = account.AccountType;
             ImageIndex = IMAUserPicker.ImageIndexFor(MfAcctType);

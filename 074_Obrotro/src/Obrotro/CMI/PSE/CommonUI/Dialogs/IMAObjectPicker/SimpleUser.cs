@@ -72,7 +72,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker
          AAName = account.AAName;
          MfAccountType = account.AccountType;
          AccountName = account.AccountName;
-         UserId = account.UserID;
+         UserId = (string)account.UserID;
       }
 
       internal SimpleUser(IMetaFrameCredential account)

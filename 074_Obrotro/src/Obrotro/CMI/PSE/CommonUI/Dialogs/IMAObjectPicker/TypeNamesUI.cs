@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.WinFormsControls.Forms;
 #endregion
 

@@ -1,5 +1,6 @@
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Interfaces;
+using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IconBrowser
 {

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using Obrotro.CMI.PSE.Core.Classes;
+using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IconBrowser
 {

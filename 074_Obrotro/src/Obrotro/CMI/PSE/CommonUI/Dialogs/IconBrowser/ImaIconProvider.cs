@@ -7,7 +7,8 @@ using Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser;
 using Obrotro.CMI.PSE.Core;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser.Filters;
+using Obrotro.CMI.PSE.Utils;
+using ServiceManager = Obrotro.CMI.PSE.Core.ServiceManager;
 
 namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IconBrowser
 {

@@ -8,6 +8,7 @@ using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Utils;
 using MetaFrameCOM;
+using Obrotro.MfcomClient;
 
 namespace Obrotro.CMI.PSE.CommonUI.Tasks.Folders
 {

@@ -1,4 +1,4 @@
-namespace Obrotro.CALTANOR.PSE.Cmo.Server.Dialog.RebootSchedule
+namespace Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule
 {
     partial class FixedStaggerPage
     {
@@ -157,7 +157,7 @@ namespace Obrotro.CALTANOR.PSE.Cmo.Server.Dialog.RebootSchedule
             // 
             // setRsDataBindingSource
             // 
-            this.setRsDataBindingSource.DataSource = typeof(Obrotro.CALTANOR.PSE.Cmo.Server.Dialog.RebootSchedule.SetRSData);
+            this.setRsDataBindingSource.DataSource = typeof(Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule.SetRSData);
             // 
             // FixedStaggerPage
             // 
@@ -180,10 +180,10 @@ namespace Obrotro.CALTANOR.PSE.Cmo.Server.Dialog.RebootSchedule
         private System.Windows.Forms.Panel u_settingsPanel;
         private System.Windows.Forms.GroupBox u_staggerGroup;
         private System.Windows.Forms.Panel u_mainPanel;
-        private TLabel u_introLbl;
+        private Obrotro.WinFormsControls.Forms.TLabel u_introLbl;
         private System.Windows.Forms.TextBox u_lastSrvrTimeFld;
         private System.Windows.Forms.Label u_lastSrvrTimeLbl;
-        private IntegerUpDown u_minsToStaggerFld;
+        private Obrotro.WinFormsControls.Forms.IntegerUpDown u_minsToStaggerFld;
         private System.Windows.Forms.Label u_minsToStaggerLbl;
         private System.Windows.Forms.TextBox u_staggerFrequencyFld;
         private System.Windows.Forms.Label u_rebootFrequencyLbl;

@@ -1,11 +1,11 @@
 using System;
 using System.Windows.Forms;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CALTANOR.CaltanorLib.CustomControls.PropertyEditor;
-using Obrotro.CALTANOR.CaltanorInterface;
+using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
+using Obrotro.CMI.CmiInterface;
 using System.Globalization;
 
-namespace Obrotro.CALTANOR.PSE.Cmo.Server.Dialog.RebootSchedule
+namespace Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule
 {
     public partial class FixedStaggerPage : PageBase
     {

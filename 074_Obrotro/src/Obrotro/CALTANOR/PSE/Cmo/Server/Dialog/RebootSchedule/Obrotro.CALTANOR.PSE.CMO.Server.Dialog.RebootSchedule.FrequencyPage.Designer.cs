@@ -1,4 +1,4 @@
-namespace Obrotro.CALTANOR.PSE.Cmo.Server.Dialog.RebootSchedule
+namespace Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule
 {
     partial class FrequencyPage
     {
@@ -60,7 +60,7 @@ namespace Obrotro.CALTANOR.PSE.Cmo.Server.Dialog.RebootSchedule
             // 
             // setRsDataBindingSource
             // 
-            this.setRsDataBindingSource.DataSource = typeof(Obrotro.CALTANOR.PSE.Cmo.Server.Dialog.RebootSchedule.SetRSData);
+            this.setRsDataBindingSource.DataSource = typeof(Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule.SetRSData);
             // 
             // u_frequencyDaysFld
             // 
@@ -173,14 +173,14 @@ namespace Obrotro.CALTANOR.PSE.Cmo.Server.Dialog.RebootSchedule
         #endregion
 
         private System.Windows.Forms.DateTimePicker u_beginDateTime;
-        private IntegerUpDown u_frequencyDaysFld;
+        private Obrotro.WinFormsControls.Forms.IntegerUpDown u_frequencyDaysFld;
         private System.Windows.Forms.Label u_rebootEveryLbl;
         private System.Windows.Forms.Label u_beginRebootsLbl;
         private System.Windows.Forms.Panel u_settingsPanel;
         private System.Windows.Forms.GroupBox u_frequencyGrp;
         private System.Windows.Forms.GroupBox u_startDateGrp;
         private System.Windows.Forms.Panel u_mainPanel;
-        private TLabel u_introLabel;
+        private Obrotro.WinFormsControls.Forms.TLabel u_introLabel;
         private System.Windows.Forms.BindingSource setRsDataBindingSource;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.CheckBox u_enabledChk;

@@ -1,10 +1,10 @@
 using System;
 using System.Windows.Forms;
 using Obrotro.WinFormsControls.Forms;
-using Obrotro.CALTANOR.CaltanorLib.CustomControls.PropertyEditor;
-using Obrotro.CALTANOR.PSE.Core.Classes;
+using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
+using Obrotro.CMI.PSE.Core.Classes;
 
-namespace Obrotro.CALTANOR.PSE.Cmo.Server.Dialog.RebootSchedule
+namespace Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule
 {
     public partial class FrequencyPage : PageBase
     {

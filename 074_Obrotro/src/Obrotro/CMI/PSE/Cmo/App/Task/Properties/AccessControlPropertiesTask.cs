@@ -2,7 +2,7 @@ using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.App;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.App.Task.Properties
 {

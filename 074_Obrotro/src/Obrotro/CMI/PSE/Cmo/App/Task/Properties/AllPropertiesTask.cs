@@ -3,7 +3,7 @@ using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Cmo.Session.Task;
 using Obrotro.CMI.PSE.Core.Extension;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Interfaces;
 using Obrotro.CMI.PSE.Cmo.App.PropertyPages.PageFactories;
 

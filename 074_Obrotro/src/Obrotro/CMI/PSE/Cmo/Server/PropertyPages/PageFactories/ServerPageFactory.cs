@@ -9,7 +9,7 @@ using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties;
 using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties.HCA;
 using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Core.ServiceManager;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.PSE.Utils;
 
 namespace Obrotro.CMI.PSE.Cmo.Server.PropertyPages.PageFactories

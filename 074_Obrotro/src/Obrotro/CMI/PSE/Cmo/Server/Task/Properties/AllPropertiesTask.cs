@@ -2,9 +2,8 @@ using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Interfaces;
-using Obrotro.CMI.PSE.Core.ServiceManager.Services;
+using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 using Obrotro.CMI.CmiInterface;
-using Obrotro.CmiAdminFramework;
 
 namespace Obrotro.CMI.PSE.Cmo.Server.Task.Properties
 {

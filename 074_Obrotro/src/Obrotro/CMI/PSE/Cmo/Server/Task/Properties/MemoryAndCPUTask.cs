@@ -4,6 +4,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Task.Properties
     using Obrotro.CMI.PSE.Cmo.Server.PropertyPages;
     using Obrotro.CMI.PSE.Core.ServiceManager;
     using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
+    using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
     /// <summary>
     /// Single shared task that opens server properties on the memory and CPU page.

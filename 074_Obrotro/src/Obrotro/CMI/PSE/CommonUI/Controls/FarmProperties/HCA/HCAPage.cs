@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
-using Obrotro.CMI.PSE.App.Properties;
 using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.Classes.Binding;
 using Obrotro.CMI.PSE.Core.Classes.UIController;
@@ -76,7 +75,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties.HCA
         private void InitializeUIController()
         {
             // Everything below the check box is enabled only while it is checked.
-            UIController.Add(u_runTests, UIController.EnableChildrenWhen.Checked)
+            UIController.Add(u_runTests, EnableChildrenWhen.Checked)
                 .Add(u_testServerLinkLabel)
                 .Add(u_testFarmLinkLabel)
                 .Add(u_testList)
@@ -137,7 +136,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties.HCA
             {
                 foreach (HmrTest test in m_settings.HmrTests)
                 {
-                    u_testList.Items.Add(test);
+                    u_testList.Items.Add((ListViewItem)test);
                     this.m_usedTestNames.Add(test.Name);
                 }
             }
@@ -196,7 +195,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties.HCA
                     // next copy, so two farm tests cannot collide either.
                     newTest.Name = GetUniqueName(newTest.Name);
                     m_usedTestNames.Add(newTest.Name);
-                    u_testList.Items.Add(newTest);
+                    u_testList.Items.Add((ListViewItem)newTest);
                 }
             }
             // Marked dirty even when the farm has no tests to copy.

@@ -8,7 +8,7 @@ using Obrotro.CMI.PSE.Core.Classes;
 using Obrotro.CMI.PSE.Utils;
 using System.Globalization;
 using Obrotro.CMI.PSE.CommonUI.Dialogs.CmoBrowsers;
-using Obrotro.CMI.PSE.CommonUI.Dialogs.RenderComponents;
+using Obrotro.CMI.PSE.CommonUI.Dialogs;
 using Obrotro.CMI.PSE.Cmo.Server;
 using ccl = Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties;
