@@ -26,11 +26,11 @@ namespace Dazzle.Install
     /// </summary>
     public static class Installer
     {
-        internal const string UninstallKey = @"Software\Microsoft\Windows\CurrentVersion\Uninstall";
+        private const string UninstallKey = @"Software\Microsoft\Windows\CurrentVersion\Uninstall";
 
-        internal static string RecordName(string obrotroId)
+        internal static string RecordPath(string obrotroId)
         {
-            return "Dazzle_" + Utils.StoreIdFromStoreName(obrotroId);
+            return UninstallKey + "\\Dazzle_" + Utils.StoreIdFromStoreName(obrotroId);
         }
 
         public static IEnumerable<InstalledApp> InstalledApps
@@ -70,7 +70,7 @@ namespace Dazzle.Install
             using (Tracer.Install.Block("Install {0} at {1}", job.CtxId, linkPath))
             {
                 shortcuts.Create(linkPath, job.LauncherProgram, Utils.ToArgList(job.LauncherProgramArgs), job.ProgramDescription);
-                using (RegistryKey record = Registry.CurrentUser.CreateSubKey(UninstallKey + "\\" + RecordName(job.CtxId)))
+                using (RegistryKey record = Registry.CurrentUser.CreateSubKey(RecordPath(job.CtxId)))
                 {
                     List<string> links = (record.GetValue("Shortcut") as string[] ?? new string[0]).ToList();
                     if (!links.Contains(linkPath))
@@ -91,7 +91,7 @@ namespace Dazzle.Install
             using (Tracer.Install.Block("RemoveLink {0} at {1}", obrotroId, linkPath))
             {
                 shortcuts.Delete(linkPath);
-                string path = UninstallKey + "\\" + RecordName(obrotroId);
+                string path = RecordPath(obrotroId);
                 using (RegistryKey record = Registry.CurrentUser.OpenSubKey(path, true))
                 {
                     if (record == null)
@@ -124,7 +124,7 @@ namespace Dazzle.Install
             {
                 using (Tracer.Install.Block("UnInstall {0}", id))
                 {
-                    string path = Installer.UninstallKey + "\\" + Installer.RecordName(id);
+                    string path = Installer.RecordPath(id);
                     using (RegistryKey record = Registry.CurrentUser.OpenSubKey(path))
                     {
                         if (record == null)

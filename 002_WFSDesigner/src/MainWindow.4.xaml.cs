@@ -171,9 +171,9 @@ namespace WFSDesigner
                     using (XmlWriter xw = XmlWriter.Create(Globals.SnippetsFilePath))
                     {
                         XmlDocument xd = new XmlDocument();
-                        XmlHelper.AddDeclaration(xd, "1.0", "utf-8", null);
-                        XmlNode rootNode = XmlHelper.CreateUnappendedNode(xd, Obrotro.WorkflowStudio.WFSResources.Properties.Resources.Snippets);
-                        XmlHelper.AppendNode(xd, null, rootNode);
+                        xd.AddDeclaration("1.0", "utf-8", null);
+                        XmlNode rootNode = xd.CreateUnappendedNode(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.Snippets);
+                        xd.AppendNode(null, rootNode);
                         xd.Save(xw);
                     }
                 }
@@ -242,9 +242,9 @@ namespace WFSDesigner
             if ((bool)exportSnippetDialog.ShowDialog())
             {
                 XmlDocument xd = new XmlDocument();
-                XmlHelper.AddDeclaration(xd, "1.0", "utf-8", null);
-                XmlNode rootNode = XmlHelper.CreateUnappendedNode(xd, Obrotro.WorkflowStudio.WFSResources.Properties.Resources.Snippets);
-                XmlHelper.AppendNode(xd, null, rootNode);
+                xd.AddDeclaration("1.0", "utf-8", null);
+                XmlNode rootNode = xd.CreateUnappendedNode(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.Snippets);
+                xd.AppendNode(null, rootNode);
 
                 SnippetSelfHostToolboxItem snippetToolboxItem = toolbox.SelectedItem as SnippetSelfHostToolboxItem;
                 if (snippetToolboxItem != null)

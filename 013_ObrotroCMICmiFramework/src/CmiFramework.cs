@@ -47,9 +47,6 @@ namespace Obrotro.CMI.CmiFramework
 
 		internal event DiscoveryErrorAddedHandler DiscoveryErrorAdded;
 
-		/// <summary>Raised when an extension tells the console that objects changed.</summary>
-		public event CmosChangedEventHandler CmosChanged;
-
 		public event EventHandler InitialisationCompleted;
 		public event ActiveContentAddedEventHandler ActiveContentAdded;
 		public event EventHandler<PrefetchEventArgs> PrefetchCMOs;
@@ -607,8 +604,7 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		/// <summary>
-		/// Deleted objects leave their global objects (a global object left with none goes); the open
-		/// views are told through <see cref="CmosChanged"/>.
+		/// Deleted objects leave their global objects (a global object left with none goes).
 		/// </summary>
 		public void NoteCmosChanged(CollectionOfICmo cmos, NotificationFlags flags)
 		{
@@ -630,11 +626,6 @@ namespace Obrotro.CMI.CmiFramework
 						}
 					}
 				}
-			}
-			CmosChangedEventHandler handler = CmosChanged;
-			if (handler != null)
-			{
-				handler(this, new CmosChangedEventArgs(cmos, flags));
 			}
 		}
 
@@ -1204,29 +1195,4 @@ namespace Obrotro.CMI.CmiFramework
 
 		#endregion
 	}
-
-	/// <summary>Tells the console's views which objects changed, and how.</summary>
-	public class CmosChangedEventArgs : EventArgs
-	{
-		private readonly CollectionOfICmo m_cmos;
-		private readonly NotificationFlags m_flags;
-
-		public CmosChangedEventArgs(CollectionOfICmo cmos, NotificationFlags flags)
-		{
-			m_cmos = cmos;
-			m_flags = flags;
-		}
-
-		public CollectionOfICmo Cmos
-		{
-			get { return m_cmos; }
-		}
-
-		public NotificationFlags Flags
-		{
-			get { return m_flags; }
-		}
-	}
-
-	public delegate void CmosChangedEventHandler(object sender, CmosChangedEventArgs e);
 }

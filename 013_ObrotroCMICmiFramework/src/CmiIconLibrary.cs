@@ -42,7 +42,7 @@ namespace Obrotro.CMI.CmiFramework
 		/// </summary>
 		private static Image SuperImpose(AlarmState alarmState, Image icon, int size)
 		{
-			Color? colour = ColourOf(alarmState);
+			Color? colour = Obrotro.CMI.CmiLib.Types.Alerts.Alert.AlarmColour(alarmState);
 			if (icon == null || colour == null)
 			{
 				return icon;
@@ -54,35 +54,6 @@ namespace Obrotro.CMI.CmiFramework
 				g.FillEllipse(brush, copy.Width - size, copy.Height - size, size - 1, size - 1);
 			}
 			return copy;
-		}
-
-		internal static Color? ColourOf(AlarmState alarmState)
-		{
-			switch (alarmState)
-			{
-				case AlarmState.ATTENTION:
-				case AlarmState.Yellow:
-				case AlarmState.Warning:
-				case AlarmState.AlarmWarning:
-				case AlarmState.alarmStateWarning:
-				case AlarmState.FarmMinorWarn:
-				case AlarmState.FarmWarn:
-				case AlarmState.DEGRADED:
-					return Color.Gold;
-				case AlarmState.Major:
-				case AlarmState.Serious:
-				case AlarmState.Error:
-				case AlarmState.SevereError:
-				case AlarmState.Critical:
-				case AlarmState.AlarmCritical:
-				case AlarmState.Unreachable:
-				case AlarmState.UNREACHABLE:
-				case AlarmState.WMI_DISCONNECT:
-				case AlarmState.ServerDown:
-					return Color.Red;
-				default:
-					return null;
-			}
 		}
 	}
 }

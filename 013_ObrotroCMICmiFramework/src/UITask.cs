@@ -30,6 +30,5 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		public int Add(IUITask item) { return List.Add(item); }
-		public bool Contains(IUITask item) { return List.Contains(item); }
 	}
 }

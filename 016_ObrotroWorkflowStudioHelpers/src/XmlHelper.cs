@@ -9,7 +9,7 @@ namespace Obrotro.WorkflowStudio.Helpers
       * This is the XmlHelper Class.  This class contains all the helper functions
       * that are used for handling XML files and XML parsing.
       * </summary> */
-    public class XmlHelper
+    public static class XmlHelper
     {
         /** <summary>
           * This function will add the XMLDECLARATION to the top of the XML document
@@ -27,7 +27,7 @@ namespace Obrotro.WorkflowStudio.Helpers
           * <returns>
           * None
           * </returns> */
-        public static void AddDeclaration(XmlDocument doc, String version, String encoding, String standalone)
+        public static void AddDeclaration(this XmlDocument doc, String version, String encoding, String standalone)
         {
             /** <argument_checks>
               * Verify the correct arguments have been passed in
@@ -929,7 +929,7 @@ namespace Obrotro.WorkflowStudio.Helpers
           * <returns>
           * Returns an unappended newly formed XML Node.
           * </returns> */
-        public static XmlNode CreateUnappendedNode(XmlDocument doc, String nodeName)
+        public static XmlNode CreateUnappendedNode(this XmlDocument doc, String nodeName)
         {
             /** <argument_checks>
               * Verify the correct arguments have been passed in and are not null
@@ -1233,7 +1233,7 @@ namespace Obrotro.WorkflowStudio.Helpers
           * <returns>
           * None  
           * </returns> */
-        public static void AppendNode(XmlDocument doc, String query, XmlNode newNode)
+        public static void AppendNode(this XmlDocument doc, String query, XmlNode newNode)
         {
             /** <argument_checks>
              * Verify the correct arguments have been passed in.  Verify that the doc and

@@ -26,11 +26,6 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
             }
         }
 
-        public string StorageFolder
-        {
-            get { return this.storageFolder; }
-        }
-
         /// <summary>
         /// Writes the workflow assembly to a new folder of the store and returns its path, with
         /// the assembly's full name read from the stored file.

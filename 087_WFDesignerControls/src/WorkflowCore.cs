@@ -213,7 +213,7 @@ namespace WFDesignerControls
         /// The full name of the markup's root element type: workflow-namespace elements are
         /// System.Workflow.Activities types, clr-namespace ones name their namespace.
         /// </summary>
-        internal static string RootActivityTypeName(string xomlFile)
+        public static string RootActivityTypeName(string xomlFile)
         {
             using (XmlReader reader = XmlReader.Create(xomlFile))
             {

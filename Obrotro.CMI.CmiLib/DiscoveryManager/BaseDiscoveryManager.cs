@@ -56,12 +56,6 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
             }
         }
 
-        /// <summary>Stops the running discovery at the state's next check.</summary>
-        public void AbortDiscovery()
-        {
-            m_discoveryAborted = true;
-        }
-
         /// <summary>The path of global object identifiers from the top of the node's tree down to the node.</summary>
         public StringCollection GetPathForNode(CmoTreeNode node)
         {

@@ -100,10 +100,9 @@ namespace Obrotro.CMI.CmiLib.Types.Alerts
             return controls != null && controls.Count > 0 ? controls[0].GetControl(extension) : null;
         }
 
-        /// <summary>A round icon in the colour of the alarm state: red for errors, yellow for warnings, green otherwise.</summary>
-        public static Image AlarmIcon(AlarmState state, int size)
+        /// <summary>The colour of the alarm state: red for errors, yellow for warnings, null for the others.</summary>
+        public static Color? AlarmColour(AlarmState state)
         {
-            Color colour;
             switch (state)
             {
                 case AlarmState.Error:
@@ -114,9 +113,9 @@ namespace Obrotro.CMI.CmiLib.Types.Alerts
                 case AlarmState.Serious:
                 case AlarmState.Unreachable:
                 case AlarmState.UNREACHABLE:
+                case AlarmState.WMI_DISCONNECT:
                 case AlarmState.ServerDown:
-                    colour = Color.Red;
-                    break;
+                    return Color.Red;
                 case AlarmState.Warning:
                 case AlarmState.AlarmWarning:
                 case AlarmState.alarmStateWarning:
@@ -125,12 +124,16 @@ namespace Obrotro.CMI.CmiLib.Types.Alerts
                 case AlarmState.DEGRADED:
                 case AlarmState.FarmWarn:
                 case AlarmState.FarmMinorWarn:
-                    colour = Color.Gold;
-                    break;
+                    return Color.Gold;
                 default:
-                    colour = Color.Green;
-                    break;
+                    return null;
             }
+        }
+
+        /// <summary>A round icon in the colour of the alarm state, green for the states that have none.</summary>
+        public static Image AlarmIcon(AlarmState state, int size)
+        {
+            Color colour = AlarmColour(state) ?? Color.Green;
             Bitmap bitmap = new Bitmap(size, size);
             using (Graphics graphics = Graphics.FromImage(bitmap))
             using (Brush brush = new SolidBrush(colour))

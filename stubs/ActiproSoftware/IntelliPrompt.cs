@@ -43,6 +43,7 @@ namespace ActiproSoftware.SyntaxEditor
     {
         private readonly SyntaxEditor editor;
         private ListBox listBox;
+        // Characters that may be typed, beside letters and digits, while the list stays open.
         private string allowedCharacters;
 
         internal IntelliPromptMemberList(SyntaxEditor editor)
@@ -52,13 +53,6 @@ namespace ActiproSoftware.SyntaxEditor
         }
 
         public ImageList ImageList { get; set; }
-
-        /// <summary>Characters that may be typed while the list stays open.</summary>
-        public string AllowedCharacters
-        {
-            get { return allowedCharacters; }
-            set { allowedCharacters = value ?? string.Empty; }
-        }
 
         public bool Visible
         {

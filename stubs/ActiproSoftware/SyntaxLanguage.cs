@@ -188,7 +188,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Dynamic
         public LexicalPatternGroup(LexicalPatternType type, string tokenKey, HighlightingStyle style)
         {
             Type = type;
-            TokenKey = tokenKey;
             Style = style;
             CaseSensitivity = CaseSensitivity.Sensitive;
         }
@@ -200,7 +199,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Dynamic
         }
 
         public LexicalPatternType Type { get; private set; }
-        public string TokenKey { get; private set; }
         public HighlightingStyle Style { get; set; }
         public string Key { get; set; }
         public bool IsWhitespace { get; set; }

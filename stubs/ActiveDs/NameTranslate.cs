@@ -1,7 +1,7 @@
 // Stand-in for ActiveDs.NameTranslateClass (ADSI IADsNameTranslate): converts the name of a
-// directory object between the distinguished-name (RFC 1779), canonical and NT4 (DOMAIN\account)
-// forms. Without a directory to ask, the forms are worked out from the name itself: the NT4
-// domain is the first domain component, the account is the leading common name.
+// directory object from the distinguished-name (RFC 1779) form to the NT4 (DOMAIN\account) form.
+// Without a directory to ask, the NT4 name is worked out from the name itself: the domain is the
+// first domain component, the account is the leading common name.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -18,9 +18,7 @@ namespace ActiveDs
     public enum ADS_NAME_TYPE_ENUM
     {
         ADS_NAME_TYPE_1779 = 1,
-        ADS_NAME_TYPE_CANONICAL = 2,
-        ADS_NAME_TYPE_NT4 = 3,
-        ADS_NAME_TYPE_DISPLAY = 4
+        ADS_NAME_TYPE_NT4 = 3
     }
 
     public class NameTranslateClass
@@ -49,24 +47,9 @@ namespace ActiveDs
                 throw new COMException("The name translator is not initialized.", unchecked((int)0x8007000E));
             if (string.IsNullOrEmpty(bstrADsPath))
                 throw new ArgumentNullException("bstrADsPath");
-            switch ((ADS_NAME_TYPE_ENUM)lnSetType)
-            {
-                case ADS_NAME_TYPE_ENUM.ADS_NAME_TYPE_1779:
-                    components = ParseDistinguishedName(bstrADsPath);
-                    break;
-                case ADS_NAME_TYPE_ENUM.ADS_NAME_TYPE_NT4:
-                    int slash = bstrADsPath.IndexOf('\\');
-                    if (slash <= 0)
-                        throw new COMException("Name not found.", unchecked((int)0x80072116));
-                    components = new List<KeyValuePair<string, string>>
-                    {
-                        new KeyValuePair<string, string>("CN", bstrADsPath.Substring(slash + 1)),
-                        new KeyValuePair<string, string>("DC", bstrADsPath.Substring(0, slash).ToLowerInvariant())
-                    };
-                    break;
-                default:
-                    throw new COMException("Name format not supported.", unchecked((int)0x80072116));
-            }
+            if ((ADS_NAME_TYPE_ENUM)lnSetType != ADS_NAME_TYPE_ENUM.ADS_NAME_TYPE_1779)
+                throw new COMException("Name format not supported.", unchecked((int)0x80072116));
+            components = ParseDistinguishedName(bstrADsPath);
         }
 
         /// <summary>The name that was set, in the form lnFormatType names.</summary>
@@ -74,40 +57,20 @@ namespace ActiveDs
         {
             if (components == null)
                 throw new COMException("No name has been set.", unchecked((int)0x80072116));
+            if ((ADS_NAME_TYPE_ENUM)lnFormatType != ADS_NAME_TYPE_ENUM.ADS_NAME_TYPE_NT4)
+                throw new COMException("Name format not supported.", unchecked((int)0x80072116));
             string account = null;
-            List<string> domains = new List<string>();
-            List<string> containers = new List<string>();
+            string domain = null;
             foreach (KeyValuePair<string, string> part in components)
             {
-                if (part.Key.Equals("DC", StringComparison.OrdinalIgnoreCase))
-                    domains.Add(part.Value);
+                if (domain == null && part.Key.Equals("DC", StringComparison.OrdinalIgnoreCase))
+                    domain = part.Value;
                 else if (account == null && part.Key.Equals("CN", StringComparison.OrdinalIgnoreCase))
                     account = part.Value;
-                else
-                    containers.Add(part.Value);
             }
-            if (account == null || domains.Count == 0)
+            if (account == null || domain == null)
                 throw new COMException("Name not found.", unchecked((int)0x80072116));
-            switch ((ADS_NAME_TYPE_ENUM)lnFormatType)
-            {
-                case ADS_NAME_TYPE_ENUM.ADS_NAME_TYPE_NT4:
-                    return domains[0].ToUpperInvariant() + "\\" + account;
-                case ADS_NAME_TYPE_ENUM.ADS_NAME_TYPE_DISPLAY:
-                    return account;
-                case ADS_NAME_TYPE_ENUM.ADS_NAME_TYPE_CANONICAL:
-                    containers.Reverse();
-                    string path = string.Join(".", domains.ToArray());
-                    foreach (string container in containers)
-                        path += "/" + container;
-                    return path + "/" + account;
-                case ADS_NAME_TYPE_ENUM.ADS_NAME_TYPE_1779:
-                    List<string> parts = new List<string>();
-                    foreach (KeyValuePair<string, string> part in components)
-                        parts.Add(part.Key + "=" + part.Value);
-                    return string.Join(",", parts.ToArray());
-                default:
-                    throw new COMException("Name format not supported.", unchecked((int)0x80072116));
-            }
+            return domain.ToUpperInvariant() + "\\" + account;
         }
 
         private static List<KeyValuePair<string, string>> ParseDistinguishedName(string dn)

@@ -1,6 +1,6 @@
 // Stands in for CdfSvcLib, the COM interop library of the diagnostic facility service that runs on
 // each server of a farm and starts, stops and reports its trace sessions. That service commands
-// other machines and is not rebuilt: FastCallCdfClass keeps one machine's providers and sessions
+// other machines and is not rebuilt: FastCallCdfClass keeps one machine's trace session and its providers
 // in memory and hands them back in the native layout the console marshals.
 using System;
 using System.Collections.Generic;
@@ -71,7 +71,7 @@ namespace CdfSvcLib
     }
 
     /// <summary>
-    /// One machine's trace service: its registered providers and at most one session, with the
+    /// One machine's trace service: at most one session, with the
     /// providers enabled in it. Arrays are handed out in COM task memory, as the caller frees them.
     /// </summary>
     [ComVisible(true), Guid("8D3C2B71-6E4F-4A9D-B2C5-7F1A0E9D4C63"), ClassInterface(ClassInterfaceType.None)]
@@ -80,24 +80,15 @@ namespace CdfSvcLib
         private const int E_TRSESSION_EXISTS = unchecked((int)0x80040200);
         private const int E_TRSESSION_DOESNOT_EXIST = unchecked((int)0x80040201);
 
-        private readonly List<_TRACE_PROVIDER> m_providers = new List<_TRACE_PROVIDER>();
         private readonly List<_TRACE_PROVIDER> m_sessionProviders = new List<_TRACE_PROVIDER>();
         private _TRACE_SESSION m_session;
         private bool m_hasSession;
         private int m_nextHandle = 1;
 
-        /// <summary>Registers a provider the machine can trace.</summary>
-        public void RegisterProvider(string name, Guid guid)
-        {
-            _TRACE_PROVIDER p = new _TRACE_PROVIDER();
-            p.ProviderName = name;
-            p.Guid = guid;
-            m_providers.Add(p);
-        }
-
         public void GetServerTraceProviders(ref _TRACE_PROVIDERS providers)
         {
-            providers = ToNative(m_providers);
+            // No provider is registered on this stand-in machine.
+            providers = new _TRACE_PROVIDERS();
         }
 
         public void EnumerateTraceSessions(ref _TRACE_SESSIONS sessions)
@@ -166,8 +157,6 @@ namespace CdfSvcLib
             for (int i = 0; i < providers.numOfProviders; i++)
             {
                 _TRACE_PROVIDER p = (_TRACE_PROVIDER)Marshal.PtrToStructure(new IntPtr(providers.Providers.ToInt64() + i * size), typeof(_TRACE_PROVIDER));
-                _TRACE_PROVIDER known = m_providers.Find(delegate(_TRACE_PROVIDER k) { return k.Guid == p.Guid; });
-                p.ProviderName = known.ProviderName ?? p.ProviderName;
                 p.bEnabled = 1;
                 m_sessionProviders.Add(p);
             }

@@ -1,7 +1,7 @@
 // Stand-in for the COM interop library of the farm servers' alert service (SMA: raised alerts, alert events,
 // alert/variable/knowledge-base configuration and its change events), which runs on the farm's servers and is
-// not to be had here. The two classes keep the service's state in memory: what one call sets, the next reads,
-// and every change is queued as an event for the subscribed readers.
+// not to be had here. The two classes keep the service's state in memory: the raised alerts, and every change
+// queued as an event for the subscribed readers.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -150,9 +150,6 @@ namespace Obrotro.SMA
     public class SmaConfigurationClass : ISmaConfiguration, ISmaConfigEvents
     {
         private bool m_enabled;
-        private string m_kbConnectionString;
-        private readonly Dictionary<string, string> m_variables = new Dictionary<string, string>();
-        private readonly Dictionary<string, bool> m_alertTypes = new Dictionary<string, bool>();
         private readonly EventQueue<ConfigEvent> m_queue = new EventQueue<ConfigEvent>();
 
         private static EnabledType ToEnabled(bool enabled) { return enabled ? EnabledType.EnabledTypeYes : EnabledType.EnabledTypeNo; }
@@ -161,19 +158,16 @@ namespace Obrotro.SMA
 
         public void WriteKbConnectionString(string connectionString)
         {
-            m_kbConnectionString = connectionString;
             m_queue.Post(new ConfigEvent { Type = ConfigEventType.KbConnectionStringChange, Data = new KbConnectionStringChange { ConnectionString = connectionString } });
         }
 
         public void WriteVariable(string name, string value)
         {
-            lock (m_variables) m_variables[name] = value;
             m_queue.Post(new ConfigEvent { Type = ConfigEventType.VariableChange, Data = new VariableChange { Name = name, Value = value } });
         }
 
         public void SetAlertTypeEnabled(string typeGuid, bool enabled)
         {
-            lock (m_alertTypes) m_alertTypes[typeGuid] = enabled;
             m_queue.Post(new ConfigEvent { Type = ConfigEventType.AlertTypeChange, Data = new AlertTypeChange { TypeGuid = typeGuid, Enabled = ToEnabled(enabled) } });
         }
 

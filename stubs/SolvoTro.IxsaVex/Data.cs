@@ -224,9 +224,6 @@ namespace SolvoTro.IxsaVex.Charting
 
 		public TrendVariableOrderPolynomial(SeriesComponent component, int order) : base(component) { this.order = Math.Max(1, order); }
 
-		/// <summary>The coefficients c0..cn of y = c0 + c1 x + ... + cn x^n.</summary>
-		public double[] Coefficients { get { return coefficients; } }
-
 		internal override void CalculateTrend(int startDataPoint, int endDataPoint, AxisMode xAxisMode)
 		{
 			Series s = seriesDrawing.GetSeries();

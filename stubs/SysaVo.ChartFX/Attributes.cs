@@ -45,8 +45,6 @@ namespace SysaVo.ChartFX
 		internal const int AttrColor = 4, AttrLineWidth = 6, AttrMarkerShape = 2, AttrMarkerSize = 3, AttrMarkerStep = 17,
 			AttrYAxis = 19, AttrGallery = 20, AttrVisible = 22, AttrLineStyle = 7;
 
-		internal bool IsSet(int code) { return m_values.ContainsKey(code); }
-
 		public void SetAttribute(AttributeCode code, object value)
 		{
 			m_values[(int)code] = value;
@@ -298,7 +296,6 @@ namespace SysaVo.ChartFX
 		public Gallery m_nGallery = (Gallery)2;
 		public int m_nGalleryIndex;
 		public IGalleryType m_pGalleryType;
-		public IGalleryTypeEx m_pGalleryTypeEx;
 		public object m_axis;
 		public Line m_Border = new Line();
 		public Color m_clrLabel;
@@ -352,7 +349,6 @@ namespace SysaVo.ChartFX
 			m_nGallery = gallery;
 			m_nGalleryIndex = index;
 			m_pGalleryType = type;
-			m_pGalleryTypeEx = typeEx;
 		}
 
 		void IDisposable.Dispose()

@@ -25,7 +25,6 @@ namespace SysaVo.ChartFX
 		public static readonly COD IniValues = new COD(6);
 		public static readonly COD Append = new COD(256);
 		public static readonly COD Sections = new COD(512);
-		public static readonly COD Unchange = new COD(-1);
 
 		public static COD operator +(COD a, COD b) { return new COD(a.m_value | b.m_value); }
 		public static COD operator |(COD a, COD b) { return new COD(a.m_value | b.m_value); }
@@ -46,9 +45,8 @@ namespace SysaVo.ChartFX
 	{
 		internal readonly ChartData Owner;
 		internal double[,] Cells = new double[0, 0];
-		internal readonly bool IsValues;
 
-		internal ChartDataObj(ChartData owner, bool isValues) { Owner = owner; IsValues = isValues; }
+		internal ChartDataObj(ChartData owner) { Owner = owner; }
 
 		public double this[int series, int point]
 		{
@@ -97,9 +95,9 @@ namespace SysaVo.ChartFX
 		public ChartData(Chart chart)
 		{
 			Chart = chart;
-			ValuesObj = new ChartDataObj(this, true);
-			XValuesObj = new ChartDataObj(this, false);
-			IniValuesObj = new ChartDataObj(this, false);
+			ValuesObj = new ChartDataObj(this);
+			XValuesObj = new ChartDataObj(this);
+			IniValuesObj = new ChartDataObj(this);
 		}
 
 		int IData.NumSeries { get { return NumSeries; } }

@@ -10,8 +10,7 @@ namespace SysaVo.ChartFX.Design
 	[AttributeUsage(AttributeTargets.All)]
 	public sealed class SfxDescriptionAttribute : DescriptionAttribute
 	{
-		public SfxDescriptionAttribute(string key) : base(key) { Key = key; }
-		public string Key { get; private set; }
+		public SfxDescriptionAttribute(string key) : base(key) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Property)]

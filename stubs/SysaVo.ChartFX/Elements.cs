@@ -142,35 +142,43 @@ namespace SysaVo.ChartFX
 		public Axis Axis { get; set; }
 	}
 
-	public class ConstantLineCollection : IDisposable, IPersistable, IRequiresDisplayInfo, IEnumerable
+	/// <summary>The items of an element collection; asking for one beyond the end adds items up to it.</summary>
+	public abstract class ElementCollection<T> : IDisposable, IRequiresDisplayInfo, IEnumerable where T : new()
 	{
-		private readonly List<ConstantLine> m_items = new List<ConstantLine>();
+		protected readonly List<T> m_items = new List<T>();
 		internal ChartDisplay Display;
 
 		public int Count { get { return m_items.Count; } }
 
-		/// <summary>Asking for a line beyond the end adds lines up to it.</summary>
-		public ConstantLine this[int index]
+		public T this[int index]
 		{
 			get
 			{
 				while( m_items.Count <= index )
-					m_items.Add(new ConstantLine());
+					m_items.Add(new T());
 				return m_items[index];
 			}
 		}
 
-		/// <summary>OpenData(COD.ConstantLines, n) hands the last index, n - 1.</summary>
+		/// <summary>OpenData(COD.ConstantLines or COD.Stripes, n) hands the last index, n - 1.</summary>
 		public void DataReady(int last)
 		{
 			if( last >= 0 )
 			{
-				ConstantLine line = this[last];
+				T item = this[last];
 			}
 			if( m_items.Count > last + 1 )
 				m_items.RemoveRange(last + 1, m_items.Count - last - 1);
 		}
 
+		public void Clear() { m_items.Clear(); }
+		public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
+		void IDisposable.Dispose() { }
+		void IRequiresDisplayInfo.SetDisplayInfo(IDisplayInfo info) { Display = (ChartDisplay)info; }
+	}
+
+	public class ConstantLineCollection : ElementCollection<ConstantLine>, IPersistable
+	{
 		/// <summary>Lines are drawn over the series (the second pass).</summary>
 		public void Paint(PaintContext paint, IGraphicsEx gx, bool before)
 		{
@@ -195,11 +203,6 @@ namespace SysaVo.ChartFX
 			}
 		}
 
-		public void Clear() { m_items.Clear(); }
-		public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
-		void IDisposable.Dispose() { }
-		void IRequiresDisplayInfo.SetDisplayInfo(IDisplayInfo info) { Display = (ChartDisplay)info; }
-
 		void IPersistable.Serialize(bool save, IPersistBase ps)
 		{
 			int n = m_items.Count;
@@ -222,33 +225,8 @@ namespace SysaVo.ChartFX
 		public Axis Axis { get; set; }
 	}
 
-	public class StripeCollection : IDisposable, IPersistable, IRequiresDisplayInfo, IEnumerable
+	public class StripeCollection : ElementCollection<Stripe>, IPersistable
 	{
-		private readonly List<Stripe> m_items = new List<Stripe>();
-		internal ChartDisplay Display;
-
-		public int Count { get { return m_items.Count; } }
-
-		public Stripe this[int index]
-		{
-			get
-			{
-				while( m_items.Count <= index )
-					m_items.Add(new Stripe());
-				return m_items[index];
-			}
-		}
-
-		public void DataReady(int last)
-		{
-			if( last >= 0 )
-			{
-				Stripe stripe = this[last];
-			}
-			if( m_items.Count > last + 1 )
-				m_items.RemoveRange(last + 1, m_items.Count - last - 1);
-		}
-
 		public void Paint(PaintContext paint, IGraphicsEx gx)
 		{
 			Rectangle rc = (Rectangle)Display.m_rcChart;
@@ -263,11 +241,6 @@ namespace SysaVo.ChartFX
 					gx.Graphics.FillRectangle(brush, band);
 			}
 		}
-
-		public void Clear() { m_items.Clear(); }
-		public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
-		void IDisposable.Dispose() { }
-		void IRequiresDisplayInfo.SetDisplayInfo(IDisplayInfo info) { Display = (ChartDisplay)info; }
 
 		void IPersistable.Serialize(bool save, IPersistBase ps)
 		{

@@ -39,7 +39,6 @@ namespace SysaVo.ChartFX
 	public enum ElementColor { Back = 0, Inside = 2, Loop = 6, Axis = 8, PointLabel = 9, Border = 10, LegendBack = 11, LegendText = 12, Grid = 13, Title = 14 }
 	public enum MultiFlag { }
 	public enum AttributeCode { }
-	public enum HitTypeMask { }
 }
 
 namespace SysaVo.ChartFX.Base

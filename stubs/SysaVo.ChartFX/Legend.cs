@@ -79,7 +79,6 @@ namespace SysaVo.ChartFX
 	public class UserLegendBox : LegendBox
 	{
 		public UserLegendBox() { Items = new LabelList(); }
-		public LabelList ItemLabels { get { return Items; } }
 		protected override bool DrawMarkers { get { return false; } }
 	}
 

@@ -17,14 +17,13 @@ namespace Xceed.Wpf.DataGrid
     }
 
     /// <summary>
-    /// How the auto filters of several columns combine: off, all must hold (And), or any (Or).
+    /// How the auto filters of several columns combine: off, or all must hold (And).
     /// Include and Enabled are other spellings of And.
     /// </summary>
     public enum AutoFilterMode
     {
         None,
         And,
-        Or,
         Include = And,
         Enabled = And
     }

@@ -45,7 +45,6 @@ namespace XenAPI
     public class VDI : XenObject
     {
         public string name_label = string.Empty;
-        public long virtual_size;
 
         public static VDI get_record(Session session, string vdi) { return session.Check().Get<VDI>(vdi); }
 

@@ -1,6 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
+using Dazzle.AppMonitor;
 using Dazzle.Model;
 using Dazzle.ResourceProvider;
 using DummyProvider;
@@ -15,26 +14,6 @@ namespace DesktopTools.Tests
     [Collection("Dazzle")]
     public class DummyProviderTests : IDisposable
     {
-        private sealed class State : IGlobalState
-        {
-            public ObservableCollection<IProvider> Providers { get; } = new ObservableCollection<IProvider>();
-            public ObservableCollection<IResource> Resources { get; } = new ObservableCollection<IResource>();
-            public ObservableCollection<string> PlayListsDirectories { get; } = new ObservableCollection<string>();
-            public string DefaultPlayListDirectory { get { return ""; } }
-            public bool DownloadPaused { get { return false; } }
-            public bool HasDownloads { get { return false; } }
-            public bool IsRefreshInProgress { get { return false; } }
-            public bool SecondaryDialogOpen { get { return false; } }
-            public UIState CurrentUiState { get { return UIState.Background; } }
-            public System.Windows.Threading.Dispatcher Dispatcher { get { return null; } }
-            public IProgressInfo GlobalProgress { get { return NullProgressInfo.Singleton; } }
-            public IStatusMessage StatusMessage { get { return null; } }
-            public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged { add { } remove { } }
-            public IProvider GetProviderById(string pid) { return null; }
-            public IList<IResource> GetResourcesSubscribedButRemovedFromProvider() { return new List<IResource>(); }
-            public IList<IResource> GetResourcesWithUpdatesAvailable() { return new List<IResource>(); }
-        }
-
         private readonly string sitesPath = @"Software\DesktopToolsTests\Sites" + Guid.NewGuid().ToString("N");
         private readonly RegistryKey sites;
 
@@ -60,7 +39,7 @@ namespace DesktopTools.Tests
             using (RegistryKey other = sites.CreateSubKey("pna"))
                 other.SetValue("type", "PNA");
 
-            State state = new State();
+            MainState state = new MainState();
             ResourceUtils.LoadProviders(state, sites);
 
             IProvider loaded = Assert.Single(state.Providers);
@@ -72,7 +51,7 @@ namespace DesktopTools.Tests
         [Fact]
         public void TestCommandsReachTheUserThroughRefresh()
         {
-            State state = new State();
+            MainState state = new MainState();
             TestProvider provider = (TestProvider)TestProviderFactory.Static.Create(state, sites, "s1", "test:", false);
             state.Providers.Add(provider);
 
@@ -106,7 +85,7 @@ namespace DesktopTools.Tests
         [Fact]
         public void InstallTemplateLaunchesTheResourceThroughTheAppPicker()
         {
-            TestProvider provider = (TestProvider)TestProviderFactory.Static.Create(new State(), sites, "s2", "test:", false);
+            TestProvider provider = (TestProvider)TestProviderFactory.Static.Create(new MainState(), sites, "s2", "test:", false);
             InstallerJob job = new TestResource(provider, "x").GetInstallTemplate();
 
             Assert.Equal(new[] { "-launch", "-s", "s2", "-ica", "s2@@x", "-cmdline" }, job.LauncherProgramArgs);
@@ -117,7 +96,7 @@ namespace DesktopTools.Tests
         [Fact]
         public void UserOverrideDecidesEnabledOverTheAdministrator()
         {
-            IProvider provider = TestProviderFactory.Static.Create(new State(), sites, "s3", "test:", false);
+            IProvider provider = TestProviderFactory.Static.Create(new MainState(), sites, "s3", "test:", false);
             provider.EnabledUserOverride = null;
             provider.EnabledByAdmin = false;
             Assert.False(provider.Enabled);

@@ -49,7 +49,7 @@ namespace ReportTypes2.Tests
 		}
 
 		[Fact]
-		public void ClientTypeValidationStopsAtTheFirstBlockingCategory()
+		public void ClientTypeServerCategoryNeedsServersAndRejectsOtherReports()
 		{
 			ClientType.ClientType report = new ClientType.ClientType();
 			ValidationError servers = ((ICategoryDescriptor)new ClientType.ServerParams()).Validate(report);

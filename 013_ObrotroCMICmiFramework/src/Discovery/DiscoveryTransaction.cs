@@ -115,7 +115,6 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 		private readonly CollectionOfICmo m_unstructuredCmos = new CollectionOfICmo();
 		private readonly Hashtable m_cmoExtensions = new Hashtable();
 		private int m_numberDiscovered;
-		private int m_errorLevel;
 
 		internal void Add(ICmiExtension extension, CmoTreeNode parentNode, CmoTreeNode structuredNodes, CollectionOfICmo unstructuredCmos)
 		{
@@ -189,13 +188,6 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 		internal int NumberDiscovered
 		{
 			get { return m_numberDiscovered; }
-		}
-
-		/// <summary>The highest error level an extension reported.</summary>
-		internal int ErrorLevel
-		{
-			get { return m_errorLevel; }
-			set { m_errorLevel = Math.Max(m_errorLevel, value); }
 		}
 	}
 
@@ -332,7 +324,6 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 
 		private void OnComplete(int errorLevel, bool cancelled)
 		{
-			m_results.ErrorLevel = errorLevel;
 			if (cancelled)
 			{
 				m_aborted = true;

@@ -204,12 +204,6 @@ namespace Obrotro.CMI.CmiFramework.Types
 			return CmiIconLibrary.SuperImposeLargeAlarmState(alarmState, LargeIcon, Obrotro.WinFormsControls.ObrotroColors.LowResColorMode);
 		}
 
-		/// <summary>The extension's top-level discovered tree nodes.</summary>
-		internal CollectionOfCmoTreeNode TopNodes
-		{
-			get { return m_topNodes; }
-		}
-
 		public override CollectionOfICmo ScopeCmos
 		{
 			get

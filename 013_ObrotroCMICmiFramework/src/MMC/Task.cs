@@ -41,11 +41,6 @@ namespace Obrotro.MMC
 			FontHasChanged();
 		}
 
-		public IUITask UITask
-		{
-			get { return m_task; }
-		}
-
 		public ToolTip ToolTip
 		{
 			get { return m_toolTip; }

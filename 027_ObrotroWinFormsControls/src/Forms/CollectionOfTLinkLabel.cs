@@ -18,6 +18,5 @@ namespace Obrotro.WinFormsControls.Forms
 		public int Add(TLinkLabel item) { return List.Add(item); }
 		public void AddRange(CollectionOfTLinkLabel items) { for (int i = 0; i < items.Count; i++) Add(items[i]); }
 		public void Remove(TLinkLabel item) { List.Remove(item); }
-		public bool Contains(TLinkLabel item) { return List.Contains(item); }
 	}
 }

@@ -9,7 +9,7 @@ namespace Dazzle.AppMonitor.Helper
     /// </summary>
     internal static class CCM
     {
-        internal const string IsolationVariable = "DAZZLE_CCM_ISOLATED";
+        private const string IsolationVariable = "DAZZLE_CCM_ISOLATED";
 
         internal static bool LaunchedIsolated
         {

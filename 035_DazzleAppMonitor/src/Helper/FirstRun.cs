@@ -15,27 +15,39 @@ namespace Dazzle.AppMonitor.Helper
 
         internal static void OnFirstRun()
         {
+            Once("installed", Tracer.Misc, "First run", delegate
+            {
+                DisablePNAgent.CleanupPNAgent();
+                Cleanup.CleanPrograms(true);
+            });
+        }
+
+        /// <summary>
+        /// Runs work unless the value under HKCU\Software\Obrotro\Dazzle records that it ran; the
+        /// value is set once it has run without error.
+        /// </summary>
+        internal static void Once(string doneValue, TraceCategory tracer, string what, Action work)
+        {
             try
             {
                 using (RegistryKey key = Registry.CurrentUser.CreateSubKey(SettingsKey))
                 {
-                    if (key.GetValue("installed") != null)
+                    if (key.GetValue(doneValue) != null)
                     {
                         return;
                     }
 
-                    using (Tracer.Misc.Block("First run"))
+                    using (tracer.Block(what))
                     {
-                        DisablePNAgent.CleanupPNAgent();
-                        Cleanup.CleanPrograms(true);
+                        work();
                     }
 
-                    key.SetValue("installed", 1);
+                    key.SetValue(doneValue, 1);
                 }
             }
             catch (Exception e)
             {
-                Tracer.Misc.Error(e, "First run");
+                tracer.Error(e, what);
             }
         }
     }

@@ -6,28 +6,13 @@ using System.Windows.Controls;
 namespace UIHelper
 {
     /// <summary>
-    /// Carries the time before and after a change of TimePickerEditor.CurrentTime.
+    /// Raised by TimePickerEditor when its CurrentTime changes.
     /// </summary>
     public class TimeSelectedChangedRoutedEventArgs : RoutedEventArgs
     {
-        private readonly TimeSpan oldTime;
-        private readonly TimeSpan newTime;
-
-        public TimeSelectedChangedRoutedEventArgs(RoutedEvent routedEvent, TimeSpan oldTime, TimeSpan newTime)
+        public TimeSelectedChangedRoutedEventArgs(RoutedEvent routedEvent)
             : base(routedEvent)
         {
-            this.oldTime = oldTime;
-            this.newTime = newTime;
-        }
-
-        public TimeSpan OldTime
-        {
-            get { return oldTime; }
-        }
-
-        public TimeSpan NewTime
-        {
-            get { return newTime; }
         }
     }
 
@@ -90,7 +75,7 @@ namespace UIHelper
             currentTime = value;
             if (old != value)
             {
-                RaiseEvent(new TimeSelectedChangedRoutedEventArgs(SelectedTimeChangedEvent, old, value));
+                RaiseEvent(new TimeSelectedChangedRoutedEventArgs(SelectedTimeChangedEvent));
             }
         }
     }

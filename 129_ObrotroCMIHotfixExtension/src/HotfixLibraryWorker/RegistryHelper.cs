@@ -6,6 +6,7 @@ using System.Globalization;
 using Obrotro.CMI.HotfixInterface.Data;
 using Microsoft.Win32;
 using RegistryKey = Microsoft.Win32.RegistryKey;
+using static Obrotro.CMI.HotfixExtension.HotfixLibraryWorker.HotfixLibrary;
 
 namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 {
@@ -106,7 +107,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("GetProducts failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("GetProducts failed.\n{0}", ex.ToString());
                 key.Close();
                 return products;
             }
@@ -147,7 +148,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("GetProduct failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("GetProduct failed.\n{0}", ex.ToString());
                 return null;
             }
             finally
@@ -183,7 +184,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("GetProductServers failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("GetProductServers failed.\n{0}", ex.ToString());
                 return null;
             }
             finally
@@ -217,7 +218,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                         Product product = GetProduct(productUid);
                         if (product == null)
                         {
-                            HotfixLibrary.Tracer.TracePrivate("GetProduct failed for uid = {0}.\n",
+                            Tracer.TracePrivate("GetProduct failed for uid = {0}.\n",
                                 productUid);
                         }
                         else
@@ -235,7 +236,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate(
+                Tracer.TracePrivate(
                     "GetInstalledProductNames failed.\n{0}", ex.ToString());
                 return null;
             }
@@ -260,7 +261,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("Is64Bit failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("Is64Bit failed.\n{0}", ex.ToString());
             }
             return null;
         }
@@ -289,7 +290,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("AddProduct failed to add product.\n{0}", ex.ToString());
+                Tracer.TracePrivate("AddProduct failed to add product.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -316,7 +317,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                 }
                 catch (Exception ex)
                 {
-                    HotfixLibrary.Tracer.TracePrivate(
+                    Tracer.TracePrivate(
                         "AddProduct failed to add server {1}.\n{0}", ex.ToString(), server);
                 }
                 finally
@@ -382,7 +383,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("AddProduct failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("AddProduct failed.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -448,7 +449,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
                 key.Close();
                 return hotfixes;
             }
@@ -506,7 +507,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                         }
                         catch (Exception ex)
                         {
-                            HotfixLibrary.Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
+                            Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
                             // The finally block still runs before the loop moves on, so both keys
                             // are closed.
                             continue;
@@ -535,7 +536,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                                 }
                                 catch (Exception ex)
                                 {
-                                    HotfixLibrary.Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
+                                    Tracer.TracePrivate("GetHotfixes failed.\n{0}", ex.ToString());
                                     // Skips only this product. The hotfix is still listed for its
                                     // other readable products.
                                     continue;
@@ -624,7 +625,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("AddHotfix failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("AddHotfix failed.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -650,7 +651,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             RegistryKey key = Registry.CurrentUser.OpenSubKey(c_serversPath + "\\" + server);
             if (key == null)
             {
-                HotfixLibrary.Tracer.TraceErr("{0} Server reg key does not exist", server);
+                Tracer.TraceErr("{0} Server reg key does not exist", server);
                 return hotfixes;
             }
 
@@ -661,7 +662,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
                 return hotfixes;
             }
             finally
@@ -714,7 +715,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                     }
                     catch (Exception ex)
                     {
-                        HotfixLibrary.Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
+                        Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
                         continue;
                     }
                     finally
@@ -725,7 +726,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 
                     // Every stored hotfix is expected to list at least one product, because
                     // AddHotfix always inserts its target product's UID.
-                    HotfixLibrary.Tracer.Assert(products != null && products.Length > 0,
+                    Tracer.Assert(products != null && products.Length > 0,
                         "TargetProduct registry is corrupt");
 
                     if (products != null)
@@ -784,7 +785,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                     }
                     catch (Exception ex)
                     {
-                        HotfixLibrary.Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
+                        Tracer.TracePrivate("GetHotfixDetails failed.\n{0}", ex.ToString());
                         return hotfixes;
                     }
                     finally
@@ -813,7 +814,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                 Registry.CurrentUser.OpenSubKey(c_serversPath + "\\" + server);
             if (serverReg == null)
             {
-                HotfixLibrary.Tracer.TraceErr("GetHotfixSummary:{0} Server reg key does not exist", server);
+                Tracer.TraceErr("GetHotfixSummary:{0} Server reg key does not exist", server);
                 return summaries;
             }
 
@@ -829,7 +830,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("GetHotfixSummary failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("GetHotfixSummary failed.\n{0}", ex.ToString());
                 return summaries;
             }
             finally
@@ -852,7 +853,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                         }
                         catch (Exception ex)
                         {
-                            HotfixLibrary.Tracer.TracePrivate("GetHotfixSummary failed.\n{0}", ex.ToString());
+                            Tracer.TracePrivate("GetHotfixSummary failed.\n{0}", ex.ToString());
                             continue;
                         }
                         finally
@@ -895,7 +896,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                     Product product = GetProduct(productUid);
                     if (product == null)
                     {
-                        HotfixLibrary.Tracer.TracePrivate("GetHotfixSummary GetProduct failed.\n");
+                        Tracer.TracePrivate("GetHotfixSummary GetProduct failed.\n");
                         continue;
                     }
 
@@ -967,7 +968,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                 }
                 catch (Exception ex)
                 {
-                    HotfixLibrary.Tracer.TracePrivate("Clear registry failed.\n{0}", ex.ToString());
+                    Tracer.TracePrivate("Clear registry failed.\n{0}", ex.ToString());
                 }
             }
         }
@@ -985,7 +986,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                 }
                 catch (Exception ex)
                 {
-                    HotfixLibrary.Tracer.TracePrivate("Clear backup registry failed.\n{0}", ex.ToString());
+                    Tracer.TracePrivate("Clear backup registry failed.\n{0}", ex.ToString());
                 }
             }
 
@@ -1016,7 +1017,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("BackupRegistry failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("BackupRegistry failed.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -1048,7 +1049,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("RevertRegistryToBackup failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("RevertRegistryToBackup failed.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -1087,7 +1088,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
                 return false;
             }
             finally
@@ -1146,7 +1147,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                     }
                     catch (Exception ex)
                     {
-                        HotfixLibrary.Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
+                        Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
                         return false;
                     }
                     finally
@@ -1196,7 +1197,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
                     }
                     catch (Exception ex)
                     {
-                        HotfixLibrary.Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
+                        Tracer.TracePrivate("RemoveServer failed.\n{0}", ex.ToString());
                         return false;
                     }
                     finally
@@ -1227,7 +1228,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("GetInstalledServerCount failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("GetInstalledServerCount failed.\n{0}", ex.ToString());
                 return 0;
             }
             finally
@@ -1262,7 +1263,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             }
             catch (Exception ex)
             {
-                HotfixLibrary.Tracer.TracePrivate("GetAllServerNames failed.\n{0}", ex.ToString());
+                Tracer.TracePrivate("GetAllServerNames failed.\n{0}", ex.ToString());
                 return null;
             }
             finally

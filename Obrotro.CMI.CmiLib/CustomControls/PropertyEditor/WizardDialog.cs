@@ -152,12 +152,6 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
             return new Size(client.Width + 2 * frame.Width, client.Height + 2 * frame.Height + SystemInformation.CaptionHeight);
         }
 
-        /// <summary>The number of the page shown, from 1; 0 before the wizard is shown.</summary>
-        public int CurrentPageNumber
-        {
-            get { return m_current + 1; }
-        }
-
         public virtual void AddPage(IWizardPage newPage)
         {
             RegisterPage(m_pages.Count, ToEditorPage(newPage));

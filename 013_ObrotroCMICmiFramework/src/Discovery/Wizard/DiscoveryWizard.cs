@@ -196,12 +196,6 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 			get { return m_selectedFeatures; }
 		}
 
-		/// <summary>The discovery of what the user chose.</summary>
-		internal DiscoveryRequest CreateDiscoveryRequest()
-		{
-			return DiscoveryRequest.CreateGlobalDiscoveryRequest(m_framework, m_selectedProducts, m_selectedFeatures);
-		}
-
 		/// <summary>Once the user has read the welcome page, the wizard goes on without it.</summary>
 		internal void OnWelcomeExit()
 		{

@@ -20,14 +20,6 @@ namespace Obrotro.CMI.ReportCentreExtension.CEO.ViewTasks
 		}
 
 		/// <summary>
-		/// The extension that owns the task.
-		/// </summary>
-		public RCExtension Extension
-		{
-			get { return m_extension; }
-		}
-
-		/// <summary>
 		/// The objects the view shows, read again on every call.
 		/// </summary>
 		public abstract CollectionOfICmo Cmos { get; }

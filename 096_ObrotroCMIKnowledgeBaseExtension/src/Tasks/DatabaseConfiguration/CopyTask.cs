@@ -5,8 +5,8 @@ using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
 using Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.MonitoringConfiguration;
 using CMILib = Obrotro.CMI.CmiLib;
 using CMIInterface = Obrotro.CMI.CmiInterface;
-using Obrotro.CMI.KnowledgeBaseExtension.Types;
 using Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration.CopyWizard;
+using Obrotro.CMI.KnowledgeBaseExtension.Types;
 
 namespace Obrotro.CMI.KnowledgeBaseExtension.Tasks.DatabaseConfiguration
 {

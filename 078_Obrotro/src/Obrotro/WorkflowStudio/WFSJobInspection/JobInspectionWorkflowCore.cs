@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.IO;
-using System.Workflow.Activities;
 using System.Workflow.ComponentModel.Design;
-using Obrotro.WorkflowStudio.CustomActivities;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 using WFSDesignerLibrary;
 
@@ -24,12 +22,12 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
 
         /// <summary>
         /// Loads the project's first markup file; the workflow class is the project's root
-        /// namespace and name, its base the root activity of the project's workflow type.
+        /// namespace and name, its base the markup's root activity.
         /// </summary>
         public JobInspectionWorkflowCore(WorkflowProject project)
         {
             string xomlFile = Path.Combine(project.ProjectDirectory, project.GetXomlFiles()[0].Path);
-            this.workflowLoader = new JobInspectionWorkflowLoader(project.RootNamespace + "." + project.Name, RootActivityType(project.WorkflowType).FullName, xomlFile, this, project);
+            this.workflowLoader = new JobInspectionWorkflowLoader(project.RootNamespace + "." + project.Name, WFDesignerControls.WorkflowCore.RootActivityTypeName(xomlFile), xomlFile, this, project);
             this.designSurface = new DesignSurface();
             this.designSurface.BeginLoad(this.workflowLoader);
 
@@ -68,19 +66,6 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                 this.designSurface = null;
             }
             this.workflowLoader = null;
-        }
-
-        private static Type RootActivityType(WorkflowProject.WorkflowTypeEnum workflowType)
-        {
-            switch (workflowType)
-            {
-                case WorkflowProject.WorkflowTypeEnum.FreeFormSequential:
-                    return typeof(FreeFormSequentialWorkflowActivity);
-                case WorkflowProject.WorkflowTypeEnum.StateMachine:
-                    return typeof(StateMachineWorkflowActivity);
-                default:
-                    return typeof(CustomSequentialWorkflowActivity);
-            }
         }
     }
 }
