@@ -25,24 +25,10 @@ namespace AxMSTSCLib
 
     public class IMsTscAxEvents_OnFatalErrorEvent
     {
-        public int errorCode;
-
-        public IMsTscAxEvents_OnFatalErrorEvent(int errorCode)
-        {
-            this.errorCode = errorCode;
-        }
     }
 
     public class IMsTscAxEvents_OnRemoteDesktopSizeChangeEvent
     {
-        public int width;
-        public int height;
-
-        public IMsTscAxEvents_OnRemoteDesktopSizeChangeEvent(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public delegate void IMsTscAxEvents_OnDisconnectedEventHandler(object sender, IMsTscAxEvents_OnDisconnectedEvent e);

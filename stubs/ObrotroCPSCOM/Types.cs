@@ -11,12 +11,12 @@ namespace ObrotroCPSCOM
     /// <summary>The farm's presentation-server data: per-server settings groups, sessions, published-app settings.</summary>
     public static class CpsFarm
     {
-        public static readonly Dictionary<string, XmlStore> ServerGroups = new Dictionary<string, XmlStore>();
+        private static readonly Dictionary<string, XmlStore> ServerGroups = new Dictionary<string, XmlStore>();
         /// <summary>Sessions: ServerName, SessionID, UserName, ClientName, SessionState, AppName... elements.</summary>
         public static readonly XmlStore Sessions = new XmlStore("Sessions", "Session", "SessionID");
         public static readonly XmlStore Applications = new XmlStore("Applications", "Application", "BrowserName", "AppUID");
         /// <summary>Load evaluators attached to an application's servers: AppUID, ServerUID, ServerName, LEUID elements.</summary>
-        public static readonly XmlStore LoadEvaluatorBindings = new XmlStore("Servers", "Server", "ServerUID");
+        internal static readonly XmlStore LoadEvaluatorBindings = new XmlStore("Servers", "Server", "ServerUID");
         public const int StateActive = 0;
         public const int StateDisconnected = 4;
 

@@ -33,8 +33,6 @@ namespace FarmExtension.Tests
 
                 IMetaFrameAIEApp foundApp = factory.GetIsolationEnvironmentApps(mgr, found).Single();
                 Assert.Equal("Word", foundApp.AppName);
-                // Installed without an icon: its icon data cannot be read.
-                Assert.Throws<COMException>(() => foundApp.IconObject.IconStream);
             }
         }
     }

@@ -20,10 +20,6 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Database
         private DatabaseAuthenticationMode m_authenticationMode = DatabaseAuthenticationMode.None;
         private DatabaseType m_databaseType = DatabaseType.Unknown;
 
-        public ConfigurationLoggingInfo()
-        {
-        }
-
         public ConfigurationLoggingInfo(DatabaseType databaseType, DatabaseAuthenticationMode authenticationMode,
             string connectionString, string username, SecureString password)
         {
