@@ -1,11 +1,11 @@
 <?xml version="1.0" encoding="utf-8"?>
-<!-- CSV text of a report type's data: for each kind of row under the data set's root, a header line from the first row's columns,
+<!-- CSV text of a report type's data: for each kind of row under the data set's root (its inline schema left out), a header line from the first row's columns,
      then a line per row; every value is quoted (numbers may carry a comma as decimal separator) and inner quotes doubled. The report types' CSV formats load it from beside their
      assembly under their own names (<Report>CSV.<Language>.xslt). -->
-<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:xs="http://www.w3.org/2001/XMLSchema">
   <xsl:output method="text" encoding="utf-8"/>
   <xsl:param name="decimal-point-char" select="'.'"/>
-  <xsl:key name="rows" match="/*/*" use="local-name()"/>
+  <xsl:key name="rows" match="/*/*[not(self::xs:schema)]" use="local-name()"/>
   <xsl:template match="/">
     <xsl:for-each select="/*/*[generate-id() = generate-id(key('rows', local-name())[1])]">
       <xsl:variable name="columns" select="*"/>

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.Serialization;
 using Obrotro.CMI.ReportCentre.Configuration;
 using Obrotro.CMI.ReportCentre.GenerateReport.JobStatus;
 using Obrotro.CMI.ReportCentre.Interface;
@@ -59,6 +60,38 @@ namespace ReportCentreExtension.Tests
                 }
             }
             return file;
+        }
+    }
+
+    /// <summary>The server availability report with the data set that its summary database query fills (no SQL Server here).</summary>
+    [Serializable]
+    public class ServerAvailabilityData : global::ServerAvailability.ServerAvailability
+    {
+        public ServerAvailabilityData() { }
+        protected ServerAvailabilityData(SerializationInfo info, StreamingContext context) : base(info, context) { }
+
+        protected override DataSet RetrieveDataSet()
+        {
+            DataSet ds = new DataSet("server-availability-output");
+            DataTable section = ds.Tables.Add("Section1");
+            section.Columns.Add("ServerName");
+            section.Columns.Add("Up", typeof(double));
+            section.Rows.Add("srv1", 75.0);
+            section.Rows.Add("srv2", 100.0);
+            DataTable chart = ds.Tables.Add("Chart");
+            chart.Columns.Add("ServerName");
+            chart.Columns.Add("EventCode", typeof(short));
+            chart.Columns.Add("EventTime", typeof(DateTime));
+            chart.Columns.Add("PercentAvailable", typeof(double));
+            chart.Rows.Add("srv1", (short)0, new DateTime(2026, 1, 1), 75.0);
+            chart.Rows.Add("srv1", (short)2, new DateTime(2026, 1, 1, 18, 0, 0), 75.0);
+            chart.Rows.Add("srv2", (short)0, new DateTime(2026, 1, 1), 100.0);
+            DataTable parameters = ds.Tables.Add("report-parameters");
+            parameters.Columns.Add("start-time-datetime", typeof(DateTime));
+            parameters.Columns.Add("end-time-datetime", typeof(DateTime));
+            parameters.Columns.Add("SLA", typeof(double));
+            parameters.Rows.Add(new DateTime(2026, 1, 1), new DateTime(2026, 1, 2), 90.0);
+            return ds;
         }
     }
 
@@ -131,6 +164,31 @@ namespace ReportCentreExtension.Tests
             Assert.Equal(Stage.Finished, status.Stage);
             Assert.True(File.Exists(Path.Combine(reportDir, "Results.xml")));
             Assert.Equal(new[] { "Server0", "Server1" }, File.ReadAllLines(Path.Combine(reportDir, "Text", "report.txt")));
+        }
+
+        [Fact]
+        public void Genrep_RendersAChartReport_AsItsDataTablesAndItsChart()
+        {
+            string reportDir = Path.Combine(m_Root, "chart");
+            Directory.CreateDirectory(reportDir);
+            ReportSpecification spec = new ReportSpecification();
+            spec.Name = "Availability";
+            spec.ReportType = new ServerAvailabilityData();
+            using (FileStream fs = File.Create(Path.Combine(reportDir, StorageRoot.SpecificationFileName)))
+            {
+                ReportSpecification.Serialize(fs, spec);
+            }
+
+            Assert.Equal(0, RunGenrep(reportDir));
+
+            Assert.Equal(Stage.Finished, new Indicator(reportDir).ReadStatus().Stage);
+            string html = File.ReadAllText(Path.Combine(reportDir, "HTML", "Report.HTML"));
+            string firstTable = html.Substring(html.IndexOf("<h2>"), html.IndexOf("</table>") - html.IndexOf("<h2>"));
+            Assert.Contains("<h2>Section1</h2>", firstTable);
+            Assert.Contains("<td>srv1</td>", firstTable);
+            Assert.DoesNotContain("schema", html);
+            Assert.Contains("<img src=\"ServerAvailability.png\">", html);
+            Assert.True(File.Exists(Path.Combine(reportDir, "HTML", "ServerAvailability.png")));
         }
 
         [Fact]
