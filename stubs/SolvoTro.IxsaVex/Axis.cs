@@ -225,8 +225,13 @@ namespace SolvoTro.IxsaVex.Charting
 		}
 	}
 
+	/// <summary>A straight axis, 2D or 3D.</summary>
+	public abstract class AxisLinear : AxisBase
+	{
+	}
+
 	/// <summary>A straight 2D axis.</summary>
-	public abstract class Axis2DLinear : AxisBase
+	public abstract class Axis2DLinear : AxisLinear
 	{
 	}
 
@@ -244,9 +249,9 @@ namespace SolvoTro.IxsaVex.Charting
 	}
 	public class AxisRadial : AxisBase { internal override AxisTypes GetAxisType() { return AxisTypes.Radius; } }
 	public class AxisAngular : AxisBase { internal override AxisTypes GetAxisType() { return AxisTypes.Angle; } }
-	public class Axis3DX : AxisBase { internal override AxisTypes GetAxisType() { return AxisTypes.X3D; } }
-	public class Axis3DY : AxisBase { internal override AxisTypes GetAxisType() { return AxisTypes.Y3D; } }
-	public class Axis3DZ : AxisBase { internal override AxisTypes GetAxisType() { return AxisTypes.Z3D; } }
+	public class Axis3DX : AxisLinear { internal override AxisTypes GetAxisType() { return AxisTypes.X3D; } }
+	public class Axis3DY : AxisLinear { internal override AxisTypes GetAxisType() { return AxisTypes.Y3D; } }
+	public class Axis3DZ : AxisLinear { internal override AxisTypes GetAxisType() { return AxisTypes.Z3D; } }
 
 	/// <summary>The pie's angular axis: where the first slice starts and which way slices run.</summary>
 	public class AxisPie : AxisBase

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Reflection;
 using System.Windows.Forms;
 using SolvoTro.IxsaVex.SeriesData;
 
@@ -23,7 +24,7 @@ namespace SolvoTro.IxsaVex.Charting
 		private ChartTypeBase(ChartType chartType)
 		{
 			this.chartType = chartType;
-			string name = chartType.ToString();
+			string name = OwnName(chartType);
 			horizontal = name.EndsWith("Horizontal");
 			stacked = name.IndexOf("Stacked") >= 0;
 			floating = name.IndexOf("Floating") >= 0;
@@ -35,6 +36,16 @@ namespace SolvoTro.IxsaVex.Charting
 			else if (name.StartsWith("Bar") || chartType == ChartType.Volume2D || chartType == ChartType.Range2D
 				|| chartType == ChartType.HighLow2D || chartType == ChartType.CandleStick2D) { family = Family.Bar; }
 			else { family = Family.Line; }
+		}
+
+		/// <summary>The first declared name of the value: the aliases of other versions come after it.</summary>
+		private static string OwnName(ChartType chartType)
+		{
+			foreach (FieldInfo field in typeof(ChartType).GetFields(BindingFlags.Public | BindingFlags.Static))
+			{
+				if ((ChartType)field.GetValue(null) == chartType) { return field.Name; }
+			}
+			return chartType.ToString();
 		}
 
 		public static ChartTypeBase CreateChartType(ChartType chartType) { return new ChartTypeBase(chartType); }

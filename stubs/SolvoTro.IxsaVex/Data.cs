@@ -8,6 +8,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Xml;
 using SolvoTro.IxsaVex.Charting;
+using SolvoTro.IxsaVex.Exceptions;
 
 namespace SolvoTro.IxsaVex.SeriesData
 {
@@ -31,10 +32,12 @@ namespace SolvoTro.IxsaVex.SeriesData
 			while (list.Count <= dataPoint) { list.Add(null); }
 			list[dataPoint] = value;
 		}
-		/// <summary>Stores text as given and any other value as a number.</summary>
+		/// <summary>Stores text as given and any other value as a number; a value that is neither throws SeriesDataException.</summary>
 		public void SetValue(SeriesComponent comp, int dataPoint, object value)
 		{
-			Store(comp, dataPoint, value is string ? value : (object)Convert.ToDouble(value));
+			if (value is string) { Store(comp, dataPoint, value); return; }
+			try { Store(comp, dataPoint, Convert.ToDouble(value)); }
+			catch (InvalidCastException e) { throw new SeriesDataException(dataPoint, e); }
 		}
 
 		/// <summary>The value at a data point; an unset point reads 0.</summary>

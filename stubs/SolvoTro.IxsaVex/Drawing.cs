@@ -8,6 +8,7 @@ using System.Drawing.Text;
 using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
+using SolvoTro.IxsaVex.TextureFill;
 
 namespace SolvoTro.IxsaVex.Charting
 {
@@ -37,6 +38,9 @@ namespace SolvoTro.IxsaVex.Charting
 		private PositionEffect position = PositionEffect.Stretch;
 		private Color transparentColor = Color.Empty;
 		private int shade3DAmount;
+
+		/// <summary>Another version's name of the fill types, with the one 082 names.</summary>
+		public sealed class BackgroundTypeEnum { public const Charting.BackgroundType Solid = Charting.BackgroundType.Simple; }
 
 		public Background() { }
 		public Background(BackgroundType backgroundType, Color color) { this.type = backgroundType; this.color = color; }
@@ -71,11 +75,8 @@ namespace SolvoTro.IxsaVex.Charting
 					return new HatchBrush(patternStyle, Alpha.Apply(patternForegroundColor, transparency), Alpha.Apply(patternBackgroundColor, transparency));
 				case BackgroundType.Image:
 				case BackgroundType.Texture:
-					string file = type == BackgroundType.Image ? imageFile : textureImageFile;
-					if (file != null && file.Length > 0 && System.IO.File.Exists(file))
-					{
-						return new TextureBrush(Image.FromFile(file));
-					}
+					Brush texture = TextureFillBrush.FromFile(type == BackgroundType.Image ? imageFile : textureImageFile);
+					if (texture != null) { return texture; }
 					break;
 			}
 			return new SolidBrush(Alpha.Apply(color, transparency));
@@ -299,6 +300,18 @@ namespace SolvoTro.IxsaVex.Charting
 			textFormat.DrawText(e.Graphics, text, new RectangleF(Location, Size));
 		}
 		public override string ToString() { return "<Title Text=\"" + text + "\">"; }
+	}
+
+	/// <summary>
+	/// Background as the library version that nests its fill types in it names it
+	/// (Background.BackgroundType.Solid), where this version has the fill's property of that name;
+	/// 082's alert pie names it so, and its file maps Background to this class.
+	/// </summary>
+	public class NestedTypeBackground : Background
+	{
+		public new sealed class BackgroundType { public const Charting.BackgroundType Solid = Charting.BackgroundType.Simple; }
+
+		public NestedTypeBackground(Charting.BackgroundType backgroundType, Color color) : base(backgroundType, color) { }
 	}
 
 	/// <summary>A free text box the program places on the chart.</summary>

@@ -33,8 +33,8 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary
             m_GSChart = new IxsaVexWinChart();
 
             // The 1x1 bitmap exists only to yield a Graphics context, which is later used to
-            // measure text and as the resolution source for combined bitmaps. It is 32bpp because
-            // Mono's GDI+ cannot draw into 16bpp bitmaps.
+            // measure text and as the resolution source for combined bitmaps.
+            // It is 32bpp because Mono's GDI+ cannot draw into 16bpp bitmaps.
             Bitmap bitmap = new Bitmap(1, 1, PixelFormat.Format32bppArgb);
             m_Graphics = Graphics.FromImage(bitmap);
             bitmap.Dispose();

@@ -39,7 +39,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary
             m_GSChart.Chart.EnableWebHotSpots = false;
 
             m_GSChart.Chart.Legend.AutoTextColor = false;
-            m_GSChart.Chart.Legend.Border.BorderType = BorderType.Simple;
+            m_GSChart.Chart.Legend.Border.BorderType = BorderType.SingleLine;
             m_GSChart.Chart.Legend.BoxAlignment = LegendBoxAlignment.Near;
             m_GSChart.Chart.Legend.BoxMode = LegendBoxMode.PaintRectangle;
             // BoxSize also sets the minimum row height in ResizeLegend.

@@ -7,6 +7,8 @@ using System.Xml;
 using Obrotro.CMI.ReportCenter.ChartLibrary;
 using SolvoTro.IxsaVex.SeriesData;
 using SolvoTro.IxsaVex.Charting;
+using SolvoTro.IxsaVex.Exceptions;
+using Background = SolvoTro.IxsaVex.Charting.NestedTypeBackground;
 
 namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 {
@@ -178,7 +180,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 			this.m_GSChart.Chart.ChartTitle.TextFormat.Font = new System.Drawing.Font("Arial", 39F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
 			this.m_GSChart.Chart.ChartTitle.TextFormat.HorizontalAlignment = System.Drawing.StringAlignment.Center;
 			this.m_GSChart.Chart.ChartTitle.TextFormat.VerticalAlignment = System.Drawing.StringAlignment.Center;
-			this.m_GSChart.Chart.ChartType = SolvoTro.IxsaVex.Charting.ChartType.Pie2D;
+			this.m_GSChart.Chart.ChartType = SolvoTro.IxsaVex.Charting.ChartType.PieChart;
 			this.m_GSChart.Chart.Grid.Axis3DX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
 			this.m_GSChart.Chart.Grid.Axis3DX.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			this.m_GSChart.Chart.Grid.Axis3DX.MajorTickInterval = 1;
@@ -241,7 +243,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 			this.m_GSChart.Chart.Grid.SurfaceChart.SideWallsFill.Color = System.Drawing.Color.PaleGoldenrod;
 			this.m_GSChart.Chart.Legend.AutoTextColor = false;
 			this.m_GSChart.Chart.Legend.Border.BorderType = SolvoTro.IxsaVex.Charting.BorderType.NoBorder;
-			this.m_GSChart.Chart.Legend.BoxAlignment = SolvoTro.IxsaVex.Charting.LegendBoxAlignment.Near;
+			this.m_GSChart.Chart.Legend.BoxAlignment = SolvoTro.IxsaVex.Charting.LegendBoxAlignment.Left;
 			this.m_GSChart.Chart.Legend.BoxSize = new System.Drawing.Size(27, 20);
 			this.m_GSChart.Chart.Legend.DisplayHorizontal = false;
 			// The built-in legend stays hidden because GenerateLegend draws its own.
@@ -285,7 +287,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 			// setting sizes the grid below.
 			seriesDrawing.PieSize = m_Configuration.PiePercentage;
 			seriesDrawing.MarkerLabelsOn = false;
-			seriesDrawing.PieUnits = SolvoTro.IxsaVex.Charting.PieUnits.Percent;
+			seriesDrawing.PieUnits = SolvoTro.IxsaVex.Charting.PieUnits.PercentOfCircle;
 			this.m_GSChart.Chart.Grid.AxisPie.Direction = m_Configuration.RotationDirection;
 			this.m_GSChart.Chart.Grid.AxisPie.StartPosition = m_Configuration.StartPosition;
 
@@ -310,7 +312,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 					// Set the color for each data point
 					for (int y=0; y<graphData.Table.Rows.Count; y++)
 					{
-						seriesDrawing.SetDataPointMarkerFill(y, new Background(BackgroundType.Simple, m_Configuration.GetColor(y, graphData.Table.Rows.Count)));
+						seriesDrawing.SetDataPointMarkerFill(y, new Background(Background.BackgroundType.Solid, m_Configuration.GetColor(y, graphData.Table.Rows.Count)));
 					}
 				}
 

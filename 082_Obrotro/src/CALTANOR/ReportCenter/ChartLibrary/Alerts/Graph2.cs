@@ -8,13 +8,14 @@ using System.Windows.Forms;
 using Obrotro.CMI.ReportCenter.ChartLibrary;
 using SolvoTro.IxsaVex.Charting;
 using SolvoTro.IxsaVex.SeriesData;
+using ChartReport = Obrotro.CMI.ReportCenter.ChartLibrary;
 
 namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 {
     /// <summary>
     /// This class generates the png file for the Bar chart in Alert Frequency report.
     /// </summary>
-    public class Graph2 : ChartBase
+    public class Graph2 : ChartReport.ChartBase
     {
 
         #region Private Field Members
@@ -146,7 +147,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
                     alertBitmap.Dispose(); //destroy the bitmap after it been used.
                     alertBitmap = null;
 
-                    ChartBase.SaveAsPng(outputFileName, textBitmap);
+                    ChartReport.ChartBase.SaveAsPng(outputFileName, textBitmap);
                 }
                 else
                 {
@@ -175,69 +176,69 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
             m_GSChart.Chart.ChartTitle.TextFormat.HorizontalAlignment = System.Drawing.StringAlignment.Center;
             m_GSChart.Chart.ChartTitle.TextFormat.VerticalAlignment = System.Drawing.StringAlignment.Center;
             m_GSChart.Chart.ChartTitle.TooltipText = "";
-            m_GSChart.Chart.ChartType = SolvoTro.IxsaVex.Charting.ChartType.Bar2D;
+            m_GSChart.Chart.ChartType = SolvoTro.IxsaVex.Charting.ChartType.Bar;
 
             //
             // Chart.Grid.Axis3DX
             //
-            m_GSChart.Chart.Grid.Axis3DX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
+            m_GSChart.Chart.Grid.Axis3DX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Default;
             m_GSChart.Chart.Grid.Axis3DX.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-            m_GSChart.Chart.Grid.Axis3DX.MajorTickInterval = 1;
+            ((SolvoTro.IxsaVex.Charting.AxisLinear)m_GSChart.Chart.Grid.Axis3DX).MajorTickInterval = 1;
             //
             // Chart.Grid.Axis3DY
             //
-            m_GSChart.Chart.Grid.Axis3DY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+            m_GSChart.Chart.Grid.Axis3DY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Logical;
             m_GSChart.Chart.Grid.Axis3DY.LabelFormatMask = "#0.";
             m_GSChart.Chart.Grid.Axis3DY.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
             m_GSChart.Chart.Grid.Axis3DY.MajorTickCount = 5;
             //
             // Chart.Grid.Axis3DZ
             //
-            m_GSChart.Chart.Grid.Axis3DZ.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
+            m_GSChart.Chart.Grid.Axis3DZ.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Default;
             m_GSChart.Chart.Grid.Axis3DZ.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
             //
             // Chart.Grid.AxisAngular
             //
-            m_GSChart.Chart.Grid.AxisAngular.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+            m_GSChart.Chart.Grid.AxisAngular.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Logical;
             m_GSChart.Chart.Grid.AxisAngular.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
             //
             // Chart.Grid.AxisPie
             //
-            m_GSChart.Chart.Grid.AxisPie.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
+            m_GSChart.Chart.Grid.AxisPie.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Default;
             m_GSChart.Chart.Grid.AxisPie.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
             //
             // Chart.Grid.AxisRadial
             //
-            m_GSChart.Chart.Grid.AxisRadial.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+            m_GSChart.Chart.Grid.AxisRadial.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Logical;
             m_GSChart.Chart.Grid.AxisRadial.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
             //
             // Chart.Grid.AxisX
             //
-            m_GSChart.Chart.Grid.AxisX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
-            m_GSChart.Chart.Grid.AxisX.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.Near;
+            m_GSChart.Chart.Grid.AxisX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Logical;
+            m_GSChart.Chart.Grid.AxisX.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.Left;
             m_GSChart.Chart.Grid.AxisX.AxisScale = SolvoTro.IxsaVex.Charting.AxisScaleType.Linear;
             m_GSChart.Chart.Grid.AxisX.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-            m_GSChart.Chart.Grid.AxisX.TickDrawStyle = SolvoTro.IxsaVex.Charting.TickDrawStyle.Outside;
-            m_GSChart.Chart.Grid.AxisX.TickMode = SolvoTro.IxsaVex.Charting.TickMode.Manual;
+            m_GSChart.Chart.Grid.AxisX.TickDrawStyle = SolvoTro.IxsaVex.Charting.TickDrawStyle.Downward;
+            m_GSChart.Chart.Grid.AxisX.TickMode = SolvoTro.IxsaVex.Charting.TickMode.Value;
             //
             // Chart.Grid.AxisXPrime
             //
-            m_GSChart.Chart.Grid.AxisXPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
+            m_GSChart.Chart.Grid.AxisXPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Default;
             m_GSChart.Chart.Grid.AxisXPrime.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
             //
             // Chart.Grid.AxisY
             //
-            m_GSChart.Chart.Grid.AxisY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
-            m_GSChart.Chart.Grid.AxisY.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.Near;
+            m_GSChart.Chart.Grid.AxisY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Logical;
+            m_GSChart.Chart.Grid.AxisY.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.Left;
             m_GSChart.Chart.Grid.AxisY.AxisScale = SolvoTro.IxsaVex.Charting.AxisScaleType.Linear;
             m_GSChart.Chart.Grid.AxisY.LabelFormatMask = "#0.";
             m_GSChart.Chart.Grid.AxisY.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-            m_GSChart.Chart.Grid.AxisY.TickDrawStyle = SolvoTro.IxsaVex.Charting.TickDrawStyle.Outside;
-            m_GSChart.Chart.Grid.AxisY.TickMode = SolvoTro.IxsaVex.Charting.TickMode.Manual;
+            m_GSChart.Chart.Grid.AxisY.TickDrawStyle = SolvoTro.IxsaVex.Charting.TickDrawStyle.Downward;
+            m_GSChart.Chart.Grid.AxisY.TickMode = SolvoTro.IxsaVex.Charting.TickMode.Value;
             //
             // Chart.Grid.AxisYPrime
             //
-            m_GSChart.Chart.Grid.AxisYPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+            m_GSChart.Chart.Grid.AxisYPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Logical;
             m_GSChart.Chart.Grid.AxisYPrime.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
             //
             // Chart.Grid.Cage.Outline
@@ -294,8 +295,8 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
             // Chart.Legend
             //
             m_GSChart.Chart.Legend.AutoTextColor = false;
-            m_GSChart.Chart.Legend.Border.BorderType = SolvoTro.IxsaVex.Charting.BorderType.Simple;
-            m_GSChart.Chart.Legend.BoxAlignment = SolvoTro.IxsaVex.Charting.LegendBoxAlignment.Near;
+            m_GSChart.Chart.Legend.Border.BorderType = SolvoTro.IxsaVex.Charting.BorderType.Line;
+            m_GSChart.Chart.Legend.BoxAlignment = SolvoTro.IxsaVex.Charting.LegendBoxAlignment.Left;
             m_GSChart.Chart.Legend.BoxSize = new System.Drawing.Size(27, 20);
             m_GSChart.Chart.Legend.DisplayHorizontal = false;
             m_GSChart.Chart.Legend.IsVisible = false;
@@ -574,7 +575,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 
             for (int i = 0; i < graphData.Table.Rows.Count; i++)
             {
-                seriesDrawing.SetDataPointMarkerFill(i, new Background(BackgroundType.Simple, m_Configuration.PlotColor));
+                seriesDrawing.SetDataPointMarkerFill(i, new Background(Background.BackgroundTypeEnum.Solid, m_Configuration.PlotColor));
             }
 
             if (m_Configuration.ShowBorders)

@@ -8,6 +8,7 @@ using System.Xml;
 
 using SolvoTro.IxsaVex.Charting;
 using SolvoTro.IxsaVex.SeriesData;
+using SolvoTro.IxsaVex.TextureFill;
 
 namespace Obrotro.CMI.ReportCenter.ChartLibrary.ApplicationUsage
 {
@@ -173,7 +174,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ApplicationUsage
 			#endregion chartTitle
 			
 			// Each application is one series, stacked per sample.
-			m_GSChart.Chart.ChartType = SolvoTro.IxsaVex.Charting.ChartType.Bar2DHorizontal;
+			m_GSChart.Chart.ChartType = SolvoTro.IxsaVex.Charting.ChartType.BigStack;
 
 			#region Grid
 			// Grid
@@ -186,7 +187,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ApplicationUsage
 			#endregion Axis3DX
 			#region Axis3DY
 			// Grid.Axis3DY
-			m_GSChart.Chart.Grid.Axis3DY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.Axis3DY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Normal;
 			m_GSChart.Chart.Grid.Axis3DY.LabelFormatMask = "#0.";
 			m_GSChart.Chart.Grid.Axis3DY.LabelProperties.Font = new Font("Arial", 10f);
 			m_GSChart.Chart.Grid.Axis3DY.MajorTickCount = 5;
@@ -199,7 +200,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ApplicationUsage
 			#endregion Axis3DZ
 			#region AxisAngular
 			// Grid.AxisAngular
-			m_GSChart.Chart.Grid.AxisAngular.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.AxisAngular.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Normal;
 			m_GSChart.Chart.Grid.AxisAngular.LabelProperties.Font = new Font("Arial", 10f);
 			#endregion AxisAngular
 			#region AxisPie
@@ -209,13 +210,13 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ApplicationUsage
 			#endregion AxisPie
 			#region AxisRadial
 			// Grid.AxisRadial
-			m_GSChart.Chart.Grid.AxisRadial.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.AxisRadial.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Normal;
 			m_GSChart.Chart.Grid.AxisRadial.LabelProperties.Font = new Font("Arial", 10f);
 			#endregion AxisRadial
 			#region AxisX
 			// Grid.AxisX
 			m_GSChart.Chart.Grid.AxisX.AxisMode = AxisMode.Linear;
-			m_GSChart.Chart.Grid.AxisX.AxisPosition = AxisPositionType.Near;
+			m_GSChart.Chart.Grid.AxisX.AxisPosition = AxisPositionType.Zero;
 			m_GSChart.Chart.Grid.AxisX.IsGapAligned = true;
 			m_GSChart.Chart.Grid.AxisX.LabelFormatMask = "g";
 			m_GSChart.Chart.Grid.AxisX.LabelProperties.Font = new Font("Arial", 10f);
@@ -229,8 +230,8 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ApplicationUsage
 			#endregion AxisXPrim
 			#region AxisY
 			// Grid.AxisY
-			m_GSChart.Chart.Grid.AxisY.AxisMode = AxisMode.Automatic;
-			m_GSChart.Chart.Grid.AxisY.AxisPosition = AxisPositionType.Near;
+			m_GSChart.Chart.Grid.AxisY.AxisMode = AxisMode.Normal;
+			m_GSChart.Chart.Grid.AxisY.AxisPosition = AxisPositionType.Zero;
 			m_GSChart.Chart.Grid.AxisY.AxisScale = AxisScaleType.Linear;
 			m_GSChart.Chart.Grid.AxisY.LabelFormatMask = "#0";
 			m_GSChart.Chart.Grid.AxisY.LabelProperties.Font = new Font("Arial", 10f);
@@ -238,7 +239,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ApplicationUsage
 			#endregion AxisY
 			#region AxisYPrim
 			// Grid.AxisYPrime
-			m_GSChart.Chart.Grid.AxisYPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.AxisYPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Normal;
 			m_GSChart.Chart.Grid.AxisYPrime.LabelProperties.Font = new Font("Arial", 10f);
 			#endregion AxisYPrim
 			#region Cage
@@ -278,9 +279,9 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ApplicationUsage
 			// Font Properties are auto-overridden on changing chart type
 			m_GSChart.Chart.Legend.AutoTextColor = false; // Turning this off makes sure Legend->TextColor is used
 			// always otherwise it is used only in certain cases
-			m_GSChart.Chart.Legend.Border.BorderType = BorderType.Simple;
-			m_GSChart.Chart.Legend.BoxAlignment = LegendBoxAlignment.Far;
-			m_GSChart.Chart.Legend.BoxMode = LegendBoxMode.PaintRectangle;
+			m_GSChart.Chart.Legend.Border.BorderType = BorderType.Frame;
+			m_GSChart.Chart.Legend.BoxAlignment = LegendBoxAlignment.Right;
+			m_GSChart.Chart.Legend.BoxMode = LegendBoxMode.Color;
 			m_GSChart.Chart.Legend.BoxSize = new Size(20, 20);
 			m_GSChart.Chart.Legend.DisplayHorizontal = false;
 			// The built-in legend stays hidden. Generate draws its own legend and joins it to the
@@ -340,7 +341,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ApplicationUsage
 					double count=graphData.GetCount(i,j);
 					// The sample index is the position for every series, so values of different
 					// applications at one sample stack together.
-					countSeries[i].SetValue(SeriesComponent.Y, j, count);
+					countSeries[i].SetValue(SeriesComponent.Value, j, count);
 					if(maxCount<count)
 						maxCount=count;
 				}

@@ -99,40 +99,40 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability
 			m_GSChart.Chart.ChartTitle.TextFormat.Font = new System.Drawing.Font("Arial", 39F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(0)));
 			m_GSChart.Chart.ChartTitle.TextFormat.HorizontalAlignment = System.Drawing.StringAlignment.Center;
 			m_GSChart.Chart.ChartTitle.TextFormat.VerticalAlignment = System.Drawing.StringAlignment.Center;
-			m_GSChart.Chart.ChartType = SolvoTro.IxsaVex.Charting.ChartType.BarStackedFloating2DHorizontal;
-			m_GSChart.Chart.Grid.Axis3DX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
+			m_GSChart.Chart.ChartType = SolvoTro.IxsaVex.Charting.ChartType.BarHorizontal;
+			m_GSChart.Chart.Grid.Axis3DX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.InvisibleFixedScale3D;
 			m_GSChart.Chart.Grid.Axis3DX.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			m_GSChart.Chart.Grid.Axis3DX.MajorTickInterval = 1;
-			m_GSChart.Chart.Grid.Axis3DY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.Axis3DY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.ValueSpecified3D;
 			m_GSChart.Chart.Grid.Axis3DY.LabelFormatMask = "#0.";
 			m_GSChart.Chart.Grid.Axis3DY.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			m_GSChart.Chart.Grid.Axis3DY.MajorTickCount = 5;
-			m_GSChart.Chart.Grid.Axis3DZ.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
+			m_GSChart.Chart.Grid.Axis3DZ.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.InvisibleFixedScale3D;
 			m_GSChart.Chart.Grid.Axis3DZ.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-			m_GSChart.Chart.Grid.AxisAngular.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.AxisAngular.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.ValueSpecified2D;
 			m_GSChart.Chart.Grid.AxisAngular.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-			m_GSChart.Chart.Grid.AxisPie.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
+			m_GSChart.Chart.Grid.AxisPie.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.InvisibleFixedScale2D;
 			m_GSChart.Chart.Grid.AxisPie.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-			m_GSChart.Chart.Grid.AxisRadial.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.AxisRadial.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.ValueSpecified2D;
 			m_GSChart.Chart.Grid.AxisRadial.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-			m_GSChart.Chart.Grid.AxisX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
-			m_GSChart.Chart.Grid.AxisX.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.Near;
+			m_GSChart.Chart.Grid.AxisX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.InvisibleFixedScale2D;
+			m_GSChart.Chart.Grid.AxisX.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.Min;
 			m_GSChart.Chart.Grid.AxisX.BarGap = 30;
 			m_GSChart.Chart.Grid.AxisX.IsGapAligned = true;
 			m_GSChart.Chart.Grid.AxisX.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			m_GSChart.Chart.Grid.AxisX.MajorTickInterval = 1;
-			m_GSChart.Chart.Grid.AxisXPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
+			m_GSChart.Chart.Grid.AxisXPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.InvisibleFixedScale2D;
 			m_GSChart.Chart.Grid.AxisXPrime.IsGapAligned = true;
 			m_GSChart.Chart.Grid.AxisXPrime.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-			m_GSChart.Chart.Grid.AxisY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
-			m_GSChart.Chart.Grid.AxisY.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.Near;
+			m_GSChart.Chart.Grid.AxisY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.ValueSpecified2D;
+			m_GSChart.Chart.Grid.AxisY.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.Min;
 			m_GSChart.Chart.Grid.AxisY.AxisScale = SolvoTro.IxsaVex.Charting.AxisScaleType.Linear;
 			m_GSChart.Chart.Grid.AxisY.LabelFormatMask = "#0";
 			m_GSChart.Chart.Grid.AxisY.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			m_GSChart.Chart.Grid.AxisY.MajorTickInterval = 711573504;
-			m_GSChart.Chart.Grid.AxisY.TickDrawStyle = SolvoTro.IxsaVex.Charting.TickDrawStyle.Outside;
+			m_GSChart.Chart.Grid.AxisY.TickDrawStyle = SolvoTro.IxsaVex.Charting.TickDrawStyle.LabelsAndTicks;
 			m_GSChart.Chart.Grid.AxisY.TickMode = SolvoTro.IxsaVex.Charting.TickMode.Auto;
-			m_GSChart.Chart.Grid.AxisYPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.AxisYPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.ValueSpecified2D;
 			m_GSChart.Chart.Grid.AxisYPrime.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			m_GSChart.Chart.Grid.Cage.Outline.Color = System.Drawing.Color.FromArgb(((System.Byte)(228)), ((System.Byte)(228)), ((System.Byte)(228)));
 			m_GSChart.Chart.Grid.Cage.WallBack.ExteriorBackground.Color = System.Drawing.Color.LightGray;
@@ -163,7 +163,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability
 			m_GSChart.Chart.Grid.Size = new System.Drawing.Size(420, 320);
 			m_GSChart.Chart.Grid.SurfaceChart.SideWallsFill.Color = System.Drawing.Color.PaleGoldenrod;
 			m_GSChart.Chart.Legend.AutoTextColor = false;
-			m_GSChart.Chart.Legend.Border.BorderType = BorderType.Simple;
+			m_GSChart.Chart.Legend.Border.BorderType = BorderType.DropShadowLowered;
 			m_GSChart.Chart.Legend.BoxAlignment = SolvoTro.IxsaVex.Charting.LegendBoxAlignment.Near;
 			m_GSChart.Chart.Legend.BoxSize = new System.Drawing.Size(27, 20);
 			m_GSChart.Chart.Legend.DisplayHorizontal = false;
@@ -239,24 +239,24 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability
 			for (int i = 0; i < graphDataList.Count; i ++)
 			{
 				GraphBaseData graphData = (GraphBaseData)graphDataList[i];
-                graphLabels.SetValue(SeriesComponent.Label, i, graphData.Name);
+                graphLabels.SetValue(SeriesComponent.None, i, graphData.Name);
                 IEnumerator dataPoints = graphData.GetPointEnumerator();
 				// Series 0 places the bar's start at graphStart + DataStart ticks. The later
 				// series follow it on the time axis.
-				graphSeries[0].SetValue(SeriesComponent.Y, i, (graphStart + graphData.DataStart));
+				graphSeries[0].SetValue(SeriesComponent.X1, i, (graphStart + graphData.DataStart));
 
 				
 				for (int k = 1; k < graphSeries.Length; k ++)
 				{
 					if (dataPoints.MoveNext ())
 					{
-						graphSeries[k].SetValue(SeriesComponent.Y, i, System.Convert.ToDouble (dataPoints.Current));
+						graphSeries[k].SetValue(SeriesComponent.X1, i, System.Convert.ToDouble (dataPoints.Current));
 					}
 					else
 					{
 						// Items with fewer points than the longest one are padded with 0 in that
 						// series, so every series has a value at every index i.
-						graphSeries[k].SetValue(SeriesComponent.Y, i, 0);
+						graphSeries[k].SetValue(SeriesComponent.X1, i, 0);
 					}
 				}
 			}

@@ -210,38 +210,38 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ClientType
 			m_GSChart.Chart.ChartTitle.TextFormat.HorizontalAlignment = System.Drawing.StringAlignment.Center;
 			m_GSChart.Chart.ChartTitle.TextFormat.VerticalAlignment = System.Drawing.StringAlignment.Center;
 			// The chart always starts as a 3D pie. Nothing in BuildGraph changes the type.
-			m_GSChart.Chart.ChartType = SolvoTro.IxsaVex.Charting.ChartType.Pie3D;
-			m_GSChart.Chart.Grid.Axis3DX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
+			m_GSChart.Chart.ChartType = SolvoTro.IxsaVex.Charting.ChartType.The3DPie;
+			m_GSChart.Chart.Grid.Axis3DX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.UseNone;
 			m_GSChart.Chart.Grid.Axis3DX.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			m_GSChart.Chart.Grid.Axis3DX.MajorTickInterval = 1;
-			m_GSChart.Chart.Grid.Axis3DY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.Axis3DY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.AutoScale;
 			m_GSChart.Chart.Grid.Axis3DY.LabelFormatMask = "#0.";
 			m_GSChart.Chart.Grid.Axis3DY.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			m_GSChart.Chart.Grid.Axis3DY.MajorTickCount = 5;
-			m_GSChart.Chart.Grid.Axis3DZ.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
+			m_GSChart.Chart.Grid.Axis3DZ.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.UseNone;
 			m_GSChart.Chart.Grid.Axis3DZ.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-			m_GSChart.Chart.Grid.AxisAngular.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.AxisAngular.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.AutoScale;
 			m_GSChart.Chart.Grid.AxisAngular.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-			m_GSChart.Chart.Grid.AxisPie.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
-			m_GSChart.Chart.Grid.AxisPie.Direction = SolvoTro.IxsaVex.Charting.RotationDirection.CounterClockwise;
+			m_GSChart.Chart.Grid.AxisPie.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.UseNone;
+			m_GSChart.Chart.Grid.AxisPie.Direction = SolvoTro.IxsaVex.Charting.RotationDirection.ANTICLOCKWISE;
 			m_GSChart.Chart.Grid.AxisPie.LabelFormatMask = "";
 			m_GSChart.Chart.Grid.AxisPie.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			m_GSChart.Chart.Grid.AxisPie.LabelProperties.TextTransparency = 1;
-			m_GSChart.Chart.Grid.AxisPie.StartPosition = SolvoTro.IxsaVex.Charting.PolarAxisPositionType.Right;
-			m_GSChart.Chart.Grid.AxisRadial.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.AxisPie.StartPosition = SolvoTro.IxsaVex.Charting.PolarAxisPositionType.RIGHT;
+			m_GSChart.Chart.Grid.AxisRadial.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.AutoScale;
 			m_GSChart.Chart.Grid.AxisRadial.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-			m_GSChart.Chart.Grid.AxisX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
-			m_GSChart.Chart.Grid.AxisX.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.Near;
+			m_GSChart.Chart.Grid.AxisX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.UseNone;
+			m_GSChart.Chart.Grid.AxisX.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.START;
 			m_GSChart.Chart.Grid.AxisX.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			m_GSChart.Chart.Grid.AxisX.MajorTickInterval = 1;
-			m_GSChart.Chart.Grid.AxisXPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Linear;
+			m_GSChart.Chart.Grid.AxisXPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.UseNone;
 			m_GSChart.Chart.Grid.AxisXPrime.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-			m_GSChart.Chart.Grid.AxisY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
-			m_GSChart.Chart.Grid.AxisY.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.Near;
+			m_GSChart.Chart.Grid.AxisY.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.AutoScale;
+			m_GSChart.Chart.Grid.AxisY.AxisPosition = SolvoTro.IxsaVex.Charting.AxisPositionType.START;
 			m_GSChart.Chart.Grid.AxisY.LabelFormatMask = "#0.";
 			m_GSChart.Chart.Grid.AxisY.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			m_GSChart.Chart.Grid.AxisY.MajorTickCount = 5;
-			m_GSChart.Chart.Grid.AxisYPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Automatic;
+			m_GSChart.Chart.Grid.AxisYPrime.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.AutoScale;
 			m_GSChart.Chart.Grid.AxisYPrime.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
 			m_GSChart.Chart.Grid.Cage.Outline.Color = System.Drawing.Color.FromArgb(((System.Byte)(228)), ((System.Byte)(228)), ((System.Byte)(228)));
 			m_GSChart.Chart.Grid.Cage.WallBack.ExteriorBackground.Color = System.Drawing.Color.LightGray;
@@ -272,8 +272,8 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ClientType
 			m_GSChart.Chart.Grid.Size = new System.Drawing.Size(350, 394);
 			m_GSChart.Chart.Grid.SurfaceChart.SideWallsFill.Color = System.Drawing.Color.PaleGoldenrod;
 			m_GSChart.Chart.Legend.AutoTextColor = false;
-			m_GSChart.Chart.Legend.Border.BorderType = SolvoTro.IxsaVex.Charting.BorderType.Simple;
-			m_GSChart.Chart.Legend.BoxAlignment = SolvoTro.IxsaVex.Charting.LegendBoxAlignment.Near;
+			m_GSChart.Chart.Legend.Border.BorderType = SolvoTro.IxsaVex.Charting.BorderType.SINGLE_LINE;
+			m_GSChart.Chart.Legend.BoxAlignment = SolvoTro.IxsaVex.Charting.LegendBoxAlignment.LEFT;
 			m_GSChart.Chart.Legend.BoxSize = new System.Drawing.Size(27, 20);
 			m_GSChart.Chart.Legend.DisplayHorizontal = false;
 			// The library's own legend stays off because GenerateLegend draws a separate one that
@@ -314,7 +314,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ClientType
 			{
 				// One value per row, indexed from 0 in row order, which matches the colour indices
 				// in SetSeriesColors and GenerateLegend.
-				s.SetValue(SeriesComponent.Y, index++, Convert.ToDouble(row[c_PercentageColumn]));
+				s.SetValue(SeriesComponent.MARKER_VALUE, index++, Convert.ToDouble(row[c_PercentageColumn]));
 			}
 			
 			// add series to graph
@@ -358,7 +358,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.ClientType
 					{
 						// Same index and row count as GenerateLegend, so slice i and legend item i
 						// get the same colour.
-						sd.SetDataPointMarkerFill(i, new SolvoTro.IxsaVex.Charting.Background(BackgroundType.Simple, m_Configuration.GetColor(i, graphData.Table.Rows.Count)));
+						sd.SetDataPointMarkerFill(i, new SolvoTro.IxsaVex.Charting.Background(BackgroundType.BG_SOLID, m_Configuration.GetColor(i, graphData.Table.Rows.Count)));
 					}
 				}
 				if (m_Configuration.ShowBorders)

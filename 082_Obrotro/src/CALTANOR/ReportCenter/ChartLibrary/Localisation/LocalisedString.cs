@@ -9,7 +9,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Localisation {
 	/// </summary>
 	public sealed class LocalisedString {
 
-        private const string DEFAULT_NAMESPACE = "Obrotro.CMI.ReportCenter.ChartLibrary.Localisation.LocalisedStrings";
+        private const string DEFAULT_NAMESPACE = "Obrotro.CALTANOR.ReportCenter.ChartLibrary.Localisation.LocalisedStrings";
         private static ResourceManager s_ResourceManager;
 
 		static LocalisedString() 

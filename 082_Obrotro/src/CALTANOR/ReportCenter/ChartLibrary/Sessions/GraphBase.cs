@@ -175,41 +175,41 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Sessions
             this.m_GSChart.Chart.ChartTitle.TooltipText = "";
             // Scatter with X as elapsed ticks since the report start, so the X axis is linear in
             // time.
-            this.m_GSChart.Chart.ChartType = ChartType.Scatter2D;
-            this.m_GSChart.Chart.Grid.Axis3DX.AxisMode = AxisMode.Linear;
+            this.m_GSChart.Chart.ChartType = ChartType.Scatter;
+            this.m_GSChart.Chart.Grid.Axis3DX.AxisMode = AxisMode.On;
             this.m_GSChart.Chart.Grid.Axis3DX.LabelProperties.Font = new Font("Arial", 10F);
             this.m_GSChart.Chart.Grid.Axis3DX.MajorTickInterval = 1;
-            this.m_GSChart.Chart.Grid.Axis3DY.AxisMode = AxisMode.Automatic;
+            this.m_GSChart.Chart.Grid.Axis3DY.AxisMode = AxisMode.Auto;
             this.m_GSChart.Chart.Grid.Axis3DY.LabelFormatMask = "#0.";
             this.m_GSChart.Chart.Grid.Axis3DY.LabelProperties.Font = new Font("Arial", 10F);
             this.m_GSChart.Chart.Grid.Axis3DY.MajorTickCount = 5;
-            this.m_GSChart.Chart.Grid.Axis3DZ.AxisMode = AxisMode.Linear;
+            this.m_GSChart.Chart.Grid.Axis3DZ.AxisMode = AxisMode.On;
             this.m_GSChart.Chart.Grid.Axis3DZ.LabelProperties.Font = new Font("Arial", 10F);
-            this.m_GSChart.Chart.Grid.AxisAngular.AxisMode = AxisMode.Automatic;
+            this.m_GSChart.Chart.Grid.AxisAngular.AxisMode = AxisMode.Auto;
             this.m_GSChart.Chart.Grid.AxisAngular.LabelProperties.Font = new Font("Arial", 10F);
-            this.m_GSChart.Chart.Grid.AxisPie.AxisMode = AxisMode.Linear;
+            this.m_GSChart.Chart.Grid.AxisPie.AxisMode = AxisMode.On;
             this.m_GSChart.Chart.Grid.AxisPie.LabelProperties.Font = new Font("Arial", 10F);
-            this.m_GSChart.Chart.Grid.AxisRadial.AxisMode = AxisMode.Automatic;
+            this.m_GSChart.Chart.Grid.AxisRadial.AxisMode = AxisMode.Auto;
             this.m_GSChart.Chart.Grid.AxisRadial.LabelProperties.Font = new Font("Arial", 10F);
-            this.m_GSChart.Chart.Grid.AxisX.AxisMode = AxisMode.Automatic;
-            this.m_GSChart.Chart.Grid.AxisX.AxisPosition = AxisPositionType.Near;
+            this.m_GSChart.Chart.Grid.AxisX.AxisMode = AxisMode.Auto;
+            this.m_GSChart.Chart.Grid.AxisX.AxisPosition = AxisPositionType.AtMinimum;
             this.m_GSChart.Chart.Grid.AxisX.AxisScale = AxisScaleType.Linear;
             this.m_GSChart.Chart.Grid.AxisX.LabelProperties.Font = new Font("Arial", 10F);
             this.m_GSChart.Chart.Grid.AxisX.TickDrawStyle = TickDrawStyle.Outside;
             // Manual ticks, so the X tick count and user labels set in BuildGraph decide what is
             // shown.
             this.m_GSChart.Chart.Grid.AxisX.TickMode = TickMode.Manual;
-            this.m_GSChart.Chart.Grid.AxisXPrime.AxisMode = AxisMode.Linear;
+            this.m_GSChart.Chart.Grid.AxisXPrime.AxisMode = AxisMode.On;
             this.m_GSChart.Chart.Grid.AxisXPrime.LabelProperties.Font = new Font("Arial", 10F);
-            this.m_GSChart.Chart.Grid.AxisY.AxisMode = AxisMode.Automatic;
-            this.m_GSChart.Chart.Grid.AxisY.AxisPosition = AxisPositionType.Near;
+            this.m_GSChart.Chart.Grid.AxisY.AxisMode = AxisMode.Auto;
+            this.m_GSChart.Chart.Grid.AxisY.AxisPosition = AxisPositionType.AtMinimum;
             this.m_GSChart.Chart.Grid.AxisY.AxisScale = AxisScaleType.Linear;
             this.m_GSChart.Chart.Grid.AxisY.LabelFormatMask = "#0.";
             this.m_GSChart.Chart.Grid.AxisY.LabelProperties.Font = new Font("Arial", 10F);
             this.m_GSChart.Chart.Grid.AxisY.TickDrawStyle = TickDrawStyle.Outside;
             // Likewise, the Y ticks come from the MajorTickInterval set in BuildGraph.
             this.m_GSChart.Chart.Grid.AxisY.TickMode = TickMode.Manual;
-            this.m_GSChart.Chart.Grid.AxisYPrime.AxisMode = AxisMode.Automatic;
+            this.m_GSChart.Chart.Grid.AxisYPrime.AxisMode = AxisMode.Auto;
             this.m_GSChart.Chart.Grid.AxisYPrime.LabelProperties.Font = new Font("Arial", 10F);
             this.m_GSChart.Chart.Grid.Cage.Outline.Color = Color.FromArgb(((Int32)(((Byte)(228)))), ((Int32)(((Byte)(228)))), ((Int32)(((Byte)(228)))));
             this.m_GSChart.Chart.Grid.Cage.WallBack.ExteriorBackground.Color = Color.LightGray;
@@ -240,8 +240,8 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Sessions
             this.m_GSChart.Chart.Grid.Size = new Size(400, 350);
             this.m_GSChart.Chart.Grid.SurfaceChart.SideWallsFill.Color = Color.PaleGoldenrod;
             this.m_GSChart.Chart.Legend.AutoTextColor = false;
-            this.m_GSChart.Chart.Legend.Border.BorderType = BorderType.Simple;
-            this.m_GSChart.Chart.Legend.BoxAlignment = LegendBoxAlignment.Near;
+            this.m_GSChart.Chart.Legend.Border.BorderType = BorderType.Frame;
+            this.m_GSChart.Chart.Legend.BoxAlignment = LegendBoxAlignment.Left;
             this.m_GSChart.Chart.Legend.BoxSize = new Size(27, 20);
             this.m_GSChart.Chart.Legend.DisplayHorizontal = false;
             // The built-in legend is off. GenerateLegend draws its own legend, which is joined to
@@ -318,10 +318,10 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Sessions
                 }
 
                 // Both ordinals use index i, which pairs each count with its time.
-                series.SetValue(SeriesComponent.Y, i, count);
+                series.SetValue(SeriesComponent.YOrdinal, i, count);
                 // X is in ticks since the adjusted start, the same units as MaxAxisValueUser and
                 // the user labels. A sample one hour after start has X = 36,000,000,000.
-                series.SetValue(SeriesComponent.X, i, time.Ticks - start.Ticks);
+                series.SetValue(SeriesComponent.XOrdinal, i, time.Ticks - start.Ticks);
             }
 
 
@@ -338,7 +338,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Sessions
             if (graphData.RowCount >= c_MinTrendDataPointCount)
             {
                 // first order polynomial gives us a linear trend line
-                TrendVariableOrderPolynomial trend = new TrendVariableOrderPolynomial(SeriesComponent.Y, 1);
+                TrendVariableOrderPolynomial trend = new TrendVariableOrderPolynomial(SeriesComponent.YOrdinal, 1);
                 trend.LineProperties.Color = m_Configuration.TrendColor;
                 trend.LineProperties.Thickness = 2;
                 seriesDrawing.AddTrend(trend);
