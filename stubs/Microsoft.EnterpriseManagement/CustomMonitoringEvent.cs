@@ -1,5 +1,5 @@
 // Stand-in for the Operations Manager SDK's CustomMonitoringEvent and CustomMonitoringEventMessage,
-// the event that a client inserts into a monitored object of the in-memory ManagementGroup stand-in.
+// the event that a client inserts into a monitored object of the ManagementGroup stand-in.
 using System;
 
 namespace Microsoft.EnterpriseManagement.Monitoring

@@ -1,11 +1,16 @@
 // Stand-in for the Operations Manager SDK's ManagementGroup, the connection to a Root Management
-// Server, which cannot be had here. Each server name opens one management group held in this
-// process's memory. It starts as a server with no management pack imported and no server
-// discovered; ImportMonitoringClass and AddMonitoringObject (stand-in only) put in what an
-// imported management pack and a discovered server would.
+// Server, which cannot be had here. Each server name is one XML file, <server name>.xml, in the folder
+// that the SCOM_MANAGEMENT_GROUPS environment value names (~/.local/share/ManagementGroups when it is
+// unset): its MonitoringClass elements stand for the classes of the imported management packs, their
+// MonitoringObject elements for the discovered objects, and the events inserted into an object are
+// written under it. A server without its file cannot be reached.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Microsoft.EnterpriseManagement.Common;
 using Microsoft.EnterpriseManagement.Configuration;
 using Microsoft.EnterpriseManagement.Monitoring;
 
@@ -13,14 +18,8 @@ namespace Microsoft.EnterpriseManagement
 {
     public class ManagementGroup
     {
-        private class Store
-        {
-            public readonly List<MonitoringClass> Classes = new List<MonitoringClass>();
-            public readonly List<PartialMonitoringObject> Objects = new List<PartialMonitoringObject>();
-        }
-
-        private static readonly Dictionary<string, Store> Servers = new Dictionary<string, Store>(StringComparer.OrdinalIgnoreCase);
-        private readonly Store store;
+        private readonly string path;
+        private readonly XDocument document;
 
         public ManagementGroup(string serverName)
         {
@@ -28,59 +27,38 @@ namespace Microsoft.EnterpriseManagement
             {
                 throw new ArgumentNullException("serverName");
             }
-            lock (Servers)
+            string folder = Environment.GetEnvironmentVariable("SCOM_MANAGEMENT_GROUPS");
+            if (string.IsNullOrEmpty(folder))
             {
-                if (!Servers.TryGetValue(serverName, out store))
-                {
-                    store = new Store();
-                    Servers.Add(serverName, store);
-                }
+                folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ManagementGroups");
             }
+            path = Path.Combine(folder, serverName + ".xml");
+            document = XDocument.Load(path);
         }
 
         /// <summary>
-        /// The classes of that name; empty when no imported management pack defines it.
+        /// The classes of that name; ObjectNotFoundException when no imported management pack defines it.
         /// </summary>
         public ReadOnlyCollection<MonitoringClass> GetMonitoringClasses(string name)
         {
-            lock (store)
+            List<MonitoringClass> classes = document.Root.Elements("MonitoringClass")
+                .Where(c => (string)c.Attribute("Name") == name)
+                .Select(c => new MonitoringClass(c)).ToList();
+            if (classes.Count == 0)
             {
-                return store.Classes.FindAll(c => c.Name == name).AsReadOnly();
+                throw new ObjectNotFoundException(string.Format("No management pack imported into {0} defines the class {1}.", path, name));
             }
+            return classes.AsReadOnly();
         }
 
         public ReadOnlyCollection<PartialMonitoringObject> GetPartialMonitoringObjects(MonitoringClass monitoringClass)
         {
-            lock (store)
-            {
-                return store.Objects.FindAll(o => o.MonitoringClass == monitoringClass).AsReadOnly();
-            }
+            return monitoringClass.Element.Elements("MonitoringObject").Select(o => new PartialMonitoringObject(this, o)).ToList().AsReadOnly();
         }
 
-        /// <summary>
-        /// Stand-in only: what importing a management pack that defines the class adds.
-        /// </summary>
-        public MonitoringClass ImportMonitoringClass(string name)
+        internal void Save()
         {
-            MonitoringClass monitoringClass = new MonitoringClass(name);
-            lock (store)
-            {
-                store.Classes.Add(monitoringClass);
-            }
-            return monitoringClass;
-        }
-
-        /// <summary>
-        /// Stand-in only: what discovering a monitored object of the class adds.
-        /// </summary>
-        public PartialMonitoringObject AddMonitoringObject(MonitoringClass monitoringClass, string name)
-        {
-            PartialMonitoringObject monitoringObject = new PartialMonitoringObject(monitoringClass, name);
-            lock (store)
-            {
-                store.Objects.Add(monitoringObject);
-            }
-            return monitoringObject;
+            document.Save(path);
         }
     }
 }

@@ -1,45 +1,40 @@
-// Stand-in for the Operations Manager SDK's PartialMonitoringObject, a monitored object of the
-// in-memory ManagementGroup stand-in. It keeps the events inserted into it in memory.
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using Microsoft.EnterpriseManagement.Configuration;
+// Stand-in for the Operations Manager SDK's PartialMonitoringObject, a monitored object: a
+// MonitoringObject element of the ManagementGroup stand-in's file. An inserted event is written
+// under it as a CustomMonitoringEvent element, and the file is saved.
+using System;
+using System.Xml;
+using System.Xml.Linq;
 
 namespace Microsoft.EnterpriseManagement.Monitoring
 {
     public class PartialMonitoringObject
     {
-        private readonly List<CustomMonitoringEvent> events = new List<CustomMonitoringEvent>();
+        private readonly ManagementGroup managementGroup;
+        private readonly XElement element;
 
-        internal PartialMonitoringObject(MonitoringClass monitoringClass, string name)
+        internal PartialMonitoringObject(ManagementGroup managementGroup, XElement element)
         {
-            MonitoringClass = monitoringClass;
-            Name = name;
+            this.managementGroup = managementGroup;
+            this.element = element;
+            Name = (string)element.Attribute("Name");
         }
 
         public string Name { get; private set; }
 
-        internal MonitoringClass MonitoringClass { get; private set; }
-
         public void InsertCustomMonitoringEvent(CustomMonitoringEvent customMonitoringEvent)
         {
-            lock (events)
-            {
-                events.Add(customMonitoringEvent);
-            }
-        }
-
-        /// <summary>
-        /// Stand-in only: the events inserted so far, oldest first.
-        /// </summary>
-        public ReadOnlyCollection<CustomMonitoringEvent> InsertedEvents
-        {
-            get
-            {
-                lock (events)
-                {
-                    return new List<CustomMonitoringEvent>(events).AsReadOnly();
-                }
-            }
+            element.Add(new XElement("CustomMonitoringEvent",
+                new XElement("PublisherName", customMonitoringEvent.PublisherName),
+                new XElement("Number", customMonitoringEvent.Number),
+                new XElement("Channel", customMonitoringEvent.Channel),
+                new XElement("LevelId", customMonitoringEvent.LevelId),
+                new XElement("Message", customMonitoringEvent.Message),
+                new XElement("LoggingComputer", customMonitoringEvent.LoggingComputer),
+                customMonitoringEvent.User == null ? null : new XElement("User", customMonitoringEvent.User),
+                customMonitoringEvent.TimeGenerated == default(DateTime) ? null
+                    : new XElement("TimeGenerated", XmlConvert.ToString(customMonitoringEvent.TimeGenerated, XmlDateTimeSerializationMode.Utc)),
+                customMonitoringEvent.EventData == null ? null : new XElement("EventData", customMonitoringEvent.EventData)));
+            managementGroup.Save();
         }
     }
 }

@@ -1,9 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
-using Microsoft.EnterpriseManagement;
-using Microsoft.EnterpriseManagement.Configuration;
-using Microsoft.EnterpriseManagement.Monitoring;
+using System.Xml.Linq;
 using Xunit;
 
 namespace SmallPrograms.Tests
@@ -11,9 +10,15 @@ namespace SmallPrograms.Tests
     public class ScomConnectorTests
     {
         private const string ServerClass = "Obrotro.Library.ServerApplication";
+        private static readonly string Groups = Path.Combine(Path.GetTempPath(), "scom-groups-" + Guid.NewGuid().ToString("N"));
 
-        // SCOMConnector.exe run as from the command line, in this process so that the in-memory
-        // management group stand-in is shared.
+        public ScomConnectorTests()
+        {
+            Directory.CreateDirectory(Groups);
+            Environment.SetEnvironmentVariable("SCOM_MANAGEMENT_GROUPS", Groups);
+        }
+
+        // SCOMConnector.exe run as from the command line, in this process.
         private static int Run(params string[] args)
         {
             return (int)Assembly.Load("SCOMConnector").EntryPoint.Invoke(null, new object[] { args });
@@ -24,42 +29,51 @@ namespace SmallPrograms.Tests
             return new[] { "/RMS", rms, "/id", "110", "/type", "Application Error", "/text", "Disk full", "/device", device }.Concat(more).ToArray();
         }
 
+        // The management group file of server rms, as a user fills it: the server class holding the given objects.
+        private static void Fill(string rms, params string[] servers)
+        {
+            new XElement("ManagementGroup", new XElement("MonitoringClass", new XAttribute("Name", ServerClass),
+                servers.Select(s => new XElement("MonitoringObject", new XAttribute("Name", s))))).Save(Path.Combine(Groups, rms + ".xml"));
+        }
+
+        // The events read back from the file, inserted into the server's object.
+        private static XElement[] Events(string rms, string server)
+        {
+            return XDocument.Load(Path.Combine(Groups, rms + ".xml")).Descendants("MonitoringObject")
+                .Single(o => (string)o.Attribute("Name") == server).Elements("CustomMonitoringEvent").ToArray();
+        }
+
         [Fact]
         public void AlertIsInsertedOnTheMonitoredServer()
         {
-            ManagementGroup group = new ManagementGroup("rms.job");
-            MonitoringClass servers = group.ImportMonitoringClass(ServerClass);
-            PartialMonitoringObject server = group.AddMonitoringObject(servers, "PRODSVR1.corp.example");
+            Fill("rms.job", "PRODSVR1.corp.example", "prodsvr2.corp.example");
 
             int exitCode = Run(Alert("rms.job", "prodsvr1", "/time", "2008-11-04 13:24:33", "/context", "app", "/url", "http://obtano/alerts", "/dept", "IT", "/user", "jdoe"));
 
             Assert.Equal(0, exitCode);
-            CustomMonitoringEvent inserted = Assert.Single(server.InsertedEvents);
-            Assert.Equal(110, inserted.Number);
-            Assert.Equal("Obrotro ObtaNo Server", inserted.PublisherName);
-            Assert.Equal("Application Error", inserted.Channel);
-            Assert.Equal("Disk full", inserted.Message.Message);
-            Assert.Equal("prodsvr1", inserted.LoggingComputer);
-            Assert.Equal("jdoe", inserted.User);
-            Assert.Equal(new DateTime(2008, 11, 4, 13, 24, 33, DateTimeKind.Local).ToUniversalTime(), inserted.TimeGenerated);
+            XElement inserted = Assert.Single(Events("rms.job", "PRODSVR1.corp.example"));
+            Assert.Equal("110", (string)inserted.Element("Number"));
+            Assert.Equal("Obrotro ObtaNo Server", (string)inserted.Element("PublisherName"));
+            Assert.Equal("Application Error", (string)inserted.Element("Channel"));
+            Assert.Equal("Disk full", (string)inserted.Element("Message"));
+            Assert.Equal("prodsvr1", (string)inserted.Element("LoggingComputer"));
+            Assert.Equal("jdoe", (string)inserted.Element("User"));
+            Assert.Equal(new DateTime(2008, 11, 4, 13, 24, 33, DateTimeKind.Local).ToUniversalTime(), ((DateTime)inserted.Element("TimeGenerated")).ToUniversalTime());
             Assert.Equal("<ESAlertData><AlertContext>Alert Context: app;</AlertContext><AlertURL>Alert URL: http://obtano/alerts;</AlertURL>"
-                + "<DeptName>Department Name: IT</DeptName></ESAlertData>", inserted.EventData);
+                + "<DeptName>Department Name: IT</DeptName></ESAlertData>", (string)inserted.Element("EventData"));
+            Assert.Empty(Events("rms.job", "prodsvr2.corp.example"));
         }
 
         [Fact]
         public void DeviceMatchesOnTheHostNameWhenOnlyOneSideIsQualified()
         {
-            ManagementGroup group = new ManagementGroup("rms.match");
-            MonitoringClass servers = group.ImportMonitoringClass(ServerClass);
-            PartialMonitoringObject shortName = group.AddMonitoringObject(servers, "SRV1");
-            PartialMonitoringObject otherDomain = group.AddMonitoringObject(servers, "srv1.other.example");
-            PartialMonitoringObject otherHost = group.AddMonitoringObject(servers, "srv2");
+            Fill("rms.match", "SRV1", "srv1.other.example", "srv2");
 
             Assert.Equal(0, Run(Alert("rms.match", "srv1.corp.example")));
 
-            Assert.Single(shortName.InsertedEvents);
-            Assert.Empty(otherDomain.InsertedEvents);
-            Assert.Empty(otherHost.InsertedEvents);
+            Assert.Single(Events("rms.match", "SRV1"));
+            Assert.Empty(Events("rms.match", "srv1.other.example"));
+            Assert.Empty(Events("rms.match", "srv2"));
         }
 
         [Theory]
@@ -68,27 +82,27 @@ namespace SmallPrograms.Tests
         [InlineData("/rms rms.invalid /id 110 /type t /text x /device srv1 /time")]   // flag with no value at the end
         public void InvalidCommandLinesInsertNothing(string commandLine)
         {
-            ManagementGroup group = new ManagementGroup("rms.invalid");
-            PartialMonitoringObject server = group.AddMonitoringObject(group.ImportMonitoringClass(ServerClass), "srv1");
+            Fill("rms.invalid", "srv1");
 
             Assert.Equal(1, Run(commandLine.Split(' ')));
-            Assert.Empty(server.InsertedEvents);
+            Assert.Empty(Events("rms.invalid", "srv1"));
         }
 
         [Fact]
         public void AlertWithUnreadableIdOrTimeInsertsNothing()
         {
-            ManagementGroup group = new ManagementGroup("rms.data");
-            PartialMonitoringObject server = group.AddMonitoringObject(group.ImportMonitoringClass(ServerClass), "srv1");
+            Fill("rms.data", "srv1");
 
             Assert.Equal(1, Run("/rms", "rms.data", "/id", "abc", "/type", "t", "/text", "x", "/device", "srv1"));
             Assert.Equal(1, Run(Alert("rms.data", "srv1", "/time", "yesterday")));
-            Assert.Empty(server.InsertedEvents);
+            Assert.Empty(Events("rms.data", "srv1"));
         }
 
         [Fact]
         public void GroupWithoutTheManagementPackFails()
         {
+            new XElement("ManagementGroup").Save(Path.Combine(Groups, "rms.nopack.xml"));
+
             Assert.Equal(1, Run(Alert("rms.nopack", "srv1")));
         }
     }
