@@ -4,7 +4,7 @@
 <script runat="server">
     // Fills the application variables that the pages read: the installation's settings (ZTECH_LOC,
     // SPECT_TOP_LOC, SPECT_TEMP_PATH, ...), then the database's (BadDB, FEATURES, the hash keys).
-    // A failure is kept as InitError, with which CoreAuthModule.Init stops every request.
+    // A failure is kept whole as InitError, with which CoreAuthModule.Init stops every request.
     void Application_Start(object sender, EventArgs e)
     {
         try
@@ -16,7 +16,7 @@
         }
         catch (Exception ex)
         {
-            Application["InitError"] = ex.Message;
+            Application["InitError"] = ex;
         }
     }
 </script>
