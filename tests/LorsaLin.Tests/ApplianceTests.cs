@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using NSConfigAppliance;
 using Obrotro.WorkflowStudio.Cmdlets.LorsaLin;
+using WorkflowStudio.Cmdlets.Tests;
 using Xunit;
 
 namespace LorsaLin.Tests
@@ -84,22 +85,22 @@ namespace LorsaLin.Tests
         }
 
         [Fact]
-        public void SessionOfTheConnectionCarriesOverToTheNextCmdletsClient()
+        public void CmdletsRunInTheShell_TheConnectionOfTheSessionServesTheNextCmdlets()
         {
-            // As Initialize-LorsaLin.Connection and the cmdlets after it do: each makes its own client, the session rides in the connection.
-            LorsaLinConnection connection = new LorsaLinConnection(appliance.LoggedIn().Cookie, null);
+            string output = CmdletShellRunner.Run("075_ObrotroWorkflowStudioCmdletsLors/bin/Debug/net48/Obrotro.WorkflowStudio.Cmdlets.LorsaLin.dll", null,
+                "Initialize-LorsaLin.Connection " + appliance.NSIP + " -user nsroot -pwd wrong -co",
+                "Initialize-LorsaLin.Connection " + appliance.NSIP + " -user nsroot -pwd secret -co -so",
+                "Add-LorsaLin.Server -na shell1 -addr 10.0.1.1",
+                "Disable-LorsaLin.Server shell1",
+                "Get-LorsaLin.Server shell1",
+                "Add-LorsaLin.LBVServer -na shellvs -addr 10.0.1.100 -po 80 -vst HTTP",
+                "Get-LorsaLin.LBVServer shellvs | Get-LorsaLin.LBVServerStatistics");
 
-            NSConfigService next = new NSConfigService();
-            next.Url = "http://" + appliance.NSIP + "/soap/";
-            next.Cookie = connection.NSConfigCookie;
-            Assert.Equal(0u, next.addserver("web2", null, "web2.example", enabledisabledEnum.ENABLED).rc);
-            Assert.Equal(connection.NSConfigCookie, next.Cookie);
-
-            NSConfigService stranger = new NSConfigService();
-            stranger.Url = next.Url;
-            Assert.NotEqual(0u, stranger.login("nsroot", "wrong").rc);
-            Assert.Null(stranger.Cookie);
-            Assert.NotEqual(0u, stranger.getserver("web2", false).rc);
+            // The wrong password is the cmdlet's own error, and the only one.
+            Assert.Contains("FullyQualifiedErrorId : The LorsaLin device did not give a valid response to the login.", output);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "ERROR:"));
+            Assert.Matches(@"name\s+: shell1\s+ipaddress\s+: 10.0.1.1\s+state\s+: DISABLED", output);
+            Assert.Matches(@"PS> Get-LorsaLin.LBVServer shellvs \| Get-LorsaLin.LBVServerStatistics\s+name\s+: shellvs", output);
         }
     }
 }

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using AzmanCmdlets;
 using Microsoft.Interop.Security.AzRoles;
+using WorkflowStudio.Cmdlets.Tests;
 using Xunit;
 
 namespace WorkflowStudio.Security.Tests
@@ -42,6 +44,25 @@ namespace WorkflowStudio.Security.Tests
         private static string[] Names(System.Collections.IEnumerable roles)
         {
             return roles.Cast<IAzRole>().Select(r => r.Name).ToArray();
+        }
+
+        [Fact]
+        public void CmdletsRunInTheShell_StoreFromTheSessionVariable_TasksCopiedThroughThePipe()
+        {
+            string shellStore = "msxml://" + Path.Combine(folder, "shell.xml");
+            string output = CmdletShellRunner.Run("042_AzmanCmdlets/bin/Debug/net48/AzmanCmdlets.dll", null,
+                "New-AzmanApp -ConnectionString ''",
+                "New-AzmanApp -conn " + shellStore,
+                "$AZMANConnStr = '" + shellStore + "'",
+                "New-AzmanTask -TaskName Operator -Description 'Runs workflows'",
+                "New-AzmanApp -appName Copy",
+                "Get-AzmanTask | New-AzmanTask -appName Copy",
+                "Get-AzmanTask -appName Copy");
+
+            // Neither a connection string nor the session variable: New-AzmanApp's own error, the only one.
+            Assert.Contains("ERROR: The authorization store application could not be created", output);
+            Assert.Single(Regex.Matches(output, "ERROR:"));
+            Assert.Matches(@"PS> Get-AzmanTask -appName Copy\s+IsRoleDefinition : 1\s+Operations\s+: \{\}\s+Tasks\s+: \{\}\s+Name\s+: Operator\s+Description\s+: Runs workflows", output);
         }
 
         [Fact]
