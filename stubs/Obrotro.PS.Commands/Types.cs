@@ -1,6 +1,6 @@
 // Stand-in for the desktop broker's SDK types (Obrotro.PS.Commands), which the XenDesktop
 // activity library (108) binds to and hands to the broker's commands. A plain stand-in: it holds
-// the members the activities read and write, in memory; no broker is reached.
+// the members the activities read and write, in memory; the broker's commands are in Commands.cs.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Security.Principal;
@@ -37,8 +37,21 @@ namespace Obrotro.PS.Commands
         public string Name { get; set; }
     }
 
-    // The open connection to the broker that every command takes as AdminConnection.
-    public class XdAdminConnection { }
+    // The open connection to the broker that every command takes as AdminConnection (New-XdAdminConnection).
+    public class XdAdminConnection
+    {
+        public string ControllerName { get; set; }
+        public int OpenTimeoutSeconds { get; set; }
+        public int ImaProxyPort { get; set; }
+        public int HostingManagementPort { get; set; }
+        public XdWcfBinding ImaProxyBinding { get; set; }
+        public XdWcfBinding HostingManagementBinding { get; set; }
+
+        public override string ToString()
+        {
+            return ControllerName;
+        }
+    }
 
     // The hosting (hypervisor) settings of a desktop group.
     public class XdGroupHostingSettings { }

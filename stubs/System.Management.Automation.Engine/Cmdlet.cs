@@ -1,7 +1,7 @@
 // Stand-in for the Windows PowerShell engine (System.Management.Automation), which Mono does not have:
-// the cmdlet base classes, the command runtime they write to, the attributes a host binds parameters by,
-// and the session variables. The host (examples/CmdletShell) finds and binds the cmdlets, hands each one
-// its ICommandRuntime and SessionState and runs BeginProcessing/ProcessRecord/EndProcessing.
+// the cmdlet base classes, the command runtime they write to, the attributes the engine binds parameters by,
+// and the session variables. The engine's pipeline (CommandProcessor.cs) binds each cmdlet, hands it its
+// ICommandRuntime and its runspace's SessionState and runs BeginProcessing/ProcessRecord/EndProcessing.
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -78,8 +78,8 @@ namespace System.Management.Automation
 
     public abstract class PSCmdlet : Cmdlet
     {
-        /// <summary>The session's variables; the host hands every command of a session the same one.</summary>
-        public SessionState SessionState { get; set; }
+        /// <summary>The session's variables; the engine hands every command of a runspace the same one.</summary>
+        public SessionState SessionState { get; internal set; }
     }
 
     public sealed class SessionState

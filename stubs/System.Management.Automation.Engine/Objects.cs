@@ -3,7 +3,9 @@
 // progress records).
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Security;
 
 namespace System.Management.Automation
@@ -141,7 +143,28 @@ namespace System.Management.Automation
 
         public PSMemberInfoCollection<PSMemberInfo> Members { get { return members; } }
 
+        /// <summary>The note properties, then the base object's own public properties.</summary>
+        public PSMemberInfoCollection<PSPropertyInfo> Properties
+        {
+            get
+            {
+                PSMemberInfoCollection<PSPropertyInfo> properties = new PSMemberInfoCollection<PSPropertyInfo>();
+                foreach (PSPropertyInfo note in members.OfType<PSPropertyInfo>())
+                    properties.Add(note);
+                foreach (PropertyInfo property in BaseObject.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                    if (property.CanRead && property.GetIndexParameters().Length == 0 && properties[property.Name] == null)
+                        properties.Add(new PSProperty(BaseObject, property));
+                return properties;
+            }
+        }
+
         public override string ToString() { return BaseObject.ToString(); }
+    }
+
+    /// <summary>The object of a property bag that has only note properties.</summary>
+    public class PSCustomObject
+    {
+        public override string ToString() { return string.Empty; }
     }
 
     public abstract class PSMemberInfo
@@ -152,6 +175,26 @@ namespace System.Management.Automation
 
     public abstract class PSPropertyInfo : PSMemberInfo
     {
+    }
+
+    /// <summary>A public property of a wrapped object, read and written on the object.</summary>
+    public class PSProperty : PSPropertyInfo
+    {
+        private readonly object baseObject;
+        private readonly PropertyInfo property;
+
+        internal PSProperty(object baseObject, PropertyInfo property)
+        {
+            this.baseObject = baseObject;
+            this.property = property;
+            Name = property.Name;
+        }
+
+        public override object Value
+        {
+            get { return property.GetValue(baseObject, null); }
+            set { property.SetValue(baseObject, value, null); }
+        }
     }
 
     public class PSNoteProperty : PSPropertyInfo
@@ -193,9 +236,80 @@ namespace System.Management.Automation
         IEnumerator IEnumerable.GetEnumerator() { return members.GetEnumerator(); }
     }
 
-    public class ExtendedTypeSystemException : Exception
+    /// <summary>An error of the engine, with the record that PowerShell reports for it.</summary>
+    public class RuntimeException : Exception
+    {
+        private ErrorRecord errorRecord;
+
+        public RuntimeException() { }
+
+        public RuntimeException(string message) : base(message) { }
+
+        public RuntimeException(string message, Exception innerException) : base(message, innerException) { }
+
+        internal RuntimeException(string message, Exception innerException, ErrorRecord errorRecord) : base(message, innerException)
+        {
+            this.errorRecord = errorRecord;
+        }
+
+        public virtual ErrorRecord ErrorRecord
+        {
+            get { return errorRecord ?? (errorRecord = new ErrorRecord(this, GetType().Name, ErrorCategory.NotSpecified, null)); }
+        }
+    }
+
+    public class ExtendedTypeSystemException : RuntimeException
     {
         public ExtendedTypeSystemException(string message) : base(message) { }
+    }
+
+    /// <summary>A cmdlet stopped the pipeline: it threw, or called ThrowTerminatingError.</summary>
+    public class CmdletInvocationException : RuntimeException
+    {
+        public CmdletInvocationException() { }
+
+        public CmdletInvocationException(string message) : base(message) { }
+
+        public CmdletInvocationException(string message, Exception innerException) : base(message, innerException) { }
+
+        internal CmdletInvocationException(ErrorRecord errorRecord) : base(errorRecord.ToString(), errorRecord.Exception, errorRecord) { }
+    }
+
+    /// <summary>The name is no command of the session (script text included: the engine has no script language).</summary>
+    public class CommandNotFoundException : RuntimeException
+    {
+        public CommandNotFoundException() { }
+
+        public CommandNotFoundException(string message) : base(message) { }
+
+        public CommandNotFoundException(string message, Exception innerException) : base(message, innerException) { }
+
+        public string CommandName { get; set; }
+    }
+
+    public class ParameterBindingException : RuntimeException
+    {
+        public ParameterBindingException() { }
+
+        public ParameterBindingException(string message) : base(message) { }
+
+        public ParameterBindingException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    public class PSInvalidOperationException : InvalidOperationException
+    {
+        public PSInvalidOperationException() { }
+
+        public PSInvalidOperationException(string message) : base(message) { }
+
+        public PSInvalidOperationException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    public class PSArgumentException : ArgumentException
+    {
+        public PSArgumentException() { }
+
+        public PSArgumentException(string message) : base(message) { }
     }
 
     public class ProgressRecord

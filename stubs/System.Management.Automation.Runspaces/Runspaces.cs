@@ -1,7 +1,8 @@
 // Stand-in for the Windows PowerShell 5.1 runspace API that PowerShellStandard.Library does not
 // carry: RunspaceConfiguration (snap-ins to load), PSSnapInException, Pipeline with its error
 // and output readers, its input writer, cmdlet entries of a configuration, and Runspace.CreatePipeline. A configuration becomes an InitialSessionState, and a
-// pipeline runs its commands through PowerShellStandard's PowerShell class on the runspace.
+// pipeline hands its commands to the PowerShell class on the runspace; at run time the engine stand-in
+// (stubs/System.Management.Automation.Engine) runs them.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
@@ -222,19 +223,7 @@ namespace System.Management.Automation.Runspaces
             {
                 shell.Runspace = runspace;
                 foreach (Command command in commands)
-                {
-                    if (command.IsScript)
-                        shell.AddScript(command.CommandText, command.UseLocalScope);
-                    else
-                        shell.AddCommand(command.CommandText, command.UseLocalScope);
-                    foreach (CommandParameter parameter in command.Parameters)
-                    {
-                        if (parameter.Value == null)
-                            shell.AddParameter(parameter.Name);
-                        else
-                            shell.AddParameter(parameter.Name, parameter.Value);
-                    }
-                }
+                    shell.Commands.AddCommand(command);
                 Collection<PSObject> result = input.Count > 0 ? shell.Invoke(input.Items) : shell.Invoke();
                 List<object> errors = new List<object>();
                 foreach (ErrorRecord record in shell.Streams.Error)
