@@ -11,7 +11,7 @@ if ! dotnet build Program.sln -nologo -v:q -clp:ErrorsOnly; then
 fi
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 results="$(mktemp -d)"
-for proj in $(dotnet sln Program.sln list | tr '\\' '/' | grep '^tests/.*\.csproj$'); do
+for proj in $(dotnet sln Program.sln list | tr '\\' '/' | grep '^tests/.*\.Tests\.csproj$'); do
   name="$(basename "$proj" .csproj)"
   dll="$(dirname "$proj")/bin/Debug/net48/$name.dll"
   xvfb-run -a mono "$runner" "$dll" -noshadow -xml "$results/$name.xml" || true

@@ -86,6 +86,28 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             }
         }
 
+        /// <summary>
+        /// The Windows account of the current call. A call that carries no security (Mono hosts the
+        /// endpoints without Windows authentication) comes from the anonymous logon.
+        /// </summary>
+        private static WindowsIdentity CallerIdentity
+        {
+            get
+            {
+                return OperationContext.Current.IncomingMessageProperties.Security == null ? null : OperationContext.Current.ServiceSecurityContext.WindowsIdentity;
+            }
+        }
+
+        private static string CallerName
+        {
+            get { return CallerIdentity == null ? "NT AUTHORITY\\ANONYMOUS LOGON" : CallerIdentity.Name; }
+        }
+
+        private static string CallerSID
+        {
+            get { return CallerIdentity == null ? "S-1-5-7" : CallerIdentity.User.ToString(); }
+        }
+
         protected bool IsRequestForMe(GALRETIAWorkflowRuntime runtime)
         {
             bool ret = false;
@@ -255,7 +277,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -310,7 +332,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -379,7 +401,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             if (extension != null)
@@ -440,7 +462,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             AssemblyName fullAssemblyName = null;
@@ -514,34 +536,38 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             }
 
             // update extension
-            extension.UpdateRequest(sessionId, fullAssemblyName.FullName, workFlowFilePath, bXAMLOnlyWorkflow, localPath);
+            extension.UpdateRequest(sessionId, fullAssemblyName == null ? null : fullAssemblyName.FullName, workFlowFilePath, bXAMLOnlyWorkflow, localPath);
 
             TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5060);
 
             List<string> missingAssemblyRefs = new List<string>();
 
             // this temp assembly helps us get the assemblies referenced without tons of exceptions
-            Dictionary<string, string> refAssemblyDictionary = null;
-            // Create an AppDomain
-            AppDomain deployWfAppDomain = AppDomain.CreateDomain("DeployWorkflowAppDomain");
-
-            // Get the full name of the AssemblyHelper DLL
-            string assemblyHelperFullname = "AssemblyHelper, Version=1.0.0.0, Culture=neutral, PublicKeyToken=05286a06b159024b";
-            try
+            Dictionary<string, string> refAssemblyDictionary = new Dictionary<string, string>();
+            // A XAML-only workflow is no assembly: it has no references to read.
+            if (!bXAMLOnlyWorkflow)
             {
+                // Create an AppDomain, set up as this one (Mono's service runner gives a new domain its own base otherwise)
+                AppDomain deployWfAppDomain = AppDomain.CreateDomain("DeployWorkflowAppDomain", null, AppDomain.CurrentDomain.SetupInformation);
 
-                // Create an instance of the AssemblyHelper inside the AppDomain
-                AssemblyHelper helper = (AssemblyHelper)deployWfAppDomain.CreateInstanceAndUnwrap(
-                    assemblyHelperFullname,
-                    typeof(AssemblyHelper).FullName
-                    );
+                // Get the full name of the AssemblyHelper DLL
+                string assemblyHelperFullname = "AssemblyHelper, Version=1.0.0.0, Culture=neutral, PublicKeyToken=05286a06b159024b";
+                try
+                {
 
-                // Call the GetAllReferenceNames method to get the names of all the assemblies the deployed assembly references
-                refAssemblyDictionary = helper.GetAllReferenceAssemblyInfo(workFlowFilePath);
-            }
-            finally
-            {
-                AppDomain.Unload(deployWfAppDomain);
+                    // Create an instance of the AssemblyHelper inside the AppDomain
+                    AssemblyHelper helper = (AssemblyHelper)deployWfAppDomain.CreateInstanceAndUnwrap(
+                        assemblyHelperFullname,
+                        typeof(AssemblyHelper).FullName
+                        );
+
+                    // Call the GetAllReferenceNames method to get the names of all the assemblies the deployed assembly references
+                    refAssemblyDictionary = helper.GetAllReferenceAssemblyInfo(workFlowFilePath);
+                }
+                finally
+                {
+                    AppDomain.Unload(deployWfAppDomain);
+                }
             }
 
             TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5061, refAssemblyDictionary.Count);
@@ -602,7 +628,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             // populate some info in the deployment instance
@@ -629,8 +655,9 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             }
 
             deploymentInstance.WorkflowRuntime = request.WorkflowRuntime[0];
-            fullAssemblyName = new AssemblyName(request.AssemblyStrongName);
-            deploymentInstance.WorkflowStrongName = fullAssemblyName.FullName;
+            // A XAML-only workflow has no assembly name: it is known by its workflow name.
+            fullAssemblyName = request.XAMLOnlyWorkflow ? null : new AssemblyName(request.AssemblyStrongName);
+            deploymentInstance.WorkflowStrongName = fullAssemblyName == null ? request.WorkflowName : fullAssemblyName.FullName;
             deploymentInstance.WorkflowPath = request.WorkflowFilePath;
             deploymentInstance.WorkflowName = request.WorkflowName;
 
@@ -663,9 +690,11 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             // store the rules with a GUID so they can be found quickly
             Guid rulesGuid = Guid.NewGuid();
+            // A XAML-only workflow's file is its XAML, not an assembly.
             if (request.XAMLOnlyWorkflow==true)
             {
-                deploymentInstance.XAMLPath = "";
+                deploymentInstance.XAMLPath = deploymentInstance.WorkflowPath;
+                deploymentInstance.WorkflowPath = "";
             }
 
             if (request.WorkflowRules != null)
@@ -674,8 +703,8 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             }
 
             // get deployment caller identity and store it - SPN and SID
-            deploymentInstance.DeployedBy_Name = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name;
-            deploymentInstance.DeployedBy_SID = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.User.ToString();
+            deploymentInstance.DeployedBy_Name = CallerName;
+            deploymentInstance.DeployedBy_SID = CallerSID;
 
             TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5064);
 
@@ -709,15 +738,15 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
 
             GALRETIAWorkflowInstance[] startedWorkflows = new GALRETIAWorkflowInstance[1];
             GALRETIAWorkflowInstance startedWorkflow = null;
-            string callerName = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name;
-            string callerSID = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.User.ToString();
+            string callerName = CallerName;
+            string callerSID = CallerSID;
 
             TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5065, scheduleWorkflowRequest.WorkflowStrongName,scheduleWorkflowRequest.DeploymentInstanceId);
 
@@ -939,12 +968,12 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
-            string callerName = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name;
-            string callerSID = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.User.ToString();
+            string callerName = CallerName;
+            string callerSID = CallerSID;
 
             // remove the workflow from the runtime store and get the paths where the data resides to remove it...
             List<string> undeployedWorkflows =
@@ -967,12 +996,12 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
-            string callerName = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name;
-            string callerSID = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.User.ToString();
+            string callerName = CallerName;
+            string callerSID = CallerSID;
 
             // create the job ID list to remove scheduled tasks
             List<Guid> scheduledTaskList = new List<Guid>();
@@ -1050,12 +1079,12 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
-            string callerName = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name;
-            string callerSID = OperationContext.Current.ServiceSecurityContext.WindowsIdentity.User.ToString();
+            string callerName = CallerName;
+            string callerSID = CallerSID;
 
            List<Guid> scheduledTaskList = dataStoreService.EnableWorkflowSchedule(enableRequest, callerName, callerSID);
 
@@ -1085,7 +1114,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -1106,7 +1135,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -1130,7 +1159,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             
             if (OperationContext.Current!=null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -1166,7 +1195,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current!=null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -1190,7 +1219,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -1261,7 +1290,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -1442,7 +1471,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             if (request == null)
@@ -1601,7 +1630,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current!=null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -1680,7 +1709,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current!=null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             if (request == null)
@@ -1778,7 +1807,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current!=null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -1852,7 +1881,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current!=null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             if (request == null)
@@ -1943,7 +1972,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current!=null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -2021,7 +2050,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current!=null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             if (request == null)
@@ -2119,7 +2148,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current!=null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -2184,7 +2213,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -2257,7 +2286,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -2299,7 +2328,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -2318,7 +2347,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -2412,7 +2441,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -2446,7 +2475,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             InitializeWorkflowEnvironment();
@@ -2489,7 +2518,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current != null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             internalCommService.SubscribeForEvents(
@@ -2507,7 +2536,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
 
             if (OperationContext.Current!=null)
             {
-                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, OperationContext.Current.ServiceSecurityContext.WindowsIdentity.Name);
+                TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
             internalCommService.UnsubscribeForEvents(

@@ -25,7 +25,7 @@ namespace WorkflowStudio.Runtime.Tests
         public void DetailSetIsSharedWhileOpenAndReloadedFromItsFileAfterTheLastClose()
         {
             // DetailDataSetManager keeps one DetailDataSet per workflow type and opens it once per
-            // tracking record (its TrackingParameters overload cannot load without WF3).
+            // tracking record.
             DetailDataSet first = new DetailDataSet();
             first.OpenDataSet("Sales.OrderWorkflow", folder, 7);
             WFActivityDetailDataSet shared = first.DataSet;

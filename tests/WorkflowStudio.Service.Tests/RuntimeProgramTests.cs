@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Workflow.Runtime;
+using Obrotro.WorkflowStudio.Services.WorkflowContracts;
+using Xunit;
+
+namespace WorkflowStudio.Service.Tests
+{
+    /// <summary>
+    /// The express runtime (050) and the Windows service (055), each started as its README command
+    /// starts it, run the example workflow a client deploys. Both listen on net.tcp port 808, so
+    /// they run one after the other.
+    /// </summary>
+    public class RuntimeProgramTests
+    {
+        private static readonly string Xoml = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MathWorkflow.xoml");
+        private static readonly string Assembly = Path.Combine(RuntimeClient.WorkflowFolder, "WorkflowStudio.ExampleWorkflows.dll");
+
+        [Fact]
+        public void ExpressRuntimeRunsDeployedWorkflowsToTheirEnd()
+        {
+            string registry = RuntimeClient.MakeRegistry();
+            using (Process process = RuntimeClient.Start("mono", "050_WorkflowExpressRuntime/bin/Debug/net48/WorkflowExpressRuntime.exe", registry, "050_WorkflowExpressRuntime/bin/Debug/net48"))
+            {
+                try
+                {
+                    RunJobs(new RuntimeClient("WFSLocalHost", -1), process);
+                }
+                finally
+                {
+                    if (!process.HasExited) process.Kill();
+                    Directory.Delete(registry, true);
+                }
+            }
+        }
+
+        [Fact]
+        public void WindowsServiceRunsDeployedWorkflowsToTheirEnd()
+        {
+            string registry = RuntimeClient.MakeRegistry();
+            string lockFile = Path.Combine(registry, "wfs.lock");
+            using (Process process = RuntimeClient.Start("mono-service", "--no-daemon -d:055_ObrotroWorkflowStudioServicesWin/bin/Debug/net48 -l:" + lockFile + " WFS.WorkflowHost.exe WFSTest 1", registry, "055_ObrotroWorkflowStudioServicesWin/bin/Debug/net48"))
+            {
+                try
+                {
+                    RunJobs(new RuntimeClient("WFSTest", 1), process);
+                }
+                finally
+                {
+                    // mono-service runs in the foreground (--no-daemon): ending its process ends the service.
+                    if (!process.HasExited) process.Kill();
+                    process.WaitForExit(10000);
+                    Directory.Delete(registry, true);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The assembly workflow completes with its tracking records and output, fails terminated
+        /// with the activity's error when its division fails, and its XOML form completes too.
+        /// </summary>
+        private static void RunJobs(RuntimeClient client, Process process)
+        {
+            client.WaitUntilListening(process);
+            CTXWFDeploymentInstance assembly = client.DeployAssembly("WorkflowStudio.ExampleWorkflows.MathWorkflow", Assembly);
+
+            GALRETIATrackingWorkflowInstance job = client.WaitForEnd(client.Run(assembly, new Dictionary<string, object> { { "First", "4" }, { "Second", "6" }, { "Divisor", "4" } }));
+            Assert.Equal(WorkflowStatus.Completed, job.WorkflowStatus);
+            Assert.Equal("2.5", job.UserEvents.Single(u => u.DataName == "Result").DataValue.ToString());
+            Assert.Equal(new[] { "MathWorkflow", "add", "divide", "report" }, job.ActivityEvents.Select(a => a.QualifiedName).Distinct().OrderBy(n => n, StringComparer.Ordinal));
+
+            job = client.WaitForEnd(client.Run(assembly, new Dictionary<string, object> { { "First", "4" }, { "Second", "6" }, { "Divisor", "0" } }));
+            Assert.Equal(WorkflowStatus.Terminated, job.WorkflowStatus);
+            Assert.Contains(job.WorkflowEvents, w => w.ErrorMsg == "An error occurred: Cannot divide by zero.");
+            Assert.Empty(job.UserEvents);
+
+            CTXWFDeploymentInstance xoml = client.DeployXoml("MathWorkflowXoml", Xoml);
+            job = client.WaitForEnd(client.Run(xoml, new Dictionary<string, object>()));
+            Assert.Equal(WorkflowStatus.Completed, job.WorkflowStatus);
+            Assert.Equal("1", job.UserEvents.Single(u => u.DataName == "Result").DataValue.ToString());
+        }
+    }
+}
