@@ -97,11 +97,13 @@ namespace System.Management.Automation.Runspaces
             return new InitialSessionState();
         }
 
-        /// <summary>The engine's own commands (Add-PSSnapin).</summary>
+        /// <summary>The engine's own commands (Add-PSSnapin) and the built-in cmdlets it holds (BuiltInCmdlets.cs).</summary>
         public static InitialSessionState CreateDefault()
         {
             InitialSessionState state = new InitialSessionState();
             state.Commands.Add(new SessionStateCmdletEntry("Add-PSSnapin", typeof(AddPSSnapinCommand), null));
+            state.Commands.Add(new SessionStateCmdletEntry("Sort-Object", typeof(SortObjectCommand), null));
+            state.Commands.Add(new SessionStateCmdletEntry("Get-Process", typeof(GetProcessCommand), null));
             return state;
         }
 

@@ -1,14 +1,48 @@
+using System;
 using System.ComponentModel;
+using System.IO;
+using System.Threading;
 using System.Windows.Forms;
+using System.Workflow.Runtime;
+using System.Xml;
 using Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2;
 using Xunit;
 
 namespace ActivityParts.Tests
 {
-    // The user-interaction activities (030): the property-grid converters of their enums and the
-    // option list's column sorter.
+    // The user-interaction activities (030): a run in a workflow, the property-grid converters of
+    // their enums and the option list's column sorter.
     public class UserInteractionTests
     {
+        private static EventArgs Run(string activity)
+        {
+            string xoml = "<SequentialWorkflowActivity x:Name=\"Flow\" xmlns:u=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2;Assembly=Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2\""
+                + " xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/workflow\">" + activity + "</SequentialWorkflowActivity>";
+            using (WorkflowRuntime runtime = new WorkflowRuntime())
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                EventArgs result = null;
+                runtime.WorkflowCompleted += (s, e) => { result = e; done.Set(); };
+                runtime.WorkflowTerminated += (s, e) => { result = e; done.Set(); };
+                runtime.StartRuntime();
+                runtime.CreateWorkflow(XmlReader.Create(new StringReader(xoml))).Start();
+                Assert.True(done.WaitOne(30000), "the workflow did not end");
+                return result;
+            }
+        }
+
+        // Mono reports no interactive desktop (Environment.UserInteractive is false), so the option
+        // list takes its unattended choice, as under the runtime service.
+        [Fact]
+        public void UnattendedOptionIsPickedFromTheListOrEndsTheWorkflow()
+        {
+            WorkflowCompletedEventArgs completed = Assert.IsType<WorkflowCompletedEventArgs>(Run("<u:UserOption x:Name=\"pick\" Message=\"Which server?\" List=\"alpha, beta ,gamma\" UnattendedSelection=\"beta\" />"));
+            Assert.Equal("beta", ((UserOption)completed.WorkflowDefinition.GetActivityByName("pick")).SelectedItem);
+
+            WorkflowTerminatedEventArgs terminated = Assert.IsType<WorkflowTerminatedEventArgs>(Run("<u:UserOption x:Name=\"pick\" Message=\"Which server?\" List=\"alpha,beta\" UnattendedSelection=\"delta\" />"));
+            Assert.Equal("The unattended selection specified is not a valid value in the selection list.", terminated.Exception.Message);
+        }
+
         [Fact]
         public void EnumsShowTheirDisplayTextAndReadItBackInAnyCase()
         {

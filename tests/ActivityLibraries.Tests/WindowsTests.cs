@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Workflow.Runtime;
+using Obrotro.WorkflowStudio.ActivityLibrary.Windows;
+using Xunit;
+
+namespace ActivityLibraries.Tests
+{
+    public class WindowsTests
+    {
+        // CopyFiles copies the files that match its pattern into each destination folder, making the folders it lacks.
+        [Fact]
+        public void CopyFilesCopiesTheMatchingFilesToEachDestination()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(Path.Combine(root, "src"));
+            foreach (string name in new[] { "a.txt", "b.txt", "c.log" })
+            {
+                File.WriteAllText(Path.Combine(root, "src", name), name);
+            }
+            string xoml = "<SequentialWorkflowActivity x:Name=\"Flow\" xmlns:w=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.Windows;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.Windows\""
+                + " xmlns:e=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.Editors;Assembly=Obrotro.WorkflowStudio.CustomActivities.Editors\"" + WorkflowRunner.Markup + ">"
+                + "<w:CopyFiles x:Name=\"copyFiles\" SourceFolder=\"" + root + "/src\" FileName=\"*.txt\"><w:CopyFiles.DestinationDirectories>"
+                + "<e:FolderWithConstructor Value=\"" + root + "/one\" /><e:FolderWithConstructor Value=\"" + root + "/two\" /></w:CopyFiles.DestinationDirectories></w:CopyFiles></SequentialWorkflowActivity>";
+            try
+            {
+                WorkflowCompletedEventArgs completed = WorkflowRunner.Completed(WorkflowRunner.Run(xoml));
+                Assert.Equal(4, ((CopyFiles)completed.WorkflowDefinition.GetActivityByName("copyFiles")).Int32Output);
+                Assert.Equal(new[] { "a.txt", "b.txt" }, Directory.GetFiles(Path.Combine(root, "two")).Select(Path.GetFileName).OrderBy(n => n));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+    }
+}
