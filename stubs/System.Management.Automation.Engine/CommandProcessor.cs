@@ -342,6 +342,8 @@ namespace System.Management.Automation
                 return value == null ? null : Convert(value, underlying);
             if (value == null)
                 return type.IsValueType ? Activator.CreateInstance(type) : null;
+            if (value is string && ((string)value).StartsWith("@{") && ((string)value).EndsWith("}") && type != typeof(string))
+                value = HashtableOf((string)value);
             if (type.IsInstanceOfType(value))
                 return value;
             if (type == typeof(PSObject))
@@ -350,7 +352,7 @@ namespace System.Management.Automation
                 return Convert(((PSObject)value).BaseObject, type);
             if (type == typeof(SwitchParameter))
                 return new SwitchParameter((bool)Convert(value, typeof(bool)));
-            object[] items = value is string ? null : (value as IEnumerable)?.Cast<object>().ToArray();
+            object[] items = value is string || value is IDictionary ? null : (value as IEnumerable)?.Cast<object>().ToArray();
             if (type == typeof(PSCredential))
             {
                 // A user and a password: user,password.
@@ -371,6 +373,23 @@ namespace System.Management.Automation
             }
             if (items != null && items.Length == 1)
                 return Convert(items[0], type);
+            if (value is IDictionary && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                // As PowerShell casts a hashtable: a new object whose public properties and fields take its values.
+                object made = Activator.CreateInstance(type);
+                foreach (DictionaryEntry entry in (IDictionary)value)
+                {
+                    MemberInfo member = type.GetMember(entry.Key.ToString(), MemberTypes.Property | MemberTypes.Field,
+                        BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase).FirstOrDefault();
+                    if (member == null)
+                        throw new InvalidCastException("The property '" + entry.Key + "' was not found for type " + type.FullName + ".");
+                    if (member is FieldInfo)
+                        ((FieldInfo)member).SetValue(made, Convert(entry.Value, ((FieldInfo)member).FieldType));
+                    else
+                        ((PropertyInfo)member).SetValue(made, Convert(entry.Value, ((PropertyInfo)member).PropertyType), null);
+                }
+                return made;
+            }
             if (type.IsEnum)
                 return Enum.Parse(type, value.ToString(), true);
             if (type == typeof(string))
@@ -383,6 +402,24 @@ namespace System.Management.Automation
             if (converter.CanConvertFrom(value.GetType()))
                 return converter.ConvertFrom(null, CultureInfo.InvariantCulture, value);
             throw new InvalidCastException("Cannot convert \"" + value + "\" to type " + type.FullName + ".");
+        }
+
+        /// <summary>A hashtable literal, @{Name=value;...}: a quoted value is a string, an unquoted one a number where it reads as one.</summary>
+        private static Hashtable HashtableOf(string text)
+        {
+            Hashtable table = new Hashtable(StringComparer.OrdinalIgnoreCase);
+            foreach (string pair in text.Substring(2, text.Length - 3).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int equals = pair.IndexOf('=');
+                if (equals < 1)
+                    throw new FormatException("A hashtable entry is written name=value: '" + pair + "'.");
+                string item = pair.Substring(equals + 1).Trim();
+                int number;
+                table[pair.Substring(0, equals).Trim()] = item.Length > 1 && (item[0] == '\'' || item[0] == '"') && item[item.Length - 1] == item[0]
+                    ? item.Substring(1, item.Length - 2)
+                    : int.TryParse(item, NumberStyles.Integer, CultureInfo.InvariantCulture, out number) ? (object)number : item;
+            }
+            return table;
         }
     }
 }

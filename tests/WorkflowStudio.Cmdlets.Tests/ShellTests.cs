@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
 using Xunit;
 
 namespace WorkflowStudio.Cmdlets.Tests
@@ -46,6 +49,70 @@ namespace WorkflowStudio.Cmdlets.Tests
                 "Stop-ExpressRuntime");
 
             Assert.Contains("FullyQualifiedErrorId : Specify a valid RuntimeService", output);
+        }
+
+        /// <summary>
+        /// The express runtime (050), started as the README starts it (its own ports, 808 and 8809), deploys the example
+        /// workflow that Send-Workflow sends and runs the jobs that Start-Workflow starts with parameters: Get-Workflow
+        /// reads one completed and one terminated by its activity's division by zero.
+        /// </summary>
+        [Fact]
+        public void WorkflowCmdlets_DeployAndStartAWorkflowOnTheExpressRuntime_ReadBackEachJobsEnd()
+        {
+            string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ShellTests).Assembly.Location), "../../../../.."));
+            string workflows = Path.Combine(root, "tests/WorkflowStudio.Service.Tests/Workflow/bin/Debug/net48");
+            string registry = Path.Combine(Path.GetTempPath(), "wfs-registry-" + Guid.NewGuid().ToString("N"));
+            string key = Path.Combine(registry, "LocalMachine/software/obrotro/workflow studio");
+            Directory.CreateDirectory(key);
+            File.WriteAllText(Path.Combine(key, "values.xml"), "<values>\n<value name=\"SearchPath\" type=\"string\">" + workflows + "</value>\n</values>\n");
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "050_WorkflowExpressRuntime/bin/Debug/net48/WorkflowExpressRuntime.exe") + "\"");
+            start.UseShellExecute = false;
+            start.WorkingDirectory = registry;
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = registry;
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process runtime = Process.Start(start))
+            {
+                try
+                {
+                    for (int i = 0; i < 120 && !Listening(); i++)
+                        Thread.Sleep(500);
+                    string rt = "@{ServerName='localhost';ServiceName='WFSLocalHost';WindowsServiceId=-1}";
+                    string workflow = rt + " WorkflowStudio.ExampleWorkflows.MathWorkflow -AssemblyFile " + Path.Combine(workflows, "WorkflowStudio.ExampleWorkflows.dll");
+                    string output = CmdletShellRunner.Run("015_ObrotroWorkflowStudioCmdlets/bin/Debug/net48/Obrotro.WorkflowStudio.Cmdlets.dll",
+                        new Dictionary<string, string> { { "MONO_PATH", Path.Combine(root, "stubs/System.Workflow/Runtime/bin/Debug/net48") } },
+                        "Send-Workflow " + rt + " WorkflowStudio.ExampleWorkflows.MathWorkflow",
+                        "Send-Workflow " + workflow,
+                        "$job = Start-Workflow " + workflow + " -WorkflowParameters @{First=4;Second=6;Divisor=4}",
+                        "$failed = Start-Workflow " + workflow + " -WorkflowParameters @{First=4;Second=6;Divisor=0}",
+                        "Get-RunningWorkflowCount " + rt,
+                        "Get-Workflow " + rt + " -WorkflowInstance $job",
+                        "Get-Workflow " + rt + " -WorkflowInstance $failed");
+
+                    Assert.Contains("FullyQualifiedErrorId : Please specify the workflow object created from either Get-ScheduledWorkflow or Get-DeploymentHistory", output);
+                    Assert.Contains("WorkflowPath              : /usr/share/Obrotro/Workflow Studio/Workflows/WFSLocalHost/", output);
+                    string[] ends = output.Replace("\r", "").Split('\n').Where(l => l.StartsWith("WorkflowStatus ")).ToArray();
+                    Assert.Equal(new[] { "Completed", "Terminated" }, ends.Select(l => l.Substring(l.IndexOf(':') + 2)));
+                }
+                finally
+                {
+                    runtime.Kill();
+                    runtime.WaitForExit(10000);
+                    Directory.Delete(registry, true);
+                }
+            }
+        }
+
+        private static bool Listening()
+        {
+            try
+            {
+                using (new TcpClient("localhost", 808))
+                    return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
         }
 
         [Fact]
