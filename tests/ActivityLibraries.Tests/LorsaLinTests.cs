@@ -6,13 +6,14 @@ using System.Security;
 using System.Workflow.Runtime;
 using NSConfigAppliance;
 using Obrotro.WorkflowStudio.Common;
+using WorkflowRuns;
 using Xunit;
 
 namespace ActivityLibraries.Tests
 {
     public class LorsaLinTests
     {
-        private const string Flow = "<SequentialWorkflowActivity x:Name=\"Flow\" xmlns:ll=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin\"" + WorkflowRunner.Markup + ">";
+        private const string Namespace = "xmlns:ll=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin\"";
 
         // ConnectToDevice logs on to the appliance (the stand-in, on a free loopback port) through the snap-in's
         // Initialize-LorsaLin.Connection; the two Add steps find its connection and add their virtual servers.
@@ -29,10 +30,10 @@ namespace ActivityLibraries.Tests
                 // The designer keeps the password encrypted (DPAPI, for this user) in Password.
                 EncryptedPasswordInfo password = new EncryptedPasswordInfo();
                 password.SetPassword("secret");
-                WorkflowRunner.Completed(WorkflowRunner.Run(Flow
-                    + "<ll:ConnectToDevice x:Name=\"connectToDevice\" NSIP=\"127.0.0.1:" + port + "\" UserName=\"nsroot\" Password=\"" + SecurityElement.Escape(password.GetString()) + "\" />"
+                WorkflowRunner.Start(WorkflowRunner.Flow(Namespace,
+                    "<ll:ConnectToDevice x:Name=\"connectToDevice\" NSIP=\"127.0.0.1:" + port + "\" UserName=\"nsroot\" Password=\"" + SecurityElement.Escape(password.GetString()) + "\" />"
                     + "<ll:AddLorsaLinLBVServer x:Name=\"addWeb\" ServerName=\"vsweb\" IPAddress=\"10.0.0.100\" Port=\"80\" />"
-                    + "<ll:AddLorsaLinLBVServer x:Name=\"addMail\" ServerName=\"vsmail\" IPAddress=\"10.0.0.101\" Port=\"25\" /></SequentialWorkflowActivity>"));
+                    + "<ll:AddLorsaLinLBVServer x:Name=\"addMail\" ServerName=\"vsmail\" IPAddress=\"10.0.0.101\" Port=\"25\" />")).Completed();
 
                 Appliance appliance = server.Appliance;
                 string session = appliance.Call("login", new List<Param> { new Param("username", new Value("nsroot", "xsd:string")), new Param("password", new Value("secret", "xsd:string")) }, null).NewSession;
@@ -46,9 +47,9 @@ namespace ActivityLibraries.Tests
         [Fact]
         public void ConnectToDeviceWithoutPasswordEndsTheWorkflowWithItsOwnError()
         {
-            WorkflowTerminatedEventArgs terminated = Assert.IsType<WorkflowTerminatedEventArgs>(WorkflowRunner.Run(Flow
-                + "<ll:ConnectToDevice x:Name=\"connectToDevice\" NSIP=\"127.0.0.1:8090\" UserName=\"nsroot\" />"
-                + "<ll:GetLorsaLinHostName x:Name=\"getHostName\" /></SequentialWorkflowActivity>"));
+            WorkflowTerminatedEventArgs terminated = Assert.IsType<WorkflowTerminatedEventArgs>(WorkflowRunner.Start(WorkflowRunner.Flow(Namespace,
+                "<ll:ConnectToDevice x:Name=\"connectToDevice\" NSIP=\"127.0.0.1:8090\" UserName=\"nsroot\" />"
+                + "<ll:GetLorsaLinHostName x:Name=\"getHostName\" />")).Result);
             Assert.Equal("The mandatory \"Password\" property was not provided.", terminated.Exception.Message);
         }
     }

@@ -8,6 +8,7 @@ using System.Workflow.ComponentModel;
 using System.Workflow.Runtime;
 using Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
+using WorkflowRuns;
 using Xunit;
 
 namespace ActivityLibraries.Tests
@@ -46,12 +47,12 @@ namespace ActivityLibraries.Tests
                 {
                     WaitForAgent();
                     Dictionary<string, object> parameters = new Dictionary<string, object> { { "Oids", new List<string> { ".1.3.6.1.2.1.1.6", ".1.3.6.1.2.1.1.4.0" } } };
-                    WorkflowCompletedEventArgs completed = WorkflowRunner.Completed(WorkflowRunner.Run(typeof(SnmpWorkflow), parameters));
+                    WorkflowCompletedEventArgs completed = WorkflowRunner.Start(typeof(SnmpWorkflow), parameters).Completed();
                     Assert.Equal(new object[] { "Rack 7, Lab North", "ops@example.test" }, (List<object>)completed.OutputParameters["Values"]);
 
                     // An empty OID list is the activity's own error, and ends the workflow.
                     parameters["Oids"] = new List<string>();
-                    WorkflowTerminatedEventArgs terminated = Assert.IsType<WorkflowTerminatedEventArgs>(WorkflowRunner.Run(typeof(SnmpWorkflow), parameters));
+                    WorkflowTerminatedEventArgs terminated = Assert.IsType<WorkflowTerminatedEventArgs>(WorkflowRunner.Start(typeof(SnmpWorkflow), parameters).Result);
                     Assert.StartsWith("The OID List is empty.", terminated.Exception.Message);
                 }
                 finally

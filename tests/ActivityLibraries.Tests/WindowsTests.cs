@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Workflow.Runtime;
 using Obrotro.WorkflowStudio.ActivityLibrary.Windows;
+using WorkflowRuns;
 using Xunit;
 
 namespace ActivityLibraries.Tests
@@ -19,13 +20,13 @@ namespace ActivityLibraries.Tests
             {
                 File.WriteAllText(Path.Combine(root, "src", name), name);
             }
-            string xoml = "<SequentialWorkflowActivity x:Name=\"Flow\" xmlns:w=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.Windows;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.Windows\""
-                + " xmlns:e=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.Editors;Assembly=Obrotro.WorkflowStudio.CustomActivities.Editors\"" + WorkflowRunner.Markup + ">"
-                + "<w:CopyFiles x:Name=\"copyFiles\" SourceFolder=\"" + root + "/src\" FileName=\"*.txt\"><w:CopyFiles.DestinationDirectories>"
-                + "<e:FolderWithConstructor Value=\"" + root + "/one\" /><e:FolderWithConstructor Value=\"" + root + "/two\" /></w:CopyFiles.DestinationDirectories></w:CopyFiles></SequentialWorkflowActivity>";
+            string xoml = WorkflowRunner.Flow("xmlns:w=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.Windows;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.Windows\""
+                + " xmlns:e=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.Editors;Assembly=Obrotro.WorkflowStudio.CustomActivities.Editors\"",
+                "<w:CopyFiles x:Name=\"copyFiles\" SourceFolder=\"" + root + "/src\" FileName=\"*.txt\"><w:CopyFiles.DestinationDirectories>"
+                + "<e:FolderWithConstructor Value=\"" + root + "/one\" /><e:FolderWithConstructor Value=\"" + root + "/two\" /></w:CopyFiles.DestinationDirectories></w:CopyFiles>");
             try
             {
-                WorkflowCompletedEventArgs completed = WorkflowRunner.Completed(WorkflowRunner.Run(xoml));
+                WorkflowCompletedEventArgs completed = WorkflowRunner.Start(xoml).Completed();
                 Assert.Equal(4, ((CopyFiles)completed.WorkflowDefinition.GetActivityByName("copyFiles")).Int32Output);
                 Assert.Equal(new[] { "a.txt", "b.txt" }, Directory.GetFiles(Path.Combine(root, "two")).Select(Path.GetFileName).OrderBy(n => n));
             }

@@ -5,6 +5,7 @@ using System.Security;
 using System.Workflow.Runtime;
 using Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2;
 using Obrotro.WorkflowStudio.CustomActivities.Editors;
+using WorkflowRuns;
 using Xunit;
 
 namespace ActivityLibraries.Tests
@@ -16,10 +17,10 @@ namespace ActivityLibraries.Tests
         [Fact]
         public void GetHostListsTheMatchingHostsOfTheConnectedServer()
         {
-            string xoml = "<SequentialWorkflowActivity x:Name=\"Flow\" xmlns:xs=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.XenServer\"" + WorkflowRunner.Markup + ">"
-                + "<xs:ConnectToServer x:Name=\"connectToServer\" HostName=\"xs-flow.example\" UserName=\"root\" Password=\"" + SecurityElement.Escape(PasswordEditor.EncryptPassword("secret", null)) + "\" />"
-                + "<xs:GetHost x:Name=\"getHost\" HostNameFilter=\"XS-F*\" /></SequentialWorkflowActivity>";
-            WorkflowCompletedEventArgs completed = WorkflowRunner.Completed(WorkflowRunner.Run(xoml));
+            string xoml = WorkflowRunner.Flow("xmlns:xs=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.XenServer\"",
+                "<xs:ConnectToServer x:Name=\"connectToServer\" HostName=\"xs-flow.example\" UserName=\"root\" Password=\"" + SecurityElement.Escape(PasswordEditor.EncryptPassword("secret", null)) + "\" />"
+                + "<xs:GetHost x:Name=\"getHost\" HostNameFilter=\"XS-F*\" />");
+            WorkflowCompletedEventArgs completed = WorkflowRunner.Start(xoml).Completed();
             CTXHost host = Assert.Single((List<CTXHost>)((GetHost)completed.WorkflowDefinition.GetActivityByName("getHost")).ListOutput);
             Assert.Equal("xs-flow.example", host.name_label);
             Assert.NotEmpty(host.uuid);

@@ -1,18 +1,16 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
-using System.Threading;
 using System.Workflow.ComponentModel;
 using System.Workflow.Runtime;
-using System.Xml;
 using Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory;
 using Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions;
 using Obrotro.WorkflowStudio.CustomActivities.ProvisioningServer;
 using SoapServer;
+using WorkflowRuns;
 using Xunit;
 
 namespace ActivityLibraries2.Tests
@@ -55,23 +53,11 @@ namespace ActivityLibraries2.Tests
         private const string Namespaces = "xmlns:p=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.ProvisioningServer;Assembly=Obrotro.WorkflowStudio.CustomActivities.ProvisioningServer\""
             + " xmlns:ad=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory\""
             + " xmlns:n=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.Networking;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.Networking\""
-            + " xmlns:m=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions\""
-            + " xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/workflow\"";
+            + " xmlns:m=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions\"";
 
         private static EventArgs Run(string steps)
         {
-            string xoml = "<SequentialWorkflowActivity x:Name=\"Flow\" " + Namespaces + ">" + steps + "</SequentialWorkflowActivity>";
-            using (WorkflowRuntime runtime = new WorkflowRuntime())
-            using (ManualResetEvent done = new ManualResetEvent(false))
-            {
-                EventArgs result = null;
-                runtime.WorkflowCompleted += (s, e) => { result = e; done.Set(); };
-                runtime.WorkflowTerminated += (s, e) => { result = e; done.Set(); };
-                runtime.StartRuntime();
-                runtime.CreateWorkflow(XmlReader.Create(new StringReader(xoml))).Start();
-                Assert.True(done.WaitOne(30000), "the workflow did not end");
-                return result;
-            }
+            return WorkflowRunner.Start(WorkflowRunner.Flow(Namespaces, steps)).Result;
         }
 
         private static T Step<T>(EventArgs result, string name) where T : Activity

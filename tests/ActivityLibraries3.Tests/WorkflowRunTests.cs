@@ -4,38 +4,24 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Management.Automation;
-using System.Threading;
 using System.Workflow.Runtime;
-using System.Xml;
 using Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary;
 using Obrotro.WorkflowStudio.ActivityLibrary.GroupPolicy;
 using Obrotro.WorkflowStudio.CustomActivities.XenDesktop;
 using MetaFrameCOM;
 using Obrotro.PS.Commands;
 using Obrotro.XenApp.Commands;
+using WorkflowRuns;
 using Xunit;
 
 namespace ActivityLibraries3.Tests
 {
     public class WorkflowRunTests
     {
-        private const string Xaml = "xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/workflow\"";
-
         /// <summary>Runs a workflow given as markup on the WF3 run time and returns how it ended.</summary>
         private static EventArgs Run(string xmlns, string steps)
         {
-            string xoml = "<SequentialWorkflowActivity x:Name=\"Flow\" " + xmlns + " " + Xaml + ">" + steps + "</SequentialWorkflowActivity>";
-            using (WorkflowRuntime runtime = new WorkflowRuntime())
-            using (ManualResetEvent done = new ManualResetEvent(false))
-            {
-                EventArgs result = null;
-                runtime.WorkflowCompleted += (s, e) => { result = e; done.Set(); };
-                runtime.WorkflowTerminated += (s, e) => { result = e; done.Set(); };
-                runtime.StartRuntime();
-                runtime.CreateWorkflow(XmlReader.Create(new StringReader(xoml))).Start();
-                Assert.True(done.WaitOne(30000), "the workflow did not end");
-                return result;
-            }
+            return WorkflowRunner.Start(WorkflowRunner.Flow(xmlns, steps)).Result;
         }
 
         // CreateGPO creates policies in a domain (the GPMC stand-in), GetGPO lists them back; a name taken ends the workflow.

@@ -1,11 +1,9 @@
 using System;
 using System.ComponentModel;
-using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using System.Workflow.Runtime;
-using System.Xml;
 using Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2;
+using WorkflowRuns;
 using Xunit;
 
 namespace ActivityParts.Tests
@@ -16,19 +14,7 @@ namespace ActivityParts.Tests
     {
         private static EventArgs Run(string activity)
         {
-            string xoml = "<SequentialWorkflowActivity x:Name=\"Flow\" xmlns:u=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2;Assembly=Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2\""
-                + " xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/workflow\">" + activity + "</SequentialWorkflowActivity>";
-            using (WorkflowRuntime runtime = new WorkflowRuntime())
-            using (ManualResetEvent done = new ManualResetEvent(false))
-            {
-                EventArgs result = null;
-                runtime.WorkflowCompleted += (s, e) => { result = e; done.Set(); };
-                runtime.WorkflowTerminated += (s, e) => { result = e; done.Set(); };
-                runtime.StartRuntime();
-                runtime.CreateWorkflow(XmlReader.Create(new StringReader(xoml))).Start();
-                Assert.True(done.WaitOne(30000), "the workflow did not end");
-                return result;
-            }
+            return WorkflowRunner.Start(WorkflowRunner.Flow("xmlns:u=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2;Assembly=Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2\"", activity)).Result;
         }
 
         // Mono reports no interactive desktop (Environment.UserInteractive is false), so the option

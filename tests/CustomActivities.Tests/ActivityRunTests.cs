@@ -6,55 +6,36 @@ using System.IO;
 using System.Linq;
 using System.Management.Automation;
 using System.Workflow.Activities;
-using System.Workflow.ComponentModel;
 using System.Workflow.Runtime;
 using Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2;
 using Obrotro.WorkflowStudio.CustomActivities.WorkflowMgmt.V2;
 using Obrotro.WorkflowStudio.Services.WWFServices;
-using Obrotro.WorkflowStudio.User;
+using WorkflowRuns;
 using Xunit;
 
 namespace CustomActivities.Tests
 {
-    // Sort Object takes its input from the workflow's Items parameter. (Bound to another activity's output in markup, its
-    // SortProperty getter reads that activity class's attributes, whose validator and designer types the WF3 stand-in lacks.)
-    public class SortWorkflow : SequentialWorkflowActivity
-    {
-        public SortWorkflow()
-        {
-            Name = "SortWorkflow";
-            SortObject sort = new SortObject { Name = "sort1", SortProperty = "Id" };
-            sort.SetBinding(PSActivityBase.InputProperty, new ActivityBind("SortWorkflow", "Items"));
-            Activities.Add(sort);
-        }
-
-        public object Items { get; set; }
-    }
-
     // The custom activities run in workflows on the WF3 stand-in, read from markup as the runtime gets them.
     public class ActivityRunTests
     {
         private static string Flow(string activities)
         {
-            return "<SequentialWorkflowActivity x:Name=\"Flow\""
-                + " xmlns:c=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.WorkflowControl.V2;Assembly=Obrotro.WorkflowStudio.CustomActivities.WorkflowControl.V2\""
+            return WorkflowRunner.Flow("xmlns:c=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.WorkflowControl.V2;Assembly=Obrotro.WorkflowStudio.CustomActivities.WorkflowControl.V2\""
                 + " xmlns:p=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2;Assembly=Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2\""
-                + " xmlns:m=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.WorkflowMgmt.V2;Assembly=Obrotro.WorkflowStudio.CustomActivities.WorkflowMgmt.V2\""
-                + " xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/workflow\">"
-                + activities + "</SequentialWorkflowActivity>";
+                + " xmlns:m=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.WorkflowMgmt.V2;Assembly=Obrotro.WorkflowStudio.CustomActivities.WorkflowMgmt.V2\"", activities);
         }
 
         // 008: ForEach runs its child once per item, the child reading the current item and count.
         [Fact]
         public void ForEachRunsItsChildOncePerItemAndStopsWithoutACollection()
         {
-            WorkflowRun run = WorkflowRun.Start(Flow("<c:ForEach x:Name=\"forEach1\" InputCollection=\"alpha,beta\">"
+            WorkflowRunner run = WorkflowRunner.Start(Flow("<c:ForEach x:Name=\"forEach1\" InputCollection=\"alpha,beta\">"
                 + "<c:WriteMessage x:Name=\"write1\" DataName=\"item\" Value=\"[Activity=forEach1, Path=CurrentItem] is item [Activity=forEach1, Path=CurrentCounter]\" />"
                 + "</c:ForEach>"));
             Assert.IsType<WorkflowCompletedEventArgs>(run.Result);
             Assert.Equal(new object[] { "alpha is item 1", "beta is item 2" }, run.UserData("item").ToArray());
 
-            run = WorkflowRun.Start(Flow("<c:ForEach x:Name=\"forEach1\"><c:WriteMessage x:Name=\"write1\" Value=\"x\" /></c:ForEach>"));
+            run = WorkflowRunner.Start(Flow("<c:ForEach x:Name=\"forEach1\"><c:WriteMessage x:Name=\"write1\" Value=\"x\" /></c:ForEach>"));
             Assert.Contains("Input Collection Null.", Assert.IsType<WorkflowTerminatedEventArgs>(run.Result).Exception.Message);
         }
 
@@ -63,15 +44,15 @@ namespace CustomActivities.Tests
         [Fact]
         public void BindingStringsFollowPathsAndLeaveUnknownActivitiesAsWritten()
         {
-            WorkflowRun run = WorkflowRun.Start(Flow("<c:WriteMessage x:Name=\"write1\" DataName=\"first\" Value=\"ab,cde\" />"
+            WorkflowRunner run = WorkflowRunner.Start(Flow("<c:WriteMessage x:Name=\"write1\" DataName=\"first\" Value=\"ab,cde\" />"
                 + "<c:WriteMessage x:Name=\"write2\" DataName=\"second\" Value=\"[Activity=write1, Path=Value.Length] [Activity=write1, Path=DataName] [Activity=nowhere, Path=Value]\" />"));
             Assert.IsType<WorkflowCompletedEventArgs>(run.Result);
             Assert.Equal("6 first [Activity=nowhere, Path=Value]", Assert.Single(run.UserData("second")));
         }
 
         // 009: Get-Process finds this machine's processes by the names given as its input (ordered by name, then id), and
-        // Sort-Object orders what it found by the chosen property (descending, the activity's default); both run in the
-        // engine's default session. Sort Object without input stops at its own check before any command runs.
+        // Sort-Object, its Input bound to that output, orders them by the chosen property (descending, the activity's default);
+        // both run in the engine's default session. Sort Object without input stops at its own check before any command runs.
         [Fact]
         public void GetProcessFindsTheNamedProcessesAndSortObjectOrdersThem()
         {
@@ -86,14 +67,13 @@ namespace CustomActivities.Tests
                     if (!File.Exists(program)) File.Copy("/bin/sleep", program);
                     started.Add(Process.Start(new ProcessStartInfo(program, "60") { UseShellExecute = false }));
                 }
-                WorkflowRun run = WorkflowRun.Start(Flow("<p:GetProcess x:Name=\"getProcess1\" InputProcs=\"wfsorta,wfsortb\" />"));
-                GetProcess get = (GetProcess)Assert.IsType<WorkflowCompletedEventArgs>(run.Result).WorkflowDefinition.GetActivityByName("getProcess1");
-                Collection<PSObject> found = (Collection<PSObject>)get.Output;
+                WorkflowRunner run = WorkflowRunner.Start(Flow("<p:GetProcess x:Name=\"getProcess1\" InputProcs=\"wfsorta,wfsortb\" />"
+                    + "<p:SortObject x:Name=\"sort1\" SortProperty=\"Id\" Input=\"{ActivityBind getProcess1,Path=Output}\" />"));
+                WorkflowCompletedEventArgs completed = run.Completed();
+                Collection<PSObject> found = (Collection<PSObject>)((GetProcess)completed.WorkflowDefinition.GetActivityByName("getProcess1")).Output;
                 Assert.Equal(new[] { started[0].Id, started[2].Id }.OrderBy(id => id).Concat(new[] { started[1].Id }), found.Select(p => ((Process)p.BaseObject).Id));
                 Assert.Equal("User Track Value Get Proc Num Found: 3", Assert.Single(run.UserData("Get-Proc.ps1, Found {0}")));
-
-                run = WorkflowRun.Start(typeof(SortWorkflow), new Dictionary<string, object> { { "Items", found } });
-                SortObject sort = (SortObject)Assert.IsType<WorkflowCompletedEventArgs>(run.Result).WorkflowDefinition.GetActivityByName("sort1");
+                SortObject sort = (SortObject)completed.WorkflowDefinition.GetActivityByName("sort1");
                 Assert.Equal(started.Select(p => p.Id).OrderByDescending(id => id), ((Collection<PSObject>)sort.Output).Select(p => ((Process)p.BaseObject).Id));
             }
             finally
@@ -102,7 +82,7 @@ namespace CustomActivities.Tests
                 Directory.Delete(folder, true);
             }
 
-            WorkflowRun unsorted = WorkflowRun.Start(Flow("<p:SortObject x:Name=\"sort1\" SortProperty=\"Name\" />"));
+            WorkflowRunner unsorted = WorkflowRunner.Start(Flow("<p:SortObject x:Name=\"sort1\" SortProperty=\"Name\" />"));
             Assert.Equal("Sort Object Input Required: Input", Assert.IsType<WorkflowTerminatedEventArgs>(unsorted.Result).Exception.Message);
         }
 
@@ -114,7 +94,7 @@ namespace CustomActivities.Tests
             string store = Path.Combine(Path.GetTempPath(), "startworkflow-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             try
             {
-                WorkflowRun run = WorkflowRun.Start(Flow("<m:StartWorkflowActivity x:Name=\"startWorkflow\" WorkflowName=\"Reports.Daily\" />"), runtime =>
+                WorkflowRunner run = WorkflowRunner.Start(Flow("<m:StartWorkflowActivity x:Name=\"startWorkflow\" WorkflowName=\"Reports.Daily\" />"), runtime =>
                 {
                     ExternalDataExchangeService exchange = new ExternalDataExchangeService();
                     runtime.AddService(exchange);

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Threading;
 using System.Workflow.Activities;
 using System.Workflow.ComponentModel;
 using System.Workflow.Runtime;
-using System.Xml;
 using Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions;
+using WorkflowRuns;
 using Xunit;
 
 namespace WorkflowStudio.Runtime.Tests
@@ -37,35 +35,18 @@ namespace WorkflowStudio.Runtime.Tests
 
     public class WorkflowRunTests
     {
-        private const string Namespaces = "xmlns:m=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions\" xmlns:s=\"clr-namespace:System;Assembly=mscorlib\" xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/workflow\"";
-
-        private static EventArgs Run(Func<WorkflowRuntime, WorkflowInstance> create)
-        {
-            using (WorkflowRuntime runtime = new WorkflowRuntime())
-            using (ManualResetEvent done = new ManualResetEvent(false))
-            {
-                EventArgs result = null;
-                runtime.WorkflowCompleted += (s, e) => { result = e; done.Set(); };
-                runtime.WorkflowTerminated += (s, e) => { result = e; done.Set(); };
-                runtime.StartRuntime();
-                create(runtime).Start();
-                Assert.True(done.WaitOne(30000), "the workflow did not end");
-                return result;
-            }
-        }
+        private const string Namespaces = "xmlns:m=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions\" xmlns:s=\"clr-namespace:System;Assembly=mscorlib\"";
 
         [Fact]
         public void ParametersGoInByPropertyAndComeOutAsOutputs()
         {
             Dictionary<string, object> parameters = new Dictionary<string, object> { { "First", "2" }, { "Second", "3" } };
-            WorkflowCompletedEventArgs completed = Assert.IsType<WorkflowCompletedEventArgs>(Run(r => r.CreateWorkflow(typeof(MathWorkflow), parameters, Guid.NewGuid())));
+            WorkflowCompletedEventArgs completed = WorkflowRunner.Start(typeof(MathWorkflow), parameters).Completed();
             Assert.Equal("50", completed.OutputParameters["Result"]);
 
             // The same workflow as markup: its activities run in order, the second reading the first's output.
-            string xoml = "<SequentialWorkflowActivity x:Name=\"MathFlow\" " + Namespaces + ">"
-                + "<m:SimpleMath x:Name=\"add\" Int1=\"2\" Int2=\"3\" Operand=\"Add\" />"
-                + "<m:SimpleMath x:Name=\"times\" Int1=\"{ActivityBind add,Path=Output}\" Int2=\"10\" Operand=\"Multiply\" /></SequentialWorkflowActivity>";
-            completed = Assert.IsType<WorkflowCompletedEventArgs>(Run(r => r.CreateWorkflow(XmlReader.Create(new StringReader(xoml)))));
+            completed = WorkflowRunner.Start(WorkflowRunner.Flow(Namespaces, "<m:SimpleMath x:Name=\"add\" Int1=\"2\" Int2=\"3\" Operand=\"Add\" />"
+                + "<m:SimpleMath x:Name=\"times\" Int1=\"{ActivityBind add,Path=Output}\" Int2=\"10\" Operand=\"Multiply\" />")).Completed();
             Assert.Equal("50", ((SimpleMath)completed.WorkflowDefinition.GetActivityByName("times")).Output);
         }
 
@@ -75,13 +56,12 @@ namespace WorkflowStudio.Runtime.Tests
             string steps = "<m:SimpleMath x:Name=\"divide\" Int1=\"1\" Int2=\"0\" Operand=\"Divide\" StopOnError=\"{0}\">"
                 + "<FaultHandlersActivity x:Name=\"faults\"><FaultHandlerActivity x:Name=\"any\" FaultType=\"{{x:Type s:Exception}}\" /></FaultHandlersActivity></m:SimpleMath>"
                 + "<m:SimpleMath x:Name=\"after\" Int1=\"1\" Int2=\"1\" Operand=\"Add\" />";
-            string stops = "<SequentialWorkflowActivity x:Name=\"Divide\" " + Namespaces + ">" + string.Format(steps, "True").Replace("<FaultHandlerActivity x:Name=\"any\" FaultType=\"{x:Type s:Exception}\" />", "") + "</SequentialWorkflowActivity>";
-            WorkflowTerminatedEventArgs terminated = Assert.IsType<WorkflowTerminatedEventArgs>(Run(r => r.CreateWorkflow(XmlReader.Create(new StringReader(stops)))));
+            string stops = WorkflowRunner.Flow(Namespaces, string.Format(steps, "True").Replace("<FaultHandlerActivity x:Name=\"any\" FaultType=\"{x:Type s:Exception}\" />", ""));
+            WorkflowTerminatedEventArgs terminated = Assert.IsType<WorkflowTerminatedEventArgs>(WorkflowRunner.Start(stops).Result);
             Assert.Equal("An error occurred: Cannot divide by zero.", terminated.Exception.Message);
 
             // StopOnError="False" (with the handler the designer writes under it): the error is taken and the next step runs.
-            string goesOn = "<SequentialWorkflowActivity x:Name=\"Divide\" " + Namespaces + ">" + string.Format(steps, "False") + "</SequentialWorkflowActivity>";
-            WorkflowCompletedEventArgs completed = Assert.IsType<WorkflowCompletedEventArgs>(Run(r => r.CreateWorkflow(XmlReader.Create(new StringReader(goesOn)))));
+            WorkflowCompletedEventArgs completed = WorkflowRunner.Start(WorkflowRunner.Flow(Namespaces, string.Format(steps, "False"))).Completed();
             Assert.Equal(ActivityExecutionResult.Faulted, completed.WorkflowDefinition.GetActivityByName("divide").ExecutionResult);
             Assert.Equal("2", ((SimpleMath)completed.WorkflowDefinition.GetActivityByName("after")).Output);
         }

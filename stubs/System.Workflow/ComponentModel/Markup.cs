@@ -468,4 +468,9 @@ namespace System.Workflow.ComponentModel.Compiler
 
         public string ValidatorTypeName { get; private set; }
     }
+
+    /// <summary>The base of the project's validators: it only has to exist, so that an activity's attributes load.</summary>
+    public class ActivityValidator
+    {
+    }
 }

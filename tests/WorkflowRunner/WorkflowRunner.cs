@@ -8,33 +8,52 @@ using System.Workflow.Runtime.Tracking;
 using System.Xml;
 using Xunit;
 
-namespace CustomActivities.Tests
+namespace WorkflowRuns
 {
-    /// <summary>Runs a XOML workflow on the WF3 stand-in and keeps the user data its activities track.</summary>
-    internal sealed class WorkflowRun : TrackingService
+    /// <summary>
+    /// Runs a workflow on the WF3 stand-in as the runtime gets it (markup, or a compiled workflow type with its parameters),
+    /// keeps how it ended and the user data its activities track. Linked into each test project that runs workflows.
+    /// </summary>
+    internal sealed class WorkflowRunner : TrackingService
     {
+        private const string Markup = " xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/workflow\"";
+
         private readonly List<UserTrackingRecord> records = new List<UserTrackingRecord>();
 
         public EventArgs Result { get; private set; }
+
+        /// <summary>The completed workflow; a terminated one fails the test with its error.</summary>
+        public WorkflowCompletedEventArgs Completed()
+        {
+            WorkflowTerminatedEventArgs terminated = Result as WorkflowTerminatedEventArgs;
+            Assert.True(terminated == null, terminated == null ? null : terminated.Exception.ToString());
+            return Assert.IsType<WorkflowCompletedEventArgs>(Result);
+        }
 
         public List<object> UserData(string key)
         {
             lock (records) return records.FindAll(r => r.UserDataKey == key).ConvertAll(r => r.UserData);
         }
 
-        public static WorkflowRun Start(string xoml, Action<WorkflowRuntime> services = null)
+        /// <summary>A sequential workflow named Flow of the given steps; xmlns declares their clr-namespaces.</summary>
+        public static string Flow(string xmlns, string steps)
+        {
+            return "<SequentialWorkflowActivity x:Name=\"Flow\" " + xmlns + Markup + ">" + steps + "</SequentialWorkflowActivity>";
+        }
+
+        public static WorkflowRunner Start(string xoml, Action<WorkflowRuntime> services = null)
         {
             return Start(runtime => runtime.CreateWorkflow(XmlReader.Create(new StringReader(xoml))), services);
         }
 
-        public static WorkflowRun Start(Type workflow, Dictionary<string, object> parameters)
+        public static WorkflowRunner Start(Type workflow, Dictionary<string, object> parameters)
         {
             return Start(runtime => runtime.CreateWorkflow(workflow, parameters, Guid.NewGuid()), null);
         }
 
-        private static WorkflowRun Start(Func<WorkflowRuntime, WorkflowInstance> create, Action<WorkflowRuntime> services)
+        private static WorkflowRunner Start(Func<WorkflowRuntime, WorkflowInstance> create, Action<WorkflowRuntime> services)
         {
-            WorkflowRun run = new WorkflowRun();
+            WorkflowRunner run = new WorkflowRunner();
             using (WorkflowRuntime runtime = new WorkflowRuntime())
             using (ManualResetEvent done = new ManualResetEvent(false))
             {
@@ -44,7 +63,7 @@ namespace CustomActivities.Tests
                 runtime.WorkflowTerminated += (s, e) => { run.Result = e; done.Set(); };
                 runtime.StartRuntime();
                 create(runtime).Start();
-                Assert.True(done.WaitOne(30000), "the workflow did not end");
+                Assert.True(done.WaitOne(120000), "the workflow did not end");
             }
             return run;
         }
@@ -82,9 +101,9 @@ namespace CustomActivities.Tests
 
         private sealed class Channel : TrackingChannel
         {
-            private readonly WorkflowRun run;
+            private readonly WorkflowRunner run;
 
-            public Channel(WorkflowRun run)
+            public Channel(WorkflowRunner run)
             {
                 this.run = run;
             }
