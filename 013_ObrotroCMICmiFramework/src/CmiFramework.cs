@@ -475,7 +475,7 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		/// <summary>The path of global object identifiers from the top of the discovered tree to the node.</summary>
-		private static StringCollection PathOf(ViewTreeNode node)
+		internal static StringCollection PathOf(ViewTreeNode node)
 		{
 			StringCollection path = new StringCollection();
 			for (; node != null; node = node.Parent)
@@ -551,7 +551,8 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		/// <summary>
-		/// Runs the task for the extension that offers it, then each task it hands on, until one hands on none.
+		/// Runs the task for the extension that offers it, then each task it hands on, until one hands on none;
+		/// a task that hands itself back is a view, which the console shows.
 		/// </summary>
 		public void ExecuteICmiTask(ICmiTask task)
 		{
@@ -560,9 +561,62 @@ namespace Obrotro.CMI.CmiFramework
 			while (task != null)
 			{
 				ICmiTask2 task2 = task as ICmiTask2;
-				task = task2 != null
+				ICmiTask next = task2 != null
 					? task2.Activate(this, extension, cmos, null, this)
 					: task.Activate(this, extension, cmos);
+				if (next == task)
+				{
+					if (ViewTaskActivated != null)
+					{
+						ViewTaskActivated(task, extension);
+					}
+					return;
+				}
+				task = next;
+			}
+		}
+
+		/// <summary>Tells the console's window to show the view of the task.</summary>
+		internal event Action<ICmiTask, ICmiExtension> ViewTaskActivated;
+
+		/// <summary>
+		/// Starts every registered extension with the state it saved last time (keyed by its Guid; none at the
+		/// first start), then tells them that the console is initialised.
+		/// </summary>
+		public void InitialiseExtensions(IDictionary savedStates)
+		{
+			foreach (ICmiExtension extension in RegisteredExtensions)
+			{
+				byte[] state = savedStates == null ? null : savedStates[extension.Guid] as byte[];
+				extension.Initialise(this, state == null ? null : new MemoryStream(state));
+			}
+			if (InitialisationCompleted != null)
+			{
+				InitialisationCompleted(this, EventArgs.Empty);
+			}
+		}
+
+		/// <summary>The discovery wizard, then, when the user finishes it, discovery of what was chosen in its progress dialog.</summary>
+		public void RunDiscovery()
+		{
+			using (Discovery.Wizard.DiscoveryWizard wizard = new Discovery.Wizard.DiscoveryWizard(this))
+			{
+				if (wizard.ShowDialog() != DialogResult.OK)
+				{
+					return;
+				}
+				using (DiscoveryProgress2 dialog = new DiscoveryProgress2(this, DiscoveryRequest.CreateGlobalDiscoveryRequest(this, wizard.SelectedProducts, wizard.SelectedFeatures)))
+				{
+					m_discoveryLock = dialog;
+					try
+					{
+						dialog.ShowDialog();
+					}
+					finally
+					{
+						m_discoveryLock = null;
+					}
+				}
 			}
 		}
 

@@ -42,7 +42,7 @@ namespace Obrotro.CMI.DWExtension
                 Guid g = t1.GUID;
                 // With throwOnError true, a class id that cannot be resolved throws here and ends
                 // in the catch below.
-                Type type = Type.GetTypeFromCLSID(g, serverName, true);
+                Type type = t1.IsCOMObject ? Type.GetTypeFromCLSID(g, serverName, true) : t1;
                 object nextUnknownObj = Activator.CreateInstance(type);
                 MetaFrameCOM.IMetaFrameFolder folder = nextUnknownObj as MetaFrameCOM.IMetaFrameFolder;
 
@@ -81,7 +81,7 @@ namespace Obrotro.CMI.DWExtension
             {
                 // CoCreateInstance
                 Guid g = t1.GUID;
-                Type type = Type.GetTypeFromCLSID(g, serverName, true);
+                Type type = t1.IsCOMObject ? Type.GetTypeFromCLSID(g, serverName, true) : t1;
                 return Activator.CreateInstance(type);
             }
             catch (Exception error)
@@ -120,6 +120,8 @@ namespace Obrotro.CMI.DWExtension
                 throw new ArgumentNullException("obj");
             if (comMgr != null)
                 comMgr.AddRef(obj);
+            if (!Marshal.IsComObject(obj))
+                return;
             IntPtr pUnk = Marshal.GetComInterfaceForObject(obj, type);
             if (pUnk == IntPtr.Zero)
                 throw new ArgumentException("can't get COM interface for object", "obj");

@@ -239,7 +239,11 @@ namespace Obrotro.CMI.DWExtension
                 {
                     // This first pass walks the whole tree. Any exception reports a single
                     // discovery error and ends the run before any farm callback.
-                    ExamineFeatureTreeAndCreateNodes(cmoTree, farms, null);
+                    // The console's tree stands for no object itself: the walk starts at its top nodes.
+                    foreach (CmoTreeNode top in cmoTree.Children)
+                    {
+                        ExamineFeatureTreeAndCreateNodes(top, farms, null);
+                    }
                 }
                 catch (Exception exp)
                 {

@@ -56,7 +56,7 @@ namespace Obrotro.CMI.HotfixPlugins.MPS
                 {
                     Type t1 = typeof(MetaFrameFarmClass);
                     Guid g1 = t1.GUID;
-                    Type t2 = Type.GetTypeFromCLSID(g1, serverName, true);
+                    Type t2 = t1.IsCOMObject ? Type.GetTypeFromCLSID(g1, serverName, true) : t1;
 
                     object instance = Activator.CreateInstance(t2);
                     farmCom = instance as IMetaFrameFarm;
@@ -135,7 +135,7 @@ namespace Obrotro.CMI.HotfixPlugins.MPS
             {
                 Type t1 = typeof(MetaFrameFolderClass);
                 Guid g1 = t1.GUID;
-                Type t2 = Type.GetTypeFromCLSID(g1, serverName, true);
+                Type t2 = t1.IsCOMObject ? Type.GetTypeFromCLSID(g1, serverName, true) : t1;
 
                 Object instance = Activator.CreateInstance(t2);
                 IMetaFrameFolder folder = instance as IMetaFrameFolder;
@@ -172,7 +172,7 @@ namespace Obrotro.CMI.HotfixPlugins.MPS
             try
             {
                 Guid g1 = t1.GUID;
-                Type t2 = Type.GetTypeFromCLSID(g1, serverName, true);
+                Type t2 = t1.IsCOMObject ? Type.GetTypeFromCLSID(g1, serverName, true) : t1;
 
                 return Activator.CreateInstance(t2);
             }
@@ -213,6 +213,8 @@ namespace Obrotro.CMI.HotfixPlugins.MPS
                 throw new NullReferenceException("object is null");
             if (comMgr != null)
                 comMgr.AddRef(obj);
+            if (!Marshal.IsComObject(obj))
+                return;
 
             // When we get this interface pointer, the refcount for the COM object is incremented ( ref-count is decremented on the 'Release' below )
             IntPtr pProxy = Marshal.GetComInterfaceForObject(obj, type);

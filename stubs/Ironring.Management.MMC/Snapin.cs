@@ -47,6 +47,15 @@ namespace Ironring.Management.MMC
 
         /// <summary>Called with the console's object once the snap-in is loaded.</summary>
         protected abstract void InitialiseExtension(object context);
+
+        /// <summary>
+        /// What MMC does when it scopes the extension in below a node of the type it imports: hands it
+        /// the object that the node's snap-in publishes.
+        /// </summary>
+        public void Initialise(object context)
+        {
+            InitialiseExtension(context);
+        }
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 // Stand-in for the COM interop library of the farm servers' alert service (SMA: raised alerts, alert events,
 // alert/variable/knowledge-base configuration and its change events), which runs on the farm's servers and is
 // not to be had here. The two classes keep the service's state in memory: the raised alerts, and every change
-// queued as an event for the subscribed readers.
+// queued as an event for the subscribed readers. The service reports itself running, as a farm server's does.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -149,7 +149,7 @@ namespace Obrotro.SMA
     [Guid("6A1C7D0E-2B44-4C5A-9E51-0D6C2E9B7A22")]
     public class SmaConfigurationClass : ISmaConfiguration, ISmaConfigEvents
     {
-        private bool m_enabled;
+        private bool m_enabled = true;
         private readonly EventQueue<ConfigEvent> m_queue = new EventQueue<ConfigEvent>();
 
         private static EnabledType ToEnabled(bool enabled) { return enabled ? EnabledType.EnabledTypeYes : EnabledType.EnabledTypeNo; }

@@ -57,7 +57,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 			{
 				System.Type type1 = typeof(MetaFrameCOM.MetaFrameFolderClass);
 				System.Guid gid = type1.GUID;
-				System.Type type2 = System.Type.GetTypeFromCLSID(gid, serverName, true);
+				System.Type type2 = type1.IsCOMObject ? System.Type.GetTypeFromCLSID(gid, serverName, true) : type1;
 				object oServerObject = Activator.CreateInstance(type2);
 				MetaFrameCOM.IMetaFrameFolder folder = oServerObject as MetaFrameCOM.IMetaFrameFolder;
 				if (folder != null)
@@ -93,7 +93,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 			try
 			{
 				System.Guid gid = objType.GUID;
-				System.Type type2 = System.Type.GetTypeFromCLSID(gid, serverName, true);
+				System.Type type2 = objType.IsCOMObject ? System.Type.GetTypeFromCLSID(gid, serverName, true) : objType;
 				object oServerObject = Activator.CreateInstance(type2);
 
 				return oServerObject;
@@ -134,6 +134,10 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 			if (comMgr != null)
 			{
 				comMgr.AddRef(obj);
+			}
+			if (!Marshal.IsComObject(obj))
+			{
+				return;
 			}
 
 			IntPtr pUnk = Marshal.GetComInterfaceForObject(obj, type);

@@ -200,6 +200,10 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 
         private static void SetComSecurity(Object comObject, Type interfaceType)
         {
+            if (!Marshal.IsComObject(comObject))
+            {
+                return;
+            }
             // Passes COLE_DEFAULT_PRINCIPAL, which is -1 as a pointer, but a null principal when
             // the OS major version is below 5.
             IntPtr pPrincipal = new IntPtr(COLE_DEFAULT_PRINCIPAL);
@@ -236,6 +240,10 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
             // and then create the instance from it.
             //
 
+            if (!clsObj.IsCOMObject)
+            {
+                return Activator.CreateInstance(clsObj);
+            }
             Guid clsId = clsObj.GUID;
             // The class object is requested on the local or remote server named in serverInfo.
             Guid iid = typeof(IClassFactory).GUID;

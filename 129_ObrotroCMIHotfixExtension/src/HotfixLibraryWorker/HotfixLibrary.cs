@@ -36,10 +36,8 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 		public void Initialize()
 		{
 			HotfixLibrary.Tracer.TraceEntryExit("Initialize enter");
-			string path = Assembly.GetExecutingAssembly().Location;
-			int index = path.LastIndexOf('\\');
-			// Keeps only the folder of this assembly, e.g. a\b\c.dll becomes a\b.
-			path = path.Remove(index, path.Length - index);
+			// The folder of this assembly, e.g. a\b\c.dll gives a\b.
+			string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
 			// Plugins are searched only in the immediate subfolders, not in this folder itself or
 			// deeper.

@@ -207,10 +207,13 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 			}
 		}
 
-		/// <summary>Adds the configuration pages of the chosen extensions that need configuring.</summary>
+		/// <summary>Adds the configuration pages of the chosen extensions that need configuring, unless they are there (going back takes them away).</summary>
 		internal void AddConfigurationPages()
 		{
-			RemoveConfigurationPages();
+			if (m_configurationPages.Count > 0)
+			{
+				return;
+			}
 			foreach (ProductEntry product in m_sorter)
 			{
 				if (product.Discover)
@@ -266,6 +269,16 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 
 		protected override bool OnFinish(EventArgs e)
 		{
+			// The product page is the last until the chosen extensions' configuration pages are added: Finish there moves on to them first.
+			if (m_configurationPages.Count == 0)
+			{
+				AddConfigurationPages();
+				if (m_configurationPages.Count > 0)
+				{
+					GoToNextPage();
+					return false;
+				}
+			}
 			m_selectComponents.GetSelectedProductsAndFeatures(out m_selectedProducts, out m_selectedFeatures);
 			foreach (ICmiExtension2 extension in m_configuredExtensions)
 			{

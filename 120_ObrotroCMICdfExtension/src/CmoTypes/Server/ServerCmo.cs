@@ -105,7 +105,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 			// Each call activates a new instance on the machine named by Name. throwOnError true
 			// makes an unknown class fail here. Every caller releases the returned object with
 			// ReleaseComObject after one call.
-			Type objType = Type.GetTypeFromCLSID(guid, this.Name, true);
+			Type objType = CdfType.IsCOMObject ? Type.GetTypeFromCLSID(guid, this.Name, true) : CdfType;
 
 			object obj = null;
 			CdfSvcLib.IFastCallCdf iface =null; 
@@ -122,6 +122,8 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 				// Check that the object has the FastCallCdf interface
 				if (null == iface)
 					throw new NullReferenceException("object is null");					
+				if (!Marshal.IsComObject(iface))
+					return iface;
 
 				// Get a pointer to the object's FastCallCdf interface
 				pInterface = Marshal.GetComInterfaceForObject(iface

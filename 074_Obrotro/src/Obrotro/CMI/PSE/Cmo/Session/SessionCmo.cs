@@ -427,7 +427,7 @@ namespace Obrotro.CMI.PSE.Cmo.Session
         /// Returns the server name for this session.
         /// </summary>
         /// <value>Name of the server for this session.</value>
-        [DelegatingProperty(typeof(CpsSession), "ServerName")]
+        [DelegatingProperty(typeof(Obrotro.CpsSdk.Session), "ServerName")]
         [CmiDetailColumn((int)DetailColumnIndex.SessionServer, 100, "$SessionServer", true, false)]
         public string Server
         {

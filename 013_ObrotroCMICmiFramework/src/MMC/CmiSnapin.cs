@@ -1,0 +1,369 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
+using Ironring.Management.MMC;
+using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.CmiFramework.Controls.MFAccessSuite;
+using Obrotro.CMI.CmiFramework.Types;
+using Obrotro.CMI.CmiLib.CustomControls.CmiExplorer;
+
+namespace Obrotro.CMI.CmiFramework
+{
+	/// <summary>
+	/// The console's stand-alone snap-in, the class MMC creates: it creates the framework, hands it to the
+	/// extension snap-ins registered for its node type and starts their extensions with their saved state,
+	/// then gives MMC its scope nodes and, for a node, its result control, tasks and the objects they act on.
+	/// </summary>
+	[Guid("0D7C3B8A-5E21-4C6B-9E2A-6F3B1C4D8E90")]
+	[ComVisible(true)]
+	[ProgId("Obrotro.CMI.CmiFramework.CmiSnapin")]
+	[SnapinIn("Access Suite Console", "Obrotro Systems, Inc.", true, "4.0", "CmiResource.dll", 1000)]
+	public class CmiSnapin : IFrame, IDisposable
+	{
+		/// <summary>The node type that the extension snap-ins import.</summary>
+		public const string NodeType = "{4F5F7E64-778B-4a73-8805-4C52B7801BC7}";
+
+		private readonly CmiFramework m_framework = new CmiFramework();
+		private readonly ArrayList m_snapins = new ArrayList();
+		private readonly ViewTreeFolderNode m_root;
+		private ViewTreeNode m_node;
+		private ICmiTask m_viewTask;
+		private ICmiExtension m_viewExtension;
+		private CollectionOfICmo m_viewCmos;
+		private Control m_view;
+
+		/// <summary>Raised when a task asks for its view to be shown, or discovery changed the tree.</summary>
+		public event EventHandler ViewChanged;
+
+		/// <summary>Loads the snap-in; savedState is what <see cref="Save"/> wrote last time, or null.</summary>
+		public CmiSnapin(Stream savedState)
+		{
+			m_framework.ViewTaskActivated += delegate(ICmiTask task, ICmiExtension extension) { ShowTaskView(task, extension, new CollectionOfICmo()); };
+			foreach (Type type in RegisteredExtensionSnapins())
+			{
+				ExtensionBase snapin = (ExtensionBase)Activator.CreateInstance(type);
+				snapin.Initialise(m_framework);
+				m_snapins.Add(snapin);
+			}
+			m_framework.InitialiseExtensions(savedState == null ? null : (IDictionary)new BinaryFormatter().Deserialize(savedState));
+
+			m_root = new ViewTreeFolderNode(((SnapinInAttribute)Attribute.GetCustomAttribute(GetType(), typeof(SnapinInAttribute))).Name);
+			m_root.Framework = m_framework;
+			m_root.AddChild(m_framework.CustomViewTree);
+			m_root.AddChild(m_framework.DiscoveredViewTree);
+			foreach (ICmiExtension extension in m_framework.RegisteredExtensions)
+			{
+				if (extension.CeoCollection != null)
+				{
+					foreach (ICeo ceo in extension.CeoCollection)
+					{
+						m_root.AddChild(new CeoNode(ceo, extension));
+					}
+				}
+			}
+		}
+
+		/// <summary>The extension snap-ins beside this assembly that import the node type (MMC's registration).</summary>
+		private static ArrayList RegisteredExtensionSnapins()
+		{
+			ArrayList snapins = new ArrayList();
+			foreach (string file in Directory.GetFiles(Path.GetDirectoryName(typeof(CmiSnapin).Assembly.Location), "*.dll"))
+			{
+				Type[] types;
+				try
+				{
+					types = Assembly.LoadFrom(file).GetTypes();
+				}
+				catch (ReflectionTypeLoadException e)
+				{
+					types = e.Types;
+				}
+				catch (BadImageFormatException)
+				{
+					continue;
+				}
+				foreach (Type type in types)
+				{
+					if (type != null && !type.IsAbstract && typeof(ExtensionBase).IsAssignableFrom(type))
+					{
+						foreach (SnapinImportAttribute import in type.GetCustomAttributes(typeof(SnapinImportAttribute), false))
+						{
+							if (string.Equals(import.NodeType, NodeType, StringComparison.OrdinalIgnoreCase))
+							{
+								snapins.Add(type);
+							}
+						}
+					}
+				}
+			}
+			return snapins;
+		}
+
+		public CmiFramework Framework
+		{
+			get { return m_framework; }
+		}
+
+		/// <summary>The snap-in's root scope node: My Views, the discovered objects, then the extensions' entry points.</summary>
+		public ViewTreeNode RootNode
+		{
+			get { return m_root; }
+		}
+
+		/// <summary>Writes every extension's state, keyed by its Guid, for the next start.</summary>
+		public void Save(Stream stream)
+		{
+			Hashtable states = new Hashtable();
+			foreach (ICmiExtension extension in m_framework.RegisteredExtensions)
+			{
+				MemoryStream state = new MemoryStream();
+				if (extension.SavePersistentState(state))
+				{
+					states[extension.Guid] = state.ToArray();
+				}
+			}
+			new BinaryFormatter().Serialize(stream, states);
+		}
+
+		/// <summary>Runs the discovery wizard and its discovery; the discovered tree is then shown again.</summary>
+		public void Discover()
+		{
+			m_framework.RunDiscovery();
+			OnViewChanged();
+		}
+
+		/// <summary>
+		/// The node's result control: the view a task asked for, the root's product page, an entry point's
+		/// main task view, an object's default view, or else the objects below the node.
+		/// </summary>
+		public Control CreateResultControl(ViewTreeNode node)
+		{
+			if (node != m_node)
+			{
+				m_node = node;
+				m_viewTask = null;
+				node.SelectNode();
+			}
+			if (m_viewTask != null)
+			{
+				m_view = m_viewTask.CreateViewControl(m_viewExtension, m_viewCmos);
+			}
+			else if (node == m_root)
+			{
+				m_view = new MFAccessSuiteResultPane(this);
+			}
+			else if (node is CeoNode)
+			{
+				m_view = ((CeoNode)node).Ceo.MainTask.CreateViewControl(((CeoNode)node).Extension, new CollectionOfICmo());
+			}
+			else
+			{
+				m_view = null;
+				foreach (ICmiTask task in Tasks(node))
+				{
+					if (task is IDefaultView)
+					{
+						m_view = task.CreateViewControl(ExtensionOfTask(node, task), CmosOfTask(node, task));
+						break;
+					}
+				}
+				if (m_view == null)
+				{
+					CmoExplorer explorer = new CmoExplorer();
+					explorer.CmiFramework = m_framework;
+					ArrayList items = new ArrayList();
+					foreach (ViewTreeNode child in node.Children)
+					{
+						if (child.ScopeCmos != null && child.ScopeCmos.Count > 0)
+						{
+							items.Add(new CmoExplorerItem(child.ScopeCmos[0], m_framework));
+						}
+					}
+					explorer.LoadViewWithCmoExplorerItems(items);
+					m_view = explorer;
+				}
+			}
+			return m_view;
+		}
+
+		/// <summary>The tasks of the node: an entry point's, or those of its objects and their types, and the legacy tools.</summary>
+		public CollectionOfICmiTask Tasks(ViewTreeNode node)
+		{
+			CollectionOfICmiTask tasks = new CollectionOfICmiTask();
+			if (node is CeoNode)
+			{
+				AddTasks(tasks, ((CeoNode)node).Ceo.Tasks);
+			}
+			else if (node.ScopeCmos != null && node.ScopeCmos.Count > 0)
+			{
+				foreach (ICmo cmo in node.ScopeCmos)
+				{
+					AddTasks(tasks, cmo.Tasks);
+					AddTasks(tasks, cmo.CboType == null ? null : cmo.CboType.Tasks);
+				}
+				foreach (ILegacyTool tool in m_framework.LegacyTools)
+				{
+					tasks.Add(tool);
+				}
+			}
+			return tasks;
+		}
+
+		private static void AddTasks(CollectionOfICmiTask tasks, CollectionOfICmiTask added)
+		{
+			if (added != null)
+			{
+				foreach (ICmiTask task in added)
+				{
+					if (!tasks.Contains(task))
+					{
+						tasks.Add(task);
+					}
+				}
+			}
+		}
+
+		/// <summary>The node's object that offers the task (its first object for the legacy tools).</summary>
+		public CollectionOfICmo CmosOfTask(ViewTreeNode node, ICmiTask task)
+		{
+			CollectionOfICmo cmos = new CollectionOfICmo();
+			if (node.ScopeCmos != null)
+			{
+				foreach (ICmo cmo in node.ScopeCmos)
+				{
+					if ((cmo.Tasks != null && cmo.Tasks.Contains(task)) || (cmo.CboType != null && cmo.CboType.Tasks != null && cmo.CboType.Tasks.Contains(task)))
+					{
+						cmos.Add(cmo);
+						return cmos;
+					}
+				}
+				if (node.ScopeCmos.Count > 0)
+				{
+					cmos.Add(node.ScopeCmos[0]);
+				}
+			}
+			return cmos;
+		}
+
+		/// <summary>The extension whose entry point or object offers the task.</summary>
+		public ICmiExtension ExtensionOfTask(ViewTreeNode node, ICmiTask task)
+		{
+			if (node is CeoNode)
+			{
+				return ((CeoNode)node).Extension;
+			}
+			if (task is ILegacyTool)
+			{
+				foreach (ICmiExtension extension in m_framework.RegisteredExtensions)
+				{
+					if (extension.LegacyTools != null && extension.LegacyTools.Contains((ILegacyTool)task))
+					{
+						return extension;
+					}
+				}
+			}
+			CollectionOfICmo cmos = CmosOfTask(node, task);
+			return cmos.Count == 0 ? null : m_framework.GetExtensionInfoForCmo(cmos[0]);
+		}
+
+		/// <summary>Runs the task on the node's objects; a task that hands itself back is a view, which is shown.</summary>
+		public void RunTask(ViewTreeNode node, ICmiTask task)
+		{
+			ICmiExtension extension = ExtensionOfTask(node, task);
+			CollectionOfICmo cmos = CmosOfTask(node, task);
+			ICmiTask2 task2 = task as ICmiTask2;
+			ICmiTask next = task2 != null
+				? task2.Activate(m_framework, extension, cmos, CmiFramework.PathOf(node), m_framework)
+				: task.Activate(m_framework, extension, cmos);
+			if (next == task)
+			{
+				ShowTaskView(task, extension, cmos);
+			}
+			else if (next != null)
+			{
+				m_framework.ExecuteICmiTask(next);
+			}
+		}
+
+		private void ShowTaskView(ICmiTask task, ICmiExtension extension, CollectionOfICmo cmos)
+		{
+			m_viewTask = task;
+			m_viewExtension = extension;
+			m_viewCmos = cmos;
+			OnViewChanged();
+		}
+
+		private void OnViewChanged()
+		{
+			if (ViewChanged != null)
+			{
+				ViewChanged(this, EventArgs.Empty);
+			}
+		}
+
+		public void Dispose()
+		{
+			foreach (object snapin in m_snapins)
+			{
+				if (snapin is IDisposable)
+				{
+					((IDisposable)snapin).Dispose();
+				}
+			}
+		}
+
+		#region IFrame
+
+		public ExplorerNode ConsoleVTN
+		{
+			get { return m_node as ExplorerNode; }
+		}
+
+		public IFrameControl IFrameControl
+		{
+			get { return null; }
+		}
+
+		public ExplorerView ExplorerViewType
+		{
+			get { return ExplorerView.Detail; }
+		}
+
+		public Control GetDisplayedView()
+		{
+			return m_view;
+		}
+
+		public IColumnConfig GetColumnConfigForView(ExplorerNode node)
+		{
+			return null;
+		}
+
+		public void LoadView(ViewTreeNode node, IUITask task, bool addToHistory)
+		{
+			m_node = node;
+			m_viewTask = null;
+			node.SelectNode();
+			OnViewChanged();
+		}
+
+		#endregion
+
+		/// <summary>A scope node of an extension's entry point (its console extension object).</summary>
+		private sealed class CeoNode : ViewTreeNode
+		{
+			internal readonly ICeo Ceo;
+			internal readonly ICmiExtension Extension;
+
+			internal CeoNode(ICeo ceo, ICmiExtension extension) : base(ceo.Name)
+			{
+				Ceo = ceo;
+				Extension = extension;
+			}
+		}
+	}
+}

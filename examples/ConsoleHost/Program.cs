@@ -1,0 +1,200 @@
+// Does MMC's part for the console, as MMC (a Windows host program that does not run here) would: it creates the
+// console's stand-alone snap-in with the state saved last time, shows its scope tree, the selected node's result
+// control and its tasks, opens the property dialog for a property task, and saves the state on exit. MMC's
+// registration names the farm extension's assembly "PSE"; it is built as Obrotro.CMI.PSE, so that name is resolved here.
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Obrotro.CMI.CmiFramework;
+using Obrotro.CMI.CmiFramework.Types;
+using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
+
+namespace ConsoleHost
+{
+	internal static class Program
+	{
+		[STAThread]
+		private static void Main()
+		{
+			AppDomain.CurrentDomain.AssemblyResolve += ResolveRegisteredAssembly;
+			Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e) { ShowError(e.Exception); };
+			string stateFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ConsoleHost.state");
+			CmiSnapin snapin;
+			using (Stream saved = File.Exists(stateFile) ? File.OpenRead(stateFile) : null)
+			{
+				snapin = new CmiSnapin(saved);
+			}
+			using (snapin)
+			{
+				Application.Run(new ConsoleWindow(snapin));
+				using (Stream state = File.Create(stateFile))
+				{
+					snapin.Save(state);
+				}
+			}
+		}
+
+		private static Assembly ResolveRegisteredAssembly(object sender, ResolveEventArgs args)
+		{
+			if (new AssemblyName(args.Name).Name != "PSE")
+			{
+				return null;
+			}
+			foreach (Assembly loaded in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (loaded.GetName().Name == "Obrotro.CMI.PSE")
+				{
+					return loaded;
+				}
+			}
+			return Assembly.Load("Obrotro.CMI.PSE");
+		}
+
+		internal static void ShowError(Exception e)
+		{
+			Console.Error.WriteLine(e);
+			MessageBox.Show(e.ToString(), "Console", MessageBoxButtons.OK, MessageBoxIcon.Error);
+		}
+	}
+
+	/// <summary>MMC's window: the scope tree, the result pane and the task pane, and a menu with the snap-in's discovery.</summary>
+	internal class ConsoleWindow : Form
+	{
+		private readonly CmiSnapin m_snapin;
+		private readonly TreeView u_scope = new TreeView();
+		private readonly Panel u_result = new Panel();
+		private readonly FlowLayoutPanel u_tasks = new FlowLayoutPanel();
+		private ViewTreeNode m_node;
+
+		internal ConsoleWindow(CmiSnapin snapin)
+		{
+			m_snapin = snapin;
+			Text = "Console";
+			Size = new Size(1200, 800);
+			u_scope.Dock = DockStyle.Left;
+			u_scope.Width = 280;
+			u_scope.HideSelection = false;
+			u_scope.BeforeExpand += delegate(object sender, TreeViewCancelEventArgs e) { AddChildren(e.Node); };
+			u_scope.AfterSelect += delegate(object sender, TreeViewEventArgs e) { Show((ViewTreeNode)e.Node.Tag); };
+			u_tasks.Dock = DockStyle.Right;
+			u_tasks.Width = 240;
+			u_tasks.FlowDirection = FlowDirection.TopDown;
+			u_tasks.WrapContents = false;
+			u_tasks.AutoScroll = true;
+			u_result.Dock = DockStyle.Fill;
+			Controls.Add(u_result);
+			Controls.Add(u_tasks);
+			Controls.Add(u_scope);
+			MenuStrip menu = new MenuStrip();
+			ToolStripMenuItem action = new ToolStripMenuItem("Action");
+			action.DropDownItems.Add("Discovery...", null, delegate { Run(delegate { m_snapin.Discover(); LoadTree(); }); });
+			menu.Items.Add(action);
+			Controls.Add(menu);
+			MainMenuStrip = menu;
+			m_snapin.ViewChanged += delegate { Show(m_snapin.Framework.CurrentNode ?? m_node); };
+			LoadTree();
+		}
+
+		private void LoadTree()
+		{
+			u_scope.Nodes.Clear();
+			TreeNode root = NewTreeNode(m_snapin.RootNode);
+			u_scope.Nodes.Add(root);
+			root.Expand();
+			u_scope.SelectedNode = root;
+		}
+
+		private static TreeNode NewTreeNode(ViewTreeNode node)
+		{
+			TreeNode treeNode = new TreeNode(node.LocalisedName);
+			treeNode.Tag = node;
+			treeNode.Nodes.Add("");
+			return treeNode;
+		}
+
+		private void AddChildren(TreeNode treeNode)
+		{
+			treeNode.Nodes.Clear();
+			foreach (ViewTreeNode child in ((ViewTreeNode)treeNode.Tag).Children)
+			{
+				treeNode.Nodes.Add(NewTreeNode(child));
+			}
+		}
+
+		/// <summary>Shows the node's result control and its tasks.</summary>
+		private void Show(ViewTreeNode node)
+		{
+			m_node = node;
+			Run(delegate
+			{
+				while (u_result.Controls.Count > 0)
+				{
+					u_result.Controls[0].Dispose();
+				}
+				Control view = m_snapin.CreateResultControl(node);
+				if (view != null)
+				{
+					view.Dock = DockStyle.Fill;
+					u_result.Controls.Add(view);
+				}
+				u_tasks.Controls.Clear();
+				u_tasks.Controls.Add(new Label { Text = node.LocalisedName, Font = new Font(Font, FontStyle.Bold), AutoSize = true });
+				foreach (ICmiTask task in m_snapin.Tasks(node))
+				{
+					LinkLabel link = new LinkLabel { Text = task.LocalisedName, AutoSize = true, Tag = task };
+					link.LinkClicked += delegate(object sender, LinkLabelLinkClickedEventArgs e) { RunTask((ICmiTask)((Control)sender).Tag); };
+					u_tasks.Controls.Add(link);
+				}
+			});
+		}
+
+		private void RunTask(ICmiTask task)
+		{
+			ViewTreeNode node = m_node;
+			Run(delegate
+			{
+				IPropertyEditTask properties = task as IPropertyEditTask;
+				if (properties == null)
+				{
+					m_snapin.RunTask(node, task);
+					return;
+				}
+				ICmiExtension extension = m_snapin.ExtensionOfTask(node, task);
+				ICmiFramework2 framework = m_snapin.Framework;
+				using (PropertyDialog dialog = new PropertyDialog(delegate
+				{
+					if (properties.Commit(extension, framework))
+					{
+						properties.CommitSucceeded(extension, framework);
+						return true;
+					}
+					properties.CommitFailed(extension, framework);
+					return false;
+				}))
+				{
+					dialog.Text = task.LocalisedName;
+					properties.AddPropertyPages(dialog, m_snapin.CmosOfTask(node, task), extension, framework);
+					if (dialog.ShowDialog(this) != DialogResult.OK)
+					{
+						properties.DialogCanceled();
+					}
+				}
+			});
+		}
+
+		private static void Run(MethodInvoker action)
+		{
+			try
+			{
+				action();
+			}
+			catch (Exception e)
+			{
+				Program.ShowError(e);
+			}
+		}
+	}
+}

@@ -1,0 +1,110 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using Obrotro.CMI.CmiFramework;
+using Obrotro.CMI.CmiFramework.Discovery;
+using Obrotro.CMI.CmiFramework.Types;
+using Obrotro.CMI.CmiInterface;
+using Xunit;
+
+namespace ConsoleFramework.Tests
+{
+    /// <summary>The console as MMC starts it: its snap-in, with every extension snap-in registered for its node type.</summary>
+    public sealed class StartedConsole : IDisposable
+    {
+        public readonly CmiSnapin Snapin;
+
+        public StartedConsole()
+        {
+            // MMC's registration names the farm extension's assembly "PSE"; it is built as Obrotro.CMI.PSE.
+            AppDomain.CurrentDomain.AssemblyResolve += delegate(object sender, ResolveEventArgs args)
+            {
+                return new AssemblyName(args.Name).Name == "PSE" ? typeof(Obrotro.CMI.PSE.Assembly.Extension).Assembly : null;
+            };
+            Snapin = new CmiSnapin(null);
+        }
+
+        public T Extension<T>()
+        {
+            return Snapin.Framework.ExtensionList.Cast<ExtensionInfo>().Select(i => i.Extension).OfType<T>().Single();
+        }
+
+        public void Dispose()
+        {
+            Snapin.Dispose();
+        }
+    }
+
+    public class ConsoleSnapinTests : IClassFixture<StartedConsole>
+    {
+        private readonly StartedConsole m_console;
+
+        public ConsoleSnapinTests(StartedConsole console)
+        {
+            m_console = console;
+        }
+
+        private ViewTreeNode EntryPoint(string name)
+        {
+            return m_console.Snapin.RootNode.Children.Cast<ViewTreeNode>().Single(n => n.LocalisedName == name);
+        }
+
+        [Fact]
+        public void TheSnapinStartsEveryRegisteredExtensionAndShowsTheirEntryPoints()
+        {
+            Assert.Equal(9, m_console.Snapin.Framework.ExtensionList.Count);
+            Assert.Equal(new[] { "My Views", "Discovered objects", "Licensing", "Report Center", "CDF" },
+                m_console.Snapin.RootNode.Children.Cast<ViewTreeNode>().Select(n => n.LocalisedName));
+            Assert.IsType<Obrotro.CMI.CmiFramework.Controls.MFAccessSuite.MFAccessSuiteResultPane>(m_console.Snapin.CreateResultControl(m_console.Snapin.RootNode));
+        }
+
+        [Fact]
+        public void FarmAndMonitoringExtensions_LoadTheirObjectTypesOnceTheConsoleIsInitialised()
+        {
+            Assert.NotEmpty(m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().CboTypes);
+            Assert.NotEmpty(m_console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>().CboTypes);
+        }
+
+        [Fact]
+        public void ReportCentre_AViewTaskHandedBackIsShownNotRunAgain()
+        {
+            ViewTreeNode reports = EntryPoint("Report Center");
+            m_console.Snapin.CreateResultControl(reports);
+            ICmiTask view = m_console.Snapin.Tasks(reports).Cast<ICmiTask>().First(t => t.TaskType == TaskType.View);
+            int shown = 0;
+            m_console.Snapin.ViewChanged += delegate { shown++; };
+
+            m_console.Snapin.Framework.ExecuteICmiTask(view);
+
+            Assert.Equal(1, shown);
+            Assert.NotNull(m_console.Snapin.CreateResultControl(reports));
+        }
+
+        [Fact]
+        public void Licensing_ShortcutsComeBackWhenTheSavedConsoleIsLoaded()
+        {
+            Obrotro.CMI.LicensingExtension.Extension licensing = m_console.Extension<Obrotro.CMI.LicensingExtension.Extension>();
+            licensing.LicenseServers.Add(new Obrotro.CMI.LicensingExtension.CmoTypes.LicenseServer.Cmo("LS01", "http://LS01/lmc/index.jsp"));
+            System.IO.MemoryStream saved = new System.IO.MemoryStream();
+            m_console.Snapin.Save(saved);
+            saved.Position = 0;
+
+            // Left loaded: some extensions keep their framework in static fields, which the fixture's console still uses.
+            CmiSnapin loaded = new CmiSnapin(saved);
+            Obrotro.CMI.LicensingExtension.Extension restored = loaded.Framework.ExtensionList.Cast<ExtensionInfo>().Select(i => i.Extension).OfType<Obrotro.CMI.LicensingExtension.Extension>().Single();
+            Assert.Equal("LS01", Assert.Single(restored.LicenseServers.Cast<ICmo>()).Name);
+        }
+
+        [Fact]
+        public void LaunchTool_IsOfferedOnServersOnlyWhereTheOlderConsoleIsInstalled()
+        {
+            // No registry entry names the older console's ctxload.exe here, so the extension offers no tool.
+            ViewTreeFolderNode server = new ViewTreeFolderNode("server1");
+            server.ScopeCmo = new TestCmo("server1", "S1", new TestCboType("SERVER"));
+
+            Assert.Null(m_console.Extension<Obrotro.CMI.CMCLaunchExtension.Extension>().LegacyTools);
+            Assert.Empty(m_console.Snapin.Tasks(server).Cast<ICmiTask>().OfType<Obrotro.CMI.CMCLaunchExtension.CMC>());
+        }
+    }
+}
