@@ -181,8 +181,8 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management
             Type configMgrType = typeof(ConfigurationManagerClass);
             Guid g = configMgrType.GUID;
             // throwOnError is true, so a CLSID that cannot be resolved on configMgrHost throws
-            // here, outside the try below.
-            Type type1 = Type.GetTypeFromCLSID(g, configMgrHost, true);
+            // here, outside the try below. A class that is not a COM import is created in this process.
+            Type type1 = configMgrType.IsCOMObject ? Type.GetTypeFromCLSID(g, configMgrHost, true) : configMgrType;
 
             object objConfig;
 

@@ -63,6 +63,9 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
 		/// </summary>
 		internal static uint SetProxyImpersonation(object proxyObject, System.Type proxyType)
 		{
+			// An object created in this process has no proxy to set.
+			if (!Marshal.IsComObject(proxyObject))
+				return 0;
 			// GetComInterfaceForObject adds a reference; the finally releases it even if the call
 			// throws.
 			IntPtr iUnknow = Marshal.GetComInterfaceForObject(proxyObject, proxyType);
