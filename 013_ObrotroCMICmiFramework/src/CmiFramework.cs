@@ -735,7 +735,7 @@ namespace Obrotro.CMI.CmiFramework
 			}
 			foreach (ICmiExtension registered in RegisteredExtensions)
 			{
-				if (registered.ProductLevelExtensionCmo == cmo)
+				if (registered.ProductLevelExtensionCmo == cmo || (registered.CboTypes != null && registered.CboTypes.Contains(cmo.CboType)))
 				{
 					return registered;
 				}

@@ -38,8 +38,8 @@ namespace Obrotro.CMI.DWExtension.COM
             string connectToClause = null;
             string assemblyPath = Assembly.GetExecutingAssembly().Location;
             // Cuts the file name off the location, leaving its folder without a trailing
-            // backslash.
-            assemblyPath = assemblyPath.Substring(0, assemblyPath.LastIndexOf(@"\"));
+            // separator.
+            assemblyPath = assemblyPath.Substring(0, assemblyPath.LastIndexOf(Path.DirectorySeparatorChar));
             string fileName = assemblyPath + @"\cpsmdbLocation.txt";
 
             if (File.Exists(fileName))

@@ -34,9 +34,9 @@ namespace Obrotro.CMI.PSE.Cmo.Server.PropertyPages
         private void InitializeUIController()
         {
             m_uiController = new UIController();
-            // The Unlimited node is kept because CreateBindings passes it with the bandwidth
-            // binding.
-            m_unlimitedController = m_uiController.Add(u_rbUnlimited, EnableChildrenWhen.Checked).Add(u_limitedBandwidth);
+            // The value box is enabled while Unlimited is unchecked. The node is kept because
+            // CreateBindings passes it with the bandwidth binding.
+            m_unlimitedController = m_uiController.Add(u_rbUnlimited, EnableChildrenWhen.Unchecked).Add(u_limitedBandwidth);
             // The Enabled state of the bandwidth box drives the pair of radio buttons.
             m_uiController.Add(u_limitedBandwidth, "Enabled", UIController.Delegates.EnabledToTwoRadioButtons).Add(u_rbLimited).Add(u_rbUnlimited);
             m_uiController.InitializeController();
