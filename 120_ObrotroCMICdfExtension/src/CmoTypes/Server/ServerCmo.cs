@@ -181,7 +181,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 
 				CdfSvcLib.IFastCallCdf fc =GetIFastCallCdf();
 				fc.GetServerTraceProviders(ref providers);
-				Marshal.ReleaseComObject(fc);
+				if (Marshal.IsComObject(fc)) Marshal.ReleaseComObject(fc);
             }
 			catch(Exception e)
 			{
@@ -210,7 +210,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 				_TRACE_SESSIONS traceSessions = new _TRACE_SESSIONS();
 				CdfSvcLib.IFastCallCdf fc =GetIFastCallCdf();
 				fc.EnumerateTraceSessions(ref traceSessions);
-				Marshal.ReleaseComObject(fc);
+				if (Marshal.IsComObject(fc)) Marshal.ReleaseComObject(fc);
 
 				CollectionOfICmiTask tasks = new CollectionOfICmiTask();
 				bRunning = (traceSessions.numOfSessions > 0 ? true:false);
@@ -324,7 +324,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 			{
 				CdfSvcLib.IFastCallCdf fc =GetIFastCallCdf();
 				fc.StartTraceSession(ref session, ref providerList);
-				Marshal.ReleaseComObject(fc);
+				if (Marshal.IsComObject(fc)) Marshal.ReleaseComObject(fc);
 
 				// StartTraceSession fills in the handle, state, sizes and path through the ref
 				// structure, and these replace the local copy.
@@ -385,7 +385,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 			{
 				CdfSvcLib.IFastCallCdf fc =GetIFastCallCdf();
 				fc.SetSessionTraceProviders(m_traceSessionHandle, ref providerList);
-				Marshal.ReleaseComObject(fc);
+				if (Marshal.IsComObject(fc)) Marshal.ReleaseComObject(fc);
 			}
 			catch(Exception e)
 			{
@@ -410,7 +410,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 				CdfSvcLib.IFastCallCdf fc =GetIFastCallCdf();
 				fc.StopTraceSession(m_traceSessionHandle,1, 
 					_TRACE_SESSION_STATE.TRACE_SESSION_COPYPENDING, ref lastSession);
-				Marshal.ReleaseComObject(fc);
+				if (Marshal.IsComObject(fc)) Marshal.ReleaseComObject(fc);
 			}
 			catch(Exception e)
 			{
@@ -469,7 +469,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 			{
 				CdfSvcLib.IFastCallCdf fc =GetIFastCallCdf();
 				fc.GetSessionTraceProviders(m_traceSessionHandle, ref providers);
-				Marshal.ReleaseComObject(fc);
+				if (Marshal.IsComObject(fc)) Marshal.ReleaseComObject(fc);
 			}
 			catch(Exception e)
 			{
@@ -512,7 +512,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 				CdfSvcLib.IFastCallCdf fc =GetIFastCallCdf();
 				fc.SetTraceSessionState(m_traceSessionHandle, 
 					_TRACE_SESSION_STATE.TRACE_SESSION_NOTRUNNING);
-				Marshal.ReleaseComObject(fc);
+				if (Marshal.IsComObject(fc)) Marshal.ReleaseComObject(fc);
 				// The handle and state are reset only after the remote call succeeds. On failure
 				// both are kept.
 				m_traceSessionHandle = -1;
@@ -588,7 +588,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 					_TRACE_SESSIONS traceSessions = new _TRACE_SESSIONS();
 					CdfSvcLib.IFastCallCdf fc =GetIFastCallCdf();
 					fc.EnumerateTraceSessions(ref traceSessions);
-					Marshal.ReleaseComObject(fc);
+					if (Marshal.IsComObject(fc)) Marshal.ReleaseComObject(fc);
 
 					
 					bHasFeature = (traceSessions.numOfSessions > 0 ? true:false);
