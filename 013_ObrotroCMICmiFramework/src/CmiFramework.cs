@@ -333,7 +333,8 @@ namespace Obrotro.CMI.CmiFramework
 			{
 				CmoTreeNode parent = results.ParentAt(i);
 				CmoTreeNode node = results.NodeAt(i);
-				if (parent == null)
+				CmoTypes.ProductObject.Cmo product = parent == null ? null : parent.Cmo as CmoTypes.ProductObject.Cmo;
+				if (parent == null || product != null)
 				{
 					// A top node found again by a local discovery replaces the one it had before.
 					for (int r = m_rootNodes.Count - 1; r >= 0; r--)
@@ -345,8 +346,9 @@ namespace Obrotro.CMI.CmiFramework
 							m_rootExtensions.RemoveAt(r);
 						}
 					}
+					// A feature's node below a product's node is a top node of that product.
 					m_rootNodes.Add(node);
-					m_rootExtensions.Add(results.ExtensionAt(i));
+					m_rootExtensions.Add(product != null ? product.Extension : results.ExtensionAt(i));
 				}
 				else
 				{

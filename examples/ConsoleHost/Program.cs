@@ -30,11 +30,14 @@ namespace ConsoleHost
 			using (snapin)
 			{
 				Application.Run(new ConsoleWindow(snapin));
+				Directory.CreateDirectory(Path.GetDirectoryName(stateFile));
 				using (Stream state = File.Create(stateFile))
 				{
 					snapin.Save(state);
 				}
 			}
+			// MMC ends its process with the console, and with it the threads the extensions started.
+			Environment.Exit(0);
 		}
 
 		private static Assembly ResolveRegisteredAssembly(object sender, ResolveEventArgs args)
@@ -177,10 +180,7 @@ namespace ConsoleHost
 				{
 					dialog.Text = task.LocalisedName;
 					properties.AddPropertyPages(dialog, m_snapin.CmosOfTask(node, task), extension, framework);
-					if (dialog.ShowDialog(this) != DialogResult.OK)
-					{
-						properties.DialogCanceled();
-					}
+					dialog.ShowDialog(this);
 				}
 			});
 		}

@@ -29,7 +29,21 @@ namespace ObrotroCPSCOM
             foreach (XmlElement s in servers)
             {
                 string uid = XmlStore.GetValue(s, "ServerUID");
-                data.Add(store.Find("ServerUID", uid) ?? store.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName")));
+                XmlElement item = store.Find("ServerUID", uid) ?? store.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName"));
+                // The data store's record of a server: its product (edition and version unset until a task sets them) and its system.
+                if (group == "DS" && item["WinServicePack"] == null)
+                {
+                    Version os = Environment.OSVersion.Version;
+                    foreach (string field in new[] { "Product", "Edition", "Version" })
+                        XmlStore.SetValue(item, field, "");
+                    XmlStore.SetValue(item, "WinServicePack", Environment.OSVersion.ServicePack);
+                    XmlStore.SetValue(item, "WinNTServicePack", Environment.OSVersion.ServicePack);
+                    XmlStore.SetValue(item, "WinNTVerMajor", os.Major.ToString());
+                    XmlStore.SetValue(item, "WinNTVerMinor", os.Minor.ToString());
+                    XmlStore.SetValue(item, "WinNTBuild", os.Build.ToString());
+                    XmlStore.SetValue(item, "Is64Bit", Environment.Is64BitOperatingSystem ? "1" : "0");
+                }
+                data.Add(item);
             }
             return store.Write(data);
         }

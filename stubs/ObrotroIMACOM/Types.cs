@@ -642,14 +642,15 @@ namespace ObrotroIMACOM
     public class CIMAAdminClass : IIMAAdmin
     {
         /// <summary>
-        /// input[0] names the data wanted: 2 the folders with their permissions, else the admin
-        /// information alone. The caller here is a full administrator (UserType 3).
+        /// input[0] names the data wanted: 2 (application folders) or 3 (server folders) the
+        /// folders with their permissions, else the admin information alone. The caller here is a
+        /// full administrator (UserType 3).
         /// </summary>
         public byte[] GetAdminData(byte[] input, out int[] results)
         {
             results = new int[] { 0 };
             System.Text.StringBuilder sb = new System.Text.StringBuilder("<AdminInfo><UserType>3</UserType><OBDAPermissions>");
-            if (input != null && input.Length > 0 && input[0] == 2)
+            if (input != null && input.Length > 0 && (input[0] == 2 || input[0] == 3))
                 foreach (XmlElement f in ImaFarm.Folders.Items)
                     sb.Append(f.OuterXml);
             sb.Append("</OBDAPermissions></AdminInfo>");

@@ -189,15 +189,20 @@ namespace ConsoleFramework.Tests
             product.TopNodes.Add(farm);
             TestExtension feature = new TestExtension(null, "Hotfixes");
             feature.LocalNodes.Add(new System.Collections.Generic.KeyValuePair<CmoTreeNode, CmoTreeNode>(farm, Discover.Node("H1", "hotfix1", Server)));
+            // A node handed back below the product's node is a top node of the product.
+            feature.LocalNodes.Add(new System.Collections.Generic.KeyValuePair<CmoTreeNode, CmoTreeNode>(null, Discover.Node("H2", "hotfix2", Server)));
             framework.RegisterExtension(feature);
             framework.RegisterExtension(product);
 
             Discover.Run(framework, DiscoveryRequest.CreateGlobalDiscoveryRequest(framework));
 
             Assert.Equal("Publishing", feature.FeatureProductName);
-            Assert.Same(farm, Assert.Single(feature.FeatureTree.Children.Cast<CmoTreeNode>()));
+            CmoTreeNode productNode = Assert.Single(feature.FeatureTree.Children.Cast<CmoTreeNode>());
+            Assert.Equal("CMIEXT:" + product.Guid, productNode.Cmo.GlobalObjectIdentifier);
+            Assert.Same(farm, Assert.Single(productNode.Children.Cast<CmoTreeNode>()));
             Assert.Null(farm.Parent);
             Assert.NotNull(framework.FindViewTreeNode(Discover.Path("farm1", "hotfix1")));
+            Assert.Equal(new[] { "F1", "H2" }, Assert.Single(framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>()).Children.Cast<ViewTreeNode>().Select(n => n.LocalisedName));
             Assert.Same(feature, framework.GetExtensionInfoForCmo(framework.GetGlobalObject("hotfix1").Cmos[0]));
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Obrotro.CMI.CmiFramework;
 using Obrotro.CMI.CmiFramework.Discovery;
 using Obrotro.CMI.CmiFramework.Types;
@@ -94,6 +95,48 @@ namespace ConsoleFramework.Tests
             CmiSnapin loaded = new CmiSnapin(saved);
             Obrotro.CMI.LicensingExtension.Extension restored = loaded.Framework.ExtensionList.Cast<ExtensionInfo>().Select(i => i.Extension).OfType<Obrotro.CMI.LicensingExtension.Extension>().Single();
             Assert.Equal("LS01", Assert.Single(restored.LicenseServers.Cast<ICmo>()).Name);
+        }
+
+        [Fact]
+        public void Discovery_OfTheFarmNamedInTheWizard_FillsTheTreeAndTellsEveryExtension()
+        {
+            Obrotro.CMI.PSE.Assembly.Extension farms = m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>();
+            farms.ConfigurationPages.OfType<Obrotro.CMI.PSE.Utils.Discovery.DiscoveryPage>().Single().ServerNames = new ArrayList { SystemInformation.ComputerName };
+            CmiFramework framework = m_console.Snapin.Framework;
+
+            using (DiscoveryProgress dialog = new DiscoveryProgress(framework, DiscoveryRequest.CreateGlobalDiscoveryRequest(framework), true))
+            {
+                // Xvfb has no window manager to activate the dialog, which is when it starts discovering.
+                dialog.Shown += delegate { typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty }); };
+                dialog.ShowDialog();
+            }
+
+            // The monitoring extension starts its WMI reader of the farm on completion; the farm extension is told after it.
+            ViewTreeNode[] farmNodes = framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>().SelectMany(p => p.Children.Cast<ViewTreeNode>()).ToArray();
+            ViewTreeNode farmNode = farmNodes.Single(n => n.Children.Cast<ViewTreeNode>().Any(c => c.LocalisedName == "Root servers folder"));
+            farms.PauseEventProcessing();
+            farms.ResumeEventProcessing();
+
+            // The feature extensions discover below the farm's product: the server offers the trace extension's tasks, and the
+            // hotfix extension's view of the farm is shown as a view.
+            ViewTreeNode server = farmNode.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Root servers folder").Children.Cast<ViewTreeNode>()
+                .Single(c => string.Equals(c.LocalisedName, SystemInformation.ComputerName, StringComparison.OrdinalIgnoreCase));
+            Assert.Contains(m_console.Snapin.Tasks(server).Cast<ICmiTask>(), t => t.GetType().Namespace.StartsWith("Obrotro.CMI.CdfExtension"));
+            ICmiTask summary = m_console.Snapin.Tasks(farmNode).Cast<ICmiTask>().Single(t => t is Obrotro.CMI.HotfixExtension.Cmos.HotfixContainer.Task.SummaryView);
+            int shown = 0;
+            m_console.Snapin.ViewChanged += delegate { shown++; };
+            m_console.Snapin.RunTask(farmNode, summary);
+            Assert.Equal(1, shown);
+            Assert.NotNull(m_console.Snapin.CreateResultControl(farmNode));
+
+            // MMC's process exit ends the event threads of the extensions' farm connections; here the connections are closed.
+            foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm in farms.Farms)
+            {
+                farm.CpsConnection.Close();
+            }
+            object monitored = typeof(Obrotro.CMI.DWExtension.DWCmiExtension).GetField("m_activeDiscoveryState", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(m_console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>());
+            ((IDisposable)monitored).Dispose();
         }
 
         [Fact]

@@ -123,7 +123,7 @@ namespace ConsoleFramework.Tests
             FeatureProductName = productLocalisedName;
             foreach (KeyValuePair<CmoTreeNode, CmoTreeNode> pair in LocalNodes)
             {
-                discovered(pair.Key, pair.Value, null);
+                discovered(pair.Key ?? cmoTree.Children[0], pair.Value, null);
             }
             complete(0, false);
             return true;

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using System.Resources;
+using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Xunit;
 
@@ -21,13 +21,14 @@ namespace FarmExtension.Tests
             Assert.Equal(Enumerable.Range(0, values.Length), values.OrderBy(v => v));
         }
 
+        /// <summary>
+        /// The screens ask the string service, which reads the extension's message table only
+        /// under a manifest name holding ".Resources.".
+        /// </summary>
         [Fact]
-        public void TheMessageTableHoldsTheMessagesTheScreensAskFor()
+        public void TheScreensFindTheirMessagesInTheMessageTable()
         {
-            const string key = "PSE_Isolation_FolderAIE";
-            ResourceManager table = new ResourceManager("Obrotro.CMI.PSE.Properties.PSEStrings",
-                typeof(Obrotro.CMI.PSE.Cmo.Farm.FarmCmo).Assembly);
-            Assert.False(string.IsNullOrEmpty(table.GetString(key)));
+            Assert.Equal("Folder AIE", Services.ResString.Get(PSESubsystem.Isolation, "$FolderAIE"));
         }
     }
 }

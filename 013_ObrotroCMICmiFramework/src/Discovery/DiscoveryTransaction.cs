@@ -151,19 +151,28 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 		}
 
 		/// <summary>
-		/// The top nodes found so far, as the children of a node that stands for no object; they keep
-		/// their own parents (none).
+		/// The top nodes found so far, below a node for each product ("CMIEXT:" and the product
+		/// extension's guid) that stands under a node for no object; they keep their own parents (none).
 		/// </summary>
-		internal CmoTreeNode TopNodesTree()
+		internal CmoTreeNode TopNodesTree(CmiFramework framework)
 		{
 			CmoTreeNode tree = new CmoTreeNode(null);
+			Hashtable products = new Hashtable();
 			lock (this)
 			{
 				for (int i = 0; i < m_nodes.Count; i++)
 				{
-					if (m_parents[i] == null)
+					ICmiExtension extension = (ICmiExtension)m_nodeExtensions[i];
+					if (m_parents[i] == null && extension.ProductFeatureLocalisedName == null)
 					{
-						tree.Children.Add((CmoTreeNode)m_nodes[i]);
+						CmoTreeNode product = (CmoTreeNode)products[extension];
+						if (product == null)
+						{
+							product = new CmoTreeNode(new CmoTypes.ProductObject.Cmo(extension, framework.ProductNameOfExtension(extension)));
+							products[extension] = product;
+							tree.Children.Add(product);
+						}
+						product.Children.Add((CmoTreeNode)m_nodes[i]);
 					}
 				}
 			}
@@ -294,7 +303,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 			if (m_request.IsGlobal)
 			{
 				return isFeature
-					? extension.StartFeatureDiscovery(progress, discovered, complete, productName, m_results.TopNodesTree())
+					? extension.StartFeatureDiscovery(progress, discovered, complete, productName, m_results.TopNodesTree(m_request.Framework))
 					: extension.StartDiscovery(progress, discovered, complete);
 			}
 			ICmiExtension2 extension2 = extension as ICmiExtension2;
@@ -303,7 +312,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 				return false;
 			}
 			return isFeature
-				? extension2.StartFeatureLocalDiscovery(progress, discovered, complete, productName, m_request.Path, m_results.TopNodesTree())
+				? extension2.StartFeatureLocalDiscovery(progress, discovered, complete, productName, m_request.Path, m_results.TopNodesTree(m_request.Framework))
 				: extension2.StartLocalDiscovery(progress, discovered, complete, m_request.Path);
 		}
 

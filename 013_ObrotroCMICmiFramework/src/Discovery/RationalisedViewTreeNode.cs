@@ -50,6 +50,14 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 				{
 					cmos.Add(node.Cmo);
 				}
+				// The objects of the same identifier that other extensions found elsewhere are this node's too.
+				foreach (ICmo cmo in m_globalObject.Cmos)
+				{
+					if (!cmos.Contains(cmo))
+					{
+						cmos.Add(cmo);
+					}
+				}
 				return cmos;
 			}
 		}

@@ -270,11 +270,19 @@ namespace Obrotro.CMI.CmiFramework
 			return cmos.Count == 0 ? null : m_framework.GetExtensionInfoForCmo(cmos[0]);
 		}
 
-		/// <summary>Runs the task on the node's objects; a task that hands itself back is a view, which is shown.</summary>
+		/// <summary>
+		/// Runs the task on the node's objects; a task of a view category, or one that hands itself back,
+		/// is a view, which is shown.
+		/// </summary>
 		public void RunTask(ViewTreeNode node, ICmiTask task)
 		{
 			ICmiExtension extension = ExtensionOfTask(node, task);
 			CollectionOfICmo cmos = CmosOfTask(node, task);
+			if (task.GetType().IsDefined(typeof(CmiViewTaskCategoryAttribute), true))
+			{
+				ShowTaskView(task, extension, cmos);
+				return;
+			}
 			ICmiTask2 task2 = task as ICmiTask2;
 			ICmiTask next = task2 != null
 				? task2.Activate(m_framework, extension, cmos, CmiFramework.PathOf(node), m_framework)

@@ -14,6 +14,7 @@ using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CustomUI;
 using DescriptionAttribute = Obrotro.CMI.ReportCentre.Interface.DescriptionAttribute;
 
+using ADODB;
 using Obrotro.CMI.ReportCentreExtension.Localisation;
 using Obrotro.WinFormsControls.Forms;
 
@@ -28,7 +29,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
 	{
 		private delegate bool ConfirmEdit(DatabaseConnection conn);
 
-		private static Type         c_DataLinksType = Type.GetTypeFromProgID("datalinks");
+		private static Type         c_DataLinksType = typeof(MSDASC.DataLinksClass);
 
 		private System.ComponentModel.Container components = null;
         private Obrotro.CMI.ReportCentre.Interface.CustomUI.NavigationHandler m_Navigate;
@@ -60,6 +61,9 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
 		public DBConnectionPage ()
 		{
 			InitializeComponent();
+			// Mono validates the page whenever the wizard selects the page that holds it again (on each activation),
+			// so its message box would come back for ever; Next stays disabled until a connection is made.
+			CausesValidation = false;
 
 			// Initialise accessibility.
 			u_ConnectionBox.AccessibleName = u_UseExisting.Text.Replace("&","");
@@ -674,7 +678,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
                 // PromptNew returns null when the user cancels. Otherwise it returns an ADO
                 // connection, whose string is encrypted before it is held. The button caption then
                 // switches to edit, because later clicks go through EditConnection.
-                m_newConnection = new DatabaseConnection(u_NewConnectionName.Text, EncryptConnectionString((string)((dynamic)updatedConnectionString).ConnectionString));
+                m_newConnection = new DatabaseConnection(u_NewConnectionName.Text, EncryptConnectionString(((_Connection)(Connection)updatedConnectionString).ConnectionString));
                 u_Create.Text = LocalisedString.Load("ReportCentre_ReportTypeGenerateTask_", "$EditConnection");
                 UpdateState();
 			}
@@ -708,7 +712,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
             {
                 DatabaseConnection result = null;
                 /// A connection is represented by a COM object, so create one
-                dynamic conn = Activator.CreateInstance(Type.GetTypeFromProgID("ADODB.Connection"));
+                ADODB.Connection conn = new ADODB.ConnectionClass();
                 // The stored string is always in protected form. It is decrypted only into the ADO
                 // object that the dialog edits.
                 conn.ConnectionString = DecryptConnectionString(oldConnection.ConnectionString);
@@ -729,7 +733,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
                     {
                         // PromptEdit edits the connection object in place, so its updated string
                         // is read back from the same object that was passed in.
-                        conn = modifiableConn;
+                        conn = (ADODB.Connection)modifiableConn;
                         result = new DatabaseConnection(oldConnection.Name,EncryptConnectionString(conn.ConnectionString));
                     }
 
@@ -923,20 +927,20 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
 			// After the rows are added, a width of -1 sizes each column to its longest item.
 			if (connection != null)
 			{
-				dynamic conn = Activator.CreateInstance(Type.GetTypeFromProgID("ADODB.Connection"));
+				ADODB.Connection conn = new ADODB.ConnectionClass();
 				conn.ConnectionString = DecryptConnectionString(connection.ConnectionString);
 
 				// update provider the new value
 				u_Provider.UText = conn.Provider;
 
-				dynamic  datalinks = conn.Properties;
+				ADODB.Properties  datalinks = conn.Properties;
 
 				// If a property throws while being enumerated, listing stops there. The rows
 				// already added stay in the list.
 				try
 				{
 					// list the property goodies
-					foreach (dynamic property in datalinks)
+					foreach (ADODB.Property property in datalinks)
 					{
 						// Password and Window Handle are never listed, so secrets and the dialog
 						// parent handle stay off screen.

@@ -35,6 +35,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CEO.ViewTasks
 		public LabelledView( ViewTaskBase viewTaskBase, RCExtension extension ) : this()
 		{
 			m_extension = extension;
+			u_Explorer.CmiFramework = extension.Framework as ICmiFramework3;
 			Task = viewTaskBase;
 		}
 

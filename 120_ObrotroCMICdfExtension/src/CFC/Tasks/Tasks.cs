@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.CmiLib.CustomControls.CmiExplorer;
 using Obrotro.CMI.CdfExtension.CmoTypes.Server;
 using Obrotro.CMI.CdfExtension.CmoTypes.TraceSession;
 using Obrotro.CMI.CdfExtension.Dialog;
@@ -33,7 +35,7 @@ namespace Obrotro.CMI.CdfExtension.CFC.Tasks
 		public bool OpensInNewWindows { get { return false; } }
 		public ICannedSearch SearchQuery { get { return null; } }
 		public object SearchOperand { get { return null; } }
-		public UserControl CreateViewControl(ICmiExtension extension, CollectionOfICmo cmos) { return null; }
+		public virtual UserControl CreateViewControl(ICmiExtension extension, CollectionOfICmo cmos) { return null; }
 		public abstract ICmiTask Activate(object context, ICmiExtension extension, CollectionOfICmo cmos);
 
 		/// <summary>The selected servers, or every discovered server when none is selected.</summary>
@@ -105,8 +107,8 @@ namespace Obrotro.CMI.CdfExtension.CFC.Tasks
 	}
 
 	/// <summary>
-	/// Asks each selected server for its trace session, so the session appears as the server's
-	/// child with its current state.
+	/// Asks each selected server for its trace session and shows the sessions with their current
+	/// state; their tasks are offered on each listed session.
 	/// </summary>
 	public class ListTraceSession : CdfTask
 	{
@@ -129,7 +131,23 @@ namespace Obrotro.CMI.CdfExtension.CFC.Tasks
 				}
 			}
 			ShowErrors(failed);
-			return null;
+			return this;
+		}
+
+		/// <summary>The trace sessions of the selected servers, or of every discovered server.</summary>
+		public override UserControl CreateViewControl(ICmiExtension extension, CollectionOfICmo cmos)
+		{
+			Extension ext = (Extension)extension;
+			CmoExplorer explorer = new CmoExplorer();
+			explorer.CmiFramework = ext.Framework;
+			ArrayList items = new ArrayList();
+			foreach (ServerCmo server in Servers(ext, cmos))
+			{
+				foreach (ICmo session in server.GetListOfTraceSessions())
+					items.Add(new CmoExplorerItem(session, ext.Framework));
+			}
+			explorer.LoadViewWithCmoExplorerItems(items);
+			return explorer;
 		}
 	}
 

@@ -721,7 +721,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 				// having no enabled provider.
 				return providers;
 			}
-			int curPtr2 = (int)p2;
+			long curPtr2 = (long)p2;
 			foreach(TraceSettings.TraceProvider p in providerList)
 			{
 				// The buffer is freshly allocated, hence StructureToPtr with fDeleteOld false. Any
@@ -757,7 +757,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 
 			IntPtr p = providers.Providers;
 			int numProviders = providers.numOfProviders;
-			int curPtr = (int)p;
+			long curPtr = (long)p;
 
 			for(int i = 0; i<numProviders; i++)
 			{
@@ -790,7 +790,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 
 			IntPtr p = providers.Providers;
 			int numProviders = providers.numOfProviders;
-			int curPtr = (int)p;
+			long curPtr = (long)p;
 			for(int i = 0; i<numProviders; i++)
 			{
 				// DestroyStructure frees what each element points to, and the array itself goes
@@ -812,7 +812,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 
 			IntPtr p = sessions.Sessions;
 			int numSessions = sessions.numOfSessions;
-			int curPtr = (int)p;
+			long curPtr = (long)p;
 			for(int i = 0; i<numSessions; i++)
 			{
 				Marshal.DestroyStructure((IntPtr)curPtr, typeof(_TRACE_SESSION));

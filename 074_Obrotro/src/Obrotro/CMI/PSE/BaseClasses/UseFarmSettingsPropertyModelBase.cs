@@ -71,8 +71,8 @@ namespace Obrotro.CMI.PSE.BaseClasses
         public override bool SupportsEdition(Obrotro.CMI.PSE.Utils.EditionVersion edition)
         {
             // Delegates to the first CMO, so the answer comes from that CMO and not from this
-            // model.
-            return this.TheCmo.SupportsEdition(edition);
+            // model; a farm's CMO checks editions without holding its own settings.
+            return ((ISupportEditionChecks)this.Cmos[0]).SupportsEdition(edition);
         }
 
         /// <summary>
