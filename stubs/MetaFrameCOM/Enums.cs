@@ -294,8 +294,8 @@ namespace MetaFrameCOM
     }
     public enum MetaFrameCPUType
     {
-        cpuIA64 = 0,
-        cpuX64 = 1,
+        cpuIA64 = 1,
+        cpuX64 = 2,
     }
     public enum MetaFrameCompressionLevel
     {
@@ -380,7 +380,7 @@ namespace MetaFrameCOM
         jmoServerFolder = 19,
         metaFrameObjectTypeLocalFarm = 20,
         metaFrameObjectTypeLocalServer = 21,
-        metaFrameObjectTypeServer = 22,
+        metaFrameObjectTypeServer = mfObjServer,
         mfObjFarm = 23,
         mfObjNone = 24,
         mfObjServer = 25,

@@ -2,7 +2,8 @@
 // the members that read and change it. The farm lives in this process's memory and starts empty; what a
 // caller adds or saves (applications, folders, administrators, load evaluators, file types, jobs...) is
 // what the next caller reads. Servers and sessions are not made through the library: FarmStore.JoinServer
-// and FarmStore.OpenSession stand for a server joining the farm and a user logging on to it.
+// and FarmStore.OpenSession stand for a server joining the farm and a user logging on to it. What is installed
+// on a server (its products and hotfixes) is what its user writes in the server's file (FarmStore.ServerFile).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Xml;
 
 namespace MetaFrameCOM
 {
@@ -43,8 +45,67 @@ namespace MetaFrameCOM
         {
             var server = new MetaFrameServerClass { ServerName = serverName, ZoneName = zoneName ?? "", ParentFolderDN = "Servers", ServerType = MetaFrameObjectType.mfObjServer, FarmName = new MetaFrameFarmClass().FarmName };
             server.Data["Online"] = 1;
+            ReadInstalled(server);
             server.Save();
             return server;
+        }
+
+        /// <summary>
+        /// The file of what is installed on a server, as its user writes it: &lt;server name&gt;.xml in the folder that the
+        /// METAFRAME_SERVERS environment value names (~/.local/share/MetaFrameServers when it is unset); null without one.
+        /// E.g. &lt;Server WinNTVerMajor="5" WinNTVerMinor="2" CPUType="cpuX64"&gt;&lt;Product ProductName="P" Version="4.5" LanguageID="1033"/&gt;
+        /// &lt;Hotfix name="H2" Product="P" InstalledBy="admin" InstalledOn="2026-11-02T10:00:00" HotfixType="Hotfix"
+        /// LanguageID="1033" Url="http://..." Replaces="H1"/&gt;&lt;/Server&gt;
+        /// </summary>
+        internal static XmlElement ServerFile(string serverName)
+        {
+            string folder = Environment.GetEnvironmentVariable("METAFRAME_SERVERS");
+            if (string.IsNullOrEmpty(folder))
+                folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MetaFrameServers");
+            string path = Path.Combine(folder, serverName + ".xml");
+            if (!File.Exists(path))
+                return null;
+            var document = new XmlDocument();
+            document.Load(path);
+            return document.DocumentElement;
+        }
+
+        /// <summary>The server's record takes the products and hotfixes of its file.</summary>
+        private static void ReadInstalled(MetaFrameServerClass server)
+        {
+            XmlElement file = ServerFile(server.ServerName);
+            if (file == null)
+                return;
+            var win = server.Part<MetaFrameWinServerClass>();
+            win.WinNTVerMajor = Number(file, "WinNTVerMajor");
+            win.WinNTVerMinor = Number(file, "WinNTVerMinor");
+            if (file.HasAttribute("CPUType"))
+                win.CPUType = (MetaFrameCPUType)Enum.Parse(typeof(MetaFrameCPUType), file.GetAttribute("CPUType"));
+            var products = server.List<MetaFrameProductClass>("Products");
+            foreach (XmlElement p in file.GetElementsByTagName("Product"))
+                products.Add(new MetaFrameProductClass { ProductName = p.GetAttribute("ProductName"), Version = p.GetAttribute("Version"), LanguageID = Number(p, "LanguageID") });
+            var hotfixes = new List<object>();
+            foreach (XmlElement h in file.GetElementsByTagName("Hotfix"))
+            {
+                var replaced = new MetaFrameMultiStringClass();
+                replaced.Items.AddRange(h.GetAttribute("Replaces").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+                string product = h.GetAttribute("Product");
+                hotfixes.Add(new MetaFrameHotfixClass
+                {
+                    name = h.GetAttribute("name"), ServerName = server.ServerName, InstalledBy = h.GetAttribute("InstalledBy"),
+                    InstalledOn = MetaFrameTimeClass.From(XmlConvert.ToDateTime(h.GetAttribute("InstalledOn"), XmlDateTimeSerializationMode.Local)),
+                    Valid = 1, HotfixType = h.GetAttribute("HotfixType"), LanguageID = Number(h, "LanguageID"), Url = h.GetAttribute("Url"), HotfixesReplaced = replaced,
+                    TargetProduct = products.FirstOrDefault(p => p.ProductName == product) ?? new MetaFrameProductClass { ProductName = product },
+                });
+            }
+            if (hotfixes.Count > 0)
+                win.Hotfixes = hotfixes.ToArray();
+        }
+
+        private static int Number(XmlElement element, string name)
+        {
+            string value = element.GetAttribute(name);
+            return value.Length == 0 ? 0 : int.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>A user logs on to a server of the farm, running an application; the new session's id is returned.</summary>
@@ -350,7 +411,16 @@ namespace MetaFrameCOM
 
     public partial class MetaFrameServerClass
     {
-        public void Initialize(MetaFrameObjectType type, string serverName) { ServerName = serverName; }
+        /// <summary>The object reads the named server's record; a server not in the farm whose file is written joins it now.</summary>
+        public void Initialize(MetaFrameObjectType type, string serverName)
+        {
+            ServerName = serverName;
+            var record = All<MetaFrameServerClass>(s => s.ServerName.Equals(serverName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
+            if (record == null && FarmStore.ServerFile(serverName) != null)
+                record = (MetaFrameServerClass)FarmStore.JoinServer(serverName, null);
+            if (record != null)
+                LoadFrom(record);
+        }
 
         public void LoadData(int level)
         {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Specialized;
 using System.Drawing;
 using System.IO;
@@ -150,6 +151,29 @@ namespace Hotfix.Tests
 
             Assert.Equal(1, servers.Count);
             Assert.Equal("S1", servers["s1"]);
+        }
+
+        [Fact]
+        public void InventoryReadsTheProductsAndHotfixesThatTheServerReports()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "MetaFrameServers-" + Guid.NewGuid());
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "HF1.xml"), "<Server WinNTVerMajor='5' WinNTVerMinor='2'><Product ProductName='P' Version='4.5' LanguageID='1033'/>"
+                + "<Hotfix name='H1' Product='P' InstalledBy='alice' InstalledOn='2026-10-01T09:30:00' LanguageID='1033'/>"
+                + "<Hotfix name='H2' Product='P' InstalledBy='bob' InstalledOn='2026-11-02T10:00:00' LanguageID='1033' Replaces='H1'/></Server>");
+            Environment.SetEnvironmentVariable("METAFRAME_SERVERS", folder);
+            m_plugin.StartDiscoveryNotification(Farm("Farm1", "HF1"));
+            bool productsRead = false, hotfixesRead = false;
+
+            CollectionOfProductServers products = m_plugin.GetInstalledProducts(Farm("Farm1", "HF1"), ref productsRead);
+            CollectionOfHotfix hotfixes = m_plugin.GetInstalledHotfixes(Farm("Farm1", "HF1"), ref hotfixesRead);
+
+            Assert.True(productsRead && hotfixesRead);
+            Assert.Equal("P 4.5", products[0].Product.Name + " " + products[0].Product.Version);
+            Assert.Equal(new[] { "H1", "H2" }, new[] { hotfixes[0].Name, hotfixes[1].Name });
+            Assert.Equal("H1", hotfixes[1].HotfixesReplaced);
+            Assert.Equal("Windows Server 2003", hotfixes[0].OSPlatform);
+            Assert.Equal(false, hotfixes[0].Is64Bit);
         }
 
         [Fact]

@@ -272,13 +272,13 @@ namespace Obrotro.CMI.CmiFramework
 
 		/// <summary>
 		/// Runs the task on the node's objects; a task of a view category, or one that hands itself back,
-		/// is a view, which is shown.
+		/// is a view, which is shown, as is a view task handed on.
 		/// </summary>
 		public void RunTask(ViewTreeNode node, ICmiTask task)
 		{
 			ICmiExtension extension = ExtensionOfTask(node, task);
 			CollectionOfICmo cmos = CmosOfTask(node, task);
-			if (task.GetType().IsDefined(typeof(CmiViewTaskCategoryAttribute), true))
+			if (IsViewTask(task))
 			{
 				ShowTaskView(task, extension, cmos);
 				return;
@@ -287,14 +287,19 @@ namespace Obrotro.CMI.CmiFramework
 			ICmiTask next = task2 != null
 				? task2.Activate(m_framework, extension, cmos, CmiFramework.PathOf(node), m_framework)
 				: task.Activate(m_framework, extension, cmos);
-			if (next == task)
+			if (next == task || (next != null && IsViewTask(next)))
 			{
-				ShowTaskView(task, extension, cmos);
+				ShowTaskView(next, extension, cmos);
 			}
 			else if (next != null)
 			{
 				m_framework.ExecuteICmiTask(next);
 			}
+		}
+
+		private static bool IsViewTask(ICmiTask task)
+		{
+			return task.GetType().IsDefined(typeof(CmiViewTaskCategoryAttribute), true);
 		}
 
 		private void ShowTaskView(ICmiTask task, ICmiExtension extension, CollectionOfICmo cmos)

@@ -104,9 +104,9 @@ namespace Obrotro.CMI.HotfixExtension.Wizard
         /// <returns>True to allow the page navigation to proceed.</returns>
         public override bool PageValidate(EditorNavigation navigation)
         {
-            // Exit as well as Next is checked, since without the editor page this is the last page
+            // Finish as well as Next is checked, since without the editor page this is the last page
             // the wizard leaves from.
-            if (EditorNavigation.Exit == navigation || EditorNavigation.Next == navigation)
+            if (EditorNavigation.Finish == navigation || EditorNavigation.Next == navigation)
             {
                 CompareWizard m_compareWizard = (CompareWizard)WizardDialog;
                 if (m_rdoServer.Checked)

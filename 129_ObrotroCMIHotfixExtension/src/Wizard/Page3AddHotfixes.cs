@@ -127,9 +127,9 @@ namespace Obrotro.CMI.HotfixExtension.Wizard
         /// <returns>True to allow the page navigation to proceed.</returns>
         public override bool PageValidate(EditorNavigation navigation)
         {
-            // Only Exit stores the edited list. Other navigation falls to the base check and
+            // Only Finish stores the edited list. Other navigation falls to the base check and
             // leaves the wizard's collection as it was.
-            if (EditorNavigation.Exit == navigation)
+            if (EditorNavigation.Finish == navigation)
             {
                 // Leaving is blocked while the edited list is empty.
                 if (m_fileEditorControl.HotfixConfigurations.Count == 0)
