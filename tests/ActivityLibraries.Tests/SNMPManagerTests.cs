@@ -11,6 +11,9 @@ using Obrotro.WorkflowStudio.CustomActivities.Editors;
 using WorkflowRuns;
 using Xunit;
 
+// Mono makes its DPAPI key on first use without a lock: tests that protect passwords at once would make two keys.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ActivityLibraries.Tests
 {
     /// <summary>A workflow as the designer compiles one: the OIDs to read come in as a parameter, the values go out.</summary>
