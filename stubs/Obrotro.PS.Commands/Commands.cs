@@ -78,11 +78,7 @@ namespace Obrotro.PS.Commands
             WriteObject(new XdAdminConnection
             {
                 ControllerName = string.IsNullOrEmpty(Name) ? Environment.MachineName : Name,
-                OpenTimeoutSeconds = OpenTimeoutSeconds,
-                ImaProxyPort = ImaProxyPort,
-                HostingManagementPort = HostingManagementPort,
-                ImaProxyBinding = ImaProxyBinding,
-                HostingManagementBinding = HostingManagementBinding
+                OpenTimeoutSeconds = OpenTimeoutSeconds
             });
         }
     }

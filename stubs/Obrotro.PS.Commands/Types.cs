@@ -42,10 +42,6 @@ namespace Obrotro.PS.Commands
     {
         public string ControllerName { get; set; }
         public int OpenTimeoutSeconds { get; set; }
-        public int ImaProxyPort { get; set; }
-        public int HostingManagementPort { get; set; }
-        public XdWcfBinding ImaProxyBinding { get; set; }
-        public XdWcfBinding HostingManagementBinding { get; set; }
 
         public override string ToString()
         {

@@ -32,8 +32,7 @@ namespace System.Management.Automation
             {
                 Type type = command.IsScript ? null : runspace.FindCmdlet(command.CommandText);
                 if (type == null)
-                    throw new CommandNotFoundException("The term '" + command.CommandText + "' is not recognized as the name of a cmdlet of the loaded snap-ins.")
-                    { CommandName = command.CommandText };
+                    throw new CommandNotFoundException("The term '" + command.CommandText + "' is not recognized as the name of a cmdlet of the loaded snap-ins.");
                 types.Add(type);
             }
             List<object> items = input == null ? null : input.Cast<object>().ToList();
@@ -335,7 +334,7 @@ namespace System.Management.Automation
         }
 
         /// <summary>The conversions that the parameters need from a shell's strings and from pipeline objects.</summary>
-        internal static object Convert(object value, Type type)
+        private static object Convert(object value, Type type)
         {
             Type underlying = Nullable.GetUnderlyingType(type);
             if (underlying != null)
@@ -352,7 +351,8 @@ namespace System.Management.Automation
                 return Convert(((PSObject)value).BaseObject, type);
             if (type == typeof(SwitchParameter))
                 return new SwitchParameter((bool)Convert(value, typeof(bool)));
-            object[] items = value is string || value is IDictionary ? null : (value as IEnumerable)?.Cast<object>().ToArray();
+            IEnumerable enumerable = LanguagePrimitives.GetEnumerable(value);
+            object[] items = enumerable == null ? null : enumerable.Cast<object>().ToArray();
             if (type == typeof(PSCredential))
             {
                 // A user and a password: user,password.

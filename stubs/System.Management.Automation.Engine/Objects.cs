@@ -164,7 +164,6 @@ namespace System.Management.Automation
     /// <summary>The object of a property bag that has only note properties.</summary>
     public class PSCustomObject
     {
-        public override string ToString() { return string.Empty; }
     }
 
     public abstract class PSMemberInfo
@@ -266,31 +265,17 @@ namespace System.Management.Automation
     /// <summary>A cmdlet stopped the pipeline: it threw, or called ThrowTerminatingError.</summary>
     public class CmdletInvocationException : RuntimeException
     {
-        public CmdletInvocationException() { }
-
-        public CmdletInvocationException(string message) : base(message) { }
-
-        public CmdletInvocationException(string message, Exception innerException) : base(message, innerException) { }
-
         internal CmdletInvocationException(ErrorRecord errorRecord) : base(errorRecord.ToString(), errorRecord.Exception, errorRecord) { }
     }
 
     /// <summary>The name is no command of the session (script text included: the engine has no script language).</summary>
     public class CommandNotFoundException : RuntimeException
     {
-        public CommandNotFoundException() { }
-
         public CommandNotFoundException(string message) : base(message) { }
-
-        public CommandNotFoundException(string message, Exception innerException) : base(message, innerException) { }
-
-        public string CommandName { get; set; }
     }
 
     public class ParameterBindingException : RuntimeException
     {
-        public ParameterBindingException() { }
-
         public ParameterBindingException(string message) : base(message) { }
 
         public ParameterBindingException(string message, Exception innerException) : base(message, innerException) { }
@@ -298,17 +283,10 @@ namespace System.Management.Automation
 
     public class PSInvalidOperationException : InvalidOperationException
     {
-        public PSInvalidOperationException() { }
-
-        public PSInvalidOperationException(string message) : base(message) { }
-
-        public PSInvalidOperationException(string message, Exception innerException) : base(message, innerException) { }
     }
 
     public class PSArgumentException : ArgumentException
     {
-        public PSArgumentException() { }
-
         public PSArgumentException(string message) : base(message) { }
     }
 

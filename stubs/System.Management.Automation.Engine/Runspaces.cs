@@ -18,15 +18,14 @@ namespace System.Management.Automation.Runspaces
         private readonly Dictionary<string, Type> cmdlets = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
         private readonly SessionState sessionState = new SessionState();
         private readonly SessionStateProxy proxy;
+        private readonly InitialSessionState initialSessionState;
         private bool opened;
 
         internal Runspace(InitialSessionState initialSessionState)
         {
-            InitialSessionState = initialSessionState ?? InitialSessionState.CreateDefault();
+            this.initialSessionState = initialSessionState;
             proxy = new SessionStateProxy(sessionState);
         }
-
-        public InitialSessionState InitialSessionState { get; private set; }
 
         public SessionStateProxy SessionStateProxy { get { return proxy; } }
 
@@ -37,8 +36,7 @@ namespace System.Management.Automation.Runspaces
         {
             if (opened)
                 throw new InvalidOperationException("The runspace is already open.");
-            foreach (SessionStateCmdletEntry entry in InitialSessionState.Commands.OfType<SessionStateCmdletEntry>())
-                cmdlets[entry.Name] = entry.ImplementingType;
+            AddCmdlets(initialSessionState.Commands.OfType<SessionStateCmdletEntry>());
             opened = true;
         }
 
@@ -90,12 +88,6 @@ namespace System.Management.Automation.Runspaces
         protected InitialSessionState() { }
 
         public InitialSessionStateEntryCollection<SessionStateCommandEntry> Commands { get { return commands; } }
-
-        /// <summary>An empty session.</summary>
-        public static InitialSessionState Create()
-        {
-            return new InitialSessionState();
-        }
 
         /// <summary>The engine's own commands (Add-PSSnapin) and the built-in cmdlets it holds (BuiltInCmdlets.cs).</summary>
         public static InitialSessionState CreateDefault()
@@ -180,10 +172,6 @@ namespace System.Management.Automation.Runspaces
     {
         private readonly List<T> items = new List<T>();
 
-        public int Count { get { return items.Count; } }
-
-        public T this[int index] { get { return items[index]; } }
-
         public void Add(T item)
         {
             if (item == null)
@@ -216,17 +204,13 @@ namespace System.Management.Automation.Runspaces
         public SessionStateCmdletEntry(string name, Type implementingType, string helpFileName) : base(name)
         {
             ImplementingType = implementingType;
-            HelpFileName = helpFileName;
         }
 
         public Type ImplementingType { get; private set; }
-        public string HelpFileName { get; private set; }
     }
 
     public class PSConsoleLoadException : Exception
     {
-        public PSConsoleLoadException() { }
-
         public PSConsoleLoadException(string message) : base(message) { }
     }
 
@@ -257,20 +241,16 @@ namespace System.Management.Automation.Runspaces
 
         public Command(string command) : this(command, false) { }
 
-        public Command(string command, bool isScript) : this(command, isScript, false) { }
-
-        public Command(string command, bool isScript, bool useLocalScope)
+        public Command(string command, bool isScript)
         {
             if (command == null)
                 throw new ArgumentNullException("command");
             CommandText = command;
             IsScript = isScript;
-            UseLocalScope = useLocalScope;
         }
 
         public string CommandText { get; private set; }
         public bool IsScript { get; private set; }
-        public bool UseLocalScope { get; private set; }
         public CommandParameterCollection Parameters { get { return parameters; } }
 
         public override string ToString() { return CommandText; }
@@ -308,8 +288,6 @@ namespace System.Management.Automation.Runspaces
     public sealed class CommandCollection : Collection<Command>
     {
         internal CommandCollection() { }
-
-        public void Add(string command) { Add(new Command(command)); }
     }
 }
 
@@ -323,10 +301,6 @@ namespace System.Management.Automation
 
         public CommandCollection Commands { get { return commands; } }
 
-        public PSCommand AddCommand(string command) { return AddCommand(new Command(command)); }
-
-        public PSCommand AddCommand(string cmdlet, bool useLocalScope) { return AddCommand(new Command(cmdlet, false, useLocalScope)); }
-
         public PSCommand AddCommand(Command command)
         {
             if (command == null)
@@ -334,34 +308,13 @@ namespace System.Management.Automation
             commands.Add(command);
             return this;
         }
-
-        public PSCommand AddScript(string script) { return AddScript(script, false); }
-
-        public PSCommand AddScript(string script, bool useLocalScope) { return AddCommand(new Command(script, true, useLocalScope)); }
-
-        public PSCommand AddParameter(string parameterName) { return Add(new CommandParameter(parameterName)); }
-
-        public PSCommand AddParameter(string parameterName, object value) { return Add(new CommandParameter(parameterName, value)); }
-
-        public PSCommand AddArgument(object value) { return Add(new CommandParameter(null, value)); }
-
-        private PSCommand Add(CommandParameter parameter)
-        {
-            if (commands.Count == 0)
-                throw new PSInvalidOperationException("A parameter cannot be added before a command.");
-            commands[commands.Count - 1].Parameters.Add(parameter);
-            return this;
-        }
-
-        public void Clear() { commands.Clear(); }
     }
 
-    /// <summary>A pipeline of commands to run on a runspace (its own default one when none is given).</summary>
+    /// <summary>A pipeline of commands to run on the runspace its caller gives it.</summary>
     public sealed class PowerShell : IDisposable
     {
         private readonly PSDataStreams streams = new PSDataStreams();
-        private PSCommand commands = new PSCommand();
-        private Runspace ownRunspace;
+        private readonly PSCommand commands = new PSCommand();
 
         private PowerShell() { }
 
@@ -369,30 +322,9 @@ namespace System.Management.Automation
 
         public Runspace Runspace { get; set; }
 
-        public PSCommand Commands
-        {
-            get { return commands; }
-            set { commands = value ?? new PSCommand(); }
-        }
+        public PSCommand Commands { get { return commands; } }
 
         public PSDataStreams Streams { get { return streams; } }
-
-        /// <summary>True when the last Invoke wrote an error or ended with one.</summary>
-        public bool HadErrors { get; private set; }
-
-        public PowerShell AddCommand(string cmdlet) { commands.AddCommand(cmdlet); return this; }
-
-        public PowerShell AddCommand(string cmdlet, bool useLocalScope) { commands.AddCommand(cmdlet, useLocalScope); return this; }
-
-        public PowerShell AddScript(string script) { commands.AddScript(script); return this; }
-
-        public PowerShell AddScript(string script, bool useLocalScope) { commands.AddScript(script, useLocalScope); return this; }
-
-        public PowerShell AddParameter(string parameterName) { commands.AddParameter(parameterName); return this; }
-
-        public PowerShell AddParameter(string parameterName, object value) { commands.AddParameter(parameterName, value); return this; }
-
-        public PowerShell AddArgument(object value) { commands.AddArgument(value); return this; }
 
         public Collection<PSObject> Invoke() { return Invoke(null); }
 
@@ -405,43 +337,17 @@ namespace System.Management.Automation
 
         /// <summary>Runs the commands, adding each object of the last one to output as it is written; a terminating
         /// error (a command that is not found, a parameter that does not bind, a cmdlet that stops) is thrown.</summary>
-        public void Invoke<T>(IEnumerable input, IList<T> output)
+        public void Invoke(IEnumerable input, IList<PSObject> output)
         {
             if (output == null)
                 throw new ArgumentNullException("output");
             if (commands.Commands.Count == 0)
                 throw new InvalidOperationException("No commands are specified.");
-            Runspace runspace = Runspace;
-            if (runspace == null)
-            {
-                if (ownRunspace == null)
-                {
-                    ownRunspace = RunspaceFactory.CreateRunspace();
-                    ownRunspace.Open();
-                }
-                runspace = ownRunspace;
-            }
-            HadErrors = false;
-            int errors = streams.Error.Count;
-            try
-            {
-                new CommandProcessor(runspace, streams).Run(commands.Commands, input,
-                    item => output.Add((T)(typeof(T) == typeof(PSObject) ? new PSObject(item) : ParameterBinder.Convert(item, typeof(T)))));
-            }
-            catch (Exception)
-            {
-                HadErrors = true;
-                throw;
-            }
-            HadErrors = streams.Error.Count > errors;
+            new CommandProcessor(Runspace, streams).Run(commands.Commands, input, item => output.Add(new PSObject(item)));
         }
 
-        public void Dispose()
-        {
-            if (ownRunspace != null)
-                ownRunspace.Dispose();
-            ownRunspace = null;
-        }
+        /// <summary>Nothing to release: the runspace is the caller's.</summary>
+        public void Dispose() { }
     }
 
     /// <summary>The streams beside a pipeline's output.</summary>
@@ -494,8 +400,6 @@ namespace System.Management.Automation
         }
 
         public string Message { get; private set; }
-
-        public override string ToString() { return Message; }
     }
 
     public class WarningRecord : InformationalRecord

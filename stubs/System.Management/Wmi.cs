@@ -27,7 +27,7 @@ namespace System.Management
         InvalidObjectPath = unchecked((int)0x8004103A),
     }
 
-    public enum AuthenticationLevel { Default = 0, None = 1, Connect = 2, Call = 3, Packet = 4, PacketIntegrity = 5, PacketPrivacy = 6, Unchanged = -1 }
+    public enum AuthenticationLevel { PacketPrivacy = 6 }
 
     public class ManagementException : SystemException
     {
@@ -48,45 +48,28 @@ namespace System.Management
     {
         public ManagementPath() { }
 
-        public ManagementPath(string path) { Path = path; }
+        public ManagementPath(string path)
+        {
+            string rest = path ?? "";
+            if (rest.StartsWith(@"\\"))
+            {
+                int end = rest.IndexOf('\\', 2);
+                Server = end < 0 ? rest.Substring(2) : rest.Substring(2, end - 2);
+                rest = end < 0 ? "" : rest.Substring(end + 1);
+            }
+            int colon = rest.IndexOf(':');
+            NamespacePath = colon < 0 ? (Server != null ? rest : null) : rest.Substring(0, colon);
+            string relative = colon < 0 ? (Server != null ? "" : rest) : rest.Substring(colon + 1);
+            int dot = relative.IndexOf('.');
+            ClassName = dot >= 0 ? relative.Substring(0, dot) : (relative.Contains("=") ? null : relative);
+        }
 
         public string Server { get; set; }
         public string NamespacePath { get; set; }
         public string ClassName { get; set; }
-        public string RelativePath { get; set; }
-
-        public string Path
-        {
-            get
-            {
-                string path = string.IsNullOrEmpty(Server) ? "" : @"\\" + Server;
-                if (!string.IsNullOrEmpty(NamespacePath)) path += (path.Length > 0 ? @"\" : "") + NamespacePath.TrimStart('\\');
-                if (!string.IsNullOrEmpty(RelativePath)) path += (path.Length > 0 ? ":" : "") + RelativePath;
-                return path;
-            }
-            set
-            {
-                string rest = value ?? "";
-                Server = null;
-                if (rest.StartsWith(@"\\"))
-                {
-                    int end = rest.IndexOf('\\', 2);
-                    Server = end < 0 ? rest.Substring(2) : rest.Substring(2, end - 2);
-                    rest = end < 0 ? "" : rest.Substring(end + 1);
-                }
-                int colon = rest.IndexOf(':');
-                NamespacePath = colon < 0 ? (Server != null ? rest : null) : rest.Substring(0, colon);
-                RelativePath = colon < 0 ? (Server != null ? null : rest) : rest.Substring(colon + 1);
-                string relative = RelativePath ?? "";
-                int dot = relative.IndexOf('.');
-                ClassName = dot >= 0 ? relative.Substring(0, dot) : (relative.Contains("=") ? null : relative);
-            }
-        }
-
-        public override string ToString() { return Path; }
     }
 
-    public class ManagementNamedValueCollection : Hashtable { }
+    public class ManagementNamedValueCollection { }
 
     public abstract class ManagementOptions
     {
@@ -108,10 +91,7 @@ namespace System.Management
         public EventWatcherOptions(ManagementNamedValueCollection context, TimeSpan timeout, int blockSize)
         {
             Timeout = timeout;
-            BlockSize = blockSize;
         }
-
-        public int BlockSize { get; set; }
     }
 
     /// <summary>A connection to the WMI of one server and namespace.</summary>
@@ -122,11 +102,9 @@ namespace System.Management
         public ManagementScope(ManagementPath path, ConnectionOptions options)
         {
             Path = path ?? new ManagementPath();
-            Options = options ?? new ConnectionOptions();
         }
 
-        public ManagementPath Path { get; set; }
-        public ConnectionOptions Options { get; set; }
+        public ManagementPath Path { get; private set; }
         public bool IsConnected { get; private set; }
 
         public void Connect()
@@ -188,7 +166,7 @@ namespace System.Management
                 ManagementPath scopePath = new ManagementPath();
                 scopePath.Server = path.Server ?? (scope == null ? null : scope.Path.Server);
                 scopePath.NamespacePath = path.NamespacePath ?? (scope == null ? null : scope.Path.NamespacePath);
-                return new ManagementScope(scopePath, scope == null ? null : scope.Options);
+                return new ManagementScope(scopePath, null);
             }
             return scope ?? new ManagementScope(null, null);
         }
@@ -196,30 +174,16 @@ namespace System.Management
 
     public class PropertyData
     {
-        internal PropertyData(string name, object value) { Name = name; Value = value; }
-
-        public string Name { get; private set; }
-        public object Value { get; set; }
+        public object Value { get; }
     }
 
-    public class PropertyDataCollection : IEnumerable
+    public class PropertyDataCollection
     {
-        private readonly Dictionary<string, PropertyData> m_Properties = new Dictionary<string, PropertyData>(StringComparer.OrdinalIgnoreCase);
-
+        /// <summary>A property of the object's class: no class is held here, so none is found.</summary>
         public PropertyData this[string propertyName]
         {
-            get
-            {
-                PropertyData data;
-                if (!m_Properties.TryGetValue(propertyName, out data))
-                {
-                    throw new ManagementException(ManagementStatus.NotFound, "Not found " + propertyName);
-                }
-                return data;
-            }
+            get { throw new ManagementException(ManagementStatus.NotFound, "Not found " + propertyName); }
         }
-
-        public IEnumerator GetEnumerator() { return m_Properties.Values.GetEnumerator(); }
     }
 
     public class ManagementBaseObject
@@ -247,7 +211,7 @@ namespace System.Management
             Path = path ?? new ManagementPath();
         }
 
-        public ManagementScope Scope { get; set; }
+        public ManagementScope Scope { get; private set; }
 
         public virtual ManagementPath Path
         {
@@ -323,16 +287,16 @@ namespace System.Management
 
     public abstract class ManagementQuery
     {
-        protected ManagementQuery(string queryString) { QueryString = queryString; }
+        private readonly string m_QueryString;
 
-        public string QueryString { get; set; }
+        protected ManagementQuery(string queryString) { m_QueryString = queryString; }
 
         /// <summary>The class after FROM, the one a provider must hold.</summary>
         internal string ClassName
         {
             get
             {
-                string[] words = (QueryString ?? "").Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] words = (m_QueryString ?? "").Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 int from = Array.FindIndex(words, w => string.Equals(w, "FROM", StringComparison.OrdinalIgnoreCase));
                 return from >= 0 && from + 1 < words.Length ? words[from + 1] : null;
             }
@@ -361,23 +325,26 @@ namespace System.Management
 
     public class ManagementObjectSearcher
     {
+        private readonly ManagementScope m_Scope;
+        private readonly ObjectQuery m_Query;
+
         public ManagementObjectSearcher(ManagementScope scope, ObjectQuery query)
         {
-            Scope = scope;
-            Query = query;
+            m_Scope = scope;
+            m_Query = query;
         }
-
-        public ManagementScope Scope { get; set; }
-        public ObjectQuery Query { get; set; }
 
         public void Get(ManagementOperationObserver watcher)
         {
-            ManagementScope.For(Scope, null).FindClass(Query.ClassName);
+            ManagementScope.For(m_Scope, null).FindClass(m_Query.ClassName);
         }
     }
 
     public class ManagementEventWatcher
     {
+        private readonly ManagementScope m_Scope;
+        private readonly EventQuery m_Query;
+
         public ManagementEventWatcher(ManagementScope scope, EventQuery query)
             : this(scope, query, null)
         {
@@ -385,19 +352,16 @@ namespace System.Management
 
         public ManagementEventWatcher(ManagementScope scope, EventQuery query, EventWatcherOptions options)
         {
-            Scope = scope;
-            Query = query;
+            m_Scope = scope;
+            m_Query = query;
         }
-
-        public ManagementScope Scope { get; set; }
-        public EventQuery Query { get; set; }
 
         public event EventArrivedEventHandler EventArrived;
 
         /// <summary>Subscribes to the query's event class, which its provider must hold.</summary>
         public void Start()
         {
-            ManagementScope.For(Scope, null).FindClass(Query.ClassName);
+            ManagementScope.For(m_Scope, null).FindClass(m_Query.ClassName);
         }
 
         public void Stop() { }
@@ -411,23 +375,17 @@ namespace System.Management
 
     public class ObjectReadyEventArgs : EventArgs
     {
-        internal ObjectReadyEventArgs(ManagementBaseObject newObject) { NewObject = newObject; }
-
-        public ManagementBaseObject NewObject { get; private set; }
+        public ManagementBaseObject NewObject { get; }
     }
 
     public class CompletedEventArgs : EventArgs
     {
-        internal CompletedEventArgs(ManagementStatus status) { Status = status; }
-
-        public ManagementStatus Status { get; private set; }
+        public ManagementStatus Status { get; }
     }
 
     public class EventArrivedEventArgs : EventArgs
     {
-        internal EventArrivedEventArgs(ManagementBaseObject newEvent) { NewEvent = newEvent; }
-
-        public ManagementBaseObject NewEvent { get; private set; }
+        public ManagementBaseObject NewEvent { get; }
     }
 
     public delegate void ObjectReadyEventHandler(object sender, ObjectReadyEventArgs e);

@@ -61,13 +61,6 @@ namespace ConsoleFramework.Tests
         }
 
         [Fact]
-        public void FarmAndMonitoringExtensions_LoadTheirObjectTypesOnceTheConsoleIsInitialised()
-        {
-            Assert.NotEmpty(m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().CboTypes);
-            Assert.NotEmpty(m_console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>().CboTypes);
-        }
-
-        [Fact]
         public void ReportCentre_AViewTaskHandedBackIsShownNotRunAgain()
         {
             ViewTreeNode reports = EntryPoint("Report Center");

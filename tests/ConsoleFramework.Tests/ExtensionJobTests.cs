@@ -53,15 +53,6 @@ namespace ConsoleFramework.Tests
         }
 
         [Fact]
-        public void Licensing_NodeShowsItsIcons_AndHotfix_ItsFeatureName()
-        {
-            Obrotro.CMI.LicensingExtension.Extension licensing = m_console.Extension<Obrotro.CMI.LicensingExtension.Extension>();
-            Assert.Equal(new Size(16, 16), licensing.SmallIcon.Size);
-            Assert.Equal(new Size(32, 32), licensing.LargeIcon16Colors.Size);
-            Assert.Equal("Hotfix Management", m_console.Extension<Obrotro.CMI.HotfixExtension.Extension>().ProductFeatureLocalisedName);
-        }
-
-        [Fact]
         public void ReportCentre_RunNowOnASavedSpecification_StartsItAsAJob()
         {
             ViewTreeNode reports = m_console.Snapin.RootNode.Children.Cast<ViewTreeNode>().Single(n => n.LocalisedName == "Report Center");

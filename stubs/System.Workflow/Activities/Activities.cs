@@ -3,7 +3,6 @@
 // those host services.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Reflection;
 using System.Workflow.ComponentModel;
 using System.Workflow.Runtime.Hosting;
@@ -17,72 +16,22 @@ namespace System.Workflow.Activities
     public class SequenceActivity : CompositeActivity, IActivityEventListener<ActivityExecutionStatusChangedEventArgs>
     {
         public SequenceActivity() { }
-        public SequenceActivity(string name) : base(name) { }
 
         protected internal override ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
         {
-            if (executionContext == null) throw new ArgumentNullException("executionContext");
-            ReadOnlyCollection<Activity> children = EnabledActivities;
-            if (children.Count == 0)
-            {
-                OnSequenceComplete(executionContext);
-                return ActivityExecutionStatus.Closed;
-            }
-            children[0].RegisterForStatusChange(Activity.ClosedEvent, this);
-            executionContext.ExecuteActivity(children[0]);
-            return ActivityExecutionStatus.Executing;
+            return SequenceRunner.Start(this, executionContext, this);
         }
 
         void IActivityEventListener<ActivityExecutionStatusChangedEventArgs>.OnEvent(object sender, ActivityExecutionStatusChangedEventArgs e)
         {
-            ActivityExecutionContext context = (ActivityExecutionContext)sender;
-            e.Activity.UnregisterForStatusChange(Activity.ClosedEvent, this);
-            ReadOnlyCollection<Activity> children = EnabledActivities;
-            int next = children.IndexOf(e.Activity) + 1;
-            if (ExecutionStatus == ActivityExecutionStatus.Executing && next > 0 && next < children.Count)
-            {
-                children[next].RegisterForStatusChange(Activity.ClosedEvent, this);
-                context.ExecuteActivity(children[next]);
-                return;
-            }
-            if (ExecutionStatus == ActivityExecutionStatus.Executing) OnSequenceComplete(context);
-            context.CloseActivity();
+            SequenceRunner.Next(this, (ActivityExecutionContext)sender, e, this);
         }
-
-        protected virtual void OnSequenceComplete(ActivityExecutionContext executionContext) { }
     }
 
-    /// <summary>The root of a sequential workflow: raises Initialized when it starts and Completed after its last child.</summary>
+    /// <summary>The root of a sequential workflow: a sequence.</summary>
     public class SequentialWorkflowActivity : SequenceActivity
     {
-        public static readonly DependencyProperty InitializedEvent = DependencyProperty.Register("Initialized", typeof(EventHandler), typeof(SequentialWorkflowActivity));
-        public static readonly DependencyProperty CompletedEvent = DependencyProperty.Register("Completed", typeof(EventHandler), typeof(SequentialWorkflowActivity));
-
         public SequentialWorkflowActivity() { }
-        public SequentialWorkflowActivity(string name) : base(name) { }
-
-        public event EventHandler Initialized
-        {
-            add { AddHandler(InitializedEvent, value); }
-            remove { RemoveHandler(InitializedEvent, value); }
-        }
-
-        public event EventHandler Completed
-        {
-            add { AddHandler(CompletedEvent, value); }
-            remove { RemoveHandler(CompletedEvent, value); }
-        }
-
-        protected internal override ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
-        {
-            foreach (EventHandler handler in GetInvocationList<EventHandler>(InitializedEvent)) handler(this, EventArgs.Empty);
-            return base.Execute(executionContext);
-        }
-
-        protected override void OnSequenceComplete(ActivityExecutionContext executionContext)
-        {
-            foreach (EventHandler handler in GetInvocationList<EventHandler>(CompletedEvent)) handler(this, EventArgs.Empty);
-        }
     }
 
     /// <summary>Runs the ExecuteCode handlers (methods of the workflow) and closes.</summary>
@@ -91,7 +40,6 @@ namespace System.Workflow.Activities
         public static readonly DependencyProperty ExecuteCodeEvent = DependencyProperty.Register("ExecuteCode", typeof(EventHandler), typeof(CodeActivity));
 
         public CodeActivity() { }
-        public CodeActivity(string name) : base(name) { }
 
         public event EventHandler ExecuteCode
         {
@@ -115,16 +63,10 @@ namespace System.Workflow.Activities
         public static readonly DependencyProperty InterfaceTypeProperty = DependencyProperty.Register("InterfaceType", typeof(Type), typeof(CallExternalMethodActivity));
         public static readonly DependencyProperty MethodNameProperty = DependencyProperty.Register("MethodName", typeof(string), typeof(CallExternalMethodActivity));
         public static readonly DependencyProperty ParameterBindingsProperty = DependencyProperty.Register("ParameterBindings", typeof(WorkflowParameterBindingCollection), typeof(CallExternalMethodActivity));
-        public static readonly DependencyProperty MethodInvokingEvent = DependencyProperty.Register("MethodInvoking", typeof(EventHandler), typeof(CallExternalMethodActivity));
 
         public CallExternalMethodActivity()
         {
             SetValueBase(ParameterBindingsProperty, new WorkflowParameterBindingCollection(this));
-        }
-
-        public CallExternalMethodActivity(string name) : this()
-        {
-            Name = name;
         }
 
         public virtual Type InterfaceType
@@ -144,16 +86,6 @@ namespace System.Workflow.Activities
             get { return (WorkflowParameterBindingCollection)GetValue(ParameterBindingsProperty); }
         }
 
-        public event EventHandler MethodInvoking
-        {
-            add { AddHandler(MethodInvokingEvent, value); }
-            remove { RemoveHandler(MethodInvokingEvent, value); }
-        }
-
-        protected virtual void OnMethodInvoking(EventArgs e) { }
-
-        protected virtual void OnMethodInvoked(EventArgs e) { }
-
         protected internal override ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
         {
             if (InterfaceType == null || string.IsNullOrEmpty(MethodName)) throw new InvalidOperationException("The activity " + Name + " names no interface and method to call.");
@@ -163,8 +95,6 @@ namespace System.Workflow.Activities
             MethodInfo method = InterfaceType.GetMethod(MethodName);
             if (method == null) throw new InvalidOperationException(InterfaceType.FullName + " has no method " + MethodName + ".");
 
-            foreach (EventHandler handler in GetInvocationList<EventHandler>(MethodInvokingEvent)) handler(this, EventArgs.Empty);
-            OnMethodInvoking(EventArgs.Empty);
             ParameterInfo[] parameters = method.GetParameters();
             object[] arguments = new object[parameters.Length];
             for (int i = 0; i < parameters.Length; i++)
@@ -177,7 +107,6 @@ namespace System.Workflow.Activities
                 if (parameters[i].ParameterType.IsByRef && ParameterBindings.Contains(parameters[i].Name)) ParameterBindings[parameters[i].Name].Value = arguments[i];
             }
             if (method.ReturnType != typeof(void) && ParameterBindings.Contains("(ReturnValue)")) ParameterBindings["(ReturnValue)"].Value = result;
-            OnMethodInvoked(EventArgs.Empty);
             return ActivityExecutionStatus.Closed;
         }
     }
@@ -199,9 +128,6 @@ namespace System.Workflow.Activities
         }
 
         public Guid InstanceId { get; set; }
-        public object WorkItem { get; set; }
-        public string Identity { get; set; }
-        public bool WaitForIdle { get; set; }
     }
 
     /// <summary>Holds the host's services that workflows call; each must implement an [ExternalDataExchange] interface.</summary>
@@ -224,14 +150,6 @@ namespace System.Workflow.Activities
             {
                 if (services.Contains(service)) throw new InvalidOperationException("The service is already added.");
                 services.Add(service);
-            }
-        }
-
-        public virtual void RemoveService(object service)
-        {
-            lock (services)
-            {
-                if (!services.Remove(service)) throw new InvalidOperationException("The service is not added.");
             }
         }
 

@@ -27,29 +27,15 @@ namespace System.Workflow.ComponentModel
         internal ActivityExecutionStatusChangedEventArgs(Activity activity)
         {
             Activity = activity;
-            ExecutionStatus = activity.ExecutionStatus;
-            ExecutionResult = activity.ExecutionResult;
         }
 
-        public ActivityExecutionStatus ExecutionStatus { get; private set; }
-        public ActivityExecutionResult ExecutionResult { get; private set; }
         public Activity Activity { get; private set; }
-
-        public override string ToString()
-        {
-            return Activity.QualifiedName + ": " + ExecutionStatus + " (" + ExecutionResult + ")";
-        }
     }
 
     public class Activity : DependencyObject
     {
-        public static readonly DependencyProperty ActivityContextGuidProperty = DependencyProperty.RegisterAttached("ActivityContextGuid", typeof(Guid), typeof(Activity), new PropertyMetadata(Guid.Empty));
-        public static readonly DependencyProperty StatusChangedEvent = DependencyProperty.Register("StatusChanged", typeof(EventHandler<ActivityExecutionStatusChangedEventArgs>), typeof(Activity));
-        public static readonly DependencyProperty CancelingEvent = DependencyProperty.Register("Canceling", typeof(EventHandler<ActivityExecutionStatusChangedEventArgs>), typeof(Activity));
-        public static readonly DependencyProperty FaultingEvent = DependencyProperty.Register("Faulting", typeof(EventHandler<ActivityExecutionStatusChangedEventArgs>), typeof(Activity));
+        public static readonly DependencyProperty ActivityContextGuidProperty = DependencyProperty.Register("ActivityContextGuid", typeof(Guid), typeof(Activity), new PropertyMetadata(Guid.Empty));
         public static readonly DependencyProperty ClosedEvent = DependencyProperty.Register("Closed", typeof(EventHandler<ActivityExecutionStatusChangedEventArgs>), typeof(Activity));
-        public static readonly DependencyProperty ExecutingEvent = DependencyProperty.Register("Executing", typeof(EventHandler<ActivityExecutionStatusChangedEventArgs>), typeof(Activity));
-        public static readonly DependencyProperty CompensatingEvent = DependencyProperty.Register("Compensating", typeof(EventHandler<ActivityExecutionStatusChangedEventArgs>), typeof(Activity));
 
         internal CompositeActivity parent;
         internal WorkflowExecution execution;
@@ -61,11 +47,6 @@ namespace System.Workflow.ComponentModel
         private string name;
 
         public Activity() { }
-
-        public Activity(string name)
-        {
-            this.name = name;
-        }
 
         [Browsable(false)]
         public CompositeActivity Parent { get { return parent; } }
@@ -123,31 +104,10 @@ namespace System.Workflow.ComponentModel
             }
         }
 
-        protected internal virtual void Initialize(IServiceProvider provider) { }
-
         protected internal virtual ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
         {
             return ActivityExecutionStatus.Closed;
         }
-
-        protected internal virtual ActivityExecutionStatus Cancel(ActivityExecutionContext executionContext)
-        {
-            return ActivityExecutionStatus.Closed;
-        }
-
-        protected internal virtual ActivityExecutionStatus HandleFault(ActivityExecutionContext executionContext, Exception exception)
-        {
-            return ActivityExecutionStatus.Closed;
-        }
-
-        protected virtual void OnClosed(IServiceProvider provider) { }
-
-        internal void RaiseClosed(IServiceProvider provider)
-        {
-            OnClosed(provider);
-        }
-
-        protected internal virtual void Uninitialize(IServiceProvider provider) { }
 
         protected void TrackData(object userData)
         {
@@ -161,28 +121,10 @@ namespace System.Workflow.ComponentModel
             e.Host.TrackUserData(this, userDataKey, userData);
         }
 
-        public event EventHandler<ActivityExecutionStatusChangedEventArgs> StatusChanged
-        {
-            add { AddStatusHandler(StatusChangedEvent, value); }
-            remove { RemoveStatusHandler(StatusChangedEvent, value); }
-        }
-
         public event EventHandler<ActivityExecutionStatusChangedEventArgs> Closed
         {
             add { AddStatusHandler(ClosedEvent, value); }
             remove { RemoveStatusHandler(ClosedEvent, value); }
-        }
-
-        public event EventHandler<ActivityExecutionStatusChangedEventArgs> Executing
-        {
-            add { AddStatusHandler(ExecutingEvent, value); }
-            remove { RemoveStatusHandler(ExecutingEvent, value); }
-        }
-
-        public event EventHandler<ActivityExecutionStatusChangedEventArgs> Faulting
-        {
-            add { AddStatusHandler(FaultingEvent, value); }
-            remove { RemoveStatusHandler(FaultingEvent, value); }
         }
 
         public void RegisterForStatusChange(DependencyProperty dependencyProp, IActivityEventListener<ActivityExecutionStatusChangedEventArgs> activityStatusChangeListener)
@@ -249,11 +191,6 @@ namespace System.Workflow.ComponentModel
                 }
             }
             return null;
-        }
-
-        public Activity Clone()
-        {
-            return CloneTree();
         }
 
         /// <summary>A fresh, unexecuted copy of this activity and its children: values copied, no subscribers.</summary>
@@ -324,16 +261,6 @@ namespace System.Workflow.ComponentModel
             activities = new ActivityCollection(this);
         }
 
-        public CompositeActivity(string name) : base(name)
-        {
-            activities = new ActivityCollection(this);
-        }
-
-        public CompositeActivity(IEnumerable<Activity> children) : this()
-        {
-            foreach (Activity child in children) activities.Add(child);
-        }
-
         [Browsable(false)]
         public ActivityCollection Activities { get { return activities; } }
 
@@ -373,23 +300,11 @@ namespace System.Workflow.ComponentModel
             base.Add(item);
         }
 
-        public new void Insert(int index, Activity item)
-        {
-            Adopt(item);
-            base.Insert(index, item);
-        }
-
         public new bool Remove(Activity item)
         {
             if (!base.Remove(item)) return false;
             item.parent = null;
             return true;
-        }
-
-        public new void RemoveAt(int index)
-        {
-            this[index].parent = null;
-            base.RemoveAt(index);
         }
 
         public new void Clear()
@@ -401,22 +316,11 @@ namespace System.Workflow.ComponentModel
         public new Activity this[int index]
         {
             get { return base[index]; }
-            set { Adopt(value); base[index].parent = null; base[index] = value; }
-        }
-
-        public Activity this[string key]
-        {
-            get { return Find(a => a.Name == key); }
         }
 
         public new int IndexOf(Activity item)
         {
             return base.IndexOf(item);
-        }
-
-        public new bool Contains(Activity item)
-        {
-            return base.Contains(item);
         }
 
         public new IEnumerator<Activity> GetEnumerator()
@@ -437,7 +341,6 @@ namespace System.Workflow.ComponentModel
         public static readonly DependencyProperty FaultTypeProperty = DependencyProperty.Register("FaultType", typeof(Type), typeof(FaultHandlerActivity));
 
         public FaultHandlerActivity() { }
-        public FaultHandlerActivity(string name) : base(name) { }
 
         public Type FaultType
         {
@@ -462,7 +365,6 @@ namespace System.Workflow.ComponentModel
     public sealed class FaultHandlersActivity : CompositeActivity
     {
         public FaultHandlersActivity() { }
-        public FaultHandlersActivity(string name) : base(name) { }
     }
 
     /// <summary>Runs a composite's enabled children one after the other (sequences, fault handlers).</summary>
@@ -494,10 +396,8 @@ namespace System.Workflow.ComponentModel
         }
     }
 
-    public sealed class ActivityExecutionContext : IServiceProvider, IDisposable
+    public sealed class ActivityExecutionContext : IServiceProvider
     {
-        public static readonly DependencyProperty CurrentExceptionProperty = DependencyProperty.RegisterAttached("CurrentException", typeof(Exception), typeof(ActivityExecutionContext));
-
         private readonly Activity activity;
 
         internal ActivityExecutionContext(Activity activity)
@@ -522,8 +422,6 @@ namespace System.Workflow.ComponentModel
             }
         }
 
-        public Guid ContextGuid { get { return activity.ContextGuid; } }
-
         public T GetService<T>()
         {
             return (T)GetService(typeof(T));
@@ -546,27 +444,10 @@ namespace System.Workflow.ComponentModel
             Execution.ExecuteActivity(activity);
         }
 
-        public void CancelActivity(Activity activity)
-        {
-            Execution.Close(activity, ActivityExecutionResult.Canceled);
-        }
-
         public void CloseActivity()
         {
             Execution.Close(activity, activity.status == ActivityExecutionStatus.Faulting ? ActivityExecutionResult.Faulted : ActivityExecutionResult.Succeeded);
         }
-
-        public void TrackData(object userData)
-        {
-            TrackData(null, userData);
-        }
-
-        public void TrackData(string userDataKey, object userData)
-        {
-            Execution.Host.TrackUserData(activity, userDataKey, userData);
-        }
-
-        void IDisposable.Dispose() { }
     }
 
     /// <summary>Makes the copies that loops run in (one per iteration) and forgets them when they complete.</summary>
@@ -595,11 +476,6 @@ namespace System.Workflow.ComponentModel
         }
 
         public void CompleteExecutionContext(ActivityExecutionContext childContext)
-        {
-            CompleteExecutionContext(childContext, false);
-        }
-
-        public void CompleteExecutionContext(ActivityExecutionContext childContext, bool forcePersist)
         {
             if (childContext == null) throw new ArgumentNullException("childContext");
             lock (contexts)

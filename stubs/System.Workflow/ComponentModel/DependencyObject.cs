@@ -1,14 +1,12 @@
 // Stand-in for WF3's System.Workflow.ComponentModel (Mono ships an empty shell): dependency properties
 // and their values, activity binds and parameter bindings, as the project's activities and runtime call them.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Workflow.ComponentModel.Serialization;
 
 [assembly: AssemblyVersion("4.0.0.0")]
 [assembly: AssemblyTitle("System.Workflow.ComponentModel (stand-in)")]
@@ -27,18 +25,10 @@ namespace System.Workflow.ComponentModel
     {
         public PropertyMetadata() { }
         public PropertyMetadata(object defaultValue) { DefaultValue = defaultValue; }
-        public PropertyMetadata(DependencyPropertyOptions options) { Options = options; }
-        public PropertyMetadata(object defaultValue, DependencyPropertyOptions options) { DefaultValue = defaultValue; Options = options; }
-        public PropertyMetadata(object defaultValue, Attribute[] attributes) { DefaultValue = defaultValue; }
-        public PropertyMetadata(object defaultValue, DependencyPropertyOptions options, Attribute[] attributes) { DefaultValue = defaultValue; Options = options; }
-        public PropertyMetadata(DependencyPropertyOptions options, Attribute[] attributes) { Options = options; }
-        public PropertyMetadata(Attribute[] attributes) { }
 
         public object DefaultValue { get; set; }
         public DependencyPropertyOptions Options { get; set; }
         public bool IsMetaProperty { get { return (Options & DependencyPropertyOptions.Metadata) != 0; } }
-        public bool IsReadOnly { get { return (Options & DependencyPropertyOptions.ReadOnly) != 0; } }
-        public bool IsNonSerialized { get { return (Options & DependencyPropertyOptions.NonSerialized) != 0; } }
     }
 
     /// <summary>A property or event registered by name on an owner type; its values live in each DependencyObject.</summary>
@@ -46,20 +36,18 @@ namespace System.Workflow.ComponentModel
     {
         private static readonly Dictionary<Type, List<DependencyProperty>> registered = new Dictionary<Type, List<DependencyProperty>>();
 
-        private DependencyProperty(string name, Type propertyType, Type ownerType, PropertyMetadata metadata, bool attached)
+        private DependencyProperty(string name, Type propertyType, Type ownerType, PropertyMetadata metadata)
         {
             Name = name;
             PropertyType = propertyType;
             OwnerType = ownerType;
             DefaultMetadata = metadata ?? new PropertyMetadata();
-            IsAttached = attached;
         }
 
         public string Name { get; private set; }
         public Type PropertyType { get; private set; }
         public Type OwnerType { get; private set; }
         public PropertyMetadata DefaultMetadata { get; private set; }
-        public bool IsAttached { get; private set; }
         public bool IsEvent { get { return typeof(Delegate).IsAssignableFrom(PropertyType); } }
 
         public static DependencyProperty Register(string name, Type propertyType, Type ownerType)
@@ -69,17 +57,7 @@ namespace System.Workflow.ComponentModel
 
         public static DependencyProperty Register(string name, Type propertyType, Type ownerType, PropertyMetadata defaultMetadata)
         {
-            return Add(new DependencyProperty(name, propertyType, ownerType, defaultMetadata, false));
-        }
-
-        public static DependencyProperty RegisterAttached(string name, Type propertyType, Type ownerType)
-        {
-            return RegisterAttached(name, propertyType, ownerType, null);
-        }
-
-        public static DependencyProperty RegisterAttached(string name, Type propertyType, Type ownerType, PropertyMetadata defaultMetadata)
-        {
-            return Add(new DependencyProperty(name, propertyType, ownerType, defaultMetadata, true));
+            return Add(new DependencyProperty(name, propertyType, ownerType, defaultMetadata));
         }
 
         private static DependencyProperty Add(DependencyProperty property)
@@ -145,7 +123,6 @@ namespace System.Workflow.ComponentModel
     public abstract class DependencyObject : IComponent, IDisposable
     {
         internal Dictionary<DependencyProperty, object> values = new Dictionary<DependencyProperty, object>();
-        private IDictionary userData = new Hashtable();
 
         protected DependencyObject() { }
 
@@ -156,9 +133,6 @@ namespace System.Workflow.ComponentModel
 
         [Browsable(false)]
         public bool DesignMode { get { return Site != null && Site.DesignMode; } }
-
-        [Browsable(false)]
-        public IDictionary UserData { get { return userData; } }
 
         internal virtual Activity BindOwner { get { return this as Activity; } }
 
@@ -206,11 +180,6 @@ namespace System.Workflow.ComponentModel
         {
             if (dependencyProperty == null) throw new ArgumentNullException("dependencyProperty");
             values[dependencyProperty] = value;
-        }
-
-        public void SetReadOnlyPropertyValue(DependencyProperty dependencyProperty, object value)
-        {
-            SetValueBase(dependencyProperty, value);
         }
 
         public bool RemoveProperty(DependencyProperty dependencyProperty)
@@ -291,24 +260,13 @@ namespace System.Workflow.ComponentModel
     }
 
     /// <summary>Binds a property to a member of another activity: Name is the activity, Path the member (dotted).</summary>
-    public sealed class ActivityBind : MarkupExtension
+    public sealed class ActivityBind
     {
         public ActivityBind() { }
-        public ActivityBind(string name) { Name = name; }
         public ActivityBind(string name, string path) { Name = name; Path = path; }
 
         public string Name { get; set; }
         public string Path { get; set; }
-
-        public override object ProvideValue(IServiceProvider provider)
-        {
-            return this;
-        }
-
-        public object GetRuntimeValue(Activity activity)
-        {
-            return GetRuntimeValue(activity, typeof(object));
-        }
 
         public object GetRuntimeValue(Activity activity, Type targetType)
         {
@@ -407,7 +365,6 @@ namespace System.Workflow.ComponentModel
         internal Activity owner;
 
         public WorkflowParameterBinding() { }
-        public WorkflowParameterBinding(string parameterName) { ParameterName = parameterName; }
 
         internal override Activity BindOwner { get { return owner; } }
 
@@ -433,11 +390,6 @@ namespace System.Workflow.ComponentModel
             owner = ownerActivity;
         }
 
-        public WorkflowParameterBinding GetItem(string key)
-        {
-            return this[key];
-        }
-
         protected override string GetKeyForItem(WorkflowParameterBinding item)
         {
             return item.ParameterName;
@@ -448,19 +400,5 @@ namespace System.Workflow.ComponentModel
             item.owner = owner;
             base.InsertItem(index, item);
         }
-
-        protected override void SetItem(int index, WorkflowParameterBinding item)
-        {
-            item.owner = owner;
-            base.SetItem(index, item);
-        }
-    }
-}
-
-namespace System.Workflow.ComponentModel.Serialization
-{
-    public abstract class MarkupExtension
-    {
-        public abstract object ProvideValue(IServiceProvider provider);
     }
 }

@@ -320,7 +320,6 @@ namespace System.Workflow.ComponentModel.Serialization
         }
 
         public IDesignerSerializationManager SerializationManager { get; set; }
-        public Assembly LocalAssembly { get; set; }
         public virtual ContextStack Context { get { return context; } }
 
         public virtual void AddSerializationProvider(IDesignerSerializationProvider provider)
@@ -345,8 +344,7 @@ namespace System.Workflow.ComponentModel.Serialization
 
         public virtual Type GetType(string typeName)
         {
-            Type type = LocalAssembly == null ? null : LocalAssembly.GetType(typeName);
-            if (type == null) type = Type.GetType(typeName);
+            Type type = Type.GetType(typeName);
             if (type == null)
             {
                 foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
@@ -417,19 +415,6 @@ namespace System.Workflow.ComponentModel.Compiler
     public sealed class ValidationErrorCollection : Collection<ValidationError>
     {
         public ValidationErrorCollection() { }
-
-        public ValidationErrorCollection(IEnumerable<ValidationError> value)
-        {
-            AddRange(value);
-        }
-
-        public void AddRange(IEnumerable<ValidationError> value)
-        {
-            foreach (ValidationError error in value) Add(error);
-        }
-
-        public bool HasErrors { get { foreach (ValidationError e in this) if (!e.IsWarning) return true; return false; } }
-        public bool HasWarnings { get { foreach (ValidationError e in this) if (e.IsWarning) return true; return false; } }
     }
 
     [Serializable]
@@ -437,8 +422,6 @@ namespace System.Workflow.ComponentModel.Compiler
     {
         private readonly ValidationErrorCollection errors = new ValidationErrorCollection();
 
-        public WorkflowValidationFailedException() { }
-        public WorkflowValidationFailedException(string message) : base(message) { }
         public WorkflowValidationFailedException(string message, Exception innerException) : base(message, innerException) { }
 
         public WorkflowValidationFailedException(string message, ValidationErrorCollection errors) : base(message)

@@ -88,7 +88,6 @@ namespace System.Workflow.ComponentModel
         {
             if (activity.status == ActivityExecutionStatus.Closed) return;
             SetStatus(activity, ActivityExecutionStatus.Closed, result);
-            activity.RaiseClosed(new ActivityExecutionContext(activity));
             ActivityExecutionStatusChangedEventArgs args = new ActivityExecutionStatusChangedEventArgs(activity);
             foreach (object handler in activity.GetStatusHandlers(Activity.ClosedEvent))
             {
@@ -101,14 +100,6 @@ namespace System.Workflow.ComponentModel
             activity.status = status;
             activity.result = result;
             Host.TrackActivity(activity);
-            ActivityExecutionStatusChangedEventArgs args = new ActivityExecutionStatusChangedEventArgs(activity);
-            DependencyProperty evt = status == ActivityExecutionStatus.Executing ? Activity.ExecutingEvent
-                : status == ActivityExecutionStatus.Faulting ? Activity.FaultingEvent : null;
-            if (evt != null)
-            {
-                foreach (object handler in activity.GetStatusHandlers(evt)) Notify(activity, handler, args);
-            }
-            foreach (object handler in activity.GetStatusHandlers(Activity.StatusChangedEvent)) Notify(activity, handler, args);
         }
 
         /// <summary>

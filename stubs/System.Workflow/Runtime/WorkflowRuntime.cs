@@ -57,26 +57,6 @@ namespace System.Workflow.Runtime
         public Exception Exception { get; private set; }
     }
 
-    public class WorkflowSuspendedEventArgs : WorkflowEventArgs
-    {
-        internal WorkflowSuspendedEventArgs(WorkflowInstance instance, string error) : base(instance)
-        {
-            Error = error;
-        }
-
-        public string Error { get; private set; }
-    }
-
-    public class WorkflowRuntimeEventArgs : EventArgs
-    {
-        internal WorkflowRuntimeEventArgs(bool isStarted)
-        {
-            IsStarted = isStarted;
-        }
-
-        public bool IsStarted { get; private set; }
-    }
-
     public class ServicesExceptionNotHandledEventArgs : EventArgs
     {
         internal ServicesExceptionNotHandledEventArgs(Exception exception, Guid instanceId)
@@ -113,29 +93,9 @@ namespace System.Workflow.Runtime
 
         public WorkflowRuntime() { }
 
-        public WorkflowRuntime(string configSectionName)
-        {
-            Name = configSectionName;
-        }
-
-        public string Name { get; set; }
-
-        public bool IsStarted { get { return started; } }
-
-        public event EventHandler<WorkflowEventArgs> WorkflowCreated;
-        public event EventHandler<WorkflowEventArgs> WorkflowStarted;
-        public event EventHandler<WorkflowEventArgs> WorkflowIdled;
-        public event EventHandler<WorkflowEventArgs> WorkflowLoaded;
-        public event EventHandler<WorkflowEventArgs> WorkflowUnloaded;
         public event EventHandler<WorkflowCompletedEventArgs> WorkflowCompleted;
         public event EventHandler<WorkflowTerminatedEventArgs> WorkflowTerminated;
-        public event EventHandler<WorkflowEventArgs> WorkflowAborted;
-        public event EventHandler<WorkflowSuspendedEventArgs> WorkflowSuspended;
-        public event EventHandler<WorkflowEventArgs> WorkflowPersisted;
-        public event EventHandler<WorkflowEventArgs> WorkflowResumed;
         public event EventHandler<ServicesExceptionNotHandledEventArgs> ServicesExceptionNotHandled;
-        public event EventHandler<WorkflowRuntimeEventArgs> Started;
-        public event EventHandler<WorkflowRuntimeEventArgs> Stopped;
 
         public void AddService(object service)
         {
@@ -203,8 +163,6 @@ namespace System.Workflow.Runtime
             foreach (WorkflowRuntimeService service in runtimeServices) service.Start();
             started = true;
             foreach (WorkflowRuntimeService service in runtimeServices) service.RaiseStarted();
-            EventHandler<WorkflowRuntimeEventArgs> handler = Started;
-            if (handler != null) handler(this, new WorkflowRuntimeEventArgs(true));
         }
 
         /// <summary>Unloads the loaded instances (they stop where they are) and stops every runtime service.</summary>
@@ -214,8 +172,6 @@ namespace System.Workflow.Runtime
             foreach (WorkflowInstance instance in GetLoadedWorkflows()) instance.Unload();
             foreach (WorkflowRuntimeService service in RuntimeServices()) service.Stop();
             started = false;
-            EventHandler<WorkflowRuntimeEventArgs> handler = Stopped;
-            if (handler != null) handler(this, new WorkflowRuntimeEventArgs(false));
         }
 
         private List<WorkflowRuntimeService> RuntimeServices()
@@ -323,7 +279,6 @@ namespace System.Workflow.Runtime
                 instances.Add(instanceId, instance);
             }
             instance.Tracker.WorkflowEvent(TrackingWorkflowEvent.Created, EventArgs.Empty);
-            Raise(WorkflowCreated, new WorkflowEventArgs(instance));
             return instance;
         }
 
@@ -339,12 +294,6 @@ namespace System.Workflow.Runtime
             lock (instances) instances.Remove(instance.InstanceId);
         }
 
-        internal void OnStarted(WorkflowInstance i) { Raise(WorkflowStarted, new WorkflowEventArgs(i)); }
-        internal void OnIdled(WorkflowInstance i) { Raise(WorkflowIdled, new WorkflowEventArgs(i)); }
-        internal void OnResumed(WorkflowInstance i) { Raise(WorkflowResumed, new WorkflowEventArgs(i)); }
-        internal void OnAborted(WorkflowInstance i) { Raise(WorkflowAborted, new WorkflowEventArgs(i)); }
-        internal void OnUnloaded(WorkflowInstance i) { Raise(WorkflowUnloaded, new WorkflowEventArgs(i)); }
-        internal void OnSuspended(WorkflowInstance i, string error) { Raise(WorkflowSuspended, new WorkflowSuspendedEventArgs(i, error)); }
         internal void OnTerminated(WorkflowInstance i, Exception e) { Raise(WorkflowTerminated, new WorkflowTerminatedEventArgs(i, e)); }
         internal void OnCompleted(WorkflowInstance i, Activity root, Dictionary<string, object> outputs) { Raise(WorkflowCompleted, new WorkflowCompletedEventArgs(i, root, outputs)); }
 
@@ -397,14 +346,6 @@ namespace System.Workflow.Runtime
 
         public Guid InstanceId { get { return instanceId; } }
 
-        public WorkflowRuntime WorkflowRuntime { get { return runtime; } }
-
-        /// <summary>A copy of the running workflow's definition.</summary>
-        public Activity GetWorkflowDefinition()
-        {
-            return root.Clone();
-        }
-
         public void Start()
         {
             lock (sync)
@@ -415,7 +356,6 @@ namespace System.Workflow.Runtime
                 Tracker.WorkflowEvent(TrackingWorkflowEvent.Started, EventArgs.Empty);
                 execution.Start();
             }
-            runtime.OnStarted(this);
             Pump();
         }
 
@@ -428,7 +368,6 @@ namespace System.Workflow.Runtime
                 suspended = true;
             }
             Tracker.WorkflowEvent(TrackingWorkflowEvent.Suspended, new TrackingWorkflowSuspendedEventArgs(error));
-            runtime.OnSuspended(this, error);
         }
 
         public void Resume()
@@ -440,7 +379,6 @@ namespace System.Workflow.Runtime
                 suspended = false;
             }
             Tracker.WorkflowEvent(TrackingWorkflowEvent.Resumed, EventArgs.Empty);
-            runtime.OnResumed(this);
             Pump();
         }
 
@@ -458,7 +396,6 @@ namespace System.Workflow.Runtime
             }
             Tracker.WorkflowEvent(TrackingWorkflowEvent.Aborted, EventArgs.Empty);
             runtime.Unloaded(this);
-            runtime.OnAborted(this);
         }
 
         /// <summary>Takes the instance out of memory where it stands (no persistence service keeps it here).</summary>
@@ -471,7 +408,6 @@ namespace System.Workflow.Runtime
             }
             Tracker.WorkflowEvent(TrackingWorkflowEvent.Unloaded, EventArgs.Empty);
             runtime.Unloaded(this);
-            runtime.OnUnloaded(this);
         }
 
         private void Pump()
@@ -520,7 +456,6 @@ namespace System.Workflow.Runtime
                     {
                         lock (sync) running = false;
                         Tracker.WorkflowEvent(TrackingWorkflowEvent.Idle, EventArgs.Empty);
-                        runtime.OnIdled(this);
                         return;
                     }
                 }
@@ -582,11 +517,6 @@ namespace System.Workflow.Runtime
             runtime.OnTerminated(this, exception);
         }
 
-        internal WorkflowStatus StatusOf()
-        {
-            return Status;
-        }
-
         public override bool Equals(object obj)
         {
             WorkflowInstance other = obj as WorkflowInstance;
@@ -602,11 +532,6 @@ namespace System.Workflow.Runtime
 
 namespace System.Workflow.Runtime.Hosting
 {
-    public enum WorkflowRuntimeServiceState
-    {
-        Stopped = 0, Starting = 1, Started = 2, Stopping = 3
-    }
-
     public abstract class WorkflowRuntimeService
     {
         private WorkflowRuntime runtime;
@@ -614,8 +539,6 @@ namespace System.Workflow.Runtime.Hosting
         protected WorkflowRuntimeService() { }
 
         protected WorkflowRuntime Runtime { get { return runtime; } }
-
-        protected WorkflowRuntimeServiceState State { get; private set; }
 
         internal void SetRuntime(WorkflowRuntime value)
         {
@@ -625,12 +548,10 @@ namespace System.Workflow.Runtime.Hosting
         protected internal virtual void Start()
         {
             if (runtime == null) throw new InvalidOperationException("The service is not added to a workflow runtime.");
-            State = WorkflowRuntimeServiceState.Started;
         }
 
         protected internal virtual void Stop()
         {
-            State = WorkflowRuntimeServiceState.Stopped;
             OnStopped();
         }
 
@@ -641,11 +562,6 @@ namespace System.Workflow.Runtime.Hosting
         internal void RaiseStarted()
         {
             OnStarted();
-        }
-
-        protected void RaiseServicesExceptionNotHandledEvent(Exception exception, Guid instanceId)
-        {
-            if (runtime != null) runtime.OnServiceException(exception, instanceId);
         }
     }
 
@@ -673,7 +589,7 @@ namespace System.Workflow.Runtime.Hosting
         {
             if (rootActivity == null) throw new ArgumentNullException("rootActivity");
             WorkflowInstance instance = InstanceTracker.InstanceOf(rootActivity);
-            return instance == null ? WorkflowStatus.Created : instance.StatusOf();
+            return instance == null ? WorkflowStatus.Created : instance.Status;
         }
     }
 
