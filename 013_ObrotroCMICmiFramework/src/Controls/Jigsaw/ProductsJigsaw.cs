@@ -151,6 +151,8 @@ namespace Obrotro.CMI.CmiFramework.Controls.Jigsaw
 					y += control.Height + c_gap;
 				}
 			}
+			// As high as its lines and panels: the result pane around it scrolls, not the jigsaw.
+			Height = DesiredHeight;
 		}
 	}
 }
