@@ -258,14 +258,20 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		/// <summary>
-		/// The name of the product an extension belongs to: its own product name or, for an extension
-		/// that names only a feature, that of another extension of the same product. Null when none is known.
+		/// The name of the product an extension belongs to: its own product name, the name it supplies
+		/// for its product's marketing or, for an extension that names only a feature, that of another
+		/// extension of the same product. Null when none is known.
 		/// </summary>
 		public string ProductNameOfExtension(ICmiExtension extension)
 		{
 			if (extension.ProductLocalisedName != null)
 			{
 				return extension.ProductLocalisedName;
+			}
+			IExtensionSuppliedMarketing marketing = extension as IExtensionSuppliedMarketing;
+			if (marketing != null && marketing.LocalisedName != null)
+			{
+				return marketing.LocalisedName;
 			}
 			switch (extension.ProductId)
 			{

@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.PSE.BaseClasses;
 using Obrotro.CMI.PSE.Core.ServiceManager;
 using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Xunit;
@@ -29,6 +33,46 @@ namespace FarmExtension.Tests
         public void TheScreensFindTheirMessagesInTheMessageTable()
         {
             Assert.Equal("Folder AIE", Services.ResString.Get(PSESubsystem.Isolation, "$FolderAIE"));
+        }
+
+        /// <summary>
+        /// The task pane shows each task's name and description, the scope tree each object type's
+        /// name, the result pane each detail column's header: all through the string service, which
+        /// answers "(" + key + ")" for a key its message table lacks.
+        /// </summary>
+        [Fact]
+        public void EveryTaskObjectTypeAndColumnFindsItsString()
+        {
+            List<string> missing = new List<string>();
+            foreach (Type type in typeof(TaskBase).Assembly.GetTypes())
+            {
+                foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                {
+                    CmiDetailColumnAttribute column = property.GetCustomAttribute<CmiDetailColumnAttribute>();
+                    if (column != null)
+                    {
+                        missing.Add(Services.ResString.GetColumnName(column.ColumnLocalisedNameID));
+                    }
+                }
+                PropertyInfo instance = type.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+                if (instance == null || type.ContainsGenericParameters)
+                {
+                    continue;
+                }
+                ICmiTask task = instance.GetValue(null) as ICmiTask;
+                if (task != null)
+                {
+                    missing.Add(task.LocalisedName);
+                    missing.Add(task.LocalisedDescription);
+                }
+                ICboType cmoType = instance.GetValue(null) as ICboType;
+                if (cmoType != null)
+                {
+                    missing.Add(cmoType.LocalisedName);
+                }
+            }
+            string[] keys = missing.Where(text => text != null && text.StartsWith("($")).Distinct().OrderBy(text => text).ToArray();
+            Assert.True(keys.Length == 0, "No string for " + string.Join(" ", keys));
         }
     }
 }
