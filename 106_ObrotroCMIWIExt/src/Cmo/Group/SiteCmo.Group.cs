@@ -18,7 +18,7 @@ namespace Obrotro.CMI.WIExt.Cmo.Group
 	/// <summary>
 	/// Summary description for GroupCmo.
 	/// </summary>
-	public abstract class GroupCmo : ConfigurableCmo, ICmo2
+	public abstract class GroupCmo : ConfigurableCmo, ICmo2, IConfigurableCmo
 	{
 		/// <summary>
 		/// Cached so Name still returns a value when Configurable is null; the Name getter
@@ -112,34 +112,6 @@ namespace Obrotro.CMI.WIExt.Cmo.Group
 			}
 		}
     
-		public Cmo.Site.AccessMode AccessMode
-		{
-			get
-			{
-                // Stays NotApplicable when there is no WI configuration or its version is below
-                // 4.1.
-                Cmo.Site.AccessMode retVal = Cmo.Site.AccessMode.NotApplicable;
-
-				if (m_Configurable != null && m_Configurable.Provider != null && m_Configurable.Provider.SiteConfiguration != null)
-				{
-					IWIConfiguration wiConfiguration = m_Configurable.Provider.SiteConfiguration as IWIConfiguration;
-					if (wiConfiguration != null && wiConfiguration.Version.MajorMinor.GreaterThanOrEqual(Obrotro.WI.ConfigLibraryImpl.MajorMinorVersion.WI41))
-					{
-						// Direct cast: a 4.1+ configuration must expose
-						// IAuthenticationConfiguration41, or this throws.
-						IAuthenticationConfiguration41 authenticationCfg = (IAuthenticationConfiguration41) wiConfiguration.AuthenticationConfiguration;
-						retVal = authenticationCfg.AuthPoint is IAuthPointAG ? Cmo.Site.AccessMode.AccessGateway : Cmo.Site.AccessMode.Standard;
-					}
-				}
-
-                // Checked last, so ADFS overrides a Standard or AccessGateway result from above.
-                if (Configurable != null && Obrotro.WI.ConfigLibraryImpl.Authentication.AuthPoint.IsADFS(Configurable.AuthPoint))
-					retVal = Obrotro.CMI.WIExt.Cmo.Site.AccessMode.ADFS;
-
-				return retVal;
-			}
-		}
-
 		#region ICbo Members
 
 		public override string GlobalObjectIdentifier

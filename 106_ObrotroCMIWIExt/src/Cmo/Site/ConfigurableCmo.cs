@@ -9,6 +9,8 @@ using Obrotro.CMI.WIExt.Cmo.Alert;
 using Obrotro.CMI.WIExt.Cmo.GeneralTasks;
 using Obrotro.CMI.WIExt.Util;
 using Obrotro.WI.ConfigLibraryImpl.Management;
+using Obrotro.WI.Configuration;
+using Obrotro.WI.Configuration.Authentication;
 using Obrotro.WI.Management.Provider;
 
 namespace Obrotro.CMI.WIExt.Cmo.Site
@@ -103,6 +105,34 @@ namespace Obrotro.CMI.WIExt.Cmo.Site
 		public Obrotro.WI.Management.IConfigurable Configurable
 		{
 			get {return m_Configurable;}
+		}
+
+		public Cmo.Site.AccessMode AccessMode
+		{
+			get
+			{
+                // Stays NotApplicable when there is no WI configuration or its version is below
+                // 4.1.
+                Cmo.Site.AccessMode retVal = Cmo.Site.AccessMode.NotApplicable;
+
+				if (m_Configurable != null && m_Configurable.Provider != null && m_Configurable.Provider.SiteConfiguration != null)
+				{
+					IWIConfiguration wiConfiguration = m_Configurable.Provider.SiteConfiguration as IWIConfiguration;
+					if (wiConfiguration != null && wiConfiguration.Version.MajorMinor.GreaterThanOrEqual(Obrotro.WI.ConfigLibraryImpl.MajorMinorVersion.WI41))
+					{
+						// Direct cast: a 4.1+ configuration must expose
+						// IAuthenticationConfiguration41, or this throws.
+						IAuthenticationConfiguration41 authenticationCfg = (IAuthenticationConfiguration41) wiConfiguration.AuthenticationConfiguration;
+						retVal = authenticationCfg.AuthPoint is IAuthPointAG ? Cmo.Site.AccessMode.AccessGateway : Cmo.Site.AccessMode.Standard;
+					}
+				}
+
+                // Checked last, so ADFS overrides a Standard or AccessGateway result from above.
+                if (Configurable != null && Obrotro.WI.ConfigLibraryImpl.Authentication.AuthPoint.IsADFS(Configurable.AuthPoint))
+					retVal = Obrotro.CMI.WIExt.Cmo.Site.AccessMode.ADFS;
+
+				return retVal;
+			}
 		}
 
 		public Obrotro.WI.Configuration.SiteTechnology Technology

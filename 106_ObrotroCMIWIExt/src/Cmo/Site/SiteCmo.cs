@@ -17,7 +17,7 @@ namespace Obrotro.CMI.WIExt.Cmo.Site
 	/// site on every call and keep the last value, so they still return the cached value once
 	/// Configurable is null.
 	/// </summary>
-	public abstract class SiteCmo : ConfigurableCmo, Obrotro.CMI.CmiInterface.ICmo2
+	public abstract class SiteCmo : ConfigurableCmo, Obrotro.CMI.CmiInterface.ICmo2, IConfigurableCmo
 	{
 		private string m_Name = null;
 		private string m_ConfigSource = null;

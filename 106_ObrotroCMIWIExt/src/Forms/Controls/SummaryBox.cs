@@ -124,10 +124,10 @@ namespace Obrotro.CMI.WIExt.Forms.Controls
 			this.u_box.SelectionIndent = SUBHEAD_POSITION;	
 			// The tab stop is set to the item position. The hanging indent is that stop minus the
 			// indent, so wrapped lines line up with the values. With defaults this is 160 - 25 =
-			// 135.
+			// 135. (Mono's rich text box reads back no tab stops, so the values set are used.)
 			int itemPosition = CalculateItemPosition();
 			this.u_box.SelectionTabs = new int[] {itemPosition};
-			this.u_box.SelectionHangingIndent = (this.u_box.SelectionTabs[0]) - (this.u_box.SelectionIndent);
+			this.u_box.SelectionHangingIndent = itemPosition - SUBHEAD_POSITION;
 
 			// write out the subheadings we have collected so far
 			foreach (SubHeadPair p in this.m_SubHeadPairs)
