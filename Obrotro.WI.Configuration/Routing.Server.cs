@@ -118,14 +118,15 @@ namespace Obrotro.WI.Configuration.Routing.Server
         HTTP,
         HTTPS,
         SSL,
-        XMLServiceHTTP,
-        XMLServiceHTTPS,
-        XMLServiceSSLRelay,
-        ENH_HTTPS,
-        SCRelay_HTTP,
-        Http,
-        SSLRelay,
-        SSLRELAY,
-        SslRelay
+        // The same three transports as the parser, the forms and the bootstrap name them.
+        XMLServiceHTTP = HTTP,
+        XMLServiceHTTPS = HTTPS,
+        XMLServiceSSLRelay = SSL,
+        ENH_HTTPS = SSL,
+        SCRelay_HTTP = SSL,
+        Http = HTTP,
+        SSLRelay = SSL,
+        SSLRELAY = SSL,
+        SslRelay = SSL
     }
 }

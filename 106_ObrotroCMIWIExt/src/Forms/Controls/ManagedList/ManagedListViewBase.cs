@@ -132,7 +132,9 @@ namespace Obrotro.CMI.WIExt.Forms.Controls.ManagedList
         protected override void OnEnabledChanged(EventArgs e)
         {
             base.OnEnabledChanged(e);
-            if (!this.Enabled && m_ClearListOnDisable && m_ManagedList != null)
+            // Not when its form is disabled: Mono disables the owner form while a dialog it opens is shown.
+            Form form = FindForm();
+            if (!this.Enabled && m_ClearListOnDisable && m_ManagedList != null && (form == null || form.Enabled))
             {
                 m_ManagedList.Items.Clear();
             }
