@@ -852,9 +852,13 @@ namespace MetaFrameCOM
             }
         }
 
+        /// <summary>An account that is no administrator of the farm is an invalid argument (E_INVALIDARG), as its callers expect.</summary>
         public void Initialize(MFAccountAuthorityType aaType, string aaName, MetaFrameAccountType accountType, string accountName)
         {
-            LoadFrom(Find<MetaFrameAdministratorClass>(a => a.AAName.Equals(aaName, StringComparison.OrdinalIgnoreCase) && a.AccountName.Equals(accountName, StringComparison.OrdinalIgnoreCase), "Administrator " + aaName + "\\" + accountName));
+            var admin = All<MetaFrameAdministratorClass>(a => a.AAName.Equals(aaName, StringComparison.OrdinalIgnoreCase) && a.AccountName.Equals(accountName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
+            if (admin == null)
+                throw new ArgumentException("Administrator " + aaName + "\\" + accountName + " not found in the farm", "accountName");
+            LoadFrom(admin);
         }
 
         public void InitEx(ref object id)

@@ -35,7 +35,7 @@ namespace ObrotroIMACOM
         public static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
         /// <summary>Account authorities: AAName, AAType (NT or NDS), AliasName elements; the first is the farm's primary.</summary>
         public static readonly XmlStore AccountAuthorities = new XmlStore("AAs", "AA", "AAName");
-        /// <summary>Accounts: AAName, AAType, AcctName, AcctType, AcctDN (base64 of the UTF-16 id), ParentDN elements.</summary>
+        /// <summary>Accounts: AAName, AAType, AcctName, AcctType, AcctDN (base64 of the UTF-16 id), ParentDN, FriendlyName elements.</summary>
         public static readonly XmlStore Accounts = new XmlStore("Accounts", "Account", "AcctName");
         private static int s_sequence;
 
@@ -45,9 +45,25 @@ namespace ObrotroIMACOM
             Folders.Add("FolderUID", NewUid(AppFolderType), "FolderDN", "Applications", "FolderType", AppFolderType, "ParentFolderUID", 0);
             long uid = NewUid(3);
             Servers.Add("ServerName", Environment.MachineName, "ServerUID", uid, "ServerMfUID", uid,
-                "ServerFolderUID", RootFolderUid(ServerFolderType));
+                "ServerFolderUID", RootFolderUid(ServerFolderType), "UseFarmLicenseServerSetting", 1, "LicenseServerName", "", "LicenseServerPort", 27000,
+                "TrustXMLRequests", 0);
             AccountAuthorities.Add("AAName", Environment.MachineName, "AAType", "NT", "AliasName", Environment.MachineName);
-            AddAccount(Environment.MachineName, "NT", Environment.UserName, 0x5, "");
+            foreach (string name in LocalUserNames())
+                AddAccount(Environment.MachineName, "NT", name, 0x5, "");
+        }
+
+        /// <summary>The users of this machine, whose authority is the farm's primary: the current user, then those of /etc/passwd.</summary>
+        private static List<string> LocalUserNames()
+        {
+            List<string> names = new List<string> { Environment.UserName };
+            if (System.IO.File.Exists("/etc/passwd"))
+                foreach (string line in System.IO.File.ReadAllLines("/etc/passwd"))
+                {
+                    string name = line.Split(':')[0];
+                    if (name.Length > 0 && !names.Contains(name))
+                        names.Add(name);
+                }
+            return names;
         }
 
         /// <summary>Adds an account of an authority under the folder parentDn ("" for the root); its id is "0x{type}/{AA}\{name}".</summary>
@@ -55,7 +71,7 @@ namespace ObrotroIMACOM
         {
             string id = string.Format("0x{0:X}/{1}\\{2}", acctType, aaName, name);
             return Accounts.Add("AAName", aaName, "AAType", aaType, "AcctName", name, "AcctType", acctType,
-                "AcctDN", Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes(id)), "ParentDN", parentDn ?? "");
+                "AcctDN", Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes(id)), "ParentDN", parentDn ?? "", "FriendlyName", name);
         }
 
         public static string AccountId(XmlElement account)
@@ -210,10 +226,14 @@ namespace ObrotroIMACOM
                     foreach (EventType t in q.Value)
                         if (t.SubSysId == subSysId && t.EventId == eventId)
                         {
-                            s_queues[q.Key].Enqueue(new KeyValuePair<EventType, byte[]>(t, data));
+                            Queue<KeyValuePair<EventType, byte[]>> queue = s_queues[q.Key];
+                            lock (queue)
+                            {
+                                queue.Enqueue(new KeyValuePair<EventType, byte[]>(t, data));
+                                Monitor.Pulse(queue);
+                            }
                             break;
                         }
-                Monitor.PulseAll(s_queues);
             }
         }
 
@@ -227,15 +247,20 @@ namespace ObrotroIMACOM
             }
         }
 
+        /// <summary>
+        /// Waits on the queue's own lock: Mono's Environment.Exit never ends while two threads wait in turn on one
+        /// object, as the event threads of two farm connections did on a lock shared by all queues.
+        /// </summary>
         public void Wait(uint queueId, uint waitTime, ref ushort subSysId, ref ushort eventId, ref byte[] data)
         {
+            Queue<KeyValuePair<EventType, byte[]>> queue;
             lock (s_queues)
-            {
-                Queue<KeyValuePair<EventType, byte[]>> queue;
                 if (!s_queues.TryGetValue(queueId, out queue))
                     throw new ArgumentException("queueId");
+            lock (queue)
+            {
                 if (queue.Count == 0)
-                    Monitor.Wait(s_queues, (int)waitTime);
+                    Monitor.Wait(queue, (int)waitTime);
                 subSysId = 0; eventId = 0;
                 if (queue.Count > 0)
                 {

@@ -1,0 +1,131 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Obrotro.CMI.CmiFramework;
+using Obrotro.CMI.CmiFramework.Discovery;
+using Obrotro.CMI.CmiFramework.Types;
+using Obrotro.CMI.CmiInterface;
+using Xunit;
+
+namespace ConsoleFramework.Tests
+{
+    /// <summary>The farm extension's jobs on the farm that discovery finds on this machine.</summary>
+    public class FarmAdminTests : IClassFixture<StartedConsole>
+    {
+        private readonly StartedConsole m_console;
+
+        public FarmAdminTests(StartedConsole console)
+        {
+            m_console = console;
+        }
+
+        /// <summary>An account of this machine's authority, as the user picker hands it to the wizard.</summary>
+        private sealed class Account : IIdentity
+        {
+            public Account(string name) { Name = SystemInformation.ComputerName + "\\" + name; }
+            public string Name { get; private set; }
+            public string ID { get { return Name; } }
+            public int IconIndex { get { return 0; } }
+            public bool IsUser { get { return true; } }
+            public bool IsGroup { get { return false; } }
+            public string ObjectPickerName { get { return null; } }
+            public object Clone() { return this; }
+        }
+
+        /// <summary>The console's search of a view: its roots are the objects the view was asked for; it keeps what is found.</summary>
+        private sealed class ViewSearch : ArrayList, ISearchContext2, ISearchRoots, ISearchProgressService
+        {
+            public readonly List<ICmo> Found = new List<ICmo>();
+            public ViewSearch(CollectionOfICmo roots) : base(roots) { }
+            public object TheSearch { get { return null; } }
+            public string TheMatchString { get { return null; } }
+            public ISearchRoots Roots { get { return this; } }
+            public ICollection GetRoots() { return new CollectionOfICmo(this.Cast<ICmo>().ToArray()); }
+            public ICollection GetRoots(ICmiExtension extension) { return GetRoots(); }
+            public System.Collections.Specialized.StringCollection GetVisibleColumnsFor(string cmoTypeName) { return null; }
+            public object GetService(Type serviceType) { return this; }
+            public bool Update(CollectionOfICmo cmos) { Found.AddRange(cmos.Cast<ICmo>()); return false; }
+        }
+
+        private ViewTreeNode DiscoverFarm()
+        {
+            Obrotro.CMI.PSE.Assembly.Extension farms = m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>();
+            farms.ConfigurationPages.OfType<Obrotro.CMI.PSE.Utils.Discovery.DiscoveryPage>().Single().ServerNames = new ArrayList { SystemInformation.ComputerName };
+            CmiFramework framework = m_console.Snapin.Framework;
+            using (DiscoveryProgress dialog = new DiscoveryProgress(framework, DiscoveryRequest.CreateGlobalDiscoveryRequest(framework), true))
+            {
+                dialog.Shown += delegate { typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty }); };
+                dialog.ShowDialog();
+            }
+            return framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>().SelectMany(p => p.Children.Cast<ViewTreeNode>())
+                .Single(n => n.Children.Cast<ViewTreeNode>().Any(c => c.LocalisedName == "Root servers folder"));
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control below in Descendants(child))
+                    yield return below;
+            }
+        }
+
+        private static void Click(Form form, string text)
+        {
+            Descendants(form).OfType<Button>().Single(b => b.Text == text && b.Visible).PerformClick();
+        }
+
+        [Fact]
+        public void NewAdmin_TheAccountsChosenInTheWizard_AreListedAsTheFarmsAdmins()
+        {
+            ViewTreeNode farm = DiscoverFarm();
+            // The wizard as its user goes through it: two accounts on the first page, then Next to the last page and Finish.
+            Timer answer = new Timer();
+            answer.Interval = 300;
+            answer.Tick += delegate
+            {
+                Form wizard = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "AdminWizardView" && f.Visible);
+                if (wizard == null)
+                {
+                    // The task's failure message, when the wizard does not open.
+                    foreach (Form box in Application.OpenForms.OfType<Obrotro.WinFormsControls.Forms.CtxMessageBox>().ToList())
+                        box.Close();
+                    return;
+                }
+                Control users = Descendants(wizard).FirstOrDefault(c => c.GetType().Name == "SelectUserPage" && c.Visible);
+                if (users != null)
+                {
+                    users.GetType().GetProperty("SelectedUsers").SetValue(users, new CollectionOfIIdentity { new Account("bin"), new Account("daemon") }, null);
+                    Click(wizard, "Next >");
+                }
+                else if (Descendants(wizard).OfType<Button>().Any(b => b.Text == "Finish" && b.Enabled))
+                    Click(wizard, "Finish");
+                else
+                    Click(wizard, "Next >");
+            };
+            answer.Start();
+            try
+            {
+                m_console.Snapin.RunTask(farm, m_console.Snapin.Tasks(farm).Cast<ICmiTask>().OfType<Obrotro.CMI.PSE.Cmo.Farm.Task.NewAdminTask>().Single());
+            }
+            finally
+            {
+                answer.Dispose();
+            }
+
+            // List admins, the default view of the farm's admins node, finds both.
+            ViewTreeNode admins = farm.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "List admins");
+            ICannedSearch list = m_console.Snapin.Tasks(admins).Cast<ICmiTask>().OfType<Obrotro.CMI.PSE.Cmo.Farm.View.AdminsViewTask>().Single();
+            ViewSearch search = new ViewSearch(m_console.Snapin.CmosOfTask(admins, (ICmiTask)list));
+            Assert.Equal(SearchStatus.Completed, list.Search(search, m_console.Snapin.ExtensionOfTask(admins, (ICmiTask)list)));
+            Assert.Equal(new[] { SystemInformation.ComputerName.ToUpperInvariant() + "\\bin", SystemInformation.ComputerName.ToUpperInvariant() + "\\daemon" },
+                search.Found.Select(c => c.Name).OrderBy(n => n));
+            foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo discovered in m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms)
+                discovered.CpsConnection.Close();
+        }
+    }
+}
