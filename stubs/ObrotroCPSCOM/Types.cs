@@ -30,12 +30,17 @@ namespace ObrotroCPSCOM
             {
                 string uid = XmlStore.GetValue(s, "ServerUID");
                 XmlElement item = store.Find("ServerUID", uid) ?? store.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName"));
-                // The data store's record of a server: its product (edition and version unset until a task sets them) and its system.
+                // The data store's record of a server: its product (edition and version unset until a task sets them), its system,
+                // and its own settings, which start as the farm's: the licence server and the XML service's trust and port.
                 if (group == "DS" && item["WinServicePack"] == null)
                 {
                     Version os = Environment.OSVersion.Version;
-                    foreach (string field in new[] { "Product", "Edition", "Version" })
+                    foreach (string field in new[] { "Product", "Edition", "Version", "LicenseServerName" })
                         XmlStore.SetValue(item, field, "");
+                    XmlStore.SetValue(item, "UseFarmLicenseServerSetting", "1");
+                    XmlStore.SetValue(item, "LicenseServerPort", "27000");
+                    XmlStore.SetValue(item, "TrustXMLRequests", "0");
+                    XmlStore.SetValue(item, "XMLPortNumber", "80");
                     XmlStore.SetValue(item, "WinServicePack", Environment.OSVersion.ServicePack);
                     XmlStore.SetValue(item, "WinNTServicePack", Environment.OSVersion.ServicePack);
                     XmlStore.SetValue(item, "WinNTVerMajor", os.Major.ToString());
@@ -163,11 +168,12 @@ namespace ObrotroCPSCOM
     public class CCPSServerClass : ICPSServer
     {
         public byte[] GetCPSDSServerData(byte[] serverKeys, ref int[] results) { return CpsFarm.GetServerGroup("DS", serverKeys, ref results); }
-        public byte[] GetCPSExpServerData(byte[] serverKeys, ref int[] results) { return CpsFarm.GetServerGroup("Exp", serverKeys, ref results); }
+        // The basic and the extended data are two reads of the server's one record, which the set writes.
+        public byte[] GetCPSExpServerData(byte[] serverKeys, ref int[] results) { return CpsFarm.GetServerGroup("DS", serverKeys, ref results); }
         public byte[] GetServerBrowserData(byte[] serverKeys, ref int[] results) { return CpsFarm.GetServerGroup("Browser", serverKeys, ref results); }
         public byte[] GetServerPrinterData(byte[] serverKeys, ref int[] results) { return CpsFarm.GetServerGroup("Printer", serverKeys, ref results); }
         public byte[] GetServerAIEData(byte[] serverKeys, ref int[] results) { return CpsFarm.GetServerGroup("AIE", serverKeys, ref results); }
-        public void SetCPSServerData(byte[] serverData, ref int[] results) { CpsFarm.SetServerGroup("Exp", serverData, ref results); }
+        public void SetCPSServerData(byte[] serverData, ref int[] results) { CpsFarm.SetServerGroup("DS", serverData, ref results); }
         public void SetServerBrowserData(byte[] serverData, ref int[] results) { CpsFarm.SetServerGroup("Browser", serverData, ref results); }
         public void SetServerPrinterData(byte[] serverData, ref int[] results) { CpsFarm.SetServerGroup("Printer", serverData, ref results); }
         public void SetServerAIEData(byte[] serverData, ref int[] results) { CpsFarm.SetServerGroup("AIE", serverData, ref results); }

@@ -45,8 +45,7 @@ namespace ObrotroIMACOM
             Folders.Add("FolderUID", NewUid(AppFolderType), "FolderDN", "Applications", "FolderType", AppFolderType, "ParentFolderUID", 0);
             long uid = NewUid(3);
             Servers.Add("ServerName", Environment.MachineName, "ServerUID", uid, "ServerMfUID", uid,
-                "ServerFolderUID", RootFolderUid(ServerFolderType), "UseFarmLicenseServerSetting", 1, "LicenseServerName", "", "LicenseServerPort", 27000,
-                "TrustXMLRequests", 0);
+                "ServerFolderUID", RootFolderUid(ServerFolderType));
             AccountAuthorities.Add("AAName", Environment.MachineName, "AAType", "NT", "AliasName", Environment.MachineName);
             foreach (string name in LocalUserNames())
                 AddAccount(Environment.MachineName, "NT", name, 0x5, "");
