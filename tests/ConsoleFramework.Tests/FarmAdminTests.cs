@@ -12,14 +12,47 @@ using Xunit;
 
 namespace ConsoleFramework.Tests
 {
+    /// <summary>The console after a discovery of this machine's farm; its farm connections are closed at the end, as MMC's exit ends them.</summary>
+    public sealed class DiscoveredFarm : IDisposable
+    {
+        public readonly StartedConsole Console = new StartedConsole();
+        public readonly ViewTreeNode Farm;
+
+        public DiscoveredFarm()
+        {
+            Obrotro.CMI.PSE.Assembly.Extension farms = Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>();
+            farms.ConfigurationPages.OfType<Obrotro.CMI.PSE.Utils.Discovery.DiscoveryPage>().Single().ServerNames = new ArrayList { SystemInformation.ComputerName };
+            CmiFramework framework = Console.Snapin.Framework;
+            using (DiscoveryProgress dialog = new DiscoveryProgress(framework, DiscoveryRequest.CreateGlobalDiscoveryRequest(framework), true))
+            {
+                dialog.Shown += delegate { typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty }); };
+                dialog.ShowDialog();
+            }
+            Farm = framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>().SelectMany(p => p.Children.Cast<ViewTreeNode>())
+                .Single(n => n.Children.Cast<ViewTreeNode>().Any(c => c.LocalisedName == "Root servers folder"));
+        }
+
+        public void Dispose()
+        {
+            foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm in Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms)
+                farm.CpsConnection.Close();
+            // The monitoring extension's WMI reader of the farm, which discovery started.
+            ((IDisposable)typeof(Obrotro.CMI.DWExtension.DWCmiExtension).GetField("m_activeDiscoveryState", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(Console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>())).Dispose();
+            Console.Dispose();
+        }
+    }
+
     /// <summary>The farm extension's jobs on the farm that discovery finds on this machine.</summary>
-    public class FarmAdminTests : IClassFixture<StartedConsole>
+    public class FarmAdminTests : IClassFixture<DiscoveredFarm>
     {
         private readonly StartedConsole m_console;
+        private readonly ViewTreeNode m_farm;
 
-        public FarmAdminTests(StartedConsole console)
+        public FarmAdminTests(DiscoveredFarm discovered)
         {
-            m_console = console;
+            m_console = discovered.Console;
+            m_farm = discovered.Farm;
         }
 
         /// <summary>An account of this machine's authority, as the user picker hands it to the wizard.</summary>
@@ -50,20 +83,6 @@ namespace ConsoleFramework.Tests
             public bool Update(CollectionOfICmo cmos) { Found.AddRange(cmos.Cast<ICmo>()); return false; }
         }
 
-        private ViewTreeNode DiscoverFarm()
-        {
-            Obrotro.CMI.PSE.Assembly.Extension farms = m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>();
-            farms.ConfigurationPages.OfType<Obrotro.CMI.PSE.Utils.Discovery.DiscoveryPage>().Single().ServerNames = new ArrayList { SystemInformation.ComputerName };
-            CmiFramework framework = m_console.Snapin.Framework;
-            using (DiscoveryProgress dialog = new DiscoveryProgress(framework, DiscoveryRequest.CreateGlobalDiscoveryRequest(framework), true))
-            {
-                dialog.Shown += delegate { typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty }); };
-                dialog.ShowDialog();
-            }
-            return framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>().SelectMany(p => p.Children.Cast<ViewTreeNode>())
-                .Single(n => n.Children.Cast<ViewTreeNode>().Any(c => c.LocalisedName == "Root servers folder"));
-        }
-
         private static IEnumerable<Control> Descendants(Control control)
         {
             foreach (Control child in control.Controls)
@@ -82,7 +101,7 @@ namespace ConsoleFramework.Tests
         [Fact]
         public void NewAdmin_TheAccountsChosenInTheWizard_AreListedAsTheFarmsAdmins()
         {
-            ViewTreeNode farm = DiscoverFarm();
+            ViewTreeNode farm = m_farm;
             // The wizard as its user goes through it: two accounts on the first page, then Next to the last page and Finish.
             Timer answer = new Timer();
             answer.Interval = 300;
@@ -124,8 +143,24 @@ namespace ConsoleFramework.Tests
             Assert.Equal(SearchStatus.Completed, list.Search(search, m_console.Snapin.ExtensionOfTask(admins, (ICmiTask)list)));
             Assert.Equal(new[] { SystemInformation.ComputerName.ToUpperInvariant() + "\\bin", SystemInformation.ComputerName.ToUpperInvariant() + "\\daemon" },
                 search.Found.Select(c => c.Name).OrderBy(n => n));
-            foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo discovered in m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms)
-                discovered.CpsConnection.Close();
+        }
+        [Fact]
+        public void ServerProperties_OpenWithTheServersOwnPages()
+        {
+            ViewTreeNode server = m_farm.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Root servers folder").Children.Cast<ViewTreeNode>()
+                .Single(c => string.Equals(c.LocalisedName, SystemInformation.ComputerName, StringComparison.OrdinalIgnoreCase));
+            ICmiTask task = m_console.Snapin.Tasks(server).Cast<ICmiTask>().OfType<Obrotro.CMI.PSE.Cmo.Server.Task.Properties.AllPropertiesTask>().Single();
+            IPropertyEditTask properties = (IPropertyEditTask)task;
+            ICmiExtension extension = m_console.Snapin.ExtensionOfTask(server, task);
+            using (Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog dialog = new Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog())
+            {
+                // As the console's window opens it; a page whose settings cannot be read stands as "Object unavailable".
+                properties.AddPropertyPages(dialog, m_console.Snapin.CmosOfTask(server, task), extension, m_console.Snapin.Framework);
+                object[] pages = Descendants(dialog).OfType<TreeView>().SelectMany(t => t.Nodes.Cast<TreeNode>()).Select(n => n.Tag).ToArray();
+                Assert.Contains(pages, p => p is Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties.LicenseServerPage);
+                Assert.DoesNotContain(pages, p => p is Obrotro.CMI.PSE.CommonUI.Controls.UnloadablePropertyPage);
+                Assert.True(properties.Commit(extension, m_console.Snapin.Framework));
+            }
         }
     }
 }
