@@ -31,7 +31,7 @@ namespace ObrotroCPSCOM
                 string uid = XmlStore.GetValue(s, "ServerUID");
                 XmlElement item = store.Find("ServerUID", uid) ?? store.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName"));
                 // The data store's record of a server: its product (edition and version unset until a task sets them), its system,
-                // and its own settings, which start as the farm's: the licence server and the XML service's trust and port.
+                // and its licence server, which starts as the farm's.
                 if (group == "DS" && item["WinServicePack"] == null)
                 {
                     Version os = Environment.OSVersion.Version;
@@ -39,8 +39,6 @@ namespace ObrotroCPSCOM
                         XmlStore.SetValue(item, field, "");
                     XmlStore.SetValue(item, "UseFarmLicenseServerSetting", "1");
                     XmlStore.SetValue(item, "LicenseServerPort", "27000");
-                    XmlStore.SetValue(item, "TrustXMLRequests", "0");
-                    XmlStore.SetValue(item, "XMLPortNumber", "80");
                     XmlStore.SetValue(item, "WinServicePack", Environment.OSVersion.ServicePack);
                     XmlStore.SetValue(item, "WinNTServicePack", Environment.OSVersion.ServicePack);
                     XmlStore.SetValue(item, "WinNTVerMajor", os.Major.ToString());
