@@ -38,6 +38,9 @@ namespace Obrotro.XenApp.Commands
             MetaFrameFarmClass farm = new MetaFrameFarmClass();
             farm.Initialize(MetaFrameObjectType.MetaFrameWinFarmObject);
             string[] names = ServerName ?? (InputObject == null ? null : InputObject.Select(s => s.ServerName).ToArray());
+            // A named server whose file is written joins the farm when it is first named.
+            foreach (string name in names ?? new string[0])
+                new MetaFrameServerClass().Initialize(MetaFrameObjectType.mfObjServer, name);
             foreach (IMetaFrameServer6 server in (IEnumerable)farm.Servers)
             {
                 IMetaFrameLoadEvaluator evaluator = server.AttachedLE as IMetaFrameLoadEvaluator;

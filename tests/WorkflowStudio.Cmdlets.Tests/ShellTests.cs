@@ -65,7 +65,7 @@ namespace WorkflowStudio.Cmdlets.Tests
             string key = Path.Combine(registry, "LocalMachine/software/obrotro/workflow studio");
             Directory.CreateDirectory(key);
             File.WriteAllText(Path.Combine(key, "values.xml"), "<values>\n<value name=\"SearchPath\" type=\"string\">" + workflows + "</value>\n</values>\n");
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "050_WorkflowExpressRuntime/bin/Debug/net48/WorkflowExpressRuntime.exe") + "\"");
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "050_WorkflowExpressRuntime/bin/Debug/net48/wfexpressruntime.exe") + "\"");
             start.UseShellExecute = false;
             start.WorkingDirectory = registry;
             start.EnvironmentVariables["MONO_REGISTRY_PATH"] = registry;

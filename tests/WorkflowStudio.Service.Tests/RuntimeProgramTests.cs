@@ -24,7 +24,7 @@ namespace WorkflowStudio.Service.Tests
         public void ExpressRuntimeRunsDeployedWorkflowsToTheirEnd()
         {
             string registry = RuntimeClient.MakeRegistry();
-            using (Process process = RuntimeClient.Start("mono", "050_WorkflowExpressRuntime/bin/Debug/net48/WorkflowExpressRuntime.exe", registry, "050_WorkflowExpressRuntime/bin/Debug/net48"))
+            using (Process process = RuntimeClient.Start("mono", "050_WorkflowExpressRuntime/bin/Debug/net48/wfexpressruntime.exe", registry, "050_WorkflowExpressRuntime/bin/Debug/net48"))
             {
                 try
                 {
