@@ -10,6 +10,7 @@ using Xunit;
 namespace WorkflowStudio.Cmdlets.Tests
 {
     /// <summary>The snap-ins' cmdlets as the example shell (examples/CmdletShell) runs them, one command a line.</summary>
+    [Collection("Express runtime")]
     public class ShellTests
     {
         [Fact]
@@ -102,7 +103,7 @@ namespace WorkflowStudio.Cmdlets.Tests
             }
         }
 
-        private static bool Listening()
+        internal static bool Listening()
         {
             try
             {
