@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -26,22 +25,11 @@ namespace WorkflowStudio.Cmdlets.Tests
         {
             string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ExpressRuntimeActivityTests).Assembly.Location), "../../../../.."));
             string folder = Path.Combine(Path.GetTempPath(), "wfs-activity-" + Guid.NewGuid().ToString("N"));
-            string key = Path.Combine(folder, "LocalMachine/software/obrotro/workflow studio");
-            Directory.CreateDirectory(key);
-            File.WriteAllText(Path.Combine(key, "values.xml"), "<values>\n<value name=\"SearchPath\" type=\"string\">"
-                + Path.Combine(root, "009_ObrotroWorkflowStudioCustomActiv/bin/Debug/net48") + "</value>\n</values>\n");
-            string found = Xoml(folder, "FindRuntime", "wfexpressruntime"), missing = Xoml(folder, "FindNothing", "no-such-process");
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "050_WorkflowExpressRuntime/bin/Debug/net48/wfexpressruntime.exe") + "\"");
-            start.UseShellExecute = false;
-            start.WorkingDirectory = folder;
-            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = folder;
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (Process runtime = Process.Start(start))
+            using (Process runtime = ShellTests.StartExpressRuntime(root, Path.Combine(root, "009_ObrotroWorkflowStudioCustomActiv/bin/Debug/net48"), folder))
             {
                 try
                 {
-                    for (int i = 0; i < 120 && !ShellTests.Listening(); i++)
-                        Thread.Sleep(500);
+                    string found = Xoml(folder, "FindRuntime", "wfexpressruntime"), missing = Xoml(folder, "FindNothing", "no-such-process");
                     string started = CmdletShellRunner.Run(Snapin, null,
                         "Send-Workflow " + Runtime + " FindRuntime -FilePath " + found,
                         "Start-Workflow " + Runtime + " FindRuntime -FilePath " + found,

@@ -63,20 +63,10 @@ namespace WorkflowStudio.Cmdlets.Tests
             string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ShellTests).Assembly.Location), "../../../../.."));
             string workflows = Path.Combine(root, "tests/WorkflowStudio.Service.Tests/Workflow/bin/Debug/net48");
             string registry = Path.Combine(Path.GetTempPath(), "wfs-registry-" + Guid.NewGuid().ToString("N"));
-            string key = Path.Combine(registry, "LocalMachine/software/obrotro/workflow studio");
-            Directory.CreateDirectory(key);
-            File.WriteAllText(Path.Combine(key, "values.xml"), "<values>\n<value name=\"SearchPath\" type=\"string\">" + workflows + "</value>\n</values>\n");
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "050_WorkflowExpressRuntime/bin/Debug/net48/wfexpressruntime.exe") + "\"");
-            start.UseShellExecute = false;
-            start.WorkingDirectory = registry;
-            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = registry;
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (Process runtime = Process.Start(start))
+            using (Process runtime = StartExpressRuntime(root, workflows, registry))
             {
                 try
                 {
-                    for (int i = 0; i < 120 && !Listening(); i++)
-                        Thread.Sleep(500);
                     string rt = "@{ServerName='localhost';ServiceName='WFSLocalHost';WindowsServiceId=-1}";
                     string workflow = rt + " WorkflowStudio.ExampleWorkflows.MathWorkflow -AssemblyFile " + Path.Combine(workflows, "WorkflowStudio.ExampleWorkflows.dll");
                     string output = CmdletShellRunner.Run("015_ObrotroWorkflowStudioCmdlets/bin/Debug/net48/Obrotro.WorkflowStudio.Cmdlets.dll",
@@ -103,7 +93,25 @@ namespace WorkflowStudio.Cmdlets.Tests
             }
         }
 
-        internal static bool Listening()
+        /// <summary>The express runtime started as the README starts it, in a registry folder of its own whose SearchPath names the
+        /// given folders; it listens when this returns.</summary>
+        internal static Process StartExpressRuntime(string root, string searchPath, string registry)
+        {
+            string key = Path.Combine(registry, "LocalMachine/software/obrotro/workflow studio");
+            Directory.CreateDirectory(key);
+            File.WriteAllText(Path.Combine(key, "values.xml"), "<values>\n<value name=\"SearchPath\" type=\"string\">" + searchPath + "</value>\n</values>\n");
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "050_WorkflowExpressRuntime/bin/Debug/net48/wfexpressruntime.exe") + "\"");
+            start.UseShellExecute = false;
+            start.WorkingDirectory = registry;
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = registry;
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            Process runtime = Process.Start(start);
+            for (int i = 0; i < 120 && !Listening(); i++)
+                Thread.Sleep(500);
+            return runtime;
+        }
+
+        private static bool Listening()
         {
             try
             {
