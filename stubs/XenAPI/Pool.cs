@@ -1,8 +1,11 @@
 // Stand-in for the hypervisor's management API (XenAPI): the in-memory pool that every Session
 // of one server address talks to. It holds the pool's hosts, VMs, storage and tasks, so that the
-// activities' calls act on real state; nothing here reaches a network.
+// activities' calls act on real state; nothing here reaches a network. Its guest VMs and templates
+// are those its user writes in the pool's file (see PoolFile).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml;
 
 namespace XenAPI
 {
@@ -29,6 +32,40 @@ namespace XenAPI
             dom0.power_state = vm_power_state.Running;
             dom0.resident_on = new XenRef<Host>(MasterRef);
             Add(dom0);
+
+            XmlElement file = PoolFile(address);
+            if (file != null)
+            {
+                foreach (XmlElement element in file.GetElementsByTagName("VM"))
+                {
+                    VM vm = new VM();
+                    vm.name_label = element.GetAttribute("name_label");
+                    vm.is_a_template = element.HasAttribute("is_a_template") && XmlConvert.ToBoolean(element.GetAttribute("is_a_template"));
+                    Add(vm);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The pool's file, as its user writes it: &lt;server address&gt;.xml in the folder that the XENSERVER_POOLS
+        /// environment value names (~/.local/share/XenServerPools when it is unset); null without one. Each
+        /// &lt;VM name_label=".."/&gt; is a halted guest, &lt;VM name_label=".." is_a_template="true"/&gt; a template.
+        /// </summary>
+        private static XmlElement PoolFile(string address)
+        {
+            string folder = Environment.GetEnvironmentVariable("XENSERVER_POOLS");
+            if (string.IsNullOrEmpty(folder))
+            {
+                folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "XenServerPools");
+            }
+            string path = Path.Combine(folder, address + ".xml");
+            if (!File.Exists(path))
+            {
+                return null;
+            }
+            XmlDocument document = new XmlDocument();
+            document.Load(path);
+            return document.DocumentElement;
         }
 
         internal static Pool For(string address)

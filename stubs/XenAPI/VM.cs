@@ -261,10 +261,11 @@ namespace XenAPI
             return Copy(session, record, new_name, true);
         }
 
-        /// <summary>Creates the VM's disk: one VBD with a new VDI, unless it has disks already.</summary>
+        /// <summary>Creates the VM's disk: one VBD with a new VDI, unless it has disks already; the VM is then no template.</summary>
         public static void provision(Session session, string vm)
         {
             VM record = Require(session, vm, vm_operations.provision);
+            record.is_a_template = false;
             if (record.VBDs.Count == 0)
             {
                 VDI vdi = new VDI();
