@@ -19,7 +19,9 @@ namespace WorkflowStudio.Cmdlets.Tests
             string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ActivityLibraryTreeTests).Assembly.Location), "../../../../.."));
             string libraries = Path.Combine(root, "tests/WorkflowStudio.Service.Tests/Workflow/bin/Debug/net48");
             string versionFolder = "Cloud/WorkflowStudio/WorkflowStudio/0.0.0.0";
-            string machine = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), versionFolder, ".config");
+            string machineRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Cloud");
+            string machine = Path.Combine(machineRoot, "WorkflowStudio/WorkflowStudio/0.0.0.0", ".config");
+            bool ownMachineRoot = !Directory.Exists(machineRoot);
             string data = Path.Combine(Path.GetTempPath(), "wfs-user-" + Guid.NewGuid().ToString("N"));
             string user = Path.Combine(data, versionFolder, "user.config");
             bool ownMachineFile = !File.Exists(machine);
@@ -47,7 +49,9 @@ namespace WorkflowStudio.Cmdlets.Tests
             finally
             {
                 Directory.Delete(data, true);
-                if (ownMachineFile)
+                if (ownMachineRoot)
+                    Directory.Delete(machineRoot, true);
+                else if (ownMachineFile)
                     File.Delete(machine);
             }
         }
