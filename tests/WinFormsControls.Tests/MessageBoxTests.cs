@@ -3,6 +3,9 @@ using System.Windows.Forms;
 using Obrotro.WinFormsControls.Forms;
 using Xunit;
 
+// Mono's WinForms is not safe on several threads at once: libgdiplus measures text of two forms at once and crashes.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WinFormsControls.Tests
 {
     public class MessageBoxTests
