@@ -233,6 +233,7 @@ namespace Obrotro.CMI.CmiFramework
 				if (m_searchNode == null)
 				{
 					m_searchNode = new ViewTreeSearchNode(this, _loc("$SearchResults_Name"));
+					m_searchNode.Framework = this;
 				}
 				return m_searchNode;
 			}

@@ -3,7 +3,8 @@
 // caller adds or saves (applications, folders, administrators, load evaluators, file types, jobs...) is
 // what the next caller reads. Servers and sessions are not made through the library: FarmStore.JoinServer
 // and FarmStore.OpenSession stand for a server joining the farm and a user logging on to it. What is installed
-// on a server (its products and hotfixes) is what its user writes in the server's file (FarmStore.ServerFile).
+// on a server (its products and hotfixes), its zone and who is logged on to it when it joins are what its user writes
+// in the server's file (FarmStore.ServerFile).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,40 +41,56 @@ namespace MetaFrameCOM
 
         internal static COMException NotFound(string what) { return new COMException(what + " not found in the farm", E_FAIL); }
 
-        /// <summary>A server joins the farm (in its zone, under the servers' root folder).</summary>
+        /// <summary>
+        /// A server joins the farm (in its zone, else the one its file names, under the servers' root folder); the users
+        /// that its file names are logged on to it.
+        /// </summary>
         public static IMetaFrameServer6 JoinServer(string serverName, string zoneName)
         {
-            var server = new MetaFrameServerClass { ServerName = serverName, ZoneName = zoneName ?? "", ParentFolderDN = "Servers", ServerType = MetaFrameObjectType.mfObjServer, FarmName = new MetaFrameFarmClass().FarmName };
+            XmlElement file = ServerFile(serverName);
+            var server = new MetaFrameServerClass { ServerName = serverName, ZoneName = zoneName ?? (file == null ? "" : file.GetAttribute("Zone")), ParentFolderDN = "Servers", ServerType = MetaFrameObjectType.mfObjServer, FarmName = new MetaFrameFarmClass().FarmName };
             server.Data["Online"] = 1;
-            ReadInstalled(server);
+            ReadInstalled(server, file);
             server.Save();
+            if (file != null)
+                foreach (XmlElement s in file.GetElementsByTagName("Session"))
+                    OpenSession(serverName, s.GetAttribute("AAName"), s.GetAttribute("UserName"), s.GetAttribute("AppName"), s.GetAttribute("ClientName"));
             return server;
         }
 
+        private static string ServersFolder()
+        {
+            string folder = Environment.GetEnvironmentVariable("METAFRAME_SERVERS");
+            return string.IsNullOrEmpty(folder) ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MetaFrameServers") : folder;
+        }
+
+        /// <summary>The servers whose files are written (see <see cref="ServerFile"/>), by the names of their files.</summary>
+        public static string[] WrittenServerNames()
+        {
+            string folder = ServersFolder();
+            return Directory.Exists(folder) ? Directory.GetFiles(folder, "*.xml").Select(Path.GetFileNameWithoutExtension).ToArray() : new string[0];
+        }
+
         /// <summary>
-        /// The file of what is installed on a server, as its user writes it: &lt;server name&gt;.xml in the folder that the
-        /// METAFRAME_SERVERS environment value names (~/.local/share/MetaFrameServers when it is unset); null without one.
-        /// E.g. &lt;Server WinNTVerMajor="5" WinNTVerMinor="2" CPUType="cpuX64"&gt;&lt;Product ProductName="P" Version="4.5" LanguageID="1033"/&gt;
+        /// The file of a server, as its user writes it: &lt;server name&gt;.xml in the folder that the METAFRAME_SERVERS
+        /// environment value names (~/.local/share/MetaFrameServers when it is unset), its name in any case; null without one.
+        /// E.g. &lt;Server WinNTVerMajor="5" WinNTVerMinor="2" CPUType="cpuX64" Zone="Z1"&gt;&lt;Product ProductName="P" Version="4.5" LanguageID="1033"/&gt;
         /// &lt;Hotfix name="H2" Product="P" InstalledBy="admin" InstalledOn="2026-11-02T10:00:00" HotfixType="Hotfix"
-        /// LanguageID="1033" Url="http://..." Replaces="H1"/&gt;&lt;/Server&gt;
+        /// LanguageID="1033" Url="http://..." Replaces="H1"/&gt;&lt;Session UserName="alice" AppName="Notepad" ClientName="PC01"/&gt;&lt;/Server&gt;
         /// </summary>
         internal static XmlElement ServerFile(string serverName)
         {
-            string folder = Environment.GetEnvironmentVariable("METAFRAME_SERVERS");
-            if (string.IsNullOrEmpty(folder))
-                folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MetaFrameServers");
-            string path = Path.Combine(folder, serverName + ".xml");
-            if (!File.Exists(path))
+            string name = WrittenServerNames().FirstOrDefault(n => n.Equals(serverName, StringComparison.OrdinalIgnoreCase));
+            if (name == null)
                 return null;
             var document = new XmlDocument();
-            document.Load(path);
+            document.Load(Path.Combine(ServersFolder(), name + ".xml"));
             return document.DocumentElement;
         }
 
         /// <summary>The server's record takes the products and hotfixes of its file.</summary>
-        private static void ReadInstalled(MetaFrameServerClass server)
+        private static void ReadInstalled(MetaFrameServerClass server, XmlElement file)
         {
-            XmlElement file = ServerFile(server.ServerName);
             if (file == null)
                 return;
             var win = server.Part<MetaFrameWinServerClass>();

@@ -19,6 +19,32 @@ namespace ObrotroCPSCOM
         internal static readonly XmlStore LoadEvaluatorBindings = new XmlStore("Servers", "Server", "ServerUID");
         public const int StateActive = 0;
         public const int StateDisconnected = 4;
+        public const int ProtocolIca = 1;
+
+        private static readonly List<string> s_joinedServers = new List<string>();
+
+        /// <summary>
+        /// A server's sessions start as those open on it when it joined the farm (the MetaFrameCOM stand-in's, from its
+        /// file), taken once, when the server's sessions are first read.
+        /// </summary>
+        internal static void TakeJoinedSessions(XmlElement server)
+        {
+            string name = XmlStore.GetValue(server, "ServerName");
+            lock (s_joinedServers)
+            {
+                if (s_joinedServers.Contains(name.ToUpperInvariant()))
+                    return;
+                s_joinedServers.Add(name.ToUpperInvariant());
+            }
+            var joined = new MetaFrameCOM.MetaFrameServerClass();
+            joined.Initialize(MetaFrameCOM.MetaFrameObjectType.mfObjServer, name);
+            long now = DateTime.UtcNow.ToFileTimeUtc();
+            foreach (MetaFrameCOM.IMetaFrameSession6 session in joined.Sessions)
+                Sessions.Add("ServerName", name, "SessionID", session.SessionID, "SessionName", session.SessionName, "UserName", session.UserName,
+                    "ApplicationName", session.AppName, "ClientName", session.ClientName, "ClientInfo/Name", session.ClientName,
+                    "SessionState", StateActive, "HostID", ImaFarm.HostId, "Protocol", session.ProtocolType == MetaFrameCOM.MetaFrameSessionProtocolType.mfsptICA ? ProtocolIca : 0, "LogonTime", now, "ConnectTime", now,
+                    "LastInputTime", now, "CurrentTime", now, "DisconnectTime", 0, "IdleTime", 0);
+        }
 
         /// <summary>The named group's data for the servers the keys name; a farm server gets an empty entry on first read.</summary>
         internal static byte[] GetServerGroup(string group, byte[] serverKeys, ref int[] results)
@@ -112,7 +138,10 @@ namespace ObrotroCPSCOM
                 XmlElement server = ImaFarm.Servers.Find(keys[i]);
                 results[i] = server == null ? XmlStore.NotFound : 0;
                 if (server != null)
+                {
+                    TakeJoinedSessions(server);
                     found.AddRange(Sessions.FindAll("ServerName", XmlStore.GetValue(server, "ServerName")));
+                }
             }
             return found;
         }
@@ -185,7 +214,10 @@ namespace ObrotroCPSCOM
                 XmlElement server = ImaFarm.Servers.Find(keys[i]);
                 results[i] = server == null ? XmlStore.NotFound : 0;
                 if (server != null)
+                {
+                    CpsFarm.TakeJoinedSessions(server);
                     counts[i] = (uint)CpsFarm.Sessions.FindAll("ServerName", XmlStore.GetValue(server, "ServerName")).Count;
+                }
             }
             return counts;
         }

@@ -18,7 +18,7 @@ namespace ObrotroIMACOM
 
     /// <summary>
     /// The in-memory farm: its servers, applications and folders. It starts with this machine as
-    /// its one server and the two root folders.
+    /// its one server and the two root folders; servers with a file join it (JoinWrittenServers).
     /// </summary>
     public static class ImaFarm
     {
@@ -38,6 +38,7 @@ namespace ObrotroIMACOM
         /// <summary>Accounts: AAName, AAType, AcctName, AcctType, AcctDN (base64 of the UTF-16 id), ParentDN elements.</summary>
         public static readonly XmlStore Accounts = new XmlStore("Accounts", "Account", "AcctName");
         private static int s_sequence;
+        private static readonly List<string> s_joined = new List<string>();
 
         static ImaFarm()
         {
@@ -48,6 +49,29 @@ namespace ObrotroIMACOM
                 "ServerFolderUID", RootFolderUid(ServerFolderType));
             AccountAuthorities.Add("AAName", Environment.MachineName, "AAType", "NT", "AliasName", Environment.MachineName);
             AddAccount(Environment.MachineName, "NT", Environment.UserName, 0x5, "");
+        }
+
+        /// <summary>
+        /// Each server whose file the MetaFrameCOM stand-in reads joins the farm when the farm's servers are next read,
+        /// in the zone its file names (this machine's file gives this machine its zone).
+        /// </summary>
+        public static void JoinWrittenServers()
+        {
+            foreach (string name in MetaFrameCOM.FarmStore.WrittenServerNames())
+            {
+                lock (s_joined)
+                {
+                    if (s_joined.Contains(name.ToUpperInvariant()))
+                        continue;
+                    s_joined.Add(name.ToUpperInvariant());
+                }
+                var server = new MetaFrameCOM.MetaFrameServerClass();
+                server.Initialize(MetaFrameCOM.MetaFrameObjectType.mfObjServer, name);
+                long uid = NewUid(3);
+                XmlElement record = Servers.Find("ServerName", name)
+                    ?? Servers.Add("ServerName", server.ServerName, "ServerUID", uid, "ServerMfUID", uid, "ServerFolderUID", RootFolderUid(ServerFolderType));
+                XmlStore.SetValue(record, "ZoneName", server.ZoneName);
+            }
         }
 
         /// <summary>Adds an account of an authority under the folder parentDn ("" for the root); its id is "0x{type}/{AA}\{name}".</summary>
@@ -257,7 +281,11 @@ namespace ObrotroIMACOM
 
     public class CIMAServerClass : IIMAServer, IIMAServer2
     {
-        public byte[] GetAllServers(int flags) { return ImaFarm.Servers.GetAll(); }
+        public byte[] GetAllServers(int flags)
+        {
+            ImaFarm.JoinWrittenServers();
+            return ImaFarm.Servers.GetAll();
+        }
 
         public byte[] GetHcaServerData(byte[] serverKeys, int flags, out int[] results)
         {
@@ -286,6 +314,7 @@ namespace ObrotroIMACOM
 
         public ulong[] GetServerMfUIDsForFolders(ulong[] folderUids, int flags, ref int[] results)
         {
+            ImaFarm.JoinWrittenServers();
             List<XmlElement> servers = new List<XmlElement>();
             results = new int[folderUids.Length];
             for (int i = 0; i < folderUids.Length; i++)
@@ -305,6 +334,7 @@ namespace ObrotroIMACOM
         /// <summary>The farm's servers (all of them are up here) in the zone; every zone for a null or empty name.</summary>
         public byte[] GetOnlineServers(string zone)
         {
+            ImaFarm.JoinWrittenServers();
             List<XmlElement> servers = new List<XmlElement>();
             foreach (XmlElement s in ImaFarm.Servers.Items)
                 if (string.IsNullOrEmpty(zone) || string.Equals(XmlStore.GetValue(s, "ZoneName"), zone, StringComparison.OrdinalIgnoreCase))

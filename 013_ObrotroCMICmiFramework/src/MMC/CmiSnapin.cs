@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -8,6 +10,10 @@ using System.Windows.Forms;
 using Ironring.Management.MMC;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiFramework.Controls.MFAccessSuite;
+using Obrotro.CMI.CmiFramework.Controls.MyViewsProperties;
+using Obrotro.CMI.CmiFramework.Controls.SaveAsMyView;
+using Obrotro.CMI.CmiFramework.Controls.Search;
+using Obrotro.CMI.CmiFramework.Tasks;
 using Obrotro.CMI.CmiFramework.Types;
 using Obrotro.CMI.CmiLib.CustomControls.CmiExplorer;
 
@@ -151,6 +157,13 @@ namespace Obrotro.CMI.CmiFramework
 			if (m_viewTask != null)
 			{
 				m_view = m_viewTask.CreateViewControl(m_viewExtension, m_viewCmos);
+				if (m_view == null && m_viewTask.SearchQuery != null)
+				{
+					// A view that is a search lists what its search finds from the task's objects.
+					ViewTreeSearchNode results = new ViewTreeSearchNode(m_framework, m_viewTask.LocalisedName);
+					results.StartNewSearch(m_viewCmos, m_viewTask.SearchQuery, m_viewExtension, Convert.ToString(m_viewTask.SearchOperand));
+					m_view = Explorer(results.ContentCmos);
+				}
 			}
 			else if (node == m_root)
 			{
@@ -173,24 +186,38 @@ namespace Obrotro.CMI.CmiFramework
 				}
 				if (m_view == null)
 				{
-					CmoExplorer explorer = new CmoExplorer();
-					explorer.CmiFramework = m_framework;
-					ArrayList items = new ArrayList();
+					CollectionOfICmo cmos = new CollectionOfICmo();
 					foreach (ViewTreeNode child in node.Children)
 					{
 						if (child.ScopeCmos != null && child.ScopeCmos.Count > 0)
 						{
-							items.Add(new CmoExplorerItem(child.ScopeCmos[0], m_framework));
+							cmos.Add(child.ScopeCmos[0]);
 						}
 					}
-					explorer.LoadViewWithCmoExplorerItems(items);
-					m_view = explorer;
+					// A saved view and the search results hold their objects, not child nodes.
+					m_view = Explorer(node.Children.Count == 0 && node is ExplorerNode ? ((ExplorerNode)node).ContentCmos : cmos);
 				}
 			}
 			return m_view;
 		}
 
-		/// <summary>The tasks of the node: an entry point's, or those of its objects and their types, and the legacy tools.</summary>
+		private CmoExplorer Explorer(CollectionOfICmo cmos)
+		{
+			CmoExplorer explorer = new CmoExplorer();
+			explorer.CmiFramework = m_framework;
+			ArrayList items = new ArrayList();
+			foreach (ICmo cmo in cmos)
+			{
+				items.Add(new CmoExplorerItem(cmo, m_framework));
+			}
+			explorer.LoadViewWithCmoExplorerItems(items);
+			return explorer;
+		}
+
+		/// <summary>
+		/// The tasks of the node: an entry point's, or those of its objects and their types, and the legacy tools;
+		/// then the console's own tasks on the node (see <see cref="AddConsoleTasks"/>).
+		/// </summary>
 		public CollectionOfICmiTask Tasks(ViewTreeNode node)
 		{
 			CollectionOfICmiTask tasks = new CollectionOfICmiTask();
@@ -210,7 +237,60 @@ namespace Obrotro.CMI.CmiFramework
 					tasks.Add(tool);
 				}
 			}
+			AddConsoleTasks(tasks, node);
 			return tasks;
+		}
+
+		/// <summary>
+		/// The framework's own dialogs, each named by its title, where they act: New Folder on My Views and its
+		/// folders, Properties on what My Views holds, Duplicate View on a saved view, Save As My View on any other
+		/// view shown, and Search on the discovered objects and below.
+		/// </summary>
+		private void AddConsoleTasks(CollectionOfICmiTask tasks, ViewTreeNode node)
+		{
+			ViewTreeNode top = node;
+			while (top.Parent != null && top.Parent != m_root)
+			{
+				top = top.Parent;
+			}
+			if (top == m_framework.CustomViewTree)
+			{
+				if (node is ViewTreeFolderNode)
+				{
+					CreateMyViewFolderTask newFolder = new CreateMyViewFolderTask(node);
+					tasks.Add(new ConsoleTask(newFolder.LocalisedName, delegate { newFolder.Activate(true); }));
+				}
+				if (node is MyViewExplorerNode)
+				{
+					tasks.Add(new ConsoleTask(DialogTitle(typeof(DuplicateMyView)), delegate { ShowDialog(new DuplicateMyView(this, (MyViewExplorerNode)node)); }));
+				}
+				if (node != top)
+				{
+					tasks.Add(new ConsoleTask(DialogTitle(typeof(MyViewsProperties)), delegate { ShowDialog(new MyViewsProperties((CmoTypes.MyViewsObject.Cmo)node.ScopeCmos[0])); }));
+				}
+				return;
+			}
+			if (node is ExplorerNode)
+			{
+				tasks.Add(new ConsoleTask(DialogTitle(typeof(SaveAsMyView)), delegate { ShowDialog(new SaveAsMyView(this)); }));
+			}
+			if (top == m_framework.DiscoveredViewTree)
+			{
+				tasks.Add(new ConsoleTask(DialogTitle(typeof(SearchDialog)), delegate { ShowDialog(new SearchDialog(m_framework, this, node)); }));
+			}
+		}
+
+		private static string DialogTitle(Type dialog)
+		{
+			return new ComponentResourceManager(dialog).GetString("$this.Text");
+		}
+
+		private static void ShowDialog(Form dialog)
+		{
+			using (dialog)
+			{
+				dialog.ShowDialog();
+			}
 		}
 
 		private static void AddTasks(CollectionOfICmiTask tasks, CollectionOfICmiTask added)
@@ -271,16 +351,22 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		/// <summary>
-		/// Runs the task on the node's objects; a task of a view category, or one that hands itself back,
-		/// is a view, which is shown, as is a view task handed on.
+		/// Runs the task on the node's objects; a task of a view category, one that is a search, or one that
+		/// hands itself back, is a view, which is shown, as is a view task handed on.
 		/// </summary>
 		public void RunTask(ViewTreeNode node, ICmiTask task)
 		{
 			ICmiExtension extension = ExtensionOfTask(node, task);
 			CollectionOfICmo cmos = CmosOfTask(node, task);
-			if (IsViewTask(task))
+			if (IsViewTask(task) || task.SearchQuery != null)
 			{
 				ShowTaskView(task, extension, cmos);
+				return;
+			}
+			if (task is ConsoleTask)
+			{
+				task.Activate(m_framework, extension, cmos);
+				OnViewChanged();
 				return;
 			}
 			ICmiTask2 task2 = task as ICmiTask2;
@@ -365,6 +451,44 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		#endregion
+
+		/// <summary>A task of the console itself, which opens one of the framework's dialogs.</summary>
+		private sealed class ConsoleTask : ICmiTask
+		{
+			private readonly string m_name;
+			private readonly MethodInvoker m_run;
+
+			internal ConsoleTask(string name, MethodInvoker run)
+			{
+				m_name = name;
+				m_run = run;
+			}
+
+			public string LocalisedName { get { return m_name; } }
+			public string LocalisedDescription { get { return m_name; } }
+			public string MenuLocationLocalisedName { get { return null; } }
+			public string MMCNewMenuName { get { return null; } }
+			public Image SmallIcon { get { return null; } }
+			public Image LargeIcon { get { return null; } }
+			public bool MultiSelectAllowed { get { return false; } }
+			public bool CommonTask { get { return true; } }
+			public int TaskPriority { get { return 0; } }
+			public TaskType TaskType { get { return TaskType.Action; } }
+			public bool OpensInNewWindows { get { return true; } }
+			public ICannedSearch SearchQuery { get { return null; } }
+			public object SearchOperand { get { return null; } }
+
+			public ICmiTask Activate(object context, ICmiExtension extension, CollectionOfICmo cmos)
+			{
+				m_run();
+				return null;
+			}
+
+			public UserControl CreateViewControl(ICmiExtension extension, CollectionOfICmo cmos)
+			{
+				return null;
+			}
+		}
 
 		/// <summary>A scope node of an extension's entry point (its console extension object).</summary>
 		private sealed class CeoNode : ViewTreeNode

@@ -47,10 +47,24 @@ namespace Obrotro.CMI.CmiFramework.Types
 		/// </summary>
 		public void StartNewSearch(ViewTreeNode root, MergedCannedSearch search, string matchString)
 		{
+			Search(new SearchRoots(m_framework, root), search, matchString);
+		}
+
+		/// <summary>Runs an extension's search (a view task's) over the given objects alone.</summary>
+		public void StartNewSearch(CollectionOfICmo roots, ICannedSearch search, ICmiExtension extension, string matchString)
+		{
+			MergedCannedSearch merged = new MergedCannedSearch(search.Name);
+			merged.Add(extension, search);
+			SearchRoots searchRoots = new SearchRoots(m_framework, null);
+			searchRoots.AddRange(roots);
+			Search(searchRoots, merged, matchString);
+		}
+
+		private void Search(SearchRoots roots, MergedCannedSearch search, string matchString)
+		{
 			m_results = new CollectionOfICmo();
 			m_state = SearchNodeState.SEARCHING;
 			LocalisedName = search.Name;
-			SearchRoots roots = new SearchRoots(m_framework, root);
 			for (int i = 0; i < search.Count; i++)
 			{
 				ICannedSearch cannedSearch = search.SearchAt(i);
@@ -69,12 +83,20 @@ namespace Obrotro.CMI.CmiFramework.Types
 			m_state = SearchNodeState.SEARCHCOMPLETED;
 		}
 
-		/// <summary>Takes found objects, each once; true once the search has been set to terminated.</summary>
+		/// <summary>
+		/// Takes found objects, each once (the objects of several extensions that stand for one global object are
+		/// one); true once the search has been set to terminated.
+		/// </summary>
 		private bool AddResults(CollectionOfICmo cmos)
 		{
 			foreach (ICmo cmo in cmos)
 			{
-				if (!m_results.Contains(cmo))
+				bool found = false;
+				foreach (ICmo result in m_results)
+				{
+					found |= result == cmo || (cmo.GlobalObjectIdentifier != null && cmo.GlobalObjectIdentifier == result.GlobalObjectIdentifier);
+				}
+				if (!found)
 				{
 					m_results.Add(cmo);
 				}
@@ -90,7 +112,10 @@ namespace Obrotro.CMI.CmiFramework.Types
 			internal SearchRoots(CmiFramework framework, ViewTreeNode root)
 			{
 				m_framework = framework;
-				AddTree(root);
+				if (root != null)
+				{
+					AddTree(root);
+				}
 			}
 
 			private void AddTree(ViewTreeNode node)
@@ -137,7 +162,7 @@ namespace Obrotro.CMI.CmiFramework.Types
 			}
 		}
 
-		private class SearchContext : ISearchContext, ISearchProgressService
+		private class SearchContext : ISearchContext2, ISearchProgressService
 		{
 			private readonly object m_search;
 			private readonly string m_matchString;
@@ -164,6 +189,24 @@ namespace Obrotro.CMI.CmiFramework.Types
 			public bool Update(CollectionOfICmo cmos)
 			{
 				return m_node.AddResults(cmos);
+			}
+
+			/// <summary>The columns the console shows by default (the same for every type).</summary>
+			public System.Collections.Specialized.StringCollection GetVisibleColumnsFor(string cmoTypeName)
+			{
+				System.Collections.Specialized.StringCollection columns = new System.Collections.Specialized.StringCollection();
+				IColumnConfigSettings settings = m_node.m_framework.GlobalColMerger.DefaultColumnConfig as IColumnConfigSettings;
+				if (settings != null)
+				{
+					foreach (IColumnConfigItem item in settings.Items)
+					{
+						if (item.Default)
+						{
+							columns.Add(item.PropertyName);
+						}
+					}
+				}
+				return columns;
 			}
 		}
 	}
