@@ -12,37 +12,6 @@ using Xunit;
 
 namespace ConsoleFramework.Tests
 {
-    /// <summary>The console after a discovery of this machine's farm; its farm connections are closed at the end, as MMC's exit ends them.</summary>
-    public sealed class DiscoveredFarm : IDisposable
-    {
-        public readonly StartedConsole Console = new StartedConsole();
-        public readonly ViewTreeNode Farm;
-
-        public DiscoveredFarm()
-        {
-            Obrotro.CMI.PSE.Assembly.Extension farms = Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>();
-            farms.ConfigurationPages.OfType<Obrotro.CMI.PSE.Utils.Discovery.DiscoveryPage>().Single().ServerNames = new ArrayList { SystemInformation.ComputerName };
-            CmiFramework framework = Console.Snapin.Framework;
-            using (DiscoveryProgress dialog = new DiscoveryProgress(framework, DiscoveryRequest.CreateGlobalDiscoveryRequest(framework), true))
-            {
-                dialog.Shown += delegate { typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty }); };
-                dialog.ShowDialog();
-            }
-            Farm = framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>().SelectMany(p => p.Children.Cast<ViewTreeNode>())
-                .Single(n => n.Children.Cast<ViewTreeNode>().Any(c => c.LocalisedName == "Root servers folder"));
-        }
-
-        public void Dispose()
-        {
-            foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm in Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms)
-                farm.CpsConnection.Close();
-            // The monitoring extension's WMI reader of the farm, which discovery started.
-            ((IDisposable)typeof(Obrotro.CMI.DWExtension.DWCmiExtension).GetField("m_activeDiscoveryState", BindingFlags.NonPublic | BindingFlags.Instance)
-                .GetValue(Console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>())).Dispose();
-            Console.Dispose();
-        }
-    }
-
     /// <summary>The farm extension's jobs on the farm that discovery finds on this machine.</summary>
     public class FarmAdminTests : IClassFixture<DiscoveredFarm>
     {
