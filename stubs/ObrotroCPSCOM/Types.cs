@@ -17,8 +17,9 @@ namespace ObrotroCPSCOM
         public static readonly XmlStore Applications = new XmlStore("Applications", "Application", "BrowserName", "AppUID");
         /// <summary>Load evaluators attached to an application's servers: AppUID, ServerUID, ServerName, LEUID elements.</summary>
         internal static readonly XmlStore LoadEvaluatorBindings = new XmlStore("Servers", "Server", "ServerUID");
-        public const int StateActive = 0;
-        public const int StateDisconnected = 4;
+        /// <summary>Session states as the SDK reads them (its ConnectionState values).</summary>
+        public const int StateActive = 1;
+        public const int StateDisconnected = 5;
         public const int ProtocolIca = 1;
 
         private static readonly List<string> s_joinedServers = new List<string>();
