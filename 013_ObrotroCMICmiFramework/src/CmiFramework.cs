@@ -356,7 +356,8 @@ namespace Obrotro.CMI.CmiFramework
 					m_rootNodes.Add(node);
 					m_rootExtensions.Add(product != null ? product.Extension : results.ExtensionAt(i));
 				}
-				else
+				// A node that an extension hands from the tree it keeps is already below its parent, among its siblings.
+				else if (node.Parent != parent)
 				{
 					if (!request.IsGlobal && !clearedParents.ContainsKey(parent))
 					{

@@ -53,6 +53,12 @@ namespace ConsoleFramework.Tests
                 dialog.Shown += delegate { typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty }); };
                 dialog.ShowDialog();
             }
+            return AppAccess();
+        }
+
+        private ViewTreeNode AppAccess()
+        {
+            CmiFramework framework = m_console.Snapin.Framework;
             List<ViewTreeNode> nodes = new List<ViewTreeNode>();
             Action<ViewTreeNode> walk = null;
             walk = node => { nodes.Add(node); foreach (ViewTreeNode child in node.Children) walk(child); };
@@ -141,6 +147,9 @@ namespace ConsoleFramework.Tests
             {
                 ViewTreeNode appAccess = DiscoverAppAccess();
                 Assert.Equal(0, NewSite(appAccess, "/Obrotro/XenApp/"));
+                // The task's local discovery puts the site below App Access, with no global discovery.
+                appAccess = AppAccess();
+                Assert.Equal(1, appAccess.Children.Count);
                 // The site's path is taken now: the hosting page refuses it, and the next path is created.
                 Assert.Equal(1, NewSite(appAccess, "/Obrotro/XenApp/", "/Obrotro/Sales/"));
 
@@ -148,7 +157,7 @@ namespace ConsoleFramework.Tests
                 Assert.Equal(new[] { "1:/Obrotro/XenApp/", "1:/Obrotro/Sales/" },
                     File.ReadAllLines(Path.Combine(webServer, "wisites.txt")).Select(l => l.Split('\t')[0]));
                 Assert.Contains("ConfigurationSourceType=Local", File.ReadAllLines(Path.Combine(webServer, "1/Obrotro/Sales/conf/bootstrap.conf")));
-                appAccess = DiscoverAppAccess();
+                appAccess = AppAccess();
                 Assert.Equal(2, appAccess.Children.Count);
                 Assert.Contains(m_console.Snapin.Tasks(appAccess).Cast<ICmiTask>(), t => t is NewSiteTask);
             }

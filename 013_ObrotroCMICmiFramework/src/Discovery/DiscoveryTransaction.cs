@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Threading;
 using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.CmiInterface.Discovery;
 
 namespace Obrotro.CMI.CmiFramework.Discovery
 {
@@ -222,15 +223,37 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 		}
 	}
 
+	/// <summary>What a context-based local discovery runs on: the product, the request's path and the operation.</summary>
+	internal class LocalDiscoveryContext : ILocalDiscoveryContext
+	{
+		private readonly string m_productLocalisedName;
+		private readonly StringCollection m_path;
+		private readonly LocalDiscoveryOperations m_operation;
+
+		internal LocalDiscoveryContext(string productLocalisedName, StringCollection path, LocalDiscoveryOperations operation)
+		{
+			m_productLocalisedName = productLocalisedName;
+			m_path = path;
+			m_operation = operation;
+		}
+
+		public string ProductLocalisedName { get { return m_productLocalisedName; } }
+		public StringCollection Path { get { return m_path; } }
+		public LocalDiscoveryOperations Operation { get { return m_operation; } }
+	}
+
 	/// <summary>
 	/// One run of a discovery request: asks each extension in turn to discover, gathers what they hand
 	/// back, waits for each to say it has finished, and raises DiscoveryCompleted at the end.
-	/// An abort stops waiting and skips the extensions not yet asked.
+	/// An abort stops waiting and skips the extensions not yet asked. A local discovery hands an
+	/// extension that takes a context its context and the transaction's callbacks, and tells each one
+	/// that started when the extensions are done.
 	/// </summary>
-	internal class DiscoveryTransaction
+	internal class DiscoveryTransaction : ILocalDiscoveryCallbacks
 	{
 		private readonly DiscoveryRequest m_request;
 		private readonly ManualResetEvent m_extensionDone = new ManualResetEvent(false);
+		private readonly ListDictionary m_localDiscoveries = new ListDictionary();
 		private DiscoveryResults m_results;
 		private ICmiExtension m_current;
 		private volatile bool m_aborted;
@@ -286,6 +309,10 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 				}
 			}
 			m_current = null;
+			foreach (DictionaryEntry started in m_localDiscoveries)
+			{
+				((IContextBasedDiscoveryHandler)started.Key).LocalDiscoveryCompleted((ILocalDiscoveryContext)started.Value);
+			}
 
 			DiscoveryCompletedEventHandler handler = DiscoveryCompleted;
 			if (handler != null)
@@ -306,6 +333,19 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 					? extension.StartFeatureDiscovery(progress, discovered, complete, productName, m_results.TopNodesTree(m_request.Framework))
 					: extension.StartDiscovery(progress, discovered, complete);
 			}
+			IContextBasedDiscoveryHandler contextBased = extension as IContextBasedDiscoveryHandler;
+			if (contextBased != null)
+			{
+				LocalDiscoveryContext context = new LocalDiscoveryContext(productName, m_request.Path, LocalDiscoveryOperations.Discover);
+				bool started = isFeature
+					? contextBased.StartContextBasedFeatureLocalDiscovery(this, context)
+					: contextBased.StartContextBasedLocalDiscovery(this, context);
+				if (started)
+				{
+					m_localDiscoveries[contextBased] = context;
+				}
+				return started;
+			}
 			ICmiExtension2 extension2 = extension as ICmiExtension2;
 			if (extension2 == null)
 			{
@@ -314,6 +354,21 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 			return isFeature
 				? extension2.StartFeatureLocalDiscovery(progress, discovered, complete, productName, m_request.Path, m_results.TopNodesTree(m_request.Framework))
 				: extension2.StartLocalDiscovery(progress, discovered, complete, m_request.Path);
+		}
+
+		DiscoveryProgressCallback ILocalDiscoveryCallbacks.DiscoveryProgressCallback
+		{
+			get { return new DiscoveryProgressCallback(OnProgress); }
+		}
+
+		DiscoveryCallback ILocalDiscoveryCallbacks.DiscoveryCallback
+		{
+			get { return new DiscoveryCallback(OnDiscovered); }
+		}
+
+		DiscoveryCompleteCallback ILocalDiscoveryCallbacks.DiscoveryCompleteCallback
+		{
+			get { return new DiscoveryCompleteCallback(OnComplete); }
 		}
 
 		private void OnProgress(int percentComplete)
