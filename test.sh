@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds Program.sln and runs every tests project listed in it under Mono (and Xvfb),
-# then prints "N passed, N failed"; exits non-zero when any test failed or the build failed.
+# then prints "N passed, N failed"; exits non-zero when any test failed or the build failed. A tests project that runs
+# longer than 15 minutes is ended and counts as failed.
 set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -14,7 +15,7 @@ results="$(mktemp -d)"
 for proj in $(dotnet sln Program.sln list | tr '\\' '/' | grep '^tests/.*\.Tests\.csproj$'); do
   name="$(basename "$proj" .csproj)"
   dll="$(dirname "$proj")/bin/Debug/net48/$name.dll"
-  xvfb-run -a mono "$runner" "$dll" -noshadow -xml "$results/$name.xml" || true
+  timeout 900 xvfb-run -a mono "$runner" "$dll" -noshadow -xml "$results/$name.xml" || true
   [ -f "$results/$name.xml" ] || echo "<assemblies><assembly name=\"$name\" passed=\"0\" failed=\"1\" errors=\"0\"/></assemblies>" > "$results/$name.xml"
 done
 python3 - "$results" <<'PY'

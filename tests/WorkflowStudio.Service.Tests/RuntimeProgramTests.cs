@@ -33,6 +33,7 @@ namespace WorkflowStudio.Service.Tests
                 finally
                 {
                     if (!process.HasExited) process.Kill();
+                    process.WaitForExit(10000);
                     Directory.Delete(registry, true);
                 }
             }
