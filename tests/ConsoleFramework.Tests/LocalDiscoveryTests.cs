@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -10,13 +9,13 @@ using Xunit;
 
 namespace ConsoleFramework.Tests
 {
-    public class LocalDiscoveryTests : IClassFixture<StartedConsole>
+    public class LocalDiscoveryTests : IClassFixture<DiscoveredFarm>
     {
-        private readonly StartedConsole m_console;
+        private readonly DiscoveredFarm m_discovered;
 
-        public LocalDiscoveryTests(StartedConsole console)
+        public LocalDiscoveryTests(DiscoveredFarm discovered)
         {
-            m_console = console;
+            m_discovered = discovered;
         }
 
         private static string[] Names(ViewTreeNode node)
@@ -24,23 +23,22 @@ namespace ConsoleFramework.Tests
             return node.Children.Cast<ViewTreeNode>().Select(n => n.LocalisedName).ToArray();
         }
 
-        private ViewTreeNode FarmNode()
+        private static ViewTreeNode Servers(ViewTreeNode farm)
         {
-            return m_console.Snapin.Framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>().SelectMany(p => p.Children.Cast<ViewTreeNode>())
-                .Single(n => Names(n).Contains("Root servers folder"));
+            return farm.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Root servers folder");
         }
 
         [Fact]
         public void FarmExtension_LocalDiscoveryOfAFarmFolder_KeepsTheFarmsOtherFolders()
         {
-            Obrotro.CMI.PSE.Assembly.Extension farms = m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>();
-            farms.ConfigurationPages.OfType<Obrotro.CMI.PSE.Utils.Discovery.DiscoveryPage>().Single().ServerNames = new ArrayList { SystemInformation.ComputerName };
-            CmiFramework framework = m_console.Snapin.Framework;
-            // Xvfb has no window manager to activate the discovery dialogs, which is when they start discovering.
+            ViewTreeNode farm = m_discovered.Farm;
+            CmiFramework framework = m_discovered.Console.Snapin.Framework;
+            string[] folders = Names(farm);
+            // Xvfb has no window manager to activate the discovery dialog, which is when it starts discovering.
             Timer activate = new Timer { Interval = 50 };
             activate.Tick += delegate
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is DiscoveryProgress || f is DiscoveryProgress2);
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is DiscoveryProgress2);
                 if (dialog != null && dialog.Tag == null)
                 {
                     dialog.Tag = dialog;
@@ -50,29 +48,15 @@ namespace ConsoleFramework.Tests
             activate.Start();
             try
             {
-                using (DiscoveryProgress dialog = new DiscoveryProgress(framework, DiscoveryRequest.CreateGlobalDiscoveryRequest(framework), true))
-                {
-                    dialog.ShowDialog();
-                }
-                string[] folders = Names(FarmNode());
-                ViewTreeNode servers = FarmNode().Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Root servers folder");
-
                 // The farm extension has a folder discovered again when its farm adds to it: the farm keeps its other folders.
-                framework.DiscoverCmoTree(CmiFramework.PathOf(servers));
-                Assert.Equal(folders, Names(FarmNode()));
-                Assert.Contains(SystemInformation.ComputerName, Names(FarmNode().Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Root servers folder")), StringComparer.OrdinalIgnoreCase);
+                framework.DiscoverCmoTree(CmiFramework.PathOf(Servers(farm)));
             }
             finally
             {
                 activate.Dispose();
-                foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm in farms.Farms)
-                {
-                    farm.CpsConnection.Close();
-                }
-                object monitored = typeof(Obrotro.CMI.DWExtension.DWCmiExtension).GetField("m_activeDiscoveryState", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .GetValue(m_console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>());
-                ((IDisposable)monitored).Dispose();
             }
+            Assert.Equal(folders, Names(farm));
+            Assert.Contains(SystemInformation.ComputerName, Names(Servers(farm)), StringComparer.OrdinalIgnoreCase);
         }
     }
 }
