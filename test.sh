@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Builds Program.sln and runs every tests project listed in it under Mono (and Xvfb),
-# then prints "N passed, N failed"; exits non-zero when any test failed or the build failed. A tests project that runs
-# longer than 15 minutes is ended and counts as failed.
+# then prints "N passed, N failed"; exits non-zero when any test failed or the build failed. A tests project whose run
+# writes no results in 5 minutes is run once more, then counts as failed.
 set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -15,7 +15,12 @@ results="$(mktemp -d)"
 for proj in $(dotnet sln Program.sln list | tr '\\' '/' | grep '^tests/.*\.Tests\.csproj$'); do
   name="$(basename "$proj" .csproj)"
   dll="$(dirname "$proj")/bin/Debug/net48/$name.dll"
-  timeout 900 xvfb-run -a mono "$runner" "$dll" -noshadow -xml "$results/$name.xml" || true
+  # Mono can spin for ever unloading the test domain after the last test (a timer thread being aborted), before
+  # the results are written: such a run is ended and the project run once more.
+  for try in 1 2; do
+    xvfb-run -a timeout -s KILL 300 mono "$runner" "$dll" -noshadow -xml "$results/$name.xml" || true
+    [ -f "$results/$name.xml" ] && break
+  done
   [ -f "$results/$name.xml" ] || echo "<assemblies><assembly name=\"$name\" passed=\"0\" failed=\"1\" errors=\"0\"/></assemblies>" > "$results/$name.xml"
 done
 python3 - "$results" <<'PY'
