@@ -62,7 +62,20 @@ namespace WorkflowStudio.Service.Tests
         /// <summary>A channel from the client endpoints beside the contracts assembly, as the cmdlets get one.</summary>
         private IWCFWorkflowService Open()
         {
-            return new WCFChannelGenerator().GetWorkflowServiceChannel("localhost", runtime.ServiceName);
+            for (int attempt = 1; ; attempt++)
+            {
+                IWCFWorkflowService channel = new WCFChannelGenerator().GetWorkflowServiceChannel("localhost", runtime.ServiceName);
+                ICommunicationObject opening = (ICommunicationObject)channel;
+                // Mono's net.tcp client at times waits for ever for the service's answer to its preamble: such an open is
+                // abandoned and made again.
+                IAsyncResult open = opening.BeginOpen(null, null);
+                if (open.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(20)) || attempt == 3)
+                {
+                    opening.EndOpen(open);
+                    return channel;
+                }
+                opening.Abort();
+            }
         }
 
         private static void Close(IWCFWorkflowService channel)
