@@ -36,7 +36,7 @@ namespace CustomActivities.Tests
             Assert.Equal(new object[] { "alpha is item 1", "beta is item 2" }, run.UserData("item").ToArray());
 
             run = WorkflowRunner.Start(Flow("<c:ForEach x:Name=\"forEach1\"><c:WriteMessage x:Name=\"write1\" Value=\"x\" /></c:ForEach>"));
-            Assert.Contains("Input Collection Null.", Assert.IsType<WorkflowTerminatedEventArgs>(run.Result).Exception.Message);
+            Assert.Contains("The input collection is missing or is not a collection.", Assert.IsType<WorkflowTerminatedEventArgs>(run.Result).Exception.Message);
         }
 
         // 012: the base class expands binding strings in text properties: a dotted path is read
@@ -72,7 +72,7 @@ namespace CustomActivities.Tests
                 WorkflowCompletedEventArgs completed = run.Completed();
                 Collection<PSObject> found = (Collection<PSObject>)((GetProcess)completed.WorkflowDefinition.GetActivityByName("getProcess1")).Output;
                 Assert.Equal(new[] { started[0].Id, started[2].Id }.OrderBy(id => id).Concat(new[] { started[1].Id }), found.Select(p => ((Process)p.BaseObject).Id));
-                Assert.Equal("User Track Value Get Proc Num Found: 3", Assert.Single(run.UserData("Get-Proc.ps1, Found {0}")));
+                Assert.Equal("Processes found: 3", Assert.Single(run.UserData("Get-Proc.ps1, Found {0}")));
                 SortObject sort = (SortObject)completed.WorkflowDefinition.GetActivityByName("sort1");
                 Assert.Equal(started.Select(p => p.Id).OrderByDescending(id => id), ((Collection<PSObject>)sort.Output).Select(p => ((Process)p.BaseObject).Id));
             }
@@ -83,7 +83,7 @@ namespace CustomActivities.Tests
             }
 
             WorkflowRunner unsorted = WorkflowRunner.Start(Flow("<p:SortObject x:Name=\"sort1\" SortProperty=\"Name\" />"));
-            Assert.Equal("Sort Object Input Required: Input", Assert.IsType<WorkflowTerminatedEventArgs>(unsorted.Result).Exception.Message);
+            Assert.Equal("The 'Input' property holds no objects to sort.", Assert.IsType<WorkflowTerminatedEventArgs>(unsorted.Result).Exception.Message);
         }
 
         // 039: Start Workflow reads its job and runtime through the runtime's internal service; with no
