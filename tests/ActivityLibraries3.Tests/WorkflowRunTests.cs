@@ -110,7 +110,7 @@ namespace ActivityLibraries3.Tests
 
             WorkflowTerminatedEventArgs terminated = Assert.IsType<WorkflowTerminatedEventArgs>(Run(xmlns,
                 "<d:ConnectToFarm x:Name=\"connect\" ControllerName=\"" + controller + "\" OpenTimeoutSeconds=\"soon\" /><d:GetDesktopGroup x:Name=\"groups\" />"));
-            Assert.Equal("Invalid Integer: Open Timeout Seconds, soon", terminated.Exception.Message);
+            Assert.Equal("The value of Open Timeout Seconds is not a valid integer: soon", terminated.Exception.Message);
         }
     }
 }
