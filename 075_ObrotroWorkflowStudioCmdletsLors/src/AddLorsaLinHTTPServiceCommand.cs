@@ -18,7 +18,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
         private object cacheType = "Regular Server";
         private object state = "Enabled";
 
-        private servicetypeEnum serviceType;
+        private servicetypeEnum serviceType = servicetypeEnum.HTTP;
 
         private string _nsip;
         /// <summary>
