@@ -630,8 +630,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.WorkflowMgmt.V2
 
         /// <summary>
         /// Every ActivityBind below names "startWorkflow", which this method also assigns as the
-        /// activity's Name at the end. Renaming the activity without changing these binds leaves
-        /// JobID, WorkflowName and WorkflowRuntime unbound. The child order matters too:
+        /// activity's Name at the end; inside the activity's own children that name stands for the
+        /// activity whatever name a workflow gives it. The child order matters too:
         /// codeActivity1, then GetWorkflowJobID, then GetInstanceRuntimeID.
         /// </summary>
         [DebuggerNonUserCode]

@@ -279,7 +279,24 @@ namespace System.Workflow.ComponentModel
             }
         }
 
-        protected internal bool CanModifyActivities { get; set; }
+        /// <summary>
+        /// Set false at the end of an activity type's own InitializeComponent: the children it holds then are
+        /// the type's own, and binds inside them name the activity by the name that its code gave it.
+        /// </summary>
+        protected internal bool CanModifyActivities
+        {
+            get { return canModifyActivities; }
+            set
+            {
+                canModifyActivities = value;
+                if (!value) declaredName = Name;
+            }
+        }
+
+        private bool canModifyActivities;
+
+        /// <summary>The name the activity's own type gave it (before a workflow renamed it); null where no type declared its children.</summary>
+        internal string declaredName;
     }
 
     /// <summary>The children of a composite activity; adding one makes the composite its parent.</summary>

@@ -319,6 +319,16 @@ namespace System.Workflow.ComponentModel
             string name = Name;
             if (string.IsNullOrEmpty(name) || name == "/Self") return activity;
             if (name == "/Parent") return activity.Parent;
+            // Inside a custom activity's own children a name is resolved against that activity, which
+            // its children know by the name its code gave it, whatever name the workflow gives it.
+            for (CompositeActivity owner = activity.Parent; owner != null; owner = owner.Parent)
+            {
+                if (owner.declaredName == null) continue;
+                if (owner.declaredName == name) return owner;
+                Activity own = owner.GetActivityByName(name, true);
+                if (own != null) return own;
+                break;
+            }
             for (Activity scope = activity; scope != null; scope = scope.Parent)
             {
                 if (scope.Name == name) return scope;
