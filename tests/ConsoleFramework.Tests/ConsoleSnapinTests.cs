@@ -106,13 +106,13 @@ namespace ConsoleFramework.Tests
 
             // The monitoring extension starts its WMI reader of the farm on completion; the farm extension is told after it.
             ViewTreeNode[] farmNodes = framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>().SelectMany(p => p.Children.Cast<ViewTreeNode>()).ToArray();
-            ViewTreeNode farmNode = farmNodes.Single(n => n.Children.Cast<ViewTreeNode>().Any(c => c.LocalisedName == "Root servers folder"));
+            ViewTreeNode farmNode = farmNodes.Single(n => n.Children.Cast<ViewTreeNode>().Any(c => c.LocalisedName == "Servers"));
             farms.PauseEventProcessing();
             farms.ResumeEventProcessing();
 
             // The feature extensions discover below the farm's product: the server offers the trace extension's tasks, and the
             // hotfix extension's view of the farm is shown as a view.
-            ViewTreeNode server = farmNode.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Root servers folder").Children.Cast<ViewTreeNode>()
+            ViewTreeNode server = farmNode.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Servers").Children.Cast<ViewTreeNode>()
                 .Single(c => string.Equals(c.LocalisedName, SystemInformation.ComputerName, StringComparison.OrdinalIgnoreCase));
             Assert.Contains(m_console.Snapin.Tasks(server).Cast<ICmiTask>(), t => t.GetType().Namespace.StartsWith("Obrotro.CMI.CdfExtension"));
             ICmiTask summary = m_console.Snapin.Tasks(farmNode).Cast<ICmiTask>().Single(t => t is Obrotro.CMI.HotfixExtension.Cmos.HotfixContainer.Task.SummaryView);

@@ -114,7 +114,7 @@ namespace ConsoleFramework.Tests
         [Fact]
         public void ServerProperties_OpenWithTheServersOwnPages()
         {
-            ViewTreeNode server = m_farm.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Root servers folder").Children.Cast<ViewTreeNode>()
+            ViewTreeNode server = m_farm.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Servers").Children.Cast<ViewTreeNode>()
                 .Single(c => string.Equals(c.LocalisedName, SystemInformation.ComputerName, StringComparison.OrdinalIgnoreCase));
             ICmiTask task = m_console.Snapin.Tasks(server).Cast<ICmiTask>().OfType<Obrotro.CMI.PSE.Cmo.Server.Task.Properties.AllPropertiesTask>().Single();
             IPropertyEditTask properties = (IPropertyEditTask)task;

@@ -25,7 +25,7 @@ namespace ConsoleFramework.Tests
 
         private static ViewTreeNode Servers(ViewTreeNode farm)
         {
-            return farm.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Root servers folder");
+            return farm.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Servers");
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace FarmExtension.Tests
         [Fact]
         public void TheScreensFindTheirMessagesInTheMessageTable()
         {
-            Assert.Equal("Folder AIE", Services.ResString.Get(PSESubsystem.Isolation, "$FolderAIE"));
+            Assert.Equal("Isolation Environments", Services.ResString.Get(PSESubsystem.Isolation, "$FolderAIE"));
         }
 
         /// <summary>
