@@ -97,7 +97,7 @@ namespace ConsoleHost
 			menu.Items.Add(action);
 			Controls.Add(menu);
 			MainMenuStrip = menu;
-			m_snapin.ViewChanged += delegate { Show(m_snapin.Framework.CurrentNode ?? m_node); };
+			m_snapin.ViewChanged += delegate { Select(m_snapin.Framework.CurrentNode ?? m_node); };
 			LoadTree();
 		}
 
@@ -127,6 +127,54 @@ namespace ConsoleHost
 			}
 		}
 
+		/// <summary>
+		/// Makes the node that a task shows the tree's selection (its parent's children read again when it is
+		/// new), which shows it; a node that is not in the tree, or is selected already, is shown as it is.
+		/// </summary>
+		private void Select(ViewTreeNode node)
+		{
+			TreeNode treeNode = TreeNodeOf(node);
+			if (treeNode == null || treeNode == u_scope.SelectedNode)
+			{
+				Show(node);
+				return;
+			}
+			u_scope.SelectedNode = treeNode;
+		}
+
+		private TreeNode TreeNodeOf(ViewTreeNode node)
+		{
+			if (node.Parent == null)
+			{
+				return u_scope.Nodes.Count > 0 && u_scope.Nodes[0].Tag == node ? u_scope.Nodes[0] : null;
+			}
+			TreeNode parent = TreeNodeOf(node.Parent);
+			if (parent == null)
+			{
+				return null;
+			}
+			parent.Expand();
+			TreeNode child = ChildOf(parent, node);
+			if (child == null)
+			{
+				AddChildren(parent);
+				child = ChildOf(parent, node);
+			}
+			return child;
+		}
+
+		private static TreeNode ChildOf(TreeNode parent, ViewTreeNode node)
+		{
+			foreach (TreeNode child in parent.Nodes)
+			{
+				if (child.Tag == node)
+				{
+					return child;
+				}
+			}
+			return null;
+		}
+
 		/// <summary>Shows the node's result control and its tasks.</summary>
 		private void Show(ViewTreeNode node)
 		{
@@ -142,6 +190,7 @@ namespace ConsoleHost
 				{
 					view.Dock = DockStyle.Fill;
 					u_result.Controls.Add(view);
+					WidenColumns(view);
 				}
 				u_tasks.Controls.Clear();
 				u_tasks.Controls.Add(new Label { Text = node.LocalisedName, Font = new Font(Font, FontStyle.Bold), AutoSize = true });
@@ -152,6 +201,28 @@ namespace ConsoleHost
 					u_tasks.Controls.Add(link);
 				}
 			});
+		}
+
+		/// <summary>Widens each list column that is narrower than its entries, so that no name is cut.</summary>
+		private static void WidenColumns(Control control)
+		{
+			ListView list = control as ListView;
+			if (list != null && list.View == View.Details)
+			{
+				foreach (ColumnHeader column in list.Columns)
+				{
+					int width = column.Width;
+					column.AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
+					if (column.Width < width)
+					{
+						column.Width = width;
+					}
+				}
+			}
+			foreach (Control child in control.Controls)
+			{
+				WidenColumns(child);
+			}
 		}
 
 		private void RunTask(ICmiTask task)

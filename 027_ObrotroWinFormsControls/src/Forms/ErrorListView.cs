@@ -356,13 +356,10 @@ namespace Obrotro.WinFormsControls.Forms
       protected override void OnLayout(LayoutEventArgs levent)
       {
          //Save the necessary width of the label first, if any.
-         SizeF labelSize;
-         using (Graphics g = this.CreateGraphics())
-         {
-            // Measured at the client width so a long title wraps and the header grows taller.
-            labelSize = g.MeasureString(u_header.Text, u_header.Font, this.ClientSize.Width);
-         }
-         u_header.Size = Size.Ceiling(labelSize);
+         // Measured at the client width so a long title wraps and the header grows taller. Measured
+         // without a Graphics of this control: under Mono, one created while the control's window is
+         // being made (the list shown after the dialog) leaves the control without a window.
+         u_header.Size = TextRenderer.MeasureText(u_header.Text, u_header.Font, new Size(this.ClientSize.Width, 0), TextFormatFlags.WordBreak);
 
          //Place the list view so that the label fits above it.  This code will collapse properly
          //if no title exists.

@@ -173,6 +173,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 		internal DiscoveryWizard(CmiFramework framework)
 		{
 			m_framework = framework;
+			Title = LocalisedString.Load("Framework_", "$DiscoveryWizard_Title");
 			m_sorter = new ExtensionSorter(framework);
 			object skip = framework.DiscoverySettings["SkipWizardWelcomePage"];
 			if (!(skip is bool && (bool)skip))
