@@ -249,7 +249,7 @@ namespace ConsoleHost
 					return false;
 				}))
 				{
-					dialog.Text = task.LocalisedName;
+					dialog.Title = task.LocalisedName;
 					properties.AddPropertyPages(dialog, m_snapin.CmosOfTask(node, task), extension, framework);
 					dialog.ShowDialog(this);
 				}
