@@ -428,12 +428,15 @@ namespace MetaFrameCOM
 
     public partial class MetaFrameServerClass
     {
-        /// <summary>The object reads the named server's record; a server not in the farm whose file is written joins it now.</summary>
+        /// <summary>
+        /// The object reads the named server's record; a server not in the farm whose file is written, or this machine with or
+        /// without its file, joins it now.
+        /// </summary>
         public void Initialize(MetaFrameObjectType type, string serverName)
         {
             ServerName = serverName;
             var record = All<MetaFrameServerClass>(s => s.ServerName.Equals(serverName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
-            if (record == null && FarmStore.ServerFile(serverName) != null)
+            if (record == null && (FarmStore.ServerFile(serverName) != null || serverName.Equals(Environment.MachineName, StringComparison.OrdinalIgnoreCase)))
                 record = (MetaFrameServerClass)FarmStore.JoinServer(serverName, null);
             if (record != null)
                 LoadFrom(record);

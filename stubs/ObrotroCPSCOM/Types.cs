@@ -209,8 +209,16 @@ namespace ObrotroCPSCOM
 
     public class CCPSSessionClass : ICPSSession
     {
+        /// <summary>Each named server's session count; with no server list, the farm's total as the one count, and no results.</summary>
         public uint[] GetSessionCount(byte[] serverKeys, ref int[] results)
         {
+            if (serverKeys == null)
+            {
+                results = null;
+                foreach (XmlElement server in ImaFarm.Servers.Items)
+                    CpsFarm.TakeJoinedSessions(server);
+                return new uint[] { (uint)CpsFarm.Sessions.Items.Count };
+            }
             List<XmlElement> keys = XmlStore.ReadElements(serverKeys);
             uint[] counts = new uint[keys.Count];
             results = new int[keys.Count];
