@@ -17,7 +17,7 @@ namespace Obrotro.CpsSdk
     /// <summary>
     /// The farm-wide settings of a farm (its Cps group), the farm's counterpart of Server.Cps:
     /// connection limits and access, session reliability, memory optimization, configuration
-    /// logging, client time, icons, virtual IP and licensing. They are read and written through the
+    /// logging, client time, icons, virtual IP, licensing and the server defaults. They are read and written through the
     /// farm's CPS settings interface, all together, when the farm is saved.
     /// </summary>
     [Serializable]
@@ -87,7 +87,13 @@ namespace Obrotro.CpsSdk
                 "RemoteConsoleConnectionsEnabled", "CpuManagementLevel", "MemoryOptimizationUserDomain",
                 "MemoryOptimizationUserName", "MemoryOptimizationPassword", "ConfigLoggingDatabaseType",
                 "ConfigLoggingAuthenticationMode", "ConfigLoggingConnectionString", "ConfigLoggingUserName",
-                "ConfigLoggingPassword" })
+                "ConfigLoggingPassword", "EnableAutoClientReconnect", "LogReconnectionAttempts", "DiscardQueuedImages",
+                "CacheImageForSmoothScrolling", "MaximumGraphicsMemory", "DegradationBias", "NotifyUserOfDegradation",
+                "IcaKeepAliveTimeoutEnabled", "IcaKeepAliveTimeout", "MemoryOptimizationEnabled", "ContentRedirectionEnabled",
+                "SessionTrapsEnabled", "LogonTrap", "LogoffTrap", "DisconnectTrap", "SessionLimitReached", "SessionLimitPerServer",
+                "EnableBrowserAcceleration", "JpegCompressionEnabled", "JpegCompressionLevel", "VariableImageCompression",
+                "FlashAccelerationEnabled", "FlashAccelerationOptimizationLevel", "MultimediaAccelerationEnabled",
+                "UseDefaultSpeedScreenBuffer", "CustomSpeedScreenBufferSeconds", "VirtualIPLoggingEnabled" })
             {
                 writer.WriteElementString(name, settings.m_obj.GetStringProperty(name));
             }
@@ -186,6 +192,39 @@ namespace Obrotro.CpsSdk
         public string ConfigLoggingUserName { get { return GetString("ConfigLoggingUserName"); } set { SetString("ConfigLoggingUserName", value); } }
         public string ConfigLoggingPassword { get { return GetString("ConfigLoggingPassword"); } set { SetString("ConfigLoggingPassword", value); } }
         public CpuManagementLevel CpuManagementLevel { get { return (CpuManagementLevel)GetInt("CpuManagementLevel"); } set { SetInt("CpuManagementLevel", (int)value); } }
+
+        /// <summary>
+        /// The server defaults: the values that a server whose UseFarmSettings flag is set takes
+        /// from the farm (automatic client reconnect, ICA display and keep-alive, memory
+        /// optimization, content redirection, SNMP traps, SpeedScreen, virtual IP logging).
+        /// </summary>
+        public bool EnableAutoClientReconnect { get { return GetBool("EnableAutoClientReconnect"); } set { SetBool("EnableAutoClientReconnect", value); } }
+        public bool LogReconnectionAttempts { get { return GetBool("LogReconnectionAttempts"); } set { SetBool("LogReconnectionAttempts", value); } }
+        public bool DiscardQueuedImages { get { return GetBool("DiscardQueuedImages"); } set { SetBool("DiscardQueuedImages", value); } }
+        public bool CacheImageForSmoothScrolling { get { return GetBool("CacheImageForSmoothScrolling"); } set { SetBool("CacheImageForSmoothScrolling", value); } }
+        public int MaximumGraphicsMemory { get { return GetInt("MaximumGraphicsMemory"); } set { SetInt("MaximumGraphicsMemory", value); } }
+        public DegradationBias DegradationBias { get { return (DegradationBias)GetInt("DegradationBias"); } set { SetInt("DegradationBias", (int)value); } }
+        public bool NotifyUserOfDegradation { get { return GetBool("NotifyUserOfDegradation"); } set { SetBool("NotifyUserOfDegradation", value); } }
+        public bool IcaKeepAliveTimeoutEnabled { get { return GetBool("IcaKeepAliveTimeoutEnabled"); } set { SetBool("IcaKeepAliveTimeoutEnabled", value); } }
+        public int IcaKeepAliveTimeout { get { return GetInt("IcaKeepAliveTimeout"); } set { SetInt("IcaKeepAliveTimeout", value); } }
+        public bool MemoryOptimizationEnabled { get { return GetBool("MemoryOptimizationEnabled"); } set { SetBool("MemoryOptimizationEnabled", value); } }
+        public bool ContentRedirectionEnabled { get { return GetBool("ContentRedirectionEnabled"); } set { SetBool("ContentRedirectionEnabled", value); } }
+        public bool SessionTrapsEnabled { get { return GetBool("SessionTrapsEnabled"); } set { SetBool("SessionTrapsEnabled", value); } }
+        public bool LogonTrap { get { return GetBool("LogonTrap"); } set { SetBool("LogonTrap", value); } }
+        public bool LogoffTrap { get { return GetBool("LogoffTrap"); } set { SetBool("LogoffTrap", value); } }
+        public bool DisconnectTrap { get { return GetBool("DisconnectTrap"); } set { SetBool("DisconnectTrap", value); } }
+        public bool SessionLimitReached { get { return GetBool("SessionLimitReached"); } set { SetBool("SessionLimitReached", value); } }
+        public int SessionLimitPerServer { get { return GetInt("SessionLimitPerServer"); } set { SetInt("SessionLimitPerServer", value); } }
+        public bool EnableBrowserAcceleration { get { return GetBool("EnableBrowserAcceleration"); } set { SetBool("EnableBrowserAcceleration", value); } }
+        public bool JpegCompressionEnabled { get { return GetBool("JpegCompressionEnabled"); } set { SetBool("JpegCompressionEnabled", value); } }
+        public CompressionLevel JpegCompressionLevel { get { return (CompressionLevel)GetInt("JpegCompressionLevel"); } set { SetInt("JpegCompressionLevel", (int)value); } }
+        public bool VariableImageCompression { get { return GetBool("VariableImageCompression"); } set { SetBool("VariableImageCompression", value); } }
+        public bool FlashAccelerationEnabled { get { return GetBool("FlashAccelerationEnabled"); } set { SetBool("FlashAccelerationEnabled", value); } }
+        public FlashAnimationOptimization FlashAccelerationOptimizationLevel { get { return (FlashAnimationOptimization)GetInt("FlashAccelerationOptimizationLevel"); } set { SetInt("FlashAccelerationOptimizationLevel", (int)value); } }
+        public bool MultimediaAccelerationEnabled { get { return GetBool("MultimediaAccelerationEnabled"); } set { SetBool("MultimediaAccelerationEnabled", value); } }
+        public bool UseDefaultSpeedScreenBuffer { get { return GetBool("UseDefaultSpeedScreenBuffer"); } set { SetBool("UseDefaultSpeedScreenBuffer", value); } }
+        public int CustomSpeedScreenBufferSeconds { get { return GetInt("CustomSpeedScreenBufferSeconds"); } set { SetInt("CustomSpeedScreenBufferSeconds", value); } }
+        public bool VirtualIPLoggingEnabled { get { return GetBool("VirtualIPLoggingEnabled"); } set { SetBool("VirtualIPLoggingEnabled", value); } }
 
         public Collection<string> MemoryOptAppExclusionList { get { return GetList("MemoryOptAppExclusionList"); } }
         public Collection<string> VirtualIPProcesses { get { return GetList("VirtualIPProcesses"); } }

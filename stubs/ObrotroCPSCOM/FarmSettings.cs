@@ -1,7 +1,8 @@
 // Stand-in for the farm-wide settings part of the farm's CPS COM server interop library: the farm's
 // connection, session reliability, memory optimization, configuration logging, client time, icon and
-// virtual IP settings. They live in memory as one "Farm" element whose children are the settings; Get
-// returns it, Set replaces each child element it is given, and what one call sets the next one reads.
+// virtual IP settings, and the server defaults. They live in memory as one "Farm" element whose children
+// are the settings; Get returns it, Set replaces each child element it is given, and what one call sets the
+// next one reads.
 using System.Text;
 using System.Xml;
 
@@ -29,7 +30,13 @@ namespace ObrotroCPSCOM
             "RemoteConsoleConnectionsEnabled", "CpuManagementLevel", "MemoryOptimizationUserDomain",
             "MemoryOptimizationUserName", "MemoryOptimizationPassword", "ConfigLoggingDatabaseType",
             "ConfigLoggingAuthenticationMode", "ConfigLoggingConnectionString", "ConfigLoggingUserName",
-            "ConfigLoggingPassword"
+            "ConfigLoggingPassword", "EnableAutoClientReconnect", "LogReconnectionAttempts", "DiscardQueuedImages",
+            "CacheImageForSmoothScrolling", "MaximumGraphicsMemory", "DegradationBias", "NotifyUserOfDegradation",
+            "IcaKeepAliveTimeoutEnabled", "IcaKeepAliveTimeout", "MemoryOptimizationEnabled", "ContentRedirectionEnabled",
+            "SessionTrapsEnabled", "LogonTrap", "LogoffTrap", "DisconnectTrap", "SessionLimitReached", "SessionLimitPerServer",
+            "EnableBrowserAcceleration", "JpegCompressionEnabled", "JpegCompressionLevel", "VariableImageCompression",
+            "FlashAccelerationEnabled", "FlashAccelerationOptimizationLevel", "MultimediaAccelerationEnabled",
+            "UseDefaultSpeedScreenBuffer", "CustomSpeedScreenBufferSeconds", "VirtualIPLoggingEnabled"
         };
 
         private static readonly string[] s_lists =

@@ -57,13 +57,21 @@ namespace ObrotroCPSCOM
             {
                 string uid = XmlStore.GetValue(s, "ServerUID");
                 XmlElement item = store.Find("ServerUID", uid) ?? store.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName"));
-                // The data store's record of a server: its product (edition and version unset until a task sets them), its system,
-                // and its licence server, which starts as the farm's.
+                // The data store's record of a server: its product and version (the first product its file names; none without
+                // one), its edition (unset until a task sets it), its system, and its licence server, which starts as the farm's.
                 if (group == "DS" && item["WinServicePack"] == null)
                 {
                     Version os = Environment.OSVersion.Version;
                     foreach (string field in new[] { "Product", "Edition", "Version", "LicenseServerName" })
                         XmlStore.SetValue(item, field, "");
+                    var joined = new MetaFrameCOM.MetaFrameServerClass();
+                    joined.Initialize(MetaFrameCOM.MetaFrameObjectType.mfObjServer, XmlStore.GetValue(s, "ServerName"));
+                    foreach (MetaFrameCOM.IMetaFrameProduct product in joined.WinServerObject6.MetaFrameProducts)
+                    {
+                        XmlStore.SetValue(item, "Product", product.ProductName);
+                        XmlStore.SetValue(item, "Version", product.Version);
+                        break;
+                    }
                     XmlStore.SetValue(item, "UseFarmLicenseServerSetting", "1");
                     XmlStore.SetValue(item, "LicenseServerPort", "27000");
                     XmlStore.SetValue(item, "WinServicePack", Environment.OSVersion.ServicePack);

@@ -407,7 +407,8 @@ namespace ObrotroIMACOM
 
     public class CIMAFarmClass : IIMAFarm, IIMAFarm2
     {
-        private static byte[] s_hcaFarm = System.Text.Encoding.UTF8.GetBytes("<Farm></Farm>");
+        /// <summary>The farm's health monitoring: off, with no share of servers that it may take offline, and no tests.</summary>
+        private static byte[] s_hcaFarm = System.Text.Encoding.UTF8.GetBytes("<Farm><EnableHca>0</EnableHca><BadServerPercentage>0</BadServerPercentage></Farm>");
         private static readonly object[] s_reboot = { 0, 0u, 0u, 0, "", 0u };
 
         public byte[] GetFarmInfo()

@@ -69,7 +69,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
 			u_panelUseFarmSettings.Visible = true;
 
 			bindings.Add(dataPropertyName, u_cbUseFarmSettings, true, false);
-			UIController.Add(u_cbUseFarmSettings, EnableChildrenWhen.Checked).Add(toplevelGroupBoxes);
+			UIController.Add(u_cbUseFarmSettings, EnableChildrenWhen.Unchecked).Add(toplevelGroupBoxes);
 		}
 
 		#endregion

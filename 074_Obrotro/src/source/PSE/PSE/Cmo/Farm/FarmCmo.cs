@@ -43,7 +43,7 @@ namespace Obrotro.CMI.PSE.Cmo.Farm
     /// interface), the admin's permissions on the farm, and every server, application, folder
     /// and zone cmo found in it.
     /// </summary>
-    public class FarmCmo : NonFarmCmoBase, ICmoInFarm, ISupportEditionChecks
+    public class FarmCmo : NonFarmCmoBase, ICmoInFarm, ISupportEditionChecks, IUseFarmSettings
     {
         /// <summary>The UID of a cmo whose farm object is not created yet.</summary>
         public const long UnitializedUID = 0;
@@ -998,6 +998,247 @@ namespace Obrotro.CMI.PSE.Cmo.Farm
         public void RefreshHmrDataOnly()
         {
             m_cpsFarm.LoadPropertyGroups(Obrotro.CpsSdk.Farm.GroupIds.Hmr, true);
+        }
+
+        #endregion
+
+        #region Server defaults (the farm's values of IUseFarmSettings)
+
+        /// <summary>
+        /// A server uses the farm's value where its flag is set; the farm's values are its own, so
+        /// nothing reads these flags for the farm, and they stay false (the read-only view shows a
+        /// value while its flag is false).
+        /// </summary>
+        public bool UseFarmSettingsForAutoClientReconnect { get; set; }
+        public bool UseFarmSettingsForIcaDisplay { get; set; }
+        public bool UseFarmSettingsForIcaKeepAlive { get; set; }
+        public bool UseFarmSettingsForLicenseServer { get; set; }
+        public bool UseFarmSettingsForCpuManagement { get; set; }
+        public bool UseFarmSettingsForMemoryOptimization { get; set; }
+        public bool UseFarmSettingsForContentRedirection { get; set; }
+        public bool UseFarmSettingsForRemoteConsoleConnections { get; set; }
+        public bool UseFarmSettingsForSnmpTraps { get; set; }
+        public bool UseFarmSettingsForBrowserAcceleration { get; set; }
+        public bool UseFarmSettingsForFlashAcceleration { get; set; }
+        public bool UseFarmSettingsForMultimediaAcceleration { get; set; }
+        public bool UseFarmSettingsForHmr { get; set; }
+        public bool UseFarmSettingsForVirtualIPLogging { get; set; }
+
+        public bool CanEditApplicationIsolationSettings
+        {
+            get { return HasPermission(AdminTask.EditIE); }
+        }
+
+        public bool CanEditLicenseSeverSettings
+        {
+            get { return HasPermission(AdminTask.EditLicenseSources); }
+        }
+
+        public LicenseServerStatus ValidateServerLicense()
+        {
+            try
+            {
+                return m_cpsFarm.Cps.QueryLicenseServerStatus();
+            }
+            catch (Exception e)
+            {
+                Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception.DumpException(e);
+                return default(LicenseServerStatus);
+            }
+        }
+
+        public bool EnableAutoClientReconnect
+        {
+            get { return m_cpsFarm.Cps.EnableAutoClientReconnect; }
+            set { m_cpsFarm.Cps.EnableAutoClientReconnect = value; }
+        }
+
+        public bool LogReconnectionAttempts
+        {
+            get { return m_cpsFarm.Cps.LogReconnectionAttempts; }
+            set { m_cpsFarm.Cps.LogReconnectionAttempts = value; }
+        }
+
+        public bool DiscardQueuedImages
+        {
+            get { return m_cpsFarm.Cps.DiscardQueuedImages; }
+            set { m_cpsFarm.Cps.DiscardQueuedImages = value; }
+        }
+
+        public bool CacheImageForSmoothScrolling
+        {
+            get { return m_cpsFarm.Cps.CacheImageForSmoothScrolling; }
+            set { m_cpsFarm.Cps.CacheImageForSmoothScrolling = value; }
+        }
+
+        public int MaximumGraphicsMemory
+        {
+            get { return m_cpsFarm.Cps.MaximumGraphicsMemory; }
+            set { m_cpsFarm.Cps.MaximumGraphicsMemory = value; }
+        }
+
+        public DegradationBias DegradationBias
+        {
+            get { return m_cpsFarm.Cps.DegradationBias; }
+            set { m_cpsFarm.Cps.DegradationBias = value; }
+        }
+
+        public bool NotifyUserOfDegradation
+        {
+            get { return m_cpsFarm.Cps.NotifyUserOfDegradation; }
+            set { m_cpsFarm.Cps.NotifyUserOfDegradation = value; }
+        }
+
+        public bool IcaKeepAliveTimeoutEnabled
+        {
+            get { return m_cpsFarm.Cps.IcaKeepAliveTimeoutEnabled; }
+            set { m_cpsFarm.Cps.IcaKeepAliveTimeoutEnabled = value; }
+        }
+
+        public int IcaKeepAliveTimeout
+        {
+            get { return m_cpsFarm.Cps.IcaKeepAliveTimeout; }
+            set { m_cpsFarm.Cps.IcaKeepAliveTimeout = value; }
+        }
+
+        public bool MemoryOptimizationEnabled
+        {
+            get { return m_cpsFarm.Cps.MemoryOptimizationEnabled; }
+            set { m_cpsFarm.Cps.MemoryOptimizationEnabled = value; }
+        }
+
+        public bool ContentRedirectionEnabled
+        {
+            get { return m_cpsFarm.Cps.ContentRedirectionEnabled; }
+            set { m_cpsFarm.Cps.ContentRedirectionEnabled = value; }
+        }
+
+        public bool SessionTrapsEnabled
+        {
+            get { return m_cpsFarm.Cps.SessionTrapsEnabled; }
+            set { m_cpsFarm.Cps.SessionTrapsEnabled = value; }
+        }
+
+        public bool LogonTrap
+        {
+            get { return m_cpsFarm.Cps.LogonTrap; }
+            set { m_cpsFarm.Cps.LogonTrap = value; }
+        }
+
+        public bool LogoffTrap
+        {
+            get { return m_cpsFarm.Cps.LogoffTrap; }
+            set { m_cpsFarm.Cps.LogoffTrap = value; }
+        }
+
+        public bool DisconnectTrap
+        {
+            get { return m_cpsFarm.Cps.DisconnectTrap; }
+            set { m_cpsFarm.Cps.DisconnectTrap = value; }
+        }
+
+        public bool SessionLimitReached
+        {
+            get { return m_cpsFarm.Cps.SessionLimitReached; }
+            set { m_cpsFarm.Cps.SessionLimitReached = value; }
+        }
+
+        public int SessionLimitPerServer
+        {
+            get { return m_cpsFarm.Cps.SessionLimitPerServer; }
+            set { m_cpsFarm.Cps.SessionLimitPerServer = value; }
+        }
+
+        public bool EnableBrowserAcceleration
+        {
+            get { return m_cpsFarm.Cps.EnableBrowserAcceleration; }
+            set { m_cpsFarm.Cps.EnableBrowserAcceleration = value; }
+        }
+
+        public bool JpegCompressionEnabled
+        {
+            get { return m_cpsFarm.Cps.JpegCompressionEnabled; }
+            set { m_cpsFarm.Cps.JpegCompressionEnabled = value; }
+        }
+
+        public CompressionLevel JpegCompressionLevel
+        {
+            get { return m_cpsFarm.Cps.JpegCompressionLevel; }
+            set { m_cpsFarm.Cps.JpegCompressionLevel = value; }
+        }
+
+        public bool VariableImageCompression
+        {
+            get { return m_cpsFarm.Cps.VariableImageCompression; }
+            set { m_cpsFarm.Cps.VariableImageCompression = value; }
+        }
+
+        public bool FlashAccelerationEnabled
+        {
+            get { return m_cpsFarm.Cps.FlashAccelerationEnabled; }
+            set { m_cpsFarm.Cps.FlashAccelerationEnabled = value; }
+        }
+
+        public FlashAnimationOptimization FlashAccelerationOptimizationLevel
+        {
+            get { return m_cpsFarm.Cps.FlashAccelerationOptimizationLevel; }
+            set { m_cpsFarm.Cps.FlashAccelerationOptimizationLevel = value; }
+        }
+
+        public bool MultimediaAccelerationEnabled
+        {
+            get { return m_cpsFarm.Cps.MultimediaAccelerationEnabled; }
+            set { m_cpsFarm.Cps.MultimediaAccelerationEnabled = value; }
+        }
+
+        public bool UseDefaultSpeedScreenBuffer
+        {
+            get { return m_cpsFarm.Cps.UseDefaultSpeedScreenBuffer; }
+            set { m_cpsFarm.Cps.UseDefaultSpeedScreenBuffer = value; }
+        }
+
+        public int CustomSpeedScreenBufferSeconds
+        {
+            get { return m_cpsFarm.Cps.CustomSpeedScreenBufferSeconds; }
+            set { m_cpsFarm.Cps.CustomSpeedScreenBufferSeconds = value; }
+        }
+
+        public bool VirtualIPLoggingEnabled
+        {
+            get { return m_cpsFarm.Cps.VirtualIPLoggingEnabled; }
+            set { m_cpsFarm.Cps.VirtualIPLoggingEnabled = value; }
+        }
+
+        /// <summary>Health monitoring as the farm SDK's farm holds it.</summary>
+        public bool EnableHmr
+        {
+            get { return m_cpsFarm.Hmr.Enabled; }
+            set { m_cpsFarm.Hmr.Enabled = value; }
+        }
+
+        public ReadOnlyCollection<HmrTest> FarmSpecificHmrTests
+        {
+            get { return HmrTests; }
+        }
+
+        public ReadOnlyCollection<int> HmrSupportedActions
+        {
+            get { return HmrTest.ConvertFromSDK(m_cpsFarm.Hmr.Actions); }
+        }
+
+        /// <summary>Files are browsed on the server the console talks to, in its install folder.</summary>
+        public string InstallDirectory
+        {
+            get
+            {
+                Obrotro.CpsSdk.Server server = ComServer;
+                return server == null ? null : server.Cps.InstallPath;
+            }
+        }
+
+        public string FileBrowseServerName
+        {
+            get { return ComServerName; }
         }
 
         #endregion

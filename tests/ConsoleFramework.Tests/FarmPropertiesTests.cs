@@ -1,0 +1,72 @@
+using System.Linq;
+using System.Windows.Forms;
+using Obrotro.CMI.CmiFramework.Types;
+using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties;
+using Obrotro.CMI.PSE.Interfaces;
+using Xunit;
+
+namespace ConsoleFramework.Tests
+{
+    /// <summary>The farm's All properties on the farm that discovery finds on this machine.</summary>
+    public class FarmPropertiesTests : IClassFixture<DiscoveredFarm>
+    {
+        private readonly StartedConsole m_console;
+        private readonly ViewTreeNode m_farm;
+
+        public FarmPropertiesTests(DiscoveredFarm discovered)
+        {
+            m_console = discovered.Console;
+            m_farm = discovered.Farm;
+        }
+
+        /// <summary>Opens the farm's All properties as the console's window does, hands its keep-alive page's model to change, then OK.</summary>
+        private void EditFarmProperties(System.Action<IUseFarmSettings> change)
+        {
+            ICmiTask task = m_console.Snapin.Tasks(m_farm).Cast<ICmiTask>().OfType<Obrotro.CMI.PSE.Cmo.Farm.Task.Properties.AllPropertiesTask>().Single();
+            IPropertyEditTask properties = (IPropertyEditTask)task;
+            ICmiExtension extension = m_console.Snapin.ExtensionOfTask(m_farm, task);
+            using (Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog dialog = new Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog())
+            {
+                properties.AddPropertyPages(dialog, m_console.Snapin.CmosOfTask(m_farm, task), extension, m_console.Snapin.Framework);
+                object[] pages = dialog.Controls.Cast<Control>().SelectMany(Descendants).OfType<TreeView>()
+                    .SelectMany(t => Nodes(t.Nodes)).Select(n => n.Tag).ToArray();
+                Assert.DoesNotContain(pages, p => p is Obrotro.CMI.PSE.CommonUI.Controls.UnloadablePropertyPage);
+                Assert.Contains(pages, p => p is LicenseServerPage);
+                change((IUseFarmSettings)pages.OfType<IcaKeepAlivePage>().Single().DataModel);
+                Assert.True(properties.Commit(extension, m_console.Snapin.Framework));
+                properties.CommitSucceeded(extension, m_console.Snapin.Framework);
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+        {
+            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(Descendants));
+        }
+
+        private static System.Collections.Generic.IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+        }
+
+        [Fact]
+        public void FarmProperties_ServerDefaultsChangedOnTheirPages_AreKeptForTheNextOpening()
+        {
+            EditFarmProperties(model =>
+            {
+                model.IcaKeepAliveTimeoutEnabled = true;
+                model.IcaKeepAliveTimeout = 120;
+                model.LogonTrap = true;
+                model.LicenseServerName = "licences.example";
+            });
+
+            EditFarmProperties(model =>
+            {
+                Assert.True(model.IcaKeepAliveTimeoutEnabled);
+                Assert.Equal(120, model.IcaKeepAliveTimeout);
+                Assert.True(model.LogonTrap);
+                Assert.Equal("licences.example", model.LicenseServerName);
+            });
+        }
+    }
+}
