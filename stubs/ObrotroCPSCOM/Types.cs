@@ -57,13 +57,21 @@ namespace ObrotroCPSCOM
             {
                 string uid = XmlStore.GetValue(s, "ServerUID");
                 XmlElement item = store.Find("ServerUID", uid) ?? store.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName"));
-                // The data store's record of a server: its product (edition and version unset until a task sets them), its system,
-                // and its licence server, which starts as the farm's.
+                // The data store's record of a server: its product and version (the first product its file names; none without
+                // one), its edition (unset until a task sets it), its system, and its licence server, which starts as the farm's.
                 if (group == "DS" && item["WinServicePack"] == null)
                 {
                     Version os = Environment.OSVersion.Version;
                     foreach (string field in new[] { "Product", "Edition", "Version", "LicenseServerName" })
                         XmlStore.SetValue(item, field, "");
+                    var joined = new MetaFrameCOM.MetaFrameServerClass();
+                    joined.Initialize(MetaFrameCOM.MetaFrameObjectType.mfObjServer, XmlStore.GetValue(s, "ServerName"));
+                    foreach (MetaFrameCOM.IMetaFrameProduct product in joined.WinServerObject6.MetaFrameProducts)
+                    {
+                        XmlStore.SetValue(item, "Product", product.ProductName);
+                        XmlStore.SetValue(item, "Version", product.Version);
+                        break;
+                    }
                     XmlStore.SetValue(item, "UseFarmLicenseServerSetting", "1");
                     XmlStore.SetValue(item, "LicenseServerPort", "27000");
                     XmlStore.SetValue(item, "WinServicePack", Environment.OSVersion.ServicePack);
@@ -209,8 +217,16 @@ namespace ObrotroCPSCOM
 
     public class CCPSSessionClass : ICPSSession
     {
+        /// <summary>Each named server's session count; with no server list, the farm's total as the one count, and no results.</summary>
         public uint[] GetSessionCount(byte[] serverKeys, ref int[] results)
         {
+            if (serverKeys == null)
+            {
+                results = null;
+                foreach (XmlElement server in ImaFarm.Servers.Items)
+                    CpsFarm.TakeJoinedSessions(server);
+                return new uint[] { (uint)CpsFarm.Sessions.Items.Count };
+            }
             List<XmlElement> keys = XmlStore.ReadElements(serverKeys);
             uint[] counts = new uint[keys.Count];
             results = new int[keys.Count];
