@@ -2,7 +2,7 @@
 //   mono CmdletShell.exe <snap-in.dll>... [script]
 // loads the snap-in assemblies, then reads one command a line from the script file or standard input:
 //   Verb-Noun -Name value -Alias:value positional 'quoted value' a,b,c -Switch -Credential user,password | Verb-Noun ...
-//   $name = Verb-Noun ...      $name = 'value'      $name
+//   $name = Verb-Noun ...      $name = 'value'      $name      $name.Member
 // Each line's commands go to the engine (stubs/System.Management.Automation.Engine) as one pipeline on the
 // shell's runspace, whose binder binds the parameters by name, alias, unique prefix and position and
 // passes output objects through "|" to the parameter that takes pipeline input. Session variables live
@@ -199,7 +199,17 @@ namespace CmdletShell
                 case "true": return true;
                 case "false": return false;
                 case "null": return null;
-                default: return Session.SessionStateProxy.GetVariable(name);
+                default:
+                    // $name.Member.Member reads a member of the variable's value, as PowerShell's member access does.
+                    string[] path = name.Split('.');
+                    object value = Session.SessionStateProxy.GetVariable(path[0]);
+                    foreach (string member in path.Skip(1))
+                    {
+                        object target = value is PSObject ? ((PSObject)value).BaseObject : value;
+                        MemberInfo info = target == null ? null : target.GetType().GetMember(member, MemberTypes.Field | MemberTypes.Property, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase).FirstOrDefault();
+                        value = info is FieldInfo ? ((FieldInfo)info).GetValue(target) : info is PropertyInfo ? ((PropertyInfo)info).GetValue(target, null) : null;
+                    }
+                    return value;
             }
         }
 
