@@ -90,7 +90,7 @@ namespace SmallPrograms.Tests
             Assert.Equal(256, pdu.getRequestID());
             Assert.Equal("No Such Name", SNMPmanager.errorString(pdu.getErrorStatus()));
             Assert.Equal(4, pdu.getErrorIndex());
-            Assert.Equal("Unknown Error25", SNMPmanager.errorString(25));
+            Assert.Equal("Unknown Error 25", SNMPmanager.errorString(25));
             VarBindList varBinds = pdu.getVarBindList();
             Assert.Equal(123456u, varBinds.getVarBind(0).getValue());
             Assert.Equal(4294967295u, varBinds.getVarBind(1).getValue());
