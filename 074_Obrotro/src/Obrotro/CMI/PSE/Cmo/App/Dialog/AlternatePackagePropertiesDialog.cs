@@ -123,7 +123,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.Dialog
             }
             if (!args.IsValid)
             {
-                args.ErrorMessage = Services.ResString.GetGlobal("$ErrorInvalidIPAddressText");
+                args.ErrorMessage = Services.ResString.GetGlobal("$ErrorInvalidIPAddressText", new object[] { args.Value });
             }
         }
 
