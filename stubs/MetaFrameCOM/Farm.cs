@@ -17,7 +17,7 @@ using System.Xml;
 namespace MetaFrameCOM
 {
     public enum MetaFrameProcessState { MFProcessStateUnknown, MFProcessStateRunning, MFProcessStateWaiting, MFProcessStateTerminated }
-    public enum MetaFrameLMRuleType { MFLMRuleTypeServerUserLoad, MFLMRuleTypeCPUUtilization, MFLMRuleTypeMemoryUsage, MFLMRuleTypeScheduling }
+    public enum MetaFrameLMRuleType { MFLMRuleTypeServerUserLoad, MFLMRuleTypeCPUUtilization, MFLMRuleTypeMemoryUsage, MFLMRuleTypeScheduling, MFLMRuleTypePageSwap }
 
     /// <summary>The farm's store: one list of records per kind of object.</summary>
     public static class FarmStore
@@ -32,9 +32,38 @@ namespace MetaFrameCOM
             {
                 List<Dictionary<string, object>> rows;
                 if (!tables.TryGetValue(kind, out rows))
+                {
                     tables[kind] = rows = new List<Dictionary<string, object>>();
+                    if (kind == typeof(MetaFrameLoadEvaluatorClass).Name)
+                    {
+                        StartingEvaluator("MFDefaultLE", "Balances load on the number of users.", MetaFrameLMRuleType.MFLMRuleTypeServerUserLoad);
+                        StartingEvaluator("LMSDefaultLE", "Balances load on CPU, memory and page swaps.", MetaFrameLMRuleType.MFLMRuleTypeCPUUtilization, MetaFrameLMRuleType.MFLMRuleTypeMemoryUsage, MetaFrameLMRuleType.MFLMRuleTypePageSwap);
+                    }
+                }
                 return rows;
             }
+        }
+
+        /// <summary>A load evaluator that the farm starts with (the default one and the advanced one), with its rules.</summary>
+        private static void StartingEvaluator(string name, string description, params MetaFrameLMRuleType[] rules)
+        {
+            var evaluator = new MetaFrameLoadEvaluatorClass { LEName = name, Description = description };
+            evaluator.List<IMetaFrameLMRule2>("Rules").AddRange(rules.Select(r => new MetaFrameLMRuleClass { RuleType = r }));
+            evaluator.SaveData();
+        }
+
+        private static readonly Dictionary<long, string> serverUids = new Dictionary<long, string>();
+
+        /// <summary>The uid by which the farm's data store knows a server, and by which callers may name it.</summary>
+        public static void NameServerUid(string serverName, long uid) { lock (serverUids) serverUids[uid] = serverName; }
+
+        /// <summary>The name of the server that a caller names by its name or its uid.</summary>
+        internal static string ServerName(string nameOrUid)
+        {
+            long uid;
+            string name;
+            lock (serverUids)
+                return long.TryParse(nameOrUid, out uid) && serverUids.TryGetValue(uid, out name) ? name : nameOrUid;
         }
 
         internal static long NextId() { return System.Threading.Interlocked.Increment(ref lastId); }
@@ -135,7 +164,34 @@ namespace MetaFrameCOM
             session.SessionName = "ICA-tcp#" + session.SessionID;
             session.Data["LogonTime"] = DateTime.Now;
             session.Save();
+            if (!string.IsNullOrEmpty(appName))
+            {
+                var process = new MetaFrameProcessClass { ServerName = serverName, ProcessName = appName, SessionID = session.SessionID, UserName = userName, ProcessState = MetaFrameProcessState.MFProcessStateRunning };
+                process.ProcessID = MetaFrameProcessClass.FreeId(serverName);
+                var win = process.WinProcessObject3;
+                win.CreationTime = MetaFrameTimeClass.From(DateTime.Now);
+                win.KernelTime = new MetaFrameTimeClass();
+                win.UserTime = new MetaFrameTimeClass();
+                process.Save();
+            }
             return session.SessionID;
+        }
+
+        /// <summary>
+        /// The processes running on a server: the applications its sessions' users started and, on this machine's
+        /// server, this machine's own processes.
+        /// </summary>
+        internal static List<MetaFrameProcessClass> Processes(string serverName)
+        {
+            var processes = MFObject.All<MetaFrameProcessClass>(p => p.ServerName.Equals(serverName, StringComparison.OrdinalIgnoreCase));
+            if (serverName.Equals(Environment.MachineName, StringComparison.OrdinalIgnoreCase))
+                foreach (var process in System.Diagnostics.Process.GetProcesses())
+                {
+                    var running = MetaFrameProcessClass.Running(serverName, process);
+                    if (running != null)
+                        processes.Add(running);
+                }
+            return processes;
         }
 
         /// <summary>Empties the farm.</summary>
@@ -467,7 +523,7 @@ namespace MetaFrameCOM
 
         public IMetaFrameProcesses Processes
         {
-            get { string name = ServerName; return MFList<IMetaFrameProcess3>.Of<MetaFrameProcessesClass>(All<MetaFrameProcessClass>(p => p.ServerName == name)); }
+            get { return MFList<IMetaFrameProcess3>.Of<MetaFrameProcessesClass>(FarmStore.Processes(ServerName)); }
         }
 
         public IMetaFrameSessions Sessions
@@ -832,7 +888,7 @@ namespace MetaFrameCOM
 
         public IMetaFrameProcesses Processes
         {
-            get { string server = ServerName; int id = SessionID; return MFList<IMetaFrameProcess3>.Of<MetaFrameProcessesClass>(All<MetaFrameProcessClass>(p => p.ServerName == server && p.SessionID == id)); }
+            get { int id = SessionID; return MFList<IMetaFrameProcess3>.Of<MetaFrameProcessesClass>(FarmStore.Processes(ServerName).Where(p => p.SessionID == id)); }
         }
     }
 
@@ -840,10 +896,75 @@ namespace MetaFrameCOM
     {
         public void Initialize(MetaFrameObjectType type, string serverName, int processId, int extendedInfo)
         {
-            LoadFrom(Find<MetaFrameProcessClass>(p => p.ServerName.Equals(serverName, StringComparison.OrdinalIgnoreCase) && p.ProcessID == processId, "Process " + processId + " on " + serverName));
+            var process = FarmStore.Processes(serverName).FirstOrDefault(p => p.ProcessID == processId);
+            if (process == null)
+                throw FarmStore.NotFound("Process " + processId + " on " + serverName);
+            LoadFrom(process);
         }
 
-        public void Terminate() { Remove(); }
+        /// <summary>A process of this machine is killed; one that a session's user started ends with its record.</summary>
+        public void Terminate()
+        {
+            if (Data.ContainsKey("Running"))
+                using (var process = System.Diagnostics.Process.GetProcessById(ProcessID))
+                    process.Kill();
+            else
+                Remove();
+        }
+
+        /// <summary>A process id that no process of the server has.</summary>
+        internal static int FreeId(string serverName)
+        {
+            var taken = new HashSet<int>(FarmStore.Processes(serverName).Select(p => p.ProcessID));
+            int id = 4;
+            while (taken.Contains(id))
+                id += 4;
+            return id;
+        }
+
+        /// <summary>
+        /// The record of a process running on this machine (null once it has exited): its sizes in kilobytes, its
+        /// owner, state and page faults from /proc where the system has one.
+        /// </summary>
+        internal static MetaFrameProcessClass Running(string serverName, System.Diagnostics.Process process)
+        {
+            using (process)
+                try
+                {
+                    var record = new MetaFrameProcessClass { ServerName = serverName, ProcessName = process.ProcessName, ProcessID = process.Id, SessionID = process.SessionId, ProcessState = MetaFrameProcessState.MFProcessStateRunning };
+                    record.Data["Running"] = true;
+                    var win = record.Part<MetaFrameWinProcessClass>();
+                    win.BasePriority = process.BasePriority;
+                    win.CurrentPagedPoolQuota = (int)(process.PagedSystemMemorySize64 / 1024);
+                    win.CurrentVirtualSize = (int)(process.VirtualMemorySize64 / 1024);
+                    win.CurrentWorkingSetSize = (int)(process.WorkingSet64 / 1024);
+                    win.PageFileUsage = (int)(process.PagedMemorySize64 / 1024);
+                    win.PeakNonPagedPoolQuota = (int)(process.NonpagedSystemMemorySize64 / 1024);
+                    win.PeakPagedPoolQuota = (int)(process.PeakPagedMemorySize64 / 1024);
+                    win.PeakVirtualSize = (int)(process.PeakVirtualMemorySize64 / 1024);
+                    win.PeakWorkingSetSize = (int)(process.PeakWorkingSet64 / 1024);
+                    win.PrivatePageCount = (int)(process.PrivateMemorySize64 / 1024);
+                    win.CreationTime = MetaFrameTimeClass.From(process.StartTime);
+                    win.KernelTime = new MetaFrameTimeClass { HighPart = (int)(process.PrivilegedProcessorTime.Ticks >> 32), LowPart = (int)process.PrivilegedProcessorTime.Ticks };
+                    win.UserTime = new MetaFrameTimeClass { HighPart = (int)(process.UserProcessorTime.Ticks >> 32), LowPart = (int)process.UserProcessorTime.Ticks };
+                    string proc = "/proc/" + process.Id;
+                    if (File.Exists(proc + "/stat"))
+                    {
+                        // after the name in brackets: state, ppid, pgrp, session, tty, tpgid, flags, minflt, cminflt, majflt
+                        string[] stat = File.ReadAllText(proc + "/stat").Split(')').Last().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        record.ProcessState = stat[0] == "R" ? MetaFrameProcessState.MFProcessStateRunning : stat[0] == "Z" || stat[0] == "X" ? MetaFrameProcessState.MFProcessStateTerminated : MetaFrameProcessState.MFProcessStateWaiting;
+                        win.PageFaultCount = (int)(long.Parse(stat[7]) + long.Parse(stat[9]));
+                        string uid = File.ReadLines(proc + "/status").First(l => l.StartsWith("Uid:")).Split('\t')[1];
+                        var user = File.ReadLines("/etc/passwd").Select(l => l.Split(':')).FirstOrDefault(f => f.Length > 2 && f[2] == uid);
+                        record.UserName = user == null ? uid : user[0];
+                    }
+                    return record;
+                }
+                catch (Exception e) when (e is InvalidOperationException || e is IOException || e is System.ComponentModel.Win32Exception)
+                {
+                    return null;
+                }
+        }
         public IMetaFrameWinProcess3 WinProcessObject3 { get { return Part<MetaFrameWinProcessClass>(); } }
     }
 
@@ -1016,10 +1137,10 @@ namespace MetaFrameCOM
             Save();
         }
 
-        /// <summary>Attaches this evaluator to the named servers, detaching their former one.</summary>
+        /// <summary>Attaches this evaluator to the servers named (by name or uid), detaching their former one.</summary>
         public void AttachToServerByVariant(int flags, ref object servers)
         {
-            foreach (string name in Names(servers))
+            foreach (string name in Names(servers).Select(FarmStore.ServerName))
             {
                 long serverId = Find<MetaFrameServerClass>(s => s.ServerName.Equals(name, StringComparison.OrdinalIgnoreCase), "Server " + name).Id;
                 foreach (var other in All<MetaFrameLoadEvaluatorClass>(le => le.Id != Id && le.List<long>("Servers").Contains(serverId)))

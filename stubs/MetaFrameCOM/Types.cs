@@ -1213,7 +1213,12 @@ namespace MetaFrameCOM
         IEnumerator GetEnumerator();
         void Add(object item);
     }
-    public interface IMetaFrameFileTypes2 : IMetaFrameFileTypes { }
+    public interface IMetaFrameFileTypes2 : IMetaFrameFileTypes
+    {
+        // read by reflection on this interface (SetSecurityForList), so declared on it too
+        new int Count { get; }
+        new IMetaFrameFileType3 this[int index] { get; }
+    }
     [System.Runtime.InteropServices.ComImport, System.Runtime.InteropServices.Guid("1a4bfcff-926f-5848-8008-5f923491fbcd"), System.Runtime.InteropServices.CoClass(typeof(MetaFrameFileTypesClass))]
     public interface MetaFrameFileTypes : IMetaFrameFileTypes2 { }
     public partial class MetaFrameFileTypesClass : MFList<IMetaFrameFileType3>, IMetaFrameFileTypes2, MetaFrameFileTypes { }

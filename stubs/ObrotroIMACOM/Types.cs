@@ -47,6 +47,7 @@ namespace ObrotroIMACOM
             long uid = NewUid(3);
             Servers.Add("ServerName", Environment.MachineName, "ServerUID", uid, "ServerMfUID", uid,
                 "ServerFolderUID", RootFolderUid(ServerFolderType));
+            MetaFrameCOM.FarmStore.NameServerUid(Environment.MachineName, uid);
             AccountAuthorities.Add("AAName", Environment.MachineName, "AAType", "NT", "AliasName", Environment.MachineName);
             foreach (string name in LocalUserNames())
                 AddAccount(Environment.MachineName, "NT", name, 0x5, "");
@@ -86,6 +87,7 @@ namespace ObrotroIMACOM
                 XmlElement record = Servers.Find("ServerName", name)
                     ?? Servers.Add("ServerName", server.ServerName, "ServerUID", uid, "ServerMfUID", uid, "ServerFolderUID", RootFolderUid(ServerFolderType));
                 XmlStore.SetValue(record, "ZoneName", server.ZoneName);
+                MetaFrameCOM.FarmStore.NameServerUid(server.ServerName, long.Parse(XmlStore.GetValue(record, "ServerUID")));
             }
         }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using MetaFrameCOM;
 using Obrotro.MfcomClient;
 using Xunit;
@@ -9,23 +11,46 @@ namespace MfcomClient.Tests
     public class LocalServerTests
     {
         [Fact]
-        public void ThisMachinesServer_WithoutItsFile_ListsItsProcesses()
+        public void ThisMachinesServer_WithoutItsFile_ListsItsProcesses_AndEndsTheOneChosen()
         {
             FarmStore.Clear();
             string servers = Path.Combine(Path.GetTempPath(), "MetaFrameServers-" + Guid.NewGuid());
             Directory.CreateDirectory(servers);
             Environment.SetEnvironmentVariable("METAFRAME_SERVERS", servers);
-            try
+            using (Process sleeper = Process.Start(new ProcessStartInfo("sleep", "600") { UseShellExecute = false }))
             {
-                using (var comMgr = new ComMgr())
+                try
                 {
-                    Assert.Empty(new ComFactory("localhost").GetServerProcesses(comMgr, Environment.MachineName));
+                    var factory = new ComFactory("localhost");
+                    using (var comMgr = new ComMgr())
+                    {
+                        IMetaFrameProcess3 listed = factory.GetServerProcesses(comMgr, Environment.MachineName).Single(p => p.ProcessID == sleeper.Id);
+                        Assert.Equal(new object[] { "sleep", Environment.UserName }, new object[] { listed.ProcessName, listed.UserName });
+                        Assert.True(listed.WinProcessObject3.CreationTime.Year > 2000);
+
+                        factory.GetProcess(comMgr, Environment.MachineName, sleeper.Id, true).Terminate();
+                        Assert.True(sleeper.WaitForExit(5000));
+                    }
+                }
+                finally
+                {
+                    if (!sleeper.HasExited)
+                        sleeper.Kill();
+                    Environment.SetEnvironmentVariable("METAFRAME_SERVERS", null);
+                    Directory.Delete(servers);
                 }
             }
-            finally
+        }
+
+        [Fact]
+        public void TheFarmsFileTypes_AreReadThroughTheFactory()
+        {
+            FarmStore.Clear();
+            var type = new MetaFrameFileTypeClass { Name2 = "txtfile", Extensions2 = new object[] { ".txt" }, Executables2 = new object[] { "notepad.exe" } };
+            new MetaFrameFarmClass().UpdateFileTypesInfo(new[] { type });
+            using (var comMgr = new ComMgr())
             {
-                Environment.SetEnvironmentVariable("METAFRAME_SERVERS", null);
-                Directory.Delete(servers);
+                Assert.Equal("txtfile", new ComFactory("localhost").GetFileTypesForFarm(comMgr).Single().Name2);
             }
         }
     }

@@ -205,6 +205,7 @@ namespace Obrotro.CMI.CmiFramework
 		{
 			CmoExplorer explorer = new CmoExplorer();
 			explorer.CmiFramework = m_framework;
+			explorer.ShowTaskView = ShowTaskView;
 			ArrayList items = new ArrayList();
 			foreach (ICmo cmo in cmos)
 			{

@@ -90,6 +90,10 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
             set { m_framework = value; }
         }
 
+        /// <summary>Shows the view of a task that is a search, run on the chosen objects (the console sets it).</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Action<ICmiTask, ICmiExtension, CollectionOfICmo> ShowTaskView { get; set; }
+
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public ExplorerItemCollection Items
         {
@@ -568,6 +572,11 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
         private void RunTask(ICmiTask task, CollectionOfICmo cmos)
         {
             ICmiExtension extension = m_framework == null ? null : m_framework.GetExtensionInfoForCmo(cmos[0]);
+            if (task.SearchQuery != null && ShowTaskView != null)
+            {
+                ShowTaskView(task, extension, cmos);
+                return;
+            }
             ICmiTask next = task.Activate(this, extension, cmos);
             if (next != null && m_framework != null)
             {

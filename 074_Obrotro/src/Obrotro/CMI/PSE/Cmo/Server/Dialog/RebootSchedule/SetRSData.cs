@@ -45,7 +45,11 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule
             {
                 m_enableReboots = m_servers[0].RebootsEnabled;
                 m_rebootFrequencyDays = m_servers[0].RebootFrequency;
-                m_startDate = m_servers[0].RebootTime.Date;
+                // A server never scheduled reports the farm's first time (1970), and one scheduled
+                // before today a past date: the start date, which cannot be earlier than today,
+                // is then today.
+                if (m_servers[0].RebootTime.Date > m_startDate)
+                    m_startDate = m_servers[0].RebootTime.Date;
                 m_rebootTime = m_servers[0].RebootTime;
             }
             m_daysOfWeekToRebootServers = extension.DaysOfWeekToRebootServers;
