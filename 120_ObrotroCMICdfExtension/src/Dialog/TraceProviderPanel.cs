@@ -23,9 +23,9 @@ namespace Obrotro.CMI.CdfExtension.Dialog
 			m_list.View = View.Details;
 			m_list.FullRowSelect = true;
 			m_list.HideSelection = false;
-			m_list.Columns.Add(Localizer.Load("CDF_DIALOG_BOX_", "$COLUMN_MODULE"), 200, HorizontalAlignment.Left);
-			m_list.Columns.Add(Localizer.Load("CDF_DIALOG_BOX_", "$COLUMN_CLASS"), 80, HorizontalAlignment.Left);
-			m_list.Columns.Add(Localizer.Load("CDF_DIALOG_BOX_", "$COLUMN_LEVEL"), 60, HorizontalAlignment.Left);
+			m_list.Columns.Add(Localizer.Load("CDF_DIALOG_BOX_", "$COLUMN_MODULE"), 130, HorizontalAlignment.Left);
+			m_list.Columns.Add(Localizer.Load("CDF_DIALOG_BOX_", "$COLUMN_CLASS"), 60, HorizontalAlignment.Left);
+			m_list.Columns.Add(Localizer.Load("CDF_DIALOG_BOX_", "$COLUMN_LEVEL"), 50, HorizontalAlignment.Left);
 			m_list.Dock = DockStyle.Fill;
 			m_list.SelectedIndexChanged += delegate { UpdateButtons(); };
 

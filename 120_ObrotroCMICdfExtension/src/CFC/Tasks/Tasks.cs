@@ -50,11 +50,11 @@ namespace Obrotro.CMI.CdfExtension.CFC.Tasks
 			return servers;
 		}
 
-		/// <summary>Reports the last error of each failed object.</summary>
-		protected static void ShowErrors(CollectionOfICmo failed)
+		/// <summary>Reports the last error of each failed object, titled by the task, with the message of the given id.</summary>
+		protected void ShowErrors(CollectionOfICmo failed, string messageId)
 		{
 			if (failed.Count > 0)
-				new WarnSomeNotStarted(null, null, failed).ShowDialog();
+				new WarnSomeNotStarted(LocalisedName, Localizer.Load("CDF_DIALOG_BOX_", messageId), failed).ShowDialog();
 		}
 	}
 
@@ -130,7 +130,7 @@ namespace Obrotro.CMI.CdfExtension.CFC.Tasks
 					failed.Add(server);
 				}
 			}
-			ShowErrors(failed);
+			ShowErrors(failed, "$ERROR_TRACE_LIST");
 			return this;
 		}
 
@@ -182,7 +182,7 @@ namespace Obrotro.CMI.CdfExtension.CFC.Tasks
 				if (session != null && !session.ServerObject.StopRunningSession())
 					failed.Add(session.ServerObject);
 			}
-			ShowErrors(failed);
+			ShowErrors(failed, "$ERROR_TRACE_STOP");
 			return null;
 		}
 	}
@@ -206,7 +206,7 @@ namespace Obrotro.CMI.CdfExtension.CFC.Tasks
 				if (session != null && !(session.ServerObject.CopyLogFile() && session.ServerObject.ClearCopyPendingState()))
 					failed.Add(session.ServerObject);
 			}
-			ShowErrors(failed);
+			ShowErrors(failed, "$ERROR_TRACE_COPY");
 			return null;
 		}
 	}

@@ -36,7 +36,7 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.TraceSession
 		[CmiDetailColumn(20, 100, "$Column_LogFileSize")]
 		public string LogFileSize { get { return m_server.TraceSessionLogFileSize; } }
 
-		[CmiDetailColumn(30, 100, "$Column_MaxLogFileSize")]
+		[CmiDetailColumn(30, 120, "$Column_MaxLogFileSize")]
 		public string MaxLogFileSize { get { return m_server.TraceSessionMaxLogSize; } }
 
 		[CmiDetailColumn(40, 100, "$Column_LogFileMode")]
