@@ -122,12 +122,34 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
             }
         }
 
-        /// <summary>Whether the list is collapsed, when collapsing is enabled.</summary>
+        private Label m_caption;
+        private int m_expandedHeight;
+
+        /// <summary>
+        /// Whether the list is collapsed, when collapsing is enabled. A single explorer shows its Text as a caption
+        /// above its list; collapsed, it keeps only the caption's height.
+        /// </summary>
         public bool SingleExplorerCollapsed
         {
             get { return m_singleExplorerCollapsed; }
             set
             {
+                if (m_enableSingleExplorerCollapse)
+                {
+                    if (m_caption == null)
+                    {
+                        m_caption = new Label();
+                        m_caption.Dock = DockStyle.Top;
+                        m_caption.Font = new Font(Font, FontStyle.Bold);
+                        m_caption.Height = m_caption.Font.Height + 6;
+                        m_caption.TextAlign = ContentAlignment.MiddleLeft;
+                        m_caption.Text = Text;
+                        Controls.Add(m_caption);
+                    }
+                    if (value && !m_singleExplorerCollapsed)
+                        m_expandedHeight = Height;
+                    Height = value ? m_caption.Height : Math.Max(m_expandedHeight, Height);
+                }
                 m_singleExplorerCollapsed = value;
                 m_list.Visible = !(m_enableSingleExplorerCollapse && m_singleExplorerCollapsed);
             }
