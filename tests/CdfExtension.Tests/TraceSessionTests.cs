@@ -1,11 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Obrotro.CMI.CdfExtension;
+using Obrotro.CMI.CdfExtension.CFC.Tasks;
 using Obrotro.CMI.CdfExtension.CmoTypes.Server;
+using Obrotro.CMI.CdfExtension.CmoTypes.TraceSession;
 using Obrotro.CMI.CdfExtension.Data;
+using Obrotro.CMI.CdfExtension.Dialog;
 using Obrotro.CMI.CmiFramework;
 using Obrotro.CMI.CmiFramework.Types;
+using Obrotro.CMI.CmiInterface;
 using Xunit;
 
 namespace CdfExtension.Tests
@@ -20,19 +25,36 @@ namespace CdfExtension.Tests
             return settings;
         }
 
-        [Fact]
-        public void ASessionStartedWithTwoRegisteredProvidersRunsWithThemUntilStoppedOnce()
+        /// <summary>
+        /// This machine's trace service, as the extension creates it, with three providers registered; one file for
+        /// every test, as the extension reads the registered providers once.
+        /// </summary>
+        private static readonly string c_providers = RegisterProviders();
+
+        private static string RegisterProviders()
         {
-            // This machine's trace service, as the extension creates it, with three providers registered.
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             File.WriteAllLines(Path.Combine(folder, Environment.MachineName + ".txt"),
                 new[] { Guid.NewGuid() + " ICA Protocol", Guid.NewGuid() + " Printing", Guid.NewGuid() + " Session Manager" });
-            Environment.SetEnvironmentVariable("CDF_TRACE_PROVIDERS", folder);
+            return folder;
+        }
+
+        private static ServerCmo ThisMachine(out Extension extension)
+        {
+            Environment.SetEnvironmentVariable("CDF_TRACE_PROVIDERS", c_providers);
             CmiFramework framework = new CmiFramework();
             new Obrotro.CMI.CdfExtension.CdfExtension().Initialise(framework);
-            Extension extension = framework.ExtensionList.Cast<ExtensionInfo>().Select(i => i.Extension).OfType<Extension>().Single();
+            extension = framework.ExtensionList.Cast<ExtensionInfo>().Select(i => i.Extension).OfType<Extension>().Single();
             ServerCmo server = new ServerCmo(Environment.MachineName, "SERVER", Guid.NewGuid().ToString(), extension);
             server.InitializeCDFCom();
+            return server;
+        }
+
+        [Fact]
+        public void ASessionStartedWithTwoRegisteredProvidersRunsWithThemUntilStoppedOnce()
+        {
+            Extension extension;
+            ServerCmo server = ThisMachine(out extension);
 
             TraceSettings settings = NoneTraced();
             settings.FindProvider("ICA Protocol").m_flags = 0x0F;
@@ -47,6 +69,47 @@ namespace CdfExtension.Tests
             Assert.True(server.StopRunningSession());
             Assert.False(server.StopRunningSession());
             Assert.Equal("The trace session is not running.", server.COMErrorString);
+        }
+
+        [Fact]
+        public void StoppingASessionThatIsNotRunningSaysItCouldNotBeStoppedUnderTheStopTasksName()
+        {
+            // A session on this machine, started and stopped once.
+            Extension extension;
+            ServerCmo server = ThisMachine(out extension);
+            TraceSettings settings = NoneTraced();
+            settings.FindProvider("ICA Protocol").m_flags = 0x0F;
+            Assert.True(server.StartTraceSessionUsingSetting(settings), server.COMErrorString);
+            Assert.True(server.StopRunningSession());
+            CollectionOfICmo sessions = new CollectionOfICmo();
+            sessions.Add(new TraceSessionCmo(server, extension));
+
+            // The task's report of the servers it failed on, read and closed once it shows.
+            string title = null, message = null, error = null;
+            Timer read = new Timer();
+            read.Interval = 100;
+            read.Tick += delegate
+            {
+                WarnSomeNotStarted box = Application.OpenForms.OfType<WarnSomeNotStarted>().FirstOrDefault();
+                if (box == null) return;
+                title = box.Text;
+                message = box.Controls.OfType<Label>().Single().Text;
+                error = box.Controls.OfType<ListView>().Single().Items[0].SubItems[1].Text;
+                box.Close();
+            };
+            read.Start();
+            try
+            {
+                StopTraceSession.Instance.Activate(null, extension, sessions);
+            }
+            finally
+            {
+                read.Dispose();
+            }
+
+            Assert.Equal("Stop trace session", title);
+            Assert.Equal("The trace session could not be stopped on these servers:", message);
+            Assert.Equal("The trace session is not running.", error);
         }
     }
 }

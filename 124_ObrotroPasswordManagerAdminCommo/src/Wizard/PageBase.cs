@@ -98,12 +98,12 @@ namespace Obrotro.PasswordManager.Admin.CommonUI.Wizard
 
 			Panel header = new Panel();
 			header.Dock = DockStyle.Top;
-			header.Size = new Size(ClientSize.Width, 56);
+			header.Size = new Size(ClientSize.Width, 62);
 			header.BackColor = SystemColors.Window;
 			titleLabel.Font = new Font(Font, FontStyle.Bold);
 			titleLabel.SetBounds(12, 8, 440, 18);
 			titleLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			descriptionLabel.SetBounds(24, 28, 430, 26);
+			descriptionLabel.SetBounds(24, 26, 430, 34);
 			descriptionLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			header.Controls.Add(titleLabel);
 			header.Controls.Add(descriptionLabel);
