@@ -22,6 +22,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule
         {
             m_rsData = rsData;
             WizardPageTitle = ResString.Get(PSESubsystem.Administrator, "$SetRebootSummaryTitle");
+            WizardStepCaption = WizardPageTitle;
             u_summaryText.Multiline = true;
             u_summaryText.ReadOnly = true;
             u_summaryText.ScrollBars = ScrollBars.Vertical;

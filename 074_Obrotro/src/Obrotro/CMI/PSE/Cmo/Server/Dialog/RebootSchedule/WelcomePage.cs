@@ -17,6 +17,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule
         public WelcomePage(SetRSData rsData) : base("RebootWelcome")
         {
             WizardPageTitle = ResString.Get(PSESubsystem.Administrator, "$SetRebootWelcomeTitle");
+            WizardStepCaption = WizardPageTitle;
             u_introLabel.Dock = DockStyle.Fill;
             u_introLabel.Text = ResString.Get(PSESubsystem.Administrator, "$SetRebootWelcomeText", rsData.Servers.Count);
             Controls.Add(u_introLabel);
