@@ -140,6 +140,63 @@ namespace MetaFrameCOM
 
         /// <summary>Empties the farm.</summary>
         public static void Clear() { lock (tables) tables.Clear(); }
+
+        private static event Action<MFObject, long, bool> Changed;
+
+        /// <summary>
+        /// The farm's IMA service keeps its view of the same farm: the handler is called with each folder (parents first), server
+        /// and application there is and its id, then after each record is saved (false) or removed (true), outside the store's lock.
+        /// </summary>
+        public static void Watch(Action<MFObject, long, bool> handler)
+        {
+            Changed += handler;
+            foreach (var folder in MFObject.All<MetaFrameFolderClass>(null).OrderBy(f => f.FolderDN.Length))
+                handler(folder, folder.Id, false);
+            foreach (var server in MFObject.All<MetaFrameServerClass>(null))
+                handler(server, server.Id, false);
+            foreach (var app in MFObject.All<MetaFrameApplicationClass>(null))
+                handler(app, app.Id, false);
+        }
+
+        internal static void OnChanged(MFObject record, bool removed)
+        {
+            var changed = Changed;
+            if (changed != null)
+                changed(record, record.Id, removed);
+        }
+
+        /// <summary>Moves a server or an application of the farm into the folder of the given DN.</summary>
+        public static void MoveToFolder(long id, string folderDN)
+        {
+            foreach (var server in MFObject.All<MetaFrameServerClass>(s => s.Id == id))
+            {
+                server.ParentFolderDN = folderDN;
+                server.Save();
+            }
+            foreach (var app in MFObject.All<MetaFrameApplicationClass>(a => a.Id == id))
+            {
+                app.ParentFolderDN = folderDN;
+                app.DistinguishedName = folderDN + "/" + app.AppName;
+                app.Save();
+            }
+        }
+
+        /// <summary>A folder takes a new DN (a new name, or a place under another folder), with the folders, servers and applications below it.</summary>
+        public static void RenameFolder(string oldDN, string newDN)
+        {
+            Func<string, string> renamed = dn => dn.Equals(oldDN, StringComparison.OrdinalIgnoreCase) ? newDN
+                : dn.StartsWith(oldDN + "/", StringComparison.OrdinalIgnoreCase) ? newDN + dn.Substring(oldDN.Length) : null;
+            foreach (var folder in MFObject.All<MetaFrameFolderClass>(f => renamed(f.FolderDN) != null).OrderBy(f => f.FolderDN.Length))
+            {
+                folder.FolderDN = renamed(folder.FolderDN);
+                folder.FolderName = folder.FolderDN.Substring(folder.FolderDN.LastIndexOf('/') + 1);
+                folder.Save();
+            }
+            foreach (var server in MFObject.All<MetaFrameServerClass>(s => renamed(s.ParentFolderDN) != null))
+                MoveToFolder(server.Id, renamed(server.ParentFolderDN));
+            foreach (var app in MFObject.All<MetaFrameApplicationClass>(a => renamed(a.ParentFolderDN) != null))
+                MoveToFolder(app.Id, renamed(app.ParentFolderDN));
+        }
     }
 
     /// <summary>An object of the library: its data, and its record in the farm's store.</summary>
@@ -188,12 +245,14 @@ namespace MetaFrameCOM
                 rows.RemoveAll(r => (long)r["#id"] == Id);
                 rows.Add(Copy(Data));
             }
+            FarmStore.OnChanged(this, false);
         }
 
         internal void Remove()
         {
             var rows = FarmStore.Rows(Kind);
             lock (rows) rows.RemoveAll(r => (long)r["#id"] == Id);
+            FarmStore.OnChanged(this, true);
         }
 
         /// <summary>Reads this object's data again from its record.</summary>
@@ -551,6 +610,9 @@ namespace MetaFrameCOM
 
         public void Delete() { Remove(); }
 
+        /// <summary>The protocols that AddAppEx gave the application.</summary>
+        public object Protocols { get { return Get<object>(); } }
+
         public IMetaFrameID AppID { get { return NewId(); } }
         public IMetaFrameWinApp WinAppObject { get { return Part<MetaFrameWinAppClass>(); } }
         public IMetaFrameWinApp2 WinAppObject2 { get { return Part<MetaFrameWinAppClass>(); } }
@@ -600,12 +662,33 @@ namespace MetaFrameCOM
 
         public object[] get_Accounts(object filter) { return Accounts.Cast<object>().ToArray(); }
 
+        /// <summary>Adds account objects, or accounts by their ids ("0x{IMA account type}/{authority}\{name}", as the farm's user search returns them).</summary>
         public void AddAccounts(object accounts)
         {
             var list = List<MetaFrameMyAccountClass>("Accounts");
-            foreach (IMetaFrameMyAccount2 account in (IEnumerable)accounts)
+            foreach (object item in (IEnumerable)accounts)
+            {
+                var account = item as IMetaFrameMyAccount2 ?? AccountOf((string)item);
                 if (!list.Any(a => Same(a, account)))
-                    list.Add(new MetaFrameMyAccountClass { AAType = account.AAType, AAName = account.AAName, AccountType = account.AccountType, AccountName = account.AccountName });
+                    list.Add(new MetaFrameMyAccountClass { AAType = account.AAType, AAName = account.AAName, AccountType = account.AccountType, AccountName = account.AccountName, UserID = account.UserID });
+            }
+        }
+
+        /// <summary>The account an id names: its type's user (1), group (2) and local (4) bits, an NT authority and the name.</summary>
+        private static MetaFrameMyAccountClass AccountOf(string id)
+        {
+            int slash = id.IndexOf('/'), backslash = id.IndexOf('\\', slash + 1);
+            int type;
+            if (!id.StartsWith("0x", StringComparison.OrdinalIgnoreCase) || slash < 0 || backslash < 0
+                || !int.TryParse(id.Substring(2, slash - 2), System.Globalization.NumberStyles.HexNumber, null, out type))
+                throw new COMException("Not an account id: " + id, FarmStore.E_FAIL);
+            bool local = (type & 4) != 0;
+            return new MetaFrameMyAccountClass
+            {
+                AAType = MFAccountAuthorityType.MFCOM_NTAA, AAName = id.Substring(slash + 1, backslash - slash - 1), AccountName = id.Substring(backslash + 1), UserID = id,
+                AccountType = (type & 2) != 0 ? (local ? MetaFrameAccountType.metaFrameTypeLocalGroup : MetaFrameAccountType.metaFrameTypeGlobalGroup)
+                    : local ? MetaFrameAccountType.metaFrameTypeLocalUser : MetaFrameAccountType.metaFrameTypeGlobalUser,
+            };
         }
 
         public void RemoveAccounts(object accounts)

@@ -322,7 +322,7 @@ namespace ObrotroCPSCOM
         public void DeleteApps(byte[] appKeys, int flags, ref int[] results)
         {
             CpsFarm.Applications.Delete(appKeys);
-            results = ImaFarm.Applications.Delete(appKeys);
+            results = ImaFarm.DeleteApplications(appKeys);
         }
 
         /// <summary>The users of the published applications the keys name; a blank filter matches any.</summary>

@@ -38,15 +38,21 @@ namespace ObrotroIMACOM
         /// <summary>Accounts: AAName, AAType, AcctName, AcctType, AcctDN (base64 of the UTF-16 id), ParentDN, FriendlyName elements.</summary>
         public static readonly XmlStore Accounts = new XmlStore("Accounts", "Account", "AcctName");
         private static int s_sequence;
+        private static bool s_started;
         private static readonly List<string> s_joined = new List<string>();
 
+        /// <summary>
+        /// The farm's folders, servers and applications are those of the MetaFrameCOM stand-in's farm, under the same ids:
+        /// its root folders and this machine's server are there from the start.
+        /// </summary>
         static ImaFarm()
         {
-            Folders.Add("FolderUID", NewUid(ServerFolderType), "FolderDN", "Servers", "FolderType", ServerFolderType, "ParentFolderUID", 0);
-            Folders.Add("FolderUID", NewUid(AppFolderType), "FolderDN", "Applications", "FolderType", AppFolderType, "ParentFolderUID", 0);
-            long uid = NewUid(3);
-            Servers.Add("ServerName", Environment.MachineName, "ServerUID", uid, "ServerMfUID", uid,
-                "ServerFolderUID", RootFolderUid(ServerFolderType));
+            MetaFrameCOM.FarmStore.Watch(Mirror);
+            var mfFarm = new MetaFrameCOM.MetaFrameFarmClass();
+            mfFarm.GetRootFolder(MetaFrameCOM.MetaFrameObjectType.METAFRAME_SERVER_FOLDER);
+            mfFarm.GetRootFolder(MetaFrameCOM.MetaFrameObjectType.METAFRAME_APPLICATION_FOLDER);
+            new MetaFrameCOM.MetaFrameServerClass().Initialize(MetaFrameCOM.MetaFrameObjectType.mfObjServer, Environment.MachineName);
+            s_started = true;
             AccountAuthorities.Add("AAName", Environment.MachineName, "AAType", "NT", "AliasName", Environment.MachineName);
             foreach (string name in LocalUserNames())
                 AddAccount(Environment.MachineName, "NT", name, 0x5, "");
@@ -80,13 +86,140 @@ namespace ObrotroIMACOM
                         continue;
                     s_joined.Add(name.ToUpperInvariant());
                 }
-                var server = new MetaFrameCOM.MetaFrameServerClass();
-                server.Initialize(MetaFrameCOM.MetaFrameObjectType.mfObjServer, name);
-                long uid = NewUid(3);
-                XmlElement record = Servers.Find("ServerName", name)
-                    ?? Servers.Add("ServerName", server.ServerName, "ServerUID", uid, "ServerMfUID", uid, "ServerFolderUID", RootFolderUid(ServerFolderType));
-                XmlStore.SetValue(record, "ZoneName", server.ZoneName);
+                new MetaFrameCOM.MetaFrameServerClass().Initialize(MetaFrameCOM.MetaFrameObjectType.mfObjServer, name);
             }
+        }
+
+        /// <summary>
+        /// Keeps this farm's record of a folder, server or application of the MetaFrameCOM farm as it is saved or removed there,
+        /// and tells the event queues what changed, as the farm's IMA service does: a folder added or deleted, an application
+        /// published, changed or unpublished, a server or application moved to another folder.
+        /// </summary>
+        private static void Mirror(MetaFrameCOM.MFObject record, long id, bool removed)
+        {
+            var folder = record as MetaFrameCOM.MetaFrameFolderClass;
+            var server = record as MetaFrameCOM.MetaFrameServerClass;
+            var app = record as MetaFrameCOM.MetaFrameApplicationClass;
+            XmlStore store = folder != null ? Folders : server != null ? Servers : app != null ? Applications : null;
+            if (store == null)
+                return;
+            string key = folder != null ? "FolderUID" : server != null ? "ServerUID" : "AppUID";
+            string parentKey = folder != null ? "ParentFolderUID" : server != null ? "ServerFolderUID" : "FolderUID";
+            XmlElement item;
+            string oldParent;
+            lock (store.SyncRoot)
+            {
+                item = store.Find(key, id.ToString()) ?? (server != null ? Servers.Find("ServerName", server.ServerName) : null);
+                oldParent = item == null ? null : XmlStore.GetValue(item, parentKey);
+                if (removed)
+                {
+                    if (item != null) store.Remove(item);
+                }
+                else if (folder != null)
+                {
+                    item = item ?? store.Add(key, id);
+                    string dn = folder.FolderDN;
+                    int slash = dn.LastIndexOf('/');
+                    XmlStore.SetValue(item, "FolderDN", dn);
+                    XmlStore.SetValue(item, "FolderType", (dn.Split('/')[0].Equals("Servers", StringComparison.OrdinalIgnoreCase) ? ServerFolderType : AppFolderType).ToString());
+                    XmlStore.SetValue(item, "ParentFolderUID", slash < 0 ? "0" : FolderUid(dn.Substring(0, slash)));
+                }
+                else if (server != null)
+                {
+                    item = item ?? store.Add(key, id);
+                    XmlStore.SetValue(item, "ServerName", server.ServerName);
+                    XmlStore.SetValue(item, "ServerUID", id.ToString());
+                    XmlStore.SetValue(item, "ServerMfUID", id.ToString());
+                    XmlStore.SetValue(item, "ServerFolderUID", FolderUid(server.ParentFolderDN));
+                    XmlStore.SetValue(item, "ZoneName", server.ZoneName);
+                }
+                else
+                    MirrorApplication(item = item ?? store.Add(key, id), app);
+            }
+            if (item == null || !s_started)
+                return;
+            bool serverFolder = folder != null && XmlStore.GetValue(item, "FolderType") == ServerFolderType.ToString();
+            ushort subsystem = (ushort)(app != null ? 8 : serverFolder || server != null ? 11 : 10);
+            long newParent = Uid(item, parentKey);
+            if (server != null && (removed || oldParent == null))
+                return;
+            if (removed)
+                Post(subsystem, app != null ? 0x1105 : serverFolder ? 0x1003 : 0x1004, id);
+            else if (oldParent == null)
+                Post(subsystem, app != null ? 0x1103 : 0x1000, id);
+            else if (oldParent != newParent.ToString() && server != null)
+                Post(subsystem, 0x100B, (short)1, id, Convert.ToInt64(oldParent), newParent);
+            else if (oldParent != newParent.ToString() && app != null)
+                Post(10, 0x1003, id, Convert.ToInt64(oldParent), newParent);
+            else if (app != null)
+                Post(subsystem, 0x1104, id);
+        }
+
+        /// <summary>Posts an event whose data is its version (two bytes) and the given values, little-endian.</summary>
+        private static void Post(ushort subsystem, int eventId, params object[] values)
+        {
+            List<byte> data = new List<byte> { 0, 0 };
+            foreach (object value in values)
+                data.AddRange(value is short ? BitConverter.GetBytes((short)value) : BitConverter.GetBytes((long)value));
+            CIMAEventQueueClass.Post(subsystem, (ushort)eventId, data.ToArray());
+        }
+
+        private static string FolderUid(string dn)
+        {
+            XmlElement folder = Folders.Find("FolderDN", dn);
+            return folder == null ? "0" : XmlStore.GetValue(folder, "FolderUID");
+        }
+
+        /// <summary>
+        /// An application's names, folder, state (PNAttributes: 0x01 disabled, 0x20 anonymous), protocols (AppProtocolTypes:
+        /// content 0x01, desktop 0x02, installed 0x04, streamed to a server 0x10 or to the client 0x20) and accounts.
+        /// </summary>
+        private static void MirrorApplication(XmlElement item, MetaFrameCOM.MetaFrameApplicationClass app)
+        {
+            XmlStore.SetValue(item, "BrowserName", app.BrowserName);
+            XmlStore.SetValue(item, "FriendlyName", app.AppName);
+            XmlStore.SetValue(item, "Description", app.Description);
+            XmlStore.SetValue(item, "FolderUID", FolderUid(app.ParentFolderDN));
+            XmlStore.SetValue(item, "PNAttributes", ((app.EnableApp == 0 ? 0x01 : 0) | (app.AllowAnonymousConnections != 0 ? 0x20 : 0)).ToString());
+            List<int> protocols = new List<int>();
+            if (app.AppType == MetaFrameCOM.MetaFrameObjectType.MFOT_CONTENT)
+                protocols.Add(0x01);
+            else if (app.AppType == MetaFrameCOM.MetaFrameObjectType.MFOT_RESOURCE)
+                foreach (MetaFrameCOM.MetaFrameAppProtocol p in (System.Collections.IEnumerable)app.Protocols ?? new object[0])
+                    protocols.Add(p == MetaFrameCOM.MetaFrameAppProtocol.MFSAP_STREAMEDAPP ? 0x20 : p == MetaFrameCOM.MetaFrameAppProtocol.MFSAP_STREAMTOSERVER ? 0x10 : 0x04);
+            else
+                protocols.Add((app.WinAppObject6.PNAttributes & MetaFrameCOM.MFWinAppPNAttribute.PNFLAG_PSEUDODESKTOP) != 0 ? 0x02 : 0x04);
+            foreach (string name in new[] { "AppProtocols", "Accounts" })
+                if (item[name] != null)
+                    item.RemoveChild(item[name]);
+            XmlElement list = (XmlElement)item.AppendChild(item.OwnerDocument.CreateElement("AppProtocols"));
+            foreach (int p in protocols)
+                list.AppendChild(item.OwnerDocument.CreateElement("AppProtocol")).InnerText = p.ToString();
+            list = (XmlElement)item.AppendChild(item.OwnerDocument.CreateElement("Accounts"));
+            int count = 0;
+            foreach (object account in app.get_Accounts(null))
+            {
+                var a = (MetaFrameCOM.IMetaFrameMyAccount2)account;
+                XmlElement e = (XmlElement)list.AppendChild(item.OwnerDocument.CreateElement("Account"));
+                foreach (string[] pair in new[] { new[] { "AAName", a.AAName }, new[] { "AAType", "NT" }, new[] { "AcctName", a.AccountName }, new[] { "AcctDN", Convert.ToString(a.UserID) } })
+                    e.AppendChild(item.OwnerDocument.CreateElement(pair[0])).InnerText = pair[1] ?? "";
+                count++;
+            }
+            XmlStore.SetValue(item, "AccountCount", count.ToString());
+        }
+
+        /// <summary>Deletes the applications that the keys name from the farm; results hold 0 or NotFound per key.</summary>
+        public static int[] DeleteApplications(byte[] appKeys)
+        {
+            int[] results;
+            foreach (XmlElement app in Applications.Resolve(appKeys, out results))
+            {
+                var mfApp = new MetaFrameCOM.MetaFrameApplicationClass();
+                try { mfApp.InitByAppID(new MetaFrameCOM.MetaFrameIDClass { ID64 = Uid(app, "AppUID") }); }
+                catch (System.Runtime.InteropServices.COMException) { Applications.Remove(app); continue; }
+                mfApp.Delete();
+            }
+            return results;
         }
 
         /// <summary>Adds an account of an authority under the folder parentDn ("" for the root); its id is "0x{type}/{AA}\{name}".</summary>
@@ -472,29 +605,32 @@ namespace ObrotroIMACOM
         public object GetApplicationRootFolderID() { return ImaFarm.RootFolderUid(ImaFarm.AppFolderType); }
         public object GetServerRootFolderID() { return ImaFarm.RootFolderUid(ImaFarm.ServerFolderType); }
 
+        /// <summary>Creates the folder in the MetaFrameCOM farm, which this farm's folders follow.</summary>
         public object CreateFolder(byte[] parentKeys, string name)
         {
             int[] results;
             List<XmlElement> parents = ImaFarm.Folders.Resolve(parentKeys, out results);
             if (parents.Count != 1)
                 throw new System.Runtime.InteropServices.COMException("Parent folder not found", XmlStore.NotFound);
-            XmlElement parent = parents[0];
-            string dn = XmlStore.GetValue(parent, "FolderDN") + "/" + name;
+            var parent = MfFolder(parents[0]);
+            string dn = parent.FolderDN + "/" + name;
             if (ImaFarm.Folders.Find("FolderDN", dn) != null)
                 throw new System.Runtime.InteropServices.COMException("Folder exists", unchecked((int)0x800700B7));
-            int type = Convert.ToInt32(XmlStore.GetValue(parent, "FolderType"));
-            long uid = ImaFarm.NewUid(type);
-            ImaFarm.Folders.Add("FolderUID", uid, "FolderDN", dn, "FolderType", type, "ParentFolderUID", XmlStore.GetValue(parent, "FolderUID"));
-            return uid;
+            parent.CreateSubFolder(name);
+            return ImaFarm.Uid(ImaFarm.Folders.Find("FolderDN", dn), "FolderUID");
+        }
+
+        private static MetaFrameCOM.MetaFrameFolderClass MfFolder(XmlElement folder)
+        {
+            var mfFolder = new MetaFrameCOM.MetaFrameFolderClass();
+            mfFolder.InitByFolderID(new MetaFrameCOM.MetaFrameIDClass { ID64 = ImaFarm.Uid(folder, "FolderUID") });
+            return mfFolder;
         }
 
         public void DeleteFolders(byte[] folderKeys, ref int[] results)
         {
-            List<XmlElement> folders = ImaFarm.Folders.Resolve(folderKeys, out results);
-            foreach (XmlElement f in folders)
-                foreach (XmlElement item in ImaFarm.Folders.Items)
-                    if (item == f || XmlStore.GetValue(item, "FolderDN").StartsWith(XmlStore.GetValue(f, "FolderDN") + "/", StringComparison.OrdinalIgnoreCase))
-                        ImaFarm.Folders.Remove(item);
+            foreach (XmlElement f in ImaFarm.Folders.Resolve(folderKeys, out results))
+                MfFolder(f).Delete();
         }
 
         public ulong[] EnumSubFolders(byte[] folderKeys, ref int[] results)
@@ -521,7 +657,7 @@ namespace ObrotroIMACOM
             {
                 string dn = XmlStore.GetValue(f, "FolderDN");
                 int slash = dn.LastIndexOf('/');
-                SetDn(f, (slash < 0 ? "" : dn.Substring(0, slash + 1)) + name);
+                MetaFrameCOM.FarmStore.RenameFolder(dn, (slash < 0 ? "" : dn.Substring(0, slash + 1)) + name);
             }
         }
 
@@ -538,35 +674,22 @@ namespace ObrotroIMACOM
             foreach (XmlElement f in folders)
             {
                 string dn = XmlStore.GetValue(f, "FolderDN");
-                XmlStore.SetValue(f, "ParentFolderUID", XmlStore.GetValue(parents[0], "FolderUID"));
-                SetDn(f, XmlStore.GetValue(parents[0], "FolderDN") + dn.Substring(dn.LastIndexOf('/')));
+                MetaFrameCOM.FarmStore.RenameFolder(dn, XmlStore.GetValue(parents[0], "FolderDN") + dn.Substring(dn.LastIndexOf('/')));
             }
-        }
-
-        /// <summary>Renames a folder's DN and the DNs of the folders below it.</summary>
-        private static void SetDn(XmlElement folder, string newDn)
-        {
-            string oldDn = XmlStore.GetValue(folder, "FolderDN");
-            foreach (XmlElement item in ImaFarm.Folders.Items)
-            {
-                string dn = XmlStore.GetValue(item, "FolderDN");
-                if (dn.StartsWith(oldDn + "/", StringComparison.OrdinalIgnoreCase))
-                    XmlStore.SetValue(item, "FolderDN", newDn + dn.Substring(oldDn.Length));
-            }
-            XmlStore.SetValue(folder, "FolderDN", newDn);
         }
 
         public void MoveApplications(byte[] appKeys, byte[] origFolders, byte[] destFolder, ref int[] results)
         {
-            Move(ImaFarm.Applications, "FolderUID", appKeys, destFolder, ref results);
+            Move(ImaFarm.Applications, "AppUID", appKeys, destFolder, ref results);
         }
 
         public void MoveServers(byte[] serverKeys, byte[] fromFolders, byte[] toFolders, ref int[] results)
         {
-            Move(ImaFarm.Servers, "ServerFolderUID", serverKeys, toFolders, ref results);
+            Move(ImaFarm.Servers, "ServerUID", serverKeys, toFolders, ref results);
         }
 
-        private static void Move(XmlStore store, string folderElement, byte[] keys, byte[] destFolder, ref int[] results)
+        /// <summary>Moves the servers or applications into the folder in the MetaFrameCOM farm, which this farm's follow.</summary>
+        private static void Move(XmlStore store, string uidElement, byte[] keys, byte[] destFolder, ref int[] results)
         {
             int[] destResults;
             List<XmlElement> dest = ImaFarm.Folders.Resolve(destFolder, out destResults);
@@ -577,7 +700,7 @@ namespace ObrotroIMACOM
                 return;
             }
             foreach (XmlElement item in items)
-                XmlStore.SetValue(item, folderElement, XmlStore.GetValue(dest[0], "FolderUID"));
+                MetaFrameCOM.FarmStore.MoveToFolder(ImaFarm.Uid(item, uidElement), XmlStore.GetValue(dest[0], "FolderDN"));
         }
     }
 

@@ -113,7 +113,7 @@ namespace ObrotroRADECOM
         /// <summary>Removes the streamed applications from the farm.</summary>
         public void DeleteApps(byte[] appKeys, int flags, ref int[] results)
         {
-            results = ImaFarm.Applications.Delete(appKeys);
+            results = ImaFarm.DeleteApplications(appKeys);
         }
     }
 }

@@ -40,19 +40,22 @@ namespace Obrotro.CpsSdk.Common
         /// <summary>Desktop/RDB support</summary>
         RdbDesktop = 0x0080,
 
-        // The same values under the names that other versions of the farm extension use.
+        // The same values under the names that other versions of the farm extension use, each with the meaning
+        // its callers give it: a server's desktop, an application installed on a server, one streamed to a server
+        // and one streamed to the client.
         AppProtocolContent = Content,
         ProtocolAppTypeContent = Content,
         Desktop = DesktopIca,
         ServerDesktop = DesktopIca,
         AppProtocolDesktopAnon = DesktopIca,
+        Hosted = DesktopIca,
+        VM_Hosted_Apps = DesktopIca,
         App = InstalledIca,
         Installed = InstalledIca,
         ICA_Installed = InstalledIca,
         ServerInstalled = InstalledIca,
         AppProtocolServerOS = InstalledIca,
         HostedApp = InstalledIca,
-        Hosted = InstalledIca,
         Ica = InstalledIca,
         ProtocolAppTypeIca = InstalledIca,
         Terminal = InstalledIca,
@@ -63,11 +66,13 @@ namespace Obrotro.CpsSdk.Common
         ServerStreamed = StreamedIca,
         Streaming = StreamedIca,
         StreamFile = StreamedIca,
+        Server = StreamedIca,
         StreamedToClient = StreamedToDesktop,
+        AppNoCache = StreamedToDesktop,
+        PresentationServer = StreamedToDesktop,
 
         // Kinds of application that other versions of the farm extension name and this farm does not publish.
         AccessSuiteFileType = 0x0100,
-        AppNoCache = 0x0200,
         AppProtocolServerRole = 0x0400,
         AppProtocolServerVM = 0x0800,
         Cdm = 0x1000,
@@ -83,14 +88,11 @@ namespace Obrotro.CpsSdk.Common
         Plugin = 0x400000,
         RemotePC = 0x800000,
         Rtc = 0x1000000,
-        VM_Hosted_Apps = 0x2000000,
         WEBINSTALL_CLIENT = 0x4000000,
 
         // Names that other versions of the farm extension switch on beside one of the names above,
         // so each keeps its own value.
         Application = 0x8000000,
-        PresentationServer = 0x10000000,
-        Server = 0x20000000,
         Stream = 0x40000000
     }
 }

@@ -24,6 +24,11 @@ namespace Obrotro.CMI.PSE.Core.Classes
         {
         }
 
+        /// <summary>For the XmlSerializer (an application's export file): the default value, in the Default state.</summary>
+        public Dirtyable() : this(default(T))
+        {
+        }
+
         public T Value
         {
             get { return m_value; }

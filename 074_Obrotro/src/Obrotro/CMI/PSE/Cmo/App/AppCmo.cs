@@ -777,7 +777,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
         {
             get
             {
-                return InternalAppTypes.Contains(AppProtocolTypes.AppNoCache) || InternalAppTypes.Contains(AppProtocolTypes.ServerInstalled);
+                return InternalAppTypes.Contains(AppProtocolTypes.AppNoCache) || InternalAppTypes.Contains(AppProtocolTypes.ServerStreamed);
             }
         }
 
