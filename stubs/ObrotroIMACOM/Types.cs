@@ -201,7 +201,11 @@ namespace ObrotroIMACOM
             {
                 var a = (MetaFrameCOM.IMetaFrameMyAccount2)account;
                 XmlElement e = (XmlElement)list.AppendChild(item.OwnerDocument.CreateElement("Account"));
-                foreach (string[] pair in new[] { new[] { "AAName", a.AAName }, new[] { "AAType", "NT" }, new[] { "AcctName", a.AccountName }, new[] { "AcctDN", Convert.ToString(a.UserID) } })
+                string userId = Convert.ToString(a.UserID);
+                int slash = userId.IndexOf('/');
+                string type = slash > 2 ? Convert.ToInt32(userId.Substring(2, slash - 2), 16).ToString() : "1";
+                foreach (string[] pair in new[] { new[] { "AAName", a.AAName }, new[] { "AAType", "NT" }, new[] { "AcctName", a.AccountName }, new[] { "AcctType", type },
+                    new[] { "AcctDN", Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes(userId)) } })
                     e.AppendChild(item.OwnerDocument.CreateElement(pair[0])).InnerText = pair[1] ?? "";
                 count++;
             }

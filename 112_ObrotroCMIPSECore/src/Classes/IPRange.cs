@@ -19,6 +19,27 @@ namespace Obrotro.CMI.PSE.Core.Classes
             m_end = end;
         }
 
+        /// <summary>For the XmlSerializer (an application's export file): the range 0.0.0.0 to 0.0.0.0.</summary>
+        public IPRange() : this(IPAddress.Any, IPAddress.Any)
+        {
+        }
+
+        /// <summary>The ends as the export file holds them, in dotted form.</summary>
+        [System.Xml.Serialization.XmlElement("Start")]
+        public string StartText
+        {
+            get { return m_start.ToString(); }
+            set { m_start = IPAddress.Parse(value); }
+        }
+
+        [System.Xml.Serialization.XmlElement("End")]
+        public string EndText
+        {
+            get { return m_end.ToString(); }
+            set { m_end = IPAddress.Parse(value); }
+        }
+
+        [System.Xml.Serialization.XmlIgnore]
         public IPAddress Start
         {
             get { return m_start; }
@@ -29,6 +50,7 @@ namespace Obrotro.CMI.PSE.Core.Classes
             }
         }
 
+        [System.Xml.Serialization.XmlIgnore]
         public IPAddress End
         {
             get { return m_end; }
