@@ -313,9 +313,20 @@ namespace ObrotroCPSCOM
 
     public class CCPSApplicationClass : ICPSApplication
     {
+        /// <summary>An application's data here, else its record in the farm's IMA store (the same application).</summary>
         public byte[] GetApplicationsCpsData(byte[] appKeys, ref int[] results)
         {
-            return CpsFarm.Applications.Get(appKeys, out results);
+            List<XmlElement> keys = XmlStore.ReadElements(appKeys);
+            List<XmlElement> found = new List<XmlElement>();
+            results = new int[keys.Count];
+            for (int i = 0; i < keys.Count; i++)
+            {
+                XmlElement app = CpsFarm.Applications.Find(keys[i]) ?? ImaFarm.Applications.Find(keys[i]);
+                results[i] = app == null ? XmlStore.NotFound : 0;
+                if (app != null)
+                    found.Add(app);
+            }
+            return CpsFarm.Applications.Write(found);
         }
 
         /// <summary>Unpublishes the applications: they leave the farm.</summary>

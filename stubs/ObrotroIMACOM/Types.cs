@@ -171,7 +171,8 @@ namespace ObrotroIMACOM
         }
 
         /// <summary>
-        /// An application's names, folder, state (PNAttributes: 0x01 disabled, 0x20 anonymous), protocols (AppProtocolTypes:
+        /// An application's names, icon, encryption (EncryptionLevel: basic 1, logon 2, 40, 56 or 128 bits 3 to 5), folder,
+        /// state (PNAttributes: 0x01 disabled, 0x20 anonymous), protocols (AppProtocolTypes:
         /// content 0x01, desktop 0x02, installed 0x04, streamed to a server 0x10 or to the client 0x20) and accounts.
         /// </summary>
         private static void MirrorApplication(XmlElement item, MetaFrameCOM.MetaFrameApplicationClass app)
@@ -180,6 +181,10 @@ namespace ObrotroIMACOM
             XmlStore.SetValue(item, "FriendlyName", app.AppName);
             XmlStore.SetValue(item, "Description", app.Description);
             XmlStore.SetValue(item, "FolderUID", FolderUid(app.ParentFolderDN));
+            byte[] icon = app.IcoFileData;
+            XmlStore.SetValue(item, "IconStream", Convert.ToBase64String(icon != null && icon.Length > 0 ? icon : BlankIcon()));
+            int encryption = (int)app.WinAppObject6.DefaultEncryption;
+            XmlStore.SetValue(item, "EncryptionLevel", (encryption >= 0 && encryption < 7 ? new[] { 5, 3, 4, 1, 2, 5, 3 }[encryption] : 1).ToString());
             XmlStore.SetValue(item, "PNAttributes", ((app.EnableApp == 0 ? 0x01 : 0) | (app.AllowAnonymousConnections != 0 ? 0x20 : 0)).ToString());
             List<int> protocols = new List<int>();
             if (app.AppType == MetaFrameCOM.MetaFrameObjectType.MFOT_CONTENT)
@@ -210,6 +215,22 @@ namespace ObrotroIMACOM
                 count++;
             }
             XmlStore.SetValue(item, "AccountCount", count.ToString());
+        }
+
+        /// <summary>A blank (transparent) 16x16 icon file: the icon of an application that was given none.</summary>
+        private static byte[] BlankIcon()
+        {
+            System.IO.MemoryStream ico = new System.IO.MemoryStream();
+            System.IO.BinaryWriter w = new System.IO.BinaryWriter(ico);
+            w.Write((short)0); w.Write((short)1); w.Write((short)1);
+            w.Write((byte)16); w.Write((byte)16); w.Write((byte)0); w.Write((byte)0); w.Write((short)1); w.Write((short)32);
+            w.Write(40 + 16 * 16 * 4 + 16 * 4); w.Write(22);
+            w.Write(40); w.Write(16); w.Write(32); w.Write((short)1); w.Write((short)32); w.Write(0); w.Write(16 * 16 * 4 + 16 * 4);
+            w.Write(0); w.Write(0); w.Write(0); w.Write(0);
+            w.Write(new byte[16 * 16 * 4]);
+            for (int i = 0; i < 16 * 4; i++) w.Write((byte)0xFF);
+            w.Flush();
+            return ico.ToArray();
         }
 
         /// <summary>Deletes the applications that the keys name from the farm; results hold 0 or NotFound per key.</summary>

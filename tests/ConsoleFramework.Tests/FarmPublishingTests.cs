@@ -78,5 +78,18 @@ namespace ConsoleFramework.Tests
             Assert.Contains("North", SubFolderNames(servers));
             Assert.Contains("North", SubFolderNames(apps));
         }
+    
+        [Fact]
+        public void AnApplicationPublishedInTheFarm_IsListedUnderApplications()
+        {
+            Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm = m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms.Cast<Obrotro.CMI.PSE.Cmo.Farm.FarmCmo>().Single();
+            MetaFrameCOM.IMetaFrameApplication6 app = (MetaFrameCOM.IMetaFrameApplication6)new MetaFrameCOM.MetaFrameFarmClass().AddAppEx(MetaFrameCOM.MetaFrameObjectType.MFOT_WINDOWSAPP, null);
+            app.AppName = "Listed editor";
+            app.SaveData2();
+            Settle();
+
+            Assert.True(farm.Apps.Contains(app.AppID.ID64));
+            Assert.Contains("Listed editor", farm.RootAppFolder.Children.Cast<ICmo>().Select(c => c.Name));
+        }
     }
 }

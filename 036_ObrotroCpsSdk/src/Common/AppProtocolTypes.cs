@@ -58,7 +58,6 @@ namespace Obrotro.CpsSdk.Common
         HostedApp = InstalledIca,
         Ica = InstalledIca,
         ProtocolAppTypeIca = InstalledIca,
-        Terminal = InstalledIca,
         Streamed = StreamedIca,
         StreamedApp = StreamedIca,
         InstreamedApp = StreamedIca,
@@ -91,8 +90,10 @@ namespace Obrotro.CpsSdk.Common
         WEBINSTALL_CLIENT = 0x4000000,
 
         // Names that other versions of the farm extension switch on beside one of the names above,
-        // so each keeps its own value.
+        // so each keeps its own value; Terminal names applications of other kinds that the farm's
+        // folders hold and the console does not manage.
         Application = 0x8000000,
+        Terminal = 0x10000000,
         Stream = 0x40000000
     }
 }
