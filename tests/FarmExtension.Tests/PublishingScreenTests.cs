@@ -50,6 +50,7 @@ namespace FarmExtension.Tests
             Assert.Equal(AppProtocolTypes.StreamedIca, AppProtocolTypes.Server);
             Assert.Equal(AppProtocolTypes.StreamedToDesktop, AppProtocolTypes.PresentationServer);
             Assert.Equal(AppProtocolTypes.DesktopIca, AppProtocolTypes.VM_Hosted_Apps);
+            Assert.Equal(AppProtocolTypes.Content, AppProtocolTypes.App);
             Assert.NotEqual(AppProtocolTypes.ServerInstalled, AppProtocolTypes.AppNoCache);
             Assert.NotEqual(AppProtocolTypes.ServerInstalled, AppProtocolTypes.ServerStreamed);
         }

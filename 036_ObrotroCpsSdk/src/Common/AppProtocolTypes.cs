@@ -45,12 +45,12 @@ namespace Obrotro.CpsSdk.Common
         // and one streamed to the client.
         AppProtocolContent = Content,
         ProtocolAppTypeContent = Content,
+        App = Content,
         Desktop = DesktopIca,
         ServerDesktop = DesktopIca,
         AppProtocolDesktopAnon = DesktopIca,
         Hosted = DesktopIca,
         VM_Hosted_Apps = DesktopIca,
-        App = InstalledIca,
         Installed = InstalledIca,
         ICA_Installed = InstalledIca,
         ServerInstalled = InstalledIca,
