@@ -313,16 +313,27 @@ namespace ObrotroCPSCOM
 
     public class CCPSApplicationClass : ICPSApplication
     {
+        /// <summary>An application's data here, else its record in the farm's IMA store (the same application).</summary>
         public byte[] GetApplicationsCpsData(byte[] appKeys, ref int[] results)
         {
-            return CpsFarm.Applications.Get(appKeys, out results);
+            List<XmlElement> keys = XmlStore.ReadElements(appKeys);
+            List<XmlElement> found = new List<XmlElement>();
+            results = new int[keys.Count];
+            for (int i = 0; i < keys.Count; i++)
+            {
+                XmlElement app = CpsFarm.Applications.Find(keys[i]) ?? ImaFarm.Applications.Find(keys[i]);
+                results[i] = app == null ? XmlStore.NotFound : 0;
+                if (app != null)
+                    found.Add(app);
+            }
+            return CpsFarm.Applications.Write(found);
         }
 
         /// <summary>Unpublishes the applications: they leave the farm.</summary>
         public void DeleteApps(byte[] appKeys, int flags, ref int[] results)
         {
             CpsFarm.Applications.Delete(appKeys);
-            results = ImaFarm.Applications.Delete(appKeys);
+            results = ImaFarm.DeleteApplications(appKeys);
         }
 
         /// <summary>The users of the published applications the keys name; a blank filter matches any.</summary>
