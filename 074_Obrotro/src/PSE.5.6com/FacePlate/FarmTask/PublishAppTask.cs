@@ -70,7 +70,7 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.Task
             AppPublishWizardPageManager mgr = AppPublishWizardPageManager.CreateInstance(rootAppFolder);
 
             // The wizard is disposed whether publishing succeeds, fails or throws.
-            using(DynamicWizardDialogView wizard = new DynamicWizardDialogView(mgr))
+            using(DynamicWizardDialogView wizard = new DynamicWizardDialogView(mgr, ResString.Get(PSESubsystem.PublishedApplication, "$NewWizardTitle")))
             {
                 try
                 {

@@ -50,7 +50,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.Task
             // built for that app's parent folder, so the new app lands beside the selected one.
             var appCmo = (AppCmo)context.Cmos[0];
             AppPublishWizardPageManager model = AppPublishWizardPageManager.CreateInstance(appCmo.ParentFolder);
-            using (DynamicWizardDialogView view = new DynamicWizardDialogView(model))
+            using (DynamicWizardDialogView view = new DynamicWizardDialogView(model, Services.ResString.Get(Core.ServiceManager.Resources.PSESubsystem.PublishedApplication, "$NewWizardTitle")))
             {
                 try
                 {
