@@ -230,15 +230,19 @@ namespace Obrotro.WI.Configuration.Authentication
         Classic = All
     }
 
+    /// <summary>
+    /// 106's names for the three settings that 058 writes: Off is Never, PresentationServer is
+    /// WindowsPolicy, WIAttribute is Custom.
+    /// </summary>
     public enum ShowPasswordExpiryWarning
     {
         ShowPasswordExpiry_After14Days,
         Never,
         WindowsPolicy,
         Custom,
-        Off,
-        PresentationServer,
-        WIAttribute
+        Off = Never,
+        PresentationServer = WindowsPolicy,
+        WIAttribute = Custom
     }
 
     public enum TriState

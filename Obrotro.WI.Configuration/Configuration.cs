@@ -185,7 +185,8 @@ namespace Obrotro.WI.Configuration
 
     /// <summary>
     /// Unknown is 0 (SiteTechnologyStrings.FromInt takes 0 as Unknown without a lookup); OTHER is a
-    /// stored code that is not known, which FromInt gives as Bad.
+    /// stored code that is not known, which FromInt gives as Bad. Wing (047's local site) and
+    /// XenApp (the site whose methods 106 lists) are one site.
     /// </summary>
     public enum SiteTechnology
     {
@@ -193,11 +194,11 @@ namespace Obrotro.WI.Configuration
         ASP,
         JSP,
         Wing,
+        XenApp = Wing,
         WISP,
         Bad,
         OTHER = Bad,
         Azure,
-        XenApp,
         None,
         PNAgent,
         Secure,

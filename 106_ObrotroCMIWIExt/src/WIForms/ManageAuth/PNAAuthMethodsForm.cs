@@ -48,6 +48,8 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
 
             switch (Technology)
             {
+                // A local (XenApp) site runs on this machine's web server as an ASP.NET site.
+                case SiteTechnology.XenApp:
                 case SiteTechnology.ASP:
                     m_AuthPageBuilder = new Obrotro.CMI.WIExt.WIForms.ManageAuth.PropertyDialogs.PNAASPAuthPageBuilder(m_configTransaction, m_collection);
                     break;
@@ -93,7 +95,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
 
         private void UpdateControlStates()
         {
-            if (Technology == SiteTechnology.ASP)
+            if (Technology == SiteTechnology.ASP || Technology == SiteTechnology.XenApp)
             {
                 ASPUpdateControlStates();
             }

@@ -36,7 +36,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
         #region Constructors
 
         /// <summary>
-        /// Only ASP and JSP get a page builder. Any other technology leaves m_AuthPageBuilder null.
+        /// Only ASP (with a local XenApp site) and JSP get a page builder. Any other technology leaves m_AuthPageBuilder null.
         /// </summary>
         public WIAuthMethodsForm(string nodeName, ITransaction<IWIConfiguration> configTransaction)
             : this()
@@ -49,6 +49,8 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
 
             switch(this.Technology)
             {
+                // A local (XenApp) site runs on this machine's web server as an ASP.NET site.
+                case SiteTechnology.XenApp:
                 case SiteTechnology.ASP:
                     m_AuthPageBuilder = new PropertyDialogs.WIASPAuthPageBuilder(this.m_configTransaction, this.m_collection);
                     break;
