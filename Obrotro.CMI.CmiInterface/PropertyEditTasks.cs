@@ -11,6 +11,10 @@ namespace Obrotro.CMI.CmiInterface
         void CommitFailed(ICmiExtension extension, ICmiFramework2 framework);
         void CommitSucceeded(ICmiExtension extension, ICmiFramework2 framework);
         void DialogCanceled();
+        /// <summary>The id of the page the dialog opens on; null for its first page.</summary>
+        string StartingPageID { get; }
+        /// <summary>How the dialog shows its tree of pages.</summary>
+        ExpandPropertyPages ExpandedPages { get; }
     }
 
     /// <summary>

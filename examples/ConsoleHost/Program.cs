@@ -250,6 +250,8 @@ namespace ConsoleHost
 				}))
 				{
 					dialog.Title = task.LocalisedName;
+					dialog.StartingPageID = properties.StartingPageID;
+					dialog.ExpandPages = properties.ExpandedPages;
 					properties.AddPropertyPages(dialog, m_snapin.CmosOfTask(node, task), extension, framework);
 					dialog.ShowDialog(this);
 				}

@@ -97,6 +97,7 @@ namespace ObrotroCPSCOM
                         stored.AppendChild(copy);
                 }
                 results = new int[] { 0 };
+                CpsFarm.PostChanged(CpsFarm.FarmUpdatedEvent, 0);
             }
         }
     }

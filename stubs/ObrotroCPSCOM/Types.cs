@@ -25,6 +25,27 @@ namespace ObrotroCPSCOM
         private static readonly List<string> s_joinedServers = new List<string>();
 
         /// <summary>
+        /// The columns of a server's data-store record that the SDK's server reads and writes, as a new server has them: logons
+        /// enabled, the ICA, RDP and XML ports, and every setting the farm holds taken from the farm (UseFarm...); off otherwise.
+        /// </summary>
+        private static readonly string[] s_serverColumns =
+        {
+            "EnableLogon=1", "IcaPortNumber=1494", "RdpPortNumber=3389", "XMLPortNumber=80", "TrustXMLRequests=0", "InstallPath=",
+            "Build=0", "InstallDate=0", "ZoneRanking=0", "EnableCPUManagement=0", "CpuManagementLevel=0", "EnableContentRedirection=0",
+            "EnableRemoteConsoleConnections=0", "EnableShadowing=1", "ShadowConsoleEnabled=0", "EnableShadowLogging=0",
+            "ForceShadowLogging=0", "EnableACR=0", "LogACRAttempts=0", "NoRedundantGraphics=0", "AlternateCachingMethod=0",
+            "ICAVideoBufferSize=0", "DegradationBias=0", "NotifyDegradation=0", "EnableICAKeepAlive=0", "ICAKeepAliveTimeout=60",
+            "EnableSNMPAgent=0", "EnableSNMPLogonTrap=0", "EnableSNMPLogoffTrap=0", "EnableSNMPDiscTrap=0",
+            "EnableSNMPThresholdReachedTrap=0", "SNMPSessionThreshold=0", "EnableBrowserAcceleration=0", "BACompressJPEG=0",
+            "BACompressionLevel=0", "BAAdaptiveCompression=0", "EnableFlashAcceleration=0", "FAOptimizationLevel=0",
+            "EnableMultimediaAcceleration=0", "MAUseDefaultBufferSize=1", "MABufferSize=0", "EnableMemOpt=0", "EnableVIP=0",
+            "EnableVIPLogging=0", "EnableVLoopBack=0", "VIPAddressCount=0", "UseFarmACRSetting=1", "UseFarmCPUManagementSetting=1",
+            "UseFarmContentRedirectionSetting=1", "UseFarmICADisplaySettings=1", "UseFarmICAKeepAliveSetting=1",
+            "UseFarmMemOptSetting=1", "UseFarmRemoteConsoleConnectionsSetting=1", "UseFarmSNMPSetting=1", "UseFarmSSBASetting=1",
+            "UseFarmSSFASetting=1", "UseFarmSSMASetting=1", "UseFarmVIPLoggingSetting=1"
+        };
+
+        /// <summary>
         /// A server's sessions start as those open on it when it joined the farm (the MetaFrameCOM stand-in's, from its
         /// file), taken once, when the server's sessions are first read.
         /// </summary>
@@ -80,6 +101,9 @@ namespace ObrotroCPSCOM
                     XmlStore.SetValue(item, "WinNTVerMinor", os.Minor.ToString());
                     XmlStore.SetValue(item, "WinNTBuild", os.Build.ToString());
                     XmlStore.SetValue(item, "Is64Bit", Environment.Is64BitOperatingSystem ? "1" : "0");
+                    XmlStore.SetValue(item, "ZoneName", XmlStore.GetValue(s, "ZoneName") ?? "");
+                    foreach (string column in s_serverColumns)
+                        XmlStore.SetValue(item, column.Substring(0, column.IndexOf('=')), column.Substring(column.IndexOf('=') + 1));
                 }
                 data.Add(item);
             }
@@ -89,13 +113,28 @@ namespace ObrotroCPSCOM
         internal static void SetServerGroup(string group, byte[] serverData, ref int[] results)
         {
             XmlStore store = Group(group);
-            foreach (XmlElement s in XmlStore.ReadElements(serverData))
+            List<XmlElement> changed = XmlStore.ReadElements(serverData);
+            foreach (XmlElement s in changed)
             {
                 XmlElement server = ImaFarm.Servers.Find(s);
                 if (server != null && store.Find(s) == null)
                     store.Add("ServerUID", XmlStore.GetValue(server, "ServerUID"), "ServerName", XmlStore.GetValue(server, "ServerName"));
             }
             results = store.Update(serverData);
+            for (int i = 0; i < changed.Count; i++)
+                if (results[i] == 0)
+                    PostChanged(ServerUpdatedEvent, Convert.ToInt64(XmlStore.GetValue(ImaFarm.Servers.Find(changed[i]), "ServerUID")));
+        }
+
+        /// <summary>The farm's events of a changed record (subsystem MFCOMMON): a server's, and the farm's.</summary>
+        internal const ushort ServerUpdatedEvent = 0x029D, FarmUpdatedEvent = 0x029E;
+
+        /// <summary>Raises the event on every event queue that asked for it; its data is the version bytes, then the record's uid.</summary>
+        internal static void PostChanged(ushort eventId, long uid)
+        {
+            byte[] data = new byte[10];
+            BitConverter.GetBytes(uid).CopyTo(data, 2);
+            CIMAEventQueueClass.Post(1, eventId, data);
         }
 
         private static XmlStore Group(string group)
@@ -140,6 +179,8 @@ namespace ObrotroCPSCOM
             if (serverKeys == null)
             {
                 results = new int[0];
+                foreach (XmlElement server in ImaFarm.Servers.Items)
+                    TakeJoinedSessions(server);
                 return Sessions.Items;
             }
             List<XmlElement> keys = XmlStore.ReadElements(serverKeys);

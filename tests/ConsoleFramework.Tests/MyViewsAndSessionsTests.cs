@@ -31,7 +31,7 @@ namespace ConsoleFramework.Tests
                 {
                     string servers = Path.Combine(Path.GetTempPath(), "MetaFrameServers-" + Guid.NewGuid());
                     Directory.CreateDirectory(servers);
-                    File.WriteAllText(Path.Combine(servers, "north38.xml"), "<Server Zone='North'><Session UserName='alice' AppName='Notepad' ClientName='PC01'/>"
+                    File.WriteAllText(Path.Combine(servers, "north38.xml"), "<Server Zone='North'><Product ProductName='Obrotro Presentation Server' Version='4.5'/><Session UserName='alice' AppName='Notepad' ClientName='PC01'/>"
                         + "<Session UserName='bob' AppName='Calculator' ClientName='PC02'/></Server>");
                     File.WriteAllText(Path.Combine(servers, "south38.xml"), "<Server Zone='South'><Session UserName='carol' AppName='Notepad' ClientName='PC03'/></Server>");
                     Environment.SetEnvironmentVariable("METAFRAME_SERVERS", servers);

@@ -397,6 +397,8 @@ namespace Obrotro.CpsSdk.Common
         // Tasks of other versions of the farm extension that this farm has no task for.
         AccountPermissions = 60,
         AddOrRemoveConfiguredProduct = 61,
+        // A full administrator's: the farm's configuration logging settings are edited with it.
+        [PermissionCategory("Farm")]
         AdminTasksLogView = 62,
         AdministratorsViewConfigLog = 63,
         ApplyServerManager = 64,

@@ -38,6 +38,7 @@ namespace Obrotro.CpsSdk.Common
         ProductTypeIMA = Cps,
         MFCOM = Cps,
         MpsEnterprise = Cps,
+        Hydra = Cps,
         Rade = Css,
 
         // Products and product flags that other versions of the farm extension name; each its own bit.
@@ -45,7 +46,6 @@ namespace Obrotro.CpsSdk.Common
         EnterpriseFlag = 0x0200,
         EtNfuse = 0x0400,
         FmaFlag = 0x0800,
-        Hydra = 0x1000,
         MMB = 0x2000,
         PerServer = 0x4000,
         Rdp = 0x8000,

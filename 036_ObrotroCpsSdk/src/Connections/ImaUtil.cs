@@ -32,11 +32,12 @@ namespace Obrotro.CpsSdk.Connections
         }
 
         /// <summary>
-        /// Records a tracker for each object whose result is not 0; the caller throws later.
+        /// Records a tracker for each object whose result is not 0; the caller throws later. No objects (a
+        /// request for all of the farm's) name none.
         /// </summary>
         internal static void ProcessImaResults(ICollection objects, int[] results, int groupId, List<ServerErrorTracker> errors)
         {
-            if (results == null)
+            if (results == null || objects == null)
                 return;
             int i = 0;
             foreach (object obj in objects)

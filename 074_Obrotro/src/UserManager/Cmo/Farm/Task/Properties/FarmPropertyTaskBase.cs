@@ -36,5 +36,16 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.Task.Properties
             FailureErrorTitle = "$ErrorWritingFarmSettingsTitle";
         }
         #endregion
+
+        /// <summary>Every farm property task edits the selected farms' model with the farm's pages, opening on its own.</summary>
+        public override Obrotro.CMI.PSE.Interfaces.IDataModel CreateDataModel(CollectionOfICmo cmos, ICmiExtension extension, ICmiFramework2 framework)
+        {
+            return FarmPropertyModel.CreateInstance(cmos);
+        }
+
+        public override Obrotro.CMI.PSE.Interfaces.IPageManager CreatePageManager(IPropertyDialog editor, ICmiExtension extension, ICmiFramework2 framework)
+        {
+            return FarmPageManager.CreateInstance(Model);
+        }
     }
 }

@@ -28,5 +28,16 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Task.Properties
 			FailureErrorText = "$ErrorWritingServerSettingsText";
 			FailureErrorTitle = "$ErrorWritingServerSettingsTitle";
 		}
+
+		/// <summary>Every server property task edits the selected servers' model with the server's pages, opening on its own.</summary>
+		public override Obrotro.CMI.PSE.Interfaces.IDataModel CreateDataModel(CollectionOfICmo cmos, ICmiExtension extension, ICmiFramework2 framework)
+		{
+			return ServerPropertyModel.CreateInstance(cmos);
+		}
+
+		public override Obrotro.CMI.PSE.Interfaces.IPageManager CreatePageManager(IPropertyDialog editor, ICmiExtension extension, ICmiFramework2 framework)
+		{
+			return ServerPageManager.CreateInstance(Model);
+		}
 	}
 }
