@@ -105,6 +105,14 @@ namespace ObrotroCPSCOM
                     foreach (string column in s_serverColumns)
                         XmlStore.SetValue(item, column.Substring(0, column.IndexOf('=')), column.Substring(column.IndexOf('=') + 1));
                 }
+                // The ICA browser's and the printing bandwidth's settings of a new server: it answers clients, and prints without limit (-1).
+                if (group == "Browser" && item["RespondToClientBroadcast"] == null)
+                {
+                    XmlStore.SetValue(item, "RespondToClientBroadcast", "1");
+                    XmlStore.SetValue(item, "AllowUDPICABrowserListener", "1");
+                }
+                if (group == "Printer" && item["PrintingBandwidth"] == null)
+                    XmlStore.SetValue(item, "PrintingBandwidth", uint.MaxValue.ToString());
                 data.Add(item);
             }
             return store.Write(data);

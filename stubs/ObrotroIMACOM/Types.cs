@@ -319,7 +319,7 @@ namespace ObrotroIMACOM
             {
                 string uid = XmlStore.GetValue(s, "ServerUID");
                 XmlElement hca = ImaFarm.HcaServers.Find("ServerUID", uid)
-                    ?? ImaFarm.HcaServers.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName"));
+                    ?? ImaFarm.HcaServers.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName"), "UseFarmHcaSettings", 1, "EnableHca", 0);
                 data.Add(hca);
             }
             return ImaFarm.HcaServers.Write(data);

@@ -31,7 +31,9 @@ namespace ConsoleFramework.Tests
                 properties.AddPropertyPages(dialog, m_console.Snapin.CmosOfTask(m_farm, task), extension, m_console.Snapin.Framework);
                 object[] pages = dialog.Controls.Cast<Control>().SelectMany(Descendants).OfType<TreeView>()
                     .SelectMany(t => Nodes(t.Nodes)).Select(n => n.Tag).ToArray();
-                Assert.DoesNotContain(pages, p => p is Obrotro.CMI.PSE.CommonUI.Controls.UnloadablePropertyPage);
+                // Except the offline licence period, once a server has an edition: it asks the licence server, which refuses.
+                Assert.DoesNotContain(pages, p => p is Obrotro.CMI.PSE.CommonUI.Controls.UnloadablePropertyPage
+                    && ((Obrotro.CMI.PSE.CommonUI.Controls.UnloadablePropertyPage)p).PageID != "PSE:OfflineAccess:OfflineLicenseSettingsPage");
                 Assert.Contains(pages, p => p is LicenseServerPage);
                 change((IUseFarmSettings)pages.OfType<IcaKeepAlivePage>().Single().DataModel);
                 Assert.True(properties.Commit(extension, m_console.Snapin.Framework));
