@@ -561,33 +561,19 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		/// <summary>
-		/// Runs the task for the extension that offers it, then each task it hands on, until one hands on none;
-		/// a task that hands itself back is a view, which the console shows.
+		/// Asks the console to run the task on the node it shows, as its tree runs it there: a view, or the view task that
+		/// the task hands on, is shown.
 		/// </summary>
 		public void ExecuteICmiTask(ICmiTask task)
 		{
-			ICmiExtension extension = ExtensionOfTask(task);
-			CollectionOfICmo cmos = new CollectionOfICmo();
-			while (task != null)
+			if (TaskRequested != null)
 			{
-				ICmiTask2 task2 = task as ICmiTask2;
-				ICmiTask next = task2 != null
-					? task2.Activate(this, extension, cmos, null, this)
-					: task.Activate(this, extension, cmos);
-				if (next == task)
-				{
-					if (ViewTaskActivated != null)
-					{
-						ViewTaskActivated(task, extension);
-					}
-					return;
-				}
-				task = next;
+				TaskRequested(null, task);
 			}
 		}
 
-		/// <summary>Tells the console's window to show the view of the task.</summary>
-		internal event Action<ICmiTask, ICmiExtension> ViewTaskActivated;
+		/// <summary>Asks the console to run the task on the node (null: on the node it shows), as its tree runs it.</summary>
+		internal event Action<ViewTreeNode, ICmiTask> TaskRequested;
 
 		/// <summary>
 		/// Starts every registered extension with the state it saved last time (keyed by its Guid; none at the
@@ -628,38 +614,6 @@ namespace Obrotro.CMI.CmiFramework
 					}
 				}
 			}
-		}
-
-		private ICmiExtension ExtensionOfTask(ICmiTask task)
-		{
-			foreach (ICmiExtension extension in RegisteredExtensions)
-			{
-				if (extension.CeoCollection != null)
-				{
-					foreach (ICeo ceo in extension.CeoCollection)
-					{
-						if (ceo.MainTask == task || (ceo.Tasks != null && ceo.Tasks.Contains(task)))
-						{
-							return extension;
-						}
-					}
-				}
-				if (extension.CboTypes != null)
-				{
-					foreach (ICboType type in extension.CboTypes)
-					{
-						if (type.Tasks != null && type.Tasks.Contains(task))
-						{
-							return extension;
-						}
-					}
-				}
-				if (task is ILegacyTool && extension.LegacyTools != null && extension.LegacyTools.Contains((ILegacyTool)task))
-				{
-					return extension;
-				}
-			}
-			return null;
 		}
 
 		public void NoteCmoChanged(ICmo cmo, NotificationFlags flags)
@@ -1003,7 +957,7 @@ namespace Obrotro.CMI.CmiFramework
 			return null;
 		}
 
-		/// <summary>Moves the console to the discovered node at the path and runs the task on its objects.</summary>
+		/// <summary>Moves the console to the discovered node at the path and has it run the task there, as its tree runs it.</summary>
 		public void NavigateToPath(StringCollection path, ICmiTask task)
 		{
 			ViewTreeNode node = FindViewTreeNode(path);
@@ -1012,19 +966,9 @@ namespace Obrotro.CMI.CmiFramework
 				return;
 			}
 			m_currentNode = node;
-			if (task != null)
+			if (task != null && TaskRequested != null)
 			{
-				CollectionOfICmo cmos = node.ScopeCmos != null ? node.ScopeCmos : new CollectionOfICmo();
-				ICmiExtension extension = cmos.Count > 0 ? GetExtensionInfoForCmo(cmos[0]) : null;
-				ICmiTask2 task2 = task as ICmiTask2;
-				if (task2 != null)
-				{
-					task2.Activate(this, extension, cmos, path, this);
-				}
-				else
-				{
-					task.Activate(this, extension, cmos);
-				}
+				TaskRequested(node, task);
 			}
 		}
 

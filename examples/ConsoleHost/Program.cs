@@ -236,23 +236,7 @@ namespace ConsoleHost
 					m_snapin.RunTask(node, task);
 					return;
 				}
-				ICmiExtension extension = m_snapin.ExtensionOfTask(node, task);
-				ICmiFramework2 framework = m_snapin.Framework;
-				using (PropertyDialog dialog = new PropertyDialog(delegate
-				{
-					if (properties.Commit(extension, framework))
-					{
-						properties.CommitSucceeded(extension, framework);
-						return true;
-					}
-					properties.CommitFailed(extension, framework);
-					return false;
-				}))
-				{
-					dialog.Title = task.LocalisedName;
-					properties.AddPropertyPages(dialog, m_snapin.CmosOfTask(node, task), extension, framework);
-					dialog.ShowDialog(this);
-				}
+				PropertyDialog.Edit(properties, m_snapin.CmosOfTask(node, task), m_snapin.ExtensionOfTask(node, task), m_snapin.Framework, this);
 			});
 		}
 

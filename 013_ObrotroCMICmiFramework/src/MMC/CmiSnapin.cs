@@ -48,7 +48,7 @@ namespace Obrotro.CMI.CmiFramework
 		/// <summary>Loads the snap-in; savedState is what <see cref="Save"/> wrote last time, or null.</summary>
 		public CmiSnapin(Stream savedState)
 		{
-			m_framework.ViewTaskActivated += delegate(ICmiTask task, ICmiExtension extension) { ShowTaskView(task, extension, new CollectionOfICmo()); };
+			m_framework.TaskRequested += delegate(ViewTreeNode node, ICmiTask task) { RunTask(node ?? m_node ?? m_root, task); };
 			foreach (Type type in RegisteredExtensionSnapins())
 			{
 				ExtensionBase snapin = (ExtensionBase)Activator.CreateInstance(type);
@@ -351,16 +351,16 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		/// <summary>
-		/// Runs the task on the node's objects; a task of a view category, one that is a search, or one that
-		/// hands itself back, is a view, which is shown, as is a view task handed on.
+		/// Runs the task on the node's objects; a view task (see <see cref="CmoExplorer.IsViewTask"/>), a search, or
+		/// a task that hands itself back, is a view, which is shown on the node; a view task handed on is drilled into.
 		/// </summary>
 		public void RunTask(ViewTreeNode node, ICmiTask task)
 		{
 			ICmiExtension extension = ExtensionOfTask(node, task);
 			CollectionOfICmo cmos = CmosOfTask(node, task);
-			if (IsViewTask(task) || task.SearchQuery != null)
+			if (CmoExplorer.IsViewTask(task) || task.SearchQuery != null)
 			{
-				ShowTaskView(task, extension, cmos);
+				ShowTaskView(node, task, extension, cmos);
 				return;
 			}
 			if (task is ConsoleTask)
@@ -373,23 +373,19 @@ namespace Obrotro.CMI.CmiFramework
 			ICmiTask next = task2 != null
 				? task2.Activate(m_framework, extension, cmos, CmiFramework.PathOf(node), m_framework)
 				: task.Activate(m_framework, extension, cmos);
-			if (next == task || (next != null && IsViewTask(next)))
+			if (next != null)
 			{
-				ShowTaskView(next, extension, cmos);
-			}
-			else if (next != null)
-			{
-				m_framework.ExecuteICmiTask(next);
+				ShowTaskView(node, next, extension, cmos);
 			}
 		}
 
-		private static bool IsViewTask(ICmiTask task)
+		private void ShowTaskView(ViewTreeNode node, ICmiTask task, ICmiExtension extension, CollectionOfICmo cmos)
 		{
-			return task.GetType().IsDefined(typeof(CmiViewTaskCategoryAttribute), true);
-		}
-
-		private void ShowTaskView(ICmiTask task, ICmiExtension extension, CollectionOfICmo cmos)
-		{
+			if (node != m_node)
+			{
+				m_node = node;
+				node.SelectNode();
+			}
 			m_viewTask = task;
 			m_viewExtension = extension;
 			m_viewCmos = cmos;

@@ -10,6 +10,7 @@ namespace Obrotro.WinFormsControls.PropertyGrid
 	public class CtxPropertyGrid : System.Windows.Forms.PropertyGrid
 	{
 		private bool m_readOnly;
+		private bool m_applying;
 
 		[DefaultValue(false)]
 		public bool ReadOnly
@@ -24,7 +25,11 @@ namespace Obrotro.WinFormsControls.PropertyGrid
 
 		protected override void OnSelectedObjectsChanged(System.EventArgs e)
 		{
-			ApplyReadOnly();
+			// The wrappers set here change the selection again; Mono's grid hands back their owners, which are not wrapped.
+			if (!m_applying)
+			{
+				ApplyReadOnly();
+			}
 			base.OnSelectedObjectsChanged(e);
 		}
 
@@ -64,7 +69,15 @@ namespace Obrotro.WinFormsControls.PropertyGrid
 			}
 			if (changed)
 			{
-				SelectedObjects = shown;
+				m_applying = true;
+				try
+				{
+					SelectedObjects = shown;
+				}
+				finally
+				{
+					m_applying = false;
+				}
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
@@ -8,6 +9,7 @@ using System.Text;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.Explorer;
+using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 
 namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
 {
@@ -552,27 +554,77 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
             return cmos;
         }
 
-        /// <summary>The tasks of the first selected object that suit the whole selection.</summary>
+        /// <summary>
+        /// The tasks of the first selected object and of its type, as the console's tree offers them on its node, that suit
+        /// the whole selection.
+        /// </summary>
         private ArrayList SelectedTasks(CollectionOfICmo cmos)
         {
             ArrayList tasks = new ArrayList();
-            if (cmos.Count == 0 || cmos[0].Tasks == null) return tasks;
-            foreach (ICmiTask task in cmos[0].Tasks)
+            if (cmos.Count == 0) return tasks;
+            foreach (CollectionOfICmiTask offered in new CollectionOfICmiTask[] { cmos[0].Tasks, cmos[0].CboType == null ? null : cmos[0].CboType.Tasks })
             {
-                if (cmos.Count == 1 || task.MultiSelectAllowed) tasks.Add(task);
+                if (offered == null) continue;
+                foreach (ICmiTask task in offered)
+                {
+                    // An object's views are shown where its node is (e.g. a farm administrator's read-only Properties
+                    // beside the Properties that edit it); the list offers what runs on the objects.
+                    if ((cmos.Count == 1 || task.MultiSelectAllowed) && !IsViewTask(task) && !tasks.Contains(task)) tasks.Add(task);
+                }
             }
             return tasks;
         }
 
-        /// <summary>Runs the task on the objects; a task it hands on goes to the console.</summary>
+        /// <summary>A task that shows a view rather than runs: of a view type, or of a view category.</summary>
+        public static bool IsViewTask(ICmiTask task)
+        {
+            return task.TaskType == TaskType.View || task.TaskType == TaskType.ViewTask || task.TaskType == TaskType.Custom
+                || task.GetType().IsDefined(typeof(CmiViewTaskCategoryAttribute), true);
+        }
+
+        /// <summary>
+        /// Runs the task on the objects as the console's tree runs it: a property task opens its property dialog, a task
+        /// of the second kind is given the objects' path and the framework, and the view of a task it hands on is shown
+        /// by the console on the objects' node (on the node it shows, for objects that are not in its tree).
+        /// </summary>
         private void RunTask(ICmiTask task, CollectionOfICmo cmos)
         {
             ICmiExtension extension = m_framework == null ? null : m_framework.GetExtensionInfoForCmo(cmos[0]);
-            ICmiTask next = task.Activate(this, extension, cmos);
+            IPropertyEditTask properties = task as IPropertyEditTask;
+            if (properties != null)
+            {
+                PropertyDialog.Edit(properties, cmos, extension, m_framework, FindForm());
+                return;
+            }
+            StringCollection path = PathOf(cmos[0]);
+            ICmiTask2 task2 = task as ICmiTask2;
+            ICmiTask next = task2 != null && m_framework != null
+                ? task2.Activate(this, extension, cmos, path, m_framework)
+                : task.Activate(this, extension, cmos);
             if (next != null && m_framework != null)
             {
-                m_framework.ExecuteICmiTask(next);
+                if (path != null)
+                {
+                    m_framework.NavigateToPath(path, next);
+                }
+                else
+                {
+                    m_framework.ExecuteICmiTask(next);
+                }
             }
+        }
+
+        /// <summary>The global object identifiers from the top of the discovered tree to the object's node; null when it has none.</summary>
+        private StringCollection PathOf(ICmo cmo)
+        {
+            CollectionOfCmoTreeNode nodes = m_framework == null ? null : m_framework.GetCmoTreeNodesForObject(cmo);
+            if (nodes == null || nodes.Count == 0) return null;
+            StringCollection path = new StringCollection();
+            for (CmoTreeNode node = nodes[0]; node != null; node = node.Parent)
+            {
+                path.Insert(0, node.Cmo.GlobalObjectIdentifier);
+            }
+            return path;
         }
 
         private void OnContextMenuOpening(object sender, CancelEventArgs e)

@@ -63,6 +63,29 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
             CancelButton = u_cancelButton;
         }
 
+        /// <summary>
+        /// Opens the dialog of a property task on its objects, titled by the task: the task adds its pages, and OK or
+        /// Apply commits them through it.
+        /// </summary>
+        public static void Edit(IPropertyEditTask task, CollectionOfICmo cmos, ICmiExtension extension, ICmiFramework2 framework, IWin32Window owner)
+        {
+            using (PropertyDialog dialog = new PropertyDialog(delegate
+            {
+                if (task.Commit(extension, framework))
+                {
+                    task.CommitSucceeded(extension, framework);
+                    return true;
+                }
+                task.CommitFailed(extension, framework);
+                return false;
+            }))
+            {
+                dialog.Title = task.LocalisedName;
+                task.AddPropertyPages(dialog, cmos, extension, framework);
+                dialog.ShowDialog(owner);
+            }
+        }
+
         /// <summary>The title shown above the tree of pages.</summary>
         public string NavBarTitle
         {
