@@ -568,12 +568,15 @@ namespace Obrotro.CMI.CmiFramework
 		{
 			if (TaskRequested != null)
 			{
-				TaskRequested(null, task);
+				TaskRequested(task);
 			}
 		}
 
-		/// <summary>Asks the console to run the task on the node (null: on the node it shows), as its tree runs it.</summary>
-		internal event Action<ViewTreeNode, ICmiTask> TaskRequested;
+		/// <summary>Asks the console to run the task on the node it shows, as its tree runs it.</summary>
+		internal event Action<ICmiTask> TaskRequested;
+
+		/// <summary>Asks the console to show the view of the task on the node.</summary>
+		internal event Action<ViewTreeNode, ICmiTask> ViewRequested;
 
 		/// <summary>
 		/// Starts every registered extension with the state it saved last time (keyed by its Guid; none at the
@@ -957,7 +960,7 @@ namespace Obrotro.CMI.CmiFramework
 			return null;
 		}
 
-		/// <summary>Moves the console to the discovered node at the path and has it run the task there, as its tree runs it.</summary>
+		/// <summary>Moves the console to the discovered node at the path and has it show the task's view there (drills into it).</summary>
 		public void NavigateToPath(StringCollection path, ICmiTask task)
 		{
 			ViewTreeNode node = FindViewTreeNode(path);
@@ -966,9 +969,9 @@ namespace Obrotro.CMI.CmiFramework
 				return;
 			}
 			m_currentNode = node;
-			if (task != null && TaskRequested != null)
+			if (task != null && ViewRequested != null)
 			{
-				TaskRequested(node, task);
+				ViewRequested(node, task);
 			}
 		}
 

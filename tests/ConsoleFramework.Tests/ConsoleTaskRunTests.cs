@@ -53,22 +53,37 @@ namespace ConsoleFramework.Tests
             Assert.IsType<Obrotro.CMI.WIExt.WIForms.SecureAccess.View.SecureAccessPane>(Run(appAccess, Obrotro.CMI.WIExt.Cmo.GeneralTasks.SecureAccessViewLauncher.Instance));
         }
 
+        /// <summary>The menu that a right-click on the list's entry opens.</summary>
+        private static ContextMenuStrip MenuOf(CmoExplorer explorer, string entry)
+        {
+            ListView list = explorer.Controls.OfType<ListView>().Single();
+            list.Items.Cast<ListViewItem>().Single(i => i.Text == entry).Selected = true;
+            list.ContextMenuStrip.Show(list, new Point(5, 5));
+            list.ContextMenuStrip.Close();
+            return list.ContextMenuStrip;
+        }
+
         [Fact]
-        public void ZoneServersList_AnEntrysMenuOffersItsTasksOnce_AndAPropertyTaskOpensItsDialog()
+        public void ZoneServersList_AServerThatOffersNoTaskOfItsOwn_HasItsTypesTasksOnItsMenu()
         {
             ViewTreeNode zone = Child(Child(m_farm, "Zones"), "North");
-            CmoExplorer servers = (CmoExplorer)Run(zone, Obrotro.CMI.PSE.Cmo.Zone.ZoneServersViewTask.Instance);
-            ListView list = servers.Controls.OfType<ListView>().Single();
-            list.Items.Cast<ListViewItem>().Single(i => i.Text == "north38").Selected = true;
-            ContextMenuStrip menu = list.ContextMenuStrip;
-            menu.Show(list, new Point(5, 5));
-            string[] offered = menu.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
-            menu.Close();
-            // The server's read-only Properties is a view of its node; the list offers the tasks that run on it.
-            Assert.Contains("All properties", offered);
-            Assert.DoesNotContain("Properties", offered);
+            ContextMenuStrip menu = MenuOf((CmoExplorer)Run(zone, Obrotro.CMI.PSE.Cmo.Zone.ZoneServersViewTask.Instance), "north38");
+            Assert.Contains("All properties", menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+        }
 
-            string opened = null;
+        [Fact]
+        public void ListAdmins_AnAdministratorsProperties_AreOfferedOnce_AndAPrivilegeChangedThereIsKept()
+        {
+            Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm = m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms.Cast<Obrotro.CMI.PSE.Cmo.Farm.FarmCmo>().Single();
+            Obrotro.CMI.PSE.Cmo.Admin.Model.AdminWizardModel added = new Obrotro.CMI.PSE.Cmo.Admin.Model.AdminWizardModel(farm);
+            added.SelectedUsers = new CollectionOfIIdentity { new FarmAdminTests.Account("ops") };
+            added.Commit();
+            ViewTreeNode admins = Child(m_farm, "List admins");
+            string entry = SystemInformation.ComputerName.ToUpperInvariant() + "\\ops";
+            ContextMenuStrip menu = MenuOf((CmoExplorer)Run(admins, Obrotro.CMI.PSE.Cmo.Farm.View.AdminsViewTask.Instance), entry);
+            // The read-only Properties is a view of the administrator; the list offers the Properties that edit it.
+            Assert.Single(menu.Items.Cast<ToolStripItem>(), i => i.Text == "Properties");
+
             Timer answer = new Timer();
             answer.Interval = 300;
             answer.Tick += delegate
@@ -77,13 +92,18 @@ namespace ConsoleFramework.Tests
                 if (dialog != null)
                 {
                     answer.Dispose();
-                    opened = dialog.Title;
-                    dialog.Close();
+                    TreeView pages = (TreeView)dialog.Controls.Find("u_treeView", true).Single();
+                    pages.SelectedNode = pages.Nodes.Cast<TreeNode>().Single(n => n.Tag != null && n.Tag.GetType().Name == "PrivTypePage");
+                    ((RadioButton)dialog.Controls.Find("u_fullButton", true).Single()).Checked = true;
+                    ((Button)dialog.Controls.Find("u_okButton", true).Single()).PerformClick();
                 }
             };
             answer.Start();
-            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "All properties").PerformClick();
-            Assert.Equal("All properties", opened);
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Properties").PerformClick();
+
+            CmoExplorer listed = (CmoExplorer)Run(admins, Obrotro.CMI.PSE.Cmo.Farm.View.AdminsViewTask.Instance);
+            Obrotro.CMI.PSE.Cmo.Admin.AdminCmo ops = listed.Items.Cast<CmoExplorerItem>().Select(i => i.Cmo).OfType<Obrotro.CMI.PSE.Cmo.Admin.AdminCmo>().Single(a => a.Name == entry);
+            Assert.Equal(Obrotro.CpsSdk.Common.PrivilegeType.Full, ops.PermissionType);
         }
     }
 }

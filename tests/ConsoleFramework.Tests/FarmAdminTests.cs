@@ -23,7 +23,7 @@ namespace ConsoleFramework.Tests
         }
 
         /// <summary>An account of this machine's authority, as the user picker hands it to the wizard.</summary>
-        private sealed class Account : IIdentity
+        internal sealed class Account : IIdentity
         {
             public Account(string name) { Name = SystemInformation.ComputerName + "\\" + name; }
             public string Name { get; private set; }

@@ -48,7 +48,8 @@ namespace Obrotro.CMI.CmiFramework
 		/// <summary>Loads the snap-in; savedState is what <see cref="Save"/> wrote last time, or null.</summary>
 		public CmiSnapin(Stream savedState)
 		{
-			m_framework.TaskRequested += delegate(ViewTreeNode node, ICmiTask task) { RunTask(node ?? m_node ?? m_root, task); };
+			m_framework.TaskRequested += delegate(ICmiTask task) { RunTask(m_node ?? m_root, task); };
+			m_framework.ViewRequested += delegate(ViewTreeNode node, ICmiTask task) { ShowTaskView(node, task, ExtensionOfTask(node, task), CmosOfTask(node, task)); };
 			foreach (Type type in RegisteredExtensionSnapins())
 			{
 				ExtensionBase snapin = (ExtensionBase)Activator.CreateInstance(type);

@@ -15,9 +15,11 @@ namespace Obrotro.CMI.PSE.Core.Interfaces
         SyncToSource = Data,
         SourceToDataSource = Data,
         OnValidate = Data,
+        // The admin properties write their pages to the model with it before saving; View first would put the
+        // model's old values back on the pages.
+        Both = Data,
         SyncFromSource = View,
         DataObjectToControl = View,
-        Both = ViewAndData,
         ControlAndSource = ViewAndData,
         Strict = ViewAndData,
     }

@@ -555,22 +555,21 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
         }
 
         /// <summary>
-        /// The tasks of the first selected object and of its type, as the console's tree offers them on its node, that suit
-        /// the whole selection.
+        /// The tasks of the first selected object (its type's, as the console's tree offers on its node, when the object
+        /// offers none) that suit the whole selection.
         /// </summary>
         private ArrayList SelectedTasks(CollectionOfICmo cmos)
         {
             ArrayList tasks = new ArrayList();
             if (cmos.Count == 0) return tasks;
-            foreach (CollectionOfICmiTask offered in new CollectionOfICmiTask[] { cmos[0].Tasks, cmos[0].CboType == null ? null : cmos[0].CboType.Tasks })
+            CollectionOfICmiTask offered = cmos[0].Tasks;
+            if ((offered == null || offered.Count == 0) && cmos[0].CboType != null) offered = cmos[0].CboType.Tasks;
+            if (offered == null) return tasks;
+            foreach (ICmiTask task in offered)
             {
-                if (offered == null) continue;
-                foreach (ICmiTask task in offered)
-                {
-                    // An object's views are shown where its node is (e.g. a farm administrator's read-only Properties
-                    // beside the Properties that edit it); the list offers what runs on the objects.
-                    if ((cmos.Count == 1 || task.MultiSelectAllowed) && !IsViewTask(task) && !tasks.Contains(task)) tasks.Add(task);
-                }
+                // An object's views are shown where its node is (e.g. a farm administrator's read-only Properties
+                // beside the Properties that edit it); the list offers what runs on the objects.
+                if ((cmos.Count == 1 || task.MultiSelectAllowed) && !IsViewTask(task)) tasks.Add(task);
             }
             return tasks;
         }

@@ -111,7 +111,7 @@ namespace Obrotro.CMI.WIExt.Cmo.GeneralTasks
 
         public virtual TaskType TaskType
         {
-            get { return TaskType.ActionTask; }
+            get { return TaskType.View; }
         }
 
         public ICannedSearch SearchQuery
