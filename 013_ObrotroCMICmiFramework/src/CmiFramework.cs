@@ -446,39 +446,29 @@ namespace Obrotro.CMI.CmiFramework
 		/// </summary>
 		public ViewTreeNode FindViewTreeNode(StringCollection path)
 		{
-			ViewTreeNode node = m_discoveredViewTree;
-			if (path == null)
+			return path == null ? m_discoveredViewTree : FindPath(m_discoveredViewTree, path, 0);
+		}
+
+		/// <summary>
+		/// The node below the node at the rest of the path; an object that stands below two products (a farm that the
+		/// farm and monitoring extensions both show) is followed under each until the rest of the path is found.
+		/// </summary>
+		private static ViewTreeNode FindPath(ViewTreeNode node, StringCollection path, int index)
+		{
+			if (index == path.Count)
 			{
 				return node;
 			}
-			foreach (string goid in path)
-			{
-				node = FindChild(node, goid);
-				if (node == null)
-				{
-					return null;
-				}
-			}
-			return node;
-		}
-
-		private static ViewTreeNode FindChild(ViewTreeNode node, string goid)
-		{
 			node.OnExpand();
 			foreach (ViewTreeNode child in node.Children)
 			{
 				CollectionOfIGlobalObject objects = child.GlobalObjectsForNode;
-				if (objects.Count > 0 && objects[0].GlobalObjectIdentifier == goid)
+				ViewTreeNode found = objects.Count > 0 && objects[0].GlobalObjectIdentifier == path[index]
+					? FindPath(child, path, index + 1)
+					: child is ViewTreeProductNode ? FindPath(child, path, index) : null;
+				if (found != null)
 				{
-					return child;
-				}
-				if (child is ViewTreeProductNode)
-				{
-					ViewTreeNode found = FindChild(child, goid);
-					if (found != null)
-					{
-						return found;
-					}
+					return found;
 				}
 			}
 			return null;

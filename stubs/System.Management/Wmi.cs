@@ -340,7 +340,8 @@ namespace System.Management
         }
     }
 
-    public class ManagementEventWatcher
+    /// <summary>A component, as WMI's is: its callers, built against WMI, dispose of it through Component.</summary>
+    public class ManagementEventWatcher : System.ComponentModel.Component
     {
         private readonly ManagementScope m_Scope;
         private readonly EventQuery m_Query;

@@ -64,11 +64,17 @@ namespace ConsoleFramework.Tests
         }
 
         [Fact]
-        public void ZoneServersList_AServerThatOffersNoTaskOfItsOwn_HasItsTypesTasksOnItsMenu()
+        public void ZoneServersList_AServersMenuOffersItsTypesTasks_AndItsViewIsShownOnItsNode()
         {
             ViewTreeNode zone = Child(Child(m_farm, "Zones"), "North");
             ContextMenuStrip menu = MenuOf((CmoExplorer)Run(zone, Obrotro.CMI.PSE.Cmo.Zone.ZoneServersViewTask.Instance), "north38");
+            // The server offers no task of its own without an edition; the menu offers its type's, as the tree does.
             Assert.Contains("All properties", menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Properties").PerformClick();
+            ViewTreeNode server = Child(Child(m_farm, "Servers"), "north38");
+            Assert.Same(server, m_console.Snapin.Framework.CurrentNode);
+            Assert.IsType<Obrotro.CMI.PSE.Cmo.App.UserControls.ReadOnlyPropertyGrid>(m_console.Snapin.CreateResultControl(server));
         }
 
         [Fact]

@@ -352,14 +352,14 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		/// <summary>
-		/// Runs the task on the node's objects; a view task (see <see cref="CmoExplorer.IsViewTask"/>), a search, or
-		/// a task that hands itself back, is a view, which is shown on the node; a view task handed on is drilled into.
+		/// Runs the task on the node's objects; a view task (see <see cref="CmoExplorer.IsViewTask"/>: a search too) or a
+		/// task that hands itself back is a view, which is shown on the node; a view task handed on is drilled into.
 		/// </summary>
 		public void RunTask(ViewTreeNode node, ICmiTask task)
 		{
 			ICmiExtension extension = ExtensionOfTask(node, task);
 			CollectionOfICmo cmos = CmosOfTask(node, task);
-			if (CmoExplorer.IsViewTask(task) || task.SearchQuery != null)
+			if (CmoExplorer.IsViewTask(task))
 			{
 				ShowTaskView(node, task, extension, cmos);
 				return;

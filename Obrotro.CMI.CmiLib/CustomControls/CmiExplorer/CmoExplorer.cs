@@ -565,37 +565,44 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
             CollectionOfICmiTask offered = cmos[0].Tasks;
             if ((offered == null || offered.Count == 0) && cmos[0].CboType != null) offered = cmos[0].CboType.Tasks;
             if (offered == null) return tasks;
+            bool hasNode = PathOf(cmos[0]) != null;
             foreach (ICmiTask task in offered)
             {
-                // An object's views are shown where its node is (e.g. a farm administrator's read-only Properties
-                // beside the Properties that edit it); the list offers what runs on the objects.
-                if ((cmos.Count == 1 || task.MultiSelectAllowed) && !IsViewTask(task)) tasks.Add(task);
+                // An object's views are shown on its node; one with none (e.g. a farm administrator, whose read-only
+                // Properties stands beside the Properties that edit it) is offered what runs on it.
+                if ((cmos.Count == 1 || task.MultiSelectAllowed) && (hasNode || !IsViewTask(task))) tasks.Add(task);
             }
             return tasks;
         }
 
-        /// <summary>A task that shows a view rather than runs: of a view type, or of a view category.</summary>
+        /// <summary>A task that shows a view rather than runs: of a view type or category, or a search.</summary>
         public static bool IsViewTask(ICmiTask task)
         {
             return task.TaskType == TaskType.View || task.TaskType == TaskType.ViewTask || task.TaskType == TaskType.Custom
-                || task.GetType().IsDefined(typeof(CmiViewTaskCategoryAttribute), true);
+                || task.GetType().IsDefined(typeof(CmiViewTaskCategoryAttribute), true) || task.SearchQuery != null;
         }
 
         /// <summary>
-        /// Runs the task on the objects as the console's tree runs it: a property task opens its property dialog, a task
-        /// of the second kind is given the objects' path and the framework, and the view of a task it hands on is shown
-        /// by the console on the objects' node (on the node it shows, for objects that are not in its tree).
+        /// Runs the task on the objects as the console's tree runs it: a view is shown by the console on the objects' node,
+        /// a property task opens its property dialog, a task of the second kind is given the objects' path and the
+        /// framework, and the view of a task it hands on is shown on the objects' node (on the node the console shows,
+        /// for objects that are not in its tree).
         /// </summary>
         private void RunTask(ICmiTask task, CollectionOfICmo cmos)
         {
             ICmiExtension extension = m_framework == null ? null : m_framework.GetExtensionInfoForCmo(cmos[0]);
+            StringCollection path = PathOf(cmos[0]);
+            if (path != null && IsViewTask(task))
+            {
+                m_framework.NavigateToPath(path, task);
+                return;
+            }
             IPropertyEditTask properties = task as IPropertyEditTask;
             if (properties != null)
             {
                 PropertyDialog.Edit(properties, cmos, extension, m_framework, FindForm());
                 return;
             }
-            StringCollection path = PathOf(cmos[0]);
             ICmiTask2 task2 = task as ICmiTask2;
             ICmiTask next = task2 != null && m_framework != null
                 ? task2.Activate(this, extension, cmos, path, m_framework)
