@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
@@ -8,6 +9,7 @@ using System.Text;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.Explorer;
+using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 
 namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
 {
@@ -578,32 +580,89 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
             return cmos;
         }
 
-        /// <summary>The tasks of the first selected object that suit the whole selection.</summary>
+        /// <summary>
+        /// The tasks of the first selected object (its type's, as the console's tree offers on its node, when the object
+        /// offers none) that suit the whole selection.
+        /// </summary>
         private ArrayList SelectedTasks(CollectionOfICmo cmos)
         {
             ArrayList tasks = new ArrayList();
-            if (cmos.Count == 0 || cmos[0].Tasks == null) return tasks;
-            foreach (ICmiTask task in cmos[0].Tasks)
+            if (cmos.Count == 0) return tasks;
+            CollectionOfICmiTask offered = cmos[0].Tasks;
+            if ((offered == null || offered.Count == 0) && cmos[0].CboType != null) offered = cmos[0].CboType.Tasks;
+            if (offered == null) return tasks;
+            bool hasNode = PathOf(cmos[0]) != null;
+            foreach (ICmiTask task in offered)
             {
-                if (cmos.Count == 1 || task.MultiSelectAllowed) tasks.Add(task);
+                // An object's views are shown on its node; one with none (e.g. a farm administrator, whose read-only
+                // Properties stands beside the Properties that edit it) is offered what runs on it, and the searches the
+                // console shows for it (e.g. a session's processes).
+                if ((cmos.Count == 1 || task.MultiSelectAllowed) && (hasNode || !IsViewTask(task) || (task.SearchQuery != null && ShowTaskView != null))) tasks.Add(task);
             }
             return tasks;
         }
 
-        /// <summary>Runs the task on the objects; a task it hands on goes to the console.</summary>
+        /// <summary>A task that shows a view rather than runs: of a view type or category, or a search.</summary>
+        public static bool IsViewTask(ICmiTask task)
+        {
+            return task.TaskType == TaskType.View || task.TaskType == TaskType.ViewTask || task.TaskType == TaskType.Custom
+                || task.GetType().IsDefined(typeof(CmiViewTaskCategoryAttribute), true) || task.SearchQuery != null;
+        }
+
+        /// <summary>
+        /// Runs the task on the objects as the console's tree runs it: a view is shown by the console on the objects' node,
+        /// a property task opens its property dialog, a task of the second kind is given the objects' path and the
+        /// framework, and the view of a task it hands on is shown on the objects' node (on the node the console shows,
+        /// for objects that are not in its tree).
+        /// </summary>
         private void RunTask(ICmiTask task, CollectionOfICmo cmos)
         {
             ICmiExtension extension = m_framework == null ? null : m_framework.GetExtensionInfoForCmo(cmos[0]);
+            StringCollection path = PathOf(cmos[0]);
+            if (path != null && IsViewTask(task))
+            {
+                m_framework.NavigateToPath(path, task);
+                return;
+            }
             if (task.SearchQuery != null && ShowTaskView != null)
             {
                 ShowTaskView(task, extension, cmos);
                 return;
             }
-            ICmiTask next = task.Activate(this, extension, cmos);
+            IPropertyEditTask properties = task as IPropertyEditTask;
+            if (properties != null)
+            {
+                PropertyDialog.Edit(properties, cmos, extension, m_framework, FindForm());
+                return;
+            }
+            ICmiTask2 task2 = task as ICmiTask2;
+            ICmiTask next = task2 != null && m_framework != null
+                ? task2.Activate(this, extension, cmos, path, m_framework)
+                : task.Activate(this, extension, cmos);
             if (next != null && m_framework != null)
             {
-                m_framework.ExecuteICmiTask(next);
+                if (path != null)
+                {
+                    m_framework.NavigateToPath(path, next);
+                }
+                else
+                {
+                    m_framework.ExecuteICmiTask(next);
+                }
             }
+        }
+
+        /// <summary>The global object identifiers from the top of the discovered tree to the object's node; null when it has none.</summary>
+        private StringCollection PathOf(ICmo cmo)
+        {
+            CollectionOfCmoTreeNode nodes = m_framework == null ? null : m_framework.GetCmoTreeNodesForObject(cmo);
+            if (nodes == null || nodes.Count == 0) return null;
+            StringCollection path = new StringCollection();
+            for (CmoTreeNode node = nodes[0]; node != null; node = node.Parent)
+            {
+                path.Insert(0, node.Cmo.GlobalObjectIdentifier);
+            }
+            return path;
         }
 
         private void OnContextMenuOpening(object sender, CancelEventArgs e)
