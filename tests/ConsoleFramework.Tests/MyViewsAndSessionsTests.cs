@@ -22,6 +22,14 @@ namespace ConsoleFramework.Tests
     {
         public readonly StartedConsole Console = new StartedConsole();
         private ViewTreeNode m_farm;
+        private readonly int m_idleWorkers = IdleWorkers();
+
+        private static int IdleWorkers()
+        {
+            int workers, ports;
+            System.Threading.ThreadPool.GetAvailableThreads(out workers, out ports);
+            return workers;
+        }
 
         public ViewTreeNode Farm
         {
@@ -55,6 +63,9 @@ namespace ConsoleFramework.Tests
             // MMC's process exit ends the event threads of the extensions' farm connections; here the connections are closed.
             if (m_farm != null)
             {
+                // The farm's property models load the farm on pool threads (FarmPropertyModel.Initialize): they end first.
+                for (int i = 0; i < 100 && IdleWorkers() < m_idleWorkers; i++)
+                    System.Threading.Thread.Sleep(100);
                 foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm in Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms)
                 {
                     farm.CpsConnection.Close();

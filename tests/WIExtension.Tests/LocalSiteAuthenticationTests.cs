@@ -11,6 +11,9 @@ using Obrotro.WI.Configuration;
 using Obrotro.WI.ConfigurationImpl;
 using Xunit;
 
+// libgdiplus crashes when forms measure text on two threads at once: the classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WIExtension.Tests
 {
     public class LocalSiteAuthenticationTests

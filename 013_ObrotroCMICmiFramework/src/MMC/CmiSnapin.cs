@@ -206,7 +206,7 @@ namespace Obrotro.CMI.CmiFramework
 		{
 			CmoExplorer explorer = new CmoExplorer();
 			explorer.CmiFramework = m_framework;
-			explorer.ShowTaskView = ShowTaskView;
+			explorer.ShowTaskView = delegate(ICmiTask task, ICmiExtension extension, CollectionOfICmo shown) { ShowTaskView(m_node ?? m_root, task, extension, shown); };
 			ArrayList items = new ArrayList();
 			foreach (ICmo cmo in cmos)
 			{
