@@ -282,7 +282,7 @@ namespace Obrotro.CpsSdk.Common
         AdministratorsLogOnConsole = LogonCpsConsole,
         AdministratorsLogOnWebConsole = LogonWIConsole,
         AdministratorsView = ViewAdmins,
-        AppPermission__AssignApplicationToServers = AssignApps,
+        AppPermission__AssignApplicationToServers = EditApps,
         ApplicationManageApplications = EditApps,
         ApplicationsView = ViewApps,
         ApplyPolicies = EditUserPolicies,
