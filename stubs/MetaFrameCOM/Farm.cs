@@ -249,7 +249,10 @@ namespace MetaFrameCOM
         }
     }
 
-    /// <summary>An object of the library: its data, and its record in the farm's store.</summary>
+    /// <summary>
+    /// An object of the library: its data, and its record in the farm's store. Its data is read, set and saved under its own
+    /// lock, as a COM object takes one call at a time: the console sets an application's parts from several threads at once.
+    /// </summary>
     public abstract partial class MFObject
     {
         internal Dictionary<string, object> Data = new Dictionary<string, object>();
@@ -257,8 +260,9 @@ namespace MetaFrameCOM
         protected T Get<T>([CallerMemberName] string name = null)
         {
             object value;
-            if (Data.TryGetValue(name, out value) && value != null)
-                return (T)value;
+            lock (this)
+                if (Data.TryGetValue(name, out value) && value != null)
+                    return (T)value;
             if (typeof(T) == typeof(string))
                 return (T)(object)"";
             if (typeof(T) == typeof(object[]))
@@ -266,7 +270,7 @@ namespace MetaFrameCOM
             return default(T);
         }
 
-        protected void Set<T>(T value, [CallerMemberName] string name = null) { Data[name] = value; }
+        protected void Set<T>(T value, [CallerMemberName] string name = null) { lock (this) Data[name] = value; }
 
         internal virtual string Kind { get { return GetType().Name; } }
 
@@ -293,7 +297,7 @@ namespace MetaFrameCOM
                 if (Id == 0)
                     Id = FarmStore.NextId();
                 rows.RemoveAll(r => (long)r["#id"] == Id);
-                rows.Add(Copy(Data));
+                lock (this) rows.Add(Copy(Data));
             }
             FarmStore.OnChanged(this, false);
         }
