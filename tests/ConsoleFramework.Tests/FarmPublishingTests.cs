@@ -45,9 +45,9 @@ namespace ConsoleFramework.Tests
         }
 
         /// <summary>Waits for the farm's event to reach the console's model, as the console's window does between tasks.</summary>
-        private static void Settle()
+        private static void Settle(Func<bool> done)
         {
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < 100 && !done(); i++)
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(100);
@@ -73,7 +73,7 @@ namespace ConsoleFramework.Tests
 
             RunTask(servers, "Create folder", "CreateFolderDialog", name);
             RunTask(apps, "Create folder", "CreateFolderDialog", name);
-            Settle();
+            Settle(() => SubFolderNames(servers).Contains("North") && SubFolderNames(apps).Contains("North"));
 
             Assert.Contains("North", SubFolderNames(servers));
             Assert.Contains("North", SubFolderNames(apps));
@@ -86,7 +86,7 @@ namespace ConsoleFramework.Tests
             MetaFrameCOM.IMetaFrameApplication6 app = (MetaFrameCOM.IMetaFrameApplication6)new MetaFrameCOM.MetaFrameFarmClass().AddAppEx(MetaFrameCOM.MetaFrameObjectType.MFOT_WINDOWSAPP, null);
             app.AppName = "Listed editor";
             app.SaveData2();
-            Settle();
+            Settle(() => farm.Apps.Contains(app.AppID.ID64));
 
             Assert.True(farm.Apps.Contains(app.AppID.ID64));
             Assert.Contains("Listed editor", farm.RootAppFolder.Children.Cast<ICmo>().Select(c => c.Name));
@@ -106,7 +106,7 @@ namespace ConsoleFramework.Tests
             MetaFrameCOM.IMetaFrameApplication6 app = (MetaFrameCOM.IMetaFrameApplication6)new MetaFrameCOM.MetaFrameFarmClass().AddAppEx(MetaFrameCOM.MetaFrameObjectType.MFOT_WINDOWSAPP, null);
             app.AppName = "Served editor";
             app.SaveData2();
-            Settle();
+            Settle(() => farm.Apps.Contains(app.AppID.ID64));
 
             Assert.True(farm.Apps[app.AppID.ID64].CanPublishOn(server));
         }
