@@ -3,6 +3,7 @@ using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.WinFormsControls.Wizard;
@@ -61,38 +62,37 @@ namespace Obrotro.CMI.CdfExtension.Wizard
 		}
 
 		/// <summary>
-		/// Runs each chosen script once for each server, with the server's name as argument.
+		/// Runs each chosen script once for each server, with the server's name and its log file as arguments; a script
+		/// that fails is reported with its own message for its exit code.
 		/// </summary>
 		private void RunScripts()
 		{
 			string dataPath = m_extension.PersistInfo.DataPath;
+			ManualResetEvent cancelPressed = new ManualResetEvent(false);
 			foreach (ICmo server in m_servers)
 			{
 				foreach (DictionaryEntry de in m_scriptFiles)
 				{
-					string script = (string)de.Key;
-					string log = Path.Combine(Path.Combine(dataPath, server.Name), script + ".log");
+					ScriptFile script = (ScriptFile)de.Value;
+					string log = Path.Combine(Path.Combine(dataPath, server.Name), script.FileName + ".log");
 					try
 					{
-						ProcessStartInfo info = new ProcessStartInfo("cscript.exe",
-							"//nologo \"" + Path.Combine(GetScriptFilePath(), script) + "\" " + server.Name);
-						info.UseShellExecute = false;
-						info.CreateNoWindow = true;
-						info.RedirectStandardOutput = true;
-						using (Process process = Process.Start(info))
+						bool canceled;
+						int exitCode = script.Run(server.Name, log, cancelPressed, out canceled);
+						if (exitCode != 0)
 						{
-							string output = process.StandardOutput.ReadToEnd();
-							process.WaitForExit();
-							File.WriteAllText(log, output);
+							Obrotro.CMI.CdfExtension.Dialog.CtxMsgBox.ShowError(this,
+								"CDF_COLLECT_INFO_", "$ERROR_SCRIPT_RUN", script.FileName, server.Name, script.GetErrorString(exitCode));
 						}
 					}
 					catch (Exception ex)
 					{
 						Obrotro.CMI.CdfExtension.Dialog.CtxMsgBox.ShowError(this,
-							"CDF_COLLECT_INFO_", "$ERROR_SCRIPT_RUN", script, server.Name, ex.Message);
+							"CDF_COLLECT_INFO_", "$ERROR_SCRIPT_RUN", script.FileName, server.Name, ex.Message);
 					}
 				}
 			}
+			cancelPressed.Close();
 		}
 	}
 }

@@ -424,6 +424,8 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.PackageCollectedInfo
 			try
 			{
 				fi = new System.IO.FileInfo(filePath);
+				// The data folder is made by the collect wizard; packaging before any collection makes it here.
+				fi.Directory.Create();
 				if (fi.Exists) 
 				{
 					fi.Delete();
@@ -682,12 +684,8 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.PackageCollectedInfo
 
 			if(!File.Exists(CreateCabPath))
 			{
-				Assembly asm = Assembly.GetExecutingAssembly();
-				string strLocation = asm.Location;
-				int pos = strLocation.LastIndexOf("\\");
-
-				CreateCabPath = strLocation.Remove(pos,strLocation.Length - pos);
-				CreateCabPath += "\\makecab.exe";
+				// Beside the extension, in the folder its location names whatever separator the system uses.
+				CreateCabPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "makecab.exe");
 			}
 			return CreateCabPath;
 		}
