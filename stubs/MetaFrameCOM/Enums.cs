@@ -198,17 +198,21 @@ namespace MetaFrameCOM
         mfatUserNameOnly = 22,
         ncWin = 23,
     }
+    /// <summary>
+    /// One type under the names its callers use: 074 (Custom, FullAdmin, ViewOnly; it counts full administrators as 3),
+    /// 046 (MetaFrameAdminPermissionType_*, petFullAdmin) and 096 (METAFRAME_ADMIN_TYPE_*).
+    /// </summary>
     public enum MetaFrameAdminPermissionType
     {
         Custom = 0,
-        FullAdmin = 1,
-        METAFRAME_ADMIN_TYPE_CUSTOM = 2,
-        METAFRAME_ADMIN_TYPE_NOACCESS = 3,
-        MetaFrameAdminPermissionType_Administrator = 4,
-        MetaFrameAdminPermissionType_ViewAdministrator = 5,
-        Unknown = 6,
-        ViewOnly = 7,
-        petFullAdmin = 8,
+        METAFRAME_ADMIN_TYPE_CUSTOM = Custom,
+        ViewOnly = 1,
+        MetaFrameAdminPermissionType_ViewAdministrator = ViewOnly,
+        Unknown = 2,
+        FullAdmin = 3,
+        MetaFrameAdminPermissionType_Administrator = FullAdmin,
+        petFullAdmin = FullAdmin,
+        METAFRAME_ADMIN_TYPE_NOACCESS = 4,
     }
     public enum MetaFrameAdminPrivilege
     {

@@ -10,17 +10,26 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmoSelector
     public class CmoSingleSelectControl : CmoSelectControlBase
     {
         public event EventHandler SelectedNodeChanged;
+        private CmoTreeNode m_selectedNode;
 
         public CmoSingleSelectControl()
         {
-            Tree.AfterSelect += delegate(object sender, TreeViewEventArgs e) { OnSelectedNodeChanged(EventArgs.Empty); };
+            Tree.AfterSelect += delegate(object sender, TreeViewEventArgs e) { m_selectedNode = (CmoTreeNode)e.Node.Tag; OnSelectedNodeChanged(EventArgs.Empty); };
         }
 
-        /// <summary>The chosen node, or null when nothing is chosen.</summary>
+        /// <summary>
+        /// The chosen node, or null when nothing is chosen. It is kept here as well, as dialogs read it after they close, and
+        /// Mono's tree forgets its selection when the dialog's window goes.
+        /// </summary>
         public CmoTreeNode SelectedNode
         {
-            get { return Tree.SelectedNode == null ? null : (CmoTreeNode)Tree.SelectedNode.Tag; }
-            set { Tree.SelectedNode = value == null ? null : FindItem(Tree.Nodes, value); }
+            get { return m_selectedNode; }
+            set
+            {
+                TreeNode item = value == null ? null : FindItem(Tree.Nodes, value);
+                Tree.SelectedNode = item;
+                m_selectedNode = item == null ? null : value;
+            }
         }
 
         protected virtual void OnSelectedNodeChanged(EventArgs e)

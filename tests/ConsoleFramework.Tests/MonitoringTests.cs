@@ -1,0 +1,166 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Obrotro.CMI.CmiFramework;
+using Obrotro.CMI.CmiFramework.Discovery;
+using Obrotro.CMI.CmiFramework.Types;
+using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.CmiLib.CustomControls;
+using Obrotro.CMI.CmiLib.CustomControls.CmoSelector;
+using Obrotro.CMI.DWExtension.Forms;
+using Obrotro.CMI.DWExtension.Forms.Server;
+using Obrotro.CMI.DWExtension.Tasks.Server;
+using Xunit;
+
+namespace ConsoleFramework.Tests
+{
+    /// <summary>
+    /// The console with this machine's farm discovered, its server (4.5) set to Platinum edition as Set edition does, then
+    /// discovered again: the monitoring extension then finds a resource-manager server.
+    /// </summary>
+    public sealed class MonitoredFarm : IDisposable
+    {
+        public readonly StartedConsole Console = new StartedConsole();
+
+        public MonitoredFarm()
+        {
+            string servers = Path.Combine(Path.GetTempPath(), "MetaFrameServers-" + Guid.NewGuid());
+            Directory.CreateDirectory(servers);
+            File.WriteAllText(Path.Combine(servers, SystemInformation.ComputerName + ".xml"),
+                "<Server><Product ProductName='Obrotro Presentation Server' Version='4.5' LanguageID='1033'/></Server>");
+            Environment.SetEnvironmentVariable("METAFRAME_SERVERS", servers);
+            Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().ConfigurationPages.OfType<Obrotro.CMI.PSE.Utils.Discovery.DiscoveryPage>().Single().ServerNames = new ArrayList { SystemInformation.ComputerName };
+            Discover();
+            Obrotro.CMI.PSE.Cmo.Server.ServerCmo server = Cmos().OfType<Obrotro.CMI.PSE.Cmo.Server.ServerCmo>().First();
+            server.Edition = "PLT";
+            new Obrotro.CpsSdk.ServerCollection { server.CpsServer }.Save();
+            Discover();
+            Environment.SetEnvironmentVariable("METAFRAME_SERVERS", null);
+        }
+
+        /// <summary>The monitoring extension's object of the server, as the last discovery made it.</summary>
+        public Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo Server
+        {
+            get { return Cmos().OfType<Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo>().Last(); }
+        }
+
+        public void Discover()
+        {
+            CmiFramework framework = Console.Snapin.Framework;
+            using (DiscoveryProgress dialog = new DiscoveryProgress(framework, DiscoveryRequest.CreateGlobalDiscoveryRequest(framework), true))
+            {
+                // Xvfb has no window manager to activate the dialog, which is when it starts discovering.
+                dialog.Shown += delegate { typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty }); };
+                dialog.ShowDialog();
+            }
+        }
+
+        private ICmo[] Cmos()
+        {
+            return Below(Console.Snapin.Framework.DiscoveredViewTree).Where(n => n.ScopeCmos != null).SelectMany(n => n.ScopeCmos.Cast<ICmo>()).ToArray();
+        }
+
+        private static ViewTreeNode[] Below(ViewTreeNode node)
+        {
+            return node.Children.Cast<ViewTreeNode>().SelectMany(c => new[] { c }.Concat(Below(c))).ToArray();
+        }
+
+        public void Dispose()
+        {
+            foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm in Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms)
+            {
+                farm.CpsConnection.Close();
+            }
+            object monitored = typeof(Obrotro.CMI.DWExtension.DWCmiExtension).GetField("m_activeDiscoveryState", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(Console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>());
+            ((IDisposable)monitored).Dispose();
+            Console.Dispose();
+        }
+    }
+
+    /// <summary>The monitoring extension's server tasks, run as the console runs them on the server.</summary>
+    public class MonitoringTests : IClassFixture<MonitoredFarm>
+    {
+        private readonly MonitoredFarm m_farm;
+
+        public MonitoringTests(MonitoredFarm farm)
+        {
+            m_farm = farm;
+        }
+
+        /// <summary>Runs the task on the server as the console does, answering the dialog it opens as a user would.</summary>
+        private void Run<TDialog>(ICmiTask task, Action<TDialog> answer) where TDialog : Form
+        {
+            bool answered = false;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                TDialog dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault();
+                if (dialog == null || answered) return;
+                answered = true;
+                answer(dialog);
+            };
+            timer.Start();
+            try
+            {
+                ((ICmiTask2)task).Activate(null, m_farm.Console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>(), new CollectionOfICmo(new ICmo[] { m_farm.Server }),
+                    new System.Collections.Specialized.StringCollection(), m_farm.Console.Snapin.Framework);
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        }
+
+        private static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        [Fact]
+        public void StopAndStartAlerts_TurnTheServersAlertsOffAndOn_AndOfferTheOtherTask()
+        {
+            Assert.Contains(StopAlertsTask.Instance, m_farm.Server.Tasks.Cast<ICmiTask>());
+
+            Run<StopMetricAlertsConfigDialog>(StopAlertsTask.Instance, delegate(StopMetricAlertsConfigDialog dialog)
+            {
+                Field<RadioButton>(dialog, "u_disableIndefinately").PerformClick();
+                Field<Button>(dialog, "u_okButton").PerformClick();
+            });
+            Assert.Equal("Off", m_farm.Server.AlertsStateText);
+            Assert.Contains(StartAlertsTask.Instance, m_farm.Server.Tasks.Cast<ICmiTask>());
+            Assert.DoesNotContain(StopAlertsTask.Instance, m_farm.Server.Tasks.Cast<ICmiTask>());
+
+            // Start alerts asks nothing: it runs at once, and shows a progress window only when the servers take over 2 seconds.
+            Run<Form>(StartAlertsTask.Instance, delegate(Form unexpected) { });
+            Assert.Equal("On", m_farm.Server.AlertsStateText);
+            Assert.Contains(StopAlertsTask.Instance, m_farm.Server.Tasks.Cast<ICmiTask>());
+        }
+
+        [Fact]
+        public void SetMonitoring_OffersServerDefaultsAndTheFarmsProfiles_AndAssignsTheProfileChosen()
+        {
+            bool[] enabled = null;
+            string[] profiles = null;
+            Run<SetMonitoringConfiguration>(SetMonitoringConfigTask.Instance, delegate(SetMonitoringConfiguration dialog)
+            {
+                CmoSingleSelectControl selector = Field<CmoSingleSelectControl>(dialog, "u_profileSelector");
+                enabled = new[] { Field<RadioButton>(dialog, "u_useServerDefaultRadio").Enabled, Field<RadioButton>(dialog, "u_useProfileRadio").Enabled };
+                CmoTreeNode[] shown = selector.RootNodes.Cast<CmoTreeNode>().Single().Children.Cast<CmoTreeNode>().ToArray();
+                profiles = shown.Select(n => n.Cmo.Name).ToArray();
+                Field<RadioButton>(dialog, "u_useProfileRadio").PerformClick();
+                selector.SelectedNode = shown.Single(n => n.Cmo.Name == "Factory");
+                Field<Button>(dialog, "u_ok").PerformClick();
+            });
+
+            Assert.Equal(new[] { true, true }, enabled);
+            Assert.Equal(new[] { "Default", "Factory" }, profiles.OrderBy(p => p));
+            // The stand-ins raise no change event for the monitoring extension: the next discovery reads the profile anew.
+            m_farm.Discover();
+            Assert.Equal("Factory", m_farm.Server.AssociatedProfileString);
+        }
+    }
+}
