@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiFramework;
-using Obrotro.CMI.CmiFramework.Discovery;
 using Obrotro.CMI.CmiFramework.Types;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls;
@@ -15,28 +14,38 @@ using Obrotro.CMI.DWExtension.Forms.Server;
 using Obrotro.CMI.DWExtension.Tasks.Server;
 using Xunit;
 
-namespace ConsoleFramework.Tests
+namespace DWExtension.Tests
 {
     /// <summary>
-    /// The console with this machine's farm discovered, its server (4.5) set to Platinum edition as Set edition does, then
-    /// discovered again: the monitoring extension then finds a resource-manager server.
+    /// The console with this machine's farm discovered, with a server of version 4.5 that its file names; that server is set to
+    /// Platinum edition as Set edition does, and the farm discovered again: the monitoring extension then finds a resource-manager
+    /// server.
     /// </summary>
     public sealed class MonitoredFarm : IDisposable
     {
-        public readonly StartedConsole Console = new StartedConsole();
+        public readonly CmiSnapin Snapin;
+
+        public T Extension<T>()
+        {
+            return Snapin.Framework.ExtensionList.Cast<ExtensionInfo>().Select(i => i.Extension).OfType<T>().Single();
+        }
 
         public MonitoredFarm()
         {
+            // MMC's registration names the farm extension's assembly "PSE"; it is built as Obrotro.CMI.PSE.
+            AppDomain.CurrentDomain.AssemblyResolve += delegate(object sender, ResolveEventArgs args)
+            {
+                return new AssemblyName(args.Name).Name == "PSE" ? typeof(Obrotro.CMI.PSE.Assembly.Extension).Assembly : null;
+            };
+            Snapin = new CmiSnapin(null);
             string servers = Path.Combine(Path.GetTempPath(), "MetaFrameServers-" + Guid.NewGuid());
             Directory.CreateDirectory(servers);
-            File.WriteAllText(Path.Combine(servers, SystemInformation.ComputerName + ".xml"),
+            File.WriteAllText(Path.Combine(servers, MonitoredServer + ".xml"),
                 "<Server><Product ProductName='Obrotro Presentation Server' Version='4.5' LanguageID='1033'/></Server>");
             Environment.SetEnvironmentVariable("METAFRAME_SERVERS", servers);
-            Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().ConfigurationPages.OfType<Obrotro.CMI.PSE.Utils.Discovery.DiscoveryPage>().Single().ServerNames = new ArrayList { SystemInformation.ComputerName };
+            Extension<Obrotro.CMI.PSE.Assembly.Extension>().ConfigurationPages.OfType<Obrotro.CMI.PSE.Utils.Discovery.DiscoveryPage>().Single().ServerNames = new ArrayList { SystemInformation.ComputerName };
             Discover();
-            Obrotro.CMI.PSE.Cmo.Server.ServerCmo server = Cmos().OfType<Obrotro.CMI.PSE.Cmo.Server.ServerCmo>().First();
-            server.Edition = "PLT";
-            new Obrotro.CpsSdk.ServerCollection { server.CpsServer }.Save();
+            SetEdition("PLT");
             Discover();
             Environment.SetEnvironmentVariable("METAFRAME_SERVERS", null);
         }
@@ -44,13 +53,30 @@ namespace ConsoleFramework.Tests
         /// <summary>The monitoring extension's object of the server, as the last discovery made it.</summary>
         public Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo Server
         {
-            get { return Cmos().OfType<Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo>().Last(); }
+            get { return Cmos().OfType<Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo>().Last(IsMonitored); }
+        }
+
+        /// <summary>
+        /// A server of its own: the stand-in farm is one for the process, and a server's data-store record keeps the product
+        /// its file named when another test first read it.
+        /// </summary>
+        private const string MonitoredServer = "mon45";
+
+        private static bool IsMonitored(ICmo server)
+        {
+            return string.Equals(server.Name, MonitoredServer, StringComparison.OrdinalIgnoreCase);
         }
 
         public void Discover()
         {
-            CmiFramework framework = Console.Snapin.Framework;
-            using (DiscoveryProgress dialog = new DiscoveryProgress(framework, DiscoveryRequest.CreateGlobalDiscoveryRequest(framework), true))
+            // The progress dialog that the wizard's Finish opens, on a discovery of every product (both the framework's own).
+            CmiFramework framework = Snapin.Framework;
+            Assembly console = typeof(CmiFramework).Assembly;
+            object request = console.GetType("Obrotro.CMI.CmiFramework.Discovery.DiscoveryRequest")
+                .GetMethod("CreateGlobalDiscoveryRequest", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(CmiFramework) }, null)
+                .Invoke(null, new object[] { framework });
+            using (Form dialog = (Form)Activator.CreateInstance(console.GetType("Obrotro.CMI.CmiFramework.Discovery.DiscoveryProgress"),
+                BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { framework, request, true }, null))
             {
                 // Xvfb has no window manager to activate the dialog, which is when it starts discovering.
                 dialog.Shown += delegate { typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty }); };
@@ -60,7 +86,7 @@ namespace ConsoleFramework.Tests
 
         private ICmo[] Cmos()
         {
-            return Below(Console.Snapin.Framework.DiscoveredViewTree).Where(n => n.ScopeCmos != null).SelectMany(n => n.ScopeCmos.Cast<ICmo>()).ToArray();
+            return Below(Snapin.Framework.DiscoveredViewTree).Where(n => n.ScopeCmos != null).SelectMany(n => n.ScopeCmos.Cast<ICmo>()).ToArray();
         }
 
         private static ViewTreeNode[] Below(ViewTreeNode node)
@@ -68,16 +94,24 @@ namespace ConsoleFramework.Tests
             return node.Children.Cast<ViewTreeNode>().SelectMany(c => new[] { c }.Concat(Below(c))).ToArray();
         }
 
+        /// <summary>What Set edition saves for the server.</summary>
+        private void SetEdition(string edition)
+        {
+            Obrotro.CMI.PSE.Cmo.Server.ServerCmo server = Cmos().OfType<Obrotro.CMI.PSE.Cmo.Server.ServerCmo>().First(IsMonitored);
+            server.Edition = edition;
+            new Obrotro.CpsSdk.ServerCollection { server.CpsServer }.Save();
+        }
+
         public void Dispose()
         {
-            foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm in Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms)
+            foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm in Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms)
             {
                 farm.CpsConnection.Close();
             }
             object monitored = typeof(Obrotro.CMI.DWExtension.DWCmiExtension).GetField("m_activeDiscoveryState", BindingFlags.NonPublic | BindingFlags.Instance)
-                .GetValue(Console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>());
+                .GetValue(Extension<Obrotro.CMI.DWExtension.DWCmiExtension>());
             ((IDisposable)monitored).Dispose();
-            Console.Dispose();
+            Snapin.Dispose();
         }
     }
 
@@ -106,8 +140,8 @@ namespace ConsoleFramework.Tests
             timer.Start();
             try
             {
-                ((ICmiTask2)task).Activate(null, m_farm.Console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>(), new CollectionOfICmo(new ICmo[] { m_farm.Server }),
-                    new System.Collections.Specialized.StringCollection(), m_farm.Console.Snapin.Framework);
+                ((ICmiTask2)task).Activate(null, m_farm.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>(), new CollectionOfICmo(new ICmo[] { m_farm.Server }),
+                    new System.Collections.Specialized.StringCollection(), m_farm.Snapin.Framework);
             }
             finally
             {
