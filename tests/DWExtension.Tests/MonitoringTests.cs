@@ -57,8 +57,8 @@ namespace DWExtension.Tests
         }
 
         /// <summary>
-        /// A server of its own: the stand-in farm is one for the process, and a server's data-store record keeps the product
-        /// its file named when another test first read it.
+        /// The server that its file names, with the version 4.5 that the monitoring extension's resource manager needs (a server's
+        /// data-store record takes the product its file names when the record is first read).
         /// </summary>
         private const string MonitoredServer = "mon45";
 
@@ -69,7 +69,7 @@ namespace DWExtension.Tests
 
         public void Discover()
         {
-            // The progress dialog that the wizard's Finish opens, on a discovery of every product (both the framework's own).
+            // The progress dialog that the wizard's Finish opens, on a discovery of every product (both internal to the console's framework).
             CmiFramework framework = Snapin.Framework;
             Assembly console = typeof(CmiFramework).Assembly;
             object request = console.GetType("Obrotro.CMI.CmiFramework.Discovery.DiscoveryRequest")
