@@ -15,13 +15,22 @@ results="$(mktemp -d)"
 for proj in $(dotnet sln Program.sln list | tr '\\' '/' | grep '^tests/.*\.Tests\.csproj$'); do
   name="$(basename "$proj" .csproj)"
   dll="$(dirname "$proj")/bin/Debug/net48/$name.dll"
-  # Mono can spin for ever unloading the test domain after the last test (a timer thread being aborted), before
-  # the results are written: such a run is ended and the project run once more.
-  for try in 1 2; do
-    xvfb-run -a timeout -s KILL 300 mono "$runner" "$dll" -noshadow -xml "$results/$name.xml" || true
-    [ -f "$results/$name.xml" ] && break
+  runs="$name"
+  # The console's tests share the stand-ins' one farm of the process, which each class changes (editions, admins, folders):
+  # each class runs in a process of its own.
+  if [ "$name" = ConsoleFramework.Tests ]; then
+    runs="$(grep -ho '^    public \(sealed \)\?class [A-Za-z]*Tests\b' "$(dirname "$proj")"/*.cs | awk -v n="$name" '{print n "." $NF}')"
+  fi
+  for run in $runs; do
+    filter=(); [ "$run" = "$name" ] || filter=(-class "$run")
+    # Mono can spin for ever unloading the test domain after the last test (a timer thread being aborted), before
+    # the results are written: such a run is ended and run once more.
+    for try in 1 2; do
+      xvfb-run -a timeout -s KILL 300 mono "$runner" "$dll" -noshadow "${filter[@]}" -xml "$results/$run.xml" || true
+      [ -f "$results/$run.xml" ] && break
+    done
+    [ -f "$results/$run.xml" ] || echo "<assemblies><assembly name=\"$run\" passed=\"0\" failed=\"1\" errors=\"0\"/></assemblies>" > "$results/$run.xml"
   done
-  [ -f "$results/$name.xml" ] || echo "<assemblies><assembly name=\"$name\" passed=\"0\" failed=\"1\" errors=\"0\"/></assemblies>" > "$results/$name.xml"
 done
 python3 - "$results" <<'PY'
 import glob, sys, xml.etree.ElementTree as ET

@@ -77,6 +77,11 @@ namespace ConsoleFramework.Tests
             Assert.IsType<Obrotro.CMI.PSE.Cmo.App.UserControls.ReadOnlyPropertyGrid>(m_console.Snapin.CreateResultControl(server));
         }
 
+        private static System.Collections.Generic.IEnumerable<string> Texts(Control control)
+        {
+            return new[] { control.Text }.Concat(control.Controls.Cast<Control>().SelectMany(Texts)).Where(t => !string.IsNullOrEmpty(t));
+        }
+
         [Fact]
         public void ListAdmins_AnAdministratorsProperties_AreOfferedOnce_AndAPrivilegeChangedThereIsKept()
         {
@@ -92,20 +97,40 @@ namespace ConsoleFramework.Tests
 
             Timer answer = new Timer();
             answer.Interval = 300;
+            Exception failed = null;
             answer.Tick += delegate
             {
+                Form box = Application.OpenForms.OfType<Obrotro.WinFormsControls.Forms.CtxMessageBox>().FirstOrDefault(f => f.Visible);
+                if (box != null)
+                {
+                    // An error box instead of the pages: its words are the failure.
+                    answer.Dispose();
+                    failed = new Exception(string.Join(" | ", Texts(box)));
+                    box.Close();
+                    return;
+                }
                 PropertyDialog dialog = Application.OpenForms.OfType<PropertyDialog>().FirstOrDefault(f => f.Visible);
                 if (dialog != null)
                 {
                     answer.Dispose();
-                    TreeView pages = (TreeView)dialog.Controls.Find("u_treeView", true).Single();
-                    pages.SelectedNode = pages.Nodes.Cast<TreeNode>().Single(n => n.Tag != null && n.Tag.GetType().Name == "PrivTypePage");
-                    ((RadioButton)dialog.Controls.Find("u_fullButton", true).Single()).Checked = true;
-                    ((Button)dialog.Controls.Find("u_okButton", true).Single()).PerformClick();
+                    try
+                    {
+                        TreeView pages = (TreeView)dialog.Controls.Find("u_treeView", true).Single();
+                        pages.SelectedNode = pages.Nodes.Cast<TreeNode>().Single(n => n.Tag != null && n.Tag.GetType().Name == "PrivTypePage");
+                        ((RadioButton)dialog.Controls.Find("u_fullButton", true).Single()).Checked = true;
+                        ((Button)dialog.Controls.Find("u_okButton", true).Single()).PerformClick();
+                    }
+                    catch (Exception e)
+                    {
+                        // The dialog is closed so that the failure is reported, not waited on.
+                        failed = e;
+                        dialog.Close();
+                    }
                 }
             };
             answer.Start();
             menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Properties").PerformClick();
+            Assert.Null(failed);
 
             CmoExplorer listed = (CmoExplorer)Run(admins, Obrotro.CMI.PSE.Cmo.Farm.View.AdminsViewTask.Instance);
             Obrotro.CMI.PSE.Cmo.Admin.AdminCmo ops = listed.Items.Cast<CmoExplorerItem>().Select(i => i.Cmo).OfType<Obrotro.CMI.PSE.Cmo.Admin.AdminCmo>().Single(a => a.Name == entry);
