@@ -11,6 +11,9 @@ using Obrotro.CMI.PSE.Core.ServiceManager.Resources;
 using Obrotro.CpsSdk.Common;
 using Xunit;
 
+// libgdiplus and fontconfig crash when forms measure text on two threads at once: the classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace FarmExtension.Tests
 {
     /// <summary>The screens and files of publishing an application: the servers' dialog, the type page, the failure text, the export file.</summary>
