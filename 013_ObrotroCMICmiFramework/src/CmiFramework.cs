@@ -47,6 +47,9 @@ namespace Obrotro.CMI.CmiFramework
 
 		internal event DiscoveryErrorAddedHandler DiscoveryErrorAdded;
 
+		/// <summary>Raised on the user interface thread when an extension's change of its tree has been read into the discovered tree.</summary>
+		internal event EventHandler DiscoveredTreeChanged;
+
 		public event EventHandler InitialisationCompleted;
 		public event ActiveContentAddedEventHandler ActiveContentAdded;
 		public event EventHandler<PrefetchEventArgs> PrefetchCMOs;
@@ -615,11 +618,16 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		/// <summary>
-		/// Deleted objects leave their global objects (a global object left with none goes).
+		/// Deleted objects leave their global objects (a global object left with none goes). Where an extension's tree
+		/// changed (an object's children, or its name), the discovered tree is built again on the user interface thread.
 		/// </summary>
 		public void NoteCmosChanged(CollectionOfICmo cmos, NotificationFlags flags)
 		{
 			const NotificationFlags deleted = NotificationFlags.Deleted | NotificationFlags.Removed | NotificationFlags.NotificationObjectDeleted;
+			if ((flags & (NotificationFlags.ChildrenChanged | NotificationFlags.Renamed)) != 0 && flags != NotificationFlags.All)
+			{
+				m_uiThreadInvoker.BeginInvoke(new MethodInvoker(RebuildDiscoveredTree));
+			}
 			if ((flags & deleted) != 0 && flags != NotificationFlags.All)
 			{
 				lock (m_globalObjectHash.SyncRoot)
@@ -707,6 +715,20 @@ namespace Obrotro.CMI.CmiFramework
 				return null;
 			}
 			return (IGlobalObject)m_globalObjectHash[globalObjectIdentifier];
+		}
+
+		/// <summary>Reads the extensions' trees again into the global objects and the discovered tree, and tells the console.</summary>
+		private void RebuildDiscoveredTree()
+		{
+			lock (m_rootNodes)
+			{
+				RebuildGlobalObjects();
+				RebuildDiscoveredViewTree();
+			}
+			if (DiscoveredTreeChanged != null)
+			{
+				DiscoveredTreeChanged(this, EventArgs.Empty);
+			}
 		}
 
 		/// <summary>The icons of objects all of one type are those of the first; objects of mixed types have none.</summary>

@@ -10,7 +10,7 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
     /// <summary>
     /// Runs an extension's discovery on a worker thread and keeps the trees it found: their nodes
     /// by global object identifier and path, and the changes the extension makes to them later,
-    /// which it hands the console through local discovery of the changed path.
+    /// which it hands the console as a change of the changed node's children.
     /// </summary>
     public abstract class BaseDiscoveryManager : IDisposable
     {
@@ -129,7 +129,7 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
             }
         }
 
-        /// <summary>Puts each node below the node at its path and has the console discover that path again.</summary>
+        /// <summary>Puts each node below the node at its path and tells the console that path's children changed.</summary>
         public void AddNodes(PathTreeNodePair[] nodes)
         {
             List<StringCollection> changed = new List<StringCollection>();
@@ -142,7 +142,7 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
                     AddPath(changed, pair.Path);
                 }
             }
-            Rediscover(changed);
+            NoteChildrenChanged(changed);
         }
 
         public void RemoveNode(StringCollection path)
@@ -150,7 +150,7 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
             RemoveNodes(new StringCollection[] { path });
         }
 
-        /// <summary>Takes the node at each path out of its tree and has the console discover its parent again.</summary>
+        /// <summary>Takes the node at each path out of its tree and tells the console its parent's children changed.</summary>
         public void RemoveNodes(StringCollection[] paths)
         {
             List<StringCollection> changed = new List<StringCollection>();
@@ -174,7 +174,7 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
                     }
                 }
             }
-            Rediscover(changed);
+            NoteChildrenChanged(changed);
         }
 
         /// <summary>Moves the node at each source path below the node at its destination path.</summary>
@@ -193,7 +193,7 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
                 AddPath(changed, ParentPath(move.Source));
                 AddPath(changed, move.Destination);
             }
-            Rediscover(changed);
+            NoteChildrenChanged(changed);
         }
 
         /// <summary>Tells the console that the object at the path has its new name.</summary>
@@ -343,12 +343,18 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
             }
         }
 
-        private void Rediscover(List<StringCollection> paths)
+        private void NoteChildrenChanged(List<StringCollection> paths)
         {
+            CollectionOfICmo parents = new CollectionOfICmo();
             foreach (StringCollection path in paths)
             {
-                m_framework.DiscoverCmoTree(path);
+                CmoTreeNode parent = GetNodeForPath(path);
+                if (parent != null && parent.Cmo != null)
+                {
+                    parents.Add(parent.Cmo);
+                }
             }
+            NoteCmosChanged(parents, NotificationFlags.ChildrenChanged);
         }
 
         private static void AddPath(List<StringCollection> paths, StringCollection path)
@@ -410,19 +416,20 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
         private CmoTreeNode FindByPath(CmoTreeNode root, StringCollection path)
         {
             StringCollection rootPath = GetPathForNode(root);
-            if (rootPath.Count > path.Count)
+            int above = path.IndexOf(rootPath[0]);
+            if (above < 0 || above + rootPath.Count > path.Count)
             {
                 return null;
             }
             for (int i = 0; i < rootPath.Count; i++)
             {
-                if (rootPath[i] != path[i])
+                if (rootPath[i] != path[above + i])
                 {
                     return null;
                 }
             }
             CmoTreeNode current = root;
-            for (int i = rootPath.Count; i < path.Count && current != null; i++)
+            for (int i = above + rootPath.Count; i < path.Count && current != null; i++)
             {
                 CmoTreeNode next = null;
                 foreach (CmoTreeNode child in current.Children)

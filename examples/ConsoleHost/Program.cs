@@ -3,8 +3,10 @@
 // control and its tasks, opens the property dialog for a property task, and saves the state on exit. MMC's
 // registration names the farm extension's assembly "PSE"; it is built as Obrotro.CMI.PSE, so that name is resolved here.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiFramework;
@@ -98,7 +100,56 @@ namespace ConsoleHost
 			Controls.Add(menu);
 			MainMenuStrip = menu;
 			m_snapin.ViewChanged += delegate { Select(m_snapin.Framework.CurrentNode ?? m_node); };
+			m_snapin.TreeChanged += delegate { ReloadTree(); };
 			LoadTree();
+		}
+
+		/// <summary>
+		/// Reads the scope tree again, as MMC does when the snap-in changed it: the nodes that were open are opened again,
+		/// and the node that was selected (or the nearest of its parents still there) is selected.
+		/// </summary>
+		private void ReloadTree()
+		{
+			List<string> open = new List<string>();
+			Opened(u_scope.Nodes, open);
+			string[] selected = u_scope.SelectedNode == null ? new string[0] : u_scope.SelectedNode.FullPath.Split(new[] { u_scope.PathSeparator }, StringSplitOptions.None);
+			LoadTree();
+			Reopen(u_scope.Nodes, open);
+			TreeNode select = u_scope.Nodes[0];
+			for (int i = 1; i < selected.Length; i++)
+			{
+				TreeNode child = select.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == selected[i]);
+				if (child == null)
+				{
+					break;
+				}
+				select = child;
+			}
+			u_scope.SelectedNode = select;
+		}
+
+		private static void Opened(TreeNodeCollection nodes, List<string> open)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				if (node.IsExpanded)
+				{
+					open.Add(node.FullPath);
+					Opened(node.Nodes, open);
+				}
+			}
+		}
+
+		private static void Reopen(TreeNodeCollection nodes, List<string> open)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				if (open.Contains(node.FullPath))
+				{
+					node.Expand();
+					Reopen(node.Nodes, open);
+				}
+			}
 		}
 
 		private void LoadTree()

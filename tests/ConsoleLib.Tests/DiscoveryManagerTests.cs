@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Threading;
@@ -56,26 +57,28 @@ namespace ConsoleLib.Tests
         }
 
         [Fact]
-        public void RemovingANodeTakesItFromItsTreeAndRediscoversTheParentPath()
+        public void RemovingANodeAtAPathFromAboveTheRootTakesItFromItsTreeAndTellsTheConsoleItsParentsChildrenChanged()
         {
             CmoTreeNode farm = new CmoTreeNode(TestCmo.Create("farm"));
             CmoTreeNode server = new CmoTreeNode(TestCmo.Create("server"));
             farm.AddChild(server);
             Factory factory = new Factory(farm);
-            List<StringCollection> rediscovered = new List<StringCollection>();
-            ICmiFramework3 framework = FrameworkRecorder.Create(rediscovered);
+            List<CollectionOfICmo> changed = new List<CollectionOfICmo>();
+            ICmiFramework3 framework = FrameworkRecorder.Create(changed);
             FeatureDiscoveryManager manager = new FeatureDiscoveryManager(factory, framework, Guid.NewGuid());
             ManualResetEvent done = new ManualResetEvent(false);
             manager.StartFeatureDiscovery(null, null, delegate(int level, bool cancelled) { done.Set(); }, "Product", null);
             done.WaitOne(5000);
             manager.DiscoveryCompleted(true);
 
-            manager.RemoveNode(manager.GetPathForNode(server));
+            // The farm extension's paths start with its product's node, above the farm at the top of its tree.
+            StringCollection path = manager.GetPathForNode(server);
+            path.Insert(0, "CMIEXT:product");
+            manager.RemoveNode(path);
 
             Assert.Empty(farm.Children);
             Assert.Null(manager.GetNodeFromGoid("server"));
-            Assert.Single(rediscovered);
-            Assert.Equal(new[] { "farm" }, ToArray(rediscovered[0]));
+            Assert.Same(farm.Cmo, Assert.Single(Assert.Single(changed).Cast<ICmo>()));
         }
 
         private static string[] ToArray(StringCollection path)
@@ -136,28 +139,28 @@ namespace ConsoleLib.Tests
             public void Dispose() { Disposed = true; }
         }
 
-        /// <summary>A console that records the paths it is asked to discover again.</summary>
+        /// <summary>A console that records the objects it is told had their children changed.</summary>
         private sealed class FrameworkRecorder : RealProxy
         {
-            private readonly List<StringCollection> m_rediscovered;
+            private readonly List<CollectionOfICmo> m_changed;
 
-            private FrameworkRecorder(List<StringCollection> rediscovered)
+            private FrameworkRecorder(List<CollectionOfICmo> changed)
                 : base(typeof(ICmiFramework3))
             {
-                m_rediscovered = rediscovered;
+                m_changed = changed;
             }
 
-            public static ICmiFramework3 Create(List<StringCollection> rediscovered)
+            public static ICmiFramework3 Create(List<CollectionOfICmo> changed)
             {
-                return (ICmiFramework3)new FrameworkRecorder(rediscovered).GetTransparentProxy();
+                return (ICmiFramework3)new FrameworkRecorder(changed).GetTransparentProxy();
             }
 
             public override IMessage Invoke(IMessage msg)
             {
                 IMethodCallMessage call = (IMethodCallMessage)msg;
-                if (call.MethodName == "DiscoverCmoTree")
+                if (call.MethodName == "NoteCmosChanged" && (NotificationFlags)call.Args[1] == NotificationFlags.ChildrenChanged)
                 {
-                    m_rediscovered.Add((StringCollection)call.Args[0]);
+                    m_changed.Add((CollectionOfICmo)call.Args[0]);
                 }
                 return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
             }

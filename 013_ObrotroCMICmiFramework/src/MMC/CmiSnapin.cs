@@ -45,11 +45,15 @@ namespace Obrotro.CMI.CmiFramework
 		/// <summary>Raised when a task asks for its view to be shown, or discovery changed the tree.</summary>
 		public event EventHandler ViewChanged;
 
+		/// <summary>Raised when an extension added, removed, moved or renamed a discovered node: MMC reads the scope tree again.</summary>
+		public event EventHandler TreeChanged;
+
 		/// <summary>Loads the snap-in; savedState is what <see cref="Save"/> wrote last time, or null.</summary>
 		public CmiSnapin(Stream savedState)
 		{
 			m_framework.TaskRequested += delegate(ICmiTask task) { RunTask(m_node ?? m_root, task); };
 			m_framework.ViewRequested += delegate(ViewTreeNode node, ICmiTask task) { ShowTaskView(node, task, ExtensionOfTask(node, task), CmosOfTask(node, task)); };
+			m_framework.DiscoveredTreeChanged += delegate { if (TreeChanged != null) TreeChanged(this, EventArgs.Empty); };
 			foreach (Type type in RegisteredExtensionSnapins())
 			{
 				ExtensionBase snapin = (ExtensionBase)Activator.CreateInstance(type);
