@@ -1119,7 +1119,12 @@ namespace MetaFrameCOM
         IEnumerator GetEnumerator();
         void Add(object item);
     }
-    public interface IMetaFrameFolders2 : IMetaFrameFolders { }
+    public interface IMetaFrameFolders2 : IMetaFrameFolders
+    {
+        // read by reflection on this interface (SetSecurityForList), so declared on it too
+        new int Count { get; }
+        new IMetaFrameFolder6 this[int index] { get; }
+    }
     public partial class MetaFrameFoldersClass : MFList<IMetaFrameFolder6>, IMetaFrameFolders2 { }
     public interface IMetaFrameFiles : IEnumerable
     {

@@ -106,6 +106,9 @@ namespace ObrotroCPSCOM
                         XmlStore.SetValue(item, column.Substring(0, column.IndexOf('=')), column.Substring(column.IndexOf('=') + 1));
                 }
                 // The ICA browser's and the printing bandwidth's settings of a new server: it answers clients, and prints without limit (-1).
+                // The server's folder is the farm's record of it, which a move changes.
+                if (group == "DS")
+                    XmlStore.SetValue(item, "ServerFolderUID", XmlStore.GetValue(s, "ServerFolderUID"));
                 if (group == "Browser" && item["RespondToClientBroadcast"] == null)
                 {
                     XmlStore.SetValue(item, "RespondToClientBroadcast", "1");

@@ -79,6 +79,108 @@ namespace ConsoleFramework.Tests
             Assert.Contains("North", SubFolderNames(apps));
         }
     
+        /// <summary>The farm's server folder of that name, once its event has reached the model.</summary>
+        private Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo NewServerFolder(ViewTreeNode servers, string name)
+        {
+            RunTask(servers, "Create folder", "CreateFolderDialog", delegate(Form dialog)
+            {
+                dialog.Controls.Find("folderBox", true)[0].Text = name;
+                ((Button)dialog.Controls.Find("okButton", true)[0]).PerformClick();
+            });
+            Settle(() => SubFolderNames(servers).Contains(name));
+            return ((IFolderCmo)servers.ScopeCmos[0]).SubFolders.OfType<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>().Single(f => f.FolderName == name);
+        }
+
+        private Obrotro.CMI.PSE.Cmo.Server.ServerCmo PlatinumServer()
+        {
+            Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm = m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms.Cast<Obrotro.CMI.PSE.Cmo.Farm.FarmCmo>().Single();
+            Obrotro.CMI.PSE.Cmo.Server.ServerCmo server = farm.RootServerFolder.Servers.Cast<Obrotro.CMI.PSE.Cmo.Server.ServerCmo>()
+                .First(s => string.Equals(s.Name, SystemInformation.ComputerName, StringComparison.OrdinalIgnoreCase));
+            server.Edition = "PLT";
+            server.CpsServer.ServerInfo.Version = "4.5";
+            return server;
+        }
+
+        /// <summary>Servers > Move to folder on a new folder: the server chosen is moved into it (the folder's model moves what the dialog hands it).</summary>
+        [Fact]
+        public void MoveToFolder_TheServerChosen_IsInTheFolder()
+        {
+            Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo west = NewServerFolder(Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(m_farm), "West");
+            Obrotro.CMI.PSE.Cmo.Server.ServerCmo server = west.Farm.RootServerFolder.Servers.Cast<Obrotro.CMI.PSE.Cmo.Server.ServerCmo>().First(s => s != PlatinumServer());
+
+            west.MoveCmosWorker(new[] { server });
+            Settle(() => west.Servers.Cast<ICmo>().Contains(server));
+
+            Assert.Contains(server, west.Servers.Cast<ICmo>());
+        }
+
+        /// <summary>A server's Move folder offers the farm's server folders to move it to, and none of its other folders.</summary>
+        [Fact]
+        public void MoveFolder_TheDestinationTree_ListsTheServerFolders()
+        {
+            PlatinumServer();
+            ViewTreeNode server = Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(m_farm).Children.Cast<ViewTreeNode>()
+                .Single(c => string.Equals(c.LocalisedName, SystemInformation.ComputerName, StringComparison.OrdinalIgnoreCase));
+            System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+            Action<TreeNodeCollection, string> list = null;
+            list = delegate(TreeNodeCollection items, string path)
+            {
+                foreach (TreeNode item in items)
+                {
+                    shown.Add(path + item.Text);
+                    list(item.Nodes, path + item.Text + "/");
+                }
+            };
+
+            RunTask(server, "Move folder", "SingleSelectBrowser", delegate(Form dialog)
+            {
+                list(dialog.Controls.Find("cmoSingleSelectControl", true)[0].Controls.OfType<TreeView>().Single().Nodes, "");
+                ((Button)dialog.Controls.Find("cancelButton", true)[0]).PerformClick();
+            });
+
+            Assert.Equal("Farm", shown.First());
+            Assert.Contains("Farm/Servers", shown);
+            Assert.All(shown, p => Assert.True(p == "Farm" || p.StartsWith("Farm/Servers", StringComparison.Ordinal), p));
+        }
+
+        /// <summary>
+        /// Object permissions on the Servers folder of a Platinum farm (its resource manager's tasks shown too): a task chosen for a
+        /// custom administrator is saved with OK and checked again when the dialog is reopened.
+        /// </summary>
+        [Fact]
+        public void ObjectPermissions_ATaskChosenForAnAdministrator_IsKept()
+        {
+            PlatinumServer();
+            ViewTreeNode servers = Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(m_farm);
+            // A custom administrator who may view the folder's servers, as the farm holds one.
+            MetaFrameCOM.MetaFrameAdministratorClass admin = new MetaFrameCOM.MetaFrameAdministratorClass
+                { AAName = SystemInformation.ComputerName, AccountName = "games", AdminType = MetaFrameCOM.MetaFrameAdminPermissionType.Custom, Enable = 1 };
+            MetaFrameCOM.MetaFramePrivilegesClass privileges = new MetaFrameCOM.MetaFramePrivilegesClass();
+            privileges.Add(MetaFrameCOM.MetaFrameAdminPrivilege.AllowViewServerConfig);
+            admin.set_PrivsByObject(((IFolderCmo)servers.ScopeCmos[0]).Farm.ComFactory.GetFolderCom(new Obrotro.MfcomClient.ComMgr(), "Servers", MetaFrameCOM.MetaFrameObjectType.FolderServer), privileges);
+            admin.SaveData();
+            bool kept = false;
+            Func<Form, Obrotro.CMI.PSE.Cmo.Admin.PermissionNode> endProcesses = delegate(Form dialog)
+            {
+                ((ListView)dialog.Controls.Find("u_admins", true)[0]).Items.Cast<ListViewItem>().Single(i => i.Tag is Obrotro.CMI.PSE.Cmo.Admin.AdminCmo).Selected = true;
+                return ((TreeView)dialog.Controls.Find("u_tasksTree", true)[0]).Nodes.Cast<TreeNode>().SelectMany(t => t.Nodes.Cast<TreeNode>())
+                    .OfType<Obrotro.CMI.PSE.Cmo.Admin.PermissionNode>().Single(n => n.Priv == Obrotro.CpsSdk.Common.AdminTask.TerminateProcess);
+            };
+
+            RunTask(servers, "Object permissions", "ObjectPermissionsDialog", delegate(Form dialog)
+            {
+                endProcesses(dialog).Checked = true;
+                ((Button)dialog.Controls.Find("u_okButton", true)[0]).PerformClick();
+            });
+            RunTask(servers, "Object permissions", "ObjectPermissionsDialog", delegate(Form dialog)
+            {
+                kept = endProcesses(dialog).Checked;
+                ((Button)dialog.Controls.Find("u_cancelButton", true)[0]).PerformClick();
+            });
+
+            Assert.True(kept);
+        }
+
         [Fact]
         public void AnApplicationPublishedInTheFarm_IsListedUnderApplications()
         {

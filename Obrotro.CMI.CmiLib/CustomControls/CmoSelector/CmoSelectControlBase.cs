@@ -9,7 +9,8 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmoSelector
     /// A tree of the managed objects below the root nodes, from which the user picks objects.
     /// Only objects of CboTypes are shown for choosing (all, when it is empty), with the folders that lead
     /// to them (only those of ContainerCboTypes, when it is not empty); a node that a filter excludes is left
-    /// out, a folder only when ApplyFiltersToFolderCmos. ShowFlatCmoList shows the chosen kinds in one list.
+    /// out, a folder only when ApplyFiltersToFolderCmos; the root nodes, where the display starts, always show.
+    /// ShowFlatCmoList shows the chosen kinds in one list.
     /// </summary>
     public abstract class CmoSelectControlBase : UserControl
     {
@@ -160,7 +161,7 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmoSelector
                 }
                 else
                 {
-                    TreeNode item = BuildNode(root);
+                    TreeNode item = BuildNode(root, true);
                     if (item != null)
                     {
                         m_tree.Nodes.Add(item);
@@ -184,11 +185,11 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmoSelector
             }
         }
 
-        private TreeNode BuildNode(CmoTreeNode node)
+        private TreeNode BuildNode(CmoTreeNode node, bool root)
         {
             bool selectable = IsSelectable(node);
             bool folder = !selectable || node.Children.Count > 0;
-            if ((selectable && !folder) || m_applyFiltersToFolderCmos)
+            if (!root && ((selectable && !folder) || m_applyFiltersToFolderCmos))
             {
                 if (IsExcluded(node))
                 {
@@ -199,7 +200,7 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmoSelector
             TreeNode item = NewItem(node);
             foreach (CmoTreeNode child in node.Children)
             {
-                TreeNode childItem = BuildNode(child);
+                TreeNode childItem = BuildNode(child, false);
                 if (childItem != null)
                 {
                     item.Nodes.Add(childItem);
@@ -211,7 +212,7 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmoSelector
                 return item;
             }
             bool containerAllowed = m_containerCboTypes.Count == 0 || (node.Cmo != null && m_containerCboTypes.Contains(node.Cmo.CboType));
-            return containerAllowed && (item.Nodes.Count > 0 || node.Parent == null) ? item : null;
+            return root || (containerAllowed && (item.Nodes.Count > 0 || node.Parent == null)) ? item : null;
         }
 
         private static TreeNode NewItem(CmoTreeNode node)

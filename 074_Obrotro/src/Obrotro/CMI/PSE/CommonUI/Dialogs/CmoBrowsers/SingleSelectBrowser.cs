@@ -476,8 +476,8 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.CmoBrowsers
         /// </summary>
         private bool ExcludeCmo(CmoTreeNode node)
         {
-            ////Get all associated Cmos.
-            ICollection associatedCmos = Framework.GetCmosAssociatedWith(node.Cmo);
+            ////Get all associated Cmos: the other extensions' (the framework's list), and the node's own.
+            ArrayList associatedCmos = new ArrayList(Framework.GetCmosAssociatedWith(node.Cmo)) { node.Cmo };
 
             bool containsFilteredCmos = false;
 
