@@ -157,7 +157,8 @@ namespace ConsoleFramework.Tests
                 { AAName = SystemInformation.ComputerName, AccountName = "games", AdminType = MetaFrameCOM.MetaFrameAdminPermissionType.Custom, Enable = 1 };
             MetaFrameCOM.MetaFramePrivilegesClass privileges = new MetaFrameCOM.MetaFramePrivilegesClass();
             privileges.Add(MetaFrameCOM.MetaFrameAdminPrivilege.AllowViewServerConfig);
-            admin.set_PrivsByObject(((IFolderCmo)servers.ScopeCmos[0]).Farm.ComFactory.GetFolderCom(new Obrotro.MfcomClient.ComMgr(), "Servers", MetaFrameCOM.MetaFrameObjectType.FolderServer), privileges);
+            using (Obrotro.MfcomClient.ComMgr mgr = new Obrotro.MfcomClient.ComMgr())
+                admin.set_PrivsByObject(((IFolderCmo)servers.ScopeCmos[0]).Farm.ComFactory.GetFolderCom(mgr, "Servers", MetaFrameCOM.MetaFrameObjectType.FolderServer), privileges);
             admin.SaveData();
             bool kept = false;
             Func<Form, Obrotro.CMI.PSE.Cmo.Admin.PermissionNode> endProcesses = delegate(Form dialog)
