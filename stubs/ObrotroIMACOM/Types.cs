@@ -247,10 +247,10 @@ namespace ObrotroIMACOM
             return results;
         }
 
-        /// <summary>Adds an account of an authority under the folder parentDn ("" for the root); its id is "0x{type}/{AA}\{name}".</summary>
+        /// <summary>Adds an account of an authority under the folder parentDn ("" for the root); its id is "0X{type}/{AA}\{name}".</summary>
         public static XmlElement AddAccount(string aaName, string aaType, string name, int acctType, string parentDn)
         {
-            string id = string.Format("0x{0:X}/{1}\\{2}", acctType, aaName, name);
+            string id = string.Format("0X{0:X}/{1}\\{2}", acctType, aaName, name);
             return Accounts.Add("AAName", aaName, "AAType", aaType, "AcctName", name, "AcctType", acctType,
                 "AcctDN", Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes(id)), "ParentDN", parentDn ?? "", "FriendlyName", name);
         }

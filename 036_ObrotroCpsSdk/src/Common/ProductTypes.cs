@@ -39,12 +39,12 @@ namespace Obrotro.CpsSdk.Common
         MFCOM = Cps,
         MpsEnterprise = Cps,
         Hydra = Cps,
+        EtNfuse = Cps,
         Rade = Css,
 
         // Products and product flags that other versions of the farm extension name; each its own bit.
         ControlPoint = 0x0100,
         EnterpriseFlag = 0x0200,
-        EtNfuse = 0x0400,
         FmaFlag = 0x0800,
         MMB = 0x2000,
         PerServer = 0x4000,

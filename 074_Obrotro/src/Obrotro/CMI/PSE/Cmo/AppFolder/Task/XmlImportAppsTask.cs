@@ -114,7 +114,7 @@ namespace Obrotro.CMI.PSE.Cmo.AppFolder.Task
 							parent.Extension,
 							new ReadOnlyCollection<string>(rejectedServers),
 							"$WarningServersNotImported") &&
-						userVerifier.ShowError(parent.Extension, CtxButton.Yes | CtxButton.No) == CtxButton.Yes);
+						(userVerifier.RejectedUsers.Count == 0 || userVerifier.ShowError(parent.Extension, CtxButton.Yes | CtxButton.No) == CtxButton.Yes));
 				};
 			}
 			return states;
