@@ -22,14 +22,6 @@ namespace ConsoleFramework.Tests
     {
         public readonly StartedConsole Console = new StartedConsole();
         private ViewTreeNode m_farm;
-        private readonly int m_idleWorkers = IdleWorkers();
-
-        private static int IdleWorkers()
-        {
-            int workers, ports;
-            System.Threading.ThreadPool.GetAvailableThreads(out workers, out ports);
-            return workers;
-        }
 
         public ViewTreeNode Farm
         {
@@ -63,11 +55,11 @@ namespace ConsoleFramework.Tests
             // MMC's process exit ends the event threads of the extensions' farm connections; here the connections are closed.
             if (m_farm != null)
             {
-                // The farm's property models load the farm on pool threads (FarmPropertyModel.Initialize): they end first.
-                for (int i = 0; i < 100 && IdleWorkers() < m_idleWorkers; i++)
-                    System.Threading.Thread.Sleep(100);
                 foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm in Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms)
                 {
+                    // The farm's property models read its settings on a pool thread (FarmPropertyModel.Initialize): this read waits
+                    // on the farm's load lock for one in progress, and then finds them read.
+                    farm.LoadOfflineUsers(false);
                     farm.CpsConnection.Close();
                 }
                 object monitored = typeof(Obrotro.CMI.DWExtension.DWCmiExtension).GetField("m_activeDiscoveryState", BindingFlags.NonPublic | BindingFlags.Instance)
