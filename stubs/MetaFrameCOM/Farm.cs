@@ -635,7 +635,7 @@ namespace MetaFrameCOM
 
         /// <summary>
         /// Saves the application under its folder. The browser name defaults to the name and must be
-        /// unique in the farm.
+        /// unique in the farm (else 0x820D0002, the farm's error for a name that is taken).
         /// </summary>
         public void SaveData2()
         {
@@ -647,7 +647,7 @@ namespace MetaFrameCOM
             string browserName = BrowserName;
             long id = Id;
             if (All<MetaFrameApplicationClass>(a => a.Id != id && a.BrowserName.Equals(browserName, StringComparison.OrdinalIgnoreCase)).Count > 0)
-                throw new COMException("An application named " + browserName + " already exists", FarmStore.E_FAIL);
+                throw new COMException("An application named " + browserName + " already exists", unchecked((int)0x820D0002));
             DistinguishedName = ParentFolderDN + "/" + AppName;
             Save();
         }

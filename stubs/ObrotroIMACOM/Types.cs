@@ -173,7 +173,8 @@ namespace ObrotroIMACOM
         /// <summary>
         /// An application's names, icon, encryption (EncryptionLevel: basic 1, logon 2, 40, 56 or 128 bits 3 to 5), folder,
         /// state (PNAttributes: 0x01 disabled, 0x20 anonymous), protocols (AppProtocolTypes:
-        /// content 0x01, desktop 0x02, installed 0x04, streamed to a server 0x10 or to the client 0x20) and accounts.
+        /// content 0x01, desktop 0x02, installed 0x04, streamed to a server 0x10 or to the client 0x20), accounts and
+        /// servers (ServerID, InitialProgram, WorkDirectory).
         /// </summary>
         private static void MirrorApplication(XmlElement item, MetaFrameCOM.MetaFrameApplicationClass app)
         {
@@ -194,7 +195,7 @@ namespace ObrotroIMACOM
                     protocols.Add(p == MetaFrameCOM.MetaFrameAppProtocol.MFSAP_STREAMEDAPP ? 0x20 : p == MetaFrameCOM.MetaFrameAppProtocol.MFSAP_STREAMTOSERVER ? 0x10 : 0x04);
             else
                 protocols.Add((app.WinAppObject6.PNAttributes & MetaFrameCOM.MFWinAppPNAttribute.PNFLAG_PSEUDODESKTOP) != 0 ? 0x02 : 0x04);
-            foreach (string name in new[] { "AppProtocols", "Accounts" })
+            foreach (string name in new[] { "AppProtocols", "Accounts", "Servers" })
                 if (item[name] != null)
                     item.RemoveChild(item[name]);
             XmlElement list = (XmlElement)item.AppendChild(item.OwnerDocument.CreateElement("AppProtocols"));
@@ -215,6 +216,14 @@ namespace ObrotroIMACOM
                 count++;
             }
             XmlStore.SetValue(item, "AccountCount", count.ToString());
+            list = (XmlElement)item.AppendChild(item.OwnerDocument.CreateElement("Servers"));
+            foreach (MetaFrameCOM.IMetaFrameAppSrvBinding2 binding in app.ServerBindings)
+            {
+                XmlElement e = (XmlElement)list.AppendChild(item.OwnerDocument.CreateElement("Server"));
+                e.AppendChild(item.OwnerDocument.CreateElement("ServerID")).InnerText = unchecked((ulong)binding.ServerID64).ToString();
+                e.AppendChild(item.OwnerDocument.CreateElement("InitialProgram")).InnerText = binding.InitialCommandLine ?? "";
+                e.AppendChild(item.OwnerDocument.CreateElement("WorkDirectory")).InnerText = binding.WorkingDirectory ?? "";
+            }
         }
 
         /// <summary>A blank (transparent) 16x16 icon file: the icon of an application that was given none.</summary>

@@ -36,7 +36,7 @@ namespace Obrotro.CpsSdk.Common
         Color256 = Colors256,
         bpp_16colors = Colors16,
         bpp_256colors = Colors256,
-        bpp_8bit = Colors256,
+        bpp_8bit = TrueColor,
         bpp_65KColors = HighColor,
         DepthUnknown = None,
         NotSet = None,

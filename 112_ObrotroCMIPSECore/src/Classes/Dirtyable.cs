@@ -6,7 +6,8 @@ namespace Obrotro.CMI.PSE.Core.Classes
 {
     /// <summary>
     /// A value that remembers whether it has been changed since it was read from the farm.
-    /// Setting Value marks it Dirty; a value converted from a plain T starts in the Default state.
+    /// Setting Value, or assigning a plain T (as the objects' property setters do), marks it Dirty; a value made with
+    /// the constructor, as one read from the farm, starts in the Default state.
     /// </summary>
     [Serializable]
     public class Dirtyable<T> : IDirtyable
@@ -53,7 +54,7 @@ namespace Obrotro.CMI.PSE.Core.Classes
 
         public static implicit operator Dirtyable<T>(T value)
         {
-            return new Dirtyable<T>(value);
+            return new Dirtyable<T>(value, DirtyableState.Dirty);
         }
 
         public static implicit operator T(Dirtyable<T> dirtyable)

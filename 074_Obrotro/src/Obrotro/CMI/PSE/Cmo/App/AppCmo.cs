@@ -219,9 +219,10 @@ namespace Obrotro.CMI.PSE.Cmo.App
         {
             lock (this)
             {
-                // The farm is read only while the collection is in the Clean state. Any other
-                // state skips the read and keeps what is already in m_state.
-                if (m_state.ServerBindings.DirtyState == DirtyableState.Clean)
+                // The farm is read only while the collection is in the Clean state and empty (a
+                // read leaves it Clean too). Any other state skips the read and keeps what is
+                // already in m_state.
+                if (m_state.ServerBindings.DirtyState == DirtyableState.Clean && m_state.ServerBindings.Count == 0)
                 {
                     // UID 0 and the uninitialized UID both mean there is no app in the farm to
                     // ask. Types without servers or bindings also skip the query.
@@ -259,7 +260,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
         {
             lock (this)
             {
-                if (m_state.Users.DirtyState == DirtyableState.Clean)
+                if (m_state.Users.DirtyState == DirtyableState.Clean && m_state.Users.Count == 0)
                 {
                     // Anonymous apps skip the account lookup, and the list is still marked as read
                     // below.

@@ -1821,7 +1821,8 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 // same as 16 colors.
                 int depth = (int)TheApp.ColorDepths;
                 int result = 0;
-                Array values = Enum.GetValues(typeof(ColorDepths));
+                // Each value once: the enum's other names for a value are left out.
+                Array values = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Cast<ColorDepths>(Enum.GetValues(typeof(ColorDepths)))));
                 // i = 1 skips the first value (Auto), which is not offered
                 for (int i = 1; i < values.Length; ++i)
                 {
