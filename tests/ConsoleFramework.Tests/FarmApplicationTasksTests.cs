@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.PSE.Cmo.App;
+using Obrotro.CMI.PSE.Cmo.App.Task;
+using Obrotro.CMI.PSE.Cmo.Farm;
+using Obrotro.WinFormsControls.Forms;
+using Xunit;
+
+namespace ConsoleFramework.Tests
+{
+    /// <summary>A published application's tasks (properties, Disable and Enable, Duplicate, Delete) on the discovered farm.</summary>
+    public class FarmApplicationTasksTests : IClassFixture<DiscoveredFarm>
+    {
+        private readonly StartedConsole m_console;
+        private readonly FarmCmo m_farm;
+
+        public FarmApplicationTasksTests(DiscoveredFarm discovered)
+        {
+            m_console = discovered.Console;
+            Assert.NotNull(discovered.Farm);
+            m_farm = m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms.Cast<FarmCmo>().Single();
+        }
+
+        private static bool Eventually(Func<bool> condition)
+        {
+            for (int i = 0; i < 50 && !condition(); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(100);
+            }
+            return condition();
+        }
+
+        /// <summary>Publishes an installed application in the farm, on its first server, for one user, as the wizard's Finish does.</summary>
+        private AppCmo Publish(string name)
+        {
+            var app = (MetaFrameCOM.IMetaFrameApplication6)new MetaFrameCOM.MetaFrameFarmClass().AddAppEx(MetaFrameCOM.MetaFrameObjectType.MFOT_WINDOWSAPP, null);
+            app.AppName = name;
+            app.WinAppObject6.DefaultInitProg = @"c:\tools\" + name + ".exe";
+            app.AddAccounts(new object[] { "0x5/" + Environment.MachineName + "\\bin" });
+            app.SaveData2();
+            object servers = new object[] { m_farm.RootServerFolder.Servers.Cast<Obrotro.CMI.PSE.Cmo.Server.ServerCmo>().First().UID };
+            app.AddServersByVariant(ref servers);
+            long uid = app.AppID.ID64;
+            Assert.True(Eventually(() => m_farm.Apps.Contains(uid)));
+            return m_farm.Apps[uid];
+        }
+
+        /// <summary>Runs the task on the application as the console does, answering each message box with the button named (else OK); returns the boxes' titles.</summary>
+        private List<string> Run(ICmiTask task, AppCmo app, string button)
+        {
+            List<string> boxes = new List<string>();
+            Timer answer = new Timer();
+            answer.Interval = 100;
+            answer.Tick += delegate
+            {
+                foreach (CtxMessageBox box in Application.OpenForms.OfType<CtxMessageBox>().Where(f => f.Visible).ToList())
+                {
+                    boxes.Add(box.Text);
+                    Button named = (Button)typeof(CtxMessageBox).GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    (named.Visible ? named : (Button)typeof(CtxMessageBox).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)).PerformClick();
+                }
+            };
+            answer.Start();
+            try
+            {
+                task.Activate(m_console.Snapin.Framework, m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>(), new CollectionOfICmo(new ICmo[] { app }));
+                Eventually(() => !app.IsBusy && !Application.OpenForms.Cast<Form>().Any(f => f.Modal));
+            }
+            finally
+            {
+                answer.Dispose();
+            }
+            return boxes;
+        }
+
+        [Fact]
+        public void ChangedProperties_AreKeptAfterSaving()
+        {
+            AppCmo app = Publish("Notes");
+            app.FillOutAllData();
+            app.Description = "Edited notes";
+            app.CommandLine = @"c:\tools\Notes.exe /r";
+            app.Save(AppDataModelMode.Properties, false);
+
+            // Reopened, the properties are read from the farm again.
+            var saved = new MetaFrameCOM.MetaFrameApplicationClass();
+            saved.InitByAppID(new MetaFrameCOM.MetaFrameIDClass { ID64 = app.UID });
+            Assert.Equal("Edited notes", saved.Description);
+            Assert.Equal(@"c:\tools\Notes.exe /r", saved.WinAppObject6.DefaultInitProg);
+        }
+
+        /// <summary>After Disable the application's tasks offer Enable, and after Enable, Disable; its one server is read once.</summary>
+        [Fact]
+        public void DisableAndEnable_EachOfferTheOther()
+        {
+            AppCmo app = Publish("Painter");
+
+            Run(DisableTask.Instance, app, "yesButton");
+            Assert.True(Eventually(() => !app.Enabled && app.Tasks.Contains(EnableTask.Instance)));
+            Assert.DoesNotContain(DisableTask.Instance, app.Tasks.Cast<ICmiTask>());
+            Assert.Single(app.ServerBindings);
+
+            Run(EnableTask.Instance, app, "yesButton");
+            Assert.True(Eventually(() => app.Enabled && app.Tasks.Contains(DisableTask.Instance)));
+            Assert.DoesNotContain(EnableTask.Instance, app.Tasks.Cast<ICmiTask>());
+        }
+
+        /// <summary>Duplicate publishes a copy beside the application, and again under the next free name.</summary>
+        [Fact]
+        public void DuplicateTwice_PublishesTwoCopiesInItsFolder()
+        {
+            AppCmo app = Publish("Viewer");
+
+            Assert.Empty(Run(DuplicateTask.Instance, app, "okButton"));
+            Assert.Empty(Run(DuplicateTask.Instance, app, "okButton"));
+
+            Assert.True(Eventually(() => new[] { "Copy of Viewer", "Copy of Viewer0" }.All(n => m_farm.Apps.Cast<AppCmo>().Any(a => a.Name == n && a.ParentFolder == app.ParentFolder))));
+        }
+
+        /// <summary>Delete asks first: No keeps the application, Yes removes it from the farm, and nothing else is asked or reported.</summary>
+        [Fact]
+        public void Delete_NoKeepsTheApplication_YesRemovesIt()
+        {
+            AppCmo app = Publish("Sketch");
+            long uid = app.UID;
+
+            Assert.Single(Run(DeleteTask.Instance, app, "noButton"));
+            Assert.True(m_farm.Apps.Contains(uid));
+
+            Assert.Single(Run(DeleteTask.Instance, app, "yesButton"));
+            Assert.True(Eventually(() => !m_farm.Apps.Contains(uid)));
+            Assert.Throws<System.Runtime.InteropServices.COMException>(() =>
+                new MetaFrameCOM.MetaFrameApplicationClass().InitByAppID(new MetaFrameCOM.MetaFrameIDClass { ID64 = uid }));
+        }
+    }
+}
