@@ -93,7 +93,7 @@ namespace ObrotroIMACOM
         /// <summary>
         /// Keeps this farm's record of a folder, server or application of the MetaFrameCOM farm as it is saved or removed there,
         /// and tells the event queues what changed, as the farm's IMA service does: a folder added or deleted, an application
-        /// published, changed or unpublished, a server or application moved to another folder.
+        /// published, changed or unpublished, a server, application or folder moved to another folder.
         /// </summary>
         private static void Mirror(MetaFrameCOM.MFObject record, long id, bool removed)
         {
@@ -147,10 +147,10 @@ namespace ObrotroIMACOM
                 Post(subsystem, app != null ? 0x1105 : serverFolder ? 0x1003 : 0x1004, id);
             else if (oldParent == null)
                 Post(subsystem, app != null ? 0x1103 : 0x1000, id);
-            else if (oldParent != newParent.ToString() && server != null)
-                Post(subsystem, 0x100B, (short)1, id, Convert.ToInt64(oldParent), newParent);
-            else if (oldParent != newParent.ToString() && app != null)
-                Post(10, 0x1003, id, Convert.ToInt64(oldParent), newParent);
+            else if (oldParent != newParent.ToString() && (server != null || serverFolder))
+                Post(subsystem, server != null ? 0x100B : 0x100C, (short)1, id, Convert.ToInt64(oldParent), newParent);
+            else if (oldParent != newParent.ToString())
+                Post(10, app != null ? 0x1003 : 0x1002, id, Convert.ToInt64(oldParent), newParent);
             else if (app != null)
                 Post(subsystem, 0x1104, id);
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiFramework.Types;
@@ -101,27 +102,27 @@ namespace ConsoleFramework.Tests
             return server;
         }
 
-        /// <summary>Servers > Move to folder on a new folder: the server chosen is moved into it (the folder's model moves what the dialog hands it).</summary>
-        [Fact]
-        public void MoveToFolder_TheServerChosen_IsInTheFolder()
+        /// <summary>The node of the server folder of that name in the console's discovered tree, as the framework last built it.</summary>
+        private ViewTreeNode ServerFolderNode(string name)
         {
-            Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo west = NewServerFolder(Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(m_farm), "West");
-            Obrotro.CMI.PSE.Cmo.Server.ServerCmo server = west.Farm.RootServerFolder.Servers.Cast<Obrotro.CMI.PSE.Cmo.Server.ServerCmo>().First(s => s != PlatinumServer());
-
-            west.MoveCmosWorker(new[] { server });
-            Settle(() => west.Servers.Cast<ICmo>().Contains(server));
-
-            Assert.Contains(server, west.Servers.Cast<ICmo>());
+            ViewTreeNode farm = m_console.Snapin.Framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>().SelectMany(p => p.Children.Cast<ViewTreeNode>())
+                .Single(n => n.Children.Cast<ViewTreeNode>().Any(c => c.ScopeCmos != null && c.ScopeCmos.OfType<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>().Any()));
+            Func<ViewTreeNode, ViewTreeNode> find = null;
+            find = node => node.Children.Cast<ViewTreeNode>().Select(c => c.LocalisedName == name ? c : find(c)).FirstOrDefault(c => c != null);
+            return find(Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(farm));
         }
 
-        /// <summary>A server's Move folder offers the farm's server folders to move it to, and none of its other folders.</summary>
-        [Fact]
-        public void MoveFolder_TheDestinationTree_ListsTheServerFolders()
+        /// <summary>The names the tree shows in the server folder of that name.</summary>
+        private string[] ShownInServerFolder(string name)
         {
-            PlatinumServer();
-            ViewTreeNode server = Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(m_farm).Children.Cast<ViewTreeNode>()
-                .Single(c => string.Equals(c.LocalisedName, SystemInformation.ComputerName, StringComparison.OrdinalIgnoreCase));
-            System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+            ViewTreeNode folder = ServerFolderNode(name);
+            return folder == null ? new string[0] : folder.Children.Cast<ViewTreeNode>().Select(n => n.LocalisedName).ToArray();
+        }
+
+        /// <summary>The paths of the folders the destination dialog of Move folder offers, e.g. "Farm/Servers".</summary>
+        private static List<string> Destinations(Form dialog)
+        {
+            List<string> shown = new List<string>();
             Action<TreeNodeCollection, string> list = null;
             list = delegate(TreeNodeCollection items, string path)
             {
@@ -131,16 +132,78 @@ namespace ConsoleFramework.Tests
                     list(item.Nodes, path + item.Text + "/");
                 }
             };
+            list(DestinationTree(dialog).Nodes, "");
+            return shown;
+        }
+
+        private static TreeView DestinationTree(Form dialog)
+        {
+            return dialog.Controls.Find("cmoSingleSelectControl", true)[0].Controls.OfType<TreeView>().Single();
+        }
+
+        /// <summary>
+        /// Servers > Move to folder on a new folder: the server chosen is moved into it (the folder's model moves what the dialog hands
+        /// it), and the console's tree shows it there at once.
+        /// </summary>
+        [Fact]
+        public void MoveToFolder_TheServerChosen_IsInTheFolderAndItsNodeInTheTree()
+        {
+            Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo west = NewServerFolder(Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(m_farm), "West");
+            Obrotro.CMI.PSE.Cmo.Server.ServerCmo server = west.Farm.RootServerFolder.Servers.Cast<Obrotro.CMI.PSE.Cmo.Server.ServerCmo>().First(s => s != PlatinumServer());
+
+            west.MoveCmosWorker(new[] { server });
+            Settle(() => west.Servers.Cast<ICmo>().Contains(server) && ShownInServerFolder("West").Contains(server.Name));
+
+            Assert.Contains(server, west.Servers.Cast<ICmo>());
+            Assert.Contains(server.Name, ShownInServerFolder("West"));
+        }
+
+        /// <summary>A server's Move folder offers the farm's server folders to move it to, and none of its other folders.</summary>
+        [Fact]
+        public void MoveFolder_TheDestinationTree_ListsTheServerFolders()
+        {
+            PlatinumServer();
+            ViewTreeNode server = Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(m_farm).Children.Cast<ViewTreeNode>()
+                .Single(c => string.Equals(c.LocalisedName, SystemInformation.ComputerName, StringComparison.OrdinalIgnoreCase));
+            List<string> shown = null;
 
             RunTask(server, "Move folder", "SingleSelectBrowser", delegate(Form dialog)
             {
-                list(dialog.Controls.Find("cmoSingleSelectControl", true)[0].Controls.OfType<TreeView>().Single().Nodes, "");
+                shown = Destinations(dialog);
                 ((Button)dialog.Controls.Find("cancelButton", true)[0]).PerformClick();
             });
 
             Assert.Equal("Farm", shown.First());
             Assert.Contains("Farm/Servers", shown);
             Assert.All(shown, p => Assert.True(p == "Farm" || p.StartsWith("Farm/Servers", StringComparison.Ordinal), p));
+        }
+
+        /// <summary>
+        /// A folder's Move folder offers neither the folder nor the folders below it (the first commit's check refuses only the
+        /// folder itself); the folder moved into the one chosen shows there in the console's tree at once.
+        /// </summary>
+        [Fact]
+        public void MoveFolder_AFolder_IsNotOfferedItsOwnTreeAndShowsInTheFolderChosen()
+        {
+            PlatinumServer();
+            ViewTreeNode servers = Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(m_farm);
+            NewServerFolder(servers, "Harbour");
+            NewServerFolder(servers, "East");
+            NewServerFolder(ServerFolderNode("East"), "Inner");
+            List<string> shown = null;
+
+            RunTask(ServerFolderNode("East"), "Move folder", "SingleSelectBrowser", delegate(Form dialog)
+            {
+                shown = Destinations(dialog);
+                TreeView tree = DestinationTree(dialog);
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(f => f.Nodes.Cast<TreeNode>()).SelectMany(f => f.Nodes.Cast<TreeNode>()).Single(f => f.Text == "Harbour");
+                ((Button)dialog.Controls.Find("okButton", true)[0]).PerformClick();
+            });
+            Settle(() => ShownInServerFolder("Harbour").Contains("East"));
+
+            Assert.Contains("Farm/Servers/Harbour", shown);
+            Assert.DoesNotContain(shown, p => p.Contains("East"));
+            Assert.Contains("East", ShownInServerFolder("Harbour"));
         }
 
         /// <summary>

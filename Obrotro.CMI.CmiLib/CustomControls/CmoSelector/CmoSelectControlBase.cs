@@ -122,6 +122,13 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmoSelector
             }
         }
 
+        /// <summary>The tree is filled again when it is first shown: a filter may take its exclusions after it was added.</summary>
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            Rebuild();
+        }
+
         /// <summary>True when the node is of a kind the user may choose.</summary>
         protected bool IsSelectable(CmoTreeNode node)
         {
