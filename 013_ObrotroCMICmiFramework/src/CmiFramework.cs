@@ -50,6 +50,9 @@ namespace Obrotro.CMI.CmiFramework
 		/// <summary>Raised on the user interface thread when an extension's change of its tree has been read into the discovered tree.</summary>
 		internal event EventHandler DiscoveredTreeChanged;
 
+		/// <summary>Raised on the user interface thread when an extension noted that its objects changed (their state, data or tasks).</summary>
+		internal event Action<CollectionOfICmo, NotificationFlags> CmosChanged;
+
 		public event EventHandler InitialisationCompleted;
 		public event ActiveContentAddedEventHandler ActiveContentAdded;
 		public event EventHandler<PrefetchEventArgs> PrefetchCMOs;
@@ -627,6 +630,10 @@ namespace Obrotro.CMI.CmiFramework
 			if ((flags & (NotificationFlags.ChildrenChanged | NotificationFlags.Renamed)) != 0 && flags != NotificationFlags.All)
 			{
 				m_uiThreadInvoker.BeginInvoke(new MethodInvoker(RebuildDiscoveredTree));
+			}
+			if (flags != NotificationFlags.All && CmosChanged != null)
+			{
+				m_uiThreadInvoker.BeginInvoke(new MethodInvoker(delegate { CmosChanged(cmos, flags); }));
 			}
 			if ((flags & deleted) != 0 && flags != NotificationFlags.All)
 			{

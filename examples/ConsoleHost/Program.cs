@@ -245,11 +245,19 @@ namespace ConsoleHost
 				}
 				u_tasks.Controls.Clear();
 				u_tasks.Controls.Add(new Label { Text = node.LocalisedName, Font = new Font(Font, FontStyle.Bold), AutoSize = true });
-				foreach (ICmiTask task in m_snapin.Tasks(node))
+				// Tasks with a menu location (e.g. Properties, or submenus joined by "|") are listed under its name, as MMC's submenus.
+				foreach (IGrouping<string, ICmiTask> location in m_snapin.Tasks(node).Cast<ICmiTask>().GroupBy(t => (t.MenuLocationLocalisedName ?? "").Replace("|", " > ")))
 				{
-					LinkLabel link = new LinkLabel { Text = task.LocalisedName, AutoSize = true, Tag = task };
-					link.LinkClicked += delegate(object sender, LinkLabelLinkClickedEventArgs e) { RunTask((ICmiTask)((Control)sender).Tag); };
-					u_tasks.Controls.Add(link);
+					if (location.Key.Length > 0)
+					{
+						u_tasks.Controls.Add(new Label { Text = location.Key, AutoSize = true, Margin = new Padding(3, 6, 3, 0) });
+					}
+					foreach (ICmiTask task in location)
+					{
+						LinkLabel link = new LinkLabel { Text = task.LocalisedName, AutoSize = true, Tag = task, Margin = new Padding(location.Key.Length > 0 ? 15 : 3, 0, 3, 0) };
+						link.LinkClicked += delegate(object sender, LinkLabelLinkClickedEventArgs e) { RunTask((ICmiTask)((Control)sender).Tag); };
+						u_tasks.Controls.Add(link);
+					}
 				}
 			});
 		}

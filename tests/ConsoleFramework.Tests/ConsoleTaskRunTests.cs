@@ -68,10 +68,11 @@ namespace ConsoleFramework.Tests
         {
             ViewTreeNode zone = Child(Child(m_farm, "Zones"), "North");
             ContextMenuStrip menu = MenuOf((CmoExplorer)Run(zone, Obrotro.CMI.PSE.Cmo.Zone.ZoneServersViewTask.Instance), "north38");
-            // The server offers no task of its own without an edition; the menu offers its type's, as the tree does.
-            Assert.Contains("All properties", menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+            // The server offers no task of its own without an edition; the menu offers its type's, as the tree does, its
+            // property tasks in the Properties submenu beside the read-only Properties.
+            Assert.Contains("All properties", menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Properties" && i.Tag == null).DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
 
-            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Properties").PerformClick();
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Properties" && i.Tag != null).PerformClick();
             ViewTreeNode server = Child(Child(m_farm, "Servers"), "north38");
             Assert.Same(server, m_console.Snapin.Framework.CurrentNode);
             Assert.IsType<Obrotro.CMI.PSE.Cmo.App.UserControls.ReadOnlyPropertyGrid>(m_console.Snapin.CreateResultControl(server));

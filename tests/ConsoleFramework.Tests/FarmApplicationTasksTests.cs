@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Obrotro.CMI.CmiFramework.Types;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Cmo.App;
 using Obrotro.CMI.PSE.Cmo.App.Task;
@@ -136,6 +137,57 @@ namespace ConsoleFramework.Tests
             Assert.True(Eventually(() => !m_farm.Apps.Contains(uid)));
             Assert.Throws<System.Runtime.InteropServices.COMException>(() =>
                 new MetaFrameCOM.MetaFrameApplicationClass().InitByAppID(new MetaFrameCOM.MetaFrameIDClass { ID64 = uid }));
+        }
+
+        /// <summary>The application's node under the farm's Applications folder, once the tree shows it.</summary>
+        private ViewTreeNode Node(string name)
+        {
+            Func<ViewTreeNode> find = () => m_console.Snapin.Framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>().SelectMany(p => p.Children.Cast<ViewTreeNode>())
+                .SelectMany(f => f.Children.Cast<ViewTreeNode>()).Where(c => c.ScopeCmos != null && c.ScopeCmos.OfType<Obrotro.CMI.PSE.Cmo.AppFolder.AppFolderCmo>().Any())
+                .SelectMany(a => a.Children.Cast<ViewTreeNode>()).FirstOrDefault(n => n.LocalisedName == name);
+            Assert.True(Eventually(() => find() != null));
+            return find();
+        }
+
+        /// <summary>
+        /// A list entry's menu offers each of an application's tasks once: its property tasks (Servers, Users) in the
+        /// Properties submenu, beside its views of the same names.
+        /// </summary>
+        [Fact]
+        public void ApplicationMenu_OffersServersAndUsersOnce_ThePropertyTasksUnderProperties()
+        {
+            Publish("Reader");
+            ViewTreeNode node = Node("Reader");
+            ListView list = m_console.Snapin.CreateResultControl(node.Parent).Controls.OfType<ListView>().Single();
+            list.Items.Cast<ListViewItem>().Single(i => i.Text == "Reader").Selected = true;
+            list.ContextMenuStrip.Show(list, new System.Drawing.Point(5, 5));
+            list.ContextMenuStrip.Close();
+            ToolStripItem[] menu = list.ContextMenuStrip.Items.Cast<ToolStripItem>().ToArray();
+            Assert.Single(menu, i => i.Text == "Servers");
+            Assert.Single(menu, i => i.Text == "Users");
+            ToolStripMenuItem properties = menu.OfType<ToolStripMenuItem>().Single(i => i.Text == "Properties" && i.Tag == null);
+            Assert.Equal(new[] { "All properties", "Servers", "Users" }, properties.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).Take(3));
+        }
+
+        /// <summary>After Disable on the application shown, the console is told to read its tasks again: they offer Enable first.</summary>
+        [Fact]
+        public void DisableOnTheShownApplication_TheConsoleReadsItsTasksAgain()
+        {
+            AppCmo app = Publish("Drawer");
+            ViewTreeNode node = Node("Drawer");
+            m_console.Snapin.CreateResultControl(node);
+            bool shown = false;
+            EventHandler changed = delegate { shown = true; };
+            m_console.Snapin.ViewChanged += changed;
+            try
+            {
+                Run(DisableTask.Instance, app, "yesButton");
+                Assert.True(Eventually(() => shown && m_console.Snapin.Tasks(node)[0] == EnableTask.Instance));
+            }
+            finally
+            {
+                m_console.Snapin.ViewChanged -= changed;
+            }
         }
     }
 }

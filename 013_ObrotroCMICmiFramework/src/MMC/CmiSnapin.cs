@@ -42,7 +42,7 @@ namespace Obrotro.CMI.CmiFramework
 		private CollectionOfICmo m_viewCmos;
 		private Control m_view;
 
-		/// <summary>Raised when a task asks for its view to be shown, or discovery changed the tree.</summary>
+		/// <summary>Raised when a task asks for its view to be shown, discovery changed the tree, or the shown node's objects changed.</summary>
 		public event EventHandler ViewChanged;
 
 		/// <summary>Raised when an extension added, removed, moved or renamed a discovered node: MMC reads the scope tree again.</summary>
@@ -54,6 +54,7 @@ namespace Obrotro.CMI.CmiFramework
 			m_framework.TaskRequested += delegate(ICmiTask task) { RunTask(m_node ?? m_root, task); };
 			m_framework.ViewRequested += delegate(ViewTreeNode node, ICmiTask task) { ShowTaskView(node, task, ExtensionOfTask(node, task), CmosOfTask(node, task)); };
 			m_framework.DiscoveredTreeChanged += delegate { if (TreeChanged != null) TreeChanged(this, EventArgs.Empty); };
+			m_framework.CmosChanged += OnCmosChanged;
 			foreach (Type type in RegisteredExtensionSnapins())
 			{
 				ExtensionBase snapin = (ExtensionBase)Activator.CreateInstance(type);
@@ -396,6 +397,26 @@ namespace Obrotro.CMI.CmiFramework
 			m_viewExtension = extension;
 			m_viewCmos = cmos;
 			OnViewChanged();
+		}
+
+		/// <summary>
+		/// The shown list draws its changed entries again; the shown node's view and tasks are read again when its objects
+		/// changed (e.g. Disable makes an application offer Enable).
+		/// </summary>
+		private void OnCmosChanged(CollectionOfICmo cmos, NotificationFlags flags)
+		{
+			if (m_view is CmoExplorer && !m_view.IsDisposed)
+			{
+				((CmoExplorer)m_view).OnCmosChanged(cmos, flags);
+			}
+			foreach (ICmo cmo in cmos)
+			{
+				if (m_node != null && m_node.ScopeCmos != null && m_node.ScopeCmos.Contains(cmo))
+				{
+					OnViewChanged();
+					return;
+				}
+			}
 		}
 
 		private void OnViewChanged()

@@ -672,7 +672,19 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
             CollectionOfICmo cmos = SelectedCmos();
             foreach (ICmiTask task in SelectedTasks(cmos))
             {
-                ToolStripItem entry = menu.Items.Add(task.LocalisedName, task.SmallIcon);
+                // A task with a menu location ("Properties", or submenus joined by "|") is offered in that submenu.
+                ToolStripItemCollection items = menu.Items;
+                foreach (string location in (task.MenuLocationLocalisedName ?? "").Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    ToolStripMenuItem submenu = null;
+                    foreach (ToolStripItem item in items)
+                    {
+                        if (item.Tag == null && item.Text == location) submenu = item as ToolStripMenuItem;
+                    }
+                    if (submenu == null) items.Add(submenu = new ToolStripMenuItem(location));
+                    items = submenu.DropDownItems;
+                }
+                ToolStripItem entry = items.Add(task.LocalisedName, task.SmallIcon);
                 entry.ToolTipText = task.LocalisedDescription;
                 entry.Tag = task;
                 entry.Click += delegate(object s, EventArgs args) { RunTask((ICmiTask)((ToolStripItem)s).Tag, cmos); };

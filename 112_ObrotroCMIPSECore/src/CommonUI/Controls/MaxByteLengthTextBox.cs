@@ -138,12 +138,9 @@ public class MaxByteLengthTextBox : TextBox
 	private
 	static int GetMultiByteCount(string text)
 	{
-		bool bUsedDefChar;
-		// Code page 0 is the system ANSI code page. With a null buffer and size 0, the call only
-		// returns the byte count. A double-byte character counts 2, ASCII 1, and empty text gives
-		// 0.
-		int cbCount =
-			NativeMethods.WideCharToMultiByte(0, 0, text, text.Length, null, 0, new IntPtr(0), out bUsedDefChar);
+		// Code page 0 is the system ANSI code page, the default encoding. A double-byte character
+		// counts 2, ASCII 1, and empty text gives 0. (Mono has no kernel32 to ask.)
+		int cbCount = System.Text.Encoding.Default.GetByteCount(text);
 		return cbCount;
 	}
 
