@@ -78,12 +78,13 @@ namespace ObrotroCPSCOM
             {
                 string uid = XmlStore.GetValue(s, "ServerUID");
                 XmlElement item = store.Find("ServerUID", uid) ?? store.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName"));
-                // The data store's record of a server: its product and version (the first product its file names; none without
-                // one), its edition (unset until a task sets it), its system, and its licence server, which starts as the farm's.
+                // The data store's record of a server: its product, version and service pack level (the first product its file
+                // names and its version; none without one, a legacy server), its edition (unset until a task sets it), its system, and
+                // its licence server, which starts as the farm's.
                 if (group == "DS" && item["WinServicePack"] == null)
                 {
                     Version os = Environment.OSVersion.Version;
-                    foreach (string field in new[] { "Product", "Edition", "Version", "LicenseServerName" })
+                    foreach (string field in new[] { "Product", "Edition", "Version", "WinServicePack", "LicenseServerName" })
                         XmlStore.SetValue(item, field, "");
                     var joined = new MetaFrameCOM.MetaFrameServerClass();
                     joined.Initialize(MetaFrameCOM.MetaFrameObjectType.mfObjServer, XmlStore.GetValue(s, "ServerName"));
@@ -91,11 +92,11 @@ namespace ObrotroCPSCOM
                     {
                         XmlStore.SetValue(item, "Product", product.ProductName);
                         XmlStore.SetValue(item, "Version", product.Version);
+                        XmlStore.SetValue(item, "WinServicePack", product.Version);
                         break;
                     }
                     XmlStore.SetValue(item, "UseFarmLicenseServerSetting", "1");
                     XmlStore.SetValue(item, "LicenseServerPort", "27000");
-                    XmlStore.SetValue(item, "WinServicePack", Environment.OSVersion.ServicePack);
                     XmlStore.SetValue(item, "WinNTServicePack", Environment.OSVersion.ServicePack);
                     XmlStore.SetValue(item, "WinNTVerMajor", os.Major.ToString());
                     XmlStore.SetValue(item, "WinNTVerMinor", os.Minor.ToString());

@@ -64,12 +64,12 @@ namespace ConsoleFramework.Tests
         }
 
         [Fact]
-        public void ZoneServersList_AServersMenuOffersItsTypesTasks_AndItsViewIsShownOnItsNode()
+        public void ZoneServersList_AServersMenuOffersItsTasks_AndItsViewIsShownOnItsNode()
         {
             ViewTreeNode zone = Child(Child(m_farm, "Zones"), "North");
+            DiscoveredFarm.WithEdition(Child(Child(m_farm, "Servers"), "north38"));
             ContextMenuStrip menu = MenuOf((CmoExplorer)Run(zone, Obrotro.CMI.PSE.Cmo.Zone.ZoneServersViewTask.Instance), "north38");
-            // The server offers no task of its own without an edition; the menu offers its type's, as the tree does, its
-            // property tasks in the Properties submenu beside the read-only Properties.
+            // The server with an edition offers its tasks, its property tasks in the Properties submenu beside the read-only Properties.
             Assert.Contains("All properties", menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Properties" && i.Tag == null).DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
 
             menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Properties" && i.Tag != null).PerformClick();

@@ -169,6 +169,16 @@ namespace ConsoleFramework.Tests
             Assert.Equal(new[] { "All properties", "Servers", "Users" }, properties.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).Take(3));
         }
 
+        /// <summary>An enabled application's node offers its own tasks: Disable and not Enable.</summary>
+        [Fact]
+        public void ApplicationPane_OffersDisableNotEnable()
+        {
+            Publish("Planner");
+            ICmiTask[] tasks = m_console.Snapin.Tasks(Node("Planner")).Cast<ICmiTask>().ToArray();
+            Assert.Contains(DisableTask.Instance, tasks);
+            Assert.DoesNotContain(EnableTask.Instance, tasks);
+        }
+
         /// <summary>After Disable on the application shown, the console is told to read its tasks again: they offer Enable first.</summary>
         [Fact]
         public void DisableOnTheShownApplication_TheConsoleReadsItsTasksAgain()

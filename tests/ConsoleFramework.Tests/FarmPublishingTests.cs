@@ -99,6 +99,7 @@ namespace ConsoleFramework.Tests
                 .First(s => string.Equals(s.Name, SystemInformation.ComputerName, StringComparison.OrdinalIgnoreCase));
             server.Edition = "PLT";
             server.CpsServer.ServerInfo.Version = "4.5";
+            server.UpdateTasks();
             return server;
         }
 
@@ -179,17 +180,16 @@ namespace ConsoleFramework.Tests
         }
 
         /// <summary>
-        /// A folder's Move folder offers neither the folder nor the folders below it (the first commit's check refuses only the
-        /// folder itself); the folder moved into the one chosen shows there in the console's tree at once.
+        /// A folder's Move folder (offered on an empty folder) does not offer the folder itself; the folder moved into the one
+        /// chosen shows there in the console's tree at once.
         /// </summary>
         [Fact]
-        public void MoveFolder_AFolder_IsNotOfferedItsOwnTreeAndShowsInTheFolderChosen()
+        public void MoveFolder_AFolder_IsNotOfferedItselfAndShowsInTheFolderChosen()
         {
             PlatinumServer();
             ViewTreeNode servers = Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(m_farm);
             NewServerFolder(servers, "Harbour");
             NewServerFolder(servers, "East");
-            NewServerFolder(ServerFolderNode("East"), "Inner");
             List<string> shown = null;
 
             RunTask(ServerFolderNode("East"), "Move folder", "SingleSelectBrowser", delegate(Form dialog)

@@ -50,6 +50,15 @@ namespace ConsoleFramework.Tests
             }
         }
 
+        /// <summary>Gives the server's node an edition (Platinum), as Set edition does: its tasks, but Set edition, need one.</summary>
+        public static ViewTreeNode WithEdition(ViewTreeNode server)
+        {
+            Obrotro.CMI.PSE.Cmo.Server.ServerCmo cmo = (Obrotro.CMI.PSE.Cmo.Server.ServerCmo)server.ScopeCmos[0];
+            cmo.Edition = "PLT";
+            cmo.UpdateTasks();
+            return server;
+        }
+
         public void Dispose()
         {
             // MMC's process exit ends the event threads of the extensions' farm connections; here the connections are closed.
@@ -159,7 +168,7 @@ namespace ConsoleFramework.Tests
         public void Sessions_OfAServerInItsZone_AreListedAndOneIsLoggedOff()
         {
             Assert.Equal(new[] { "North", "South" }, Child<Obrotro.CMI.PSE.Cmo.ZoneFolder.ZoneFolderCmo>(m_farm).Children.Cast<ViewTreeNode>().Select(z => z.LocalisedName).OrderBy(n => n));
-            ViewTreeNode server = Child(Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(m_farm), "north38");
+            ViewTreeNode server = DiscoveredFarm.WithEdition(Child(Child<Obrotro.CMI.PSE.Cmo.ServerFolder.ServerFolderCmo>(m_farm), "north38"));
             ICmiTask listSessions = m_console.Snapin.Tasks(server).Cast<ICmiTask>().Single(t => t.GetType() == typeof(Obrotro.CMI.PSE.Cmo.Server.View.SessionsViewTask));
             m_console.Snapin.CreateResultControl(server);
             m_console.Snapin.RunTask(server, listSessions);

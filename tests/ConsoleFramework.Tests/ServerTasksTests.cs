@@ -93,7 +93,7 @@ namespace ConsoleFramework.Tests
         [Fact]
         public void LoadEvaluator_OneTheFarmStartsWithChosenForAServer_IsTheServersOnReopening()
         {
-            ViewTreeNode server = Server("north38");
+            ViewTreeNode server = DiscoveredFarm.WithEdition(Server("north38"));
             ServerCmo cmo = (ServerCmo)server.ScopeCmos[0];
             WhenShown<Obrotro.CMI.PSE.Cmo.Server.Dialog.LoadEvaluatorSelectorDialog>(dialog =>
             {
@@ -141,7 +141,7 @@ namespace ConsoleFramework.Tests
             });
             try
             {
-                m_console.Snapin.RunTask(Server("north38"), m_console.Snapin.Tasks(Server("north38")).Cast<ICmiTask>().Single(t => t is Obrotro.CMI.PSE.Cmo.Session.Task.AutoRefreshTask));
+                m_console.Snapin.RunTask(Server("north38"), m_console.Snapin.Tasks(DiscoveredFarm.WithEdition(Server("north38"))).Cast<ICmiTask>().Single(t => t is Obrotro.CMI.PSE.Cmo.Session.Task.AutoRefreshTask));
                 Assert.Equal(60, extension.SessionRefreshIntervalServer);
             }
             finally

@@ -222,7 +222,7 @@ namespace Obrotro.CMI.CmiFramework
 		}
 
 		/// <summary>
-		/// The tasks of the node: an entry point's, or those of its objects and their types, and the legacy tools;
+		/// The tasks of the node: an entry point's, or those of its objects (their types' where they offer none), and the legacy tools;
 		/// then the console's own tasks on the node (see <see cref="AddConsoleTasks"/>).
 		/// </summary>
 		public CollectionOfICmiTask Tasks(ViewTreeNode node)
@@ -236,8 +236,8 @@ namespace Obrotro.CMI.CmiFramework
 			{
 				foreach (ICmo cmo in node.ScopeCmos)
 				{
-					AddTasks(tasks, cmo.Tasks);
-					AddTasks(tasks, cmo.CboType == null ? null : cmo.CboType.Tasks);
+					// The object's own tasks (for its state and the user's permissions); its type's where it offers none, as the list's menu does.
+					AddTasks(tasks, (cmo.Tasks == null || cmo.Tasks.Count == 0) && cmo.CboType != null ? cmo.CboType.Tasks : cmo.Tasks);
 				}
 				foreach (ILegacyTool tool in m_framework.LegacyTools)
 				{

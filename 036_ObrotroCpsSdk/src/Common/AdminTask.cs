@@ -292,8 +292,9 @@ namespace Obrotro.CpsSdk.Common
         DisconnectSession = DisconnectSessions,
         EditLicenseSources = EditLicenseServer,
         FarmAppModify = EditApps,
-        FarmConfigEdit = EditFarmOther,
-        FarmConfigRead = ViewFarm,
+        // Asked of a server (its folder's permissions): publishing on it, and reading its configuration.
+        FarmConfigEdit = AssignApps,
+        FarmConfigRead = ViewServerInfo,
         FarmEdit = EditFarmOther,
         FarmManageServers = EditOtherServerSettings,
         FarmServerLoadManagementModify = AssignLoadEvaluators,
