@@ -117,6 +117,8 @@ namespace ConsoleFramework.Tests
         [Fact]
         public void RebootSchedule_OfAServerNeverScheduled_StartsToday_AndItsFrequencyPageBinds()
         {
+            // A server with an edition offers it (its folder's permissions hold the task the check asks for).
+            Assert.Contains(m_console.Snapin.Tasks(DiscoveredFarm.WithEdition(Server("north38"))).Cast<ICmiTask>(), t => t is Obrotro.CMI.PSE.Cmo.Server.Task.SetRebootTask);
             Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule.SetRSData data = new Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule.SetRSData(
                 m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>(), new CollectionOfICmo(new[] { Server("north38").ScopeCmos[0] }));
             Assert.Equal(DateTime.Today, data.StartDate);

@@ -357,7 +357,8 @@ namespace Obrotro.CpsSdk.Common
         ResetSession = ResetSessions,
         ResourceManagerEdit = ConfigRM,
         ResourceManagerView = ViewRMConfig,
-        Schedules = EditFarmOther,
+        // Asked of a server (its folder's permissions) below version 5.0: editing and viewing its reboot schedule.
+        Schedules = EditOtherServerSettings,
         SendMessage = SendMessages,
         SendMessageToSessions = SendMessages,
         ServerAppConfiguration = AssignApps,
@@ -380,7 +381,7 @@ namespace Obrotro.CpsSdk.Common
         ViewPolicyEvents = ViewUserPolicies,
         ViewPolicyUserResultant = ViewUserPolicies,
         ViewPublishedApplications = ViewApps,
-        ViewSchedules = ViewFarm,
+        ViewSchedules = ViewServerInfo,
         WriteMonitoringProfiles = EditMonProfiles,
         WriteThresholds = EditAlertsConfig,
         ZonesEdit = EditZone,
