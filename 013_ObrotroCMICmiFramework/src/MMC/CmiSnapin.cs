@@ -236,8 +236,7 @@ namespace Obrotro.CMI.CmiFramework
 			{
 				foreach (ICmo cmo in node.ScopeCmos)
 				{
-					// The object's own tasks (for its state and the user's permissions); its type's where it offers none, as the list's menu does.
-					AddTasks(tasks, (cmo.Tasks == null || cmo.Tasks.Count == 0) && cmo.CboType != null ? cmo.CboType.Tasks : cmo.Tasks);
+					AddTasks(tasks, CmoExplorer.OfferedTasks(cmo));
 				}
 				foreach (ILegacyTool tool in m_framework.LegacyTools)
 				{

@@ -588,8 +588,7 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
         {
             ArrayList tasks = new ArrayList();
             if (cmos.Count == 0) return tasks;
-            CollectionOfICmiTask offered = cmos[0].Tasks;
-            if ((offered == null || offered.Count == 0) && cmos[0].CboType != null) offered = cmos[0].CboType.Tasks;
+            CollectionOfICmiTask offered = OfferedTasks(cmos[0]);
             if (offered == null) return tasks;
             bool hasNode = PathOf(cmos[0]) != null;
             foreach (ICmiTask task in offered)
@@ -600,6 +599,12 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
                 if ((cmos.Count == 1 || task.MultiSelectAllowed) && (hasNode || !IsViewTask(task) || (task.SearchQuery != null && ShowTaskView != null))) tasks.Add(task);
             }
             return tasks;
+        }
+
+        /// <summary>The tasks an object offers: its own (for its state and the user's permissions), or its type's where it offers none.</summary>
+        public static CollectionOfICmiTask OfferedTasks(ICmo cmo)
+        {
+            return (cmo.Tasks == null || cmo.Tasks.Count == 0) && cmo.CboType != null ? cmo.CboType.Tasks : cmo.Tasks;
         }
 
         /// <summary>A task that shows a view rather than runs: of a view type or category, or a search.</summary>
