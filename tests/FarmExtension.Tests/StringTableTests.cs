@@ -74,5 +74,27 @@ namespace FarmExtension.Tests
             string[] keys = missing.Where(text => text != null && text.StartsWith("($")).Distinct().OrderBy(text => text).ToArray();
             Assert.True(keys.Length == 0, "No string for " + string.Join(" ", keys));
         }
+    
+
+        /// <summary>
+        /// The read-only Properties views (a farm's, a server's, an application's, an administrator's) show each setting
+        /// under the name, description and category that its displayable attribute asks of the message table.
+        /// </summary>
+        [Fact]
+        public void EveryDisplayableSettingFindsItsNameDescriptionAndCategory()
+        {
+            List<string> missing = new List<string>();
+            foreach (Type type in typeof(TaskBase).Assembly.GetTypes())
+            {
+                foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                {
+                    foreach (Obrotro.WinFormsControls.PropertyGrid.GalretiaDisplayablePropertyAttribute shown in property.GetCustomAttributes<Obrotro.WinFormsControls.PropertyGrid.GalretiaDisplayablePropertyAttribute>())
+                    {
+                        missing.AddRange(new[] { shown.Name, shown.Description, shown.Category }.Where(text => text.StartsWith("(")).Select(text => type.Name + "." + property.Name + " " + text));
+                    }
+                }
+            }
+            Assert.True(missing.Count == 0, "No string for " + string.Join(" ", missing.Distinct()));
+        }
     }
 }

@@ -1,10 +1,13 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Obrotro.WinFormsControls.PropertyGrid
 {
 	/// <summary>
-	/// Property grid of the console. ReadOnly turns the whole grid read-only: every property of
+	/// Property grid of the console, which shows a displayable property under its attribute's name, description and
+	/// category. ReadOnly turns the whole grid read-only: every property of
 	/// the selected objects is shown but none can be edited.
 	/// </summary>
 	public class CtxPropertyGrid : System.Windows.Forms.PropertyGrid
@@ -115,16 +118,28 @@ namespace Obrotro.WinFormsControls.PropertyGrid
 			{
 				IDynamicPropertyInfo dynamic = m_inner as IDynamicPropertyInfo;
 				PropertyDescriptorCollection properties = dynamic != null ? dynamic.GetProperties(m_context) : base.GetProperties(attributes);
-				if (!m_readOnly)
-				{
-					return properties;
-				}
-				PropertyDescriptor[] readOnly = new PropertyDescriptor[properties.Count];
+				PropertyDescriptor[] shown = new PropertyDescriptor[properties.Count];
 				for (int i = 0; i < properties.Count; i++)
 				{
-					readOnly[i] = TypeDescriptor.CreateProperty(properties[i].ComponentType, properties[i], ReadOnlyAttribute.Yes);
+					// A displayable property is shown under its attribute's localised name, description and category.
+					List<Attribute> added = new List<Attribute>();
+					foreach (Attribute attribute in properties[i].Attributes)
+					{
+						GalretiaDisplayablePropertyAttribute displayable = attribute as GalretiaDisplayablePropertyAttribute;
+						if (displayable != null && displayable.LocalizedPropertyNameID.Length > 0)
+						{
+							added.Add(new DisplayNameAttribute(displayable.Name));
+							added.Add(new DescriptionAttribute(displayable.Description));
+							added.Add(new CategoryAttribute(displayable.Category));
+						}
+					}
+					if (m_readOnly)
+					{
+						added.Add(ReadOnlyAttribute.Yes);
+					}
+					shown[i] = added.Count == 0 ? properties[i] : TypeDescriptor.CreateProperty(properties[i].ComponentType, properties[i], added.ToArray());
 				}
-				return new PropertyDescriptorCollection(readOnly);
+				return new PropertyDescriptorCollection(shown);
 			}
 
 			public override PropertyDescriptorCollection GetProperties()

@@ -117,10 +117,11 @@ namespace Obrotro.CMI.PSE.Utils
 
             foreach (PropertyDescriptor pd in TypeDescriptor.GetProperties(obj))
             {
-                // A property with no DependsOnAttribute is left out, since showProperty starts
-                // false and no attribute sets it.
-                bool showProperty = false;
-                Attribute[] dependsOnAttributes = Attribute.GetCustomAttributes(type.GetProperty(pd.Name), typeof(DependsOnAttribute), true);
+                // A displayable property is shown unless one of its DependsOnAttributes hides it; any
+                // other property only where it has a DependsOnAttribute and all of them pass.
+                PropertyInfo property = type.GetProperty(pd.Name);
+                bool showProperty = Attribute.IsDefined(property, typeof(GalretiaDisplayablePropertyAttribute), true);
+                Attribute[] dependsOnAttributes = Attribute.GetCustomAttributes(property, typeof(DependsOnAttribute), true);
                 foreach (DependsOnAttribute attr in dependsOnAttributes)
                 {
                     showProperty = attr.ShowProperty(obj, context);

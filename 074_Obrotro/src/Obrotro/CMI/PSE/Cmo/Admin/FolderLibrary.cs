@@ -286,74 +286,74 @@ namespace Obrotro.CMI.PSE.Cmo.Admin
         //=============================================
         private static ReadOnlyCollection<PermissionNode> FarmTasks() { 
             PermissionNode task = CreateRootNode("PermissionManageFarm", 0);
-            task.Nodes.Add(CreateNode(AdminTask.GrantFarmAccess));
-            task.Nodes.Add(CreateNode(AdminTask.UpdateFarm));
-            task.Nodes.Add(CreateNode(AdminTask.RevokeGrantFarmAccess));
-            task.Nodes.Add(CreateNode(AdminTask.ReadFarm, true));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.GrantFarmAccess)));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.UpdateFarm)));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.RevokeGrantFarmAccess)));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.ReadFarm), true));
             return new ReadOnlyCollection<PermissionNode>(new PermissionNode[] {task});
         }
         //===========================================
         internal static ReadOnlyCollection<PermissionNode> AdminTasks() {
             PermissionNode task = CreateRootNode("PermissionManageAdmins", 3);
-            task.Nodes.Add(CreateNode(AdminTask.GetRights, true));
-            task.Nodes.Add(CreateNode(AdminTask.AccountPermissions, true));
-            task.Nodes.Add(CreateNode(AdminTask.CreateCustomAccounts));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.GetRights), true));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.AccountPermissions), true));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.CreateCustomAccounts)));
             return new ReadOnlyCollection<PermissionNode>(new PermissionNode[] {task});
         }
         //===========================================
         private static ReadOnlyCollection<PermissionNode> RMTasks() {
             PermissionNode task = CreateRootNode("PermissionManageResources", 7);
-            PermissionNode node = CreateNode(AdminTask.ReadResources, true);
+            PermissionNode node = CreateNode(nameof(AdminTask.ReadResources), true);
             task.Nodes.Add(node);
             // These children are linked to the ReadResources node as their view task.
-            task.Nodes.Add(CreateNode(AdminTask.ToggleResources, node));
-            task.Nodes.Add(CreateNode(AdminTask.AddResources, node));
-            task.Nodes.Add(CreateNode(AdminTask.DeleteResources, true));
-            task.Nodes.Add(CreateNode(AdminTask.UpdateResources, node));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.ToggleResources), node));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.AddResources), node));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.DeleteResources), true));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.UpdateResources), node));
             return new ReadOnlyCollection<PermissionNode>(new PermissionNode[] {task});
         }
         //===========================================
         private static ReadOnlyCollection<PermissionNode> PrinterTasks() {
             PermissionNode task = CreateRootNode("PermissionManagePrinters", 6);
-            PermissionNode node = CreateNode(AdminTask.ReadPrinters, true);
+            PermissionNode node = CreateNode(nameof(AdminTask.ReadPrinters), true);
             task.Nodes.Add(node); 
-            task.Nodes.Add(CreateNode(AdminTask.SetPriorities, node));
-            task.Nodes.Add(CreateNode(AdminTask.AddPrinters, node));
-            task.Nodes.Add(CreateNode(AdminTask.RemovePrinters, node));
-            task.Nodes.Add(CreateNode(AdminTask.SettingPrinterProperties, node));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.SetPriorities), node));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.AddPrinters), node));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.RemovePrinters), node));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.SettingPrinterProperties), node));
             return new ReadOnlyCollection<PermissionNode>(new PermissionNode[] {task});
         }
         //===========================================
         private static ReadOnlyCollection<PermissionNode> PoliciesTasks() {
             PermissionNode task = CreateRootNode("PermissionManageUserPolicies", 5);
-            PermissionNode node = CreateNode(AdminTask.Policies, true);
+            PermissionNode node = CreateNode(nameof(AdminTask.Policies), true);
             task.Nodes.Add(node);
-            task.Nodes.Add(CreateNode(AdminTask.ApplyPolicies, node));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.ApplyPolicies), node));
             return new ReadOnlyCollection<PermissionNode>(new PermissionNode[] {task});
         }
         //===========================================
         private static ReadOnlyCollection<PermissionNode> LMTasks() {
             PermissionNode task = CreateRootNode("PermissionManageLoadEvaluators", 2);
-            PermissionNode node =  CreateNode(AdminTask.ReadLMObjects, true);
+            PermissionNode node =  CreateNode(nameof(AdminTask.ReadLMObjects), true);
             task.Nodes.Add(node);
-            task.Nodes.Add(CreateNode(AdminTask.ModifyLMObjects, node));
-            task.Nodes.Add(CreateNode(AdminTask.DeleteLMObjects));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.ModifyLMObjects), node));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.DeleteLMObjects)));
             return new ReadOnlyCollection<PermissionNode>(new PermissionNode[] {task});
         }
         //===========================================
         private static ReadOnlyCollection<PermissionNode> AIETasks() {
             PermissionNode task = CreateRootNode("PermissionIEManagement", 8);            
-            PermissionNode node = CreateNode(AdminTask.ReadAppIsolation, true);
+            PermissionNode node = CreateNode(nameof(AdminTask.ReadAppIsolation), true);
             task.Nodes.Add(node);
-            task.Nodes.Add(CreateNode(AdminTask.AddOrRemoveAppIsolation, node));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.AddOrRemoveAppIsolation), node));
             return new ReadOnlyCollection<PermissionNode>(new PermissionNode[] {task});
         }
         //===========================================
         private static ReadOnlyCollection<PermissionNode> IMTasks() {
             PermissionNode task = CreateRootNode("PermissionManageInstall", 1);
-            PermissionNode node = CreateNode(AdminTask.ReadConfiguredProducts, true);
+            PermissionNode node = CreateNode(nameof(AdminTask.ReadConfiguredProducts), true);
             task.Nodes.Add(node);
-            task.Nodes.Add(CreateNode(AdminTask.AddOrRemoveConfiguredProduct, node));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.AddOrRemoveConfiguredProduct), node));
             return new ReadOnlyCollection<PermissionNode>(new PermissionNode[] {task});
         }
         //===========================================
@@ -380,19 +380,19 @@ namespace Obrotro.CMI.PSE.Cmo.Admin
             //==== app tasks
             PermissionNode appTask = CreateRootNode("PermissionManageApps", 10);
             appTask.Folder = folder;
-            PermissionNode appRead = CreateNode(AdminTask.ReadApplications, true);
+            PermissionNode appRead = CreateNode(nameof(AdminTask.ReadApplications), true);
             appTask.Nodes.Add(appRead);
-            appTask.Nodes.Add(CreateNode(AdminTask.CreateEditApplications, appRead));
+            appTask.Nodes.Add(CreateNode(nameof(AdminTask.CreateEditApplications), appRead));
             tasks.Add(appTask);
             //==== rmapp tasks
             if (LicensableFeature.ResourceManager.IsSupportedOn((ISupportEditionChecks) folder.Farm) 
                 && folder.Farm.IsRmServerPresentInFarm) {
                 PermissionNode rmTask = CreateRootNode("PermissionManageRMApps", 7);
                 rmTask.Folder = folder;
-                PermissionNode rmRead = CreateNode(AdminTask.ReadRMApplications, true);
+                PermissionNode rmRead = CreateNode(nameof(AdminTask.ReadRMApplications), true);
                 rmTask.Nodes.Add(rmRead);
-                rmTask.Nodes.Add(CreateNode(AdminTask.CreateEditRMApplications, rmRead));
-                rmTask.Nodes.Add(CreateNode(AdminTask.AccessesRMReports, rmRead));
+                rmTask.Nodes.Add(CreateNode(nameof(AdminTask.CreateEditRMApplications), rmRead));
+                rmTask.Nodes.Add(CreateNode(nameof(AdminTask.AccessesRMReports), rmRead));
                 tasks.Add(rmTask);
             } //==== session tasks
             PermissionNode sessionTask = SessionTasks(folder);
@@ -415,13 +415,13 @@ namespace Obrotro.CMI.PSE.Cmo.Admin
            && HasOlderServers(folder.Farm, new System.Version(5, 0))) {
                PermissionNode imTask = CreateRootNode("PermissionManageInstall", 1);
                 imTask.Folder = folder;                
-                imTask.Nodes.Add(CreateNode(AdminTask.UpdateServer));            
+                imTask.Nodes.Add(CreateNode(nameof(AdminTask.UpdateServer)));            
                 tasks.Add(imTask);
             }
             //==== app tasks       
             PermissionNode appTask = CreateRootNode("PermissionManageApps", 10);
             appTask.Folder = folder;
-            appTask.Nodes.Add(CreateNode(AdminTask.UtilsSOM));
+            appTask.Nodes.Add(CreateNode(nameof(AdminTask.UtilsSOM)));
             tasks.Add(appTask);
             //==== rm tasks
             if (LicensableFeature.ResourceManager.IsSupportedOn((ISupportEditionChecks) folder.Farm) 
@@ -430,21 +430,21 @@ namespace Obrotro.CMI.PSE.Cmo.Admin
                 rmTask.Folder = folder;                
                 // The link to rmRead is a plain reference, so rmRead can be linked here before it
                 // is added. It is still displayed last in this group.
-                PermissionNode rmRead = CreateNode(AdminTask.ReadServersRMData, true);
-                rmTask.Nodes.Add(CreateNode(AdminTask.ApplyServerManager));
-                rmTask.Nodes.Add(CreateNode(AdminTask.ReadRMEventLog, rmRead));
-                rmTask.Nodes.Add(CreateNode(AdminTask.ReadRMIpData, rmRead));
+                PermissionNode rmRead = CreateNode(nameof(AdminTask.ReadServersRMData), true);
+                rmTask.Nodes.Add(CreateNode(nameof(AdminTask.ApplyServerManager)));
+                rmTask.Nodes.Add(CreateNode(nameof(AdminTask.ReadRMEventLog), rmRead));
+                rmTask.Nodes.Add(CreateNode(nameof(AdminTask.ReadRMIpData), rmRead));
                 rmTask.Nodes.Add(rmRead);
                 tasks.Add(rmTask);
             } //==== server tasks
             PermissionNode serverTask = CreateRootNode("PermissionManageServers", 9);
             serverTask.Folder = folder;
-            serverTask.Nodes.Add(CreateNode(AdminTask.UtilsBroker, true));
-            serverTask.Nodes.Add(CreateNode(AdminTask.SetServerLogging));
-            serverTask.Nodes.Add(CreateNode(AdminTask.RenameServer));
-            serverTask.Nodes.Add(CreateNode(AdminTask.MoveToOtherFolder));
-            serverTask.Nodes.Add(CreateNode(AdminTask.RemoveServer));
-            serverTask.Nodes.Add(CreateNode(AdminTask.TerminateProcess));
+            serverTask.Nodes.Add(CreateNode(nameof(AdminTask.UtilsBroker), true));
+            serverTask.Nodes.Add(CreateNode(nameof(AdminTask.SetServerLogging)));
+            serverTask.Nodes.Add(CreateNode(nameof(AdminTask.RenameServer)));
+            serverTask.Nodes.Add(CreateNode(nameof(AdminTask.MoveToOtherFolder)));
+            serverTask.Nodes.Add(CreateNode(nameof(AdminTask.RemoveServer)));
+            serverTask.Nodes.Add(CreateNode(nameof(AdminTask.TerminateProcess)));
             tasks.Add(serverTask);
             //==== session tasks
             PermissionNode sessionTask = SessionTasks(folder);
@@ -458,7 +458,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin
                 // RM tasks above.
                 PermissionNode monitoringTask = CreateRootNode("PermissionMonitoringAlerting", 4);
                 monitoringTask.Folder = folder;
-                monitoringTask.Nodes.Add(CreateNode(AdminTask.ManageThresholds));
+                monitoringTask.Nodes.Add(CreateNode(nameof(AdminTask.ManageThresholds)));
                 tasks.Add(monitoringTask);
             }
 
@@ -469,12 +469,12 @@ namespace Obrotro.CMI.PSE.Cmo.Admin
         //==========================================
 		private static ReadOnlyCollection<PermissionNode> MonitoringConfigurationTasks() {
             PermissionNode task = CreateRootNode("PermissionMonitoringAlerting", 4);
-			PermissionNode nodeMonitoring = CreateNode(AdminTask.ReadThresholds, true);
-			PermissionNode nodeAlerting = CreateNode(AdminTask.ReadAlertConditions, true);
+			PermissionNode nodeMonitoring = CreateNode(nameof(AdminTask.ReadThresholds), true);
+			PermissionNode nodeAlerting = CreateNode(nameof(AdminTask.ReadAlertConditions), true);
 			task.Nodes.Add(nodeMonitoring);
-            task.Nodes.Add(CreateNode(AdminTask.WriteThresholds, nodeMonitoring));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.WriteThresholds), nodeMonitoring));
 			task.Nodes.Add(nodeAlerting);
-			task.Nodes.Add(CreateNode(AdminTask.WriteAlertConditions, nodeAlerting));			
+			task.Nodes.Add(CreateNode(nameof(AdminTask.WriteAlertConditions), nodeAlerting));			
 			return new ReadOnlyCollection<PermissionNode>(new PermissionNode[] {task});
 		}
 		
@@ -482,8 +482,8 @@ namespace Obrotro.CMI.PSE.Cmo.Admin
 		private static ReadOnlyCollection<PermissionNode> MonitoringProfilesFolderTasks(MonitoringProfilesFolderCmo folder) {
             PermissionNode task = CreateRootNode("PermissionMonitoringAlerting", 4);
             task.Folder = folder;
-			PermissionNode nodeMonitoring = CreateNode(AdminTask.ReadMonitoringProfiles, true);
-			task.Nodes.Add(CreateNode(AdminTask.WriteMonitoringProfiles, nodeMonitoring));
+			PermissionNode nodeMonitoring = CreateNode(nameof(AdminTask.ReadMonitoringProfiles), true);
+			task.Nodes.Add(CreateNode(nameof(AdminTask.WriteMonitoringProfiles), nodeMonitoring));
 			task.Nodes.Add(nodeMonitoring);
 			return new ReadOnlyCollection<PermissionNode>(new PermissionNode[] {task});
 		}
@@ -491,20 +491,21 @@ namespace Obrotro.CMI.PSE.Cmo.Admin
         private static PermissionNode SessionTasks(IBaseFolderCmo folder) {
             PermissionNode task = CreateRootNode("PermissionManageSessions", 12);
             task.Folder = folder;
-            PermissionNode note = CreateNode(AdminTask.ReadSessions, true);
+            PermissionNode note = CreateNode(nameof(AdminTask.ReadSessions), true);
             task.Nodes.Add(note);
-            task.Nodes.Add(CreateNode(AdminTask.DisconnectSession, note));
-            task.Nodes.Add(CreateNode(AdminTask.SendMessage, note));
-            task.Nodes.Add(CreateNode(AdminTask.RemoteControl, note));
-            task.Nodes.Add(CreateNode(AdminTask.ResetSession, note));
-            task.Nodes.Add(CreateNode(AdminTask.LogoffSession, note));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.DisconnectSession), note));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.SendMessage), note));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.RemoteControl), note));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.ResetSession), note));
+            task.Nodes.Add(CreateNode(nameof(AdminTask.LogoffSession), note));
             return task;
         }
         //===========================================
-        private static PermissionNode CreateNode(AdminTask priv) {
-            // Leaf rights use image 11, and their label key is the right's name. For example
-            // ReadSessions looks up "$ReadSessions".
-            return CreateNode(priv, priv.ToString(), 11);
+        private static PermissionNode CreateNode(string task) {
+            // Leaf rights use image 11, and their label key is the name the right is given here. For example
+            // ReadSessions looks up "$ReadSessions". Several names stand for one AdminTask value, so the
+            // value's ToString could give any of them.
+            return CreateNode((AdminTask)System.Enum.Parse(typeof(AdminTask), task), task, 11);
         }
         //===========================================
         private static PermissionNode CreateNode(AdminTask priv, string nameToken, int icon) {
@@ -517,14 +518,14 @@ namespace Obrotro.CMI.PSE.Cmo.Admin
             return node;
         }
         //===========================================
-        private static PermissionNode CreateNode(AdminTask priv, bool viewTask) {
-            PermissionNode node = CreateNode(priv, priv.ToString(), 11);
+        private static PermissionNode CreateNode(string task, bool viewTask) {
+            PermissionNode node = CreateNode(task);
             node.ViewTask = viewTask;
             return node;
         }
         //===========================================
-        private static PermissionNode CreateNode(AdminTask priv, PermissionNode parentViewTask) {
-            PermissionNode node = CreateNode(priv, priv.ToString(), 11);
+        private static PermissionNode CreateNode(string task, PermissionNode parentViewTask) {
+            PermissionNode node = CreateNode(task);
             node.ParentViewTask = parentViewTask;
             return node;
         }
