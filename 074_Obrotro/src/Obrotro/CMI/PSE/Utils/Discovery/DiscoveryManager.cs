@@ -321,13 +321,33 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
             get { return m_discoveryPage.ServerNames; }
             set
             {
+                RenewDisposedPage();
                 m_discoveryPage.ServerNames = value;
             }
         }
 
         public CollectionOfIWizardPage ConfigurationPages
         {
-            get { return m_pages; }
+            get
+            {
+                RenewDisposedPage();
+                return m_pages;
+            }
+        }
+
+        /// <summary>
+        /// The wizard disposes the page when it goes back past it and when it closes; a disposed
+        /// page is made anew, listing the servers the old one listed, when it is needed again.
+        /// </summary>
+        private void RenewDisposedPage()
+        {
+            if (m_discoveryPage.IsDisposed)
+            {
+                IList serverNames = m_discoveryPage.ServerNames;
+                m_discoveryPage = new DiscoveryPage();
+                m_discoveryPage.ServerNames = serverNames;
+                m_pages[0] = m_discoveryPage;
+            }
         }
 
         bool IDiscoveryAborted.DiscoveryHasAborted

@@ -164,6 +164,8 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog
             // 
             // u_rulesList
             // 
+            this.u_rulesList.Multiline = true;
+            this.u_rulesList.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             resources.ApplyResources(this.u_rulesList, "u_rulesList");
             this.u_rulesList.AccessibleRole = System.Windows.Forms.AccessibleRole.StaticText;
             this.u_rulesList.BackColor = System.Drawing.SystemColors.Control;
@@ -172,6 +174,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog
             // 
             // u_descField
             // 
+            this.u_descField.Multiline = true;
             resources.ApplyResources(this.u_descField, "u_descField");
             this.u_descField.AccessibleRole = System.Windows.Forms.AccessibleRole.StaticText;
             this.u_descField.BackColor = System.Drawing.SystemColors.Control;

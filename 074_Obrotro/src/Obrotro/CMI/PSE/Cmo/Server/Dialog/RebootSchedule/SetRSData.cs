@@ -53,6 +53,14 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule
                 m_rebootTime = m_servers[0].RebootTime;
             }
             m_daysOfWeekToRebootServers = extension.DaysOfWeekToRebootServers;
+            // Servers spread over the weekly schedule each reboot at the start of one of its active
+            // hours: the schedule is then used again.
+            m_useSchedule = m_servers.Count > 0;
+            foreach (ServerCmo server in m_servers)
+            {
+                m_useSchedule &= server.RebootsSupported && server.RebootTime.TimeOfDay.Ticks % TimeSpan.TicksPerHour == 0
+                    && m_daysOfWeekToRebootServers[server.RebootTime.DayOfWeek].Hours[server.RebootTime.Hour].Active;
+            }
         }
 
         public IList<ServerCmo> Servers

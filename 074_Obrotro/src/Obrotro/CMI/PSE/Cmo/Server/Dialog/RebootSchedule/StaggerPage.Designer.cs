@@ -30,6 +30,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.Controls.Add(this.u_mainPanel);
             this.Name = "StaggerPage";
+            this.ParentSize = Obrotro.CMI.CmiInterface.EditorSize.MediumTall;
             resources.ApplyResources(this, "$this");
             this.ResumeLayout(false);
         }
