@@ -7,6 +7,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
+using Obrotro.CMI.CmiInterface.Discovery;
 using Obrotro.CMI.CmiFramework.Controls.ObjectSelection;
 using Obrotro.CMI.CmiFramework.Discovery;
 using Obrotro.CMI.CmiFramework.Localisation;
@@ -363,6 +364,22 @@ namespace Obrotro.CMI.CmiFramework
 					m_rootNodes.Add(node);
 					m_rootExtensions.Add(product != null ? product.Extension : results.ExtensionAt(i));
 				}
+				// A feature's node of an object of a product's tree (a local discovery of a node added to it) joins the
+				// product's node of that object, wherever that stands: from the tree the extension keeps, or as a top node.
+				else if (node.Cmo != null && parent.Cmo != null && node.Cmo.GlobalObjectIdentifier == parent.Cmo.GlobalObjectIdentifier)
+				{
+					CmoTreeNode top = node.Parent == null ? parent : null;
+					while (top != null && top.Parent != null)
+					{
+						top = top.Parent;
+					}
+					int r = top == null ? -1 : m_rootNodes.IndexOf(top);
+					if (r >= 0)
+					{
+						m_rootNodes.Add(node);
+						m_rootExtensions.Add(m_rootExtensions[r]);
+					}
+				}
 				// A node that an extension hands from the tree it keeps is already below its parent, among its siblings.
 				else if (node.Parent != parent)
 				{
@@ -440,7 +457,7 @@ namespace Obrotro.CMI.CmiFramework
 					{
 						name = extension.ProductFeatureLocalisedName;
 					}
-					m_discoveredViewTree.AddChild(new ViewTreeProductNode(name, extension, topNodes, m_globalObjectHash));
+					m_discoveredViewTree.AddChild(new ViewTreeProductNode(name, extension, topNodes, m_globalObjectHash, m_cmoExtensions));
 				}
 			}
 			m_discoveredViewTree.OnExpand();
@@ -715,6 +732,81 @@ namespace Obrotro.CMI.CmiFramework
 			return null;
 		}
 
+		/// <summary>
+		/// Asks the extensions of features (that discover by context) for their objects of each node that a product's
+		/// extension added to its tree since the tree was last built (one whose object has no global object yet), as a
+		/// local discovery of the node's path below the product's node; what they hand back joins the product's node.
+		/// </summary>
+		private void DiscoverAddedNodes()
+		{
+			if (m_discoveryLock != null)
+			{
+				return;
+			}
+			ArrayList added = new ArrayList();
+			lock (m_rootNodes)
+			{
+				for (int r = 0; r < m_rootNodes.Count; r++)
+				{
+					ICmiExtension extension = (ICmiExtension)m_rootExtensions[r];
+					CmoTreeNode root = (CmoTreeNode)m_rootNodes[r];
+					if (m_cmoExtensions[root.Cmo] == extension)
+					{
+						StringCollection path = new StringCollection();
+						path.Add("CMIEXT:" + extension.Guid);
+						FindAddedNodes(root, path, added);
+					}
+				}
+			}
+			ArrayList features = new ArrayList();
+			foreach (ICmiExtension extension in RegisteredExtensions)
+			{
+				if (extension.ProductFeatureLocalisedName != null && extension is IContextBasedDiscoveryHandler)
+				{
+					features.Add(extension);
+				}
+			}
+			foreach (StringCollection path in added)
+			{
+				DiscoveryRequest request = DiscoveryRequest.CreateLocalDiscoveryRequest(this, path, features);
+				DiscoveryTransaction transaction = new DiscoveryTransaction(request);
+				DiscoveryResults results = null;
+				transaction.DiscoveryCompleted += delegate(object sender, DiscoveryCompletedEventArgs e) { results = e.Results; };
+				transaction.Run();
+				if (results != null && !transaction.Aborted)
+				{
+					lock (m_rootNodes)
+					{
+						ApplyResults(request, results);
+					}
+				}
+			}
+		}
+
+		private void FindAddedNodes(CmoTreeNode node, StringCollection path, ArrayList added)
+		{
+			string goid = node.Cmo == null ? null : node.Cmo.GlobalObjectIdentifier;
+			if (goid == null)
+			{
+				return;
+			}
+			StringCollection nodePath = new StringCollection();
+			foreach (string above in path)
+			{
+				nodePath.Add(above);
+			}
+			nodePath.Add(goid);
+			if (!m_globalObjectHash.Contains(goid))
+			{
+				added.Add(nodePath);
+				return;
+			}
+			foreach (CmoTreeNode child in node.Children)
+			{
+				FindAddedNodes(child, nodePath, added);
+			}
+		}
+
 		public IGlobalObject GetGlobalObject(string globalObjectIdentifier)
 		{
 			if (globalObjectIdentifier == null)
@@ -724,9 +816,13 @@ namespace Obrotro.CMI.CmiFramework
 			return (IGlobalObject)m_globalObjectHash[globalObjectIdentifier];
 		}
 
-		/// <summary>Reads the extensions' trees again into the global objects and the discovered tree, and tells the console.</summary>
+		/// <summary>
+		/// Reads the extensions' trees again into the global objects and the discovered tree, and tells the console. The
+		/// extensions of a product's features are first asked for their objects of each node added to the product's tree.
+		/// </summary>
 		private void RebuildDiscoveredTree()
 		{
+			DiscoverAddedNodes();
 			lock (m_rootNodes)
 			{
 				RebuildGlobalObjects();
@@ -937,10 +1033,19 @@ namespace Obrotro.CMI.CmiFramework
 			return services;
 		}
 
-		/// <summary>The tree node of the extension with the product guid at the path of global object identifiers.</summary>
+		/// <summary>
+		/// The tree node of the extension with the product guid at the path of global object identifiers. The guid may be
+		/// given as the product node's identifier ("CMIEXT:" and the guid), and the path may start at the product's node.
+		/// </summary>
 		public CmoTreeNode GetCmoTreeNodeForPath(StringCollection path, string productGuid)
 		{
-			if (path == null || path.Count == 0)
+			const string product = "CMIEXT:";
+			if (productGuid != null && productGuid.StartsWith(product, StringComparison.OrdinalIgnoreCase))
+			{
+				productGuid = productGuid.Substring(product.Length);
+			}
+			int first = path != null && path.Count > 0 && string.Equals(path[0], product + productGuid, StringComparison.OrdinalIgnoreCase) ? 1 : 0;
+			if (path == null || path.Count == first)
 			{
 				return null;
 			}
@@ -953,11 +1058,11 @@ namespace Obrotro.CMI.CmiFramework
 						continue;
 					}
 					CmoTreeNode node = (CmoTreeNode)m_rootNodes[r];
-					if (node.Cmo.GlobalObjectIdentifier != path[0])
+					if (node.Cmo.GlobalObjectIdentifier != path[first])
 					{
 						continue;
 					}
-					for (int i = 1; i < path.Count && node != null; i++)
+					for (int i = first + 1; i < path.Count && node != null; i++)
 					{
 						CmoTreeNode next = null;
 						foreach (CmoTreeNode child in node.Children)

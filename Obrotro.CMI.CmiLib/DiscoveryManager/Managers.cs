@@ -441,8 +441,9 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
             }
             else
             {
+                // The product's top node (e.g. the farm), below the product's node where the tree holds one.
                 CmoTreeNode topLevelNode = node;
-                while (topLevelNode.Parent != null && topLevelNode.Parent.Parent != null)
+                while (topLevelNode.Parent != null && topLevelNode.Parent.Cmo != null && topLevelNode.Parent.Cmo.GlobalObjectIdentifier != productGoid)
                 {
                     topLevelNode = topLevelNode.Parent;
                 }
@@ -454,6 +455,22 @@ namespace Obrotro.CMI.CmiLib.DiscoveryManager
                     ICmo cmo = result as ICmo;
                     if (structured != null)
                     {
+                        // The state's node goes below its node of the added node's parent, in the trees the manager keeps
+                        // (their paths start at the product's node, as the context's does).
+                        CmoTreeNode parent = null;
+                        if (added.Parent != null)
+                        {
+                            StringCollection parentPath = manager.GetPathForNode(added.Parent);
+                            if (!parentPath.Contains(context.Path[0]))
+                            {
+                                parentPath.Insert(0, context.Path[0]);
+                            }
+                            parent = manager.GetNodeForPath(parentPath);
+                        }
+                        if (parent != null && structured.Parent == null)
+                        {
+                            parent.AddChild(structured);
+                        }
                         if (callbacks.DiscoveryCallback != null)
                         {
                             callbacks.DiscoveryCallback(added, structured, null);

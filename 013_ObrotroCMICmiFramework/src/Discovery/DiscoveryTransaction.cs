@@ -76,6 +76,12 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 			return new DiscoveryRequest(framework, framework.RegisteredExtensions, path);
 		}
 
+		/// <summary>A local discovery of the path by the given extensions only.</summary>
+		internal static DiscoveryRequest CreateLocalDiscoveryRequest(CmiFramework framework, StringCollection path, ArrayList extensions)
+		{
+			return new DiscoveryRequest(framework, extensions, path);
+		}
+
 		internal CmiFramework Framework
 		{
 			get { return m_framework; }

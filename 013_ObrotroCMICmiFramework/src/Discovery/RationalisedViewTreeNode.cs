@@ -9,19 +9,23 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 	/// <summary>
 	/// A node of the discovered tree that joins the tree nodes of every extension that stand for the
 	/// same global object. Its children are built when it is first opened: the children of all its
-	/// tree nodes, one node per global object identifier, ordered by name.
+	/// tree nodes, one node per global object identifier, ordered by name. Where the product's own
+	/// tree holds an object, the other extensions' nodes of it join the product's node, wherever
+	/// their own copies of the tree put them (see <see cref="JoinedNodes"/>).
 	/// </summary>
 	internal class RationalisedViewTreeNode : ExplorerNode, IComparable
 	{
 		private readonly CollectionOfCmoTreeNode m_cmoTreeNodes;
 		private readonly IGlobalObject m_globalObject;
 		private readonly IDictionary m_globalObjects;
+		private readonly IDictionary m_joined;
 
-		internal RationalisedViewTreeNode(CollectionOfCmoTreeNode cmoTreeNodes, IDictionary globalObjects)
+		internal RationalisedViewTreeNode(CollectionOfCmoTreeNode cmoTreeNodes, IDictionary globalObjects, IDictionary joined)
 			: base(((ICbo)cmoTreeNodes[0].Cmo).Name)
 		{
 			m_cmoTreeNodes = cmoTreeNodes;
 			m_globalObjects = globalObjects;
+			m_joined = joined;
 			string goid = cmoTreeNodes[0].Cmo.GlobalObjectIdentifier;
 			m_globalObject = globalObjects[goid] as IGlobalObject;
 			if (m_globalObject == null)
@@ -101,15 +105,62 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 				{
 					childSources.AddRange(node.Children);
 				}
-				AddRationalisedChildren(this, childSources, m_globalObjects);
+				AddRationalisedChildren(this, childSources, m_globalObjects, m_joined);
+			}
+		}
+
+		/// <summary>
+		/// The other extensions' nodes of each object that the product's own trees (the top nodes that the product's
+		/// extension found) hold, by global object identifier: they stand where the product's own node stands.
+		/// </summary>
+		internal static IDictionary JoinedNodes(CollectionOfCmoTreeNode topNodes, IDictionary cmoExtensions, ICmiExtension product)
+		{
+			Hashtable owned = new Hashtable();
+			Hashtable joined = new Hashtable();
+			foreach (CmoTreeNode top in topNodes)
+			{
+				if (cmoExtensions[top.Cmo] == product)
+				{
+					owned[top.Cmo.GlobalObjectIdentifier] = top;
+					foreach (CmoTreeNode node in top.Descendents)
+					{
+						owned[node.Cmo.GlobalObjectIdentifier] = node;
+					}
+				}
+			}
+			foreach (CmoTreeNode top in topNodes)
+			{
+				if (cmoExtensions[top.Cmo] != product)
+				{
+					JoinOwned(top, owned, joined);
+				}
+			}
+			return joined;
+		}
+
+		private static void JoinOwned(CmoTreeNode node, Hashtable owned, Hashtable joined)
+		{
+			string goid = node.Cmo == null ? null : node.Cmo.GlobalObjectIdentifier;
+			if (goid != null && owned.ContainsKey(goid))
+			{
+				if (joined[goid] == null)
+				{
+					joined[goid] = new CollectionOfCmoTreeNode();
+				}
+				((CollectionOfCmoTreeNode)joined[goid]).Add(node);
+			}
+			foreach (CmoTreeNode child in node.Children)
+			{
+				JoinOwned(child, owned, joined);
 			}
 		}
 
 		/// <summary>
 		/// Adds to the parent one node per global object identifier of the tree nodes, ordered by name;
-		/// nodes whose objects are all transient collections become transient folders.
+		/// nodes whose objects are all transient collections become transient folders. Another extension's
+		/// node of an object of the product's own tree joins the product's node instead (see <see cref="JoinedNodes"/>).
 		/// </summary>
-		internal static void AddRationalisedChildren(ViewTreeNode parent, CollectionOfCmoTreeNode sources, IDictionary globalObjects)
+		internal static void AddRationalisedChildren(ViewTreeNode parent, CollectionOfCmoTreeNode sources, IDictionary globalObjects, IDictionary joined)
 		{
 			Hashtable groups = new Hashtable();
 			ArrayList order = new ArrayList();
@@ -120,6 +171,11 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 					continue;
 				}
 				string goid = source.Cmo.GlobalObjectIdentifier;
+				CollectionOfCmoTreeNode joining = (CollectionOfCmoTreeNode)joined[goid];
+				if (joining != null && joining.Contains(source))
+				{
+					continue;
+				}
 				CollectionOfCmoTreeNode group = (CollectionOfCmoTreeNode)groups[goid];
 				if (group == null)
 				{
@@ -134,9 +190,13 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 			foreach (string goid in order)
 			{
 				CollectionOfCmoTreeNode group = (CollectionOfCmoTreeNode)groups[goid];
+				if (joined[goid] != null)
+				{
+					group.AddRange((CollectionOfCmoTreeNode)joined[goid]);
+				}
 				children.Add(IsTransientCollection(group)
-					? new ViewTreeTransientFolderNode(group, globalObjects)
-					: new RationalisedViewTreeNode(group, globalObjects));
+					? new ViewTreeTransientFolderNode(group, globalObjects, joined)
+					: new RationalisedViewTreeNode(group, globalObjects, joined));
 			}
 			children.Sort();
 			foreach (RationalisedViewTreeNode child in children)
@@ -175,8 +235,8 @@ namespace Obrotro.CMI.CmiFramework.Types
 	/// </summary>
 	internal class ViewTreeTransientFolderNode : RationalisedViewTreeNode
 	{
-		internal ViewTreeTransientFolderNode(CollectionOfCmoTreeNode cmoTreeNodes, IDictionary globalObjects)
-			: base(cmoTreeNodes, globalObjects)
+		internal ViewTreeTransientFolderNode(CollectionOfCmoTreeNode cmoTreeNodes, IDictionary globalObjects, IDictionary joined)
+			: base(cmoTreeNodes, globalObjects, joined)
 		{
 		}
 	}
@@ -190,13 +250,15 @@ namespace Obrotro.CMI.CmiFramework.Types
 		private readonly ICmiExtension m_extension;
 		private readonly CollectionOfCmoTreeNode m_topNodes;
 		private readonly IDictionary m_globalObjects;
+		private readonly IDictionary m_joined;
 
-		internal ViewTreeProductNode(string productName, ICmiExtension extension, CollectionOfCmoTreeNode topNodes, IDictionary globalObjects)
+		internal ViewTreeProductNode(string productName, ICmiExtension extension, CollectionOfCmoTreeNode topNodes, IDictionary globalObjects, IDictionary cmoExtensions)
 			: base(productName)
 		{
 			m_extension = extension;
 			m_topNodes = topNodes;
 			m_globalObjects = globalObjects;
+			m_joined = RationalisedViewTreeNode.JoinedNodes(topNodes, cmoExtensions, extension);
 			SmallIcon = extension.SmallIcon;
 			LargeIcon = extension.LargeIcon;
 		}
@@ -231,7 +293,7 @@ namespace Obrotro.CMI.CmiFramework.Types
 			if (!Expanded)
 			{
 				base.OnExpand();
-				RationalisedViewTreeNode.AddRationalisedChildren(this, m_topNodes, m_globalObjects);
+				RationalisedViewTreeNode.AddRationalisedChildren(this, m_topNodes, m_globalObjects, m_joined);
 			}
 		}
 	}
