@@ -476,7 +476,12 @@ namespace Obrotro.CMI.CmiFramework.Controls.Jigsaw
 					++iter;
 				}
 			}
-
+			// Each product's name label names its piece.
+			u_hiddenPSLbl.Text = LocalisedNameOfWellKnownProduct(WellKnownProductId.PS);
+			u_hiddenSAMLbl.Text = LocalisedNameOfWellKnownProduct(WellKnownProductId.SAM);
+			u_hiddenPMLbl.Text = LocalisedNameOfWellKnownProduct(WellKnownProductId.PM);
+			u_hiddenCMLbl.Text = LocalisedNameOfWellKnownProduct(WellKnownProductId.CM);
+			u_hiddenMASLbl.Text = LocalisedNameOfWellKnownProduct(WellKnownProductId.MAS);
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -100,7 +101,8 @@ namespace Obrotro.CMI.CmiFramework.Controls.ProductNode
                 //deduct the padding on the right hand side
                 u_productInfo.Width = this.Width - u_productInfo.Location.X - 10;
 
-                u_productInfo.UText = (m_postDicovery == true) ? m_piece.PostDiscoveryDescription : m_piece.Description;
+                // The product's name, then its description.
+                u_productInfo.UText = m_piece.Name + Environment.NewLine + ((m_postDicovery == true) ? m_piece.PostDiscoveryDescription : m_piece.Description);
             }
             else
             {
