@@ -14,6 +14,8 @@ using Obrotro.CMI.CmiFramework.Types;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("ConsoleFramework.Tests")]
+
 namespace ConsoleHost
 {
 	internal static class Program
@@ -73,6 +75,7 @@ namespace ConsoleHost
 		private readonly Panel u_result = new Panel();
 		private readonly FlowLayoutPanel u_tasks = new FlowLayoutPanel();
 		private ViewTreeNode m_node;
+		private bool m_reloading;
 
 		internal ConsoleWindow(CmiSnapin snapin)
 		{
@@ -83,7 +86,7 @@ namespace ConsoleHost
 			u_scope.Width = 280;
 			u_scope.HideSelection = false;
 			u_scope.BeforeExpand += delegate(object sender, TreeViewCancelEventArgs e) { AddChildren(e.Node); };
-			u_scope.AfterSelect += delegate(object sender, TreeViewEventArgs e) { Show((ViewTreeNode)e.Node.Tag); };
+			u_scope.AfterSelect += delegate(object sender, TreeViewEventArgs e) { if (!m_reloading) Show((ViewTreeNode)e.Node.Tag); };
 			u_tasks.Dock = DockStyle.Right;
 			u_tasks.Width = 240;
 			u_tasks.FlowDirection = FlowDirection.TopDown;
@@ -99,33 +102,62 @@ namespace ConsoleHost
 			menu.Items.Add(action);
 			Controls.Add(menu);
 			MainMenuStrip = menu;
-			m_snapin.ViewChanged += delegate { Select(m_snapin.Framework.CurrentNode ?? m_node); };
+			m_snapin.ViewChanged += delegate { Relabel(u_scope.Nodes); Select(m_snapin.Framework.CurrentNode ?? m_node); };
 			m_snapin.TreeChanged += delegate { ReloadTree(); };
 			LoadTree();
 		}
 
 		/// <summary>
 		/// Reads the scope tree again, as MMC does when the snap-in changed it: the nodes that were open are opened again,
-		/// and the node that was selected (or the nearest of its parents still there) is selected.
+		/// and the node that was selected (or the nearest of its parents still there) is selected and shown, nothing
+		/// shown in between (the snap-in keeps a task's view on the node read again).
 		/// </summary>
 		private void ReloadTree()
 		{
 			List<string> open = new List<string>();
 			Opened(u_scope.Nodes, open);
 			string[] selected = u_scope.SelectedNode == null ? new string[0] : u_scope.SelectedNode.FullPath.Split(new[] { u_scope.PathSeparator }, StringSplitOptions.None);
-			LoadTree();
-			Reopen(u_scope.Nodes, open);
-			TreeNode select = u_scope.Nodes[0];
-			for (int i = 1; i < selected.Length; i++)
+			m_reloading = true;
+			TreeNode select;
+			try
 			{
-				TreeNode child = select.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == selected[i]);
-				if (child == null)
+				LoadTree();
+				Reopen(u_scope.Nodes, open);
+				select = u_scope.Nodes[0];
+				for (int i = 1; i < selected.Length; i++)
 				{
-					break;
+					TreeNode child = select.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == selected[i]);
+					if (child == null)
+					{
+						break;
+					}
+					select = child;
 				}
-				select = child;
+			}
+			finally
+			{
+				m_reloading = false;
+			}
+			if (u_scope.SelectedNode == select)
+			{
+				Show((ViewTreeNode)select.Tag);
+				return;
 			}
 			u_scope.SelectedNode = select;
+		}
+
+		/// <summary>Gives each node of the tree its node's name as it is now (e.g. after a view's Properties renamed it).</summary>
+		private static void Relabel(TreeNodeCollection nodes)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				ViewTreeNode viewNode = node.Tag as ViewTreeNode;
+				if (viewNode != null && node.Text != viewNode.LocalisedName)
+				{
+					node.Text = viewNode.LocalisedName;
+				}
+				Relabel(node.Nodes);
+			}
 		}
 
 		private static void Opened(TreeNodeCollection nodes, List<string> open)

@@ -37,6 +37,7 @@ namespace Obrotro.CMI.CmiFramework
 		private readonly ArrayList m_snapins = new ArrayList();
 		private readonly ViewTreeFolderNode m_root;
 		private ViewTreeNode m_node;
+		private string m_place;
 		private ICmiTask m_viewTask;
 		private ICmiExtension m_viewExtension;
 		private CollectionOfICmo m_viewCmos;
@@ -150,14 +151,19 @@ namespace Obrotro.CMI.CmiFramework
 
 		/// <summary>
 		/// The node's result control: the view a task asked for, the root's product page, an entry point's
-		/// main task view, an object's default view, or else the objects below the node.
+		/// main task view, an object's default view, or else the objects below the node. The view a task asked
+		/// for stays when the node is the shown one read again (the tree built again: a new node in its place).
 		/// </summary>
 		public Control CreateResultControl(ViewTreeNode node)
 		{
 			if (node != m_node)
 			{
+				if (PlaceOf(node) != m_place)
+				{
+					m_viewTask = null;
+				}
 				m_node = node;
-				m_viewTask = null;
+				m_place = PlaceOf(node);
 				node.SelectNode();
 			}
 			if (m_viewTask != null)
@@ -205,6 +211,18 @@ namespace Obrotro.CMI.CmiFramework
 				}
 			}
 			return m_view;
+		}
+
+		/// <summary>Where the node stands: each node's global object identifier (or name, where it has none) from the root.</summary>
+		private static string PlaceOf(ViewTreeNode node)
+		{
+			string place = "";
+			for (; node != null; node = node.Parent)
+			{
+				CollectionOfIGlobalObject objects = node.GlobalObjectsForNode;
+				place = (objects.Count > 0 ? objects[0].GlobalObjectIdentifier : node.LocalisedName) + "\n" + place;
+			}
+			return place;
 		}
 
 		private CmoExplorer Explorer(CollectionOfICmo cmos)
@@ -392,6 +410,7 @@ namespace Obrotro.CMI.CmiFramework
 				m_node = node;
 				node.SelectNode();
 			}
+			m_place = PlaceOf(node);
 			m_viewTask = task;
 			m_viewExtension = extension;
 			m_viewCmos = cmos;
@@ -467,6 +486,7 @@ namespace Obrotro.CMI.CmiFramework
 		public void LoadView(ViewTreeNode node, IUITask task, bool addToHistory)
 		{
 			m_node = node;
+			m_place = PlaceOf(node);
 			m_viewTask = null;
 			node.SelectNode();
 			OnViewChanged();
