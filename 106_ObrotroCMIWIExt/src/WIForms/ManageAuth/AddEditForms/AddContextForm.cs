@@ -11,6 +11,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.AddEditForms
     {
         public AddContextForm()
         {
+            ApplyResources(typeof(AddContextForm));
         }
 
         /// <param name="all">The Contexts already in the list.</param>
@@ -18,6 +19,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.AddEditForms
         public AddContextForm(StringCollection all, string context)
             : base(all, context)
         {
+            ApplyResources(typeof(AddContextForm));
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.AddEditForms
     {
         public AddDomainForm()
         {
+            ApplyResources(typeof(AddDomainForm));
         }
 
         /// <param name="all">The Domains already in the list.</param>
@@ -18,6 +19,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.AddEditForms
         public AddDomainForm(StringCollection all, string domain)
             : base(all, domain)
         {
+            ApplyResources(typeof(AddDomainForm));
         }
 
         /// <summary>

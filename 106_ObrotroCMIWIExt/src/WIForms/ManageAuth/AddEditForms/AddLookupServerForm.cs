@@ -11,6 +11,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.AddEditForms
     {
         public AddLookupServerForm()
         {
+            ApplyResources(typeof(AddLookupServerForm));
         }
 
         /// <param name="all">The lookup servers already in the list.</param>
@@ -18,6 +19,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.AddEditForms
         public AddLookupServerForm(StringCollection all, string server)
             : base(all, server)
         {
+            ApplyResources(typeof(AddLookupServerForm));
         }
 
         /// <summary>

@@ -27,14 +27,10 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.AddEditForms
             this.u_valueLabel = new Label();
             this.u_bodyPanel.SuspendLayout();
             this.SuspendLayout();
-            this.u_valueLabel.AutoSize = true;
-            this.u_valueLabel.Dock = DockStyle.Top;
             this.u_valueLabel.Name = "u_valueLabel";
-            this.u_valueBox.Dock = DockStyle.Top;
             this.u_valueBox.Name = "u_valueBox";
             this.u_bodyPanel.Controls.Add(this.u_valueBox);
             this.u_bodyPanel.Controls.Add(this.u_valueLabel);
-            this.u_bodyPanel.Dock = DockStyle.Fill;
             this.u_bodyPanel.Name = "u_bodyPanel";
             this.Controls.Add(this.u_bodyPanel);
             this.Controls.SetChildIndex(this.u_bodyPanel, 0);
@@ -50,6 +46,20 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.AddEditForms
             m_allValues = allValues;
             m_value = value;
             u_valueBox.Text = value;
+        }
+
+        /// <summary>
+        /// Words and lays out the form from the resources of the form's own type (its title, the label
+        /// beside the box, where it opens), as AddUPNSuffixForm's designer code does; the box is named by its label.
+        /// </summary>
+        protected void ApplyResources(Type formType)
+        {
+            ComponentResourceManager resources = new ComponentResourceManager(formType);
+            resources.ApplyResources(this.u_bodyPanel, "u_bodyPanel");
+            resources.ApplyResources(this.u_valueBox, "u_valueBox");
+            resources.ApplyResources(this.u_valueLabel, "u_valueLabel");
+            resources.ApplyResources(this, "$this");
+            u_valueBox.AccessibleName = UIStringsHelper.TrimAccessibleName(u_valueLabel.Text);
         }
 
         protected string Value

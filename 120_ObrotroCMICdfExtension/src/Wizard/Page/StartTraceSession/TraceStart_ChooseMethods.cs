@@ -288,6 +288,8 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.StartTraceSession
                 // Template and new settings go through the configure page as designed.
                 SetNextPage(originalNext);
             }
+            // The steps and the title's page count follow the pages the choice leads through.
+            m_wiz.UpdateButtonsAndSteps();
 
 
             // For the two file options, Next stays disabled until a file has been picked; new
