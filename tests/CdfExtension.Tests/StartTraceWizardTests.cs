@@ -10,6 +10,9 @@ using Obrotro.CMI.CmiFramework.Types;
 using Obrotro.CMI.CmiInterface;
 using Xunit;
 
+// The wizard's forms measure text through libgdiplus, which crashes when two test classes do so at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CdfExtension.Tests
 {
     public class StartTraceWizardTests

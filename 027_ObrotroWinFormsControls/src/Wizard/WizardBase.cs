@@ -996,6 +996,7 @@ namespace Obrotro.WinFormsControls.Wizard
 
 				pagePrevious.SetPrevPage ( pagePreviousPrevIndex );
 				m_currentPage.OnActivate ();
+				BuildSteps ();
 			}
 		}
 		protected virtual void u_nextButton_Click ( object sender, System.EventArgs e )
@@ -1017,6 +1018,7 @@ namespace Obrotro.WinFormsControls.Wizard
 
 				pagePrevious.SetNextPage ( pagePreviousNextIndex );
 				m_currentPage.OnActivate ();
+				BuildSteps ();
 			}
 		}
 		#endregion

@@ -136,14 +136,26 @@ namespace Obrotro.WinFormsControls.Wizard
 			SetNextPage(ParentWizard.Pages.Count);
 		}
 
+		/// <summary>Links this page to the page at the index: Next leads there, and that page's Back leads here.</summary>
 		public void SetNextPage(int index)
 		{
 			m_nextPageIndex = index;
+			WizardPage next = PageAt(index);
+			if (next != null)
+			{
+				next.m_prevPageIndex = m_parentWizard.Pages.IndexOf(this);
+			}
 		}
 
+		/// <summary>Links this page to the page at the index: Back leads there, and that page's Next leads here.</summary>
 		public void SetPrevPage(int index)
 		{
 			m_prevPageIndex = index;
+			WizardPage prev = PageAt(index);
+			if (prev != null)
+			{
+				prev.m_nextPageIndex = m_parentWizard.Pages.IndexOf(this);
+			}
 		}
 
 		public void SetParent(WizardBase wizard)
