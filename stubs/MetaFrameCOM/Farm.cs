@@ -439,6 +439,8 @@ namespace MetaFrameCOM
         {
             var app = new MetaFrameApplicationClass { AppType = type, ParentFolderDN = "Applications", EnableApp = 1 };
             app.Data["Protocols"] = protocols;
+            // A new application's sessions have basic encryption until it is given another level.
+            app.Data["DefaultEncryption"] = MFWinEncryptionLevel.MFWinEncryptionLevel_Basic;
             return app;
         }
 
@@ -634,19 +636,25 @@ namespace MetaFrameCOM
         public void LoadData(int level) { Reload("Application " + AppName); }
 
         /// <summary>
-        /// Saves the application under its folder. The browser name defaults to the name and must be
-        /// unique in the farm (else 0x820D0002, the farm's error for a name that is taken).
+        /// Saves the application under its folder. The browser name must be unique in the farm (else 0x820D0002, the farm's
+        /// error for a name that is taken); without one, the application gets its name, or its name and the first number
+        /// that makes it one no other application holds.
         /// </summary>
         public void SaveData2()
         {
             if (string.IsNullOrEmpty(AppName))
                 throw new COMException("The application has no name", FarmStore.E_FAIL);
+            long id = Id;
+            Func<string, bool> taken = name => All<MetaFrameApplicationClass>(a => a.Id != id && a.BrowserName.Equals(name, StringComparison.OrdinalIgnoreCase)).Count > 0;
             if (string.IsNullOrEmpty(BrowserName2))
+            {
                 BrowserName2 = AppName;
+                for (int n = 1; taken(BrowserName2); n++)
+                    BrowserName2 = AppName + " " + n;
+            }
             BrowserName = BrowserName2;
             string browserName = BrowserName;
-            long id = Id;
-            if (All<MetaFrameApplicationClass>(a => a.Id != id && a.BrowserName.Equals(browserName, StringComparison.OrdinalIgnoreCase)).Count > 0)
+            if (taken(browserName))
                 throw new COMException("An application named " + browserName + " already exists", unchecked((int)0x820D0002));
             DistinguishedName = ParentFolderDN + "/" + AppName;
             Save();
@@ -773,14 +781,18 @@ namespace MetaFrameCOM
             Data["WorkDir:" + serverId] = serverBinding.WorkingDirectory;
         }
 
-        /// <summary>Attaches the load evaluator for this application on the named servers.</summary>
+        /// <summary>Attaches the load evaluator for this application on the named servers; id 0 detaches the one attached.</summary>
         public void AttachLEByID64(long evaluatorId, ref object servers)
         {
-            Find<MetaFrameLoadEvaluatorClass>(le => le.Id == evaluatorId, "Load evaluator " + evaluatorId);
+            if (evaluatorId != 0)
+                Find<MetaFrameLoadEvaluatorClass>(le => le.Id == evaluatorId, "Load evaluator " + evaluatorId);
             foreach (string name in Names(servers))
             {
                 long serverId = Find<MetaFrameServerClass>(s => s.ServerName.Equals(name, StringComparison.OrdinalIgnoreCase), "Server " + name).Id;
-                Data["LE:" + serverId] = evaluatorId;
+                if (evaluatorId != 0)
+                    Data["LE:" + serverId] = evaluatorId;
+                else
+                    Data.Remove("LE:" + serverId);
             }
             Save();
         }
@@ -1339,9 +1351,11 @@ namespace MetaFrameCOM
         /// <summary>Removes the range from the farm.</summary>
         public void Delete() { Remove(); }
 
+        /// <summary>The farm's id of the server, passed as a server object or as its name.</summary>
         private long ServerId(object server)
         {
-            string name = Names(server).FirstOrDefault() ?? "";
+            var named = server as MetaFrameServerClass;
+            string name = named != null ? named.ServerName : Names(server).FirstOrDefault() ?? "";
             return Find<MetaFrameServerClass>(s => s.ServerName.Equals(name, StringComparison.OrdinalIgnoreCase), "Server " + name).Id;
         }
 

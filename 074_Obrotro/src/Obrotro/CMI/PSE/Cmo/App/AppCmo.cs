@@ -396,9 +396,9 @@ namespace Obrotro.CMI.PSE.Cmo.App
             lock (this)
             {
                 // Skipped for apps not yet created in the farm, which have no CpsApp, and once the
-                // encryption level is no longer Clean. A failure leaves it Clean, so the next call
-                // retries.
-                if (null == CpsApp || DirtyableState.Clean != m_state.EncryptionLevelVal.DirtyState)
+                // encryption level is changed (Dirty), so that the change is kept until it is saved.
+                // A level never read (Default) or saved (Clean) is read from the farm.
+                if (null == CpsApp || DirtyableState.Dirty == m_state.EncryptionLevelVal.DirtyState)
                     return;
 
                 // had to check in the fill-out code to make sure we don't try to read the data

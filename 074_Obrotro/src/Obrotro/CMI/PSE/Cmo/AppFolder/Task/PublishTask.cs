@@ -64,7 +64,7 @@ namespace Obrotro.CMI.PSE.Cmo.AppFolder.Task
                 CurrentCmo = folder;
 
                 pageManager = Obrotro.CMI.PSE.Cmo.App.PropertyPages.PageFactories.AppPublishWizardPageManager.CreateInstance(folder);
-                view = new Obrotro.CMI.PSE.CommonUI.Controls.DynamicWizard.DynamicWizardDialogView(pageManager);
+                view = new Obrotro.CMI.PSE.CommonUI.Controls.DynamicWizard.DynamicWizardDialogView(pageManager, ResString.Get(PSESubsystem.PublishedApplication, "$NewWizardTitle"));
             }
 
             // The view is disposed when the wizard closes, even if showing it throws.

@@ -133,6 +133,36 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.DynamicWizard
         }
 
         /// <summary>
+        /// Next and Back pass over a category's header page, which only heads its steps in the
+        /// list of steps and holds nothing to fill in.
+        /// </summary>
+        protected override void u_nextButton_Click (object sender, EventArgs e)
+        {
+            IEditorPage before;
+            do
+            {
+                before = CurrentPage;
+                base.u_nextButton_Click (sender, e);
+            } while (CurrentPage != before && IsHeader (CurrentPage));
+        }
+
+        protected override void u_backButton_Click (object sender, EventArgs e)
+        {
+            IEditorPage before;
+            do
+            {
+                before = CurrentPage;
+                base.u_backButton_Click (sender, e);
+            } while (CurrentPage != before && IsHeader (CurrentPage));
+        }
+
+        private static bool IsHeader (IEditorPage page)
+        {
+            PageBase pageBase = page as PageBase;
+            return pageBase != null && pageBase.SubSectionHeader;
+        }
+
+        /// <summary>
         /// Handle the user clicking the cancel button in a property editor
         /// dialog review process.
         /// </summary>
