@@ -80,15 +80,18 @@ namespace ObrotroCPSCOM
                 XmlElement item = store.Find("ServerUID", uid) ?? store.Add("ServerUID", uid, "ServerName", XmlStore.GetValue(s, "ServerName"));
                 // The data store's record of a server: its product, version and service pack level (the first product its file
                 // names and its version; none without one, a legacy server), its edition (unset until a task sets it), its system, and
-                // its licence server, which starts as the farm's.
+                // its licence server, which starts as the farm's. Its system is the one its file names (WinNTVerMajor, WinNTVerMinor,
+                // CPUType), this machine's where it names none.
                 if (group == "DS" && item["WinServicePack"] == null)
                 {
-                    Version os = Environment.OSVersion.Version;
                     foreach (string field in new[] { "Product", "Edition", "Version", "WinServicePack", "LicenseServerName" })
                         XmlStore.SetValue(item, field, "");
                     var joined = new MetaFrameCOM.MetaFrameServerClass();
                     joined.Initialize(MetaFrameCOM.MetaFrameObjectType.mfObjServer, XmlStore.GetValue(s, "ServerName"));
-                    foreach (MetaFrameCOM.IMetaFrameProduct product in joined.WinServerObject6.MetaFrameProducts)
+                    MetaFrameCOM.IMetaFrameWinServer6 system = joined.WinServerObject6;
+                    bool named = system.WinNTVerMajor != 0;
+                    Version os = named ? new Version(system.WinNTVerMajor, system.WinNTVerMinor, 0) : Environment.OSVersion.Version;
+                    foreach (MetaFrameCOM.IMetaFrameProduct product in system.MetaFrameProducts)
                     {
                         XmlStore.SetValue(item, "Product", product.ProductName);
                         XmlStore.SetValue(item, "Version", product.Version);
@@ -97,11 +100,11 @@ namespace ObrotroCPSCOM
                     }
                     XmlStore.SetValue(item, "UseFarmLicenseServerSetting", "1");
                     XmlStore.SetValue(item, "LicenseServerPort", "27000");
-                    XmlStore.SetValue(item, "WinNTServicePack", Environment.OSVersion.ServicePack);
+                    XmlStore.SetValue(item, "WinNTServicePack", named ? "" : Environment.OSVersion.ServicePack);
                     XmlStore.SetValue(item, "WinNTVerMajor", os.Major.ToString());
                     XmlStore.SetValue(item, "WinNTVerMinor", os.Minor.ToString());
                     XmlStore.SetValue(item, "WinNTBuild", os.Build.ToString());
-                    XmlStore.SetValue(item, "Is64Bit", Environment.Is64BitOperatingSystem ? "1" : "0");
+                    XmlStore.SetValue(item, "Is64Bit", (named ? system.CPUType != 0 : Environment.Is64BitOperatingSystem) ? "1" : "0");
                     XmlStore.SetValue(item, "ZoneName", XmlStore.GetValue(s, "ZoneName") ?? "");
                     foreach (string column in s_serverColumns)
                         XmlStore.SetValue(item, column.Substring(0, column.IndexOf('=')), column.Substring(column.IndexOf('=') + 1));

@@ -26,6 +26,8 @@ namespace SMACOMPIA
         public const ulong RootFolderUid = 1;
         public const ulong DefaultProfileUid = 2;
         public const ulong FactoryProfileUid = 3;
+        /// <summary>The server defaults: the profile of every server that no other profile is assigned to; in no folder.</summary>
+        public const ulong ServerDefaultProfileUid = 4;
         internal static readonly object Lock = new object();
         internal static ulong NextUid = 100;
 
@@ -41,21 +43,32 @@ namespace SMACOMPIA
 
         public static readonly Dictionary<ulong, Folder> Folders = new Dictionary<ulong, Folder>();
         public static readonly Dictionary<ulong, Profile> Profiles = new Dictionary<ulong, Profile>();
-        /// <summary>Per server uid (or host id for alert calls): its assigned profile and alert state.</summary>
+        /// <summary>Per server uid: its assigned profile and licence state.</summary>
         public static readonly Dictionary<ulong, ServerState> Servers = new Dictionary<ulong, ServerState>();
+        /// <summary>Per host id (the upper half of the server's uid): its alert state.</summary>
+        public static readonly Dictionary<uint, ServerState> Hosts = new Dictionary<uint, ServerState>();
 
         static SmaFarm()
         {
             Folders[RootFolderUid] = new Folder { Uid = RootFolderUid, Name = "Monitoring Profiles" };
             Profiles[DefaultProfileUid] = new Profile { Uid = DefaultProfileUid, Folder = RootFolderUid, Name = "Default" };
             Profiles[FactoryProfileUid] = new Profile { Uid = FactoryProfileUid, Folder = RootFolderUid, Name = "Factory" };
+            Profiles[ServerDefaultProfileUid] = new Profile { Uid = ServerDefaultProfileUid, Name = "Server defaults" };
         }
 
         public static ServerState Server(ulong id)
         {
             ServerState s;
             if (!Servers.TryGetValue(id, out s))
-                Servers[id] = s = new ServerState { Profile = DefaultProfileUid };
+                Servers[id] = s = new ServerState { Profile = ServerDefaultProfileUid };
+            return s;
+        }
+
+        public static ServerState Host(uint hostId)
+        {
+            ServerState s;
+            if (!Hosts.TryGetValue(hostId, out s))
+                Hosts[hostId] = s = new ServerState();
             return s;
         }
 
@@ -127,7 +140,7 @@ namespace SMACOMPIA
     public class CMPSalInteropClass : IMPSalInterop
     {
         public void GetRootFolder(out ulong uid) { uid = SmaFarm.RootFolderUid; }
-        public void GetDefaultServerProfile(ref ulong uid) { uid = SmaFarm.DefaultProfileUid; }
+        public void GetDefaultServerProfile(ref ulong uid) { uid = SmaFarm.ServerDefaultProfileUid; }
         public void GetObrotroServerProfile(ref ulong uid) { uid = SmaFarm.FactoryProfileUid; }
 
         public void FindFolders(string[] paths, ref ulong[] uids, ref int[] results)
@@ -261,12 +274,14 @@ namespace SMACOMPIA
             }
         }
 
+        /// <summary>The profiles of the folders: the server defaults stand in none.</summary>
         public void GetAllProfiles(out COMProfileData[] data)
         {
             lock (SmaFarm.Lock)
             {
                 List<COMProfileData> list = new List<COMProfileData>();
-                foreach (SmaFarm.Profile p in SmaFarm.Profiles.Values) list.Add(new COMProfileData { uid = p.Uid, name = p.Name });
+                foreach (SmaFarm.Profile p in SmaFarm.Profiles.Values)
+                    if (p.Folder != 0) list.Add(new COMProfileData { uid = p.Uid, name = p.Name });
                 data = list.ToArray();
             }
         }
@@ -302,7 +317,8 @@ namespace SMACOMPIA
             {
                 results = new int[uids.Length];
                 for (int i = 0; i < uids.Length; i++)
-                    if (uids[i] == SmaFarm.DefaultProfileUid || uids[i] == SmaFarm.FactoryProfileUid || !SmaFarm.Profiles.Remove(uids[i]))
+                    if (uids[i] == SmaFarm.DefaultProfileUid || uids[i] == SmaFarm.FactoryProfileUid || uids[i] == SmaFarm.ServerDefaultProfileUid
+                        || !SmaFarm.Profiles.Remove(uids[i]))
                         results[i] = SmaFarm.NotFound;
             }
         }
@@ -469,13 +485,23 @@ namespace SMACOMPIA
         {
             lock (SmaFarm.Lock)
             {
-                SmaFarm.ServerState s = SmaFarm.Server(hostId);
+                SmaFarm.ServerState s = SmaFarm.Host(hostId);
                 s.Snoozed = snoozeTime != 0;
                 s.WakeUp = snoozeTime == 0 ? 0 : (ulong)DateTime.UtcNow.Ticks + snoozeTime;
             }
         }
 
-        public void SetServerAlertsDisabledState(uint hostId, bool disabled) { lock (SmaFarm.Lock) SmaFarm.Server(hostId).Blocked = disabled; }
+        /// <summary>Alerts on (or off indefinitely) from now: a time-limited stop ends too.</summary>
+        public void SetServerAlertsDisabledState(uint hostId, bool disabled)
+        {
+            lock (SmaFarm.Lock)
+            {
+                SmaFarm.ServerState s = SmaFarm.Host(hostId);
+                s.Blocked = disabled;
+                s.Snoozed = false;
+                s.WakeUp = 0;
+            }
+        }
 
         public void GetServersAlertState(uint[] hostIds, out bool[] blockAlerts, out bool[] snoozeAlerts, out ulong[] wakeupTimes, out int[] results)
         {
@@ -485,7 +511,7 @@ namespace SMACOMPIA
                 blockAlerts = new bool[n]; snoozeAlerts = new bool[n]; wakeupTimes = new ulong[n]; results = new int[n];
                 for (int i = 0; i < n; i++)
                 {
-                    SmaFarm.ServerState s = SmaFarm.Server(hostIds[i]);
+                    SmaFarm.ServerState s = SmaFarm.Host(hostIds[i]);
                     if (s.Snoozed && s.WakeUp <= (ulong)DateTime.UtcNow.Ticks) s.Snoozed = false;
                     blockAlerts[i] = s.Blocked; snoozeAlerts[i] = s.Snoozed; wakeupTimes[i] = s.WakeUp;
                 }
