@@ -89,8 +89,9 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Server.Alert
         {
             get
             {
-                // Needs an affected server. This getter has no null check, unlike
-                // GlobalObjectIdentifier.
+                // The prototype (the knowledge base's available alerts) has no affected server: it goes by its name.
+                if (AffectedObject == null)
+                    return Name;
                 return LocalisedString.Load("$ServerAlertCmoDescription", AffectedObject.Name);
             }
         }
