@@ -151,6 +151,24 @@ namespace Obrotro.SMA
     {
         private bool m_enabled = true;
         private readonly EventQueue<ConfigEvent> m_queue = new EventQueue<ConfigEvent>();
+        /// <summary>
+        /// The service is one for the farm, whichever object reaches it: every subscription hears every change, and a new one
+        /// first hears the knowledge base's connection.
+        /// </summary>
+        private static readonly List<EventQueue<ConfigEvent>> s_subscriptions = new List<EventQueue<ConfigEvent>>();
+        private static string s_kbConnectionString;
+
+        private static void Post(ConfigEvent e)
+        {
+            lock (s_subscriptions)
+                foreach (EventQueue<ConfigEvent> queue in s_subscriptions)
+                    queue.Post(e);
+        }
+
+        private static ConfigEvent KbConnectionStringEvent(string connectionString)
+        {
+            return new ConfigEvent { Type = ConfigEventType.KbConnectionStringChange, Data = new KbConnectionStringChange { ConnectionString = connectionString } };
+        }
 
         private static EnabledType ToEnabled(bool enabled) { return enabled ? EnabledType.EnabledTypeYes : EnabledType.EnabledTypeNo; }
 
@@ -158,23 +176,36 @@ namespace Obrotro.SMA
 
         public void WriteKbConnectionString(string connectionString)
         {
-            m_queue.Post(new ConfigEvent { Type = ConfigEventType.KbConnectionStringChange, Data = new KbConnectionStringChange { ConnectionString = connectionString } });
+            lock (s_subscriptions) s_kbConnectionString = connectionString;
+            Post(KbConnectionStringEvent(connectionString));
         }
 
         public void WriteVariable(string name, string value)
         {
-            m_queue.Post(new ConfigEvent { Type = ConfigEventType.VariableChange, Data = new VariableChange { Name = name, Value = value } });
+            Post(new ConfigEvent { Type = ConfigEventType.VariableChange, Data = new VariableChange { Name = name, Value = value } });
         }
 
         public void SetAlertTypeEnabled(string typeGuid, bool enabled)
         {
-            m_queue.Post(new ConfigEvent { Type = ConfigEventType.AlertTypeChange, Data = new AlertTypeChange { TypeGuid = typeGuid, Enabled = ToEnabled(enabled) } });
+            Post(new ConfigEvent { Type = ConfigEventType.AlertTypeChange, Data = new AlertTypeChange { TypeGuid = typeGuid, Enabled = ToEnabled(enabled) } });
         }
 
-        public void Subscribe(int eventMask) { lock (m_queue) m_queue.Subscribed = true; }
+        public void Subscribe(int eventMask)
+        {
+            lock (m_queue) m_queue.Subscribed = true;
+            lock (s_subscriptions)
+            {
+                if (!s_subscriptions.Contains(m_queue)) s_subscriptions.Add(m_queue);
+                if (s_kbConnectionString != null) m_queue.Post(KbConnectionStringEvent(s_kbConnectionString));
+            }
+        }
 
         public ConfigEvent[] WaitForEvents(int timeout) { return m_queue.Wait(timeout); }
 
-        public void Unsubscribe() { lock (m_queue) m_queue.Subscribed = false; }
+        public void Unsubscribe()
+        {
+            lock (m_queue) m_queue.Subscribed = false;
+            lock (s_subscriptions) s_subscriptions.Remove(m_queue);
+        }
     }
 }
