@@ -74,6 +74,8 @@ namespace MetaFrameCOM
             var server = new MetaFrameServerClass { ServerName = serverName, ZoneName = zoneName ?? (file == null ? "" : file.GetAttribute("Zone")), ParentFolderDN = "Servers", ServerType = MetaFrameObjectType.mfObjServer, FarmName = new MetaFrameFarmClass().FarmName };
             server.Data["Online"] = 1;
             ReadInstalled(server, file);
+            // A server's uid is its host id (its upper half) and the server object type (12), as the farm's data store gives it.
+            server.Id = NextId() << 32 | 12L << 24;
             server.Save();
             if (file != null)
                 foreach (XmlElement s in file.GetElementsByTagName("Session"))

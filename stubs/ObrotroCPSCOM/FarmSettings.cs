@@ -46,7 +46,7 @@ namespace ObrotroCPSCOM
 
         private static XmlDocument s_farm;
 
-        /// <summary>The farm element; a setting never set reads as empty (0, false).</summary>
+        /// <summary>The farm element; a setting never set reads as empty (0, false; the JPEG compression level starts at Medium).</summary>
         private static XmlDocument Farm
         {
             get
@@ -60,6 +60,7 @@ namespace ObrotroCPSCOM
                         farm.AppendChild(s_farm.CreateElement(name)).InnerText = name == "NDSPreferredTree" || name == "LicenseServerName" || name.StartsWith("MemoryOptimizationUser") || name == "MemoryOptimizationPassword" || name == "ConfigLoggingConnectionString" || name == "ConfigLoggingUserName" || name == "ConfigLoggingPassword" ? "" : "0";
                     foreach (string name in s_lists)
                         farm.AppendChild(s_farm.CreateElement(name));
+                    farm["JpegCompressionLevel"].InnerText = "2";
                     // The range of offline license periods, in days, that this farm allows.
                     farm.AppendChild(s_farm.CreateElement("OfflineLicensePeriodMin")).InnerText = "1";
                     farm.AppendChild(s_farm.CreateElement("OfflineLicensePeriodMax")).InnerText = "365";

@@ -182,6 +182,25 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 						product.Children.Add((CmoTreeNode)m_nodes[i]);
 					}
 				}
+				// A feature's top node that stands for a product's object (the same identifier) goes beside it.
+				for (int i = 0; i < m_nodes.Count; i++)
+				{
+					CmoTreeNode node = (CmoTreeNode)m_nodes[i];
+					if (m_parents[i] == null && ((ICmiExtension)m_nodeExtensions[i]).ProductFeatureLocalisedName != null)
+					{
+						foreach (CmoTreeNode product in tree.Children)
+						{
+							foreach (CmoTreeNode top in product.Children)
+							{
+								if (top.Cmo.GlobalObjectIdentifier == node.Cmo.GlobalObjectIdentifier)
+								{
+									product.Children.Add(node);
+									break;
+								}
+							}
+						}
+					}
+				}
 			}
 			return tree;
 		}
@@ -292,8 +311,9 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 		{
 			m_results = new DiscoveryResults();
 			// Product extensions discover first; the extensions of a product's features then discover
-			// below what the products found.
-			for (int pass = 0; pass < 2; pass++)
+			// below what the products found, and those that work across products (the knowledge base)
+			// last, below what the features found too.
+			for (int pass = 0; pass < 3; pass++)
 			{
 				foreach (ICmiExtension extension in m_request.Extensions)
 				{
@@ -302,7 +322,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 					{
 						break;
 					}
-					if (isFeature != (pass == 1))
+					if ((isFeature ? (extension is Obrotro.CMI.CmiLib.DiscoveryManager.ICrossProductDiscoveryFactory ? 2 : 1) : 0) != pass)
 					{
 						continue;
 					}

@@ -285,7 +285,6 @@ namespace Obrotro.CpsSdk.Common
         ApplicationsView = ViewApps,
         ApplyPolicies = EditUserPolicies,
         CanManageApplication = EditApps,
-        ChangeAppSettings = EditApps,
         CreateEditApplications = EditApps,
         CreateEditRMApplications = EditRMApps,
         Deleteserver = RemoveServer,
@@ -294,6 +293,7 @@ namespace Obrotro.CpsSdk.Common
         FarmAppModify = EditApps,
         // Asked of a server (its folder's permissions): publishing on it, and reading its configuration.
         FarmConfigEdit = AssignApps,
+        ChangeAppSettings = AssignApps,
         FarmConfigRead = ViewServerInfo,
         FarmEdit = EditFarmOther,
         FarmManageServers = EditOtherServerSettings,
@@ -386,7 +386,7 @@ namespace Obrotro.CpsSdk.Common
         WriteThresholds = EditAlertsConfig,
         ZonesEdit = EditZone,
         // Tasks of other versions of the farm extension that this farm has no task for.
-        AccountPermissions = 60,
+        AccountPermissions = 115,
         AddOrRemoveConfiguredProduct = 61,
         // A full administrator's: the farm's configuration logging settings are edited with it.
         [PermissionCategory("Farm")]
