@@ -25,6 +25,12 @@ namespace Obrotro.CMI.PSE.Cmo.App.Task.Properties
             MenuLocationLocalisedName = ResString.Get(PSESubsystem.PublishedApps, "$PropertiesMenuName");
         }
 
+        /// <summary>A single-page property task: the same model and pages, opened on the task's own page.</summary>
+        protected AllPropertiesTask(PSESubsystem subsystem, string localLocalisedNameKey, string localLocalisedDescriptionKey)
+            : base(subsystem, localLocalisedNameKey, localLocalisedDescriptionKey)
+        {
+        }
+
         private static AllPropertiesTask s_instance = null;
         /// <summary>
         /// Created on first access and reused after that.

@@ -6,7 +6,7 @@ using static Obrotro.CMI.PSE.Core.ServiceManager.Services;
 
 namespace Obrotro.CMI.PSE.Cmo.App.Task.Properties
 {
-    public sealed class ServerBindingsPropertiesTask : PropertyTaskBase
+    public sealed class ServerBindingsPropertiesTask : AllPropertiesTask
     {
         private ServerBindingsPropertiesTask()
             : base(
@@ -38,17 +38,6 @@ namespace Obrotro.CMI.PSE.Cmo.App.Task.Properties
                 }
                 return s_instance;
             }
-        }
-
-        /// <summary>Opens the application's own model and pages, as All properties does, on this task's page.</summary>
-        public override Obrotro.CMI.PSE.Interfaces.IDataModel CreateDataModel(CollectionOfICmo cmos, ICmiExtension extension, ICmiFramework2 framework)
-        {
-            return AppDataModel.CreateInstance(cmos, AppDataModelMode.Properties);
-        }
-
-        public override Obrotro.CMI.PSE.Interfaces.IPageManager CreatePageManager(IPropertyDialog editor, ICmiExtension extension, ICmiFramework2 framework)
-        {
-            return PropertyPages.PageFactories.AppPropertyPageManager.CreateInstance(Model);
         }
     }
 }

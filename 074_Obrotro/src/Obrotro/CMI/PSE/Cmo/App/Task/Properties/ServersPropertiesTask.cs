@@ -12,7 +12,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.Task.Properties
     /// Opens the application's property sheet at the servers page instead of the sheet's default
     /// first page.
     /// </summary>
-    public sealed class ServersPropertiesTask : PropertyTaskBase
+    public sealed class ServersPropertiesTask : AllPropertiesTask
     {
         private static ServersPropertiesTask s_instance;
 
@@ -34,17 +34,6 @@ namespace Obrotro.CMI.PSE.Cmo.App.Task.Properties
                     s_instance = new ServersPropertiesTask();
                 return s_instance;
             }
-        }
-
-        /// <summary>Opens the application's own model and pages, as All properties does, on this task's page.</summary>
-        public override Obrotro.CMI.PSE.Interfaces.IDataModel CreateDataModel(CollectionOfICmo cmos, ICmiExtension extension, ICmiFramework2 framework)
-        {
-            return AppDataModel.CreateInstance(cmos, AppDataModelMode.Properties);
-        }
-
-        public override Obrotro.CMI.PSE.Interfaces.IPageManager CreatePageManager(IPropertyDialog editor, ICmiExtension extension, ICmiFramework2 framework)
-        {
-            return PropertyPages.PageFactories.AppPropertyPageManager.CreateInstance(Model);
         }
     }
 }
