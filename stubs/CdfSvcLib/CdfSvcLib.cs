@@ -1,8 +1,8 @@
 // Stands in for CdfSvcLib, the COM interop library of the diagnostic facility service that runs on
 // each server of a farm and starts, stops and reports its trace sessions. That service commands
-// other machines and is not rebuilt: FastCallCdfClass answers for the machine this process runs on.
+// other machines and is not rebuilt: FastCallCdfClass is created in this process for the machine it names, and answers for it.
 // The trace providers registered on a machine are the lines "<GUID> <provider name>" of <machine name>.txt
-// in the folder that the CDF_TRACE_PROVIDERS environment value names (none without that file); the
+// in the folder that the CDF_TRACE_PROVIDERS environment value names (none without that file); each
 // machine's trace session and its enabled providers are kept in memory for the life of the process and
 // handed back in the native layout the console marshals.
 using System;
@@ -76,9 +76,10 @@ namespace CdfSvcLib
     }
 
     /// <summary>
-    /// The trace service of the machine this process runs on (the class is created in this process). The providers
+    /// The trace service of the machine it is created for (the class is created in this process). The providers
     /// registered there are read from its provider file at each call; its trace session, with the providers
-    /// enabled in it, is kept for the life of the process, so that each instance sees what another started. Arrays are handed out in COM task memory, as the caller frees them.
+    /// enabled in it, is kept per machine name for the life of the process, so that each instance sees what another
+    /// started on that machine. Arrays are handed out in COM task memory, as the caller frees them.
     /// </summary>
     [ComVisible(true), Guid("8D3C2B71-6E4F-4A9D-B2C5-7F1A0E9D4C63"), ClassInterface(ClassInterfaceType.None)]
     public class FastCallCdfClass : IFastCallCdf
@@ -97,9 +98,21 @@ namespace CdfSvcLib
             public int NextHandle = 1;
         }
 
-        private static readonly Machine s_machine = new Machine();
+        private static readonly Dictionary<string, Machine> s_machines = new Dictionary<string, Machine>(StringComparer.OrdinalIgnoreCase);
 
-        private readonly string m_machineName = Environment.MachineName;
+        private readonly string m_machineName;
+        private readonly Machine m_machine;
+
+        /// <summary>The service on the named machine, as COM creates the class on a server.</summary>
+        public FastCallCdfClass(string machineName)
+        {
+            m_machineName = machineName;
+            lock (s_machines)
+            {
+                if (!s_machines.TryGetValue(machineName, out m_machine))
+                    s_machines.Add(machineName, m_machine = new Machine());
+            }
+        }
 
         public void GetServerTraceProviders(ref _TRACE_PROVIDERS providers)
         {
@@ -107,7 +120,7 @@ namespace CdfSvcLib
             for (int i = 0; i < registered.Count; i++)
             {
                 _TRACE_PROVIDER p = registered[i];
-                p.bEnabled = s_machine.SessionProviders.Exists(s => s.Guid == p.Guid) ? 1 : 0;
+                p.bEnabled = m_machine.SessionProviders.Exists(s => s.Guid == p.Guid) ? 1 : 0;
                 registered[i] = p;
             }
             providers = ToNative(registered);
@@ -115,83 +128,84 @@ namespace CdfSvcLib
 
         public void EnumerateTraceSessions(ref _TRACE_SESSIONS sessions)
         {
-            sessions.numOfSessions = s_machine.HasSession ? 1 : 0;
+            sessions.numOfSessions = m_machine.HasSession ? 1 : 0;
             sessions.Sessions = IntPtr.Zero;
-            if (s_machine.HasSession)
+            if (m_machine.HasSession)
             {
                 sessions.Sessions = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(_TRACE_SESSION)));
-                Marshal.StructureToPtr(s_machine.Session, sessions.Sessions, false);
+                Marshal.StructureToPtr(m_machine.Session, sessions.Sessions, false);
             }
         }
 
         public void StartTraceSession(ref _TRACE_SESSION session, ref _TRACE_PROVIDERS providers)
         {
-            if (s_machine.HasSession && s_machine.Session.State == _TRACE_SESSION_STATE.TRACE_SESSION_RUNNING)
+            if (m_machine.HasSession && m_machine.Session.State == _TRACE_SESSION_STATE.TRACE_SESSION_RUNNING)
                 throw new COMException("A trace session is already running", E_TRSESSION_EXISTS);
             List<_TRACE_PROVIDER> enabled = Enabled(providers);
-            session.hCDFSession = s_machine.NextHandle++;
+            session.hCDFSession = m_machine.NextHandle++;
             session.State = _TRACE_SESSION_STATE.TRACE_SESSION_RUNNING;
             session.NumKBytesWritten = 0;
             session.LogFilePath = Path.Combine(Path.GetTempPath(), session.SessionName + ".etl");
-            s_machine.Session = session;
-            s_machine.HasSession = true;
-            s_machine.SessionProviders.Clear();
-            s_machine.SessionProviders.AddRange(enabled);
+            m_machine.Session = session;
+            m_machine.HasSession = true;
+            m_machine.SessionProviders.Clear();
+            m_machine.SessionProviders.AddRange(enabled);
         }
 
         public void StopTraceSession(int hSession, int bCopyLog, _TRACE_SESSION_STATE newState, ref _TRACE_SESSION lastSession)
         {
             CheckRunning(hSession);
-            s_machine.Session.State = newState;
-            s_machine.SessionProviders.Clear();
-            lastSession = s_machine.Session;
+            m_machine.Session.State = newState;
+            m_machine.SessionProviders.Clear();
+            lastSession = m_machine.Session;
         }
 
         public void SetTraceSessionState(int hSession, _TRACE_SESSION_STATE state)
         {
             Check(hSession);
-            s_machine.Session.State = state;
+            m_machine.Session.State = state;
             if (state == _TRACE_SESSION_STATE.TRACE_SESSION_NOTRUNNING)
-                s_machine.HasSession = false;
+                m_machine.HasSession = false;
         }
 
         public void GetSessionTraceProviders(int hSession, ref _TRACE_PROVIDERS providers)
         {
             Check(hSession);
-            providers = ToNative(s_machine.SessionProviders);
+            providers = ToNative(m_machine.SessionProviders);
         }
 
         public void SetSessionTraceProviders(int hSession, ref _TRACE_PROVIDERS providers)
         {
             CheckRunning(hSession);
             List<_TRACE_PROVIDER> enabled = Enabled(providers);
-            s_machine.SessionProviders.Clear();
-            s_machine.SessionProviders.AddRange(enabled);
+            m_machine.SessionProviders.Clear();
+            m_machine.SessionProviders.AddRange(enabled);
         }
 
         private void Check(int hSession)
         {
-            if (!s_machine.HasSession || s_machine.Session.hCDFSession != hSession)
+            if (!m_machine.HasSession || m_machine.Session.hCDFSession != hSession)
                 throw new COMException("No such trace session", E_TRSESSION_DOESNOT_EXIST);
         }
 
         private void CheckRunning(int hSession)
         {
             Check(hSession);
-            if (s_machine.Session.State != _TRACE_SESSION_STATE.TRACE_SESSION_RUNNING)
+            if (m_machine.Session.State != _TRACE_SESSION_STATE.TRACE_SESSION_RUNNING)
                 throw new COMException("The trace session is not running", E_TRSESSION_NOTRUNNING);
         }
 
         /// <summary>
-        /// The providers registered on this machine: the lines of &lt;machine name&gt;.txt in the folder that the
+        /// The providers registered on this machine: the lines of &lt;machine name&gt;.txt (in any case) in the folder that the
         /// CDF_TRACE_PROVIDERS environment value names, each "&lt;GUID&gt; &lt;provider name&gt;"; none without that file.
         /// </summary>
         private List<_TRACE_PROVIDER> Registered()
         {
             List<_TRACE_PROVIDER> list = new List<_TRACE_PROVIDER>();
             string folder = Environment.GetEnvironmentVariable("CDF_TRACE_PROVIDERS");
-            string file = string.IsNullOrEmpty(folder) ? null : Path.Combine(folder, m_machineName + ".txt");
-            if (file == null || !File.Exists(file))
+            string file = string.IsNullOrEmpty(folder) || !Directory.Exists(folder) ? null : Array.Find(Directory.GetFiles(folder),
+                f => string.Equals(Path.GetFileName(f), m_machineName + ".txt", StringComparison.OrdinalIgnoreCase));
+            if (file == null)
                 return list;
             foreach (string line in File.ReadAllLines(file))
             {

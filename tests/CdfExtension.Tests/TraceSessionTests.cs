@@ -26,26 +26,32 @@ namespace CdfExtension.Tests
         }
 
         /// <summary>
-        /// This machine's trace service, as the extension creates it, with three providers registered; one file for
-        /// every test, as the extension reads the registered providers once.
+        /// The trace service of this machine and of two other servers, as the extension creates it, each with the same
+        /// three providers registered; one file each for every test, as the extension reads the registered providers once.
         /// </summary>
         private static readonly string c_providers = RegisterProviders();
 
         private static string RegisterProviders()
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-            File.WriteAllLines(Path.Combine(folder, Environment.MachineName + ".txt"),
-                new[] { Guid.NewGuid() + " ICA Protocol", Guid.NewGuid() + " Printing", Guid.NewGuid() + " Session Manager" });
+            string[] providers = { Guid.NewGuid() + " ICA Protocol", Guid.NewGuid() + " Printing", Guid.NewGuid() + " Session Manager" };
+            foreach (string machine in new[] { Environment.MachineName, "trace01", "trace02" })
+                File.WriteAllLines(Path.Combine(folder, machine + ".txt"), providers);
             return folder;
         }
 
         private static ServerCmo ThisMachine(out Extension extension)
         {
+            return Server(Environment.MachineName, out extension);
+        }
+
+        private static ServerCmo Server(string name, out Extension extension)
+        {
             Environment.SetEnvironmentVariable("CDF_TRACE_PROVIDERS", c_providers);
             CmiFramework framework = new CmiFramework();
             new Obrotro.CMI.CdfExtension.CdfExtension().Initialise(framework);
             extension = framework.ExtensionList.Cast<ExtensionInfo>().Select(i => i.Extension).OfType<Extension>().Single();
-            ServerCmo server = new ServerCmo(Environment.MachineName, "SERVER", Guid.NewGuid().ToString(), extension);
+            ServerCmo server = new ServerCmo(name, "SERVER", Guid.NewGuid().ToString(), extension);
             server.InitializeCDFCom();
             return server;
         }
@@ -69,6 +75,27 @@ namespace CdfExtension.Tests
             Assert.True(server.StopRunningSession());
             Assert.False(server.StopRunningSession());
             Assert.Equal("The trace session is not running.", server.COMErrorString);
+        }
+
+        [Fact]
+        public void EachServerHasItsOwnSession_StoppingOneLeavesTheOtherRunning()
+        {
+            Extension extension;
+            ServerCmo first = Server("trace01", out extension), second = Server("trace02", out extension);
+            TraceSettings settings = NoneTraced();
+            settings.FindProvider("Printing").m_flags = 0x01;
+
+            Assert.True(first.StartTraceSessionUsingSetting(settings), first.COMErrorString);
+            Assert.False(second.UpdateSessionStatus());
+            Assert.Empty(second.GetListOfTraceSessions());
+            Assert.Contains(StartTraceSession.Instance, second.Tasks.Cast<ICmiTask>());
+            Assert.True(second.StartTraceSessionUsingSetting(settings), second.COMErrorString);
+            Assert.True(first.StopRunningSession());
+
+            Assert.True(first.UpdateSessionStatus());
+            Assert.True(second.UpdateSessionStatus());
+            Assert.Equal("Stopped, log not copied", first.TraceSessionStatus);
+            Assert.Equal("Running", second.TraceSessionStatus);
         }
 
         [Fact]

@@ -116,7 +116,8 @@ namespace Obrotro.CMI.CdfExtension.CmoTypes.Server
 			// these settings.
 			try
 			{
-				obj = Activator.CreateInstance(objType);
+				// The class made in this process is told the server it stands for.
+				obj = CdfType.IsCOMObject ? Activator.CreateInstance(objType) : Activator.CreateInstance(objType, this.Name);
 				iface = obj as CdfSvcLib.IFastCallCdf;
 
 				// Check that the object has the FastCallCdf interface
