@@ -47,7 +47,6 @@ namespace Obrotro.CMI.DWExtension.Forms.Server
             // u_ok
             // 
             resources.ApplyResources(this.u_ok, "u_ok");
-            this.u_ok.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.u_ok.Name = "u_ok";
             this.u_ok.Click += new System.EventHandler(this.u_ok_Click);
             // 

@@ -144,9 +144,11 @@ namespace Obrotro.CMI.DWExtension.Forms.Server
                 string message = LocalisedString.Load("$SelectProfileText");
                 string caption = LocalisedString.Load("$SelectProfileCaption");
                 CtxMessageBox.Show(message, caption, CtxButton.OK, MessageBoxIcon.Information);
-                // The OK button carries DialogResult.OK, which would close the dialog. Resetting
-                // it to None keeps the dialog open so the user can pick a profile.
-                this.DialogResult = DialogResult.None;
+            }
+            else
+            {
+                // Only a valid choice closes the dialog, so the user can pick a profile after the message.
+                this.DialogResult = DialogResult.OK;
             }
         }
 
