@@ -376,27 +376,30 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Server {
       // Cull the Tasks that do not apply to the present state.
       // Some tasks are to modify the alarm, so these are culled when the server has
       // no alarm.
-      if (IsRMServer && AlarmState != CmiInterface.AlarmState.ApplicationNotLicensed) {
-        // Work on a copy so the caller's task collection is not modified.
-        CollectionOfICmiTask tasksToDisplay = new CollectionOfICmiTask(allTasks);
+      bool monitored = IsRMServer && AlarmState != CmiInterface.AlarmState.ApplicationNotLicensed;
+      // Work on a copy so the caller's task collection is not modified. A non-RM or unlicensed server (on a farm
+      // without one, the permission filter leaves it none) starts from its type's tasks, which the console would
+      // offer it in place of none, both alert tasks among them.
+      CollectionOfICmiTask tasksToDisplay = new CollectionOfICmiTask(monitored ? allTasks : CboType.Tasks);
 
-        if (CpsServerVersion >= CpsVersion.NoRM) {
-          // Unknown removes both the start and stop tasks. On keeps only stop, while Snoozed and
-          // Off keep only start. Below NoRM, neither task is removed by alert state.
-          if (Monitoring.AlertState == AlertsState.Enabled || Monitoring.AlertState == AlertsState.Unknown) { //Enabled
-            if (tasksToDisplay.Contains(StartAlertsTask.Instance)) {
-              tasksToDisplay.Remove(StartAlertsTask.Instance);
-            }
-          }
-
-          // Remove the stop alerts task if the alerts are snoozed, disabled or unknown.
-          if (Monitoring.AlertState == AlertsState.Snoozed || Monitoring.AlertState == AlertsState.Disabled || Monitoring.AlertState == AlertsState.Unknown) { //Snoozed or Disabled
-            if (tasksToDisplay.Contains(StopAlertsTask.Instance)) {
-              tasksToDisplay.Remove(StopAlertsTask.Instance);
-            }
+      if (CpsServerVersion >= CpsVersion.NoRM) {
+        // Unknown removes both the start and stop tasks. On keeps only stop, while Snoozed and
+        // Off keep only start. Below NoRM, neither task is removed by alert state.
+        if (Monitoring.AlertState == AlertsState.Enabled || Monitoring.AlertState == AlertsState.Unknown) { //Enabled
+          if (tasksToDisplay.Contains(StartAlertsTask.Instance)) {
+            tasksToDisplay.Remove(StartAlertsTask.Instance);
           }
         }
 
+        // Remove the stop alerts task if the alerts are snoozed, disabled or unknown.
+        if (Monitoring.AlertState == AlertsState.Snoozed || Monitoring.AlertState == AlertsState.Disabled || Monitoring.AlertState == AlertsState.Unknown) { //Snoozed or Disabled
+          if (tasksToDisplay.Contains(StopAlertsTask.Instance)) {
+            tasksToDisplay.Remove(StopAlertsTask.Instance);
+          }
+        }
+      }
+
+      if (monitored) {
         // Setting a monitoring profile is hidden until the profile lookup has loaded.
         if (!FarmCmo.DiscoveredObjectsLookup.ProfilesLoaded) {
           if (tasksToDisplay.Contains(SetMonitoringConfigTask.Instance)) {
@@ -407,8 +410,9 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Server {
         return base.FilterTasks(tasksToDisplay);
       }
 
-      // A non-RM or unlicensed server gets no tasks at all, and the base filter is not consulted.
-      return new CollectionOfICmiTask();
+      // A non-RM or unlicensed server gets them all but the alert task its state rules out, and the base filter
+      // is not consulted.
+      return tasksToDisplay;
     }
 
     internal override IPLVContext PLVContext {
