@@ -153,14 +153,39 @@ namespace ConsoleFramework.Tests
                 Field<DateTimePicker>(dialog, "u_timePeriod").Value = DateTime.Today.AddHours(1);
                 Field<Button>(dialog, "u_okButton").PerformClick();
             });
+            // OK with the profiles folder chosen says so, and the dialog stays open for a profile to be chosen.
+            string message = null;
+            bool openAfterMessage = false;
             Run<SetMonitoringConfiguration>(Monitored[1], SetMonitoringConfigTask.Instance, delegate(SetMonitoringConfiguration dialog)
             {
                 Obrotro.CMI.CmiLib.CustomControls.CmoSelector.CmoSingleSelectControl selector
                     = Field<Obrotro.CMI.CmiLib.CustomControls.CmoSelector.CmoSingleSelectControl>(dialog, "u_profileSelector");
                 Field<RadioButton>(dialog, "u_useProfileRadio").PerformClick();
-                selector.SelectedNode = selector.RootNodes.Cast<CmoTreeNode>().Single().Children.Cast<CmoTreeNode>().Single(n => n.Cmo.Name == "Factory");
+                selector.SelectedNode = selector.RootNodes.Cast<CmoTreeNode>().Single();
+                Timer answer = new Timer { Interval = 100 };
+                answer.Tick += delegate
+                {
+                    Form box = Application.OpenForms.OfType<Obrotro.WinFormsControls.Forms.CtxMessageBox>().FirstOrDefault(f => f.Visible);
+                    if (box == null) return;
+                    answer.Dispose();
+                    message = string.Join(" ", box.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).Select(c => c.Text));
+                    box.Close();
+                };
+                answer.Start();
                 Field<Button>(dialog, "u_ok").PerformClick();
+                Timer then = new Timer { Interval = 300 };
+                then.Tick += delegate
+                {
+                    then.Dispose();
+                    openAfterMessage = dialog.Visible;
+                    if (!openAfterMessage) return;
+                    selector.SelectedNode = selector.RootNodes.Cast<CmoTreeNode>().Single().Children.Cast<CmoTreeNode>().Single(n => n.Cmo.Name == "Factory");
+                    Field<Button>(dialog, "u_ok").PerformClick();
+                };
+                then.Start();
             });
+            Assert.Contains("Select a monitoring profile, not a folder.", message);
+            Assert.True(openAfterMessage);
             m_servers.Discover();
 
             Assert.StartsWith("Snoozed until ", Monitored[0].AlertsStateText);
