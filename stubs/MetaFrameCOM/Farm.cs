@@ -96,6 +96,13 @@ namespace MetaFrameCOM
             return Directory.Exists(folder) ? Directory.GetFiles(folder, "*.xml").Select(Path.GetFileNameWithoutExtension).ToArray() : new string[0];
         }
 
+        /// <summary>Whether a server answers at the name: this machine (by its name or as localhost), or a server whose file is written.</summary>
+        public static bool Answers(string serverName)
+        {
+            return serverName.Equals("localhost", StringComparison.OrdinalIgnoreCase) || serverName.Equals(Environment.MachineName, StringComparison.OrdinalIgnoreCase)
+                || WrittenServerNames().Any(n => n.Equals(serverName, StringComparison.OrdinalIgnoreCase));
+        }
+
         /// <summary>
         /// The file of a server, as its user writes it: &lt;server name&gt;.xml in the folder that the METAFRAME_SERVERS
         /// environment value names (~/.local/share/MetaFrameServers when it is unset), its name in any case; null without one.

@@ -326,8 +326,11 @@ namespace ConsoleFramework.Tests
                 Assert.Equal(2, wizard.Pages.Count);
                 Assert.Contains(chosen.Pages[0], wizard.Pages.Cast<object>());
 
+                // Going back takes the pages away and keeps what they hold; cancelling the wizard drops it.
                 wizard.RemoveConfigurationPages();
                 Assert.Equal(1, wizard.Pages.Count);
+                Assert.Equal(0, chosen.ConfigurationCancelled);
+                typeof(DiscoveryWizard).GetMethod("OnCancel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, new object[] { EventArgs.Empty });
                 Assert.Equal(1, chosen.ConfigurationCancelled);
                 Assert.Equal(0, dropped.ConfigurationCancelled);
             }

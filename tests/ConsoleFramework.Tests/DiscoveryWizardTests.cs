@@ -1,8 +1,10 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiFramework.Discovery.Wizard;
 using Obrotro.CMI.PSE.Utils.Discovery;
+using Extension = Obrotro.CMI.PSE.Assembly.Extension;
 using Xunit;
 
 namespace ConsoleFramework.Tests
@@ -18,12 +20,12 @@ namespace ConsoleFramework.Tests
         }
 
         /// <summary>
-        /// Shows the wizard and clicks its buttons in turn, one a tick, the last closing it; tells, each time the farm extension's server page
-        /// is shown, whether it is whole (not disposed, with its list and its Add, Add local and Remove buttons).
+        /// Shows the wizard and clicks its buttons in turn, one a tick, the last closing it; tells, before each click, the wizard's title, the
+        /// page's type and, where the farm extension's server page is shown whole (not disposed, with its list and Add button), its servers.
         /// </summary>
-        private List<bool> Click(params string[] buttons)
+        private List<string> Click(params string[] buttons)
         {
-            List<bool> shown = new List<bool>();
+            List<string> shown = new List<string>();
             using (DiscoveryWizard wizard = new DiscoveryWizard(m_console.Snapin.Framework))
             {
                 Queue<string> toClick = new Queue<string>(buttons);
@@ -31,10 +33,8 @@ namespace ConsoleFramework.Tests
                 timer.Tick += delegate
                 {
                     DiscoveryPage page = wizard.CurrentPage as DiscoveryPage;
-                    if (page != null)
-                    {
-                        shown.Add(!page.IsDisposed && page.Controls.Find("u_AddButton", false).Length == 1 && page.Controls.Find("u_ServerListBox", false).Length == 1);
-                    }
+                    bool whole = page != null && !page.IsDisposed && page.Controls.Find("u_AddButton", false).Length == 1 && page.Controls.Find("u_ServerListBox", false).Length == 1;
+                    shown.Add(wizard.Text + " " + wizard.CurrentPage.GetType().Name + (whole ? ":" + string.Join(" ", page.ServerNames.Cast<string>()) : ""));
                     Button button = (Button)wizard.Controls.Find(toClick.Dequeue(), true)[0];
                     if (toClick.Count == 0)
                     {
@@ -52,12 +52,36 @@ namespace ConsoleFramework.Tests
         public void FarmServerPage_AfterBackAndInTheNextDiscovery_IsShownWhole()
         {
             m_console.Snapin.Framework.DiscoverySettings["SkipWizardWelcomePage"] = true;
+            Extension farms = m_console.Extension<Extension>();
+            farms.ConfigurationPages.OfType<DiscoveryPage>().Single().ServerNames = new ArrayList();
+            farms.SaveDiscoveryConfiguration();
 
             // Finish on the product page shows the server page; Back, then Finish shows it again; Cancel closes the wizard.
-            Assert.Equal(new[] { true, true }, Click("u_finishButton", "u_backButton", "u_finishButton", "u_cancelButton"));
+            Assert.Equal(new[] { "Discovery (1/1) SelectComponents", "Discovery (2/3) DiscoveryPage:", "Discovery (1/1) SelectComponents", "Discovery (2/3) DiscoveryPage:" },
+                Click("u_finishButton", "u_backButton", "u_finishButton", "u_cancelButton"));
 
             // Discovery again: no server was named, so the page is shown once more.
-            Assert.Equal(new[] { true }, Click("u_finishButton", "u_cancelButton"));
+            Assert.Equal(new[] { "Discovery (1/1) SelectComponents", "Discovery (2/3) DiscoveryPage:" }, Click("u_finishButton", "u_cancelButton"));
+        }
+
+        [Fact]
+        public void ALaterDiscovery_ShowsTheNamedServersToChange_BackKeepsThem_CancelDropsThem()
+        {
+            m_console.Snapin.Framework.DiscoverySettings["SkipWizardWelcomePage"] = false;
+            Extension farms = m_console.Extension<Extension>();
+            farms.ConfigurationPages.OfType<DiscoveryPage>().Single().ServerNames = new ArrayList { "SRV01" };
+            farms.SaveDiscoveryConfiguration();
+
+            // The welcome page stays a step; the server page lists the server named before, and Add local's server is still
+            // listed after Back; the web interface's page follows it.
+            string local = SystemInformation.ComputerName;
+            Assert.Equal(new[] { "Discovery (1/2) WelcomePage", "Discovery (2/2) SelectComponents", "Discovery (3/4) DiscoveryPage:SRV01",
+                "Discovery (3/4) DiscoveryPage:SRV01 " + local, "Discovery (2/2) SelectComponents", "Discovery (3/4) DiscoveryPage:SRV01 " + local,
+                "Discovery (4/4) DiscoveryPage1" },
+                Click("u_nextButton", "u_finishButton", "u_AddLocalButton", "u_backButton", "u_finishButton", "u_nextButton", "u_cancelButton"));
+
+            // Cancel dropped Add local's server: the next discovery lists only the saved one.
+            Assert.Equal(new object[] { "SRV01" }, farms.ConfigurationPages.OfType<DiscoveryPage>().Single().ServerNames.Cast<object>());
         }
     }
 }

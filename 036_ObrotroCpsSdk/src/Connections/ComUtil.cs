@@ -7,7 +7,7 @@ namespace Obrotro.CpsSdk.Connections
     /// Creation of COM objects on a named server, with or without explicit credentials, the
     /// proxy security those calls need, and VARIANT_BOOL conversion for interop structures.
     /// A class that is not a COM import (a managed class standing for the COM server) is created
-    /// in this process, and has no proxy to secure.
+    /// in this process, where the stand-in farm has the named server, and has no proxy to secure.
     /// </summary>
     internal static class ComUtil
     {
@@ -19,6 +19,7 @@ namespace Obrotro.CpsSdk.Connections
         internal const int EOAC_NONE = 0;
         private const int CLSCTX_LOCAL_SERVER = 0x4;
         private const int CLSCTX_REMOTE_SERVER = 0x10;
+        private const int RPC_S_SERVER_UNAVAILABLE = unchecked((int)0x800706BA);
         private const short VARIANT_TRUE = -1;
         private const short VARIANT_FALSE = 0;
 
@@ -103,7 +104,12 @@ namespace Obrotro.CpsSdk.Connections
         internal static object CoCreateInstanceEx(Type comType, Type itfType, string serverName, Credentials creds)
         {
             if (!comType.IsCOMObject)
+            {
+                // The farm's stand-in answers only at the names of the servers it has, as a missing machine leaves the RPC call unanswered.
+                if (!string.IsNullOrEmpty(serverName) && !MetaFrameCOM.FarmStore.Answers(serverName))
+                    throw new COMException("The RPC server is unavailable.", RPC_S_SERVER_UNAVAILABLE);
                 return Activator.CreateInstance(comType);
+            }
 
             using (CoServerInfo info = new CoServerInfo(serverName, creds))
             {

@@ -58,7 +58,8 @@ namespace Obrotro.CMI.WIExt.Discovery
         {
             get
             {
-                if (m_ConfigurationPages == null)
+                // The wizard disposes the page when it goes back past it and when it closes; it is made anew then.
+                if (m_ConfigurationPages == null || m_WizardPage.IsDisposed)
                 {
                     
                     // Pages are created lazily on the UI thread because they hold controls. The

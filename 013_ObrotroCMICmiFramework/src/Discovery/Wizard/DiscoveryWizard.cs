@@ -156,8 +156,8 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 
 	/// <summary>
 	/// The discovery wizard: a welcome page (unless the user chose to skip it), the choice of products
-	/// and features to discover, then the configuration pages of the chosen extensions that need
-	/// configuring. Finish saves their configuration; cancel drops it.
+	/// and features to discover, then the configuration pages of the chosen extensions. Finish saves
+	/// their configuration; cancel drops it.
 	/// </summary>
 	internal class DiscoveryWizard : Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.WizardDialog
 	{
@@ -166,7 +166,6 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 		private readonly SelectComponents m_selectComponents;
 		private readonly ArrayList m_configurationPages = new ArrayList();
 		private readonly ArrayList m_configuredExtensions = new ArrayList();
-		private WelcomePage m_welcomePage;
 		private ArrayList m_selectedProducts;
 		private ArrayList m_selectedFeatures;
 
@@ -178,8 +177,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 			object skip = framework.DiscoverySettings["SkipWizardWelcomePage"];
 			if (!(skip is bool && (bool)skip))
 			{
-				m_welcomePage = new WelcomePage(framework, false);
-				AddPage(m_welcomePage);
+				AddPage(new WelcomePage(framework, false));
 			}
 			m_selectComponents = new SelectComponents(m_sorter, framework);
 			AddPage(m_selectComponents);
@@ -197,18 +195,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 			get { return m_selectedFeatures; }
 		}
 
-		/// <summary>Once the user has read the welcome page, the wizard goes on without it.</summary>
-		internal void OnWelcomeExit()
-		{
-			if (m_welcomePage != null)
-			{
-				WelcomePage welcome = m_welcomePage;
-				m_welcomePage = null;
-				BeginInvoke(new System.Windows.Forms.MethodInvoker(delegate { RemovePage(welcome); }));
-			}
-		}
-
-		/// <summary>Adds the configuration pages of the chosen extensions that need configuring, unless they are there (going back takes them away).</summary>
+		/// <summary>Adds the configuration pages of the chosen extensions, unless they are there (going back takes them away).</summary>
 		internal void AddConfigurationPages()
 		{
 			if (m_configurationPages.Count > 0)
@@ -238,22 +225,23 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 		private void AddConfigurationPagesOf(ICmiExtension extension)
 		{
 			ICmiExtension2 extension2 = extension as ICmiExtension2;
-			if (extension2 == null || !extension2.RequiresDiscoveryConfiguration || m_configuredExtensions.Contains(extension2))
+			CollectionOfIWizardPage pages = extension2 == null ? null : extension2.ConfigurationPages;
+			if (pages == null || pages.Count == 0 || m_configurationPages.Contains(pages[0]))
 			{
 				return;
 			}
-			m_configuredExtensions.Add(extension2);
-			if (extension2.ConfigurationPages != null)
+			if (!m_configuredExtensions.Contains(extension2))
 			{
-				foreach (IWizardPage page in extension2.ConfigurationPages)
-				{
-					m_configurationPages.Add(page);
-					AddPage(page);
-				}
+				m_configuredExtensions.Add(extension2);
+			}
+			foreach (IWizardPage page in pages)
+			{
+				m_configurationPages.Add(page);
+				AddPage(page);
 			}
 		}
 
-		/// <summary>Takes the configuration pages away again; the extensions' changes are dropped.</summary>
+		/// <summary>Takes the configuration pages away again; what they hold is kept until the wizard finishes or is cancelled.</summary>
 		internal void RemoveConfigurationPages()
 		{
 			foreach (IWizardPage page in m_configurationPages)
@@ -261,11 +249,6 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 				RemovePage(page);
 			}
 			m_configurationPages.Clear();
-			foreach (ICmiExtension2 extension in m_configuredExtensions)
-			{
-				extension.CancelDiscoveryConfiguration();
-			}
-			m_configuredExtensions.Clear();
 		}
 
 		protected override bool OnFinish(EventArgs e)
@@ -280,6 +263,14 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 					return false;
 				}
 			}
+			foreach (ICmiExtension2 extension in m_configuredExtensions)
+			{
+				// Where a chosen extension requires its configuration, discovery cannot run without it.
+				if (extension.RequiresDiscoveryConfiguration && m_configurationPages.Contains(extension.ConfigurationPages[0]))
+				{
+					return false;
+				}
+			}
 			m_selectComponents.GetSelectedProductsAndFeatures(out m_selectedProducts, out m_selectedFeatures);
 			foreach (ICmiExtension2 extension in m_configuredExtensions)
 			{
@@ -291,6 +282,10 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard
 		protected override void OnCancel(EventArgs e)
 		{
 			RemoveConfigurationPages();
+			foreach (ICmiExtension2 extension in m_configuredExtensions)
+			{
+				extension.CancelDiscoveryConfiguration();
+			}
 			base.OnCancel(e);
 		}
 	}

@@ -134,8 +134,6 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Wizard.Pages
                 m_framework.DiscoverySettings["SkipWizardWelcomePage"] = this.u_skipWelcome.Checked;
             }
 
-            ((DiscoveryWizard)HostDialog).OnWelcomeExit();
-
             return true;
         }
     }

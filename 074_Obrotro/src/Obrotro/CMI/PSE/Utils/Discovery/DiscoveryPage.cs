@@ -129,13 +129,13 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
         }
 
         /// <summary>
-        /// Moving forward with an empty list is refused with an error. Any other navigation, such
-        /// as Back, always passes.
+        /// Moving forward (Next, or Finish where this page is the last) with an empty list is refused
+        /// with an error. Any other navigation, such as Back, always passes.
         /// </summary>
         public override bool PageValidate(EditorNavigation navigation)
         {
-            // return if the next button was clicked
-            if ((navigation == EditorNavigation.Next) && (u_ServerListBox.Items.Count == 0))
+            // return if the next or finish button was clicked
+            if ((navigation == EditorNavigation.Next || navigation == EditorNavigation.Finish) && (u_ServerListBox.Items.Count == 0))
             {
                 Services.Message.ShowError(this, "$Configuration_Error");
                 return false;
