@@ -96,10 +96,11 @@ namespace MetaFrameCOM
             return Directory.Exists(folder) ? Directory.GetFiles(folder, "*.xml").Select(Path.GetFileNameWithoutExtension).ToArray() : new string[0];
         }
 
-        /// <summary>Whether a server answers at the name: this machine (by its name or as localhost), or a server whose file is written.</summary>
+        /// <summary>Whether a server answers at the name: this machine (by its name or as localhost), a server of the farm, or one whose file is written.</summary>
         public static bool Answers(string serverName)
         {
             return serverName.Equals("localhost", StringComparison.OrdinalIgnoreCase) || serverName.Equals(Environment.MachineName, StringComparison.OrdinalIgnoreCase)
+                || MFObject.All<MetaFrameServerClass>(s => s.ServerName.Equals(serverName, StringComparison.OrdinalIgnoreCase)).Count > 0
                 || WrittenServerNames().Any(n => n.Equals(serverName, StringComparison.OrdinalIgnoreCase));
         }
 

@@ -68,6 +68,13 @@ namespace ConsoleFramework.Tests
             Assert.Equal(new[] { "Server NOSUCH7: The server does not answer, so the version of its farm cannot be read. Check the server's name and that it is on the network." }, entries);
             Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm = Assert.Single(m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms.Cast<Obrotro.CMI.PSE.Cmo.Farm.FarmCmo>());
             Assert.True(farm.Servers.Contains("SRV02") && farm.Servers.Contains(local));
+
+            // Every other result that the farm's discovery reports for a server (or, in the other console mode, under Css_) reads as words too.
+            foreach (string result in new[] { "AccessDenied", "BadVersion", "CannotFindFarmServer", "ConflictingDiscovery", "NotFarm", "UnauthorizedOperation", "VersionTooLow", "Other",
+                "Css_AccessDenied", "Css_CannotDetermineVersion", "Css_NotFarm", "Css_UnauthorizedOperation", "Css_VersionTooLow" })
+            {
+                Assert.DoesNotContain("$", Obrotro.CMI.PSE.Core.ServiceManager.Services.ResString.Get(Obrotro.CMI.PSE.Core.ServiceManager.Resources.PSESubsystem.PSE, "$" + result, "SRV03"));
+            }
         }
     }
 }
