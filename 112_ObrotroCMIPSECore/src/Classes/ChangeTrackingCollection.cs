@@ -245,9 +245,9 @@ namespace Obrotro.CMI.PSE.Core.Classes
         /// <returns>a copy of this object</returns>
         public object Clone()
         {
-            // The copy starts with isDefault true. Items that are not ICloneable are shared with
-            // the original, not copied.
-            ChangeTrackingCollection<T> listcopy = new ChangeTrackingCollection<T>();
+            // The copy keeps the original's Default flag, so it reports the same state. Items
+            // that are not ICloneable are shared with the original, not copied.
+            ChangeTrackingCollection<T> listcopy = new ChangeTrackingCollection<T>(m_isDefault);
             foreach (object obj in this.Items)
             {
                 ICloneable iClone = obj as ICloneable;
