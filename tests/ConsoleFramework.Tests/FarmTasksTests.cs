@@ -73,14 +73,37 @@ namespace ConsoleFramework.Tests
             }
         }
 
-        /// <summary>Set edition on the server, choosing the edition's button.</summary>
+        /// <summary>
+        /// Set edition on the server, choosing the edition's button. A changed edition reaches the farm's pages with the farm's
+        /// event for the server, which the extension takes from its queue once no dialog has held the queue for a second: the
+        /// run waits, opening no dialog, until the extension has read the changed server again and told its data service so.
+        /// </summary>
         private void SetEdition(string button)
         {
-            Run(m_server, typeof(Obrotro.CMI.PSE.Cmo.Server.Task.SetEditionTask), delegate(Form dialog)
+            Obrotro.CMI.PSE.Cmo.Server.ServerCmo server = (Obrotro.CMI.PSE.Cmo.Server.ServerCmo)m_server.ScopeCmos[0];
+            string edition = server.Edition;
+            bool read = false;
+            var farmData = (Obrotro.CMI.InterExtensionCommunication.PSE.IBasicDataService)m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>()
+                .GetService(typeof(Obrotro.CMI.InterExtensionCommunication.PSE.IBasicDataService));
+            Obrotro.CMI.InterExtensionCommunication.PSE.BasicServerDataUpdatedHandler readAgain = (sender, e) => read |= e.ServerUid == server.UID && server.Edition != edition;
+            farmData.BasicServerDataUpdated += readAgain;
+            try
             {
-                ((RadioButton)dialog.Controls.Find(button, true)[0]).Checked = true;
-                ((Button)dialog.Controls.Find("okButton", true)[0]).PerformClick();
-            });
+                Run(m_server, typeof(Obrotro.CMI.PSE.Cmo.Server.Task.SetEditionTask), delegate(Form dialog)
+                {
+                    ((RadioButton)dialog.Controls.Find(button, true)[0]).Checked = true;
+                    ((Button)dialog.Controls.Find("okButton", true)[0]).PerformClick();
+                });
+                for (int i = 0; i < 1200 && server.Edition != edition && !read; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+            finally
+            {
+                farmData.BasicServerDataUpdated -= readAgain;
+            }
         }
 
         /// <summary>The farm's events reach the extension through the window's messages: they are handled until the condition holds.</summary>
@@ -115,7 +138,7 @@ namespace ConsoleFramework.Tests
         public void PropertyTasks_OfTheFarmAndOfAServerWithAnEdition_OpenOnTheirOwnPages()
         {
             SetEdition("pltRB");
-            Assert.True(Eventually(() => Opens(m_farm, typeof(FarmTask.AllPropertiesTask), "PSE:Farmwide:FarmHCAPage")));
+            Assert.True(Opens(m_farm, typeof(FarmTask.AllPropertiesTask), "PSE:Farmwide:FarmHCAPage"));
             foreach (Type task in new[] { typeof(FarmTask.LicenseServerTask), typeof(FarmTask.MemoryAndCPUTask), typeof(FarmTask.SpeedScreenTask),
                 typeof(FarmTask.ConfigurationLogPropertyTask), typeof(FarmTask.ConfigureOfflineAccessTask), typeof(FarmTask.VirtualIPTask) })
                 Assert.True(Opens(m_farm, task, null), task.Name);
@@ -130,7 +153,7 @@ namespace ConsoleFramework.Tests
             foreach (bool platinum in new[] { false, true })
             {
                 SetEdition(platinum ? "pltRB" : "advRB");
-                Assert.True(Eventually(() => Opens(m_farm, typeof(FarmTask.AllPropertiesTask), "PSE:Farmwide:FarmHCAPage") == platinum));
+                Assert.Equal(platinum, Opens(m_farm, typeof(FarmTask.AllPropertiesTask), "PSE:Farmwide:FarmHCAPage"));
             }
         }
 
