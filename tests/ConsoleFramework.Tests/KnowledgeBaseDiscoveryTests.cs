@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows.Forms;
 using Obrotro.CMI.CmiFramework.Types;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.CmiExplorer;
@@ -19,13 +20,13 @@ namespace ConsoleFramework.Tests
             m_servers = servers;
         }
 
-        private static ViewTreeNode[] Below(ViewTreeNode node)
+        internal static ViewTreeNode[] Below(ViewTreeNode node)
         {
             return node.Children.Cast<ViewTreeNode>().SelectMany(c => new[] { c }.Concat(Below(c))).ToArray();
         }
 
         [Fact]
-        public void MonitoringConfigurationOffersTheCompanyDatabase_AndFarmWideMonitoringListsTheAvailableAlerts()
+        public void MonitoringConfigurationOffersTheCompanyDatabase_AndFarmWideMonitoringListsTheAvailableAlertsWithTheirSeverity()
         {
             ViewTreeNode configuration = Below(m_servers.Console.Snapin.Framework.DiscoveredViewTree).Single(n => n.LocalisedName == "Monitoring configuration");
             Assert.Contains(CreateTask.Instance, m_servers.Console.Snapin.Tasks(configuration).Cast<ICmiTask>());
@@ -34,6 +35,13 @@ namespace ConsoleFramework.Tests
             m_servers.Console.Snapin.RunTask(farmWide, m_servers.Console.Snapin.Tasks(farmWide).Cast<ICmiTask>().OfType<AvailableAlertsTask>().Single());
             CmoExplorer alerts = (CmoExplorer)m_servers.Console.Snapin.CreateResultControl(farmWide);
             Assert.NotEmpty(alerts.Items.Cast<CmoExplorerItem>().Select(i => i.Cmo).OfType<PrototypeWrapperCmo>());
+
+            // Severity in words, whichever spelling of a warning the alert's extension gives it.
+            ListView list = alerts.Controls.OfType<ListView>().Single();
+            int severity = list.Columns.Cast<ColumnHeader>().Single(c => c.Text == "Severity").Index;
+            string[] alertsSeverities = new[] { "Server alert", "SMS alert failure (analog)", "Application without users", "Data collector down" }
+                .Select(name => list.Items.Cast<ListViewItem>().Single(r => r.Text == name).SubItems[severity].Text).ToArray();
+            Assert.Equal(new[] { "Warning", "Warning", "Warning", "Critical" }, alertsSeverities);
         }
     }
 }

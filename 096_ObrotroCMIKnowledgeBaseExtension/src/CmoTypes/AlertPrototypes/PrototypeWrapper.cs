@@ -60,12 +60,22 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.AlertPrototypes
 		/// <summary>
 		/// Returns the default severity of the alert prototype.
 		/// </summary>
-		[CmiDetailColumn(2, 75, "Property_Severity", true)]
 		public AlarmState Severity
 		{
 			get
 			{
 				return m_alertPrototype.Severity;
+			}
+		}
+		/// <summary>
+		/// Returns the default severity of the alert prototype in words.
+		/// </summary>
+		[CmiDetailColumn(2, 75, "Property_Severity", true)]
+		public string SeverityColumn
+		{
+			get
+			{
+				return LocalisedString.Load("KnowledgeCenterExtension_Config_", "$AlarmStatus_" + Severity.ToString().ToUpper());
 			}
 		}
 		/// <summary>
