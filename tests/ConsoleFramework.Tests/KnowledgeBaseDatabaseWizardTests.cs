@@ -42,6 +42,7 @@ namespace ConsoleFramework.Tests
             List<string> pages = new List<string>();
             string[] steps = null;
             char passwordChar = '\0';
+            bool nextWithoutName = true;
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += delegate
             {
@@ -57,6 +58,7 @@ namespace ConsoleFramework.Tests
                 Find(wizard, "u_dataSourceCmbo").Text = "127.0.0.1";
                 Click(wizard, "u_nextButton");
                 pages.Add(Shown(wizard));
+                nextWithoutName = Find(wizard, "u_nextButton").Enabled;
                 Find(wizard, "u_SQLDatabaseNameCombo").Text = "Knowledge";
                 foreach (string button in new[] { "u_nextButton", "u_nextButton", "u_backButton", "u_backButton", "u_nextButton", "u_nextButton" })
                 {
@@ -71,6 +73,7 @@ namespace ConsoleFramework.Tests
 
             Assert.Equal(new[] { "1. Connection", "2. Database name", "3. Advanced options", "4. Summary" }, steps);
             Assert.Equal('*', passwordChar);
+            Assert.False(nextWithoutName);
             Assert.Equal(new[]
             {
                 "Database Connection", "Database Name", "Advanced Options: SQLAdvancedOptions", "Summary: SQLSummary",

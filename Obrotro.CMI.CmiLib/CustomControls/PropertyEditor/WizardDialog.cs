@@ -328,9 +328,9 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
         private void MoveTo(int index, EditorNavigation navigation)
         {
             m_current = index;
+            UpdateButtonsAndSteps();
             ShowPage(m_pages[index], navigation);
             ShowLogo();
-            UpdateButtonsAndSteps();
         }
 
         private void ShowLogo()
