@@ -18,6 +18,7 @@ namespace Obrotro.WinFormsControls.Forms {
         private int m_minDialogWidth = 406;
         private int m_maxDialogWidth = 700;
         private int m_checkBoxWidth = 20;
+        private int m_titleBarButtonsWidth = 120;
         private bool m_showDetails;
         private CtxButton m_buttons;
         private bool m_checkBoxSettings;
@@ -446,6 +447,10 @@ namespace Obrotro.WinFormsControls.Forms {
                 // adds 40, so 317 becomes 357.
                 dialogWidth += u_IconPanel.Location.X + u_IconPanel.Width;
             }
+            // The title bar holds the caption beside the window's icon and close box: a box narrower
+            // than that has its caption cut by the window manager (e.g. "M..." over a short message).
+            int captionWidth = (int)Math.Ceiling(gfx.MeasureString(Text, System.Drawing.SystemFonts.CaptionFont).Width) + m_titleBarButtonsWidth;
+            dialogWidth = Math.Max(dialogWidth, captionWidth);
             int realDialogWidth = dialogWidth;
 
             // Without details, the width follows the text, capped at m_maxDialogWidth, and the
@@ -467,7 +472,7 @@ namespace Obrotro.WinFormsControls.Forms {
                 }
             } else {
                 Width = Math.Max(m_minDialogWidth,
-                                 buttonsWidth + (this.Size.Width - ClientSize.Width));
+                                 Math.Max(buttonsWidth, captionWidth) + (this.Size.Width - ClientSize.Width));
                 // This undoes the reversal in AddAllButtons. Because placing starts from the
                 // right, both layouts show the same order left to right.
                 buttons.Reverse();
