@@ -294,25 +294,43 @@ namespace ConsoleHost
 			});
 		}
 
-		/// <summary>Widens each list column that is narrower than its entries, so that no name is cut.</summary>
+		/// <summary>
+		/// Widens each list column that is narrower than its entries or its header, so that no name is cut; a list that
+		/// draws its entries again with new columns at their first widths (e.g. a server's Processes after End process)
+		/// is widened again once it has drawn them.
+		/// </summary>
 		private static void WidenColumns(Control control)
 		{
 			ListView list = control as ListView;
 			if (list != null && list.View == View.Details)
 			{
-				foreach (ColumnHeader column in list.Columns)
+				ColumnHeader widened = list.Columns.Count > 0 ? list.Columns[0] : null;
+				list.Invalidated += delegate
 				{
-					int width = column.Width;
-					column.AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
-					if (column.Width < width)
+					if (list.Columns.Count > 0 && list.Columns[0] != widened)
 					{
-						column.Width = width;
+						widened = list.Columns[0];
+						list.BeginInvoke(new MethodInvoker(delegate { WidenColumnsOf(list); }));
 					}
-				}
+				};
+				WidenColumnsOf(list);
 			}
 			foreach (Control child in control.Controls)
 			{
 				WidenColumns(child);
+			}
+		}
+
+		private static void WidenColumnsOf(ListView list)
+		{
+			foreach (ColumnHeader column in list.Columns)
+			{
+				int width = column.Width;
+				column.AutoResize(ColumnHeaderAutoResizeStyle.HeaderSize);
+				if (column.Width < width)
+				{
+					column.Width = width;
+				}
 			}
 		}
 
