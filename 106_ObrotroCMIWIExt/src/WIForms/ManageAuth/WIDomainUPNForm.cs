@@ -25,6 +25,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
 
         public WIDomainUPNForm()
         {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(WIDomainUPNForm));
             this.u_bodyPanel = new FlowLayoutPanel();
             this.u_iconMessage = new IconMessage();
             this.u_iconMessage45 = new IconMessage();
@@ -32,25 +33,32 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
             this.u_upnSuffixes = new UPNSuffixes();
             this.u_bodyPanel.SuspendLayout();
             this.SuspendLayout();
-            this.u_bodyPanel.Dock = DockStyle.Fill;
-            this.u_bodyPanel.FlowDirection = FlowDirection.TopDown;
+            resources.ApplyResources(this.u_bottomPanel, "u_bottomPanel");
+            resources.ApplyResources(this.u_bodyPanel, "u_bodyPanel");
             this.u_bodyPanel.Name = "u_bodyPanel";
+            resources.ApplyResources(this.u_iconMessage, "u_iconMessage");
             this.u_iconMessage.InfoIcon = IconMessage.IconType.Information;
             this.u_iconMessage.Name = "u_iconMessage";
+            resources.ApplyResources(this.u_iconMessage45, "u_iconMessage45");
             this.u_iconMessage45.InfoIcon = IconMessage.IconType.Information;
             this.u_iconMessage45.Name = "u_iconMessage45";
+            resources.ApplyResources(this.u_domainDisplay, "u_domainDisplay");
             this.u_domainDisplay.Name = "u_domainDisplay";
+            resources.ApplyResources(this.u_upnSuffixes, "u_upnSuffixes");
             this.u_upnSuffixes.Name = "u_upnSuffixes";
             this.u_bodyPanel.Controls.Add(this.u_iconMessage);
             this.u_bodyPanel.Controls.Add(this.u_iconMessage45);
             this.u_bodyPanel.Controls.Add(this.u_domainDisplay);
             this.u_bodyPanel.Controls.Add(this.u_upnSuffixes);
+            resources.ApplyResources(this, "$this");
             this.Controls.Add(this.u_bodyPanel);
+            this.Controls.SetChildIndex(this.u_bottomPanel, 0);
             this.Controls.SetChildIndex(this.u_bodyPanel, 0);
             this.u_helpExtender.SetHelpTopic(this, HelpTopic.defaultPage);
             this.Name = "WIDomainUPNForm";
             this.u_bodyPanel.ResumeLayout(false);
             this.ResumeLayout(false);
+            this.PerformLayout();
 
             u_domainDisplay.ShowUpDown = false;
             u_domainDisplay.UpdateDomainDisplay += new DomainDisplay.DomainDisplayChanged(UpdateControlStates);
