@@ -37,12 +37,15 @@ namespace MetaFrameCOM
                 string[] parts = (server as string ?? string.Empty).Split('|');
                 long serverId = (server is string) ? ParseUid(parts[0]) : Convert.ToInt64(server, CultureInfo.InvariantCulture);
                 Find<MetaFrameServerClass>(s => s.Id == serverId, "Server " + serverId);
-                if (!ids.Contains(serverId))
-                    ids.Add(serverId);
-                if (parts.Length == 3)
+                lock (Data)
                 {
-                    Data["CommandLine:" + serverId] = parts[1];
-                    Data["WorkDir:" + serverId] = parts[2];
+                    if (!ids.Contains(serverId))
+                        ids.Add(serverId);
+                    if (parts.Length == 3)
+                    {
+                        Data["CommandLine:" + serverId] = parts[1];
+                        Data["WorkDir:" + serverId] = parts[2];
+                    }
                 }
             }
             Save();
@@ -52,6 +55,7 @@ namespace MetaFrameCOM
         public void RemoveServersByVariant(ref object servers)
         {
             var ids = List<long>("ServerIds");
+            lock (Data)
             foreach (object server in (IEnumerable)servers)
             {
                 long serverId = Convert.ToInt64(server, CultureInfo.InvariantCulture);

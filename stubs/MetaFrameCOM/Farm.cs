@@ -260,8 +260,9 @@ namespace MetaFrameCOM
     }
 
     /// <summary>
-    /// An object of the library: its data, and its record in the farm's store. Its data is read, set and saved under its own
-    /// lock, as a COM object takes one call at a time: the console sets an application's parts from several threads at once.
+    /// An object of the library: its data, and its record in the farm's store. Its data is read, set and saved under the lock
+    /// of its data, which its parts share, as a COM object takes one call at a time: the console sets an application's parts
+    /// from several threads at once.
     /// </summary>
     public abstract partial class MFObject
     {
@@ -270,7 +271,7 @@ namespace MetaFrameCOM
         protected T Get<T>([CallerMemberName] string name = null)
         {
             object value;
-            lock (this)
+            lock (Data)
                 if (Data.TryGetValue(name, out value) && value != null)
                     return (T)value;
             if (typeof(T) == typeof(string))
@@ -280,7 +281,7 @@ namespace MetaFrameCOM
             return default(T);
         }
 
-        protected void Set<T>(T value, [CallerMemberName] string name = null) { lock (this) Data[name] = value; }
+        protected void Set<T>(T value, [CallerMemberName] string name = null) { lock (Data) Data[name] = value; }
 
         internal virtual string Kind { get { return GetType().Name; } }
 
@@ -293,8 +294,9 @@ namespace MetaFrameCOM
         internal List<T> List<T>(string name)
         {
             object v;
-            if (!Data.TryGetValue(name, out v) || !(v is List<T>))
-                Data[name] = v = new List<T>();
+            lock (Data)
+                if (!Data.TryGetValue(name, out v) || !(v is List<T>))
+                    Data[name] = v = new List<T>();
             return (List<T>)v;
         }
 
@@ -306,8 +308,10 @@ namespace MetaFrameCOM
             {
                 if (Id == 0)
                     Id = FarmStore.NextId();
+                Dictionary<string, object> row;
+                lock (Data) row = Copy(Data);
                 rows.RemoveAll(r => (long)r["#id"] == Id);
-                lock (this) rows.Add(Copy(Data));
+                rows.Add(row);
             }
             FarmStore.OnChanged(this, false);
         }
@@ -738,6 +742,7 @@ namespace MetaFrameCOM
         public void AddAccounts(object accounts)
         {
             var list = List<MetaFrameMyAccountClass>("Accounts");
+            lock (Data)
             foreach (object item in (IEnumerable)accounts)
             {
                 var account = item as IMetaFrameMyAccount2 ?? AccountOf((string)item);
@@ -766,6 +771,7 @@ namespace MetaFrameCOM
         public void RemoveAccounts(object accounts)
         {
             var list = List<MetaFrameMyAccountClass>("Accounts");
+            lock (Data)
             foreach (IMetaFrameMyAccount2 account in (IEnumerable)accounts)
                 list.RemoveAll(a => Same(a, account));
         }
@@ -785,10 +791,13 @@ namespace MetaFrameCOM
                 serverId = Find<MetaFrameServerClass>(s => s.ServerName.Equals(name, StringComparison.OrdinalIgnoreCase), "Server " + name).Id;
             }
             var ids = List<long>("ServerIds");
-            if (!ids.Contains(serverId))
-                ids.Add(serverId);
-            Data["CommandLine:" + serverId] = serverBinding.InitialCommandLine;
-            Data["WorkDir:" + serverId] = serverBinding.WorkingDirectory;
+            lock (Data)
+            {
+                if (!ids.Contains(serverId))
+                    ids.Add(serverId);
+                Data["CommandLine:" + serverId] = serverBinding.InitialCommandLine;
+                Data["WorkDir:" + serverId] = serverBinding.WorkingDirectory;
+            }
         }
 
         /// <summary>Attaches the load evaluator for this application on the named servers; id 0 detaches the one attached.</summary>

@@ -89,7 +89,8 @@ namespace ConsoleFramework.Tests
 
         /// <summary>
         /// An administrator's Permissions page gives its task tree the room its dialog gives the page, and has its help line;
-        /// the virtual IP range's note has the lines its words need, above OK.
+        /// the virtual IP range's note has the lines its words need, above OK; the reboot schedule's week grid heads each day's
+        /// column with a name that fits it.
         /// </summary>
         [Fact]
         public void FarmDialogs_ShowTheirWordsWhole()
@@ -105,6 +106,13 @@ namespace ConsoleFramework.Tests
                 Control note = Find(range, "label3");
                 Assert.True(TextRenderer.MeasureText(note.Text, note.Font, new Size(note.Width, 0), TextFormatFlags.WordBreak).Height <= note.Height);
                 Assert.True(Find(range, "u_ok").Top >= note.Bottom);
+            }
+            using (Obrotro.CMI.PSE.CommonUI.ScheduleControl.ScheduleGrid grid = new Obrotro.CMI.PSE.CommonUI.ScheduleControl.ScheduleGrid())
+            {
+                foreach (Control day in grid.Columns)
+                {
+                    Assert.True(TextRenderer.MeasureText(day.Text, day.Font).Width <= day.Width, day.Text + ": " + day.Width);
+                }
             }
         }
     }
