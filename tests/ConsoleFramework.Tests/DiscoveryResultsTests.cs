@@ -14,13 +14,18 @@ using Xunit;
 namespace ConsoleFramework.Tests
 {
     /// <summary>The farm extension's discovery of the servers named in the wizard, over the stand-in farm of the servers' files.</summary>
-    public class DiscoveryResultsTests : IClassFixture<StartedConsole>
+    public class DiscoveryResultsTests : IClassFixture<StartedConsole>, IDisposable
     {
         private readonly StartedConsole m_console;
 
         public DiscoveryResultsTests(StartedConsole console)
         {
             m_console = console;
+        }
+
+        public void Dispose()
+        {
+            DiscoveredFarm.CloseFarms(m_console);
         }
 
         /// <summary>Discovers the servers, with the files written in a folder of their own; the entries reported, each as title: text.</summary>

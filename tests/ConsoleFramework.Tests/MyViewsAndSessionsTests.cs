@@ -61,21 +61,26 @@ namespace ConsoleFramework.Tests
 
         public void Dispose()
         {
-            // MMC's process exit ends the event threads of the extensions' farm connections; here the connections are closed.
             if (m_farm != null)
             {
-                foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm in Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms)
-                {
-                    // The farm's property models read its settings on a pool thread (FarmPropertyModel.Initialize): this read waits
-                    // on the farm's load lock for one in progress, and then finds them read.
-                    farm.LoadOfflineUsers(false);
-                    farm.CpsConnection.Close();
-                }
-                object monitored = typeof(Obrotro.CMI.DWExtension.DWCmiExtension).GetField("m_activeDiscoveryState", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .GetValue(Console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>());
-                ((IDisposable)monitored).Dispose();
+                CloseFarms(Console);
             }
             Console.Dispose();
+        }
+
+        /// <summary>MMC's process exit ends the event threads of the extensions' farm connections; here the connections are closed.</summary>
+        public static void CloseFarms(StartedConsole console)
+        {
+            foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm in console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms)
+            {
+                // The farm's property models read its settings on a pool thread (FarmPropertyModel.Initialize): this read waits
+                // on the farm's load lock for one in progress, and then finds them read.
+                farm.LoadOfflineUsers(false);
+                farm.CpsConnection.Close();
+            }
+            object monitored = typeof(Obrotro.CMI.DWExtension.DWCmiExtension).GetField("m_activeDiscoveryState", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(console.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>());
+            ((IDisposable)monitored).Dispose();
         }
     }
 
