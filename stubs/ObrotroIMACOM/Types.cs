@@ -606,11 +606,16 @@ namespace ObrotroIMACOM
             }
         }
 
-        /// <summary>A license server must be named and listen on a valid port.</summary>
+        /// <summary>
+        /// Stands in for the farm asking its license server, which is not to be had here: it always refuses, with the
+        /// IMA error (the IMA facility bit set) that the SDK turns into the server's status. Settings that name no
+        /// server or no valid port name no license server; named ones are of a license server that cannot be reached.
+        /// </summary>
         public void ValidateLSSettings(string name, int port)
         {
             if (string.IsNullOrEmpty(name) || port <= 0 || port > 65535)
-                throw new System.Runtime.InteropServices.COMException("Invalid license server settings", XmlStore.NotFound);
+                throw new System.Runtime.InteropServices.COMException("Invalid license server settings", unchecked((int)0x82000048));
+            throw new System.Runtime.InteropServices.COMException("License server " + name + ":" + port + " cannot be reached", unchecked((int)0x82000005));
         }
 
         public void GetGlobalRebootScheduleDetails(out int scheduleState, out uint scheduleReference, out uint failedRetryInterval,

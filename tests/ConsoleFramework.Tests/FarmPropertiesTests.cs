@@ -1,9 +1,11 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiFramework.Types;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.CommonUI.Controls.FarmProperties;
 using Obrotro.CMI.PSE.Interfaces;
+using Obrotro.WinFormsControls.Forms;
 using Xunit;
 
 namespace ConsoleFramework.Tests
@@ -68,6 +70,62 @@ namespace ConsoleFramework.Tests
                 Assert.Equal(120, model.IcaKeepAliveTimeout);
                 Assert.True(model.LogonTrap);
                 Assert.Equal("licences.example", model.LicenseServerName);
+            });
+        }
+
+        /// <summary>
+        /// The farm's Licence server task as the console's window runs it, a name and port typed on its page: OK asks the licence
+        /// server, which refuses, so the page asks its question; No stays on the page, Yes keeps the values.
+        /// </summary>
+        [Fact]
+        public void LicenceServerPage_OkWithANameAndPort_AsksItsQuestion_NoStaysOnThePage_YesKeepsThem()
+        {
+            IPropertyEditTask task = m_console.Snapin.Tasks(m_farm).Cast<ICmiTask>().OfType<Obrotro.CMI.PSE.Cmo.Farm.Task.Properties.LicenseServerTask>().Single();
+            System.Collections.Generic.List<string> questions = new System.Collections.Generic.List<string>();
+            int oks = 0, ticks = 0;
+            Timer answer = new Timer();
+            answer.Interval = 200;
+            answer.Tick += delegate
+            {
+                CtxMessageBox box = Application.OpenForms.OfType<CtxMessageBox>().FirstOrDefault(f => f.Visible);
+                Form dialog = Application.OpenForms.OfType<Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog>().FirstOrDefault(f => f.Visible);
+                if (box != null)
+                {
+                    questions.Add(string.Join(" ", Descendants(box).Select(c => c.Text)));
+                    ((Button)typeof(CtxMessageBox).GetField(questions.Count == 1 ? "noButton" : "yesButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)).PerformClick();
+                }
+                else if (dialog != null && oks == questions.Count && oks < 2)
+                {
+                    // OK, and once more after No left the dialog open.
+                    if (oks++ == 0)
+                    {
+                        dialog.Controls.Find("u_txtName", true).Single().Text = "lsfen77";
+                        ((NumericUpDown)dialog.Controls.Find("u_portNumber", true).Single()).Value = 27123;
+                    }
+                    dialog.BeginInvoke((MethodInvoker)((Button)dialog.Controls.Find("u_okButton", true).Single()).PerformClick);
+                }
+                else if (dialog != null && ++ticks > 100)
+                {
+                    dialog.Close();
+                }
+            };
+            answer.Start();
+            try
+            {
+                Obrotro.CMI.CmiLib.CustomControls.PropertyEditor.PropertyDialog.Edit(task, m_console.Snapin.CmosOfTask(m_farm, task),
+                    m_console.Snapin.ExtensionOfTask(m_farm, task), m_console.Snapin.Framework, null);
+            }
+            finally
+            {
+                answer.Dispose();
+            }
+
+            Assert.Equal(2, questions.Count);
+            Assert.Contains("lsfen77", questions[0]);
+            EditFarmProperties(model =>
+            {
+                Assert.Equal("lsfen77", model.LicenseServerName);
+                Assert.Equal(27123, model.LicenseServerPort);
             });
         }
     }

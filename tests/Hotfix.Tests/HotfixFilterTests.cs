@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
@@ -14,7 +15,8 @@ using Xunit;
 namespace Hotfix.Tests
 {
     // The hotfix views' "Apply filter" link: it opens the filter dialog, whose layout and operator
-    // lists come from its resources, and the view then shows only what the dialog let through.
+    // lists come from its resources, and the view then shows only what the dialog let through. The
+    // comparison result's lists open and close by their headings.
     public class HotfixFilterTests
     {
         private static Obrotro.CMI.HotfixInterface.Data.Hotfix Fix(string name, string server, DateTime installed)
@@ -145,6 +147,39 @@ namespace Hotfix.Tests
                 });
 
                 Assert.Equal(new[] { "SRV1", "SRV2" }, Shown(view, "m_expSummary", c => ((HotfixSummaryCmo)c).ServerName).ToArray());
+            }
+        }
+
+        [Fact]
+        public void ComparisonResultsHotfixList_CollapsedWithMissingAndExtraHotfixes_OpensAndClosesByItsHeading()
+        {
+            Obrotro.CMI.HotfixExtension.HotfixLibraryWorker.HotfixConfiguration listed =
+                new Obrotro.CMI.HotfixExtension.HotfixLibraryWorker.HotfixConfiguration("Q100", "Suite", null, null, CultureInfo.InvariantCulture);
+            Obrotro.CMI.HotfixExtension.HotfixLibraryWorker.CollectionOfMissingHotfixConfiguration missing = new Obrotro.CMI.HotfixExtension.HotfixLibraryWorker.CollectionOfMissingHotfixConfiguration();
+            missing.Add(new Obrotro.CMI.HotfixExtension.HotfixLibraryWorker.MissingHotfixConfiguration("SRV1", listed));
+            CollectionOfHotfix extra = new CollectionOfHotfix();
+            extra.Add(Fix("Q200", "SRV1", new DateTime(2005, 3, 1)));
+
+            using (Form form = new Form())
+            using (Results view = new Results(new Obrotro.CMI.HotfixExtension.HotfixLibraryWorker.CollectionOfHotfixConfiguration(
+                new[] { listed }), missing, extra))
+            {
+                form.Controls.Add(view);
+                form.Show();
+                CmoExplorer hotfixList = (CmoExplorer)view.Controls.Find("m_cmoExplorerConfiguration", true)[0];
+                ListView list = hotfixList.Controls.OfType<ListView>().Single();
+                Label heading = hotfixList.Controls.OfType<Label>().Single(l => l.Text == "Hotfix list");
+                MethodInfo click = typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.False(list.Visible);
+
+                click.Invoke(heading, new object[] { EventArgs.Empty });
+                Assert.True(list.Visible);
+                Assert.True(hotfixList.Height > heading.Height);
+                Assert.Equal("Q100", ((ListViewItem)Assert.Single(list.Items)).Text);
+
+                click.Invoke(heading, new object[] { EventArgs.Empty });
+                Assert.False(list.Visible);
+                Assert.Equal(heading.Height, hotfixList.Height);
             }
         }
     }

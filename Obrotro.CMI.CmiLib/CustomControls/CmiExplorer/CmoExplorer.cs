@@ -133,7 +133,7 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
 
         /// <summary>
         /// Whether the list is collapsed, when collapsing is enabled. A single explorer shows its Text as a caption
-        /// above its list; collapsed, it keeps only the caption's height.
+        /// above its list; collapsed, it keeps only the caption's height. A click on the caption opens or closes the list.
         /// </summary>
         public bool SingleExplorerCollapsed
         {
@@ -150,6 +150,7 @@ namespace Obrotro.CMI.CmiLib.CustomControls.CmiExplorer
                         m_caption.Height = m_caption.Font.Height + 6;
                         m_caption.TextAlign = ContentAlignment.MiddleLeft;
                         m_caption.Text = Text;
+                        m_caption.Click += delegate { SingleExplorerCollapsed = !m_singleExplorerCollapsed; };
                         Controls.Add(m_caption);
                     }
                     if (value && !m_singleExplorerCollapsed)
