@@ -205,29 +205,34 @@ namespace Obrotro.WI.Configuration.Authentication
         No = Never
     }
 
+    /// <summary>
+    /// The credential format control's three choices, under their fullest names; 058 reads and writes
+    /// them as All, DomainUsername and UPN, the Domains and UPN Suffixes dialogs read Domain_User and
+    /// UPN, the JSP page DomainAll, DomainUpn (its domain user name description) and Upn.
+    /// </summary>
     public enum CredentialFormat
     {
         CredentialFormat_UPN,
-        UPN,
-        DomainUsername,
-        All,
+        DomainAndUPN,
+        DomainAndUsernameOnly,
+        UPNOnly,
         DomainFirst,
-        Domain_User,
         Undefined,
         Default,
-        DomainUpn,
-        DomainAll,
-        Upn,
         NoCredentialFormat,
         MSADAndUPN,
         MSAD,
-        DomainAndUsernameOnly,
-        UPNOnly,
-        DomainAndUPN,
         // Sign-in with a smart card, which the self-service page offers no password reset for.
         SmartCard,
+        All = DomainAndUPN,
+        DomainAll = DomainAndUPN,
         // A site older than 4.5 has no credential format policy and takes every format.
-        Classic = All
+        Classic = DomainAndUPN,
+        DomainUsername = DomainAndUsernameOnly,
+        Domain_User = DomainAndUsernameOnly,
+        DomainUpn = DomainAndUsernameOnly,
+        UPN = UPNOnly,
+        Upn = UPNOnly
     }
 
     /// <summary>

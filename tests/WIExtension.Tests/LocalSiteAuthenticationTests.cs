@@ -9,6 +9,7 @@ using Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages;
 using Obrotro.WI.ConfigLibraryImpl;
 using Obrotro.WI.Configuration;
 using Obrotro.WI.ConfigurationImpl;
+using Obrotro.WinFormsControls.Forms;
 using Xunit;
 
 // libgdiplus crashes when forms measure text on two threads at once: the classes run one at a time.
@@ -39,9 +40,7 @@ namespace WIExtension.Tests
                 Assert.True(methods.Items[0].Checked);
                 Assert.True(Find<Button>(form, "u_properties").Enabled);
 
-                // The pages that Properties opens, built as its click builds them.
-                object builder = typeof(WIAuthMethodsForm).GetField("m_AuthPageBuilder", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                IList<BasicPropertyPage> pages = (IList<BasicPropertyPage>)builder.GetType().GetMethod("BuildPages", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(builder, null);
+                IList<BasicPropertyPage> pages = Pages(form);
                 Assert.Single(pages.OfType<DomainRestrictionPage>());
                 WIPasswordPage password = pages.OfType<WIPasswordPage>().Single();
                 Find<CheckBox>(password, "u_ChangePassword").Checked = true;
@@ -58,6 +57,45 @@ namespace WIExtension.Tests
             Assert.Contains("AuthenticationMethods=Explicit", written);
             Assert.Contains("AllowUserPasswordChange=Always", written);
             Assert.Contains("ShowPasswordExpiryWarning=Custom", written);
+        }
+
+        /// <summary>The explicit pages that Properties opens, built as its click builds them.</summary>
+        private static IList<BasicPropertyPage> Pages(Form form)
+        {
+            object builder = form.GetType().GetField("m_AuthPageBuilder", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            return (IList<BasicPropertyPage>)builder.GetType().GetMethod("BuildPages", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(builder, null);
+        }
+
+        /// <summary>Authentication Type's user name settings for Domain user name or UPN, Domain user name only and UPN only (#71).</summary>
+        private static string[] Descriptions(Form form)
+        {
+            form.Show();
+            ASPAuthTypePage page = Pages(form).OfType<ASPAuthTypePage>().Single();
+            return new[] { "u_bothValue", "u_domainUsernameValue", "u_UPNvalue" }
+                .Select(choice => { Find<RadioButton>(page, choice).Checked = true; return Find<TLabel>(page, "u_SettingsDesc").UText; }).ToArray();
+        }
+
+        [Fact]
+        public void AuthenticationTypeDescribesEachCredentialFormatOnAWebInterfaceAndAPNAgentSite()
+        {
+            ConfigurationFactory.ConfigType wiType = new ConfigurationFactory.ConfigType(SiteType.WI, new WIVersion("4.6.0.0"), SiteTechnology.Wing);
+            IWIConfiguration wi = (IWIConfiguration)ConfigurationFactory.FromConfigType(wiType);
+            wi.AuthenticationConfiguration.ExplicitUDP.Enabled = true;
+            using (WIAuthMethodsForm form = new WIAuthMethodsForm("Site", new Transaction<IWIConfiguration>(wi)))
+            {
+                Assert.Equal(new[] { "Users may log on with a domain user name or a UPN.", "Users log on with a domain user name; domains can be restricted.",
+                    "Users may log on with a UPN; its accepted suffixes can be set." }, Descriptions(form));
+            }
+
+            // A PNAgent site whose users are prompted: a domain user name alone has no settings to describe.
+            ConfigurationFactory.ConfigType pnaType = new ConfigurationFactory.ConfigType(SiteType.PNA, new WIVersion("4.6.0.0"), SiteTechnology.Wing);
+            IPNAConfiguration pna = (IPNAConfiguration)ConfigurationFactory.FromConfigType(pnaType);
+            IPNAClientConfiguration client = ConfigurationFactory.CreateClientConfiguration("config.xml", pna);
+            using (PNAAuthMethodsForm form = new PNAAuthMethodsForm("config.xml", new PNATransaction(pna, client)))
+            {
+                string upn = "Users may log on with a UPN; its accepted suffixes can be set.";
+                Assert.Equal(new[] { upn, "", upn }, Descriptions(form));
+            }
         }
     }
 }

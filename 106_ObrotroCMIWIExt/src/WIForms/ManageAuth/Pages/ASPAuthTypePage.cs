@@ -177,14 +177,15 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages
         {
             UpdateSettingsDesc();
             // The description hides and the Settings button disables whenever the key is empty.
-            // For example, a PNA site in prompt mode with MSADAndUPN gets an empty key, so there
-            // is nothing to open.
+            // For example, a PNA site in prompt mode with DomainAndUsernameOnly gets an empty key:
+            // its Domains and UPN Suffixes dialog would show nothing.
             bool visible = u_SettingsDesc.UText.Length > 0;
             u_SettingsDesc.Visible = visible;
             u_SettingsButton.Enabled = visible;
 
-            bool isCFEnabled = (SelectedCredentialFormat == CredentialFormat.MSADAndUPN || SelectedCredentialFormat == CredentialFormat.UPN);
-            // The smartcard warning shows only for PNA sites that use a UPN-based format.
+            bool isCFEnabled = (SelectedCredentialFormat == CredentialFormat.DomainAndUsernameOnly || SelectedCredentialFormat == CredentialFormat.DomainAndUPN);
+            // The link to the Domain Restriction page shows only for PNA sites whose format takes
+            // domain user names.
             bool showSmartcardWarning = m_configTransaction.Configuration is IPNAConfiguration && isCFEnabled;
 
             u_tLinkLabel.Visible = showSmartcardWarning;
@@ -230,8 +231,8 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages
         }
 
         /// <summary>
-        /// PNA description keys without credential passthru. MSAD and UPN share one key, and
-        /// MSADAndUPN yields no description.
+        /// PNA description keys without credential passthru. UPNOnly and DomainAndUPN share one key,
+        /// and DomainAndUsernameOnly yields no description.
         /// </summary>
         private string GetPNAPromptSettingsDesc() 
         {
@@ -241,12 +242,12 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages
 
                 switch (SelectedCredentialFormat) 
                 {
-                    case CredentialFormat.MSAD:
-                    case CredentialFormat.UPN:
+                    case CredentialFormat.UPNOnly:
+                    case CredentialFormat.DomainAndUPN:
                         descKey = descKey + "WindowsUPN";
                         break;
                         
-                    case CredentialFormat.MSADAndUPN:
+                    case CredentialFormat.DomainAndUsernameOnly:
                         descKey = string.Empty;
                         break;
                     
@@ -272,12 +273,12 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages
             if (IsNormalLoginType) {
                 switch (SelectedCredentialFormat) 
                 {
-                    case CredentialFormat.MSAD:
-                    case CredentialFormat.UPN: 
+                    case CredentialFormat.UPNOnly:
+                    case CredentialFormat.DomainAndUPN: 
                         descKey = descKey + "WindowsUPN_CredentialPassthru";
                         break;
                     
-                    case CredentialFormat.MSADAndUPN:
+                    case CredentialFormat.DomainAndUsernameOnly:
                     case CredentialFormat.NoCredentialFormat:
                         descKey = descKey + "CredentialPassthru";
                         break;
@@ -299,15 +300,15 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages
 
             if (IsNormalLoginType) {
                 switch (SelectedCredentialFormat) {
-                    case CredentialFormat.UPN:
+                    case CredentialFormat.DomainAndUPN:
                         descKey = descKey + "WindowsAll";
                         break;
                         
-                    case CredentialFormat.MSADAndUPN:
+                    case CredentialFormat.DomainAndUsernameOnly:
                         descKey = descKey + "WindowsDomain";
                         break;
                     
-                    case CredentialFormat.MSAD:
+                    case CredentialFormat.UPNOnly:
                         descKey = descKey + "WindowsUPN";
                         break;
 
