@@ -877,6 +877,12 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
                         SyncFlag &= ~AutoSync.OnValueChanged;
                     }
 
+                    // The leave handler needs both sides bound, so it is hooked now.
+                    if (ViewBinding.IsBound)
+                    {
+                        InitializeViewSource((Control)ViewBinding.Object);
+                    }
+
                     // Fills the view from the new object regardless of the sync flags. Setting
                     // null unbinds the object and leaves the view as it is.
                     UpdateViewSource(true);
@@ -1230,7 +1236,9 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
         }
         protected void InitializeViewSource(Control viewControl)
         {
-            // Validating is only handled once both sides are bound and DataOnLeave is set.
+            // Validating is only handled once both sides are bound and DataOnLeave is set, and
+            // then by one handler, however often this runs.
+            viewControl.Validating -= ViewSource_Validating;
             if (IsBound && AutoSyncOn(AutoSync.DataOnLeave))
             {
                 viewControl.Validating += ViewSource_Validating;
