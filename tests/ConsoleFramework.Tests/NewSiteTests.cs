@@ -76,6 +76,7 @@ namespace ConsoleFramework.Tests
         {
             Queue<string> wanted = new Queue<string>(paths);
             int refused = 0;
+            bool nextOnLastPage = false;
             HashSet<Form> activated = new HashSet<Form>();
             Timer answer = new Timer();
             answer.Interval = 300;
@@ -110,8 +111,14 @@ namespace ConsoleFramework.Tests
                 {
                     path.Text = wanted.Peek();
                 }
-                bool progressPage = wizard.Controls.Find("u_ConfigureNowCb", true).Length > 0;
-                // Once the progress page has made the site, Finish; it opens the guided configuration, which is closed.
+                CheckBox configureNow = wizard.Controls.Find("u_ConfigureNowCb", true).OfType<CheckBox>().FirstOrDefault();
+                bool progressPage = configureNow != null;
+                if (progressPage && !configureNow.Visible)
+                {
+                    return;
+                }
+                // Once the progress page has made the site, Finish (the only way on there); it opens the guided configuration, which is closed.
+                nextOnLastPage |= progressPage && Find<Button>(wizard, "u_nextButton").Enabled;
                 Button button = Find<Button>(wizard, progressPage ? "u_finishButton" : "u_nextButton");
                 if (button.Enabled)
                 {
@@ -128,6 +135,7 @@ namespace ConsoleFramework.Tests
             {
                 answer.Dispose();
             }
+            Assert.False(nextOnLastPage);
             return refused;
         }
 

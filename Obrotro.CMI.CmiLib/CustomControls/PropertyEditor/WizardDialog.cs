@@ -231,6 +231,12 @@ namespace Obrotro.CMI.CmiLib.CustomControls.PropertyEditor
             UpdateTitle();
         }
 
+        /// <summary>A page's button state stands, but Next only where a page follows: on the last page Finish is the way on.</summary>
+        public override void EnableButton(EditorButton button, bool enable)
+        {
+            base.EnableButton(button, enable && (ButtonFor(button) != u_nextButton || m_current < m_pages.Count - 1));
+        }
+
         protected override Button ButtonFor(EditorButton button)
         {
             switch (button)
