@@ -609,9 +609,12 @@ namespace MetaFrameCOM
             get { return MFList<IMetaFrameVIPRange>.Of<MetaFrameVIPRangesClass>(All<MetaFrameVIPRangeClass>(r => r.List<long>("Servers").Contains(Id))); }
         }
 
-        /// <summary>The icon file's bytes (the farm's servers share this machine's files).</summary>
+        /// <summary>The icon file's bytes (the farm's servers share this machine's files); a web address is no file and has none.</summary>
         public byte[] get_FileIconData(string path)
         {
+            Uri address;
+            if (Uri.TryCreate(path, UriKind.Absolute, out address) && !address.IsFile)
+                return new byte[0];
             if (!File.Exists(path))
                 throw FarmStore.NotFound("File " + path);
             return File.ReadAllBytes(path);

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Obrotro.CMI.CmiFramework.Types;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.PSE.Cmo.App;
+using Obrotro.CMI.PSE.Cmo.App.CustomTypes;
 using Obrotro.CMI.PSE.Cmo.App.Task;
 using Obrotro.CMI.PSE.Cmo.Farm;
 using Obrotro.WinFormsControls.Forms;
@@ -49,6 +50,30 @@ namespace ConsoleFramework.Tests
             long uid = app.AppID.ID64;
             Assert.True(Eventually(() => m_farm.Apps.Contains(uid)));
             return m_farm.Apps[uid];
+        }
+
+        /// <summary>
+        /// Publishes a content item in the farm for one user; the console then gives it the farm's first server, as its Servers
+        /// page and OK do, and the farm's record holds it.
+        /// </summary>
+        private AppCmo PublishContent(string name)
+        {
+            var content = (MetaFrameCOM.IMetaFrameApplication6)new MetaFrameCOM.MetaFrameFarmClass().AddAppEx(MetaFrameCOM.MetaFrameObjectType.MFOT_CONTENT, null);
+            content.AppName = name;
+            content.ContentObject4.ContentAddress = "http://" + name + ".example/book";
+            content.AddAccounts(new object[] { "0x5/" + Environment.MachineName + "\\bin" });
+            content.SaveData2();
+            long uid = content.AppID.ID64;
+            Assert.True(Eventually(() => m_farm.Apps.Contains(uid)));
+            AppCmo app = m_farm.Apps[uid];
+            app.FillOutAllData();
+            app.ServerBindings = new System.Collections.ObjectModel.ReadOnlyCollection<AppServerBinding>(new[] {
+                new AppServerBinding(m_farm, uid, m_farm.RootServerFolder.Servers.Cast<Obrotro.CMI.PSE.Cmo.Server.ServerCmo>().First().UID, false) });
+            app.Save(AppDataModelMode.Properties, false);
+            var saved = new MetaFrameCOM.MetaFrameApplicationClass();
+            saved.InitByAppID(new MetaFrameCOM.MetaFrameIDClass { ID64 = uid });
+            Assert.Single(saved.ServerBindings.Cast<object>());
+            return app;
         }
 
         /// <summary>Runs the task on the application as the console does, answering each message box with the button named (else OK); returns the boxes' titles.</summary>
@@ -137,6 +162,31 @@ namespace ConsoleFramework.Tests
             Assert.True(Eventually(() => !m_farm.Apps.Contains(uid)));
             Assert.Throws<System.Runtime.InteropServices.COMException>(() =>
                 new MetaFrameCOM.MetaFrameApplicationClass().InitByAppID(new MetaFrameCOM.MetaFrameIDClass { ID64 = uid }));
+        }
+
+        /// <summary>A content item keeps its server: after Disable, Enable (which needs one) is offered, and Enable enables it.</summary>
+        [Fact]
+        public void Content_KeepsItsServer_AndAfterDisableOffersEnable()
+        {
+            AppCmo content = PublishContent("Ledger7");
+
+            Run(DisableTask.Instance, content, "yesButton");
+            Assert.True(Eventually(() => !content.Enabled && content.Tasks.Contains(EnableTask.Instance)));
+            Run(EnableTask.Instance, content, "yesButton");
+            Assert.True(Eventually(() => content.Enabled));
+        }
+
+        /// <summary>A content item's copy, made by Duplicate, is deleted with nothing reported but Delete's question.</summary>
+        [Fact]
+        public void ContentCopy_IsDeletedWithNoErrorBox()
+        {
+            AppCmo content = PublishContent("Almanac");
+            Assert.Empty(Run(DuplicateTask.Instance, content, "okButton"));
+            Assert.True(Eventually(() => m_farm.Apps.Cast<AppCmo>().Any(a => a.Name == "Copy of Almanac")));
+            AppCmo copy = m_farm.Apps.Cast<AppCmo>().Single(a => a.Name == "Copy of Almanac");
+
+            Assert.Single(Run(DeleteTask.Instance, copy, "yesButton"));
+            Assert.True(Eventually(() => !m_farm.Apps.Contains(copy.UID)));
         }
 
         /// <summary>The application's node under the farm's Applications folder, once the tree shows it.</summary>

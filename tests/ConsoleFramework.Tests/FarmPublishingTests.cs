@@ -259,18 +259,21 @@ namespace ConsoleFramework.Tests
         }
 
         /// <summary>
-        /// The servers the publishing wizard offers: an installed application of the Applications folder can be published on a
-        /// server of the farm once Set edition gives it one, as a full administrator may assign the folder's applications to servers.
+        /// The servers the publishing wizard offers: an installed application (or a server desktop) of the Applications folder can be
+        /// published on a server of the farm once Set edition gives it one, as a full administrator may assign the folder's applications to servers.
         /// </summary>
-        [Fact]
-        public void AnInstalledApplication_CanBePublishedOnAServerWithAnEdition()
+        [Theory]
+        [InlineData(default(MetaFrameCOM.MFWinAppPNAttribute))]
+        [InlineData(MetaFrameCOM.MFWinAppPNAttribute.PNFLAG_PSEUDODESKTOP)]
+        public void AnInstalledApplication_CanBePublishedOnAServerWithAnEdition(MetaFrameCOM.MFWinAppPNAttribute desktop)
         {
             Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm = m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms.Cast<Obrotro.CMI.PSE.Cmo.Farm.FarmCmo>().Single();
             Obrotro.CMI.PSE.Cmo.Server.ServerCmo server = farm.RootServerFolder.Servers.Cast<Obrotro.CMI.PSE.Cmo.Server.ServerCmo>().First();
             server.Edition = "PLT";
             server.CpsServer.ServerInfo.Version = "4.5";
             MetaFrameCOM.IMetaFrameApplication6 app = (MetaFrameCOM.IMetaFrameApplication6)new MetaFrameCOM.MetaFrameFarmClass().AddAppEx(MetaFrameCOM.MetaFrameObjectType.MFOT_WINDOWSAPP, null);
-            app.AppName = "Served editor";
+            app.AppName = "Served editor " + desktop;
+            app.WinAppObject6.PNAttributes |= desktop;
             app.SaveData2();
             Settle(() => farm.Apps.Contains(app.AppID.ID64));
 

@@ -596,6 +596,15 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 }
             }
 
+            /// <summary>
+            /// Content takes server bindings as an application does, so they are written as the
+            /// ICA part writes them.
+            /// </summary>
+            public override void CopyServersToCom(WaitableThreadPool wtp)
+            {
+                new ICACommonComConverter(ComConverter, false).CopyServersToCom(wtp);
+            }
+
             public override void CopyFromCom()
             {
                 AppData.ContentLocation = new Dirtyable<string>(this.ContentCom.ContentAddress);
