@@ -2,6 +2,7 @@ using System;
 using System.Data.OracleClient;
 using System.Data.SqlClient;
 using System.Security;
+using System.Windows.Forms;
 
 using Obrotro.CMI.PSE.Core.Interfaces;
 
@@ -95,7 +96,8 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Database
             catch (Exception e)
             {
                 Services.Exception.DumpException(e);
-                Services.Message.ShowError((System.Windows.Forms.Control)null, e.Message);
+                // The box is owned by the window the test was asked from: the last one opened (the wizard).
+                Services.Message.ShowError(Application.OpenForms[Application.OpenForms.Count - 1], e.Message);
                 return false;
             }
         }
