@@ -393,6 +393,11 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.AuditLog.Wizard
             {
                 u_sqlServerRadio_CheckedChanged(null, null);
             }
+            else if (m_DBConfig.DBConnectionType == DBConfiguration.ConnectionType.Oracle)
+            {
+                // A stored Oracle configuration checks its own radio, whose handler runs the Oracle setup.
+                u_oracleRadio.Checked = true;
+            }
         }
         
         /// <summary>
