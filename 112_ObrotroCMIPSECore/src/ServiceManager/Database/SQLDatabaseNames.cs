@@ -63,7 +63,8 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Database
 				// returned.
 				DBConfiguration.ThrowException( e );
 			}
-			catch(ArgumentException e)
+			// Mono's SqlClient refuses a keyword it does not know (e.g. Connection Reset) with NotSupportedException, where .NET's throws ArgumentException.
+			catch(Exception e) when (e is ArgumentException || e is NotSupportedException)
 			{
 				Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception.DumpException(e);
 				DBConfiguration.ThrowException( e );

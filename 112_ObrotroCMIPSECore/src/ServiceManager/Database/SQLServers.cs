@@ -76,7 +76,8 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Database
 				// that call is made whatever the status.
 				UnsafeNativeMethods.NetApiBufferFree( buffer );
 			}
-			catch ( System.ComponentModel.Win32Exception e )
+			// Where Windows' netapi32 is not to be had (Mono on Linux), no server is listed either.
+			catch ( Exception e ) when ( e is System.ComponentModel.Win32Exception || e is DllNotFoundException )
 			{
 				Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception.DumpException(e);
 			}
