@@ -208,7 +208,8 @@ namespace Obrotro.WI.Configuration.Authentication
     /// <summary>
     /// The credential format control's three choices, under their fullest names; 058 reads and writes
     /// them as All, DomainUsername and UPN, the Domains and UPN Suffixes dialogs read Domain_User and
-    /// UPN, the JSP page DomainAll, DomainUpn (its domain user name description) and Upn.
+    /// UPN, the JSP page DomainAll, DomainUpn (its domain user name description) and Upn, the
+    /// Authentication Type page of the first version MSADAndUPN (domain user name only) and MSAD (UPN only).
     /// </summary>
     public enum CredentialFormat
     {
@@ -220,8 +221,6 @@ namespace Obrotro.WI.Configuration.Authentication
         Undefined,
         Default,
         NoCredentialFormat,
-        MSADAndUPN,
-        MSAD,
         // Sign-in with a smart card, which the self-service page offers no password reset for.
         SmartCard,
         All = DomainAndUPN,
@@ -231,8 +230,10 @@ namespace Obrotro.WI.Configuration.Authentication
         DomainUsername = DomainAndUsernameOnly,
         Domain_User = DomainAndUsernameOnly,
         DomainUpn = DomainAndUsernameOnly,
+        MSADAndUPN = DomainAndUsernameOnly,
         UPN = UPNOnly,
-        Upn = UPNOnly
+        Upn = UPNOnly,
+        MSAD = UPNOnly
     }
 
     /// <summary>
