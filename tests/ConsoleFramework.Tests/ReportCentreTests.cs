@@ -1,9 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Obrotro.CMI.ReportCentre.Interface.ReportGenerator;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.ReportCentre.Configuration;
 using Obrotro.CMI.ReportCentre.ReportGenerator;
+using Obrotro.CMI.CmiLib.CustomControls.InformationView;
+using Obrotro.CMI.ReportCentreExtension;
 using Xunit;
 
 namespace ConsoleFramework.Tests
@@ -17,6 +22,32 @@ namespace ConsoleFramework.Tests
             public object this[string argName] { get { return null; } set { } }
             public string Name { get { return m_name; } }
             public IJob Run() { return null; }
+        }
+
+        /// <summary>Records the task that the extension asks the console to run or show.</summary>
+        private sealed class ShowingFramework : RecordingFramework, ICmiFramework
+        {
+            public ICmiTask Executed;
+            public new void ExecuteICmiTask(ICmiTask task) { Executed = task; }
+        }
+
+        [Fact]
+        public void InformationView_ListsTheViews_AndAClickOnOneAsksTheConsoleToShowIt()
+        {
+            ShowingFramework framework = new ShowingFramework();
+            new MMCExtension().Initialise(framework);
+            ICeo ceo = framework.Registered.CeoCollection[0];
+            Control pane = ceo.MainTask.CreateViewControl(framework.Registered, new CollectionOfICmo());
+
+            GeneralViewsPanel views = pane.Controls.OfType<GeneralViewsPanel>().Single();
+            LinkLabel[] links = views.Controls.OfType<LinkLabel>().ToArray();
+            Assert.Equal(new[] { "Report Types", "Specifications", "Schedules", "Reports" }, links.Select(l => l.Text));
+            ICmiTask[] tasks = links.Select(l => ceo.Tasks.Cast<ICmiTask>().Single(t => t.LocalisedName == l.Text)).ToArray();
+            Assert.Equal(tasks.Select(t => t.LocalisedDescription), views.Controls.Cast<Control>().Where(c => c.GetType() == typeof(Label)).Select(c => c.Text));
+
+            // A click on the first link, as the link raises it.
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(links[0], new object[] { new LinkLabelLinkClickedEventArgs(links[0].Links[0]) });
+            Assert.Same(tasks[0], framework.Executed);
         }
 
         [Fact]

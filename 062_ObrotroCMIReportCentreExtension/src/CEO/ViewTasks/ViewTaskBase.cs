@@ -4,13 +4,14 @@ namespace Obrotro.CMI.ReportCentreExtension.CEO.ViewTasks
 	using System.Drawing;
 	using System.Windows.Forms;
 	using Obrotro.CMI.CmiInterface;
+	using Obrotro.CMI.CmiLib.CustomControls.InformationView;
 
 	/// <summary>
 	/// A view task of the report centre: the console lists it under the extension and shows
 	/// its objects in the result pane through the control it creates.
 	/// </summary>
 	[Serializable]
-	internal abstract class ViewTaskBase : ICmiTask
+	internal abstract class ViewTaskBase : ICmiTask, IActivatable
 	{
 		[NonSerialized] private RCExtension m_extension;
 
@@ -57,6 +58,14 @@ namespace Obrotro.CMI.ReportCentreExtension.CEO.ViewTasks
 			{
 				m_extension.Framework.ExecuteICmiTask( this );
 			}
+		}
+
+		/// <summary>
+		/// A click on the view's link in the report centre's information view shows it.
+		/// </summary>
+		void IActivatable.Activate()
+		{
+			ActivateTask();
 		}
 	}
 }

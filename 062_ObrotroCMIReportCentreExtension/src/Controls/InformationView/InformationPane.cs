@@ -254,9 +254,9 @@ namespace  Obrotro.CMI.ReportCentreExtension.Controls.InformationView
 				CollectionOfGeneralViewsEntry Entries = new CollectionOfGeneralViewsEntry();
 				foreach ( ICmiTask Task in value )
 				{
-					// Only standalone tasks that also implement IActivatable are listed; all
-					// others are skipped without notice.
-					if ( Task.TaskType == TaskType.StandaloneTask )
+					// Only standalone tasks and views that also implement IActivatable are
+					// listed; all others are skipped without notice.
+					if ( Task.TaskType == TaskType.StandaloneTask || Task.TaskType == TaskType.View )
                     {
                         IActivatable ActivateableTask = Task as IActivatable;
 		                if ( ActivateableTask != null )
