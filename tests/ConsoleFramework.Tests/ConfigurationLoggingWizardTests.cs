@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -112,6 +113,38 @@ namespace ConsoleFramework.Tests
             Assert.Equal(2, boxes.Count);
             Assert.Equal("The connection has not been tested. Test it now?", boxes[0]);
             Assert.Contains("connection reset", boxes[1]);
+        }
+
+        /// <summary>
+        /// The farm's Configuration logging page and a server's XML service page, opened on their own in the property dialog as the
+        /// console opens it, show each text whole within the page at the dialog's opening size.
+        /// </summary>
+        [Fact]
+        public void ConfigurationLoggingAndXmlServicePages_ShowTheirTextsWhole()
+        {
+            ViewTreeNode farm = KnowledgeBaseDiscoveryTests.Below(m_servers.Console.Snapin.Framework.DiscoveredViewTree)
+                .Last(n => n.ScopeCmos != null && n.ScopeCmos.OfType<Obrotro.CMI.PSE.Cmo.Farm.FarmCmo>().Any());
+            ViewTreeNode server = m_servers.Node(m_servers.Cmos<Obrotro.CMI.PSE.Cmo.Server.ServerCmo>()[0]);
+            foreach (Tuple<ViewTreeNode, Type, string> opened in new[] {
+                Tuple.Create(farm, typeof(Obrotro.CMI.PSE.Cmo.Farm.Task.Properties.ConfigurationLogPropertyTask), "PSE:FarmWide:ConfigurationLog"),
+                Tuple.Create(server, typeof(Obrotro.CMI.PSE.Cmo.Server.Task.Properties.AllPropertiesTask), "PSE:XMLService") })
+            {
+                IPropertyEditTask task = m_servers.Console.Snapin.Tasks(opened.Item1).Cast<ICmiTask>().OfType<IPropertyEditTask>().Single(t => t.GetType() == opened.Item2);
+                using (PropertyDialog dialog = new PropertyDialog())
+                {
+                    dialog.StartingPageID = opened.Item3;
+                    task.AddPropertyPages(dialog, m_servers.Console.Snapin.CmosOfTask(opened.Item1, task), m_servers.Console.Snapin.ExtensionOfTask(opened.Item1, task), m_servers.Console.Snapin.Framework);
+                    dialog.Show();
+                    Control page = Find(dialog, "u_pagePanel").Controls.Cast<Control>().Single();
+                    Assert.Equal(opened.Item3, ((IEditorPage)page).PageID);
+                    foreach (Control text in page.Controls.Cast<Control>().Where(c => c.Visible && (c is CheckBox || c is Label || c is TLabel)))
+                    {
+                        Size needed = TextRenderer.MeasureText(text.Text, text.Font, new Size(text.Width - (text is CheckBox ? 20 : 0), 0), TextFormatFlags.WordBreak);
+                        Assert.True(text.Right <= page.ClientSize.Width && needed.Height <= text.Height, text.Text + ": " + text.Bounds + " in " + page.ClientSize);
+                    }
+                    dialog.Close();
+                }
+            }
         }
     }
 }
