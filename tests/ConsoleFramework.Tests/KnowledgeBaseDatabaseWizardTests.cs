@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiFramework.Types;
+using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls.PropertyEditor;
 using Obrotro.CMI.KnowledgeBaseExtension.Tasks.DatabaseConfiguration;
 using Xunit;
@@ -79,6 +81,76 @@ namespace ConsoleFramework.Tests
                 "Database Connection", "Database Name", "Advanced Options: SQLAdvancedOptions", "Summary: SQLSummary",
                 "Advanced Options: SQLAdvancedOptions", "Database Name", "Advanced Options: SQLAdvancedOptions", "Summary: SQLSummary"
             }, pages);
+        }
+    }
+
+    /// <summary>Edit database's property dialog, once the wizard has named the database.</summary>
+    public class KnowledgeBaseDatabasePropertiesTests : IClassFixture<MonitoredServers>
+    {
+        private readonly MonitoredServers m_servers;
+
+        public KnowledgeBaseDatabasePropertiesTests(MonitoredServers servers)
+        {
+            m_servers = servers;
+        }
+
+        /// <summary>Runs the task on Monitoring configuration; act gets its dialog once shown.</summary>
+        private void Run<TDialog>(ICmiTask task, Action<TDialog> act) where TDialog : Form
+        {
+            ViewTreeNode configuration = KnowledgeBaseDiscoveryTests.Below(m_servers.Console.Snapin.Framework.DiscoveredViewTree).Single(n => n.LocalisedName == "Monitoring configuration");
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                TDialog dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault(f => f.Visible);
+                if (dialog != null)
+                {
+                    timer.Dispose();
+                    act(dialog);
+                }
+            };
+            timer.Start();
+            m_servers.Console.Snapin.RunTask(configuration, task);
+            timer.Dispose();
+        }
+
+        [Fact]
+        public void EditDatabase_AtItsOpeningSize_EachPageAndTheButtonsShowWhole()
+        {
+            Run<WizardDialog>(CreateTask.Instance, wizard =>
+            {
+                wizard.Controls.Find("u_dataSourceCmbo", true)[0].Text = "127.0.0.1";
+                ((Button)wizard.Controls.Find("u_nextButton", true)[0]).PerformClick();
+                wizard.Controls.Find("u_SQLDatabaseNameCombo", true)[0].Text = "Knowledge";
+                foreach (string button in new[] { "u_nextButton", "u_nextButton", "u_finishButton" })
+                {
+                    ((Button)wizard.Controls.Find(button, true)[0]).PerformClick();
+                }
+            });
+            List<string> cut = new List<string>();
+            int pages = 0;
+            Run<PropertyDialog>(EditTask.Instance, dialog =>
+            {
+                TreeView tree = (TreeView)dialog.Controls.Find("u_treeView", true)[0];
+                foreach (TreeNode node in tree.Nodes)
+                {
+                    tree.SelectedNode = node;
+                    Control page = (Control)dialog.CurrentPage;
+                    pages++;
+                    cut.AddRange(page.Controls.Cast<Control>().Where(c => c.Right > page.ClientSize.Width || c.Bottom > page.ClientSize.Height).Select(c => node.Text + ": " + c.Name));
+                }
+                foreach (string name in new[] { "u_okButton", "u_cancelButton", "u_applyButton" })
+                {
+                    Control button = dialog.Controls.Find(name, true)[0];
+                    if (button.Bottom > button.Parent.ClientSize.Height || button.Left < 0)
+                    {
+                        cut.Add(name);
+                    }
+                }
+                ((Button)dialog.Controls.Find("u_cancelButton", true)[0]).PerformClick();
+            });
+
+            Assert.Equal(3, pages);
+            Assert.Empty(cut);
         }
     }
 }
