@@ -65,23 +65,41 @@ namespace ConsoleFramework.Tests
             Descendants(form).OfType<Button>().Single(b => b.Text == text && b.Visible).PerformClick();
         }
 
-        [Fact]
-        public void NewAdmin_TheAccountsChosenInTheWizard_AreListedAsTheFarmsAdmins()
+        /// <summary>Runs New administrator on the farm; step answers its wizard, while open, every 300 ms.</summary>
+        private void NewAdmin(Action<Form> step)
         {
-            ViewTreeNode farm = m_farm;
-            // The wizard as its user goes through it: two accounts on the first page, then Next to the last page and Finish.
             Timer answer = new Timer();
             answer.Interval = 300;
             answer.Tick += delegate
             {
                 Form wizard = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "AdminWizardView" && f.Visible);
-                if (wizard == null)
+                if (wizard != null)
+                    step(wizard);
+                else
                 {
                     // The task's failure message, when the wizard does not open.
                     foreach (Form box in Application.OpenForms.OfType<Obrotro.WinFormsControls.Forms.CtxMessageBox>().ToList())
                         box.Close();
-                    return;
                 }
+            };
+            answer.Start();
+            try
+            {
+                m_console.Snapin.RunTask(m_farm, m_console.Snapin.Tasks(m_farm).Cast<ICmiTask>().OfType<Obrotro.CMI.PSE.Cmo.Farm.Task.NewAdminTask>().Single());
+            }
+            finally
+            {
+                answer.Dispose();
+            }
+        }
+
+        [Fact]
+        public void NewAdmin_TheAccountsChosenInTheWizard_AreListedAsTheFarmsAdmins()
+        {
+            ViewTreeNode farm = m_farm;
+            // The wizard as its user goes through it: two accounts on the first page, then Next to the last page and Finish.
+            NewAdmin(wizard =>
+            {
                 Control users = Descendants(wizard).FirstOrDefault(c => c.GetType().Name == "SelectUserPage" && c.Visible);
                 if (users != null)
                 {
@@ -92,16 +110,7 @@ namespace ConsoleFramework.Tests
                     Click(wizard, "Finish");
                 else
                     Click(wizard, "Next >");
-            };
-            answer.Start();
-            try
-            {
-                m_console.Snapin.RunTask(farm, m_console.Snapin.Tasks(farm).Cast<ICmiTask>().OfType<Obrotro.CMI.PSE.Cmo.Farm.Task.NewAdminTask>().Single());
-            }
-            finally
-            {
-                answer.Dispose();
-            }
+            });
 
             // List admins, the default view of the farm's admins node, finds both.
             ViewTreeNode admins = farm.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "List admins");
@@ -111,6 +120,24 @@ namespace ConsoleFramework.Tests
             Assert.Equal(new[] { SystemInformation.ComputerName.ToUpperInvariant() + "\\bin", SystemInformation.ComputerName.ToUpperInvariant() + "\\daemon" },
                 search.Found.Select(c => c.Name).OrderBy(n => n));
         }
+        /// <summary>Tab goes from the Alerts page's E-mail address to SMS number, not to the wizard's Cancel.</summary>
+        [Fact]
+        public void NewAdmin_AlertsPage_TabGoesFromEmailToSmsNumber()
+        {
+            string afterEmail = null;
+            NewAdmin(wizard =>
+            {
+                if (!Descendants(wizard).Any(c => c.Name == "u_email" && c.Visible))
+                    Click(wizard, "Next >");
+                else if (afterEmail == null)
+                {
+                    afterEmail = PublishWizardLocationTests.Tab(wizard, "u_email");
+                    Click(wizard, "Cancel");
+                }
+            });
+            Assert.Equal("u_smsNumber", afterEmail);
+        }
+
         [Fact]
         public void ServerProperties_OpenWithTheServersOwnPages()
         {
