@@ -120,6 +120,7 @@ namespace ConsoleFramework.Tests
             Assert.Equal(new[] { SystemInformation.ComputerName.ToUpperInvariant() + "\\bin", SystemInformation.ComputerName.ToUpperInvariant() + "\\daemon" },
                 search.Found.Select(c => c.Name).OrderBy(n => n));
         }
+
         /// <summary>Tab goes from the Alerts page's E-mail address to SMS number, not to the wizard's Cancel.</summary>
         [Fact]
         public void NewAdmin_AlertsPage_TabGoesFromEmailToSmsNumber()

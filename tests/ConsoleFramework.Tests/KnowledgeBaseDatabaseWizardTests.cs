@@ -98,19 +98,8 @@ namespace ConsoleFramework.Tests
         private void Run<TDialog>(ICmiTask task, Action<TDialog> act) where TDialog : Form
         {
             ViewTreeNode configuration = KnowledgeBaseDiscoveryTests.Below(m_servers.Console.Snapin.Framework.DiscoveredViewTree).Single(n => n.LocalisedName == "Monitoring configuration");
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += delegate
-            {
-                TDialog dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault(f => f.Visible);
-                if (dialog != null)
-                {
-                    timer.Dispose();
-                    act(dialog);
-                }
-            };
-            timer.Start();
+            ServerTasksTests.WhenShown(act);
             m_servers.Console.Snapin.RunTask(configuration, task);
-            timer.Dispose();
         }
 
         [Fact]

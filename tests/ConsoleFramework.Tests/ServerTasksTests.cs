@@ -38,7 +38,7 @@ namespace ConsoleFramework.Tests
         }
 
         /// <summary>Once a form of type T is shown, it is handed to answer.</summary>
-        private static void WhenShown<T>(Action<T> answer) where T : Form
+        internal static void WhenShown<T>(Action<T> answer) where T : Form
         {
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += delegate
