@@ -593,7 +593,8 @@ namespace Obrotro.CMI.CmiFramework
 
 		/// <summary>
 		/// Starts every registered extension with the state it saved last time (keyed by its Guid; none at the
-		/// first start), then tells them that the console is initialised.
+		/// first start), then tells them that the console is initialised. With saved states, the extensions that
+		/// ask for it are then discovered again.
 		/// </summary>
 		public void InitialiseExtensions(IDictionary savedStates)
 		{
@@ -606,6 +607,38 @@ namespace Obrotro.CMI.CmiFramework
 			{
 				InitialisationCompleted(this, EventArgs.Empty);
 			}
+			if (savedStates != null)
+			{
+				DiscoverOnStart();
+			}
+		}
+
+		/// <summary>
+		/// Discovers, without the wizard, the extensions that ask for it at start (<see cref="IRunLocalDiscoveryOnStart"/>),
+		/// with the settings they kept; what they find is applied as an accepted discovery. A discovery that found
+		/// nothing below the extensions' own top nodes (e.g. no server was ever named) is not accepted, so the
+		/// console stays as before any discovery.
+		/// </summary>
+		private void DiscoverOnStart()
+		{
+			ArrayList extensions = new ArrayList();
+			foreach (ICmiExtension extension in RegisteredExtensions)
+			{
+				if (extension is IRunLocalDiscoveryOnStart)
+				{
+					extensions.Add(extension);
+				}
+			}
+			if (extensions.Count == 0)
+			{
+				return;
+			}
+			DiscoveryRequest request = DiscoveryRequest.CreateGlobalDiscoveryRequest(this, extensions);
+			DiscoveryTransaction transaction = new DiscoveryTransaction(request);
+			DiscoveryResults results = null;
+			transaction.DiscoveryCompleted += delegate(object sender, DiscoveryCompletedEventArgs e) { results = e.Results; };
+			transaction.Run();
+			CompleteDiscovery(!transaction.Aborted && results.NumberDiscovered > results.Count, request, results);
 		}
 
 		/// <summary>The discovery wizard, then, when the user finishes it, discovery of what was chosen in its progress dialog.</summary>

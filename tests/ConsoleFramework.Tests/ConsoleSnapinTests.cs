@@ -143,4 +143,43 @@ namespace ConsoleFramework.Tests
             Assert.Empty(m_console.Snapin.Tasks(server).Cast<ICmiTask>().OfType<Obrotro.CMI.CMCLaunchExtension.CMC>());
         }
     }
+
+    /// <summary>The console started again from the state that the last one saved, as MMC loads it.</summary>
+    public class ConsoleStartTests
+    {
+        private static CmiSnapin Loaded(StartedConsole console)
+        {
+            System.IO.MemoryStream saved = new System.IO.MemoryStream();
+            console.Snapin.Save(saved);
+            saved.Position = 0;
+            return new CmiSnapin(saved);
+        }
+
+        [Fact]
+        public void AConsoleLoadedFromTheSavedStateOfADiscoveredFarm_ShowsTheFarmsServersWithoutTheWizard()
+        {
+            using (DiscoveredFarm discovered = new DiscoveredFarm())
+            {
+                // A session in which discovery was never run: no server was named, so the next start discovers nothing.
+                CmiSnapin unconfigured = Loaded(discovered.Console);
+                Assert.Empty(unconfigured.Framework.DiscoveredViewTree.Children);
+                Assert.False(unconfigured.Framework.DiscoveryTimes.AnyDiscoveryHasRun);
+
+                Assert.NotNull(discovered.Farm);
+                // The wizard's Finish keeps the servers named on its page in the extension's state.
+                discovered.Console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().SaveDiscoveryConfiguration();
+                CmiSnapin loaded = Loaded(discovered.Console);
+
+                ViewTreeNode farm = loaded.Framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>().SelectMany(p => p.Children.Cast<ViewTreeNode>())
+                    .Single(n => n.Children.Cast<ViewTreeNode>().Any(c => c.LocalisedName == "Servers"));
+                string[] servers = farm.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Servers").Children.Cast<ViewTreeNode>().Select(n => n.LocalisedName).ToArray();
+                Assert.Equal(new[] { "north38", "south38", SystemInformation.ComputerName.ToLowerInvariant() }, servers.Select(n => n.ToLowerInvariant()).OrderBy(n => n));
+                foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo started in loaded.Framework.ExtensionList.Cast<ExtensionInfo>().Select(i => i.Extension).OfType<Obrotro.CMI.PSE.Assembly.Extension>().Single().Farms)
+                {
+                    started.LoadOfflineUsers(false);
+                    started.CpsConnection.Close();
+                }
+            }
+        }
+    }
 }

@@ -71,6 +71,12 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 			return new DiscoveryRequest(framework, extensions, null);
 		}
 
+		/// <summary>A global discovery by the given extensions only.</summary>
+		internal static DiscoveryRequest CreateGlobalDiscoveryRequest(CmiFramework framework, ArrayList extensions)
+		{
+			return new DiscoveryRequest(framework, extensions, null);
+		}
+
 		internal static DiscoveryRequest CreateLocalDiscoveryRequest(CmiFramework framework, StringCollection path)
 		{
 			return new DiscoveryRequest(framework, framework.RegisteredExtensions, path);
