@@ -173,7 +173,7 @@ namespace ConsoleFramework.Tests
                 ViewTreeNode farm = loaded.Framework.DiscoveredViewTree.Children.Cast<ViewTreeNode>().SelectMany(p => p.Children.Cast<ViewTreeNode>())
                     .Single(n => n.Children.Cast<ViewTreeNode>().Any(c => c.LocalisedName == "Servers"));
                 string[] servers = farm.Children.Cast<ViewTreeNode>().Single(c => c.LocalisedName == "Servers").Children.Cast<ViewTreeNode>().Select(n => n.LocalisedName).ToArray();
-                Assert.Equal(new[] { "north38", "south38", SystemInformation.ComputerName.ToLowerInvariant() }, servers.Select(n => n.ToLowerInvariant()).OrderBy(n => n));
+                Assert.Equal(new[] { "north38", "south38", SystemInformation.ComputerName.ToLowerInvariant() }.OrderBy(n => n), servers.Select(n => n.ToLowerInvariant()).OrderBy(n => n));
                 foreach (Obrotro.CMI.PSE.Cmo.Farm.FarmCmo started in loaded.Framework.ExtensionList.Cast<ExtensionInfo>().Select(i => i.Extension).OfType<Obrotro.CMI.PSE.Assembly.Extension>().Single().Farms)
                 {
                     started.LoadOfflineUsers(false);
