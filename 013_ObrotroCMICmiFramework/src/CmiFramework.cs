@@ -629,16 +629,19 @@ namespace Obrotro.CMI.CmiFramework
 					extensions.Add(extension);
 				}
 			}
-			if (extensions.Count == 0)
-			{
-				return;
-			}
 			DiscoveryRequest request = DiscoveryRequest.CreateGlobalDiscoveryRequest(this, extensions);
+			DiscoveryResults results = RunTransaction(request);
+			CompleteDiscovery(results != null && results.NumberDiscovered > results.Count, request, results);
+		}
+
+		/// <summary>Runs the request's discovery on the calling thread: what it found, or null when it was aborted.</summary>
+		private static DiscoveryResults RunTransaction(DiscoveryRequest request)
+		{
 			DiscoveryTransaction transaction = new DiscoveryTransaction(request);
 			DiscoveryResults results = null;
 			transaction.DiscoveryCompleted += delegate(object sender, DiscoveryCompletedEventArgs e) { results = e.Results; };
 			transaction.Run();
-			CompleteDiscovery(!transaction.Aborted && results.NumberDiscovered > results.Count, request, results);
+			return transaction.Aborted ? null : results;
 		}
 
 		/// <summary>The discovery wizard, then, when the user finishes it, discovery of what was chosen in its progress dialog.</summary>
@@ -802,11 +805,8 @@ namespace Obrotro.CMI.CmiFramework
 			foreach (StringCollection path in added)
 			{
 				DiscoveryRequest request = DiscoveryRequest.CreateLocalDiscoveryRequest(this, path, features);
-				DiscoveryTransaction transaction = new DiscoveryTransaction(request);
-				DiscoveryResults results = null;
-				transaction.DiscoveryCompleted += delegate(object sender, DiscoveryCompletedEventArgs e) { results = e.Results; };
-				transaction.Run();
-				if (results != null && !transaction.Aborted)
+				DiscoveryResults results = RunTransaction(request);
+				if (results != null)
 				{
 					lock (m_rootNodes)
 					{

@@ -80,12 +80,8 @@ namespace ConsoleFramework.Tests
         {
             Obrotro.CMI.LicensingExtension.Extension licensing = m_console.Extension<Obrotro.CMI.LicensingExtension.Extension>();
             licensing.LicenseServers.Add(new Obrotro.CMI.LicensingExtension.CmoTypes.LicenseServer.Cmo("LS01", "http://LS01/lmc/index.jsp"));
-            System.IO.MemoryStream saved = new System.IO.MemoryStream();
-            m_console.Snapin.Save(saved);
-            saved.Position = 0;
-
             // Left loaded: some extensions keep their framework in static fields, which the fixture's console still uses.
-            CmiSnapin loaded = new CmiSnapin(saved);
+            CmiSnapin loaded = ConsoleStartTests.Loaded(m_console);
             Obrotro.CMI.LicensingExtension.Extension restored = loaded.Framework.ExtensionList.Cast<ExtensionInfo>().Select(i => i.Extension).OfType<Obrotro.CMI.LicensingExtension.Extension>().Single();
             Assert.Equal("LS01", Assert.Single(restored.LicenseServers.Cast<ICmo>()).Name);
         }
@@ -147,7 +143,8 @@ namespace ConsoleFramework.Tests
     /// <summary>The console started again from the state that the last one saved, as MMC loads it.</summary>
     public class ConsoleStartTests
     {
-        private static CmiSnapin Loaded(StartedConsole console)
+        /// <summary>A console loaded from the state that the console saves.</summary>
+        internal static CmiSnapin Loaded(StartedConsole console)
         {
             System.IO.MemoryStream saved = new System.IO.MemoryStream();
             console.Snapin.Save(saved);
