@@ -50,8 +50,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors
 
                 ADObject ouObj = dsBrowseForContainer.ShowContainerPicker((IntPtr)0);
 
-                // A null or empty path falls through and returns null, so the property is cleared
-                // rather than kept.
+                // A null or empty path falls through and returns the current value, so the property
+                // is kept rather than cleared.
                 if (ouObj.ADsPath != null && ouObj.ADsPath.Length > 0)
                     return ouObj.ADsPath;
             }
@@ -64,7 +64,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors
                 return value;
             }
 
-            return null;
+            return value;
         }
     }
 
