@@ -731,6 +731,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors
 				}
                 // Only lists longer than maxItems set this and keep their scrollbar.
                 updatedSize = true;
+                listView.Scrollable = true;
             }
 			else
 			{
@@ -853,6 +854,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors
             }
 
             // allow for the "ensurevisible" method to be called ONLY if the item to show in the Group is all there
+            listView.VisibleChanged -= new EventHandler(listView_VisibleChanged);
             listView.VisibleChanged += new EventHandler(listView_VisibleChanged);
 
             // request a reference to the dialog host
