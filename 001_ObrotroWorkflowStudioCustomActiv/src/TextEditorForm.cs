@@ -559,7 +559,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors {
             if (reversedText.StartsWith(EnglishOnly.OPENBRACKET_CHAR, StringComparison.Ordinal)) {
                 int posA = reversedText.IndexOf(EnglishOnly.EQUAL_CHAR, StringComparison.Ordinal);
                 int posB = reversedText.IndexOf(EnglishOnly.COMMA_CHAR, StringComparison.Ordinal);
-                activityName = reversedText.Substring(posA + 1, posB - posA - 1);
+                activityName = (posA >= 0 && posB > posA) ? reversedText.Substring(posA + 1, posB - posA - 1) : "";
             }
 
             return activityName;
