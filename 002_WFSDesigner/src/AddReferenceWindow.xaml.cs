@@ -238,7 +238,7 @@ namespace WFSDesigner
                             assemblyFolder = (string)AssemblyFolder.GetValue("All Assemblies In");
                             // Setting the flag on any one subkey is enough to scan the runtime
                             // directory once after the loop.
-                            if (1 == (int)AssemblyFolder.GetValue("<IncludeDotNet2Assemblies>"))
+                            if (1.Equals(AssemblyFolder.GetValue("<IncludeDotNet2Assemblies>")))
                             {
                                 includeDotNet2Assemblies = true;
                             }
@@ -749,7 +749,7 @@ namespace WFSDesigner
                 // GetDirectoryName returns null for a drive root and for the Network text, so
                 // nothing matches and the selection stays. The parent is only searched among
                 // existing combo items and is never created; the comparison is case-sensitive.
-                string parentPath = Path.GetDirectoryName(selectedItem.Path);
+                string parentPath = string.IsNullOrEmpty(selectedItem.Path) ? null : Path.GetDirectoryName(selectedItem.Path);
                 BrowserComboItem parentItem = null;
                 foreach (BrowserComboItem item in DirectoryCombo.Items)
                 {
@@ -942,7 +942,7 @@ namespace WFSDesigner
                     {
                         FileInfo fileInfo = browserItem.Info as FileInfo;
                         itemText += fileInfo.Name;
-                        selectedPaths.Add(fileInfo.Name);
+                        selectedPaths.Add(fileInfo.FullName);
                     }
                 }
                 tbBrowseSelected.Text = itemText;
