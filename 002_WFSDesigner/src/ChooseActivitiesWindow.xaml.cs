@@ -118,7 +118,7 @@ namespace WFSDesigner
 
                 if (null == e.Parameter)
                 {
-                    foreach (ToolBoxItemConfigurationElement item in this.ActivityListView.SelectedItems)
+                    foreach (ToolBoxItemConfigurationElement item in savedList)
                     {
                         // The clicked item already holds its new value through its own binding, so
                         // only the other selected items are changed.
@@ -167,7 +167,7 @@ namespace WFSDesigner
                     // end up unchecked.
                     var lastItem = this.ActivityListView.SelectedItem as ToolBoxItemConfigurationElement;
                     bool newState = !lastItem.ShowInToolBox;
-                    foreach (ToolBoxItemConfigurationElement item in this.ActivityListView.SelectedItems)
+                    foreach (ToolBoxItemConfigurationElement item in savedList)
                     {
                         try
                         {
@@ -372,7 +372,8 @@ namespace WFSDesigner
                         var container = this.ActivityListView.ItemContainerGenerator.ContainerFromItem(item) as ListViewItem;
                         if (null != container)
                         {
-                            var cb = container.FindName("cbShow") as CheckBox;
+                            var cbMatchList = WPFHelpers.FindDownInTree(container, new WPFHelpers.FinderMatchName("cbShow"));
+                            var cb = (null != cbMatchList && cbMatchList.Count > 0) ? cbMatchList[0] as CheckBox : null;
                             if (null != cb)
                             {
                                 cb.IsChecked = item.ShowInToolBox;
@@ -556,6 +557,7 @@ namespace WFSDesigner
         {
             if (null != asm)
             {
+                int firstNewIndex = this.listNewToolBoxItems.Count;
                 foreach (Type type in asm.GetTypes())
                 {
                     try
@@ -620,13 +622,15 @@ namespace WFSDesigner
                             MessageBoxImage.Hand);
 
                         // Stop adding what we've added since an exception occurred
-                        foreach (ToolBoxItemConfigurationElement element in this.listNewToolBoxItems)
+                        foreach (ToolBoxItemConfigurationElement element in this.listNewToolBoxItems.GetRange(firstNewIndex, this.listNewToolBoxItems.Count - firstNewIndex))
                         {
-                            // Removes every element of ListNewToolBoxItems from the visible list,
-                            // which leaves ListNewToolBoxItems unchanged. Then the rest of this
+                            // Removes the elements added from this assembly from the visible list
+                            // and from ListNewToolBoxItems. Then the rest of this
                             // assembly's types are not examined.
                             this.listToolBoxItems.Remove(element);
                         }
+
+                        this.listNewToolBoxItems.RemoveRange(firstNewIndex, this.listNewToolBoxItems.Count - firstNewIndex);
 
                         break; // exit foreach (Type type in asm.GetTypes())
                     }
