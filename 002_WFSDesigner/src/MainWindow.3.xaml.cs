@@ -34,6 +34,9 @@ namespace WFSDesigner
     /// </summary>
     public partial class MainWindow : Window, IWorkflowEventClientCallback, IUserInterfaceService
     {
+        // Set when the last save-project command wrote the project without an error.
+        private bool lastProjectSaveSucceeded;
+
         #region UI Handlers
 
         #region File menu handlers
@@ -138,9 +141,11 @@ namespace WFSDesigner
                     if (result == MessageBoxResult.Yes)
                     {
                         // Passing a null parameter means the project file is saved as well. The
-                        // project is closed after the save returns.
+                        // project is closed only when the project save succeeded.
+                        lastProjectSaveSucceeded = false;
                         FileSaveCommand.Execute(null, this);
-                        CloseWorkflowProject();
+                        if (lastProjectSaveSucceeded)
+                            CloseWorkflowProject();
                     }
                     else if (result == MessageBoxResult.No)
                     {
@@ -415,6 +420,7 @@ namespace WFSDesigner
                 // Failures are reported here and not rethrown, so a save that chains into this
                 // command carries on after the message.
                 this.controller.SaveWorkflowProject();
+                lastProjectSaveSucceeded = true;
             }
             catch (Exception ex)
             {
@@ -447,6 +453,7 @@ namespace WFSDesigner
 
                     if (saveAsDlg.ShowDialog() == true)
                     {
+                        string originalDirectory = null;
                         // Order matters: temp copy, dirty files written into it, ProjectDirectory
                         // switched, final copy, temp folder deleted, old project closed, new
                         // project opened. The old project is closed without the unsaved-changes
@@ -505,7 +512,21 @@ namespace WFSDesigner
                                     }
                                 }
                             }
+                            // The code-beside document may have edits without an open tab
+                            var codeBeside = this.Model.WorkflowCore.WorkflowLoader.CodeBesideDocument;
+                            if (GetCodeEditTab(codeBeside.Filename) == null)
+                            {
+                                foreach (ProjectCodeFile codeFile in this.Model.Project.GetCodeFiles())
+                                {
+                                    if ((Path.Combine(this.Model.Project.ProjectDirectory, codeFile.Path) == codeBeside.Filename) && (codeFile.IsDirty))
+                                    {
+                                        codeBeside.SaveFile(Path.Combine(Path.GetDirectoryName(tempProjectPath), codeFile.Path), LineTerminator.CarriageReturnNewline);
+                                    }
+                                }
+                            }
+
                             // Update the projec directory for the temp location..
+                            originalDirectory = model.Project.ProjectDirectory;
                             model.Project.ProjectDirectory = Path.GetDirectoryName(tempProjectPath);
 
                             // Perform copy operations from the texmp location into the final desitination
@@ -517,15 +538,18 @@ namespace WFSDesigner
                             // Close current project
                             if (this.Model.Project != null)
                                 CloseWorkflowProject();
+                            originalDirectory = null;
 
                             // Open new project
                             OpenWorkflowProject(projectPath);
                         }
                         catch (Exception ex)
                         {
-                            // If a step after the directory switch throws, ProjectDirectory stays
-                            // pointing at the temp copy. The error is reported and the old project
-                            // is left open.
+                            // If a step after the directory switch throws before the old project
+                            // is closed, ProjectDirectory is set back to the original folder. The
+                            // error is reported and the old project is left open.
+                            if (originalDirectory != null && this.Model.Project != null)
+                                model.Project.ProjectDirectory = originalDirectory;
                             string msg = String.Format(Obrotro.WorkflowStudio.Helpers.Properties.Resources.EVENTID_8305, ex.Message);
                             MessageBox.Show(msg, global::WFSDesigner.Properties.Resources.SaveError, MessageBoxButton.OK, MessageBoxImage.Error);
                         }
@@ -785,12 +809,13 @@ namespace WFSDesigner
             string fileName = m.ToolTip as string;
             if (fileName != null)
             {
-                // This closes directly, without the unsaved-changes prompt that
-                // FileCloseProjectCommand shows.
+                // This closes through FileCloseProjectCommand, so a cancelled prompt also
+                // cancels the open.
                 if (this.Model.Project != null)
-                    CloseWorkflowProject();
+                    MainWindow.FileCloseProjectCommand.Execute(null, this);
 
-                OpenWorkflowProject(fileName);
+                if (this.Model == null || this.Model.Project == null)
+                    OpenWorkflowProject(fileName);
             }
         }
         
