@@ -309,9 +309,20 @@ namespace WFSDesigner
             {
                 try
                 {
+                    // Create an empty snippets file with just a root element, so the Load below does
+                    // not fail on first use.
+                    if (!File.Exists(Globals.SnippetsFilePath))
+                    {
+                        using (XmlWriter xw = XmlWriter.Create(Globals.SnippetsFilePath))
+                        {
+                            XmlDocument xd = new XmlDocument();
+                            xd.AddDeclaration("1.0", "utf-8", null);
+                            XmlNode rootNode = xd.CreateUnappendedNode(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.Snippets);
+                            xd.AppendNode(null, rootNode);
+                            xd.Save(xw);
+                        }
+                    }
                     XmlDocument xmlDoc = new XmlDocument();
-                    // The snippets store must already exist. If it is missing, Load throws and the
-                    // import is reported as failed.
                     xmlDoc.Load(Globals.SnippetsFilePath);
                     XmlSerializer snippetSerializer = new XmlSerializer(typeof(Snippet));
 
@@ -775,7 +786,7 @@ namespace WFSDesigner
                 propertyGrid.CommandsVisibleIfAvailable = true;
                 // If the menu service is not a WorkflowMenuCommandService, only the property grid
                 // changes.
-                var ms = Model.WorkflowCore.GetService(typeof(IMenuCommandService)) as WorkflowMenuCommandService;
+                var ms = ((Model != null) && (Model.WorkflowCore != null)) ? Model.WorkflowCore.GetService(typeof(IMenuCommandService)) as WorkflowMenuCommandService : null;
                 if (ms != null)
                 {
                     ms.ShowActionsMenuItems = true;
@@ -786,7 +797,7 @@ namespace WFSDesigner
             {
                 ToggleCommandsPane.IsChecked = false;
                 propertyGrid.CommandsVisibleIfAvailable = false;
-                var ms = Model.WorkflowCore.GetService(typeof(IMenuCommandService)) as WorkflowMenuCommandService;
+                var ms = ((Model != null) && (Model.WorkflowCore != null)) ? Model.WorkflowCore.GetService(typeof(IMenuCommandService)) as WorkflowMenuCommandService : null;
                 if (ms != null)
                 {
                     ms.ShowActionsMenuItems = false;
