@@ -95,9 +95,9 @@ namespace WFSDesigner
                 }
                 catch (Exception ex)
                 {
-                    // If the resume check or the resume itself fails, the latest record is marked
-                    // Terminated and pushed through UpdateWorkflowFromEvent so the window treats
-                    // the instance as ended. No new run is started.
+                    // If the resume check or the resume itself fails, the latest record, when the
+                    // instance has one, is marked Terminated and pushed through UpdateWorkflowFromEvent
+                    // so the window treats the instance as ended. No new run is started.
                     this.controller.AddLogEntry(
                         new LogEntry(LogEntry.Status.Error, string.Empty, Properties.Resources.LogErrorPrefix + ex.Message, DateTime.Now));
 
@@ -109,14 +109,18 @@ namespace WFSDesigner
                             Properties.Resources.LogErrorWorkflowCannotResume, 
                             DateTime.Now));
 
-                    Queue<WorkflowEventNotificationRecord> wfRecords =
-                        this.Model.WorkflowCore.WorkflowStatus[
-                            this.model.WorkflowInstance.WorkflowInstanceId.ToString()];
-                    var WFEvent =
-                        wfRecords.Where(s => s.EventOrder == wfRecords.Max(x => x.EventOrder)).First();
-                    WFEvent.SourceWFInstanceId.ToString();
-                    WFEvent.WorkflowEvent = TrackingWorkflowEvent.Terminated;
-                    this.UpdateWorkflowFromEvent(WFEvent);
+                    string instanceKey = this.model.WorkflowInstance.WorkflowInstanceId.ToString();
+                    if (this.Model.WorkflowCore.WorkflowStatus.ContainsKey(instanceKey)
+                        && this.Model.WorkflowCore.WorkflowStatus[instanceKey].Count > 0)
+                    {
+                        Queue<WorkflowEventNotificationRecord> wfRecords =
+                            this.Model.WorkflowCore.WorkflowStatus[instanceKey];
+                        var WFEvent =
+                            wfRecords.Where(s => s.EventOrder == wfRecords.Max(x => x.EventOrder)).First();
+                        WFEvent.SourceWFInstanceId.ToString();
+                        WFEvent.WorkflowEvent = TrackingWorkflowEvent.Terminated;
+                        this.UpdateWorkflowFromEvent(WFEvent);
+                    }
 
                     return;
                 }
