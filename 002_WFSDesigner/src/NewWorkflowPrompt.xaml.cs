@@ -251,10 +251,10 @@ namespace WFSDesigner
                 if (Directory.Exists(path))
                 {
                     // Verify we have write access by creating a temp file
-                    string tempFilePath = Path.Combine(path, "temp.txt");
-                    // Proves that a file can be created and reopened for writing. A file named
-                    // temp.txt already in the folder is overwritten and then deleted.
-                    FileStream fs = File.Create(tempFilePath);
+                    string tempFilePath = Path.Combine(path, Guid.NewGuid().ToString("N") + ".tmp");
+                    // Proves that a file can be created and reopened for writing. The file has a
+                    // unique name and is created only if absent, so no existing file is touched.
+                    FileStream fs = new FileStream(tempFilePath, FileMode.CreateNew);
                     fs.Close();
                     fs.Dispose();
                     fs = File.OpenWrite(tempFilePath);
