@@ -135,9 +135,9 @@ namespace WFSDesigner
             {
                 if (Directory.Exists(path))
                 {
-                    // Proves create, write and delete rights by round-tripping a scratch file; a
-                    // file already named temp.txt there is truncated and then deleted.
-                    string testFile = Path.Combine(path, "temp.txt");
+                    // Proves create, write and delete rights by round-tripping a scratch file
+                    // with a unique name, so no existing file in the folder is touched.
+                    string testFile = Path.Combine(path, Guid.NewGuid().ToString("N") + ".tmp");
                     // test create
                     FileStream fs = File.Create(testFile);
                     fs.Close();
