@@ -43,6 +43,18 @@ namespace ReportCentre.Tests
         }
 
         [Fact]
+        public void CopyToDirectory_ArchivingAgainWithTheSameArguments_NumbersFromTheConfiguredFolder()
+        {
+            DestinationDirArguments args = new DestinationDirArguments(m_root, "out", true);
+            Disseminator copier = CopyToDirectory.Instance.CreateDisseminator(args, null);
+
+            copier.Disseminate(Path.Combine(m_root, "report", "index.html"));
+            copier.Disseminate(Path.Combine(m_root, "report", "index.html"));
+            Assert.True(File.Exists(Path.Combine(m_root, "out_1", "index.html")));
+            Assert.Equal(Path.Combine(m_root, "out"), args.Destination);
+        }
+
+        [Fact]
         public void Disseminators_SurviveSerialisation_WithTheSharedMethod()
         {
             CollectionOfDisseminator list = new CollectionOfDisseminator();

@@ -57,6 +57,7 @@ namespace Obrotro.CMI.ReportCentre.Dissemination.CopyingToDirectory
 		{
 			// Archive picks the first free name: Destination, then Destination_1, _2 and so on.
 			// E.g. with folders 'dir' and 'dir_1' present, the report goes to 'dir_2'.
+			string destination = DestDirArgs.Destination;
 			if (DestDirArgs.Archive)
 			{
 				// Deal with archives
@@ -67,10 +68,10 @@ namespace Obrotro.CMI.ReportCentre.Dissemination.CopyingToDirectory
 					dirName = String.Format("{0}_{1}", DestDirArgs.Destination, n);
 					n+=1;
 				}
-				// The chosen name is written back into the arguments, so a later call on the same
-				// copier numbers from that name.
-				DestDirArgs.Destination = dirName;
-				CreateDirectory(DestDirArgs.Destination);
+				// The chosen name is used for this call only, so a later call on the same
+				// copier numbers from the configured destination again.
+				destination = dirName;
+				CreateDirectory(destination);
 			}
 			else if (!Directory.Exists(DestDirArgs.Destination))
 				CreateDirectory(DestDirArgs.Destination);
@@ -78,7 +79,7 @@ namespace Obrotro.CMI.ReportCentre.Dissemination.CopyingToDirectory
 			foreach (string reportFilePath in reportFilePaths)
 			{
 				string sourceFilePath = Path.Combine(reportDirPath, reportFilePath);
-				string destFilePath = Path.Combine(DestDirArgs.Destination, reportFilePath);
+				string destFilePath = Path.Combine(destination, reportFilePath);
 				
 				// Nested relative paths need their own subfolders created before the copy.
 				string parent = Path.GetDirectoryName(destFilePath);

@@ -260,7 +260,7 @@ namespace Obrotro.CMI.ReportCentre.Dissemination.CopyingToDirectory
 		public string Destination
 		{
 			get { return m_destination; }
-		    // Set directly without normalisation; Copier uses it to store the archive name.
+		    // Set directly without normalisation.
 		    set {m_destination=value;}
 		}
 
