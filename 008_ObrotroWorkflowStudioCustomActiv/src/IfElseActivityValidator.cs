@@ -24,9 +24,9 @@ namespace Obrotro.WorkflowStudio.CustomActivities.WorkflowControl.V2
     public override ValidationErrorCollection Validate(ValidationManager manager, object obj)
     {
       IfElseActivity activity = obj as IfElseActivity;
-      ValidationErrorCollection errors = new ValidationErrorCollection();
+      ValidationErrorCollection errors = base.Validate(manager, obj);
 
-      // An activity with no parent is not checked and yields an empty collection.
+      // An activity with no parent gets only the base checks.
       if (activity != null && activity.Parent != null)
       {
           // Validate the condition.
