@@ -110,7 +110,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.WorkflowControl.V2
                 throw new ArgumentNullException("The activity execution context cannot be null.");
             }
 
-            string targetProperty = TargetProperty.ToString();
+            string targetProperty = TargetProperty != null ? TargetProperty.ToString() : null;
             if (targetProperty != null && targetProperty.Trim().Length > 0)
             {
                 targetProperty = targetProperty.Trim();
