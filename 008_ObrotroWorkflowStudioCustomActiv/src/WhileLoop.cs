@@ -152,10 +152,11 @@ using Obrotro.WorkflowStudio.User;
             {
                 if (MaxExecuteCount != null)
                 {
-                    // A string is parsed as an int. A non-numeric or out-of-range string throws
-                    // FormatException or OverflowException here, not the conversion error below.
+                    // A string is expanded, so a binding string gives its bound value, and parsed as
+                    // an int. A non-numeric or out-of-range result throws FormatException or
+                    // OverflowException here, not the conversion error below.
                     if (MaxExecuteCount is String)
-                        maxIteration = int.Parse(MaxExecuteCount.ToString());
+                        maxIteration = int.Parse(ExpandString(MaxExecuteCount.ToString(), executionContext.Activity));
                     else
                         try
                         {

@@ -39,6 +39,17 @@ namespace CustomActivities.Tests
             Assert.Contains("The input collection is missing or is not a collection.", Assert.IsType<WorkflowTerminatedEventArgs>(run.Result).Exception.Message);
         }
 
+        // 008: While Loop's maximum count may be a binding string, read when the loop starts.
+        [Fact]
+        public void WhileLoopStopsAtABoundMaximumCount()
+        {
+            WorkflowRunner run = WorkflowRunner.Start(Flow("<c:WriteMessage x:Name=\"write1\" DataName=\"limit\" Value=\"2\" />"
+                + "<c:WhileLoop x:Name=\"loop1\" MaxExecuteCount=\"[Activity=write1, Path=Value]\">"
+                + "<c:WriteMessage x:Name=\"write2\" DataName=\"pass\" Value=\"[Activity=loop1, Path=CurrentCounter]\" /></c:WhileLoop>"));
+            Assert.IsType<WorkflowCompletedEventArgs>(run.Result);
+            Assert.Equal(new object[] { "1", "2" }, run.UserData("pass").ToArray());
+        }
+
         // 012: the base class expands binding strings in text properties: a dotted path is read
         // through the object, several bindings join as text, an unknown activity stays as written.
         [Fact]
