@@ -480,17 +480,23 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
             // resolved values.
             this.ExpandStringProperties(executionContext.Activity);
 
-            // Parameters are expanded before this call, so the checks and the extension rewrite
-            // see final values. This throws when the input is null or empty.
-            ExtraParameterValidation();
-
             Collection<PSObject> input = WrapInPSObjectCollectionIfNeeded(Input);
+
+            // Parameters are expanded before this call, so the checks and the extension rewrite
+            // see final values. This throws when the input is null or empty, unless
+            // ContinueIfInputObjectNull is set to true.
+            if (((input != null) && (input.Count > 0)) || (ContinueIfInputObjectNull == null) || !GlobalUtilities.GetBooleanValue(ContinueIfInputObjectNull.ToString()))
+            {
+                ExtraParameterValidation();
+            }
 
             if ((input != null) && (input.Count > 0))
             {
                 // create runspace
                 Runspace runspace = RunspaceFactory.CreateRunspace();
                 runspace.Open();
+                try
+                {
 
                 // set sessionVariable (we only ever use sessionVariable to set input/output)
                 SetSessionVariable(runspace, EnglishOnly.Session_Var_InputCollection, input);
@@ -686,8 +692,13 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                     }
                 }
 
-                // The runspace is closed here after the export and the optional viewing step.
-                runspace.Close();
+                }
+                finally
+                {
+                    // The runspace is closed here after the export and the optional viewing step,
+                    // or when either of them fails.
+                    runspace.Close();
+                }
             }
             else 
             {
