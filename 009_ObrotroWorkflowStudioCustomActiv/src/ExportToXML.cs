@@ -353,7 +353,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
             // failure is reported. Folder and file name share one message, which is told apart by
             // the property display name passed in.
             Collection<PSObject> input = WrapInPSObjectCollectionIfNeeded(this.Input);
-            if (input == null || input.Count == 0)
+            if ((input == null || input.Count == 0) &&
+                !(this.ContinueIfInputObjectNull != null && GlobalUtilities.GetBooleanValue(this.ContinueIfInputObjectNull.ToString())))
             {
                 CultureInfo culture = CultureInfo.CurrentCulture;
                 string message = global::Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2.Properties.Resources.ERR_ExportToXML_InputRequired;
@@ -395,8 +396,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
             // normalisation see the final values.
             ExpandStringProperties(executionContext.Activity);
 
-            // This throws when there is no input, so execution stops here before the input is read
-            // again below.
+            // This throws when there is no input unless ContinueIfInputObjectNull is true, in which
+            // case the empty input is handled by the branch below.
             ExtraParameterValidation();
 
             Collection<PSObject> input = WrapInPSObjectCollectionIfNeeded(this.Input);

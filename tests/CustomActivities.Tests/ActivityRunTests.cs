@@ -97,6 +97,15 @@ namespace CustomActivities.Tests
             Assert.Equal("The 'Input' property holds no objects to sort.", Assert.IsType<WorkflowTerminatedEventArgs>(unsorted.Result).Exception.Message);
         }
 
+        // 009: with Continue If Input Object Null set, Export To XML and Export To CSV pass over an empty input.
+        [Fact]
+        public void ExportsWithoutInputContinueWhenAskedTo()
+        {
+            WorkflowRunner run = WorkflowRunner.Start(Flow("<p:ExportToXML x:Name=\"toXml\" FolderPath=\"/tmp\" Filename=\"none.xml\" ContinueIfInputObjectNull=\"True\" />"
+                + "<p:ExportToCSV x:Name=\"toCsv\" FolderPath=\"/tmp\" Filename=\"none.csv\" ContinueIfInputObjectNull=\"True\" />"));
+            Assert.IsType<WorkflowCompletedEventArgs>(run.Result);
+        }
+
         // 039: Start Workflow reads its job and runtime through the runtime's internal service; with no
         // local runtime in the store (as in the designer) it records that nothing was started.
         [Fact]
