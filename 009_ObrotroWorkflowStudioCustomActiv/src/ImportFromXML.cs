@@ -156,6 +156,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
 
             Runspace runspace = RunspaceFactory.CreateRunspace();
             runspace.Open();
+            try
+            {
 
             Pipeline pipeline = runspace.CreatePipeline();
             using (pipeline)
@@ -194,6 +196,11 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
 
             pipeline = null;
             runspace.Close();
+            }
+            finally
+            {
+                runspace.Dispose();
+            }
             runspace = null;
 
             return ActivityExecutionStatus.Closed;
