@@ -163,7 +163,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
 
             // A new runspace is opened on every execution, so no variables or state carry over
             // between runs.
-            Runspace myRunSpace = RunspaceFactory.CreateRunspace();
+            using (Runspace myRunSpace = RunspaceFactory.CreateRunspace())
+            {
             myRunSpace.Open();
             using (Pipeline myPipeLine = myRunSpace.CreatePipeline())
             {
@@ -237,6 +238,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                 }
             }
             myRunSpace.Close();
+            }
 
             // All work is done synchronously inside Execute, so the activity reports Closed at
             // once.
