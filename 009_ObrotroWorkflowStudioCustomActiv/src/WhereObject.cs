@@ -119,7 +119,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
             // produces the collection that is published to PowerShell.
             ExtraParameterValidation();
 
-            Runspace rs = RunspaceFactory.CreateRunspace();
+            using (Runspace rs = RunspaceFactory.CreateRunspace())
+            {
             rs.Open();
 
             using (Pipeline pipeLine = rs.CreatePipeline())
@@ -170,6 +171,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                 }
             }
             rs.Close();
+            }
 
             return ActivityExecutionStatus.Closed;
         }
