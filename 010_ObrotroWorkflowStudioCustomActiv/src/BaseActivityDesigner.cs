@@ -691,8 +691,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Designers
         if (this.CanExpandCollapse)
         {
           Rectangle expandButtonRectangle = this.ExpandButtonRectangle;
-          // Puts the button 3px below the icon height, e.g. Y=35 for a 32px icon.
-          expandButtonRectangle.Y = (this.Image.Height + 3);
+          // Puts the button 3px below the icon height from the designer top, e.g. top+35 for a 32px icon.
+          expandButtonRectangle.Y = (this.Bounds.Y + this.Image.Height + 3);
           if (!(expandButtonRectangle.Size.IsEmpty))
           {
             ActivityDesignerPaint.DrawExpandButton(e.Graphics, expandButtonRectangle, !(this.Expanded), theme);
@@ -1018,6 +1018,11 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Designers
           System.Drawing.Rectangle iconRect = new System.Drawing.Rectangle((Bounds.X + Bounds.Width) - faultHandlerExistsImage.Width - 2, (Bounds.Y + Bounds.Height) - faultHandlerExistsImage.Height - 2, 16, 16);
           g.DrawImage(faultHandlerExistsImage, iconRect, 0, 0, 16, 16, GraphicsUnit.Pixel, imgAttrib);
         }
+        drawTextFormat.Dispose();
+        sformat.Dispose();
+        forBrush.Dispose();
+        font.Dispose();
+        imgAttrib.Dispose();
       }
     }
     
