@@ -323,22 +323,26 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Designers
         }
 
         /// <summary>
-        /// Connection indexes count the header as 0, so the highlighted member index is shifted by
-        /// one. With -2 (pointer outside) the result is -1 and nothing happens.
+        /// Connection indexes count the header as 0, so a member's connection index is its list
+        /// index plus one. On the header (-1) or outside the box (-2) nothing happens.
         /// </summary>
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
-            int index = activityMemberToHighlight + 1;
+            int index = activityMemberToHighlight;
             if (index >= 0)
             {
                 DependencyProperty dependencyProperty = (DependencyProperty)activityMembers[index].Member;
-                ActivityBind bindProperty = (ActivityBind)EditorServiceContext.EditValue(this, Activity, dependencyProperty.Name);
+                ActivityBind bindProperty = EditorServiceContext.EditValue(this, Activity, dependencyProperty.Name) as ActivityBind;
+                if (bindProperty == null)
+                    return;
                 Activity boundActivity = Activity.GetActivityByName(bindProperty.Name);
                 // The bound activity must also use this designer type, or the cast fails.
                 ExtendedActivityDesigner boundActivityDesigner = (ExtendedActivityDesigner)GetDesigner(boundActivity);
                 int boundMemberIndex = boundActivityDesigner.GetActivityMemberIndex(bindProperty.Path);
-                MemberConnectionPoint source = new MemberConnectionPoint(boundActivityDesigner, DesignerEdges.Left, boundMemberIndex, boundActivityDesigner.ActivityMembers[boundMemberIndex]);
-                MemberConnectionPoint target = new MemberConnectionPoint(this, DesignerEdges.Left, index, activityMembers[index]);
+                if (boundMemberIndex > boundActivityDesigner.ActivityMembers.Count)
+                    return;
+                MemberConnectionPoint source = new MemberConnectionPoint(boundActivityDesigner, DesignerEdges.Left, boundMemberIndex, boundActivityDesigner.ActivityMembers[boundMemberIndex - 1]);
+                MemberConnectionPoint target = new MemberConnectionPoint(this, DesignerEdges.Left, index + 1, activityMembers[index]);
                 FreeFormSequentialWorkflowActivityDesigner designer = (FreeFormSequentialWorkflowActivityDesigner)ParentDesigner;
                 if (designer != null)
                 {
