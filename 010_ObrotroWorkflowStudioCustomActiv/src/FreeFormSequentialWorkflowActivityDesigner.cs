@@ -370,7 +370,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Designers
         }
 
         /// <summary>
-        /// Walks back from the source along incoming connectors. Reaching the target means the new
+        /// Walks back from the source along incoming workflow connectors; data binding connectors
+        /// are skipped, as they may form loops of their own. Reaching the target means the new
         /// connector would close a loop. Connecting an activity to itself also counts as a loop.
         /// </summary>
         private bool IsCircularPath(ConnectionPoint source, ConnectionPoint target)
@@ -390,6 +391,10 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Designers
                 // incoming connector.
                 foreach (Connector connector in this.Connectors)
                 {
+                    if (connector is DataBindingConnector)
+                    {
+                        continue;
+                    }
                     Activity connectorTargetActivity = connector.Target.AssociatedDesigner.Activity;
                     if (connectorTargetActivity == current)
                     {
