@@ -231,6 +231,10 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
                             }
                         }
                     }
+                    else
+                    {
+                        builder.Append(errorString);
+                    }
                 }
                 else
                 {
