@@ -232,6 +232,10 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
                             messageBuilder.AppendFormat("Current power state:{0}", vm.power_state);
                         }
                     }
+                    else
+                    {
+                        messageBuilder.Append(message);
+                    }
 
                 }
                 else
