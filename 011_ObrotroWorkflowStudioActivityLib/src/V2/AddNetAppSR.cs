@@ -723,7 +723,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 if (GlobalUtilities.GetBooleanValue(UseCHAP.ToString()))
                 {
                     attributes.Add("chapuser", this.CHAPUserName);
-                    attributes.Add("chappassword", this.CHAPPassword);
+                    string decCHAPPassword = GlobalUtilities.GetPasswordValue(this.CHAPPassword,
+                        this.HiddenCHAPPassword);
+                    attributes.Add("chappassword", decCHAPPassword);
                 }
 
                 if (this.AllocationType != null && !String.IsNullOrEmpty(this.AllocationType.ToString()))
