@@ -368,7 +368,8 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         // the content type has been accepted.
         private void downloadFile(HttpWebRequest request)
         {
-            HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+            {
 
             //Verify if the response is acceptable
             if (response.ContentType == "application/octet-stream")
@@ -396,6 +397,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 // The message includes the content type that was actually received, to help
                 // diagnose a server error page.
                 throw (new XenServerException(string.Format(Resources.ERR_InvalidStream0_Type, response.ContentType)));
+            }
             }
         }
         #endregion
