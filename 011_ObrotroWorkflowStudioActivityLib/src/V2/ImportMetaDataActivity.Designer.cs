@@ -280,6 +280,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
             }            
             s.Close();
             stream.Close();
+            using (HttpWebResponse response = (HttpWebResponse)web.GetResponse())
+            {
+            }
         }
         #endregion
 
