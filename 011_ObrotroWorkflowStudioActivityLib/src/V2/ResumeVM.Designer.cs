@@ -239,6 +239,10 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                                 microVm.power_state);
                         }
                     }
+                    else
+                    {
+                        errorMessage.Append(Resources.ERR_Resume_Op_Failed);
+                    }
                 }
                 else
                 {
