@@ -840,7 +840,7 @@ namespace Obrotro.WorkflowStudio.User
                     // The start offset is the match's position in the original string: the
                     // activity group index less the length of the literal prefix. With a count of
                     // 1, only the reference at that offset is replaced.
-                    StrippedString = rx.Replace(StrippedString, EnglishReplaced, 1, matches[i].Groups["activity"].Index - "[Activity=".Length);
+                    StrippedString = rx.Replace(StrippedString, m => EnglishReplaced, 1, matches[i].Groups["activity"].Index - "[Activity=".Length);
 
                     TraceHelper.TraceVerbose(SourceNameConstants.RUNTIME,
                         (int)WorkflowStudioTraceMessageId.WF360235, StrippedString);
@@ -894,7 +894,7 @@ namespace Obrotro.WorkflowStudio.User
                 // we need to just replace this binding value however, there are scenarios where we return an object other than
                 // a string, but we also call ExpandString as part of the string capturing scenario.  We need to handle this the best we can,
                 // without breaking the bindings forever.
-                strippedString = rx.Replace(strippedString, result.ToString(), 1);
+                strippedString = rx.Replace(strippedString, result != null ? result.ToString() : "null", 1);
                 // The search restarts from the front on each pass, because the first remaining
                 // reference has just been replaced.
                 match = rx.Match(strippedString);
@@ -1002,7 +1002,8 @@ namespace Obrotro.WorkflowStudio.User
             foreach (object o in inputObjCollection)
             {
                 string replaced = "";
-                string retval = GetObjectProps(sProps, o, ref replaced).ToString();
+                object value = o != null ? GetObjectProps(sProps, o, ref replaced) : null;
+                string retval = value != null ? value.ToString() : "null";
                 if (string.Compare(retval, sProps, true, CultureInfo.CurrentCulture) != 0)
                     result.Add(retval);
             }

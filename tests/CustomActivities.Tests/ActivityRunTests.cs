@@ -61,6 +61,16 @@ namespace CustomActivities.Tests
             Assert.Equal("6 first [Activity=nowhere, Path=Value]", Assert.Single(run.UserData("second")));
         }
 
+        // 012: a resolved value goes in as written, even with "$" sequences as in script text.
+        [Fact]
+        public void BindingStringsKeepDollarSignsOfTheValue()
+        {
+            WorkflowRunner run = WorkflowRunner.Start(Flow("<c:WriteMessage x:Name=\"write1\" DataName=\"first\" Value=\"$_.Name costs $0\" />"
+                + "<c:WriteMessage x:Name=\"write2\" DataName=\"second\" Value=\"[Activity=write1, Path=Value]!\" />"));
+            Assert.IsType<WorkflowCompletedEventArgs>(run.Result);
+            Assert.Equal("$_.Name costs $0!", Assert.Single(run.UserData("second")));
+        }
+
         // 009: Get-Process finds this machine's processes by the names given as its input (ordered by name, then id), and
         // Sort-Object, its Input bound to that output, orders them by the chosen property (descending, the activity's default);
         // both run in the engine's default session. Sort Object without input stops at its own check before any command runs.
