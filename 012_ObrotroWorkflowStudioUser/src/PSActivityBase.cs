@@ -1091,6 +1091,8 @@ namespace Obrotro.WorkflowStudio.User
             // The runspace is opened before PreProcessRunspace, so the hook works with an open
             // session. The hook takes the runspace by ref and may replace it, and the pipeline is
             // then created on whatever runspace it leaves.
+            try
+            {
             myRunSpace.Open();
             PreProcessRunspace(ref myRunSpace);
             Pipeline thePipeline = myRunSpace.CreatePipeline();
@@ -1156,6 +1158,12 @@ namespace Obrotro.WorkflowStudio.User
             myRunSpace.Close();
             myRunSpace = null;
             return ActivityExecutionStatus.Closed;
+            }
+            finally
+            {
+                if (myRunSpace != null)
+                    myRunSpace.Dispose();
+            }
         }
 
         public static Exception GetExceptionFromErrorList(Collection<object> l)
