@@ -441,15 +441,19 @@ namespace Obrotro.WorkflowStudio.User
                 runSpace = RunspaceFactory.CreateRunspace();
                 runSpace.Open();
             }
-            // The class name is handed to the script as a variable rather than spliced into the
-            // script text.
+            try
+            {
+            string wmiNamespace = string.IsNullOrEmpty(WMINamespace) ? EnglishOnly.WMI_DefaultNamespace : WMINamespace;
+            // The class and namespace names are handed to the script as variables rather than
+            // spliced into the script text.
             runSpace.SessionStateProxy.SetVariable("wmiClassName", WMIClass);
+            runSpace.SessionStateProxy.SetVariable("wmiNamespace", wmiNamespace);
             // Checks that the class exists before the real query. A misspelled class then reports
             // ERR_WMIClassNotFound instead of the generic "no data" error. The check passes no
             // computer or credentials, so it lists classes on the machine running the workflow.
             using (Pipeline pipeClassCommand = runSpace.CreatePipeline())
             {
-                cmd = new Command("Get-WMIObject -list | Where-Object {$_.Name -eq $wmiClassName}", true);
+                cmd = new Command("Get-WMIObject -list -Namespace $wmiNamespace | Where-Object {$_.Name -eq $wmiClassName}", true);
                 pipeClassCommand.Commands.Add(cmd);
                 Collection<PSObject> wmiClassObjects = InvokePipeline(pipeClassCommand);
                 if (wmiClassObjects.Count == 0)
@@ -460,6 +464,7 @@ namespace Obrotro.WorkflowStudio.User
             {
                 cmd = new Command(EnglishOnly.CmdletName_GetWmiObject);
                 cmd.Parameters.Add(EnglishOnly.ParamName_Query, stbWMIQuery.ToString());
+                cmd.Parameters.Add("Namespace", wmiNamespace);
 
                 // -ComputerName is only passed for a remote target; "." and this machine's own
                 // name run without it.
@@ -500,6 +505,11 @@ namespace Obrotro.WorkflowStudio.User
                         throw new Exception(Resource1.ERR_WMIReturnedNoDataLocalMachine);
                     }
                 }
+            }
+            }
+            finally
+            {
+                runSpace.Dispose();
             }
             // Return results
             if (results != null && results.Count == 1)
