@@ -455,7 +455,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.ColumnSelector
 
 					// Ask the user if they are sure
 					CtxButton result = CtxMessageBox.Show( msg, title, CtxButton.Yes|CtxButton.No, CtxButton.No, MessageBoxIcon.Question );
-					if( result != CtxButton.No ) 
+					if( result != CtxButton.Yes ) 
 					{
 						e.NewValue = CheckState.Unchecked;
 					}
@@ -483,26 +483,14 @@ namespace Obrotro.CMI.CmiFramework.Controls.ColumnSelector
 			if( m_defaultSettings == null || m_selectedCCIs == null || m_allCCIs == null )
 				return;
 
-			m_selectedCCIs.Items.Clear();
+			IColumnConfigSettings resetCCIs = new Obrotro.CMI.CmiLib.Types.ColumnConfigSettings();
 			foreach( IColumnConfigItem CCI in m_defaultSettings.Items )
 			{
 				if( CCI.Default )
 				{
 					// Default columns are cloned, so later edits to the selection leave the
 					// default settings unchanged.
-					m_selectedCCIs.Items.Add( CCI.Clone() as IColumnConfigItem );
-				}
-				else
-				{
-					// Non-default columns only get their default width back, matched by
-					// PropertyName.
-					foreach( IColumnConfigItem c in m_allCCIs.Items )
-					{
-						if( CCI.PropertyName == c.PropertyName )
-						{
-							c.Width = CCI.Width;
-						}
-					}
+					resetCCIs.Items.Add( CCI.Clone() as IColumnConfigItem );
 				}
 			}
 
@@ -510,7 +498,23 @@ namespace Obrotro.CMI.CmiFramework.Controls.ColumnSelector
 			if( u_listView.Items.Count > 0 )
 				u_listView.Items[0].Selected = true;
 
-			SortBySelected( m_selectedCCIs );
+			SortBySelected( resetCCIs );
+
+			foreach( IColumnConfigItem CCI in m_defaultSettings.Items )
+			{
+				if( !CCI.Default )
+				{
+					// Non-default columns only get their default width back, matched by
+					// PropertyName.
+					foreach( ListViewItem item in u_listView.Items )
+					{
+						if( !item.Checked && CCI.PropertyName == ( (IColumnConfigItem)item.Tag ).PropertyName )
+						{
+							item.SubItems[1].Text = Math.Min( CCI.Width, Decimal.ToInt32( u_intUpDown.Maximum ) ).ToString();
+						}
+					}
+				}
+			}
 		}
 
 		private void SortBySelected( IColumnConfigSettings selectedColumns )
