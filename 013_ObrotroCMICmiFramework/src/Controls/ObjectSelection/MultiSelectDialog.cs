@@ -128,12 +128,14 @@ namespace Obrotro.CMI.CmiFramework.Controls.ObjectSelection
             set
             {
                 u_selectedObjectsList.Items.Clear();
+                m_selectedGOIdHash.Clear();
                 // A null value leaves the list empty.
                 if (value != null)
                 {
                     foreach (ViewTreeNode curNode in value)
                     {
                         u_selectedObjectsList.Items.Add(new SelectedViewTreeNodeItem(curNode, u_objectSelecter.RootNode, this));
+                        m_selectedGOIdHash[curNode.GlobalObjectsForNode[0].GlobalObjectIdentifier] = curNode;
                     }
                 }
             }
@@ -215,7 +217,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.ObjectSelection
                     // The key is the identifier of the node's first global object. The hash is
                     // updated inside the loop, so a node listed twice in one call is added once
                     // when duplicates are not allowed.
-                    m_selectedGOIdHash.Add(node.GlobalObjectsForNode[0].GlobalObjectIdentifier, node);
+                    m_selectedGOIdHash[node.GlobalObjectsForNode[0].GlobalObjectIdentifier] = node;
                 }
             }
 
