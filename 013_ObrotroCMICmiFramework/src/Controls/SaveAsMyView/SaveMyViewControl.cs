@@ -530,7 +530,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.SaveAsMyView
 		{
 			MyTreeNode tn = (MyTreeNode)this.u_myViewTree.SelectedNode;
 			// The root cannot be renamed, and an edit already in progress is not restarted.
-			if (tn != this.u_myViewTree.TopNode && !tn.IsEditing)
+			if (tn != null && tn != this.u_myViewTree.TopNode && !tn.IsEditing)
 			{
 				tn.BeginEdit();
 			}
