@@ -256,7 +256,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Controls
 		public void UpdateProgress(int numDiscovered)
 		{
 			u_discoProgressMsg.UText = Localisation.LocalisedString.Load("Framework_", "$Discovery_Progress", numDiscovered);
-			u_discoProgressMsg.Visible = false;
+			u_discoProgressMsg.Visible = true;
 		}
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery.Controls
 		{
 			u_discoMsg.UText = Localisation.LocalisedString.Load("Framework_", "$Discovery_Complete");
 			u_discoProgressMsg.UText = Localisation.LocalisedString.Load("Framework_", "$Discovery_Progress", numDiscovered);
-			u_discoProgressMsg.Visible = false;
+			u_discoProgressMsg.Visible = true;
 			u_discoActivity.Complete();
 			u_stopDiscovery.Enabled = false;
 
