@@ -227,6 +227,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 			{
 				object[] args = new object[]{ numDiscovered, total };
 				this.Invoke( new DoProgressDelegate(this.DoProgress), args );
+				return;
 			}
 			if( !m_complete )
 			{
