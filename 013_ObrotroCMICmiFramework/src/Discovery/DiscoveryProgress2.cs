@@ -48,6 +48,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery
         private bool m_forceDialogClose = false;
         private IDictionary m_settings;
         private bool m_activated = false;
+        private bool m_cancelRequested = false;
 
         /// <summary>
         /// forceDialogClose makes a successful run with no errors or warnings close even when
@@ -341,6 +342,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery
         {
             // Stops the display and aborts before reporting false. CloseDialog then closes only if
             // completion has already been reached.
+            m_cancelRequested = true;
             u_discoActivity.StopDiscovery();
             m_discoveryTransaction.Abort();
             m_framework.CompleteDiscovery( false, m_discoveryRequest, m_discoveryResults );
@@ -479,7 +481,11 @@ namespace Obrotro.CMI.CmiFramework.Discovery
                         this.Text = LocalisedString.Load("Framework_", "$Discovery_Cancelled");
                         
                         // m_complete is already true here, so OnClosing lets an aborted run close.
-                        this.Close();
+                        // After Stop alone the dialog stays open so the user can press Cancel.
+                        if (m_cancelRequested)
+                        {
+                            this.Close();
+                        }
                     }
                 }
                 Cursor.Current = Cursors.Default;
