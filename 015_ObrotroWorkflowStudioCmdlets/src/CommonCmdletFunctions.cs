@@ -223,7 +223,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             if (perServerRuntimes[0].WindowsServiceId != -1)
             {
                 // The strong name comes from a non-empty wfFilePath first, then from the assembly
-                // bytes. One of the two must be given, since the lookup reads an.FullName.
+                // bytes. When neither is given, the lookup is skipped.
                 // GetAssemblyName reads the manifest without loading the assembly.
                 AssemblyName an = null;
 
@@ -246,13 +246,13 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                 // workflow runtimes.
                 workflow.WorkflowRuntime = perServerRuntimes[0];
                 workflow.WorkflowStrongName = new string[1];
-                workflow.WorkflowStrongName[0] = an.FullName;
+                workflow.WorkflowStrongName[0] = an != null ? an.FullName : null;
                 workflows[0] = workflow;
                 request.Workflows = workflows;
                 // The existence check asks for no schedule data.
                 request.IncludeSchedule = false;
 
-                GetDeployedWorkflowResponse existingDeployment = proxy.GetDeployedWorkflow(request);
+                GetDeployedWorkflowResponse existingDeployment = an != null ? proxy.GetDeployedWorkflow(request) : null;
 
                 if (existingDeployment != null && existingDeployment.DeployedWorkflowInstance != null)
                 {
@@ -697,8 +697,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     // original string. new Version throws on text such as "1..0", which the
                     // pattern accepts, and that lands in the catch.
                     AssemblyName assemblyINQ = new AssemblyName();
-                    assemblyINQ.Name = match.Groups[EnglishOnly.SN_GROUP_NAME].Value;
-                    assemblyINQ.Version = new Version(match.Groups[EnglishOnly.SN_GROUP_VERSION].Value);
+                    assemblyINQ.Name = match.Groups["name"].Value;
+                    assemblyINQ.Version = new Version(match.Groups["version"].Value);
                     TraceHelper.TraceInformation(SourceNameConstants.CMDLETS, 11016, assemblyINQ.ToString());
 
                     // Loads into the current AppDomain, where the assembly stays until the domain
@@ -706,10 +706,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     Assembly assemblyLoaded = Assembly.Load(assemblyStrongName);
 
                     MemoryStream assemblyStream = new MemoryStream();
-                    // The returned bytes are the BinaryFormatter serialization of the loaded
-                    // Assembly object.
-                    BinaryFormatter assemblyFormatter = new BinaryFormatter();
-                    assemblyFormatter.Serialize(assemblyStream, assemblyLoaded);
+                    // The returned bytes are the file contents of the loaded assembly.
+                    byte[] assemblyFileBytes = File.ReadAllBytes(assemblyLoaded.Location);
+                    assemblyStream.Write(assemblyFileBytes, 0, assemblyFileBytes.Length);
                     assemblyStream.Position = 0;
                     returnBytes = new byte[assemblyStream.Length];
                     returnBytes = assemblyStream.ToArray();

@@ -55,7 +55,9 @@ namespace WorkflowStudio.Cmdlets.Tests
         /// <summary>
         /// The express runtime (050), started as the README starts it (its own ports, 808 and 8809), deploys the example
         /// workflow that Send-Workflow sends and runs the jobs that Start-Workflow starts with parameters: Get-Workflow
-        /// reads one completed and one terminated by its activity's division by zero.
+        /// reads one completed and one terminated by its activity's division by zero. The references that the runtime reports
+        /// missing are sent as their files (the shell finds them by name on MONO_PATH, as Windows does in the assembly cache), which
+        /// it keeps among its support files.
         /// </summary>
         [Fact]
         public void WorkflowCmdlets_DeployAndStartAWorkflowOnTheExpressRuntime_ReadBackEachJobsEnd()
@@ -63,6 +65,10 @@ namespace WorkflowStudio.Cmdlets.Tests
             string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ShellTests).Assembly.Location), "../../../../.."));
             string workflows = Path.Combine(root, "tests/WorkflowStudio.Service.Tests/Workflow/bin/Debug/net48");
             string registry = Path.Combine(Path.GetTempPath(), "wfs-registry-" + Guid.NewGuid().ToString("N"));
+            string reference = "Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions.dll";
+            string sent = Path.Combine("/usr/share/Obrotro/Workflow Studio/Workflows/WorkflowSupportFiles", reference);
+            if (File.Exists(sent))
+                File.Delete(sent);
             using (Process runtime = StartExpressRuntime(root, workflows, registry))
             {
                 try
@@ -70,7 +76,7 @@ namespace WorkflowStudio.Cmdlets.Tests
                     string rt = "@{ServerName='localhost';ServiceName='WFSLocalHost';WindowsServiceId=-1}";
                     string workflow = rt + " WorkflowStudio.ExampleWorkflows.MathWorkflow -AssemblyFile " + Path.Combine(workflows, "WorkflowStudio.ExampleWorkflows.dll");
                     string output = CmdletShellRunner.Run("015_ObrotroWorkflowStudioCmdlets/bin/Debug/net48/Obrotro.WorkflowStudio.Cmdlets.dll",
-                        new Dictionary<string, string> { { "MONO_PATH", Path.Combine(root, "stubs/System.Workflow/Runtime/bin/Debug/net48") } },
+                        new Dictionary<string, string> { { "MONO_PATH", Path.Combine(root, "stubs/System.Workflow/Runtime/bin/Debug/net48") + ":" + workflows } },
                         "Send-Workflow " + rt + " WorkflowStudio.ExampleWorkflows.MathWorkflow",
                         "Send-Workflow " + workflow,
                         "$job = Start-Workflow " + workflow + " -WorkflowParameters @{First=4;Second=6;Divisor=4}",
@@ -83,6 +89,7 @@ namespace WorkflowStudio.Cmdlets.Tests
                     Assert.Contains("WorkflowPath              : /usr/share/Obrotro/Workflow Studio/Workflows/WFSLocalHost/", output);
                     string[] ends = output.Replace("\r", "").Split('\n').Where(l => l.StartsWith("WorkflowStatus ")).ToArray();
                     Assert.Equal(new[] { "Completed", "Terminated" }, ends.Select(l => l.Substring(l.IndexOf(':') + 2)));
+                    Assert.Equal(File.ReadAllBytes(Path.Combine(workflows, reference)), File.ReadAllBytes(sent));
                 }
                 finally
                 {
