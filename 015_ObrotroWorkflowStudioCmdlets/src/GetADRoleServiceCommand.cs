@@ -191,7 +191,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         {
             // A null machine name opens the service control manager on the local computer. Connect
             // and enumerate rights are all that OpenService needs here.
-            IntPtr hSCM = OpenSCManager(null, null, (SC_MANAGER_CONNECT | SC_MANAGER_ENUMERATE_SERVICE));
+            string machineName = (string.IsNullOrEmpty(svc.MachineName) || svc.MachineName == ".") ? null : svc.MachineName;
+            IntPtr hSCM = OpenSCManager(machineName, null, (SC_MANAGER_CONNECT | SC_MANAGER_ENUMERATE_SERVICE));
             if (hSCM == IntPtr.Zero)
             {
                 throw new InvalidOperationException(Resources.ERR_SCMGR_GETWFRUNTIME);
@@ -246,10 +247,10 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             //
             rt.AccountName = config.lpServiceStartName;
             // Substring(1) removes only the first character, so the separator after it is kept.
-            // For example, an account ".\svc" becomes "HOST01\svc" on a machine named HOST01.
+            // For example, an account ".\svc" becomes "HOST01\svc" for a service on a machine named HOST01.
             if (rt.AccountName.StartsWith(EnglishOnly.DOT_CHAR + EnglishOnly.SUBFOLDER_CHAR, StringComparison.Ordinal))
             {
-                rt.AccountName = Environment.MachineName + rt.AccountName.Substring(1);
+                rt.AccountName = (machineName ?? Environment.MachineName) + rt.AccountName.Substring(1);
             }
 
             // Cleanup and delete OSC and OS handles using Advapi32.dll
@@ -286,7 +287,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     if (svc.ServiceName.StartsWith(EnglishOnly.WFS_ADROLESERVICE_NAME_PREFIX, StringComparison.OrdinalIgnoreCase))
                     {
                         CTXADRoleService rt = new CTXADRoleService();
-                        rt.ServerName = Environment.MachineName;
+                        rt.ServerName = server.Equals(EnglishOnly.LOCALHOST, StringComparison.OrdinalIgnoreCase) ? Environment.MachineName : server;
                         rt.ServiceName = svc.ServiceName;
                         // The account name is filled in before filtering, so GetServiceInfo runs
                         // even for services the filter then drops.
