@@ -25,7 +25,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         }
 
         PSCredential credential;
-        [Parameter(ValueFromPipeline = true, ValueFromPipelineByPropertyName = true, Position = 0)]
+        [Parameter(ValueFromPipeline = true, ValueFromPipelineByPropertyName = true, Position = 1)]
         [Alias("cred")]
         public PSCredential Credential
         {
