@@ -8,6 +8,7 @@ using System.ComponentModel;
 using Obrotro.WorkflowStudio.Services.Clients.ChannelGenerator;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 using System.Globalization;
+using System.Security.Cryptography.X509Certificates;
 using Obrotro.WorkflowStudio.Helpers;
 using Obrotro.WorkflowStudio.Cmdlets.Properties;
 
@@ -591,7 +592,15 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                 // Without a certificate argument, the manager prompts the user to choose one. A
                 // cryptographic failure becomes a non-terminating error, and the package written
                 // above stays on disk without a signature.
-                dsm.Sign(toSign);
+                if (CertificateName == null)
+                    dsm.Sign(toSign);
+                else
+                {
+                    X509Certificate2 certificate = Obrotro.WorkflowStudio.Common.CertificateHelper.GetCertificate(CertificateName, StoreLocation.CurrentUser);
+                    if (certificate == null)
+                        throw new System.Security.Cryptography.CryptographicException(Resources.ERR_NOCERT_APPROVEWF);
+                    dsm.Sign(toSign, certificate);
+                }
             }
             catch (System.Security.Cryptography.CryptographicException e)
             {
