@@ -103,8 +103,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                 X509Certificate2 workflowCert = new X509Certificate2(curCert);
 
                 // Without the switch every certificate is written. With it, only certificates
-                // whose PrivateKey is not null are written.
-                if ((!PrivateKeyRequired) || (workflowCert.PrivateKey != null))
+                // that have a private key are written.
+                if ((!PrivateKeyRequired) || workflowCert.HasPrivateKey)
                 {
                     this.WriteObject(workflowCert);
                 }
