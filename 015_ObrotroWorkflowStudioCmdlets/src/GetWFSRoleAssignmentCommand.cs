@@ -270,7 +270,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     if (clientChannel != null)
                     {
                         GetSecurityRoleAssignmentsRequest getTraceInfoRequest = new GetSecurityRoleAssignmentsRequest(workflowRT);
-                        getTraceInfoRequest.WorkflowRuntime = workflowRT;
+                        getTraceInfoRequest.WorkflowRuntime = new GALRETIAWorkflowRuntime[] { wrt };
                         // With CurrentUser, the query is limited to the account name of the
                         // current Windows identity of this process.
                         if (this.CurrentUser.IsPresent)
