@@ -217,10 +217,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         // The variable was cleared above and is set again only after paging
                         // completes. If the call fails part way, the next call starts a new query
                         // instead of reusing a stale cookie. A cookie whose moreData is false
-                        // marks a finished session: the call returns with no output and leaves the
-                        // variable cleared.
+                        // marks a finished session: the call closes the channel and returns with
+                        // no output, and leaves the variable cleared.
                         if (clientCookie != null && clientCookie.moreData == false)
                         {
+                            ((IChannel)client).Close();
                             return;
                         }
                     }
