@@ -404,12 +404,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         #region Local functions
         /// <summary>
         /// Fills the logon account, service id and default flag from the native service
-        /// configuration. A null machine name opens the service control manager of the local
-        /// machine, and the service is looked up there by name.
+        /// configuration. The service control manager of the machine the service belongs to is
+        /// opened, and the service is looked up there by name.
         /// </summary>
         protected static void GetServiceInfo(ServiceController svc, ref GALRETIAWorkflowRuntime rt)
         {
-            var hSCM = OpenSCManager(null, null, SC_MANAGER_CONNECT | SC_MANAGER_ENUMERATE_SERVICE);
+            var hSCM = OpenSCManager(svc.MachineName == "." ? null : svc.MachineName, null, SC_MANAGER_CONNECT | SC_MANAGER_ENUMERATE_SERVICE);
 
             if (hSCM == IntPtr.Zero)
             {
@@ -464,9 +464,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             //convert '.' to computername
             if (rt.ServiceUsername.StartsWith(EnglishOnly.DOT_CHAR+EnglishOnly.SUBFOLDER_CHAR,StringComparison.Ordinal))
             {
-                // Only the leading character is replaced by the machine name, and the rest of the
-                // account, including the separator, is kept.
-                rt.ServiceUsername = Environment.MachineName + rt.ServiceUsername.Substring(1);
+                // Only the leading character is replaced by the name of the service's machine, and
+                // the rest of the account, including the separator, is kept.
+                rt.ServiceUsername = (svc.MachineName == "." ? Environment.MachineName : svc.MachineName) + rt.ServiceUsername.Substring(1);
             }
 
             String imagePath = qsconfig.lpBinaryPathName;
