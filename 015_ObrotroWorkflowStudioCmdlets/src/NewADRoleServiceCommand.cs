@@ -44,7 +44,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         /// </summary>
         [System.Management.Automation.Parameter(
             Position = 0,
-            Mandatory = true,
+            Mandatory = false,
             ValueFromPipeline = true,
             ValueFromPipelineByPropertyName = true)]
         public PSCredential Credential
