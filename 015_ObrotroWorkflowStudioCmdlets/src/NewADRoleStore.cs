@@ -173,6 +173,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             }
 
             
+            bool generatedContainerDN = false;
             Impersonator impersonate = new Impersonator(userHandle);
             try
             {
@@ -183,6 +184,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                 {
                     this.containerDN = EnglishOnly.ADSTORE_CONTAINER_PROGDATA_PART + 
                         EnglishOnly.OBROTRO_WFS_PROGDATA_PART + ADHelper.GetDomainNC(this.DomainController);
+                    generatedContainerDN = true;
                 }
 
                 // Without a file path, the service executable next to this assembly is used to
@@ -334,6 +336,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             }
             finally
             {
+                if (generatedContainerDN)
+                {
+                    this.containerDN = null;
+                }
+
                 if (impersonate != null)
                 {
                     ((IDisposable)impersonate).Dispose();
