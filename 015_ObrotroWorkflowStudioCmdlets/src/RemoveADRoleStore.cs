@@ -126,6 +126,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 		  // The snap-in is added to this new runspace only, so the caller's session is left
 		  // unchanged.
 		  Runspace runspace = RunspaceFactory.CreateRunspace();
+		  try
+		  {
 		  runspace.Open();
 		    
 		  Pipeline pipeline = runspace.CreatePipeline();
@@ -172,6 +174,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         TraceHelper.TraceExit(SourceNameConstants.CMDLETS);
         throw;
       }
+		  }
+		  finally
+		  {
+		    runspace.Dispose();
+		  }
 
       TraceHelper.TraceExit(SourceNameConstants.CMDLETS);
 		}
