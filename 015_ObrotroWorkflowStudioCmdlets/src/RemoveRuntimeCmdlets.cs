@@ -216,12 +216,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
                 // add ADRoleService(s)
                 CTXADRoleService[] adRoleServices = GetADRoleServiceCommand.GetInstalledRuntimes();
-                // AccountName must have the form domain\name. The first segment becomes the domain
-                // and the second the account.
+                // For an AccountName of the form domain\name, the first segment becomes the domain
+                // and the second the account. A name without a separator is used as it is.
                 foreach (CTXADRoleService ars in adRoleServices)
                 {
                     string[] ntread = ars.AccountName.Split('\\');
-                    NTAccount ntacc = new NTAccount(ntread[0].ToString(), ntread[1].ToString());
+                    NTAccount ntacc = ntread.Length > 1 ? new NTAccount(ntread[0].ToString(), ntread[1].ToString()) : new NTAccount(ars.AccountName);
                     identities.Add(ntacc);
                 }
 
