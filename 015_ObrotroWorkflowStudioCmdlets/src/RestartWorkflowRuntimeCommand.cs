@@ -119,8 +119,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     //
                     wfService.Stop();
                     // Polls once a second for up to ten seconds. Refresh is needed because Status
-                    // holds the value read earlier. After ten checks, Start is called whether or
-                    // not Stopped was reached.
+                    // holds the value read earlier. After ten checks, it keeps waiting until
+                    // Stopped is reached before Start is called.
                     for (interval = 0; interval < 10; interval++)
                     {
                         Thread.Sleep(1 * 1000);
@@ -132,6 +132,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         }
                     }
 
+                    wfService.WaitForStatus(ServiceControllerStatus.Stopped);
                     wfService.Start();
                 }
             }
