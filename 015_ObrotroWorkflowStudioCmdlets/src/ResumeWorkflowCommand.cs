@@ -94,9 +94,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 					if (serviceChannel != null)
 					{
 						ResumeWorkflowRequest request =	new ResumeWorkflowRequest(null);
-						IList<GALRETIAWorkflowInstance> list = pair.Value;
-						request.WorkflowInstance = new GALRETIAWorkflowInstance[list.Count];
-						list.CopyTo(request.WorkflowInstance, 0);
+						request.WorkflowInstance = new GALRETIAWorkflowInstance[] { wfInstance };
 						ResumeWorkflowResponse response = serviceChannel.ResumeWorkflow(request);
 						// Passing true enumerates the returned collection, so each workflow goes
 						// down the pipeline as a separate object.
