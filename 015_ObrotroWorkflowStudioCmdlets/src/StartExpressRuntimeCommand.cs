@@ -109,7 +109,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 			// to it.
 			procStartInfo.Arguments = EnglishOnly.DOUBLEQUOTE_CHAR + instanceName + EnglishOnly.DOUBLEQUOTE_CHAR;
 			procStartInfo.RedirectStandardOutput = false;
-			procStartInfo.RedirectStandardError = true;
+			procStartInfo.RedirectStandardError = false;
 			// UseShellExecute must be false for stream redirection and for CreateNoWindow to take
 			// effect.
 			procStartInfo.UseShellExecute = false;
@@ -166,6 +166,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 			} while ((!isRuntimeStarted) && (retries < this.MaxRetries));
 
 			((System.ServiceModel.Channels.IChannel)channel).Close();
+
+			if (!isRuntimeStarted)
+			{
+				this.ThrowTerminatingError(new ErrorRecord(new TimeoutException("The runtime did not become reachable within the retry limit."), "ExpressRuntimeNotStarted", ErrorCategory.OperationTimeout, this.InstanceName));
+			}
 
 			// Stores the runtime in a session variable so later commands in the same session can
 			// find it.
