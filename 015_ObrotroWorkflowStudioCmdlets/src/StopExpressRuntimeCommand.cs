@@ -111,6 +111,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     // least three seconds, even with no workflows running.
                     System.Threading.Thread.Sleep(3000);
 
+                    workflowCount = 0;
                     IWCFWorkflowService channel = null;
                     channel = channelGen.GetWorkflowServiceChannel(
                         Runtime.ServerName, Runtime.ServiceName);
