@@ -138,10 +138,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         // explicit null or empty value is rejected by validation.
                         request.Terminate = Terminate;
                         request.TerminateMessage = Message;
-                        IList<GALRETIAWorkflowInstance> groupedWfs = serverPair.Value;
                         request.WorkflowInstance =
-                            new GALRETIAWorkflowInstance[groupedWfs.Count];
-                        groupedWfs.CopyTo(request.WorkflowInstance, 0);
+                            new GALRETIAWorkflowInstance[] { instance };
                         
                         StopWorkflowResponse response = wf.StopWorkflow(request);
                         // Enumerating the returned collection writes each stopped workflow to the
