@@ -93,11 +93,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     {
                         SuspendWorkflowRequest suspendWorkflowRequest = new SuspendWorkflowRequest(null, Message);
                         suspendWorkflowRequest.SuspendMessage = Message;
-                        // The request carries every instance grouped under this server, not just
-                        // the current one. The array is sized to ls.Count and filled from index 0.
-                        IList<GALRETIAWorkflowInstance> ls = server.Value;
-                        suspendWorkflowRequest.WorkflowInstance = new GALRETIAWorkflowInstance[ls.Count];
-                        ls.CopyTo(suspendWorkflowRequest.WorkflowInstance, 0);
+                        // The request carries the current instance only.
+                        suspendWorkflowRequest.WorkflowInstance = new GALRETIAWorkflowInstance[] { instance };
 
                         SuspendWorkflowResponse suspendWorkflowResponse = workflowServiceChannel.SuspendWorkflow(suspendWorkflowRequest);
 
