@@ -1065,8 +1065,13 @@ namespace Obrotro.WorkflowStudio.Helpers
             if ((query != null) && (query.Length > 0))
             {
                 XmlNodeList nodeList = doc.SelectNodes(query);
+                XmlNode[] nodes = new XmlNode[nodeList.Count];
+                for (int i = 0; i < nodes.Length; i++)
+                {
+                    nodes[i] = nodeList[i];
+                }
 
-                foreach (XmlNode node in nodeList)
+                foreach (XmlNode node in nodes)
                 {
                     XmlNode parentNode = node.ParentNode;
                     parentNode.RemoveChild(node);
