@@ -13,7 +13,8 @@ namespace ZalmeLio.WindowsInstaller
 			NativeMethods.INSTALLLOGMODE ilogModes = NativeMethods.INSTALLLOGMODE.INSTALLLOGMODE_FATALEXIT | NativeMethods.INSTALLLOGMODE.INSTALLLOGMODE_ERROR | NativeMethods.INSTALLLOGMODE.INSTALLLOGMODE_WARNING | NativeMethods.INSTALLLOGMODE.INSTALLLOGMODE_USER | NativeMethods.INSTALLLOGMODE.INSTALLLOGMODE_OUTOFDISKSPACE | NativeMethods.INSTALLLOGMODE.INSTALLLOGMODE_LOGONLYONERROR;
 			// The returned handler is the one active before this call and is kept for Dispose to
 			// restore.
-			this._originalHandler = NativeMethods.MsiSetExternalUI(new NativeMethods.INSTALLUI_HANDLER(this.Handler), (int)ilogModes, IntPtr.Zero);
+			this._handler = new NativeMethods.INSTALLUI_HANDLER(this.Handler);
+			this._originalHandler = NativeMethods.MsiSetExternalUI(this._handler, (int)ilogModes, IntPtr.Zero);
 		}
 		~ExternalUIContext()
 		{
@@ -91,6 +92,7 @@ namespace ZalmeLio.WindowsInstaller
 		}
 		private MessageProcessor _messageProcessor;
 		private NativeMethods.INSTALLUI_HANDLER _originalHandler;
+		private NativeMethods.INSTALLUI_HANDLER _handler;
 		private bool _disposed;
 	}
 }
