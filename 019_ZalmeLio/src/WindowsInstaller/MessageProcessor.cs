@@ -142,7 +142,7 @@ namespace ZalmeLio.WindowsInstaller
 				return this.MakeResult();
 			}
 			int num;
-			if (!MessageProcessor.GetIntegerField(message, "1:", out num))
+			if (!MessageProcessor.GetIntegerField(message, "1: ", out num))
 			{
 				return this.MakeResult();
 			}
@@ -151,7 +151,7 @@ namespace ZalmeLio.WindowsInstaller
 			if (num == 2)
 			{
 				int num2;
-				if (MessageProcessor.GetIntegerField(message, "2:", out num2))
+				if (MessageProcessor.GetIntegerField(message, "2: ", out num2))
 				{
 					this.OnCancelState(num2 != 0);
 				}
