@@ -373,6 +373,13 @@ namespace ZalmeLio.WindowsInstaller
             StringBuilder buffer = new StringBuilder(length);
 
             int result = NativeMethods.MsiRecordGetString(_handle, fieldIndex, buffer, ref length);
+            if (result == 234) // ERROR_MORE_DATA
+            {
+                length++; // Increment for the terminating NULL.
+                buffer = new StringBuilder(length);
+                result = NativeMethods.MsiRecordGetString(_handle, fieldIndex, buffer, ref length);
+            }
+
             if (result != 0)
             {
                 throw new Win32Exception(result);
