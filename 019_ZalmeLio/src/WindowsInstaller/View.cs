@@ -289,6 +289,7 @@ namespace ZalmeLio.WindowsInstaller
             {
                 throw new Win32Exception(result);
             }
+            _executeHandle = _handle;
             // Nothing is fetched yet. Enumerating a second time does not re-run the query.
             return new ViewGetEnumerator(this);
         }
