@@ -76,6 +76,11 @@ namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
 			try
 			{
 				DataSet ds = RetrieveDataSet();
+				// A null data set is the report type's failure signal, and it has logged why.
+				if (ds == null)
+				{
+					return;
+				}
 
 				// The writer comes from the virtual CreateXmlWriter, so a subclass can change
 				// encoding or layout without overriding Generate.
@@ -94,8 +99,9 @@ namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
 				// so the stream stays open and remains the caller's to close.
 				writer.Flush();
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				LogError(e.Message);
 			}
 		}
 
