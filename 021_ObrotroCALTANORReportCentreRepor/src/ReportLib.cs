@@ -32,6 +32,10 @@ namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
         public static void AddSelectionToTable(ObjectSelection selection, DataTable tbl, bool removeFilteredApps, Type proxyType)
         {
             ArrayList items = ReportParams.ProcessObjectSelection(selection, removeFilteredApps, proxyType);
+            if (items == null)
+            {
+                return;
+            }
             // Only enable Filtering if Proxy type supports IsFilteredApp method.
             if (removeFilteredApps)
             {
@@ -135,7 +139,7 @@ namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
         /// Generates a string suitable for printing when a report was generated.
         /// </summary>
         /// <param name="localTime">Local time to format</param>
-        /// <param name="utcBias">Bias between local and utc time. Negative is <b>behind</b> utc time (eg. US), Positive is <b>ahead</b> (eg. Australia)</param>
+        /// <param name="utcBias">Bias between utc and local time (utc minus local). Negative is <b>ahead</b> of utc time (eg. Australia), Positive is <b>behind</b> (eg. US)</param>
         /// <returns>A string in the format 3/21/2005 5:20:37 PM +08:00</returns>
         public static string FormatGenerationTime(DateTime localTime, TimeSpan utcBias)
         {
@@ -522,7 +526,8 @@ namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
             }
             catch (Exception)
             {
-                // Ignore. We just need to ensure the output file is closed.
+                // The output file is closed in the finally block before the exception propagates.
+                throw;
             }
             finally
             {
