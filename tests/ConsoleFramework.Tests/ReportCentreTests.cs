@@ -112,6 +112,9 @@ namespace ConsoleFramework.Tests
 
                 File.WriteAllText(file, "SMTP_Server=mail01\n");
                 Assert.Null(Mail.SMTPServer);
+
+                File.WriteAllText(file, "");
+                Assert.Null(Mail.SMTPServer);
             }
             finally
             {

@@ -24,7 +24,7 @@ namespace Obrotro.CMI.ReportCentre.Configuration {
 					string line = file.ReadLine ();
 					// Only the first line counts, as SMTP_Server_v1= and one token without spaces;
 					// "SMTP_Server_v1=host01  " gives "host01".
-					Match match = Regex.Match (line, @"^SMTP_Server_v1=(?<serverconfig>\S*)\s*$");
+					Match match = Regex.Match (line ?? string.Empty, @"^SMTP_Server_v1=(?<serverconfig>\S*)\s*$");
 					if (match.Success) {
 						serverconfig = match.Groups ["serverconfig"].Value;
 					}
