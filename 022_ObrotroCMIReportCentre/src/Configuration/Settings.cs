@@ -88,7 +88,7 @@ namespace Obrotro.CMI.ReportCentre.Configuration {
 			catch (Exception) { }
 		
 			// Only a reader not in the Error state is walked.
-			if (reader.ReadState != ReadState.Error) {
+			if (reader.ReadState != ReadState.Error && configDoc.DocumentElement != null) {
 				XmlElement configElem = configDoc.DocumentElement;
 
 				// Read the version number.
