@@ -126,9 +126,9 @@ namespace Obrotro.CMI.ReportCentre.Globalisation
                 Calendar calendar = CultureInfo.InvariantCulture.Calendar;
                 int daysInMonth = calendar.GetDaysInMonth( dt.Year, dt.Month );
                 // A day in the last seven days of the month is always the last of its weekday, so
-                // it becomes 5. Otherwise day 10 gives 10 / 7 + 1 = 2, the second occurrence.
+                // it becomes 5. Otherwise day 10 gives (10 - 1) / 7 + 1 = 2, the second occurrence.
                 if ( dt.Day > daysInMonth - 7 ) wDay = 5;
-                else wDay = ( short )( dt.Day / 7 + 1 );
+                else wDay = ( short )( ( dt.Day - 1 ) / 7 + 1 );
             }
 
             /// <summary>
