@@ -86,6 +86,7 @@ namespace DAL
             // Create a new Row
             DataRow row = table.NewRow();
             row["Server"] = Server;
+            row["ModificationTime"] = ModificationTime;
             row["UserName"] = UserName;
 
             return row;
