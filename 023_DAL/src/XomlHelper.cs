@@ -39,11 +39,10 @@ namespace DAL
             if (xd.ChildNodes.Count <= 0)
                 return "";
 
-            // Takes the node after the first child. That is the workflow element only when exactly
-            // one node, such as the XML declaration, precedes it; without a declaration there is
-            // normally no next sibling and "" is returned.
+            // Takes the document element, which is the workflow element whether or not an XML
+            // declaration or other nodes precede it.
             XmlNode root = xd.ChildNodes[0];
-            XmlNode node = root.NextSibling;
+            XmlNode node = xd.DocumentElement;
 
             if (node != null)
             {
@@ -82,7 +81,7 @@ namespace DAL
                 return "";
 
             XmlNode root = xd.ChildNodes[0];
-            XmlNode node = root.NextSibling;
+            XmlNode node = xd.DocumentElement;
 
             if( node != null )
             {
@@ -128,7 +127,7 @@ namespace DAL
                 return "";
 
             XmlNode root = xd.ChildNodes[0];
-            XmlNode node = root.NextSibling;
+            XmlNode node = xd.DocumentElement;
 
             if (node != null)
             {

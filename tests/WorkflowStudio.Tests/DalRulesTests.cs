@@ -8,15 +8,17 @@ namespace WorkflowStudio.Tests
 {
     public class DalRulesTests
     {
-        [Fact]
-        public void XomlHelperReadsTheWorkflowElementAfterTheDeclaration()
+        [Theory]
+        [InlineData("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n")]
+        [InlineData("")]
+        public void XomlHelperReadsTheWorkflowElementWithOrWithoutADeclaration(string declaration)
         {
             string dir = Path.Combine(Path.GetTempPath(), "wfs-xoml-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try
             {
                 File.WriteAllText(Path.Combine(dir, "Flow.xoml"),
-                    "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" +
+                    declaration +
                     "<SequentialWorkflowActivity x:Class=\"Sales.Flow\" x:Name=\"Flow\" Description=\"Posts orders\" " +
                     "xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" />");
 
