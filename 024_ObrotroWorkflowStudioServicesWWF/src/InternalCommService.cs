@@ -107,6 +107,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
             GALRETIAWorkflowInstance instance = new GALRETIAWorkflowInstance();
             Type workflowType = null;
             WorkflowInstance wi = null;
+            Dictionary<string, object> param = (parameters != null && ((Dictionary<String, Object>)parameters.ObjectDictionary).Count > 0) ? parameters.ObjectDictionary : null;
             try
             {
                 // An assembly plus a type name takes precedence, and xomlFile is looked at only
@@ -122,11 +123,11 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                         {
                             // Guid.Empty lets the runtime generate the instance id; any other
                             // value becomes the id of the new instance.
-                            wi = workflowRuntime.CreateWorkflow(workflowType, null, InstanceId);
+                            wi = workflowRuntime.CreateWorkflow(workflowType, param, InstanceId);
                         }
                         else
                         {
-                            wi = workflowRuntime.CreateWorkflow(workflowType);
+                            wi = workflowRuntime.CreateWorkflow(workflowType, param);
                         }
                     }
                 }
@@ -151,11 +152,11 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
                     if (InstanceId != Guid.Empty)
                     {
-                        wi = workflowRuntime.CreateWorkflow(reader, rulesReader, null, InstanceId);
+                        wi = workflowRuntime.CreateWorkflow(reader, rulesReader, param, InstanceId);
                     }
                     else
                     {
-                        wi = workflowRuntime.CreateWorkflow(reader, rulesReader, null);
+                        wi = workflowRuntime.CreateWorkflow(reader, rulesReader, param);
                     }
 #pragma warning restore 184
                 }
