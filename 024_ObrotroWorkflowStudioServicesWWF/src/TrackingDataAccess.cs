@@ -125,7 +125,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                         //
                         param = new SqlParameter(EnglishOnly.SQLPARAM_ASSEMBLYFULLNAME, SqlDbType.NVarChar);
                         if (workflowType != null)
-                            param.Value = workflowType.AssemblyQualifiedName;
+                            param.Value = workflowType.Assembly.FullName;
                         else
                             param.Value = null;
                         cmd.Parameters.Add(param);
