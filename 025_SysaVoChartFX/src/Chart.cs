@@ -1058,14 +1058,17 @@ namespace SysaVo.ChartFX
 		#region ISerializable and IDeserializationCallback
 
 		/// <summary>
-		/// Only ChartState is built here. Everything else comes from SerializeState, and
-		/// OnDeserialization finishes the wiring.
+		/// The frame, ChartState and defaults are built here as in the public constructor. The
+		/// stored state comes from SerializeState, and OnDeserialization finishes the wiring.
 		/// </summary>
 		protected Chart(SerializationInfo info, StreamingContext context)
 		{
 			SerializationReader reader = new SerializationReader( info, context );
 
+			DockFrame = new DockableFrame(this);
 			ChartState = new ChartDisplay(this);
+			InitializeComponent();
+			InitializeDefaults();
 			SerializeState( false, reader, true );
 		}
 
