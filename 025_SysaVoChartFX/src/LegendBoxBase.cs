@@ -482,16 +482,16 @@ namespace SysaVo.ChartFX
 			Point pt = new Point(0, 0);
 
 			Rectangle rcClient = bar.PaintRectangle;
-			// The hit point becomes an item index counted column by column. With RowCount 4, a
-			// point in column 1, row 2 gives 1*4 + 2 = 6, returned in the Y of pAnyInfo.
+			// The hit point becomes an item index counted row by row. With ColumnCount 4, a
+			// point in column 1, row 2 gives 2*4 + 1 = 9, returned in the Y of pAnyInfo.
 			x -= rcClient.Left;
 			y -= rcClient.Top;
 
 			int iRn = 0;
 			if(ColumnCount > 1)
-				iRn += x / CellWidth * RowCount;
+				iRn += x / CellWidth;
 			if(RowCount > 1)
-				iRn += y / CellHeight;
+				iRn += y / CellHeight * ColumnCount;
 
 			pt.Y = iRn;
 			pAnyInfo = pt;
