@@ -344,10 +344,20 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.CustomPropertyEditors
                     }
                     else
                     {
-                        _trapOIDSelectedItemCollection.Add(nOID);
+                        NameOID available = _nameOIDList.FirstOrDefault(item => item.OID == nOID.OID);
+                        if (available != null)
+                        {
+                            _nameOIDList.Remove(available);
+                            _trapOIDSelectedItemCollection.Add(available);
+                            AddingElement();
+                        }
+                        else
+                        {
+                            _trapOIDSelectedItemCollection.Add(nOID);
 
-                        // Recorded by OID so later Initialize calls list it and recover its name.
-                        newListSelectEditor.customListEntries.Add(nOID.OID, nOID.Name);
+                            // Recorded by OID so later Initialize calls list it and recover its name.
+                            newListSelectEditor.customListEntries.Add(nOID.OID, nOID.Name);
+                        }
                     }
 
                 }
