@@ -27,6 +27,7 @@ namespace Obrotro.WinFormsControls.Dialogs
       {
          // Create the thread that we are going to use to display this dialog.
          m_showFormThread = new Thread(new ThreadStart(DisplayModelessDialog));
+         m_showFormThread.SetApartmentState(ApartmentState.STA);
       
          // Finally, fire off the thread that will display the dialog and return.
          m_showFormThread.Start();		
