@@ -261,7 +261,8 @@ namespace Obrotro.WinFormsControls.Forms
             {
                 if (node.NodeType == XmlNodeType.Text)
                 {
-                    m_parsedText.Append(node.InnerText);
+                    // Without a screen reader the pending text is reparsed as XML, so it stays escaped.
+                    m_parsedText.Append(ScreenReaderActive ? node.InnerText : node.OuterXml);
                 }
                 else if (node.NodeType == XmlNodeType.Element)
                 {
