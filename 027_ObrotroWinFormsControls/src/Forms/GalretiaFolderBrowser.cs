@@ -44,7 +44,7 @@ namespace Obrotro.WinFormsControls.Forms
          public uint ulFlags;
          [MarshalAs(UnmanagedType.FunctionPtr)]
          public BrowseCallbackProc lpfn;
-         public int lParam;
+         public IntPtr lParam;
          public int iImage;
       }
       
@@ -200,7 +200,7 @@ namespace Obrotro.WinFormsControls.Forms
          bi.pszDisplayName = new string(' ',256);
          bi.lpszTitle = dialogTitle;
          bi.ulFlags = (uint)flags;
-         bi.lParam = 0;
+         bi.lParam = IntPtr.Zero;
          bi.lpfn = null;
 
          // Blocks until the dialog closes; returns zero when cancelled, otherwise an item ID list
@@ -210,7 +210,7 @@ namespace Obrotro.WinFormsControls.Forms
          if ( ! result.Equals(IntPtr.Zero) )
          {
             // get the path of the selected folder
-            StringBuilder path = new StringBuilder(256);
+            StringBuilder path = new StringBuilder(260);
             int success = SHGetPathFromIDList(result,path);
 
             // A selection with no file system path, such as a virtual folder, returns null just as
