@@ -34,5 +34,17 @@ namespace WinFormsControls.Tests
                 Assert.False(wizard.NextShown);
             }
         }
+
+        [Fact]
+        public void ASinglePageOffersFinishRatherThanNext()
+        {
+            using (TwoPageWizard wizard = new TwoPageWizard())
+            {
+                wizard.AddWizardPage(new WizardPage());
+                wizard.Show();
+
+                Assert.False(wizard.NextShown);
+            }
+        }
     }
 }

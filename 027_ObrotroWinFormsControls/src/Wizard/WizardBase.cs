@@ -109,7 +109,7 @@ namespace Obrotro.WinFormsControls.Wizard
 			get { return this.m_title; }
 			set { this.m_title = this.Text = value; }
 		}
-		[ Category ( "Wizard" ), Description ( "Whether to show the Help button along the bottom." ), DefaultValue ( false ) ]
+		[ Category ( "Wizard" ), Description ( "Whether to show the Help button along the bottom." ), DefaultValue ( true ) ]
 		public bool ShowHelp
 		{
 			get { return this.m_showHelp; }
@@ -565,6 +565,10 @@ namespace Obrotro.WinFormsControls.Wizard
 			// The removed page is hidden, detached and disposed, so it cannot be added again.
 			WizardPage removePage = m_myPages[index];
 			m_myPages.RemoveAt ( index );
+			if ( index < m_currentIndex )
+			{
+				m_currentIndex--;
+			}
 			removePage.Visible = false;
 			removePage.SetParent ( null );
 			u_pagePanel.Controls.Remove ( removePage );
@@ -902,11 +906,15 @@ namespace Obrotro.WinFormsControls.Wizard
 			{
 				u_backButton.Visible = false;
 				u_backButton.Enabled = false;
-				u_nextButton.Visible = true;
-				u_finishButton.Visible = false;
+				u_nextButton.Visible = m_currentPage.NextPageIndex < m_myPages.Count;
+				u_finishButton.Visible = !u_nextButton.Visible;
 				if ( u_nextButton.Visible && u_nextButton.Enabled )
 				{
 					AcceptButton = u_nextButton;
+				}
+				else if ( u_finishButton.Visible && u_finishButton.Enabled )
+				{
+					AcceptButton = u_finishButton;
 				}
 				else
 				{
@@ -955,6 +963,10 @@ namespace Obrotro.WinFormsControls.Wizard
 			if ( m_myPages.Count == 0 || m_currentPage.OnWizardCancel () )
 			{
 				Dispose ( true );
+			}
+			else
+			{
+				this.DialogResult = DialogResult.None;
 			}
 		}
 		protected virtual void u_finishButton_Click ( object sender, System.EventArgs e )
@@ -1008,7 +1020,7 @@ namespace Obrotro.WinFormsControls.Wizard
 				m_currentIndex = m_currentPage.NextPageIndex;
 				m_currentPage = m_myPages[m_currentIndex];
 				// Keeps stepping forward past placeholder and disabled pages.
-				while ( m_currentPage.Placeholder || m_currentPage.Disabled )
+				while ( ( m_currentPage.Placeholder || m_currentPage.Disabled ) && m_currentPage.NextPageIndex < m_myPages.Count )
 				{
 					m_currentIndex = m_currentPage.NextPageIndex;
 					m_currentPage = m_myPages[m_currentIndex];
