@@ -278,7 +278,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
             System.IO.FileInfo[] retVal = null;
             try
             {
-                retVal = sd.GetFiles(matchPattern, srchOption);
+                retVal = sd.GetFiles(matchPattern, System.IO.SearchOption.TopDirectoryOnly);
             }
             catch (Exception e)
             {
@@ -402,7 +402,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                     // a huge list of files matching which will slow down our enumerations of setting up the file copies
                     System.IO.FileInfo[] filesToCopy = GetFiles(srcFolder, oFilename, searchOption, stopCopyOnException);
                     // There should atleaset be one file to be copied
-                    if (filesToCopy.Length > 0)
+                    if (filesToCopy != null && filesToCopy.Length > 0)
                     {
                         // Loop through all the destination folders
                         for (int ctrDst = 0; ctrDst < this.DestinationDirectories.Count; )

@@ -35,5 +35,29 @@ namespace ActivityLibraries.Tests
                 Directory.Delete(root, true);
             }
         }
+
+        // With subfolders included each nested file is copied once: a file listed twice failed its second copy and stopped the run.
+        [Fact]
+        public void CopyFilesWithSubfoldersCopiesEachNestedFileOnce()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(Path.Combine(root, "src", "sub"));
+            File.WriteAllText(Path.Combine(root, "src", "a.txt"), "a");
+            File.WriteAllText(Path.Combine(root, "src", "sub", "b.txt"), "b");
+            string xoml = WorkflowRunner.Flow("xmlns:w=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.Windows;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.Windows\""
+                + " xmlns:e=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.Editors;Assembly=Obrotro.WorkflowStudio.CustomActivities.Editors\"",
+                "<w:CopyFiles x:Name=\"copyFiles\" SourceFolder=\"" + root + "/src\" FileName=\"*.txt\" IncludeSubDirectories=\"True\" StopCopyOnException=\"True\"><w:CopyFiles.DestinationDirectories>"
+                + "<e:FolderWithConstructor Value=\"" + root + "/one\" /></w:CopyFiles.DestinationDirectories></w:CopyFiles>");
+            try
+            {
+                WorkflowCompletedEventArgs completed = WorkflowRunner.Start(xoml).Completed();
+                Assert.Equal(2, ((CopyFiles)completed.WorkflowDefinition.GetActivityByName("copyFiles")).Int32Output);
+                Assert.True(File.Exists(Path.Combine(root, "one", "sub", "b.txt")));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
     }
 }
