@@ -365,6 +365,8 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                     // Normalize folder path string
                     while (dstDir.EndsWith(@"\"))
                         dstDir = dstDir.Substring(0, dstDir.Length - 1);
+                    while (srcDir.EndsWith(@"\"))
+                        srcDir = srcDir.Substring(0, srcDir.Length - 1);
 
                     // Raise an exception if source and destination file poth are same
                     if (String.Compare(srcDir, dstDir, StringComparison.OrdinalIgnoreCase) == 0)
@@ -386,7 +388,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                     FileInfo[] fileInfos = GetFiles(srcDirInfo, "*.*", SearchOption.AllDirectories, false, out emptyDirs);
                     // GetFiles gets false here, so unreadable source folders are always skipped,
                     // whatever StopCopyOnException says.
-                    foreach (FileInfo fromFileInfoGot in fileInfos)
+                    foreach (FileInfo fromFileInfoGot in fileInfos ?? new FileInfo[0])
                     {
                         string fromFile = fromFileInfoGot.FullName;
 
