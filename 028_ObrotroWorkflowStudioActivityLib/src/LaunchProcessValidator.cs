@@ -71,9 +71,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                         LocalUtilities.ValidateStringAsBoolean(activity, LaunchProcess.UseSuccessResultProperty, activity.UseSuccessResult.ToString(), ref validationErrors);
 
                     // The exit code text must parse as a 32-bit integer within the limits passed,
-                    // 1 and 65535.
+                    // 0 and 65535.
                     if (!LocalUtilities.ValidateObjectBindings(activity, LaunchProcess.SuccessResultProperty, activity.SuccessResult, ref validationErrors))
-                        LocalUtilities.ValidateStringAsInt32(activity, LaunchProcess.SuccessResultProperty, activity.SuccessResult.ToString(), 1, 65535, ref validationErrors);
+                        LocalUtilities.ValidateStringAsInt32(activity, LaunchProcess.SuccessResultProperty, activity.SuccessResult.ToString(), 0, 65535, ref validationErrors);
                 }
 
                 // Runs on both the remote and the local path.
