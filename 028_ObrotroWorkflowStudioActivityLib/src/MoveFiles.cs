@@ -334,7 +334,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 				}
 
 				//Get the Destination Directory
-				string destDir = this.DestinationDirectory.Trim();
+				string destDir = Path.GetFullPath(this.DestinationDirectory.Trim());
 				// Trailing separators are stripped from both paths so the equality test and the
 				// Replace below line up. For example, if DirectorySeparator is '\', "C:\in\" and
 				// "D:\out\" become "C:\in" and "D:\out", and "C:\in\sub\a.txt" maps to

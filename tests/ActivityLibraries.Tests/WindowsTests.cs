@@ -59,5 +59,26 @@ namespace ActivityLibraries.Tests
                 Directory.Delete(root, true);
             }
         }
+
+        // A destination that names the source folder in another spelling is refused, and the source files stay.
+        [Fact]
+        public void MoveFilesToTheSourceFolderInAnotherSpellingKeepsTheFiles()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(Path.Combine(root, "src"));
+            File.WriteAllText(Path.Combine(root, "src", "a.txt"), "a");
+            string xoml = WorkflowRunner.Flow("xmlns:w=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.Windows;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.Windows\"",
+                "<w:MoveFiles x:Name=\"moveFiles\" SourceDirectory=\"" + root + "/src\" DestinationDirectory=\"" + root + "/src/.\" FileName=\"*.txt\" OverwriteExistingFiles=\"True\" />");
+            try
+            {
+                WorkflowRunner run = WorkflowRunner.Start(xoml);
+                Assert.Equal("a", File.ReadAllText(Path.Combine(root, "src", "a.txt")));
+                Assert.IsType<WorkflowTerminatedEventArgs>(run.Result);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
     }
 }
