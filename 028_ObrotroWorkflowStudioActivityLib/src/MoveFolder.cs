@@ -114,7 +114,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 				}
 
 				// Take the absolute pth of the source directory
-				srcDir = Path.GetFullPath(srcDir);
+				srcDir = Path.GetFullPath(srcDir).TrimEnd(EnglishOnly.DirectorySeparator.ToString().ToCharArray());
 				// Initialize with DirectoryInfo
 				DirectoryInfo dirInfo = new DirectoryInfo(srcDir.ToString());
 				if (dirInfo.Exists == false)
