@@ -330,6 +330,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                         case PerformanceCounterType.CounterDelta32:
                         case PerformanceCounterType.CountPerTimeInterval32:
                         case PerformanceCounterType.RateOfCountsPerSecond32:
+                        case PerformanceCounterType.CounterDelta64:
+                        case PerformanceCounterType.CountPerTimeInterval64:
+                        case PerformanceCounterType.RateOfCountsPerSecond64:
 
                         case PerformanceCounterType.CounterTimer:
                         case PerformanceCounterType.Timer100Ns:
