@@ -125,12 +125,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
         #region Event handler (to run after each OutputDataReceived)
 
         /// <summary>
-        /// Static because ScriptOutputHandler is static. Execute resets both before each run.
+        /// Per activity instance, so each run keeps its own output. Execute resets both before each run.
         /// </summary>
-        static StringBuilder scriptOutput = null;
-        static int numOfOutputStrs = 0;
+        StringBuilder scriptOutput = null;
+        int numOfOutputStrs = 0;
 
-        private static void ScriptOutputHandler(object sendingProcess, DataReceivedEventArgs outLine)
+        private void ScriptOutputHandler(object sendingProcess, DataReceivedEventArgs outLine)
         {
             // Data is null when the stream closes; empty lines are dropped as well, so they don't
             // count toward numOfOutputStrs.
@@ -169,7 +169,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 
             try
             {
-                // Initialize the static variables
+                // Initialize the output state
                 scriptOutput = new StringBuilder("");
                 scriptOutput.Remove(0, scriptOutput.Length);
                 numOfOutputStrs = 0;
