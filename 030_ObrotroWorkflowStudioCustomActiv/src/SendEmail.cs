@@ -275,7 +275,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
 
             try
             {
-                SmtpClient client = new SmtpClient();
+                using (SmtpClient client = new SmtpClient())
+                {
 
                 // A null Host throws here and is reported through the outer catch. The validator
                 // requires a host.
@@ -302,7 +303,11 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
                 // the value as it is.
                 client.Port = this.Port;
         
-                MailMessage m = new MailMessage(From.Trim(), Recipients.Trim().Replace(";", ","));
+                // The attachments are released on their own as well: Mono's MailMessage.Dispose
+                // leaves their files open.
+                using (MailMessage m = new MailMessage(From.Trim(), Recipients.Trim().Replace(";", ",")))
+                using (m.Attachments)
+                {
                 // MailAddressCollection.Add rejects an empty string, so an empty Cc is skipped
                 // rather than added. The validator also lets an empty Cc through.
                 if ((Cc != null) && (Cc.Length > 0))
@@ -352,6 +357,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
                 }
                 //Send the message.
                 client.Send(m);
+                }
+                }
             }
             catch (Exception e)
             {
@@ -498,11 +505,10 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
                 //Only validate email if not a binding.
                 if (GlobalUtilities.IsValidBinding(activity, SendEmail.RecipientsProperty) == false)
                 {
-                    // A literal recipient list is checked as a single string with
-                    // IsValidEmailAddress. Execute still converts semicolons to commas before
-                    // sending.
+                    // A literal recipient list is checked one address at a time, read as Execute
+                    // sends it: semicolons are converted to commas first.
                     if ((activity.Recipients == null) ||
-                        (GlobalUtilities.IsValidEmailAddress(activity.Recipients.ToString()) == false))
+                        (RecipientsValid(activity.Recipients.ToString()) == false))
                     {
                         errors.Add(new ValidationError(
                                      Properties.Resources.VALERR_Recipient_Invalid,
@@ -598,6 +604,21 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
             }
             //Return the validation errors.
             return errors;
+        }
+
+        // The list is read as Execute's MailMessage reads it, with semicolons turned into commas,
+        // so a quoted display name that holds a comma stays one address.
+        private static bool RecipientsValid(string recipients)
+        {
+            try
+            {
+                new MailAddressCollection().Add(recipients.Trim().Replace(";", ","));
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
         }
     }
     #endregion

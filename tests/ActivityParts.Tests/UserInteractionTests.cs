@@ -1,5 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using System.Workflow.Runtime;
 using Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2;
@@ -14,7 +17,8 @@ namespace ActivityParts.Tests
     {
         private static EventArgs Run(string activity)
         {
-            return WorkflowRunner.Start(WorkflowRunner.Flow("xmlns:u=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2;Assembly=Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2\"", activity)).Result;
+            return WorkflowRunner.Start(WorkflowRunner.Flow("xmlns:u=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2;Assembly=Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2\""
+                + " xmlns:e=\"clr-namespace:Obrotro.WorkflowStudio.CustomActivities.Editors;Assembly=Obrotro.WorkflowStudio.CustomActivities.Editors\"", activity)).Result;
         }
 
         // Mono reports no interactive desktop (Environment.UserInteractive is false), so the option
@@ -27,6 +31,29 @@ namespace ActivityParts.Tests
 
             WorkflowTerminatedEventArgs terminated = Assert.IsType<WorkflowTerminatedEventArgs>(Run("<u:UserOption x:Name=\"pick\" Message=\"Which server?\" List=\"alpha,beta\" UnattendedSelection=\"delta\" />"));
             Assert.Equal("The unattended selection specified is not a valid value in the selection list.", terminated.Exception.Message);
+        }
+
+        // Send Email releases its attachment files also when the send fails (no mail server on the port).
+        [Fact]
+        public void SendEmailReleasesItsAttachmentsWhenTheSendFails()
+        {
+            string file = Path.GetTempFileName();
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            try
+            {
+                WorkflowTerminatedEventArgs terminated = Assert.IsType<WorkflowTerminatedEventArgs>(Run("<u:SendEmail x:Name=\"mail\" Host=\"localhost\" Port=\"" + port
+                    + "\" From=\"wf@example.com\" Recipients=\"a@example.com; b@example.com\" Subject=\"Report\" Body=\"Attached.\">"
+                    + "<u:SendEmail.Attachments><e:FileWithConstructor Value=\"" + file + "\" /></u:SendEmail.Attachments></u:SendEmail>"));
+                Assert.StartsWith("The e-mail could not be sent: ", terminated.Exception.Message);
+                using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]
