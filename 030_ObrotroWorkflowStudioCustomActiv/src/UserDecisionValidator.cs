@@ -19,9 +19,9 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
         public override ValidationErrorCollection Validate(ValidationManager manager, object obj)
         {
             UserDecision decision = obj as UserDecision;
-            ValidationErrorCollection errors = new ValidationErrorCollection();
-            // Objects that are not a UserDecision, and activities without a parent, get an empty
-            // collection.
+            ValidationErrorCollection errors = base.Validate(manager, obj);
+            // Objects that are not a UserDecision, and activities without a parent, get only the
+            // base validator's results.
             if ((decision != null) && (decision.Parent != null))
             {
                 if (!GlobalUtilities.StringValidates((Activity)decision, decision.MessageBoxText, UserDecision.MessageBoxTextProperty))
