@@ -180,16 +180,16 @@ namespace Obrotro.WorkflowStudio.Helpers
                     bool sourceDoesNotExist = false;
                     // Creating an event log source can fail, for example without the required
                     // rights. In that case only the file listener is attached.
-                    if (!EventLog.SourceExists(sourceName))
+                    try
                     {
-                        try
+                        if (!EventLog.SourceExists(sourceName))
                         {
                             EventLog.CreateEventSource(sourceName, "Application");
                         }
-                        catch
-                        {
-                            sourceDoesNotExist = true;
-                        }
+                    }
+                    catch
+                    {
+                        sourceDoesNotExist = true;
                     }
 
                     // The event log listener always stays at Error, whatever the configured level.
@@ -809,9 +809,9 @@ namespace Obrotro.WorkflowStudio.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void TraceEnter(params object[] param)
         {
-            // Relies on the listener that InitializeSource attaches under the name XMLLISTENER
-            // being present on this source.
-            EventTypeFilter xmlFilter = (Listeners["XMLLISTENER"].Filter as EventTypeFilter);
+            // Reads the filter of the listener that InitializeSource attaches under the name
+            // XMLLISTENER, when it is present on this source.
+            EventTypeFilter xmlFilter = (Listeners["XMLLISTENER"] != null ? Listeners["XMLLISTENER"].Filter as EventTypeFilter : null);
             /* 
              * Do not log enter/exits if the log level is less than Information 
              */
@@ -878,7 +878,7 @@ namespace Obrotro.WorkflowStudio.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void TraceExit()
         {
-            EventTypeFilter xmlFilter = (Listeners["XMLLISTENER"].Filter as EventTypeFilter);
+            EventTypeFilter xmlFilter = (Listeners["XMLLISTENER"] != null ? Listeners["XMLLISTENER"].Filter as EventTypeFilter : null);
             /* 
              * Do not log enter/exits if the log level is less than Information
              */

@@ -69,6 +69,17 @@ namespace WorkflowStudio.Helpers.Tests
         }
 
         [Fact]
+        public void TraceEnterAndExit_AfterTheFileListenerIsRemoved_DoNotThrow()
+        {
+            string source = "HelpersTest" + Guid.NewGuid().ToString("N");
+            TraceHelper.InitializeSource(Path.Combine(folder, "Removed.svclog"), source);
+            TraceHelper.RemoveListenerFromSource(source, "XMLLISTENER");
+
+            TracedMethod(source, 5, "x");
+            TraceHelper.TraceExit(source);
+        }
+
+        [Fact]
         public void LogLevelText_MapsToFiltersThatKeepActivityTracing()
         {
             Assert.Equal(SourceLevels.Warning | SourceLevels.ActivityTracing, TraceHelper.ConvertLogLevelTextToFilter("warning").EventType);
