@@ -316,9 +316,9 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
         private bool Match(TrackingProfile trackingProfile, ActivityTrackingRecord activityTrackingRecord)
         {
             bool found = false;
-            bool excluded = false;
             foreach (ActivityTrackPoint point in trackingProfile.ActivityTrackPoints)
             {
+                bool excluded = false;
                 foreach (ActivityTrackingLocation location in point.ExcludedLocations)
                 {
                     if (location.ExecutionStatusEvents.Contains(activityTrackingRecord.ExecutionStatus))
@@ -332,12 +332,12 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                             {
                                 // An excluded location needs the execution status, the activity
                                 // type and every condition to hold.
-                                excluded = MatchActivityTrackingConditions(location.Conditions, activityTrackingRecord);
+                                excluded = excluded || MatchActivityTrackingConditions(location.Conditions, activityTrackingRecord);
                             }
                         }
                         else if (location.ActivityType == activityTrackingRecord.ActivityType)
                         {
-                            excluded = MatchActivityTrackingConditions(location.Conditions, activityTrackingRecord);
+                            excluded = excluded || MatchActivityTrackingConditions(location.Conditions, activityTrackingRecord);
                         }
                     }
                 }
@@ -353,12 +353,12 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                             {
                                 if (location.ActivityType == activityTrackingRecord.ActivityType || activityTrackingRecord.ActivityType.IsSubclassOf(location.ActivityType))
                                 {
-                                    found = MatchActivityTrackingConditions(location.Conditions, activityTrackingRecord);
+                                    found = found || MatchActivityTrackingConditions(location.Conditions, activityTrackingRecord);
                                 }
                             }
                             else if (location.ActivityType == activityTrackingRecord.ActivityType)
                             {
-                                found = MatchActivityTrackingConditions(location.Conditions, activityTrackingRecord);
+                                found = found || MatchActivityTrackingConditions(location.Conditions, activityTrackingRecord);
                             }
                         }
                     }
@@ -370,9 +370,9 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
         private bool Match(TrackingProfile trackingProfile, UserTrackingRecord userTrackingRecord)
         {
             bool found = false;
-            bool excluded = false;
             foreach (UserTrackPoint point in trackingProfile.UserTrackPoints)
             {
+                bool excluded = false;
                 foreach (UserTrackingLocation location in point.ExcludedLocations)
                 {
                     // A null KeyName matches any user data key. Otherwise keys are compared

@@ -1,7 +1,10 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Workflow.ComponentModel;
+using System.Workflow.Runtime.Tracking;
 using System.Xml;
+using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 using Obrotro.WorkflowStudio.Services.WWFServices;
 using Xunit;
 
@@ -93,6 +96,31 @@ namespace WorkflowStudio.Runtime.Tests
             Assert.Equal("DOMAIN\\admin", Assert.Single(readDeployed.GetParentRows("Account_DeployedWorkflow"))["AccountName"]);
             Assert.Single(readDeployed.GetChildRows("DeployedWorkflow_WorkflowSchedule"));
             Assert.True((bool)Assert.Single(readName.GetChildRows("WorkflowName_DeploymentHistory"))["Deploy"]);
+        }
+
+        [Fact]
+        public void EventSubscriberIsFoundByALaterTrackPointWhenAnEarlierOneExcludesTheRecord()
+        {
+            TrackingProfile profile = new TrackingProfile();
+            profile.Version = new Version(1, 0);
+            UserTrackPoint first = new UserTrackPoint();
+            first.MatchingLocations.Add(new UserTrackingLocation(typeof(object), typeof(Activity)) { KeyName = "Other", MatchDerivedArgumentTypes = true, MatchDerivedActivityTypes = true });
+            first.ExcludedLocations.Add(new UserTrackingLocation(typeof(object), typeof(Activity)) { KeyName = "Total", MatchDerivedArgumentTypes = true, MatchDerivedActivityTypes = true });
+            UserTrackPoint second = new UserTrackPoint();
+            second.MatchingLocations.Add(new UserTrackingLocation(typeof(object), typeof(Activity)) { KeyName = "Total", MatchDerivedArgumentTypes = true, MatchDerivedActivityTypes = true });
+            profile.UserTrackPoints.Add(first);
+            profile.UserTrackPoints.Add(second);
+            StringWriter text = new StringWriter();
+            new TrackingProfileSerializer().Serialize(text, profile);
+
+            Guid tracked = Guid.NewGuid(), observer = Guid.NewGuid();
+            TrackingProfileDictionary profiles = new TrackingProfileDictionary();
+            profiles.ProfileDictionary[tracked] = text.ToString();
+            SubscriptionService subscriptions = new SubscriptionService();
+            subscriptions.Subscribe(observer, profiles);
+
+            UserTrackingRecord record = new UserTrackingRecord(typeof(Activity), "report", Guid.NewGuid(), Guid.Empty, DateTime.Now, 1, "Total", 2.5);
+            Assert.Equal(new[] { observer }, subscriptions.GetWorkflowSubscribers(tracked, record));
         }
     }
 }
