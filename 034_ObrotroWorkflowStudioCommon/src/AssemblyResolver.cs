@@ -36,10 +36,10 @@ namespace Obrotro.WorkflowStudio.Common
         }
 
         /// <summary>
-        /// Key is AssemblyName.FullName and value is the file path. Only Refresh writes to it, and
-        /// it first clears the whole map.
+        /// Key is AssemblyName.FullName and value is the file path. Only Refresh replaces it, with
+        /// a newly built map.
         /// </summary>
-        Dictionary<string, string> asmDictionary = new Dictionary<string, string>();
+        volatile Dictionary<string, string> asmDictionary = new Dictionary<string, string>();
         public Dictionary<string, string> AsmDictionary
         {
             get
@@ -66,11 +66,12 @@ namespace Obrotro.WorkflowStudio.Common
         {
             lock (obLock)
             {
+                Dictionary<string, string> newDictionary = new Dictionary<string, string>();
                 try
                 {
                     List<string> asmSearchPath = new List<string>();
 
-                    // Old watchers are stopped and disposed before the map is cleared, so they
+                    // Old watchers are stopped and disposed before the new map is built, so they
                     // raise no further events into a rebuild that has already started.
                     foreach (FileSystemWatcher fsw in fsWatchers)
                     {
@@ -79,7 +80,6 @@ namespace Obrotro.WorkflowStudio.Common
                     }
 
                     fsWatchers.Clear();
-                    AsmDictionary.Clear();
 
                     RegistryKey hklm = null;
                     RegistryKey rk = null;
@@ -87,7 +87,7 @@ namespace Obrotro.WorkflowStudio.Common
                     //Form the search path
 
                     hklm = Registry.LocalMachine;
-                    // Watchers and map are already cleared at this point, so an empty or missing
+                    // Watchers are cleared and the new map is empty at this point, so an empty or missing
                     // SearchPath value leaves the resolver empty.
                     rk = hklm.OpenSubKey("Software\\Obrotro\\Workflow Studio");
                     string regValue = (string)rk.GetValue("SearchPath");
@@ -135,7 +135,7 @@ namespace Obrotro.WorkflowStudio.Common
                                 // name, in which case the first path found is kept. Either case is
                                 // only traced at Information level.
                                 AssemblyName an = AssemblyName.GetAssemblyName(file);
-                                AsmDictionary.Add(an.FullName, file);
+                                newDictionary.Add(an.FullName, file);
                             }
                             catch (Exception ex)
                             {
@@ -179,6 +179,8 @@ namespace Obrotro.WorkflowStudio.Common
                     // instead of thrown. The map then keeps whatever it held at that point.
                     TraceHelper.TraceException(SourceNameConstants.DUI, TraceEventType.Error, ex, (int)WFSCommonExceptionEventIDs.ERR_AsmResolverMethodEX);
                 }
+
+                asmDictionary = newDictionary;
             }
         }
 
