@@ -14,7 +14,7 @@ namespace Obrotro.WorkflowStudio.Common
         public BreakLoopException(string message) : base(message) { }
         public BreakLoopException(string message, Exception innerException) :
             base(message, innerException) { }
-        protected BreakLoopException (SerializationInfo info, StreamingContext context) { }
+        protected BreakLoopException (SerializationInfo info, StreamingContext context) : base(info, context) { }
 
     }
 }
