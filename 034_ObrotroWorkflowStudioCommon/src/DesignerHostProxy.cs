@@ -152,7 +152,11 @@ namespace Obrotro.WorkflowStudio.Common
         /// <summary>
         /// Delegates LoadComplete to IDesignerHost.LoadComplete event
         /// </summary>
-        public event EventHandler LoadComplete;
+        public event EventHandler LoadComplete
+        {
+            add { designerHost.LoadComplete += value; }
+            remove { designerHost.LoadComplete -= value; }
+        }
 
         /// <summary>
         /// Delegates to IDesignerHost.Loading
@@ -183,12 +187,20 @@ namespace Obrotro.WorkflowStudio.Common
         /// <summary>
         /// Delegates TransactionClosed to IDelegateHost.TransactionClsoed event
         /// </summary>
-        public event DesignerTransactionCloseEventHandler TransactionClosed;
+        public event DesignerTransactionCloseEventHandler TransactionClosed
+        {
+            add { designerHost.TransactionClosed += value; }
+            remove { designerHost.TransactionClosed -= value; }
+        }
 
         /// <summary>
         /// Delegates TransactionClosing to IDelegateHost.TransactionClosing event
         /// </summary>
-        public event DesignerTransactionCloseEventHandler TransactionClosing;
+        public event DesignerTransactionCloseEventHandler TransactionClosing
+        {
+            add { designerHost.TransactionClosing += value; }
+            remove { designerHost.TransactionClosing -= value; }
+        }
 
         /// <summary>
         /// Delegates to IDelegateHost.TransactionDescription
@@ -201,12 +213,20 @@ namespace Obrotro.WorkflowStudio.Common
         /// <summary>
         /// Delegates TransactionOpened to IDelegateHost.TransactionOpened event
         /// </summary>
-        public event EventHandler TransactionOpened;
+        public event EventHandler TransactionOpened
+        {
+            add { designerHost.TransactionOpened += value; }
+            remove { designerHost.TransactionOpened -= value; }
+        }
 
         /// <summary>
         /// Delegates TransactionOpening to IDelegateHost.TransactionOpening event
         /// </summary>
-        public event EventHandler TransactionOpening;
+        public event EventHandler TransactionOpening
+        {
+            add { designerHost.TransactionOpening += value; }
+            remove { designerHost.TransactionOpening -= value; }
+        }
 
         #endregion
 
