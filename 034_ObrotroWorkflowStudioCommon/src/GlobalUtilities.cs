@@ -344,7 +344,7 @@ namespace Obrotro.WorkflowStudio.Common
                 }
                 else
                 {
-                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) == 0) return true;
+                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) >= 0) return true;
                     else return false;
                 }
             }
@@ -363,7 +363,7 @@ namespace Obrotro.WorkflowStudio.Common
                 }
                 else
                 {
-                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) == 0) return true;
+                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) >= 0) return true;
                     else return false;
                 }
             }
@@ -382,7 +382,7 @@ namespace Obrotro.WorkflowStudio.Common
                 }
                 else
                 {
-                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) == 0) return true;
+                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) <= 0) return true;
                     else return false;
                 }
             }
@@ -401,7 +401,7 @@ namespace Obrotro.WorkflowStudio.Common
                 }
                 else
                 {
-                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) == 0) return true;
+                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) <= 0) return true;
                     else return false;
                 }
             }
@@ -420,7 +420,7 @@ namespace Obrotro.WorkflowStudio.Common
                 }
                 else
                 {
-                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) == 0) return true;
+                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) < 0) return true;
                     else return false;
                 }
             }
@@ -439,7 +439,7 @@ namespace Obrotro.WorkflowStudio.Common
                 }
                 else
                 {
-                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) == 0) return true;
+                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) < 0) return true;
                     else return false;
                 }
             }
@@ -458,7 +458,7 @@ namespace Obrotro.WorkflowStudio.Common
                 }
                 else
                 {
-                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) == 0) return true;
+                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) > 0) return true;
                     else return false;
                 }
             }
@@ -477,7 +477,7 @@ namespace Obrotro.WorkflowStudio.Common
                 }
                 else
                 {
-                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) == 0) return true;
+                    if (String.Compare(LeftValue, RightValue, StringComparison.OrdinalIgnoreCase) > 0) return true;
                     else return false;
                 }
             }
@@ -500,7 +500,7 @@ namespace Obrotro.WorkflowStudio.Common
                     else return false;
                 }
             }
-            else if (ExpCondition.Contains(EnglishOnly.Operand_Equals)) // =
+            else if (ExpCondition.Contains(EnglishOnly.Operand_Equals) && !ExpCondition.Contains(EnglishOnly.Operand_EqualsEquals)) // =
             {
                 String delimiter = EnglishOnly.Operand_Equals;
                 int DelimPos = ExpCondition.IndexOf(delimiter, StringComparison.CurrentCultureIgnoreCase);

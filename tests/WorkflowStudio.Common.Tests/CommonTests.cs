@@ -18,6 +18,8 @@ namespace WorkflowStudio.Common.Tests
         {
             Assert.True(GlobalUtilities.IsConditionTrue("\"abc\" = \"ABC\""));
             Assert.False(GlobalUtilities.IsConditionTrue("abc <> ABC"));
+            Assert.True(GlobalUtilities.IsConditionTrue("beta -gt ALPHA"));
+            Assert.True(GlobalUtilities.IsConditionTrue("abc == ABC"));
         }
 
         [Fact]
