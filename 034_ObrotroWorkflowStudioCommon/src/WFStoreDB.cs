@@ -1224,7 +1224,6 @@ namespace Obrotro.WorkflowStudio.Common
                     {
                         ret = true;
                     }
-                    ret = true;
                 }
             }
             catch (System.Exception exp)
@@ -1525,7 +1524,6 @@ namespace Obrotro.WorkflowStudio.Common
                     {
                         removed = true;
                     }
-                    removed = true;
                 }
             }
             catch (System.Exception exp)
