@@ -111,11 +111,13 @@ namespace DesktopTools.Tests
             // A renamed folder takes its shortcuts along, and stays the default.
             Controller.CreatePlayListDirectory("Tools");
             Controller.MovePlayList(r, @"Apps\FriendlyName-ed.lnk", @"Tools\FriendlyName-ed.lnk");
+            File.WriteAllText(Path.Combine(root, "Tools", ".directory"), ""); // hidden, as desktop.ini is on Windows
             Assert.Equal(RenameResultCode.Success, Controller.RenamePlaylistDirectory("Tools", "Games").Value);
             Assert.Equal(new[] { @"Games\FriendlyName-ed.lnk" }, r.Playlists);
             Assert.Equal(new[] { @"Games\FriendlyName-ed.lnk" }, InstalledLinks(r));
             Assert.False(File.Exists(Path.Combine(root, "Apps", "FriendlyName-ed.lnk")));
             Assert.True(File.Exists(Path.Combine(root, "Games", "FriendlyName-ed.lnk")));
+            Assert.False(Directory.Exists(Path.Combine(root, "Tools")));
             Assert.Equal(new[] { "Apps", "Games" }, Controller.GetPlaylistDirectories().OrderBy(d => d));
 
             Controller.Unsubscribe(r);

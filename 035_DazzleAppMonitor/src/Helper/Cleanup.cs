@@ -365,6 +365,12 @@ namespace Dazzle.AppMonitor.Helper
 
                 try
                 {
+                    foreach (var file in files)
+                    {
+                        File.SetAttributes(file, FileAttributes.Normal);
+                        File.Delete(file);
+                    }
+
                     // Non-recursive delete; any failure is swallowed and the method returns false.
                     Directory.Delete(dir);
                     return true;
