@@ -38,7 +38,7 @@ namespace Dazzle.AppMonitor.Helper
 
             NativeMethods.COPYDATASTRUCT cds;
             cds.dwData = new IntPtr(100);
-            cds.cbData = (count + 1) * 2; // cbData is 1 based for Unicode chars, not bytes, so add 1 and multiply by 2.
+            cds.cbData = count + 2; // cbData is in bytes; add 2 for the Unicode null terminator.
             cds.lpData = sarg;
             // SendMessage blocks until the target window has handled WM_COPYDATA.
             int rc = NativeMethods.SendMessage(destWnd, NativeMethods.WM_COPYDATA, 0, ref cds);
