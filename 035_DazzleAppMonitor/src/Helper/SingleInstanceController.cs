@@ -41,9 +41,15 @@ namespace Dazzle.AppMonitor.Helper
                     hasMutex = appMutex.WaitOne(TimeSpan.Zero, true);
                 }
             }
+            catch (AbandonedMutexException e)
+            {
+                // The previous owner exited without releasing; the wait still acquired the mutex.
+                Tracer.Misc.Error(e, "IsFirstInstance");
+                hasMutex = true;
+            }
             catch (Exception e)
             {
-                // Any exception leaves hasMutex false, so IsFirstInstance reports false and
+                // Any other exception leaves hasMutex false, so IsFirstInstance reports false and
                 // Dispose releases nothing.
                 Tracer.Misc.Error(e, "IsFirstInstance");
 
