@@ -209,9 +209,9 @@ namespace Dazzle.AppMonitor.Helper
                 // If the StoreConfigs list is missing, the next line throws; the handler below
                 // logs the whole string and rethrows.
                 var storeConfigListMode = storesConfigDoc.SelectSingleNode("//list[@name='StoreConfigs']");
-                // The path starts at the document root, so every entry element in the document is
-                // taken.
-                var storeEntries = storeConfigListMode.SelectNodes("//entry");
+                // The path is relative to the StoreConfigs list, so only entry elements inside it
+                // are taken.
+                var storeEntries = storeConfigListMode.SelectNodes(".//entry");
                 // Having no entries is only traced; the empty list is still returned and applied.
                 if (storeEntries.Count == 0)
                 {
