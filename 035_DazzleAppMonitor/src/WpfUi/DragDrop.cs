@@ -234,7 +234,7 @@ namespace Dazzle.AppMonitor.WpfUi
        {
           // If the user has pressed the left mouse button and moved some amount from the starting point,
           // start the drag-drop operation.
-          if (draggedData != null && HasMovedMinimumDragDistance (sender, e)) 
+          if (draggedData != null && e.LeftButton == MouseButtonState.Pressed && HasMovedMinimumDragDistance (sender, e)) 
              OnDragStarted (sender);
        }
 
