@@ -213,7 +213,8 @@ namespace Dazzle.AppMonitor.WpfUi
             if (targetPlaylist == null)
             {
                 //if there's no default in the target playlist, just select the dazzle Downloads folder                                                    
-                TreeViewItem defaultTreeViewItem = playlistOwner.Items[0] as TreeViewItem;
+                TreeViewItem defaultTreeViewItem = playlistOwner.Items[0] as TreeViewItem
+                                                   ?? playlistOwner.ItemContainerGenerator.ContainerFromIndex(0) as TreeViewItem;
                 if (defaultTreeViewItem != null)
                 {
                     if (defaultTreeViewItem.Items.Count > 0)
