@@ -1098,7 +1098,7 @@ namespace Dazzle.AppMonitor.WpfUi
                 SortListviewOrder = SortListviewOrder == SortOrder.Descending ? SortOrder.Ascending : SortOrder.Descending;
                 // Entry 0 is always the current sort column, because the branch above moves a
                 // newly chosen column to the front. Only its direction is flipped here.
-                ListViewColumnSortSequence[0].Order = SortListviewOrder;
+                ListViewColumnSortSequence[0] = new SortPair(ListViewColumnSortSequence[0].Column, SortListviewOrder);
             }
             AssignSortToCollectionView();
         }
