@@ -16,6 +16,8 @@ namespace Dazzle.AppMonitor.WpfUi
     {
         private ObservableCollection<IProvider> providersToWatch;
 
+        private List<IProvider> hookedProviders = new List<IProvider>();
+
         public SourceCategoryAggregation(ObservableCollection<IProvider> providersToWatch)
         {
             // With null there are no subscriptions and no source. Categories must then not be
@@ -33,16 +35,24 @@ namespace Dazzle.AppMonitor.WpfUi
             {
                 provider.Categories.CollectionChanged += Categories_CollectionChanged;
             }
+            this.hookedProviders = providersToWatch.ToList();
         }
 
         private void providersToWatch_CollectionChanged(
             object sender,
             NotifyCollectionChangedEventArgs e)
         {
-            // Move and Reset raise nothing here. On Replace, the old items are reported before the
-            // new ones.
+            // Move raises nothing here; Reset is taken as the removal of the providers that are
+            // gone and the addition of the new ones. On Replace, the old items are reported
+            // before the new ones.
+            var previous = hookedProviders;
+            hookedProviders = providersToWatch.ToList();
             switch (e.Action)
             {
+                case NotifyCollectionChangedAction.Reset:
+                    OnProvidersRemoved(previous.Except(hookedProviders).ToList());
+                    OnProvidersAdded(hookedProviders.Except(previous).ToList());
+                    break;
                 case NotifyCollectionChangedAction.Add:
                     OnProvidersAdded(e.NewItems);
                     break;
@@ -70,7 +80,7 @@ namespace Dazzle.AppMonitor.WpfUi
                 var deaggregatedNameCounts = removedProviders.SelectMany(p => p.Categories, (p, c) => c).Distinct();
                 // Materialised because the event args need an IList, and so the query is not
                 // re-run by listeners.
-                OnCategoriesRemoved(deaggregatedNameCounts.ToList());
+                OnCategoriesRemoved(WhereCategoryNotInOtherProviders(null, deaggregatedNameCounts.ToList()));
             }
         }
 
@@ -83,7 +93,8 @@ namespace Dazzle.AppMonitor.WpfUi
             }
             {
                 var deaggregatedNameCounts = addedProviders.SelectMany(p => p.Categories, (p, c) => c).Distinct();
-                OnCategoriesAdded(deaggregatedNameCounts.ToList());
+                var existing = providersToWatch.Where(p => !addedProviders.Contains(p)).SelectMany(p => p.Categories, (p, c) => c).ToList();
+                OnCategoriesAdded(deaggregatedNameCounts.Where(c => !existing.Contains(c)).ToList());
             }
         }
 
@@ -130,7 +141,8 @@ namespace Dazzle.AppMonitor.WpfUi
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
-                    OnCategoriesAdded(e.NewItems);
+                    OnCategoriesAdded(WhereCategoryNotInOtherProviders(
+                        providersToWatch.FirstOrDefault(p => ReferenceEquals(p.Categories, sender)), e.NewItems));
                     break;
                 case NotifyCollectionChangedAction.Remove:
                 {
