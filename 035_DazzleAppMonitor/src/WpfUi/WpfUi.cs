@@ -182,7 +182,7 @@ namespace Dazzle.AppMonitor.WpfUi
 
         public static string GetFixedSize(DependencyObject obj)
         {
-            return (string)obj.GetValue(FixedSize);
+            return ((bool)obj.GetValue(FixedSize)).ToString();
         }
 
         public static void SetFixedSize(DependencyObject obj, bool value)
@@ -202,7 +202,7 @@ namespace Dazzle.AppMonitor.WpfUi
 
         public static string GetStretch(DependencyObject obj)
         {
-            return (string)obj.GetValue(Stretch);
+            return ((bool)obj.GetValue(Stretch)).ToString();
         }
 
         public static void SetStretch(DependencyObject obj, bool value)
