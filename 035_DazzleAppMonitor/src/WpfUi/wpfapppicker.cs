@@ -464,9 +464,9 @@ namespace Dazzle.AppMonitor.WpfUi
                 // Items[0] is the start-menu root. If the deletion selects it, this one-shot
                 // handler swallows the event, deselects it and selects the default folder instead.
                 var startMenuItem = this.PlaylistTreeView.Items[0] as TreeViewItem;
+                RoutedEventHandler handler = null;
                 if (startMenuItem != null)
                 {
-                    RoutedEventHandler handler = null;
                     handler = (s, a) =>
                     {
                         a.Handled = true;
@@ -479,6 +479,12 @@ namespace Dazzle.AppMonitor.WpfUi
 
                 Controller.DeletePlaylistDirectory(playlistDirectory);
                 SelectDefaultPlaylist();
+
+                if (startMenuItem != null)
+                {
+                    Action detach = () => { startMenuItem.Selected -= handler; };
+                    base.Dispatcher.BeginInvoke(DispatcherPriority.Background, detach);
+                }
             }
             else
             {
