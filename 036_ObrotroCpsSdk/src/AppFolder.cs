@@ -361,13 +361,13 @@ namespace Obrotro.CpsSdk
         public virtual int QuerySessionCount()
         {
             // With no contained applications, 0 is returned without a server call. This reads the
-            // Basic-group field directly.
-            if (m_appKeys.Count == 0)
+            // Basic-group property so that the group is loaded when needed.
+            if (AppTypedKeys.Count == 0)
             {
                 return 0;
             }
             // return the number of sessions in AppFolder
-            TypedKey<App>[] appKeys = new TypedKey<App>[m_appKeys.Count];
+            TypedKey<App>[] appKeys = new TypedKey<App>[AppTypedKeys.Count];
             AppTypedKeys.CopyTo(appKeys, 0);
             return Session.GetAppSessionCount(FarmConnection, appKeys, true);
         }
