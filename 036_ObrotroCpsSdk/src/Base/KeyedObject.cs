@@ -532,7 +532,7 @@ namespace Obrotro.CpsSdk.Base
             // Is it a bound (property) object
             IProperty child;
             // An IProperty that has never been bound has not been loaded and so cannot be dirty.
-            if (!m_boundProperties.TryGetValue(propertyName, out child))
+            if (!m_boundProperties.TryGetValue(propertyName, out child) || child == null)
             {
                 // Not loaded
                 return false;
