@@ -337,7 +337,7 @@ namespace Obrotro.CpsSdk.Base
             }
             IProperty boundProperty;
 
-            if (!this.m_boundProperties.TryGetValue(propertyName, out boundProperty))
+            if (!this.m_boundProperties.TryGetValue(propertyName, out boundProperty) || boundProperty == null)
             {
                 return false;
             }
@@ -585,7 +585,10 @@ namespace Obrotro.CpsSdk.Base
 
                 PropertyObject propertyObject = (PropertyObject) prop.GetValue(this, new Object[0]);
 
-                propertyObject.BindAsGroupedObject(this);
+                if (propertyObject != null)
+                {
+                    propertyObject.BindAsGroupedObject(this);
+                }
             }
         }
 
