@@ -403,7 +403,7 @@ namespace Obrotro.CpsSdk.Base
         internal TimeSpan GetTimeSpanProperty(string xPath)
         {
             long unixTime = Convert.ToInt64(this[xPath]);
-            TimeSpan duration = new TimeSpan(unixTime / 10000000);
+            TimeSpan duration = TimeSpan.FromSeconds(unixTime / 10000000);
 
             return duration;
         }
