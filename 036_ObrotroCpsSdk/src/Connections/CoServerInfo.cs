@@ -55,7 +55,7 @@ namespace Obrotro.CpsSdk.Connections
                 m_userPtr = m_userHandle.AddrOfPinnedObject();
 
                 // The password leaves the SecureString only as an unmanaged BSTR, which Dispose
-                // must release with FreeBSTR.
+                // must release with ZeroFreeBSTR.
                 m_pwdPtr = Marshal.SecureStringToBSTR(creds.Password);
 
                 m_auth = new ComUtil.SEC_WINNT_AUTH_IDENTITY();
@@ -152,7 +152,7 @@ namespace Obrotro.CpsSdk.Connections
                     m_serverHandle.Free();
                     m_domainHandle.Free();
                     m_userHandle.Free();
-                    Marshal.FreeBSTR(m_pwdPtr);
+                    Marshal.ZeroFreeBSTR(m_pwdPtr);
                 }
             }
         }
