@@ -128,7 +128,7 @@ namespace Obrotro.CpsSdk.Connections
                 try
                 {
                     // Call the method on the raw interface
-                    MethodInfo methodInfo = m_itfType.GetMethod(methodName);
+                    MethodInfo methodInfo = m_itfType.GetMethod(methodName) ?? (MethodInfo)call.MethodBase;
                     // GetMethod(string) throws AmbiguousMatchException if the name is overloaded,
                     // so proxied interfaces must not overload method names.
                     localRetVal = methodInfo.Invoke(m_rawInterface, args);
