@@ -144,7 +144,14 @@ namespace Obrotro.CpsSdk.Connections
             Type type = typeof(TInterface);
 
             Connection localConnection = null;
-            localConnection = new Connection(type);
+            lock (m_connections)
+            {
+                if (!m_connections.TryGetValue(type, out localConnection))
+                {
+                    localConnection = new Connection(type);
+                    m_connections.Add(type, localConnection);
+                }
+            }
 
             lock (localConnection)
             {
