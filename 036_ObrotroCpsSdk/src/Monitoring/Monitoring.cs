@@ -794,6 +794,12 @@ namespace Obrotro.CpsSdk.Monitoring
 						Unsubscribe(wrapper);
 						throw;
 					}
+					catch(Exception ex)
+					{
+						Tracer.Instance.TraceErr("Server metric collector - collection aborted: " + ex.Message);
+						Unsubscribe(wrapper);
+						m_collecting = false;	//important so Stop doesn't wait for us.
+					}
 				}
 			}
 			catch(ThreadInterruptedException) 
