@@ -1082,8 +1082,12 @@ namespace Obrotro.CpsSdk
         public virtual Session QuerySession(long sessionId)
         {
             this.FarmConnection.ThrowIfNotCps();
-            // The session key is built from m_name as it is currently set. For a server created
-            // from a uid key, that is the name filled in by the last Basic load.
+            // The session key is built from m_name. For a server created from a uid key, the
+            // name is filled in by a Basic load, which is done here if the name is still missing.
+            if (string.IsNullOrEmpty(m_name))
+            {
+                InternalLoadPropertyGroups(GroupIds.Basic);
+            }
             object primaryKey = CpsSession.GetPrimaryKeyValue(m_name, Convert.ToString(sessionId));
             return this.FarmConnection.GetObject<Session>(new TypedKey<Session>(primaryKey));
         }
