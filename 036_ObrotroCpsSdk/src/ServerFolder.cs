@@ -511,12 +511,12 @@ namespace Obrotro.CpsSdk
             if (!includeSubfolders)
             {
                 // A folder with no direct servers returns 0 without a farm call.
-                if (m_serverKeys.Count == 0)
+                if (this.ServerTypedKeys.Count == 0)
                 {
                     return 0;
                 }
 
-                serverKeys = new TypedKey<Server>[m_serverKeys.Count];
+                serverKeys = new TypedKey<Server>[this.ServerTypedKeys.Count];
                 this.ServerTypedKeys.CopyTo(serverKeys, 0);
                 return (int)Session.GetServerSessionCount(this.FarmConnection, serverKeys, true);
             }
