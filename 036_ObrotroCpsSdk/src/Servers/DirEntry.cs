@@ -60,7 +60,7 @@ namespace Obrotro.CpsSdk.Servers
                     // Strips only the trailing "\*" wildcard, leaving the folder path.
                     path = path.Remove(path.Length - m_search.Length);
                 }
-                else if (path.EndsWith(m_name, StringComparison.InvariantCultureIgnoreCase))
+                else if (path.EndsWith("\\" + m_name, StringComparison.InvariantCultureIgnoreCase))
                 {
                     // When a separator is present, one extra character is removed so that the
                     // backslash before the name goes as well.
