@@ -471,14 +471,14 @@ namespace Obrotro.CpsSdk
 
         void ICollection<string>.CopyTo(string[] array, int index)
         {
-            if(array.Length < (List.Count - index))
+            if((array.Length - index) < List.Count)
             {
                 throw new ArgumentException();
             }
 
-            for (int i=index; i<List.Count; ++i)
+            for (int i=0; i<List.Count; ++i)
             {
-                array[i] = List[i].ToString();
+                array[index + i] = List[i].ToString();
             }
         }
 
