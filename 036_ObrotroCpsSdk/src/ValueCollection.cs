@@ -55,8 +55,8 @@ namespace Obrotro.CpsSdk
 		}
 
         /// <summary>
-        /// A read-only target ignores the copy silently. The source must be a List&lt;T&gt; or a
-        /// subclass of it. Any other type, including another ValueCollection&lt;T&gt;, fails the
+        /// A read-only target ignores the copy silently. The source must implement IList&lt;T&gt;,
+        /// as List&lt;T&gt; and ValueCollection&lt;T&gt; do. Any other type fails the
         /// cast and raises ArgumentException.
         /// </summary>
         void IProperty.CopyFrom(object source)
@@ -70,7 +70,7 @@ namespace Obrotro.CpsSdk
 			{
 				throw new ArgumentNullException();
 			}
-            List<T> that = source as List<T>;
+            IList<T> that = source as IList<T>;
 			if(that == null)
 			{
                 throw new ArgumentException(LocalisedStrings.GetString("ERROR_SOURCE_TYPE_NOT_SAME"));
@@ -92,8 +92,9 @@ namespace Obrotro.CpsSdk
 			else
 			{
 				// The rebuild goes through Clear and Add, so the parent is notified at most once.
+				List<T> items = new List<T>(that);
 				Clear();
-                foreach (T t in that)
+                foreach (T t in items)
 				{
                     Add(t);
 				}
