@@ -69,6 +69,8 @@ namespace Obrotro.WorkflowStudio.Services.WorkflowContracts
             this.UseXMLTracking = rci.UseXMLTracking;
             this.WorkflowRuntime = rci.WorkflowRuntime;
             this.XMLTrackingPath = rci.XMLTrackingPath;
+            this.UseADRoleStore = rci.UseADRoleStore;
+            this.ListenOnDefaultChannel = rci.ListenOnDefaultChannel;
             this.Certificates = rci.Certificates;
             this.InfoIncluded = rci.InfoIncluded;
         }
