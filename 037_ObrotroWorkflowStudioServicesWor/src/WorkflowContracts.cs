@@ -356,6 +356,7 @@ namespace Obrotro.WorkflowStudio.Services.WorkflowContracts
             this.parentInstanceId = request.parentInstanceId;
             this.runImmediately = request.RunImmediately;
             this.workflowInstanceId = request.WorkflowInstanceId;
+            this.scheduleInfoBytes = request.ScheduleInfoBytes;
         }
 
         [DataMember]
@@ -601,6 +602,7 @@ namespace Obrotro.WorkflowStudio.Services.WorkflowContracts
             this.xamlOnlyWorkflow = request.xamlOnlyWorkflow;
             this.localPath = request.localPath;
             this.assemblyStrongName = request.assemblyStrongName;
+            this.passwordEncryptionKeyIdentifier = request.passwordEncryptionKeyIdentifier;
         }
 
         [DataMember]
@@ -942,6 +944,7 @@ namespace Obrotro.WorkflowStudio.Services.WorkflowContracts
             this.EventDateTime = workflowEventNotificationRecord.EventDateTime;
             this.EventOrder = workflowEventNotificationRecord.EventOrder;
             this.SourceWFInstanceId = workflowEventNotificationRecord.SourceWFInstanceId;
+            this.SourceJobId = workflowEventNotificationRecord.SourceJobId;
             this.WorkflowEvent = workflowEventNotificationRecord.WorkflowEvent;
             this.WorkflowException = workflowEventNotificationRecord.WorkflowException;
             this.ErrorMsg = workflowEventNotificationRecord.ErrorMsg;
@@ -987,6 +990,7 @@ namespace Obrotro.WorkflowStudio.Services.WorkflowContracts
             this.EventDateTime = activityEventNotificationRecord.EventDateTime;
             this.EventOrder = activityEventNotificationRecord.EventOrder;
             this.SourceWFInstanceId = activityEventNotificationRecord.SourceWFInstanceId;
+            this.SourceJobId = activityEventNotificationRecord.SourceJobId;
             this.QualifiedName = activityEventNotificationRecord.QualifiedName;
             this.ContextGuid = activityEventNotificationRecord.ContextGuid;
             this.ParentContextGuid = activityEventNotificationRecord.ParentContextGuid;
@@ -1041,6 +1045,7 @@ namespace Obrotro.WorkflowStudio.Services.WorkflowContracts
             this.EventDateTime = userEventNotificationRecord.EventDateTime;
             this.EventOrder = userEventNotificationRecord.EventOrder;
             this.SourceWFInstanceId = userEventNotificationRecord.SourceWFInstanceId;
+            this.SourceJobId = userEventNotificationRecord.SourceJobId;
             this.QualifiedName = userEventNotificationRecord.QualifiedName;
             this.ContextGuid = userEventNotificationRecord.ContextGuid;
             this.ParentContextGuid = userEventNotificationRecord.ParentContextGuid;
