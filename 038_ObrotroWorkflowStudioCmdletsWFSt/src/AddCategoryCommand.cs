@@ -343,13 +343,18 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                     serverCategories.SubmitChanges();
 
                 #region Check for errors and Write Output to PowerShell Pipeline
-                // A failed submit goes to the trace log only; no error record reaches the caller.
+                // A failed submit is traced and reported to the caller as an error record.
                 if (serverCategories.Errors.Count > 0)
                 {
                     TraceHelper.TraceError(
                         SourceNameConstants.DSCMDLETS,
                         12307,
                         serverCategories.Errors[0].Message);
+                    this.WriteError(new ErrorRecord(
+                        new InvalidOperationException(serverCategories.Errors[0].Message),
+                        "SubmitChangesFailed",
+                        ErrorCategory.WriteError,
+                        this.Name));
                     this.datastore.Close();
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                     return;
@@ -360,11 +365,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                         SourceNameConstants.DSCMDLETS,
                         13020);
 
-                    // Only the first returned item is written. The cast to ServerCategory throws
-                    // if that item is of another type.
-                    if (output.Count > 0)
+                    // Every returned item is written. The cast to ServerCategory throws
+                    // if an item is of another type.
+                    foreach (DALDataItem item in output)
                     {
-                        this.WriteObject((ServerCategory)output[0], true);
+                        this.WriteObject((ServerCategory)item);
                     }
                 }
                 #endregion Check for errors and Write Output to PowerShell Pipeline
@@ -415,11 +420,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                         SourceNameConstants.DSCMDLETS,
                         13020);
 
-                    // Only the first returned item is written. The cast to WorkflowCategory throws
-                    // if that item is of another type.
-                    if (output.Count > 0)
+                    // Every returned item is written. The cast to WorkflowCategory throws
+                    // if an item is of another type.
+                    foreach (DALDataItem item in output)
                     {
-                        this.WriteObject((WorkflowCategory)output[0], true);
+                        this.WriteObject((WorkflowCategory)item);
                     }
                 }
                 #endregion Check for errors and Write Output to PowerShell Pipeline
