@@ -115,9 +115,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             }
 
             collection.SubmitChanges();
-            // On failure the store is closed without tracing or writing an error record.
+            // On failure an error record is traced and written, then the store is closed.
             if (collection.Errors.Count > 0)
             {
+                var errorsubmit = new ErrorRecord(new InvalidOperationException("One or more deployment cache items could not be saved."), "AddDeploymentCacheDataFailed", ErrorCategory.WriteError, this.cacheItems);
+                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, 12300, "AddDeploymentCacheDataFailed", errorsubmit.ToString());
+                this.WriteError(errorsubmit);
                 this.DataStore.Close();
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                 return;
