@@ -144,11 +144,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 			// it.
 			servers.SubmitChanges();
 
-			// A failed submit is only traced. The record then ends with no output and no error
-			// record.
+			// A failed submit is traced and reported as an error record. The record then ends with
+			// no output.
 			if (servers.Errors.Count > 0)
 			{
 				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_AddServer3, servers.Errors[0].Message);
+				WriteError(new ErrorRecord(new InvalidOperationException(servers.Errors[0].Message), "AddServerSubmitFailed", ErrorCategory.WriteError, Name));
 				DataStore.Close();
 				TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
 				return;
