@@ -94,12 +94,13 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             wi.RowState = System.Data.DataRowState.Added;
             whis.Add(wi);
             whis.SubmitChanges();
-            // Only the first submit error is traced. Nothing goes to the error stream or the
-            // pipeline, but the store is still closed.
+            // Only the first submit error is traced and written to the error stream. Nothing
+            // goes to the pipeline, but the store is still closed.
             if (whis.Errors.Count > 0)
             {
                 //write to system log
                 TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.SaveWorkflowError, (whis.Errors[0].Message));
+                WriteError(new ErrorRecord(new Exception(whis.Errors[0].Message), EventID.SaveWorkflowError.ToString(), ErrorCategory.WriteError, wi));
 
                 this.DataStore.Close();
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
