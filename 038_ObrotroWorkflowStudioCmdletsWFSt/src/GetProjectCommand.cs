@@ -186,6 +186,19 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 // When Version is given, Name must hold at least one entry, because only Name[0]
                 // is passed to the name-and-version query. Any further names act only as filters
                 // in GetWorkflowProjects below.
+                if (null == this.Name || 0 == this.Name.Length)
+                {
+                    ErrorRecord nameError = new ErrorRecord(
+                        new ArgumentException("Name must be given when Version is given."),
+                        "NameRequiredWithVersion",
+                        ErrorCategory.InvalidArgument,
+                        this.Version);
+                    this.WriteError(nameError);
+                    this.DataStore.Close();
+                    TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
+                    return;
+                }
+
                 workflows.QueryWorkflowWithNameAndVersion(this.Name[0], this.Version);
             }
 
