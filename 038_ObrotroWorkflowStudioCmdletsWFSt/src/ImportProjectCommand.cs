@@ -18,6 +18,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
         #region Instance Variables
 
         private string projectDirectory = string.Empty;
+        private string projectDirectoryParameter = string.Empty;
         private int? categoryID = null;
         private int? originalWorkflowID = null;
         private bool tempDirectoryCreated = false;
@@ -57,7 +58,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
         public string ProjectDirectory
         {
             get { return projectDirectory; }
-            set { projectDirectory = value; }
+            set { projectDirectory = value; projectDirectoryParameter = value; }
         }
 
         /// <summary>
@@ -243,6 +244,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
         protected override void ProcessRecord()
         {
             TraceHelper.TraceEnter(SourceNameConstants.DSCMDLETS);
+            projectDirectory = projectDirectoryParameter;
+            tempDirectoryCreated = false;
 
             if (this.DataStore == null)
             {
