@@ -396,13 +396,17 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                     TraceHelper.TraceVerbose(SourceNameConstants.DSCMDLETS, 13503, item.Name, item.ParentID, newParentID);
                 }
 
-                // A save failure is only traced, and the moved categories are not written out.
+                // A save failure is traced and written as an error, and the moved categories are not written out.
                 wfCats.SubmitChanges();
                 if (wfCats.Errors.Count > 0)
                 {
                     TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, 12309, wfCats.Errors[0].Message);
                     DataStore.Close();
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
+
+                    ErrorRecord error = new ErrorRecord(new ArgumentException(), String.Empty, ErrorCategory.InvalidResult, null);
+                    error.ErrorDetails = new ErrorDetails(wfCats.Errors[0].Message);
+                    WriteError(error);
                     return;
                 }
                 TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, 13033, wfCatToProcess.Count);
