@@ -262,7 +262,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 
             #region Query for WFDS
             // mc is the collection that gets edited and submitted. sourceMC below is a second full
-            // load, used only to check that the workflow exists.
+            // load, used only to find the selected workflows and their IDs.
             mc = new Workflows(this.DataStore);
             mc.QueryAll();
 
@@ -298,9 +298,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             #region Query for the requested Origin Object mc
             outWF = null;
             query = null;
-            // Matches on WorkflowID. When nothing matches, the move ends here, again with only a
-            // trace entry.
-            query = Enumerable.Where(sourceMC, n => n.ID.Equals(workflowID));
+            // Matches on WorkflowID, piped workflows and source categories. When nothing matches,
+            // the move ends here, again with only a trace entry.
+            query = Enumerable.Where(sourceMC, n => this.IsSelected(n));
             outWF = Enumerable.ToList(query);
             if (outWF.Count == 0)
             {
@@ -337,11 +337,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                                     targetCategoryID);
             #endregion Identify TargetCategoryID 
 
-            // Every loaded workflow whose ID matches gets the new category. Nothing reaches the
-            // store until SubmitChanges.
+            // Every loaded workflow that the source parameters select gets the new category.
+            // Nothing reaches the store until SubmitChanges.
             foreach (DAL.Workflow d in mc)
             {
-                if (d.ID.Equals(workflowID))
+                if (this.IsSelected(d))
                 {
                     d.CategoryID = targetCategoryID.Value;
                 }
@@ -372,10 +372,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             else
             {
                 #region requery after update for proper output
-                // The output is re-read from mc after the submit, so the emitted workflow carries
-                // the new CategoryID. outWF stays null when nothing matches.
+                // The output is re-read from mc after the submit by the IDs found before the move,
+                // as a moved workflow no longer matches its source category, so the emitted
+                // workflows carry the new CategoryID. outWF stays null when nothing matches.
+                List<Workflow> movedWF = outWF;
                 outWF = null;
-                query = Enumerable.Where(mc, n => n.ID.Equals(workflowID));
+                query = Enumerable.Where(mc, n => movedWF.Exists(m => m.ID.Equals(n.ID)));
                 if (query != null && Enumerable.Count(query) > 0)
                 {
                     outWF = query.ToList<Workflow>();
@@ -391,6 +393,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
             }
             #endregion Check for Errors and Write Output to PowerShell Pipeline
+        }
+
+        private bool IsSelected(Workflow n)
+        {
+            return n.ID.Equals(workflowID) ||
+                (this.wfProject != null && this.wfProject.Any(p => p != null && n.ID.Equals(p.ID))) ||
+                (this.categoryID != null && this.categoryID.Any(c => c.HasValue && n.CategoryID.Equals(c.Value))) ||
+                (this.wfCategory != null && this.wfCategory.Any(c => c != null && n.CategoryID.Equals(c.ID)));
         }
         #endregion Cmdlet Functions
     }
