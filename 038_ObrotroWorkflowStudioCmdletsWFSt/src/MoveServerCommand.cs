@@ -175,11 +175,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 
             DAL.Servers servers = new DAL.Servers(this.DataStore);
             // Failures arrive in servers.Errors rather than as exceptions. Only the first one is
-            // traced, and nothing goes to the error stream.
+            // traced and written to the error stream.
             servers.QueryAll();
             if (servers.Errors.Count > 0)
             {
                 TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, 12310, servers.Errors[0].Message);
+                this.WriteError(new ErrorRecord(new InvalidOperationException(servers.Errors[0].Message), "QueryServersFailed", ErrorCategory.ReadError, null));
                 this.DataStore.Close();
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                 return;
@@ -234,6 +235,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             if (servers.Errors.Count > 0)
             {
                 TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, 12311, servers.Errors[0].Message);
+                this.WriteError(new ErrorRecord(new InvalidOperationException(servers.Errors[0].Message), "SubmitServersFailed", ErrorCategory.WriteError, null));
                 this.DataStore.Close();
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                 return;
