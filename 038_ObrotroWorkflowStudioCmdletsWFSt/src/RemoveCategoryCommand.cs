@@ -255,10 +255,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 				// collection, and SubmitChanges is called on the same instance.
 				source.QueryAll();
 
-                // A load failure is only traced; no error record reaches the caller, and this
-                // record ends here.
+                // A load failure is reported as an error record, and this record ends here.
                 if (source.Errors.Count > 0)
                 {             
+                    ErrorRecord err = new ErrorRecord(new System.Exception(source.Errors[0].Message), Resources.ERR_SPERROR, ErrorCategory.NotSpecified, null);
+                    WriteError(err);
                     TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, 12303, source.Errors[0].Message);
                     DataStore.Close();
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
@@ -339,6 +340,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 
                 if (source.Errors.Count > 0)
                 {                    
+                    ErrorRecord err = new ErrorRecord(new System.Exception(source.Errors[0].Message), Resources.ERR_SPERROR, ErrorCategory.NotSpecified, null);
+                    WriteError(err);
                     TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, 12304, source.Errors[0].Message);
                     DataStore.Close();
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
