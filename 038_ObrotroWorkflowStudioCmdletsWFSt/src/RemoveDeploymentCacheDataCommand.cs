@@ -123,11 +123,19 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             // Removes every cached deployment entry for this one server. Results are reported only
             // through cacheItems.Errors.
             cacheItems.DeleteAllDeploymentCacheForServer(this.server);
-            // On failure, the store is closed and nothing is written to the pipeline. The success
-            // path below likewise writes no output, only a trace entry.
+            // On failure, the store is closed and a non-terminating error is reported. The success
+            // path below writes no output, only a trace entry.
             if (cacheItems.Errors.Count > 0)
             {
                 this.DataStore.Close();
+
+                ErrorRecord error1 = new ErrorRecord(
+                    new InvalidOperationException("Deployment cache data for the server could not be removed."),
+                    "RemoveDeploymentCacheDataFailed",
+                    ErrorCategory.WriteError,
+                    this.Server);
+                TraceHelper.TraceException(SourceNameConstants.DSCMDLETS, TraceEventType.Error, error1.Exception, EventID.GeneralError);
+                this.WriteError(error1);
 
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                 return;
