@@ -243,8 +243,10 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                     svrCatObj.QueryAll();
                     if (svrCatObj.Errors.Count > 0)
                     {
-                        // A query failure is only traced. Nothing goes to the error stream or the
+                        // A query failure is written as an error and traced. Nothing goes to the
                         // output, and the record is skipped.
+                        ErrorRecord qErr = new ErrorRecord(new InvalidOperationException(svrCatObj.Errors[0].Message), System.String.Empty, System.Management.Automation.ErrorCategory.ReadError, null);
+                        WriteError(qErr);
                         TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.ErrorQueryingData, svrCatObj.Errors[0].Message);
                         DataStore.Close();
                         TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
@@ -325,8 +327,10 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                     wrkflwCatObj.QueryAll();
                     if (wrkflwCatObj.Errors.Count > 0)
                     {
-                        // As in the server branch, a query failure is traced only and produces no
-                        // error record or output.
+                        // As in the server branch, a query failure is written as an error and
+                        // traced, and produces no output.
+                        ErrorRecord qErr = new ErrorRecord(new InvalidOperationException(wrkflwCatObj.Errors[0].Message), System.String.Empty, System.Management.Automation.ErrorCategory.ReadError, null);
+                        WriteError(qErr);
                         TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.ErrorQueryingWorkflowCategories, wrkflwCatObj.Errors[0].Message);
                         DataStore.Close();
                         TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
