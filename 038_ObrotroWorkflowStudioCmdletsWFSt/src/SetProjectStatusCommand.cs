@@ -236,11 +236,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 
             Workflows source = new Workflows(DataStore);
 			// Loads every project so that matching, updating and the final output all work on this
-			// one collection. A load failure is only traced, with no error record.
+			// one collection. A load failure is traced and written as an error record.
 			source.QueryAll();
 
             if (source.Errors.Count > 0)
             {               
+                ErrorRecord errLoad = new ErrorRecord(new System.Exception(source.Errors[0].Message), Resources.ERR_SPERROR, ErrorCategory.NotSpecified, null);
+                errLoad.ErrorDetails = new ErrorDetails(source.Errors[0].Message);
+                WriteError(errLoad);
                 TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, 12314, source.Errors[0].Message);
                 DataStore.Close();
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
