@@ -571,7 +571,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.WorkflowMgmt.V2
 
         private void DoStartWorkflow(ActivityExecutionContext executionContext)
         {
-            Runspace localrunspace = GetRunspace();
+            using (Runspace localrunspace = GetRunspace())
+            {
             localrunspace.Open();
             Pipeline p = localrunspace.CreatePipeline();
             using (Pipeline pipeline = p)
@@ -623,6 +624,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.WorkflowMgmt.V2
                 {
                     throw PSActivityBase.GetExceptionFromErrorList(errors);
                 }
+            }
             }
         }
 
