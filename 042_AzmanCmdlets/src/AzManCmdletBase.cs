@@ -120,6 +120,7 @@ namespace AzmanCmdlets
                 	(int)Impersonator.LogonType.LOGON32_LOGON_NEW_CREDENTIALS, 0, out hToken))
                 {
                     int lastError = Marshal.GetLastWin32Error();
+                    throw new System.ComponentModel.Win32Exception(lastError);
                 }
                 // This impersonation ends with the using block, so every cmdlet below opens its
                 // own Impersonator on hToken around its store calls.
@@ -403,6 +404,8 @@ namespace AzmanCmdlets
 
 		protected override void ProcessRecord()
 		{
+			using (Impersonator impUser = new Impersonator(hToken))
+			{
 			IAzScope scope = null;
 			if (Scope != null && Scope.Length > 0)
 			{
@@ -459,6 +462,7 @@ namespace AzmanCmdlets
 				// Nothing is persisted until Submit, so a throw above leaves the store unchanged.
 				AzmanStore.Submit(0, null);
 
+			}
 			}
 		}
 
