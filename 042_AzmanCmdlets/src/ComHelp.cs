@@ -796,9 +796,9 @@ namespace AzmanCmdlets
 
 		// Enumerations and structures used for DCOM interactions
 
-		// [STructLayout(LayoutKind.Sequential)] causes bad sizeof evaluations for 64-bit targets.
-		// Therefore, must use 32-bit packing only.
-		[StructLayout(LayoutKind.Sequential, Pack = 4)]
+		// Default sequential packing keeps the native pointer alignment on both 32-bit and
+		// 64-bit targets.
+		[StructLayout(LayoutKind.Sequential)]
 		internal struct MULTI_QI
 		{
 			/// <summary>
@@ -820,7 +820,7 @@ namespace AzmanCmdlets
 		/// Field order must match the native COSERVERINFO: reserved, name, auth-info pointer,
 		/// reserved.
 		/// </summary>
-		[StructLayout(LayoutKind.Sequential, Pack = 4, CharSet = CharSet.Unicode)]
+		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
 		internal class COSERVERINFO
 		{
             private Int32 Reserved1 = 0;
@@ -846,7 +846,7 @@ namespace AzmanCmdlets
 		/// Lengths are character counts without the terminator. For example, "admin" gives 5, and a
 		/// null string gives 0.
 		/// </summary>
-		[StructLayout(LayoutKind.Sequential, Pack = 4, CharSet = CharSet.Unicode)]
+		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
 		internal class COAUTHIDENTITY
 		{
 			[MarshalAs(UnmanagedType.LPWStr)]
