@@ -144,7 +144,7 @@ namespace AzmanCmdlets
 
             try
             {
-                if ((account == null) || (account.Length == 0))
+                if (((account == null) || (account.Length == 0)) && (winIdentity == null))
                 {
                     IAzScope azScope = null;
 
