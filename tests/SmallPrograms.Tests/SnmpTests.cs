@@ -82,7 +82,8 @@ namespace SmallPrograms.Tests
                         T(0x30, T(0x06, B(0x2B, 6, 1, 2, 1, 1, 3, 0)), B(0x43, 0x03, 0x01, 0xE2, 0x40)),
                         T(0x30, T(0x06, B(0x2B, 6, 1, 2, 1, 2, 2, 1, 10, 1)), B(0x41, 0x05, 0x00, 0xFF, 0xFF, 0xFF, 0xFF)),
                         T(0x30, T(0x06, B(0x2B, 6, 1, 4, 1, 0x86, 0x48, 1)), B(0x40, 0x04, 10, 0, 0, 1)),
-                        T(0x30, T(0x06, B(0x2B, 6, 1, 2, 1, 1, 1, 0)), T(0x04, B('s', 'r', 'v', '1'))))));
+                        T(0x30, T(0x06, B(0x2B, 6, 1, 2, 1, 1, 1, 0)), T(0x04, B('s', 'r', 'v', '1'))),
+                        T(0x30, T(0x06, B(0x2B, 6, 1, 4, 1, 0x86, 0x48, 3)), B(0x02, 0x01, 0xFB)))));
 
             SNMPPacket packet = Decode(response);
             Assert.Equal(snmpVersion.one, packet.getVersion());
@@ -97,6 +98,8 @@ namespace SmallPrograms.Tests
             Assert.Equal(".1.3.6.1.4.1.840.1", varBinds.getVarBind(2).getOID());
             Assert.Equal("10.0.0.1", varBinds.getVarBind(2).getValue());
             Assert.Equal("srv1", varBinds.getVarBind(3).getValue());
+            // A negative INTEGER in its shortest form, one byte.
+            Assert.Equal(-5, varBinds.getVarBind(4).getValue());
         }
 
         [Fact]

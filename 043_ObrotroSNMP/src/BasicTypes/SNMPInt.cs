@@ -27,8 +27,8 @@ namespace Obrotro.SNMP.BasicTypes
         }
         public virtual object getValue()
         {
-            // Keeps only the last four bytes. Shorter values are right-aligned over zeros, e.g. 01
-            // 00 reads as 256.
+            // Keeps only the last four bytes. Shorter values are right-aligned and sign-extended,
+            // e.g. 01 00 reads as 256.
             byte[] temp = new byte[4];
             if (value.Length > 4)
             {
@@ -36,6 +36,11 @@ namespace Obrotro.SNMP.BasicTypes
             }
             else
             {
+                if (value.Length > 0 && (value[0] & 0x80) != 0)
+                {
+                    for (int i = 0; i < 4; i++)
+                        temp[i] = 0xFF;
+                }
                 Array.Copy(value, 0, temp, 4 - value.Length, value.Length);
             }
             
