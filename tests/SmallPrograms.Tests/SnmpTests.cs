@@ -161,10 +161,10 @@ namespace SmallPrograms.Tests
             e = Assert.ThrowsAny<Exception>(() => new SNMPSequence().build(B(0x06, 0x02, 0x2A, 0x03)));
             Assert.StartsWith("Invalid OID", e.Message);
 
-            // A sub-identifier above two base-128 bytes cannot be encoded.
+            // A sub-identifier above two base-128 bytes is not refused: it takes three.
             SNMPOID oid = new SNMPOID();
             oid.setValue(".1.3.6.16384");
-            Assert.ThrowsAny<Exception>(() => oid.getBERencoding());
+            Assert.Equal(B(0x06, 0x05, 0x2B, 6, 0x81, 0x80, 0x00), oid.getBERencoding());
         }
 
         [Fact]

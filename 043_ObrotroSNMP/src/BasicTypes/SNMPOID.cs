@@ -84,15 +84,21 @@ namespace Obrotro.SNMP.BasicTypes
             {
                 value.Add(0x2B);
                 // Sub-identifiers up to 0x7F take one byte and up to 0x3FFF take two. Larger ones
-                // throw, e.g. 840 encodes as 86 48.
+                // take more base-128 bytes, e.g. 840 encodes as 86 48.
                 for (int i = 2, len = oid.Count; i < len; )
                 {
                     if (oid[i] > 0x7F)
                     {
-                        if (oid[i] > 0x3FFF)
-                            throw new Exception(Properties.Resource.ERR_OID_Invalid + " " + Properties.Resource.ERR_OID_SubOID_Invalid);
-                        value.Add(Convert.ToByte(0x80 + oid[i] / 0x80));
-                        value.Add(Convert.ToByte(oid[i] - (oid[i] / 0x80) * 0x80));
+                        List<byte> subBytes = new List<byte>();
+                        uint rest = oid[i];
+                        subBytes.Add(Convert.ToByte(rest & 0x7F));
+                        rest >>= 7;
+                        while (rest > 0)
+                        {
+                            subBytes.Insert(0, Convert.ToByte(0x80 | (rest & 0x7F)));
+                            rest >>= 7;
+                        }
+                        value.AddRange(subBytes);
                         i++;
                     }
                     else
