@@ -11,7 +11,6 @@ namespace Obrotro.SNMP.SNMPCommon
 		private Byte tag = 0xFF;
 		private Byte[] value;	
 		private int length = -1;
-		private static TLV tlv;
 
 		public byte TAG
 		{
@@ -41,13 +40,12 @@ namespace Obrotro.SNMP.SNMPCommon
 		{}
 
 		/// <summary>
-		/// Every call reuses one static instance, so TAG and VALUE must be read before the next
+		/// Every call returns a new instance, so TAG and VALUE stay valid after the next
 		/// call.
 		/// </summary>
 		public static TLV createObject(Byte[] data, ref int pos)
 		{
-			if (tlv == null)
-				tlv = new TLV();
+			TLV tlv = new TLV();
 
 			tlv.buildTLV(data, ref pos);
 			return tlv;
