@@ -44,8 +44,9 @@ namespace Obrotro.SNMP.SNMPUtilities
             // Resolution and SendTo run before the try, so their exceptions reach the caller
             // without the messages added below.
             System.Net.IPHostEntry ipHostEntry = System.Net.Dns.GetHostEntry(destination);
-            // Only the first resolved address is used; 161 is the standard agent port.
-            System.Net.IPEndPoint iPEndPoint = new System.Net.IPEndPoint(ipHostEntry.AddressList[0], 161);
+            // The first resolved IPv4 address is used, else the first address; 161 is the standard agent port.
+            System.Net.IPAddress ipAddress = Array.Find(ipHostEntry.AddressList, a => a.AddressFamily == AddressFamily.InterNetwork) ?? ipHostEntry.AddressList[0];
+            System.Net.IPEndPoint iPEndPoint = new System.Net.IPEndPoint(ipAddress, 161);
             System.Net.EndPoint endPoint = iPEndPoint;
 
             //Send Socket message            
