@@ -191,7 +191,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
             {
                 if (!LocalUtilities.ValidateObjectBindings(nsActivity, BindLorsaLinLBVServerToService.ServerNameProperty, nsActivity.ServerName, ref validationErrors))
                 {
-                    string sServerNameValue = nsActivity.ServerName.ToString();
+                    string sServerNameValue = nsActivity.ServerName == null ? string.Empty : nsActivity.ServerName.ToString();
                     if (!GlobalUtilities.StringValidates(nsActivity, sServerNameValue, BindLorsaLinLBVServerToService.ServerNameProperty))
                     {
                         ValidationError validationError = new ValidationError(string.Format(CultureInfo.CurrentCulture, Resources.ERR_BindLorsaLinLBVServerToService_ServerNameReqd), 101, false, BindLorsaLinLBVServerToService.ServerNameProperty.Name);
@@ -201,7 +201,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
 
                 if (!LocalUtilities.ValidateObjectBindings(nsActivity, BindLorsaLinLBVServerToService.ServiceNameProperty, nsActivity.ServiceName, ref validationErrors))
                 {
-                    string sServiceNameValue = nsActivity.ServiceName.ToString();
+                    string sServiceNameValue = nsActivity.ServiceName == null ? string.Empty : nsActivity.ServiceName.ToString();
                     if (!GlobalUtilities.StringValidates(nsActivity, sServiceNameValue, BindLorsaLinLBVServerToService.ServiceNameProperty))
                     {
                         ValidationError validationError = new ValidationError(string.Format(CultureInfo.CurrentCulture, Resources.ERR_BindLorsaLinLBVServerToService_ServiceNameReqd), 101, false, BindLorsaLinLBVServerToService.ServiceNameProperty.Name);
