@@ -173,11 +173,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
 
                 // Port and MemberName go together: a port without a member flags MemberName, and a
                 // member without a port flags Port. Both empty is valid and means the whole group.
-                if (activity.StringValidates((string)activity.Port, EnableLorsaLinServiceGroup.PortProperty) && !activity.StringValidates(activity.MemberName, EnableLorsaLinServiceGroup.MemberNameProperty))
+                if (activity.StringValidates((activity.Port == null ? null : activity.Port.ToString()), EnableLorsaLinServiceGroup.PortProperty) && !activity.StringValidates(activity.MemberName, EnableLorsaLinServiceGroup.MemberNameProperty))
                 {
                     retVal.Add(new ValidationError(string.Format(Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.Properties.Resources.ERR_EnableLorsaLinServiceGroup_ServiceGroupMemberReqdPortPresent), 101, false, EnableLorsaLinServiceGroup.MemberNameProperty.Name));
                 }
-                else if (!activity.StringValidates((string)activity.Port, EnableLorsaLinServiceGroup.PortProperty) && activity.StringValidates(activity.MemberName, EnableLorsaLinServiceGroup.MemberNameProperty))
+                else if (!activity.StringValidates((activity.Port == null ? null : activity.Port.ToString()), EnableLorsaLinServiceGroup.PortProperty) && activity.StringValidates(activity.MemberName, EnableLorsaLinServiceGroup.MemberNameProperty))
                 {
                     retVal.Add(new ValidationError(string.Format(Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin.Properties.Resources.ERR_EnableLorsaLinServiceGroup_PortReqdServiceGroupMemberPresent), 101, false, EnableLorsaLinServiceGroup.PortProperty.Name));
                 }
