@@ -104,11 +104,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         /// <returns>The validation errors.</returns>
         public override ValidationErrorCollection Validate(ValidationManager manager, object obj)
         {
-            ValidationErrorCollection baseErrors = new ValidationErrorCollection();
+            ValidationErrorCollection baseErrors = base.Validate(manager, obj);
             GetLorsaLinFeature activity = obj as GetLorsaLinFeature;
 
-            // Validation only happens for this activity type placed inside a parent. Otherwise the
-            // collection comes back empty.
+            // Validation only happens for this activity type placed inside a parent. Otherwise only
+            // the base validator's errors come back.
             if ((activity != null) && (activity.Parent != null))
             {
                 // ConnectToDevice activity is not in fragment
