@@ -243,9 +243,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         public override ValidationErrorCollection Validate(ValidationManager manager, object obj)
         {
             // Validation only happens when obj is this activity type and it sits inside a parent.
-            // Otherwise the collection comes back empty.
+            // Otherwise only the base validator's errors come back.
             GetLorsaLinService activity = obj as GetLorsaLinService;
-            ValidationErrorCollection baseErrors = new ValidationErrorCollection();
+            ValidationErrorCollection baseErrors = base.Validate(manager, obj);
 
             if ((activity != null) && (activity.Parent != null))
             {
