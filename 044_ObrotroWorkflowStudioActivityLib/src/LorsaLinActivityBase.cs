@@ -155,8 +155,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 CompositeActivity thisWorkflowRoot = (CompositeActivity)GlobalUtilities.GetTopLevelActivity(this);
                 ConnectToDevice cncToDevice = (ConnectToDevice)GlobalUtilities.FindActivity(thisWorkflowRoot, this, "ConnectToDevice", typeof(LorsaLinActivityBase));
 
+                if (cncToDevice == null && IsDynamicActivity)
+                    cncToDevice = (ConnectToDevice)GlobalUtilities.FindActivityWithinContext(this, "ConnectToDevice", typeof(LorsaLinActivityBase));
+
                 // Set LorsaLinConnection cascaded property on the ConnectToDevice activity itself. During validation, other activities can look for this and determine whether to validate cascaded property value.
-                cncToDevice.LorsaLinConnection = (LorsaLinConnections)obj_conn;               
+                if (cncToDevice != null)
+                    cncToDevice.LorsaLinConnection = (LorsaLinConnections)obj_conn;               
             }
 
             // Set it on the activity itself too (even if connection is provided, ie. cascaded). It could be that the connection was modified in the PS script.
