@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.DirectoryServices;
 using System.Runtime.InteropServices;
 using System.Globalization;
@@ -214,6 +215,7 @@ namespace Obrotro.WorkflowStudio.Helpers
             String nests = trunkedpath.Substring(0, j);
 
             //paths should be OU=Folder1,OU=Folder2,cn=Folder3,cn=folder4,cn=templates
+            nests = Regex.Replace(nests, "CN=|OU=", m => m.Value.ToUpperInvariant(), RegexOptions.IgnoreCase);
             string[] folders = nests.Split(new string[] { "CN=", "OU=" }, StringSplitOptions.RemoveEmptyEntries);
 
             try
