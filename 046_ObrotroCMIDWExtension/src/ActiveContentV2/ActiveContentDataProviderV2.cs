@@ -335,13 +335,19 @@ namespace Obrotro.CMI.DWExtension.ActiveContentV2
                         // A lookup failure for any server abandons the whole batch. Controls
                         // already updated are not refreshed on the host.
                         server = (Obrotro.CMI.DWExtension.CmoTypes.Server.Cmo)m_Farm.DiscoveredObjectsLookup.GetCmo(update.ServerTypedKey);
-                        control = (Obrotro.CMI.DWExtension.Controls.ServerActiveContentControl)m_serverToControlMap[server.Name];
+                        control = (server == null) ? null : (Obrotro.CMI.DWExtension.Controls.ServerActiveContentControl)m_serverToControlMap[server.Name];
                     }
                     catch(Exception ex)
                     {
                         // don't think really have a alternative right now.
                         m_extension.SDKErrorHandler.HandleSdkException(ex);
                         return;
+                    }
+
+                    // The server or its control may have been removed while collection runs.
+                    if (control == null)
+                    {
+                        continue;
                     }
 
                     // Results come back in the order the metrics were added. Left is at index 0
