@@ -982,11 +982,14 @@ namespace WFSDesigner
                         MessageBoxResult messageBoxResult = MessageBox.Show(WFSDesigner.Properties.Resources.SaveChangesPrompt, WFSDesigner.Properties.Resources.SaveChangesPrompt, MessageBoxButton.YesNoCancel, MessageBoxImage.Question, MessageBoxResult.Yes);
                         if (messageBoxResult == MessageBoxResult.Yes)
                         {
-                            // Yes saves and then closes, and No closes without saving. Cancel
-                            // keeps the window open and leaves the project loaded.
+                            // Yes saves and then closes, unless the project save failed or did
+                            // not run, and No closes without saving. Cancel keeps the window open
+                            // and leaves the project loaded.
+                            lastProjectSaveSucceeded = false;
                             FileSaveCommand.Execute(null, this);
-                            CloseWorkflowProject();
-                            e.Cancel = false;
+                            if (lastProjectSaveSucceeded)
+                                CloseWorkflowProject();
+                            e.Cancel = !lastProjectSaveSucceeded;
                         }
                         else if (messageBoxResult == MessageBoxResult.No)
                         {
