@@ -36,6 +36,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Designers
 
             Font captionFont = new Font(e.AmbientTheme.Font, FontStyle.Bold);
             SizeF captionSize = e.Graphics.MeasureString(caption, captionFont);
+            captionFont.Dispose();
             int actualHeight = DefaultHeight;
             if(this.Size.Height > DefaultHeight)
             {
@@ -119,6 +120,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Designers
             stringFormat.LineAlignment = StringAlignment.Far;
 
             graphics.DrawString(caption, captionFont, Brushes.White, actualTextRectangle, stringFormat);
+            stringFormat.Dispose();
+            captionFont.Dispose();
 
             // Draw the image
             Image activityImage = this.Image;
