@@ -410,6 +410,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Designers
 
             Font boldFont = new Font(e.DesignerTheme.Font, FontStyle.Bold);
             SizeF textSize = new SizeF(e.Graphics.MeasureString(Text, boldFont));
+            boldFont.Dispose();
 
             activityTextRectangle = new Rectangle(new Point(xTextOrigin, yTextOrigin), textSize.ToSize());
             // Starts from the span from the icon's left edge to the header text's right edge, then
@@ -547,6 +548,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Designers
             // Draw the name
             Font boldFont = new Font(e.DesignerTheme.Font, FontStyle.Bold);
             e.Graphics.DrawString(Text, boldFont, e.DesignerTheme.ForegroundBrush, activityTextRectangle.Location);
+            boldFont.Dispose();
 
             int i = 0;
             foreach (ActivityMember member in activityMembers)
