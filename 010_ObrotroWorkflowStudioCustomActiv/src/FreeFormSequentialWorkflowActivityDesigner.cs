@@ -334,6 +334,10 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Designers
             e.Graphics.FillRectangle(titleBrush, titleRect);
             e.Graphics.DrawString(this.Text, font, Brushes.White, titleRect);
             e.Graphics.FillRectangle(titleLightingBrush, titleRect);
+            font.Dispose();
+            titleBrush.Dispose();
+            titleLightingBrush.Dispose();
+            baseBrush.Dispose();
 
             this.PaintContainedDesigners(e);
         }
