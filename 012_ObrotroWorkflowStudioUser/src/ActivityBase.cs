@@ -894,7 +894,7 @@ namespace Obrotro.WorkflowStudio.User
                 // we need to just replace this binding value however, there are scenarios where we return an object other than
                 // a string, but we also call ExpandString as part of the string capturing scenario.  We need to handle this the best we can,
                 // without breaking the bindings forever.
-                strippedString = rx.Replace(strippedString, result != null ? result.ToString() : "null", 1);
+                strippedString = rx.Replace(strippedString, m => result != null ? result.ToString() : "null", 1);
                 // The search restarts from the front on each pass, because the first remaining
                 // reference has just been replaced.
                 match = rx.Match(strippedString);
