@@ -207,8 +207,8 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
             catch (XenAPI.Failure xenAPIFailure)
             {
                 // Only XenAPI failures are translated. VM_BAD_POWER_STATE adds the power state of
-                // the last record read. Other non-null messages add no text, and the failure stays
-                // available as the inner exception.
+                // the last record read. Other non-null messages are passed on as they are, and the
+                // failure stays available as the inner exception.
                 StringBuilder summaryBuilder = new StringBuilder();
                 string msg = xenAPIFailure.Message;
                 if (msg != null)
@@ -223,6 +223,10 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
                                 summaryBuilder.AppendFormat("Current power state:{0}", vmRecord.power_state);
                             }
                         }
+                    }
+                    else
+                    {
+                        summaryBuilder.Append(msg);
                     }
                 }
                 else
