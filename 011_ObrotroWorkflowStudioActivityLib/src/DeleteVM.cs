@@ -248,6 +248,10 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
                             sb.AppendFormat("Current power state:{0}",xsvm.power_state);
                         }
                     }
+                    else
+                    {
+                        sb.Append(f.Message);
+                    }
                 }
                 else
                 {
