@@ -32,7 +32,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 }                                           
 
                 // Delay is required in the same way as the service group name.
-                if (!GlobalUtilities.StringValidates(activity, (string)activity.Delay, DisableLorsaLinServiceGroup.DelayProperty))
+                if (!GlobalUtilities.StringValidates(activity, (activity.Delay == null ? null : activity.Delay.ToString()), DisableLorsaLinServiceGroup.DelayProperty))
                 {
                     validationErrors.Add(new ValidationError(String.Format(Properties.Resources.ERR_DisableLorsaLinServiceGroup_DelayReqd), 101, false, DisableLorsaLinServiceGroup.DelayProperty.Name));
                 }               
@@ -64,12 +64,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 }
                 // Port and MemberName must be given together. A port without a member is reported
                 // against MemberName.
-                if (GlobalUtilities.StringValidates(activity, (string)activity.Port, DisableLorsaLinServiceGroup.PortProperty) && !GlobalUtilities.StringValidates(activity, activity.MemberName, DisableLorsaLinServiceGroup.MemberNameProperty))
+                if (GlobalUtilities.StringValidates(activity, (activity.Port == null ? null : activity.Port.ToString()), DisableLorsaLinServiceGroup.PortProperty) && !GlobalUtilities.StringValidates(activity, activity.MemberName, DisableLorsaLinServiceGroup.MemberNameProperty))
                 {
                     validationErrors.Add(new ValidationError(String.Format(Properties.Resources.ERR_DisableLorsaLinServiceGroup_ServiceGroupMemberReqdPortPresent), 101, false, DisableLorsaLinServiceGroup.MemberNameProperty.Name));
                 }
                 // A member without a port is reported against Port. Both set or both empty passes.
-                if (!GlobalUtilities.StringValidates(activity, (string)activity.Port, DisableLorsaLinServiceGroup.PortProperty) && GlobalUtilities.StringValidates(activity, activity.MemberName, DisableLorsaLinServiceGroup.MemberNameProperty))
+                if (!GlobalUtilities.StringValidates(activity, (activity.Port == null ? null : activity.Port.ToString()), DisableLorsaLinServiceGroup.PortProperty) && GlobalUtilities.StringValidates(activity, activity.MemberName, DisableLorsaLinServiceGroup.MemberNameProperty))
                 {
                     validationErrors.Add(new ValidationError(String.Format(Properties.Resources.ERR_DisableLorsaLinServiceGroup_PortReqdServiceGroupMemberPresent), 101, false, DisableLorsaLinServiceGroup.PortProperty.Name));
                 }
