@@ -394,6 +394,9 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
 
             requestStream.Close();
             vmFileStream.Close();
+            using (HttpWebResponse response = (HttpWebResponse)web.GetResponse())
+            {
+            }
         }
 
         [System.Diagnostics.DebuggerNonUserCode]
