@@ -336,7 +336,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to refassembly.
+        ///   Looks up a localized string similar to RefAssembly:.
         /// </summary>
         internal static string DATAFLAG_REFASSEMBLY {
             get {
