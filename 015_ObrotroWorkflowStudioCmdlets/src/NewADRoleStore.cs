@@ -174,6 +174,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
             
             bool generatedContainerDN = false;
+            Runspace runspaceADCmdlets = null;
             Impersonator impersonate = new Impersonator(userHandle);
             try
             {
@@ -230,7 +231,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
                 // A private runspace keeps the snap-in and the $cred variable out of the caller's
                 // session.
-                Runspace runspaceADCmdlets = RunspaceFactory.CreateRunspace();
+                runspaceADCmdlets = RunspaceFactory.CreateRunspace();
                 runspaceADCmdlets.Open();
 
                 //Create and invoke add-pssnapin
@@ -339,6 +340,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                 if (generatedContainerDN)
                 {
                     this.containerDN = null;
+                }
+
+                if (runspaceADCmdlets != null)
+                {
+                    runspaceADCmdlets.Dispose();
                 }
 
                 if (impersonate != null)
