@@ -556,8 +556,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     {
                         var rt = new GALRETIAWorkflowRuntime();
 
-                        // we run the cmdlet therefore must be local
-                        rt.ServerName = Environment.MachineName;
+                        rt.ServerName = computer.Equals(EnglishOnly.LOCALHOST, StringComparison.OrdinalIgnoreCase) ? Environment.MachineName : computer;
                         rt.ServiceName = service.ServiceName;
                         rt.RuntimeFlags = RuntimeFlags.Service;
                         GetServiceInfo(service, ref rt);
