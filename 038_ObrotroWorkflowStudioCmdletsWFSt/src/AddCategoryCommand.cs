@@ -403,13 +403,18 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                     workflowCategories.SubmitChanges();
 
                 #region Check for errors and Write Output to PowerShell Pipeline
-                // A failed submit goes to the trace log only; no error record reaches the caller.
+                // A failed submit is traced and reported to the caller as an error record.
                 if (workflowCategories.Errors.Count > 0)
                 {
                     TraceHelper.TraceError(
                         SourceNameConstants.DSCMDLETS,
                         12307,
                         workflowCategories.Errors[0].Message);
+                    this.WriteError(new ErrorRecord(
+                        new InvalidOperationException(workflowCategories.Errors[0].Message),
+                        "SubmitChangesFailed",
+                        ErrorCategory.WriteError,
+                        this.Name));
                     this.datastore.Close();
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                     return;
