@@ -232,7 +232,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 			if( !m_complete )
 			{
 				u_DiscoObjsLabel.Text = LocalisedString.Load("Framework_","$Discovery_Progress", numDiscovered);
-				u_DiscoObjsLabel.Visible = false;
+				u_DiscoObjsLabel.Visible = true;
 			}
 		}//doProgress
 
@@ -245,6 +245,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 			{
 				object[] args = new object[]{ numDiscovered };
 				this.Invoke( new CompleteDelegate(this.Complete), args );
+				return;
 			}
 
 			Cursor.Current = Cursors.WaitCursor;
@@ -272,7 +273,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 				u_discoveryStatusLbl.Text =  LocalisedString.Load("Framework_","$Discovery_Complete")+":";
 				u_DiscoAbort.Text =  LocalisedString.Load("Framework_","$Close");
 				u_DiscoObjsLabel.Text = LocalisedString.Load("Framework_","$Discovery_Progress", numDiscovered);
-				u_DiscoObjsLabel.Visible = false;
+				u_DiscoObjsLabel.Visible = true;
 				//Toggle so default button is Close not Cancel...just a nicety
 				this.CancelButton = null;
 				this.AcceptButton = u_DiscoAbort;
