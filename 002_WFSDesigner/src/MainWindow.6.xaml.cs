@@ -371,13 +371,15 @@ namespace WFSDesigner
                 {
                     if (System.IO.File.Exists(welcomeDlg.WorkflowProjectPath))
                     {
-                        // Any open project is closed before the chosen one is opened. A path whose
-                        // file no longer exists shows an error with that path instead.
+                        // Any open project is closed through FileCloseProjectCommand, so a cancelled
+                        // prompt also cancels the open. A path whose file no longer exists shows an
+                        // error with that path instead.
                         if (Model.Project != null)
                         {
-                            CloseWorkflowProject();
+                            FileCloseProjectCommand.Execute(null, this);
                         }
-                        OpenWorkflowProject(welcomeDlg.WorkflowProjectPath);
+                        if (Model.Project == null)
+                            OpenWorkflowProject(welcomeDlg.WorkflowProjectPath);
                     }
                     else
                     {
