@@ -164,19 +164,8 @@ namespace WFSDesigner
             {
                 Snippet snippetToDelete = snippetToolboxItem.Snippet;
 
-                // Create an empty snippets file with just a root element, so the Load below does
-                // not fail on first use.
-                if (!File.Exists(Globals.SnippetsFilePath))
-                {
-                    using (XmlWriter xw = XmlWriter.Create(Globals.SnippetsFilePath))
-                    {
-                        XmlDocument xd = new XmlDocument();
-                        xd.AddDeclaration("1.0", "utf-8", null);
-                        XmlNode rootNode = xd.CreateUnappendedNode(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.Snippets);
-                        xd.AppendNode(null, rootNode);
-                        xd.Save(xw);
-                    }
-                }
+                // An empty snippets file is made first, so the Load below does not fail on first use.
+                CreateSnippetsFileIfMissing();
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.Load(Globals.SnippetsFilePath);
                 XmlSerializer snippetSerializer = new XmlSerializer(typeof(Snippet));
@@ -230,6 +219,24 @@ namespace WFSDesigner
             else
             {
                 e.CanExecute = false;
+            }
+        }
+
+        /// <summary>
+        /// Creates an empty snippets file with just a root element when none exists yet.
+        /// </summary>
+        private static void CreateSnippetsFileIfMissing()
+        {
+            if (!File.Exists(Globals.SnippetsFilePath))
+            {
+                using (XmlWriter xw = XmlWriter.Create(Globals.SnippetsFilePath))
+                {
+                    XmlDocument xd = new XmlDocument();
+                    xd.AddDeclaration("1.0", "utf-8", null);
+                    XmlNode rootNode = xd.CreateUnappendedNode(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.Snippets);
+                    xd.AppendNode(null, rootNode);
+                    xd.Save(xw);
+                }
             }
         }
 
@@ -309,19 +316,8 @@ namespace WFSDesigner
             {
                 try
                 {
-                    // Create an empty snippets file with just a root element, so the Load below does
-                    // not fail on first use.
-                    if (!File.Exists(Globals.SnippetsFilePath))
-                    {
-                        using (XmlWriter xw = XmlWriter.Create(Globals.SnippetsFilePath))
-                        {
-                            XmlDocument xd = new XmlDocument();
-                            xd.AddDeclaration("1.0", "utf-8", null);
-                            XmlNode rootNode = xd.CreateUnappendedNode(Obrotro.WorkflowStudio.WFSResources.Properties.Resources.Snippets);
-                            xd.AppendNode(null, rootNode);
-                            xd.Save(xw);
-                        }
-                    }
+                    // An empty snippets file is made first, so the Load below does not fail on first use.
+                    CreateSnippetsFileIfMissing();
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.Load(Globals.SnippetsFilePath);
                     XmlSerializer snippetSerializer = new XmlSerializer(typeof(Snippet));
