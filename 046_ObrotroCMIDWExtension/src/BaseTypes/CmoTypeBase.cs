@@ -43,8 +43,11 @@ namespace Obrotro.CMI.DWExtension.BaseTypes
         /// appears in both. Its priority counter starts again at 60000.
         /// </summary>
         protected CmoTypeBase(Type actualClassType, CmoTypeBase theInheritedCmoType) 
-            : this(actualClassType, theInheritedCmoType.m_typeName, theInheritedCmoType.m_localisedNameKey, theInheritedCmoType.m_isCollection)
         {
+            m_actualClassType = actualClassType;
+            m_typeName        = theInheritedCmoType.m_typeName;
+            m_localisedNameKey  = theInheritedCmoType.m_localisedNameKey;
+            m_isCollection    = theInheritedCmoType.m_isCollection;
             m_tasks = theInheritedCmoType.m_tasks;
         }
 
