@@ -22,7 +22,7 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Application.Alert
 
         // ctor taking application cmo
         public Cmo(Obrotro.CMI.DWExtension.CmoTypes.Application.Cmo affectedObject, Farm.Cmo alertRoot, AlarmState state, DWCmiExtension extension)
-            : base(affectedObject, alertRoot, affectedObject, state, CmoTypes.Server.Alert.CmoType.Instance, extension)
+            : base(affectedObject, alertRoot, affectedObject, state, CmoType.Instance, extension)
         {
         }
 
