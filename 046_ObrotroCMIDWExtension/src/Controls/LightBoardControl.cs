@@ -472,6 +472,10 @@ namespace Obrotro.CMI.DWExtension.Controls
             {
                 if (m_ReconnectingAfterServerUp)
                 {
+                    if (m_LightBoardWMIReader != null)
+                    {
+                        m_LightBoardWMIReader.StopMetricReader(new ServerLightBoardManager.MetricsChangedEventHandler(MetricsChangedEventReceiver));
+                    }
                     m_LightBoardWMIReader = new ServerLightBoardManager(this.m_Server.Name);
                     m_LightBoardWMIReader.StartMetricReader(new ServerLightBoardManager.MetricsChangedEventHandler(MetricsChangedEventReceiver));
                 }
