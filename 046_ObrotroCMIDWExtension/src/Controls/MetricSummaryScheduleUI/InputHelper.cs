@@ -58,9 +58,10 @@ namespace Obrotro.CMI.DWExtension.Controls.MetricSummaryScheduleUI
 
 		private static bool IncludesKey(Keys data, Keys key)
 		{
-			// True when every bit of key is set in data. For example, IncludesShift detects the
+			// For a modifier, true when every bit of key is set in data; otherwise true when the
+			// key code of data equals key. For example, IncludesShift detects the
 			// modifier in Keys.Shift | Keys.Tab.
-			bool modifierState = ((data & key) == key);
+			bool modifierState = ((key & Keys.Modifiers) != 0) ? ((data & key) == key) : ((data & Keys.KeyCode) == key);
 			return modifierState;
 		}
 
