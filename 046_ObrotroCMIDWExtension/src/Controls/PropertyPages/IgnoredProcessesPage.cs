@@ -35,6 +35,7 @@ namespace Obrotro.CMI.DWExtension.Controls.PropertyPages
 		private ColumnHeader u_recommendedProcessesListViewColumnHeader;
 		private ColumnHeader u_additionalProcessesListViewColumnHeader;
 		private MonitoringProfileCmoBase profile;
+		private bool isReadOnly;
 
 		#region CONSTRUCTORS
 
@@ -186,7 +187,7 @@ namespace Obrotro.CMI.DWExtension.Controls.PropertyPages
 		{
 			// No selection disables both buttons. One selection enables both. Several selections
 			// allow remove but not edit, since edit works on a single item.
-			if (u_additionalProcessesListView.SelectedItems.Count == 0)
+			if (isReadOnly || u_additionalProcessesListView.SelectedItems.Count == 0)
 			{
 				SetEditRemove(false, false);
 				return;
@@ -398,6 +399,7 @@ namespace Obrotro.CMI.DWExtension.Controls.PropertyPages
 		{
 			// The list views themselves stay enabled, so their contents can still be scrolled and
 			// read.
+			isReadOnly = true;
 			u_addButton.Enabled = false;
 			u_editButton.Enabled = false;
 			u_removeButton.Enabled = false;
