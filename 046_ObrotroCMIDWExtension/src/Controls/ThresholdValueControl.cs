@@ -84,7 +84,7 @@ namespace Obrotro.CMI.DWExtension.Controls
                 bool overflow = false;
                 try
                 {
-                    decimal valueParsed = decimal.Parse(this.Text, NumberStyles.Number, CultureInfo.InvariantCulture);//parse value
+                    decimal valueParsed = decimal.Parse(this.Text, NumberStyles.Number, CultureInfo.CurrentUICulture);//parse value
                     if (valueParsed < 0.0m || valueParsed > m_maxThreshold)
                     {
                         overflow = true;
@@ -132,7 +132,7 @@ namespace Obrotro.CMI.DWExtension.Controls
                         // rounding: "1.23456" becomes "1.234".
                         this.Text = this.Text.Substring(0, 1 + decimalPointIndex + ThresholdDecimalPlaces);
                         Select(this.Text.Length, 0);
-                        this.m_LastValue = decimal.Parse(this.Text, NumberStyles.Number, CultureInfo.InvariantCulture);
+                        this.m_LastValue = decimal.Parse(this.Text, NumberStyles.Number, CultureInfo.CurrentUICulture);
                     }
                 }
             }
