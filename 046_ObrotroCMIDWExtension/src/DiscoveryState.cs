@@ -536,6 +536,10 @@ namespace Obrotro.CMI.DWExtension
                             DwTrace.WriteLine("Created Server Default Configuration Node");
                             #endregion
                         }
+                        else
+                        {
+                            serverMonitoringNode = null;
+                        }
                     }
 
                     // discover the monitoring profile folders and cached monitoring profiles for this farm
