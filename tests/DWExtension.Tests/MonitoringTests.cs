@@ -196,5 +196,39 @@ namespace DWExtension.Tests
             m_farm.Discover();
             Assert.Equal("Factory", m_farm.Server.AssociatedProfileString);
         }
+
+        public class AlertSource
+        {
+            public event EventHandler<EventArgs> Raised;
+
+            public void Raise()
+            {
+                Raised(this, EventArgs.Empty);
+            }
+        }
+
+        [Fact]
+        public void EventQueue_PausedByAHandler_DeliversTheQueuedEventsOnUnpause()
+        {
+            // The queue that hands the extension's alerts to the console: a handler pauses it, and Unpause delivers the rest.
+            Obrotro.CMI.DWExtension.EventQueue.EventManager queue = new Obrotro.CMI.DWExtension.EventQueue.EventManager();
+            AlertSource source = new AlertSource();
+            System.Threading.ManualResetEvent first = new System.Threading.ManualResetEvent(false), second = new System.Threading.ManualResetEvent(false);
+            queue.CreateEventProxy<EventArgs>(source, "Raised").EventReceived += delegate
+            {
+                if (first.WaitOne(0)) { second.Set(); return; }
+                queue.Pause();
+                first.Set();
+            };
+            queue.Pause();
+            source.Raise();
+            source.Raise();
+            queue.Unpause();
+            Assert.True(first.WaitOne(5000));
+            queue.Unpause();
+            bool delivered = second.WaitOne(5000);
+            queue.Terminate();
+            Assert.True(delivered);
+        }
     }
 }

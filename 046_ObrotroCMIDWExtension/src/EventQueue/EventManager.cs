@@ -338,12 +338,20 @@ namespace Obrotro.CMI.DWExtension.EventQueue
 					result = WaitForUnpauseOrTerminate();
                     if (result == WaitHandles.Unpause)
                     {
-                        Process();
+                        result = Process();
                     }
 					break;
                 case WaitHandles.Process:
                     result = Process();
                     break;
+                }
+                while (result == WaitHandles.Pause)
+                {
+                    result = WaitForUnpauseOrTerminate();
+                    if (result == WaitHandles.Unpause)
+                    {
+                        result = Process();
+                    }
                 }
                 if (result == WaitHandles.Terminate)
                 {
