@@ -404,7 +404,7 @@ namespace Obrotro.CMI.DWExtension.Forms.Common
             else if (e.Cancelled)
             {
                 m_status = LaunchCompletionStatus.Canceled;
-                m_result = e.Result;
+                m_result = null;
             }
             else
             {
