@@ -137,7 +137,7 @@ namespace Obrotro.CMI.DWExtension.Forms
                     if (existingTask != m_customTask)
                     {
                         ICustomActiveContentTask customTask = (existingTask as ICustomActiveContentTask);
-                        if (customTask.CustomTaskInfo.NoNameCompareTo(customMetricTaskInfo) == 0)
+                        if (customTask != null && customTask.CustomTaskInfo.NoNameCompareTo(customMetricTaskInfo) == 0)
                         {
                             return false;
                         }
