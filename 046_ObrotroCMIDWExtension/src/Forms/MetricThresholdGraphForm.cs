@@ -1152,6 +1152,7 @@ namespace Obrotro.CMI.DWExtension.Forms
             u_LocalTimeZoneMenuItem.Enabled         = false;
             u_RemoteTimeZoneMenuItem.Enabled        = false;
             u_ChartContainer.RemoteTimeZone         = null;
+            m_ChartValid                            = false;
 
             // Any monitor from the previous server or instance is stopped before a new one
             // replaces it. If it has already been disposed, that is ignored.
@@ -1333,6 +1334,7 @@ namespace Obrotro.CMI.DWExtension.Forms
                     // isn't loaded yet. Unlicensed servers never start the monitor and never
                     // buffer.
                     m_metricUpdates = new Queue<MetricValue>();
+                    m_receivedHistoricData = false;
                     // Once the points are all loaded from the server, metric updates are flushed until they are not needed anymore
                     // Starting the metric monitor must be inside the try clause, because the SDK will throw an exception if it is unable to connect.
                     m_ServerMetricMonitor.Start();
