@@ -29,6 +29,7 @@ namespace Obrotro.CMI.DWExtension.Forms
             DWCmiExtension extension)
             : base(commitDelegate)
         {
+            InitializeComponent();
             // Pages appear in the order they are added.
             AddPage(page1);
             AddPage(page2);
