@@ -172,14 +172,14 @@ namespace Obrotro.CMI.DWExtension.Forms.PerfmonMetric.CheckBoxGridControl
 			}
 
 			int g = graphics.MeasureString(maxString.ToString(), Font).ToSize().Height + c_headerPadding;
-			if (g > m_headerHeight)
-			{
-				m_headerHeight = g;
-			}
 			// For these two UI culture LCIDs the header gets 3 extra pixels.
 			if (System.Globalization.CultureInfo.CurrentUICulture.LCID == 0x12 || System.Globalization.CultureInfo.CurrentUICulture.LCID == 0x412)
 			{
-				m_headerHeight += 3;
+				g += 3;
+			}
+			if (g > m_headerHeight)
+			{
+				m_headerHeight = g;
 			}
 
 			int rowHeaderWidth;
