@@ -888,6 +888,7 @@ namespace Obrotro.CMI.DWExtension.Forms.PerfmonMetric
             resources.ApplyResources(this.u_logRedScript, "u_logRedScript");
             this.u_logRedScript.Name = "u_logRedScript";
             this.u_logRedScript.CheckedChanged += new System.EventHandler(this.u_logRedScript_CheckedCheck);
+            this.u_logRedScript.CheckedChanged += new System.EventHandler(this.makeDirty);
             // 
             // u_metricConfigGroup
             // 
