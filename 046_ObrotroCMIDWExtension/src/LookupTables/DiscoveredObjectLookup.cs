@@ -294,15 +294,20 @@ namespace Obrotro.CMI.DWExtension.LookupTables
             // progress dialog until the worker closes it.
             if (serverCmo.IsRMServer)
             {
-                if (!m_serverKeyToObjects.ContainsKey(serverCmo.Key))
+                bool loaded;
+                lock (m_dataLock) { loaded = m_serverKeyToObjects.ContainsKey(serverCmo.Key); }
+                if (!loaded)
                 {
                     LoadPerfmonObjects(serverCmo);
                 }
 
                 ValueCollection<Obrotro.CpsSdk.Monitoring.AvailablePerformanceMetric> serverPerfmonObjects = new ValueCollection<AvailablePerformanceMetric>();
-                if (m_serverKeyToObjects.TryGetValue(serverCmo.Key, out serverPerfmonObjects))
+                lock (m_dataLock)
                 {
-                    return serverPerfmonObjects;
+                    if (m_serverKeyToObjects.TryGetValue(serverCmo.Key, out serverPerfmonObjects))
+                    {
+                        return serverPerfmonObjects;
+                    }
                 }
             }
             return null;
@@ -349,8 +354,20 @@ namespace Obrotro.CMI.DWExtension.LookupTables
         {
             lock (m_lock)
             {
-                m_progressDlg = new ActivityForm();
-                m_displayedDialogId = id;
+                lock (m_closeLock)
+                {
+                    m_progressDlg = new ActivityForm();
+                    m_displayedDialogId = id;
+                }
+                // A load that finished before the dialog was shown is closed here.
+                m_progressDlg.Shown += delegate(object sender, EventArgs e)
+                {
+                    lock (m_closeLock)
+                    {
+                        if (m_completedDialogId == id)
+                            ((ActivityForm)sender).Close();
+                    }
+                };
                 m_progressDlg.Text = LocalisedString.Load("$LoadingPerformanceDataCaption");
                 m_progressDlg.MessageText = LocalisedString.Load("$LoadingPerformanceDataText", serverCmo.Name);
                 // ShowDialog blocks here while still holding m_lock. The worker's close is
@@ -368,14 +385,20 @@ namespace Obrotro.CMI.DWExtension.LookupTables
         /// <param name="dialogId"></param>
         private void CloseActivityDialog(Guid dialogId)
         {
-            if (m_progressDlg == null || m_progressDlg.IsDisposed)
-                return;
-            // Close the dialog on the thread that owns it
-            if (m_progressDlg.InvokeRequired)
+            ActivityForm dlg;
+            lock (m_closeLock)
             {
-                // Invoke runs the close on the dialog's owning thread and waits for it, so the
-                // worker finishes only after the close has been handled.
-                m_progressDlg.Invoke(new CloseActivityDialogDelegate(CloseActivityDialog), dialogId);
+                m_completedDialogId = dialogId;
+                dlg = m_progressDlg;
+                // A dialog not yet created or shown is closed by its Shown handler instead.
+                if (dlg == null || dlg.IsDisposed || !dlg.IsHandleCreated || m_displayedDialogId != dialogId)
+                    return;
+            }
+            // Close the dialog on the thread that owns it
+            if (dlg.InvokeRequired)
+            {
+                // BeginInvoke queues the close on the dialog's owning thread without waiting for it.
+                dlg.BeginInvoke(new CloseActivityDialogDelegate(CloseActivityDialog), dialogId);
                 return;
             }
             // We could have been invoked after the called to stop the progress dialog - don't stop it again
@@ -440,6 +463,8 @@ namespace Obrotro.CMI.DWExtension.LookupTables
 
         private bool m_connectionFailure;
         private object m_lock = new object();
+        private object m_closeLock = new object();
+        private Guid m_completedDialogId;
         private ActivityForm m_progressDlg;
         // Used to determine whether the dialog we may have closed was originally created by that task.
         private Guid m_displayedDialogId;
