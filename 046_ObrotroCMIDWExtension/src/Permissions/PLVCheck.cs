@@ -160,7 +160,7 @@ namespace Obrotro.CMI.DWExtension.Permissions
         }
 
         /// <summary>
-        /// Same shape as PermittedToView, but the server comparison differs and the edit permission
+        /// Same shape as PermittedToView, but the edit permission
         /// is checked.
         /// </summary>
         public static bool PermittedToEdit(IPLVPermissions permissions, IPLVContext context)
@@ -171,7 +171,7 @@ namespace Obrotro.CMI.DWExtension.Permissions
                 return true;
 
             if (!VersionOk(context.FarmCmo.FarmVersion, permissions.FarmVersionRequired)) return false;
-            if (context.ServerCmo != null && context.ServerCmo.CpsServerVersion > permissions.ServerVersionRequired) return false;
+            if (context.ServerCmo != null && context.ServerCmo.CpsServerVersion < permissions.ServerVersionRequired) return false;
 
             return CheckPermission(context, permissions.PermissionsRequiredToEdit);
         }
