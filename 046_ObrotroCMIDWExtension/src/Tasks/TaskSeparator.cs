@@ -33,7 +33,7 @@ namespace Obrotro.CMI.DWExtension.Tasks
             set
             {
                 // The settings live on the wrapped task, so assigning them here changes that task.
-                insertAfterTask.ActiveContentSettings = Obrotro.CMI.DWExtension.Types.ActiveContentSettings.Convert(value);
+                insertAfterTask.ActiveContentSettings = value;
             }
         }
 
