@@ -164,7 +164,8 @@ namespace Obrotro.CMI.DWExtension.Types
         {
             return new CustomMetricTaskInfo(taskName, (MetricCounter)leftHandCounter.Clone(),
                 rightHandCounter == null ? null : (MetricCounter)rightHandCounter.Clone(),
-                (string)leftMetricDisplayName.Clone(), (string)rightMetricDisplayName.Clone());
+                (string)leftMetricDisplayName.Clone(),
+                rightMetricDisplayName == null ? null : (string)rightMetricDisplayName.Clone());
         }
 
         #endregion
