@@ -75,6 +75,7 @@ namespace Obrotro.CMI.DWExtension.WMI
 			m_Server = server;
 
 			m_MetricValueObserver.ObjectReady += new ObjectReadyEventHandler(ReadMetricValueAsyncReply);
+			m_MetricValueObserver.Completed += new CompletedEventHandler(ReadMetricValueAsyncCompleted);
 
 			m_Collection = new CollectionOfIActiveContentControl();
 
@@ -197,6 +198,15 @@ namespace Obrotro.CMI.DWExtension.WMI
 		public void Stop()
 		{
 			m_Stopped = true;
+			m_Server.AlarmChanged -= new Server.Cmo.AlarmChangedEventHandler(AlarmStateEventReceiver);
+		}
+
+		private void ReadMetricValueAsyncCompleted(object sender, CompletedEventArgs e)
+		{
+			if (e.Status != ManagementStatus.NoError)
+			{
+				m_ReadNewValue = true;
+			}
 		}
 
 		public bool Stopped
@@ -338,6 +348,7 @@ namespace Obrotro.CMI.DWExtension.WMI
 				// Update the timer ASAP
 				// allows time for the server reconnect.
 				m_UpdateTime = DateTime.Now.Ticks + ErrorRefreshInterval;
+				m_ReadNewValue = true;
 				m_ServerDown = false;
 			}
 			else if (e.Current == AlarmState.WMI_DISCONNECT)
