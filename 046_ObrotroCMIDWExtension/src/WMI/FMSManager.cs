@@ -356,6 +356,10 @@ namespace Obrotro.CMI.DWExtension.WMI
                     if (!supportsFarmWideEvents)
                     {
                         m_Farm.WmiConnectionServer = originalWmiConnectionServer;
+                        if (originalWmiConnectionServer != null)
+                        {
+                            m_WmiScope.Path.Server = originalWmiConnectionServer.Name;
+                        }
                     }
                 }
 
@@ -1495,14 +1499,11 @@ namespace Obrotro.CMI.DWExtension.WMI
                                     {
                                         if (!serverDownHash.ContainsKey(server.ImaHostID))
                                         {
-                                            if (!m_downServers.ContainsKey(server.ImaHostID))
-                                            {
-                                                m_downServers.Add(server.ImaHostID, null);
-                                                server.AlarmState = AlarmState.None;
-                                                cmos.Add(new Obrotro.CMI.DWExtension.CmoTypes.Server.AlertServerUpDown.Cmo(m_Farm, server, AlarmState.None, m_Extension));
+                                            m_downServers.Remove(server.ImaHostID);
+                                            server.AlarmState = AlarmState.None;
+                                            cmos.Add(new Obrotro.CMI.DWExtension.CmoTypes.Server.AlertServerUpDown.Cmo(m_Farm, server, AlarmState.None, m_Extension));
 
-                                                serversWithCmoChanges.Add(server);
-                                            }
+                                            serversWithCmoChanges.Add(server);
                                         }
                                     }
                                 }
@@ -1649,6 +1650,10 @@ namespace Obrotro.CMI.DWExtension.WMI
             catch (ThreadAbortException)
             {
                 // eat it
+            }
+            catch (Exception e)
+            {
+                DwTrace.Exception(e);
             }
         }
         #endregion
