@@ -28,8 +28,8 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Farm.AlertSDBImport
         #region construction
 
 		/// <summary>
-		/// Builds a live alert for one affected object; its identifier is derived from that
-		/// object's identifier.
+		/// Builds a live alert for one affected object; its identifier is derived from the
+		/// associated server's identifier.
 		/// </summary>
 		public Cmo( ICmo affectedObject, Obrotro.CMI.DWExtension.CmoTypes.Farm.Cmo farm, Server.Cmo serverCmo, AlarmState state, DWCmiExtension extension) :
 			base ( affectedObject, farm, serverCmo, state, CmoType.Instance, extension) 
@@ -61,11 +61,15 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Farm.AlertSDBImport
                     // on others, and has the same GUID. To prevent discovery errors with the same named object being created under
                     // two branches of the tree merge the object GUID id with the guid of the 'associated' server rather than the
                     // farm.
-                    if ( AffectedObject != null )
+                    if ( AlertRaisedBy != null )
                     {
-                        // For example, an affected object with identifier "S1" gives
+                        // For example, an associated server with identifier "S1" gives
                         // "RMSDBIMPORTALERT_S1", so each server gets its own entry whichever farm
                         // creates it.
+                        return "RMSDBIMPORTALERT_" + AlertRaisedBy.GlobalObjectIdentifier;
+                    }
+                    else if ( AffectedObject != null )
+                    {
                         return "RMSDBIMPORTALERT_" + AffectedObject.GlobalObjectIdentifier;
                     }
                     else
