@@ -692,7 +692,11 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management
                 case 1:
                     // if this is a marlin site (no config) but it has no parentGroup
                     // then it is an unconfigured marlin site so we should set the state correctly
-                    if (Provider.HasConfiguration || ParentGroup != null)
+                    if (!WIManagement.IsSupportedVersion(m_AllProviders.Values[0].Version))
+                    {
+                        m_State = State.UnsupportedVersion; // the only provider is of a non-supported version
+                    }
+                    else if (m_AllProviders.Values[0].HasConfiguration || ParentGroup != null)
                     {
                         m_State = State.None; // if there's one provider (and it has a config, or is a grouped site) assume nothing is happening
                     }
@@ -743,7 +747,8 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management
                     // WI 4.0 can't be upgraded directly to WI 5.0, because WI 4.0 Remote site can't be configured from Admin.
                     if (MajorMinorVersion.WI45.Equal(targetMajorMinorVersion)
                         || MajorMinorVersion.WI46.Equal(targetMajorMinorVersion)
-                        || MajorMinorVersion.WI50.Equal(targetMajorMinorVersion))
+                        || (MajorMinorVersion.WI50.Equal(targetMajorMinorVersion)
+                            && !MajorMinorVersion.WI40.Equal(sourceMajorMinorVersion)))
                     {
                         isUpgraded = true;
                     }

@@ -139,5 +139,22 @@ namespace WebInterface.Tests
                 ConfigurationSource.formatSiteMgrCmdLineStr(new[] { "a", "b" }, 8080, XMLServiceTransport.HTTPS, 443));
             Assert.Equal("a:80,b:80", ConfigurationSource.formatPreVer45SiteMgrCmdLineStr(new[] { "a", "b" }, 80));
         }
+
+        [Fact]
+        public void A50SiteBesideIts45SiteIsAnUpgradeButNotBesideIts40Site()
+        {
+            ConfigurationManagerClass service = new ConfigurationManagerClass();
+            foreach (string[] site in new[] { new[] { "from45", "4.5.0.0" }, new[] { "from45", "5.0.0.0" }, new[] { "from40", "4.0.0.0" }, new[] { "from40", "5.0.0.0" } })
+                service.RegisterComponent(site[0], site[1], RegistrationNames, new[] { "wi", "aspx", "", "", "webinterface" });
+            object admin = null;
+            service.CreateConfigAdmin(ref admin);
+            SiteManagerFactory.Instance().AddRemoteTestManager(new RemoteSiteManager("upgrade-host", (IConfigAdmin)admin, ((IConfigAdmin)admin).FarmUniqueId));
+
+            WIManagement.GetInstance().PopulateFrom(new[] { "upgrade-host" });
+
+            IConfigurableSite[] sites = WIManagement.GetInstance().AllSites.ToArray();
+            Assert.Equal(State.UpgradedSite, sites.Single(s => s.ComponentId == "from45").State);
+            Assert.Equal(State.UnsupportedVersion, sites.Single(s => s.ComponentId == "from40").State);
+        }
     }
 }
