@@ -216,11 +216,11 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Local
         {
             IAuthPoint authPoint = null;
 
-            // Only a version equal to 5.0 reads AuthenticationPoint. Every other version uses the
+            // Versions 5.0 and above read AuthenticationPoint. Earlier versions use the
             // Federated flag.
-            if (m_Version.MajorMinor.Equal(MajorMinorVersion.WI50))
+            if (m_Version.MajorMinor.GreaterThanOrEqual(MajorMinorVersion.WI50))
             {
-                // 5.0
+                // 5.0 and above
 
                 string authPointEnum = GetBootstrapValue(BootstrapData.KEY_AUTH_POINT);
 
