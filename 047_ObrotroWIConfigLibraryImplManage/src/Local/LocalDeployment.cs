@@ -69,7 +69,6 @@ public class LocalDeployment : ISiteDeployment
             }
             arg.Append('"');
             arg.Append(CreateLogFileOption(SITE_MODIFY_LOG_FILE_NAME));
-            arg.Append('"');
             m_Site.m_LocalSiteManager.Launch(arg.ToString(), null, out error);
         }
 
