@@ -59,8 +59,8 @@ namespace Obrotro.CMI.ReportCentre.Interface
 
 		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 		{
-			// The keys keep insertion order, which is field order.
-			return new StandardValuesCollection(m_Lookup.Keys);
+			// The values keep insertion order, which is field order.
+			return new StandardValuesCollection(m_Lookup.Values);
 		}
 	}
 }

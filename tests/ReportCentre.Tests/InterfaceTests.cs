@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using Obrotro.CMI.ReportCentre.Interface;
 using Obrotro.CMI.ReportCentre.Interface.CommonTypes.ObjectSelector;
 using Xunit;
 
@@ -43,6 +46,26 @@ namespace ReportCentre.Tests
 
             SelectionTypeAttribute attribute = new SelectionTypeAttribute("Server", typeof(ServerProxy));
             Assert.Equal(new[] { "Zone" }, Array.ConvertAll(attribute.Properties, p => p.Name));
+        }
+
+        [TypeConverter(typeof(GlobalisedEnumConverter))]
+        public enum OrderBy { ServerName, Availability }
+
+        public class OrderedReport
+        {
+            public OrderBy Order { get; set; }
+        }
+
+        [Fact]
+        public void GlobalisedEnumConverter_OffersValuesThatTheGridSetsAndShowsByName()
+        {
+            OrderedReport report = new OrderedReport();
+            PropertyDescriptor order = TypeDescriptor.GetProperties(report)["Order"];
+            object chosen = order.Converter.GetStandardValues().Cast<object>().Last();
+
+            order.SetValue(report, chosen);
+            Assert.Equal(OrderBy.Availability, report.Order);
+            Assert.Equal("Availability", order.Converter.ConvertToString(chosen));
         }
     }
 }
