@@ -264,7 +264,10 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.GroupPolicy
                 if (gposIn != null)
                 {
                     gpoTemplate = GPOHelper.GetGPO(gposIn.DomainName, gposIn.DisplayName, gposIn.ID);
-                    logGPOTemplate = gpoTemplate.DisplayName;
+                    if (gpoTemplate != null)
+                    {
+                        logGPOTemplate = gpoTemplate.DisplayName;
+                    }
                 } else
                 {
                     
@@ -325,15 +328,14 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.GroupPolicy
                     throw new System.ArgumentException(String.Format(Properties.Resources.ERR_GPOAlreadyExists, newDisplayName, newDomain));
                 }
 
-                if (gpoTemplate == null)
+                if (gpoTemplate == null && this.InputGPOTemplate == null)
                 {
                     // This is reached only when no input object was given, and either the name or
                     // the GUID may be empty here.
                     gpoTemplate = GPOHelper.GetGPO(templateDomain, templateName, templateGuid);
                 }
 
-                // When the lookup returns null, no copy is made, Output keeps its previous value
-                // and the activity still closes.
+                // When the lookup returns null, no copy is made and an error is raised.
                 if (gpoTemplate != null)
                 {
                     logGPOTemplate = gpoTemplate.DisplayName;
@@ -368,6 +370,10 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.GroupPolicy
                         }
                         throw new System.ArgumentException(sErr);
                     }                   
+                }
+                else
+                {
+                    throw new System.ArgumentException(Properties.Resources.ERR_NoGPOFoundMatchingProperties);
                 }
 
 
