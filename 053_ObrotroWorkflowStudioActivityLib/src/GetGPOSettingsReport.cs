@@ -441,6 +441,10 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.GroupPolicy
                         // Return the GPO report
                         GPOReportResults = (GPMResultClass)GPO.GenerateReportToFile(reportType, reportPath);
                     }
+                    else
+                    {
+                        throw new ArgumentException(Properties.Resources.ERR_NoGPOFoundMatchingProperties);
+                    }
                 }
 
                 // ReportFileOutput is set only when the report call returned a Result. Otherwise
