@@ -417,8 +417,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.GroupPolicy
                 {
                     gpo = GPOHelper.GetGPO(GPODomain, GPOName, GPOGuid);
                 }
-                // When the lookup returns null, nothing is changed and GPOOutput keeps its
-                // previous value, yet the activity still closes normally.
+                // When the lookup returns null, nothing is changed and the activity fails.
+                if (gpo == null)
+                {
+                    throw new ArgumentException(Properties.Resources.ERR_NoGPOFoundMatchingProperties);
+                }
                 if (gpo != null)
                 {
                     //Get GPMSecurityInfoClass
