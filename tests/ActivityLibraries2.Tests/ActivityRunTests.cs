@@ -144,5 +144,23 @@ namespace ActivityLibraries2.Tests
             Assert.Equal("1.25", Step<RoundNumber>(result, "awayFromZero").Output);
             Assert.Equal("1.24", Step<RoundNumber>(result, "toEven").Output);
         }
+
+        [Fact]
+        public void ProvisioningServerConnectionStillAnswersAfterItIsSaved()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            using (ServiceHost host = new ServiceHost(new ProvisioningServerDouble()))
+            {
+                host.AddServiceEndpoint(typeof(ICommandSet), new NetTcpBinding(), "net.tcp://127.0.0.1:" + (port + 1) + "/pvs/mapi/commandset");
+                host.Open();
+                PVSConnection connection = new PVSConnection("127.0.0.1", port, "TCP", "admin", "secret", "LAB");
+                // Persisting a workflow saves its connection; the running workflow goes on using it.
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(new System.IO.MemoryStream(), connection);
+                Assert.Equal(7, connection.Channel.KeepAlive(7));
+            }
+        }
     }
 }

@@ -165,11 +165,12 @@ namespace Obrotro.WorkflowStudio.CustomActivities.ProvisioningServer
         [SecurityPermission(SecurityAction.Demand, SerializationFormatter = true)]
         public void GetObjectData(SerializationInfo si, StreamingContext context)
         {
-            // Saving closes the live channel but leaves the reference set. This instance's Channel
-            // then cannot be used again, and only a deserialized copy gets a new one.
+            // Saving closes the live channel, then reconnects so this instance keeps a usable
+            // Channel. A deserialized copy gets its own new one.
             if (this.Channel != null)
             {
                 this.Channel.Close();
+                connect();
             }
             si.AddValue("Hostname", Hostname);
             si.AddValue("Port", Port);
