@@ -15,7 +15,9 @@ namespace Obrotro.WorkflowStudio.Services.WindowsService
                 // The default parameter matches in any letter case.
                 if (args[0].Equals(EnglishOnly.Param_Default, StringComparison.OrdinalIgnoreCase))
                 {
-                    serviceToRun = new ServiceBase[] { new WorkflowRuntimeHostService(args[1], args[2], true) };
+                    serviceToRun = args.Length >= 3
+                        ? new ServiceBase[] { new WorkflowRuntimeHostService(args[1], args[2], true) }
+                        : new ServiceBase[] { new WorkflowRuntimeHostService() };
                 }
                 else
                 {
