@@ -71,7 +71,9 @@ namespace Obrotro.WorkflowStudio.Services.WindowsService
                 //remove the \"serviceName\", the serviceName and the default parameter
                 imagePathRegValue = imagePathRegValue.Replace("\"" + serviceName + "\"", "");
                 // The quoted form is removed first so that no empty quote pair is left behind.
-                imagePathRegValue = imagePathRegValue.Replace(serviceName, "");
+                imagePathRegValue = imagePathRegValue.TrimEnd();
+                if (imagePathRegValue.EndsWith(" " + serviceName, StringComparison.Ordinal))
+                    imagePathRegValue = imagePathRegValue.Substring(0, imagePathRegValue.Length - serviceName.Length);
                 // Only the leading-space form of the default parameter is removed.
                 imagePathRegValue = imagePathRegValue.Replace(string.Format(CultureInfo.InvariantCulture, " {0}", EnglishOnly.Param_Default), "");
 
