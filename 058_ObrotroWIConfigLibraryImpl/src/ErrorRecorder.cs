@@ -95,7 +95,7 @@ namespace Obrotro.WI.ConfigLibraryImpl
             /// <summary>
             /// A setting was supposed to indicate SSL mode but did not parse correrctly.
             /// </summary>
-            public const int BAD_SSL_CONNECTION_MODE = 3;
+            public const int BAD_SSL_CONNECTION_MODE = 4;
 
             /// <summary>
             /// A setting was supposed to indicateaan option for keyboard passthroughbut did not
