@@ -57,12 +57,12 @@ namespace Obrotro.WI.ConfigLibraryImpl
             try
             {
                 // ClearConfiguration is virtual, so the 4.5 and 4.6 resets run here as well. A
-                // ConfigurationException is dropped, which leaves the object cleared or only
-                // partly rebuilt.
+                // ConfigurationException is passed on to the caller, as the object may be cleared
+                // or only partly rebuilt.
                 ClearConfiguration();
                 WIConfigurationParser.BuildMCMConfiguration(this, Settings);
             }
-            catch ( ConfigurationException) { }
+            catch ( ConfigurationException) { throw; }
         }
 
         /// <summary>
