@@ -195,8 +195,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing {
                 if (enumSettings.Refresh.DefaultValNonZero)
                 {
                     irefref.source = IconRefresh.Never;
-                    // This value does not last, because the policy is overwritten just below with
-                    // the icon refresh result.
+                    // A "0" icon refresh also resets the app data cache refresh policy to the default.
                     enumSettings.Refresh.AppDataCacheRefreshPolicy = defaultRefresh;
                 }
                 else
@@ -216,9 +215,6 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing {
                 }
             }
 
-            // Whatever the refresh parsing above produced, the app data cache refresh policy ends
-            // up as the integer value of the IconRefresh chosen here.
-            enumSettings.Refresh.AppDataCacheRefreshPolicy = (int)irefref.source;
             diConfig.IconRefreshPolicy = irefref.source;
 
             diConfig.EnableFileTypeAssociation = GetBool( "EnableFileTypeAssociation", true, XmlBoolXZero , document.DesktopIntegration.FileAssociationAllowedXml );
@@ -241,9 +237,8 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing {
             if ( hasApplicationReconnect )
             {
                 Obrotro.WI.Configuration.PNAClient.UI.IReconnect rcConfig = (Obrotro.WI.Configuration.PNAClient.UI.IReconnect) configuration.ReconnectConfig;
-                // The mapping is inverted: true from the document gives
-                // ApplicationReconnectMode.Off, and false gives On.
-                rcConfig.ApplicationReconnectMode        = GetBool("reconnect at logon", true, XmlBoolXZero, document.UIConfig.ReconnectConfig.ApplicationReconnectModeXml) ? ApplicationReconnectMode.Off : ApplicationReconnectMode.On;
+                // True from the document gives ApplicationReconnectMode.On, and false gives Off.
+                rcConfig.ApplicationReconnectMode        = GetBool("reconnect at logon", true, XmlBoolXZero, document.UIConfig.ReconnectConfig.ApplicationReconnectModeXml) ? ApplicationReconnectMode.On : ApplicationReconnectMode.Off;
                 rcConfig.DisableApplicationReconnectButton = GetBool("disable application reconnect button", false, XmlBoolXZero, document.UIConfig.ReconnectConfig.DisableApplicationReconnectButtonXml);
             }
 
@@ -309,13 +304,13 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing {
                     method = "ExpiryNotification";
                 }
 
-                // Enum.Parse is case-sensitive here and throws ArgumentException for a name
-                // outside ChangePasswordMethod, which ends the import at this point.
-                changePassword.ChangePasswordMethod = (ChangePasswordMethod)System.Enum.Parse( typeof(ChangePasswordMethod),
+                // Enum.Parse ignores case here. A name outside ChangePasswordMethod keeps the
+                // previous method and the import continues.
+                setOrDefault( () => changePassword.ChangePasswordMethod = (ChangePasswordMethod)System.Enum.Parse( typeof(ChangePasswordMethod),
                                                                                                GetString( "change password method",
                                                                                                           "Never",
                                                                                                           method ),
-                                                                                               false );
+                                                                                               true ), null );
             }
 
             // Will default to Explicit > Internet if the properties are not present in the configuration file.
