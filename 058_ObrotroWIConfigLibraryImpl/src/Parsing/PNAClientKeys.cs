@@ -432,8 +432,8 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
             FAILOVER_NAME = "Failover";
             APP_ACCESS_NAME = "AppAccess";
             LOGON_NAME = "Logon";
-            // CHANGE_PASSWORD_NAME is used twice: for the root-level section here and again as an
-            // entry in REQUEST_NAMES_4_6.
+            // CHANGE_PASSWORD_NAME is used for the root-level section here. The Request child
+            // in REQUEST_NAMES_4_6 uses CHANGE_PASSWORD_LOCATION_NAME instead.
             CHANGE_PASSWORD_NAME = "ChangePassword";
             UI_NAME = "UserInterface";
             RECONNECT_OPTIONS_NAME = "ReconnectOptions";
@@ -725,13 +725,13 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
                                       RECONNECT_NAME
                                   };
 
-            // Same as REQUEST_NAMES, with CHANGE_PASSWORD_NAME inserted between RESOURCE_NAME and
+            // Same as REQUEST_NAMES, with CHANGE_PASSWORD_LOCATION_NAME inserted between RESOURCE_NAME and
             // RECONNECT_NAME.
             REQUEST_NAMES_4_6 = new string[]
                                 {
                                     ENUMERATION_NAME,
                                     RESOURCE_NAME,
-                                    CHANGE_PASSWORD_NAME,
+                                    CHANGE_PASSWORD_LOCATION_NAME,
                                     RECONNECT_NAME
                                 };
 
