@@ -1103,8 +1103,8 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
         private static void SaveReconnectSettings(XmlNode node, string name, IUserSettableReconnectOption config, PNAClientConfigurationDocument settings)
         {
             XmlNode reconnectNode = settings.GetChildNode(node, name);
-            XmlNode disconnectedNode = settings.GetChildNode(reconnectNode, PNAClientKeys.ACTIVE_NAME);
-            XmlNode activeNode = settings.GetChildNode(reconnectNode, PNAClientKeys.DISCONNECTED_NAME);
+            XmlNode disconnectedNode = settings.GetChildNode(reconnectNode, PNAClientKeys.DISCONNECTED_NAME);
+            XmlNode activeNode = settings.GetChildNode(reconnectNode, PNAClientKeys.ACTIVE_NAME);
 
             // Auto writes true to both elements, None writes false to both, and Active writes true
             // to one and false to the other. Any other value leaves both elements with their
