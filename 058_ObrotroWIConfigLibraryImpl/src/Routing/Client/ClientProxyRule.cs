@@ -88,6 +88,10 @@ namespace Obrotro.WI.ConfigLibraryImpl.Routing.Client
 
 		public override String ToString() 
 		{
+			if (this.Condition == null)
+			{
+				return "," + result;
+			}
 			return this.Condition.Subnet.ToString() + "/" + this.Condition.Mask.ToString()
 				+ "," + result;
 		}
