@@ -258,7 +258,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.UI
                     throw new ArgumentException();
                 }
 
-                customisedText = value as CustomText45;
+                customisedText = (CustomText45)value;
             }
         }
     }
@@ -464,7 +464,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.UI
                     throw new ArgumentException();
                 }
 
-                customisedText = value as CustomText50;
+                customisedText = (CustomText50)value;
             }
         }
     }
