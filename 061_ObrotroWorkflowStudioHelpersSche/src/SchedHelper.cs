@@ -481,7 +481,7 @@ namespace Obrotro.WorkflowStudio.Helpers.SchedHelper
             }
             catch
             {
-                its.Activate(taskName, ref WinTask10Guids.CLSID_Task, out o);
+                its.Activate(taskName, ref WinTask10Guids.IID_ITask, out o);
                 inUse = true;
             }
 
@@ -565,7 +565,7 @@ namespace Obrotro.WorkflowStudio.Helpers.SchedHelper
                 its.NewWorkItem(guidString, ref WinTask10Guids.CLSID_Task, ref WinTask10Guids.IID_ITask, out o);
             } catch (Exception) //May throw E_ALREADY_EXISTS if job already exists
             {
-                its.Activate(guidString, ref WinTask10Guids.CLSID_Task, out o);   
+                its.Activate(guidString, ref WinTask10Guids.IID_ITask, out o);   
             }
 
             string tempPath = GetTempFolder() + EnglishOnly.Task_TempFileName_Prefix + guidString;
