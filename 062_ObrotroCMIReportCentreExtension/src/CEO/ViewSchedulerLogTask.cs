@@ -90,6 +90,13 @@ namespace Obrotro.CMI.ReportCentreExtension.CEO
 							CtxButton.OK, MessageBoxIcon.Exclamation);
 						return null;
 					}
+					catch(FileNotFoundException notFound)
+					{
+						CtxMessageBox.Show(LocalisedString.Load("ReportCentre_Task_", "$ViewSchedulerLog_CannotOpenLog", notFound.Message),
+							LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"), CtxButton.OK,
+							CtxButton.OK, MessageBoxIcon.Exclamation);
+						return null;
+					}
 
 					// With a bare path the shell opens the log in whatever program is associated
 					// with the file, which is why OpensInNewWindows returns true.
