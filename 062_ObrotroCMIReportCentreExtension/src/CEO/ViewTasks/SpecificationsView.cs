@@ -80,6 +80,10 @@ namespace Obrotro.CMI.ReportCentreExtension.CEO.ViewTasks
 			{
 				components.Dispose();
 			}
+			if ( disposing )
+			{
+				ReportSpecification.Created -= new ReportSpecification.CreatedEventHandler(NewSpecification);
+			}
 			base.Dispose( disposing );
 		}
 
