@@ -76,6 +76,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Generic
 					if ( detail.PropertyType.Equals( property.PropertyType ) ) 
 						return;
 					string error = string.Format("An attempt has been made to register a duplicate property name with a different type for a CMO.  The CMO type is {0} and the property name is {1}.  This was first registered with type {2} and an attempt has been made to register it with type {3}.\\n\\nThis probably means that proxy classes for selected objects in Report Types have the same property for a CMO type but different types.\\n",  Name, property.Name, detail.PropertyType.Name, property.PropertyType.Name );
+					throw new InvalidOperationException( error );
 				}
 			}
 			m_Properties.Add( new PropertyDetail(property) );
