@@ -178,7 +178,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Job
 					// The framework is notified only when at least one deletion succeeded.
 					if (deletedCmos.Count > 0)
 					{
-						((ReportCentreExtension.RCExtension)extension).Framework.NoteCmosChanged(cmos, NotificationFlags.JobRemoved);
+						((ReportCentreExtension.RCExtension)extension).Framework.NoteCmosChanged(deletedCmos, NotificationFlags.JobRemoved);
 					}
 				}
 				catch (Exception)
