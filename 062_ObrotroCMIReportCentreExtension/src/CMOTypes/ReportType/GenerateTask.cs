@@ -150,8 +150,9 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.ReportType
 					new Wizard(wizardContext, cmo.ReportTypeInstance, true).ShowDialog();
 				}
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				CtxMessageBox.Show(ex.Message, LocalisedString.Load ("ReportCentre_Global_", "$MessageDialogCaption"), CtxButton.OK, MessageBoxIcon.Error);
 			}
 			return null;
 		}
