@@ -178,11 +178,11 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec
             // Only an explicit YES deletes anything.
             if (okCancel == CtxButton.YES)
             {
-                // An exception ends the loop and skips the notification below, with no message
-                // shown.
+                // An exception ends the loop; specs already deleted are still reported and the
+                // error is shown.
+                CollectionOfICmo cmosAffected = new CollectionOfICmo();
                 try
                 {
-                    CollectionOfICmo cmosAffected = new CollectionOfICmo();
                     foreach (Cmo cmo in cmos)
                     {
                         // Only when the spec file is deleted does the CMO count as affected and
@@ -216,8 +216,15 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec
                         (extension as RCExtension).Framework.NoteCmosChanged(cmosAffected, NotificationFlags.Deleted);
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    if (cmosAffected.Count > 0)
+                    {
+                        (extension as RCExtension).Framework.NoteCmosChanged(cmosAffected, NotificationFlags.Deleted);
+                    }
+                    CtxMessageBox.Show(ex.Message,
+                        LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
+                        CtxButton.OK, MessageBoxIcon.Error);
                 }
             }
 
