@@ -134,11 +134,12 @@ namespace Obrotro.CMI.ReportCentreExtension.ReportGenerator
                 files = Directory.GetFiles(sReportDir, "Report.*");
                 if (files.Length == 0)
                 {
-                    Stream strReportData = new FileStream(
-                        Path.Combine(OutputDirectory, c_DataFileName), FileMode.Open, FileAccess.Read, FileShare.Read);
-
-                    // Generate report.
-                    this.Specification.ReportType.Render(strReportData, OutputDirectory, format);
+                    using (Stream strReportData = new FileStream(
+                        Path.Combine(OutputDirectory, c_DataFileName), FileMode.Open, FileAccess.Read, FileShare.Read))
+                    {
+                        // Generate report.
+                        this.Specification.ReportType.Render(strReportData, OutputDirectory, format);
+                    }
 
                     // Search again.
                     files = Directory.GetFiles(sReportDir, "Report.*");
