@@ -43,6 +43,9 @@ namespace Obrotro.CMI.ReportCentreExtension.ReportGenerator
         {
             try
             {
+                if (job.Status == null)
+                    return Instance;
+
                 if (job.Status.IsComplete)
                     return FinishedState.Instance;
 
