@@ -249,6 +249,7 @@ namespace Obrotro.CMI.ReportCentreExtension.Specification
 			if(!m_Specification.Disseminate)
 			{
 				formatter.AddEntry(LocalisedString.Load("ReportCentre_Specification_", "$NoPublishing"));
+				formatter.EndSection();
 				return;
 			}
 			else
