@@ -193,7 +193,11 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Controls
 				if (value == null)
 					throw new ArgumentNullException();
 
+				if (m_PropertyDescriptor != null && m_Object != null)
+					m_PropertyDescriptor.RemoveValueChanged(m_Object, new System.EventHandler(OnValueChanged));
+
 				m_Object = value;
+				m_PropertyDescriptor = null;
 				if (m_Property != null)
 					CreateDescriptor();
 			}
