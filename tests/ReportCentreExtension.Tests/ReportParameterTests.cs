@@ -15,6 +15,15 @@ namespace ReportCentreExtension.Tests
         public Interval Period { get { return m_Period; } set { m_Period = value; } }
     }
 
+    /// <summary>A report type with a value chosen from a fixed list, which the wizard shows as a drop-down.</summary>
+    [Serializable]
+    public class WeekdayReport : ServerListReport
+    {
+        private DayOfWeek m_Day = DayOfWeek.Wednesday;
+
+        public DayOfWeek Day { get { return m_Day; } set { m_Day = value; } }
+    }
+
     // The report parameters page of the wizard: a report type's period is set through its
     // "Define" button, which opens the time interval dialog laid out and listed from its resources.
     public class ReportParameterTests
@@ -65,6 +74,24 @@ namespace ReportCentreExtension.Tests
             DateTime now = new DateTime(2024, 5, 31, 12, 0, 0);
             Assert.Equal(now.AddDays(-14), report.Period.GetStart(now));
             Assert.Equal(now, report.Period.GetEnd(now));
+        }
+
+        [Fact]
+        public void ADropDownParameter_ShowsTheReportsValue_AndKeepsItWhenThePageIsLeft()
+        {
+            WeekdayReport report = new WeekdayReport();
+            using (Form host = new Form())
+            {
+                foreach (Control page in new ReportTypePageMarshaller(report).Pages)
+                {
+                    host.Controls.Add(page);
+                }
+                host.Show();
+                Assert.Equal(DayOfWeek.Wednesday, Find<ComboBox>(host, "u_List").SelectedItem);
+                host.ValidateChildren();
+            }
+
+            Assert.Equal(DayOfWeek.Wednesday, report.Day);
         }
     }
 }

@@ -112,9 +112,8 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Controls
 		/// <param name="args">The event args that may hold more information. These are usually not useful.</param>
 		protected override void OnValueChanged(object sender, System.EventArgs args)
 		{
-			// The property value is converted to its string form before it is selected in the
-			// list.
-			u_List.SelectedItem = Descriptor.Converter.ConvertTo(Value, typeof(string));
+			// The property value is selected in the list of standard values.
+			u_List.SelectedItem = Value;
 			base.OnValueChanged(sender, args);
 		}
 
