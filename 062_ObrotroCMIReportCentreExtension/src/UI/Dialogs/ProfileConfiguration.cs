@@ -210,7 +210,11 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Dialogs
                 }
                 catch( Exception e )
                 {
-                    // No data has been moved at this point, so the dialog just reports and closes.
+                    // No data has been moved at this point, so the hint is put back and the dialog
+                    // reports and closes.
+                    config.Hint = m_OriginalUseRoaming
+                        ? ReportCentre.Configuration.StorageRoot.HintType.RoamingProfile
+                        : ReportCentre.Configuration.StorageRoot.HintType.StaticProfile;
                     CtxMessageBox.Show( LocalisedString.Load( "ReportCentre_Global_", "$SaveConfigFailureMessage" ),
                         LocalisedString.Load( "ReportCentre_Global_", "$MessageDialogCaption" ),
                         CtxButton.OK, CtxButton.OK, MessageBoxIcon.Error, e.Message );
@@ -362,6 +366,10 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Dialogs
             {
                 // An application has taken our directories. Ignore
             }
+            catch( UnauthorizedAccessException )
+            {
+                // Access to part of the old profile is denied. Ignore
+            }
             return true;
         }
 
@@ -429,10 +437,10 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Dialogs
 
                         // Attributes and times are set after the copy, since writing the content
                         // gives the destination new timestamps.
-                        File.SetAttributes( dstName, curFile.Attributes );
                         File.SetCreationTimeUtc( dstName, curFile.CreationTimeUtc );
                         File.SetLastWriteTimeUtc( dstName, curFile.LastWriteTimeUtc );
                         File.SetLastAccessTimeUtc( dstName, curFile.LastAccessTimeUtc );
+                        File.SetAttributes( dstName, curFile.Attributes );
                     }
                     catch( IOException e )
                     {
