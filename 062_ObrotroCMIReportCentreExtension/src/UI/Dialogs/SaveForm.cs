@@ -289,9 +289,11 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Dialogs
 		private void u_okButton_Click(object sender, System.EventArgs e)
 		{
 			// Set the spec details to that contained in the form.
+			string previousDescription = m_spec.Description;
+			string previousName = m_spec.Name;
 			m_spec.Description = u_descriptionTextBox.Text;
 			// ValidateName checks the spec's own Name, so the trimmed text must be stored first;
-			// the spec keeps both entered values even when the name is rejected.
+			// the previous values are restored when the name is rejected.
 			m_spec.Name = u_nameTextBox.Text.Trim();
 
 			// Check that the entered name is valid.
@@ -304,6 +306,9 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Dialogs
 					LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
 					WinFormsControls.Forms.CtxButton.OK,
 					MessageBoxIcon.Exclamation);
+
+				m_spec.Description = previousDescription;
+				m_spec.Name = previousName;
 
 				// DialogResult stays unset, so the dialog remains open for correction.
 				u_nameTextBox.Focus();
