@@ -308,8 +308,13 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Dialogs
                     sw = File.CreateText(Path.Combine(Settings.Instance.StorageRoot.SpecificationsRoot, Mail.ConfigFileName));
                     sw.WriteLine("SMTP_Server_v1=" + smtpServerConfigString);
                 }
-                catch (Exception)
-                { }
+                catch (Exception ex)
+                {
+                    CtxMessageBox.Show(ex.Message,
+                                    LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
+                                    CtxButton.OK,
+                                    MessageBoxIcon.Error);
+                }
                 finally
                 {
                     if (sw != null)
