@@ -234,9 +234,9 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
 
                     foreach (ISelectedObject selectedObject in filteredList)
                     {
-                        // Expanded objects are proxied with the selection map, so every type name
-                        // they carry must appear among the SelectionType attributes.
-                        filteredObjects.Add(CreateProxy(selectedObject, m_SelectionProxies));
+                        // Expanded objects are proxied with the filtered map, so every type name
+                        // they carry must appear among the FilteredType attributes.
+                        filteredObjects.Add(CreateProxy(selectedObject, m_FilteredProxies));
                     }
 
                     m_Selection.FilteredSelection = filteredObjects.ToArray();
