@@ -35,7 +35,10 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.ValueEditing
 			// Blocks until CloseDropDown is called, which the list does on any selection change.
 			edSvc.DropDownControl( ctrl );
 
-			value = ctrl.SelectedItem;
+			if ( null != ctrl.SelectedItem )
+			{
+				value = ctrl.SelectedItem;
+			}
 			return value;
 		}
 
