@@ -369,7 +369,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard.Pages
 					LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"),
 					CtxButton.YesNo, CtxButton.No, System.Windows.Forms.MessageBoxIcon.Exclamation);
 
-				if(result == CtxButton.No)
+				if(result == CtxButton.Yes)
 					m_validationError=null;
 			}
 			// The result depends on the error left after the prompt. The stored value is what
