@@ -74,7 +74,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard.Pages
                 u_reportTypeComboBox.Items.Add(name);
 
                 // if the next one is selected then select it here
-                if ((SpecContext.Specification.ReportType != null) && ((object)SpecContext.Specification.ReportType == (object)nextType))
+                if ((SpecContext.Specification.ReportType != null) && (SpecContext.Specification.ReportType.GetType() == nextType))
                 {
                     u_reportTypeComboBox.SelectedItem = name;
                 }
