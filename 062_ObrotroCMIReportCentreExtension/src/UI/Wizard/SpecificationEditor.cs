@@ -203,9 +203,9 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard {
                             CtxButton choice = CtxMessageBox.Show(validationError.Description + "\n\n" + LocalisedString.Load("ReportCentre_Error_", "$AskContinue"),
                                 LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"), CtxButton.YesNo,
                                 CtxButton.No, MessageBoxIcon.Warning);
-                            // No is the default button. Only a No answer clears the error, so only
-                            // No saves and closes.
-                            if (choice == CtxButton.No)
+                            // No is the default button. Only a Yes answer clears the error, so only
+                            // Yes saves and closes.
+                            if (choice == CtxButton.Yes)
                                 validationError = null;
                         }
                         else
