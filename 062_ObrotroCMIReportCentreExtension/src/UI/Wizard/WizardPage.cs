@@ -108,7 +108,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard
 		{
 			// With no description the top panel collapses to zero height, and the early return
 			// keeps Substring from running on an empty string.
-			if (u_topLabel.UText == "")
+			if (u_topLabel.UText.Trim() == "")
 			{
 				u_topPanel.Height = 0;
 				return;
