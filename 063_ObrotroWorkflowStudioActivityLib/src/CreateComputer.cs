@@ -80,7 +80,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                     {
                         ignoreChange = true;
                         //set some value for SAMName automatically.
-                        int len = 15;
+                        int len = 14;
                         if (value.Length < 15 || GlobalUtilities.StringContainsBindingString(value))
                         {
                             len = value.Length;
