@@ -171,7 +171,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 // listEntries is static and shared with GroupScope, so each getter reloads it with
                 // its own enum names before the drop-down editor reads it.
                 DropDownList.listEntries = System.Enum.GetNames(typeof(GroupTypeType));
-                return ((string)(base.GetValue(CreateGroup.GroupTypeProperty)));
+                return base.GetValue(CreateGroup.GroupTypeProperty);
             }
             set
             {
@@ -199,7 +199,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
             get
             {
                 DropDownList.listEntries = System.Enum.GetNames(typeof(GroupScopeType));
-                return ((string)(base.GetValue(CreateGroup.GroupScopeProperty)));
+                return base.GetValue(CreateGroup.GroupScopeProperty);
             }
             set
             {
