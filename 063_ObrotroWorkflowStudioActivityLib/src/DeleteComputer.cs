@@ -178,7 +178,8 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                         DirectoryEntry oldEntry = new DirectoryEntry(EnglishOnly.LDAP_PathPrefix + connoncialName);
                         // Children.Remove deletes the child from the directory at once.
                         entry.Children.Remove(oldEntry);
-                        oldEntry.CommitChanges();
+                        entry.CommitChanges();
+                        this.IsDeleted = EnglishOnly.TrueString;
                     }
                     else
                     {
