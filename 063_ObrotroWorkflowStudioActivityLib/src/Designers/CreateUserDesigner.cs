@@ -25,7 +25,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory.Designers
         private void OnComponentChanged(object sender, ComponentChangedEventArgs e)
         {
             CreateUser user = e.Component as CreateUser;
-            if (user != null)
+            if (user != null && e.Member != null)
             {
                 if (e.Member.Name == "FirstName" || e.Member.Name == "Initials" || e.Member.Name == "LastName")
                 {
