@@ -151,7 +151,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
         /// Gets or sets the user name to use when authenticating the client.
         /// </summary>
         [Description("Gets or sets the user name to use when authenticating the client.")]
-        public string Username { get { return _entry.Username; } }
+        public string Username { get { return _Username; } }
         #endregion properties
     }
 }
