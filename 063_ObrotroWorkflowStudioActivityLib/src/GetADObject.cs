@@ -187,7 +187,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                     //// Find AD Object using its name
                     logObject = picker_ObjectName + EnglishOnly.InWithSpaces + picker_ObjectDomain;
                     string dsPath = ADHelper.BuildLDAPPathFromDomainDNS( picker_ObjectDomain );
-                    DirectoryEntry dsEntry = new DirectoryEntry( dsPath );
+                    using ( DirectoryEntry dsEntry = new DirectoryEntry( dsPath ) )
                     if ( dsEntry != null )
                     {
                         //// Find matching objects
@@ -196,24 +196,25 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                         // Any ObjectType other than Computer or Group uses the user filter.
                         if ( this.ObjectType == ADObjectType.Computer )
                         {
-                            filter = String.Format( EnglishOnly.LDAPSearchFilter_Computer, picker_ObjectName );
+                            filter = String.Format( EnglishOnly.LDAPSearchFilter_Computer, EscapeLdapFilterValue( picker_ObjectName ) );
                         }
                         else if ( this.ObjectType == ADObjectType.Group )
                         {
-                            filter = String.Format( EnglishOnly.LDAPSearchFilter_Group, picker_ObjectName );
+                            filter = String.Format( EnglishOnly.LDAPSearchFilter_Group, EscapeLdapFilterValue( picker_ObjectName ) );
                         }
                         else
                         {
-                            filter = String.Format( EnglishOnly.LDAPSearchFilter_User, picker_ObjectName );
+                            filter = String.Format( EnglishOnly.LDAPSearchFilter_User, EscapeLdapFilterValue( picker_ObjectName ) );
                         }
                         dsSearcher.Filter = filter;
                         // Every match is kept. A name that matches three objects in the domain
                         // produces a three-item output list.
-                        SearchResultCollection findResults = dsSearcher.FindAll();
+                        using ( SearchResultCollection findResults = dsSearcher.FindAll() )
                         foreach ( SearchResult res in findResults )
                         {
                             retVal.Add( new DirectoryObject( res.GetDirectoryEntry() ) );
                         }
+                        dsSearcher.Dispose();
                     }
                 }
 
@@ -241,6 +242,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
 
             // The activity completes synchronously within Execute.
             return ActivityExecutionStatus.Closed;
+        }
+
+        // escapes filter metacharacters, leaving '*' as the name wildcard
+        private static string EscapeLdapFilterValue( string value )
+        {
+            return value.Replace( "\\", "\\5c" ).Replace( "(", "\\28" ).Replace( ")", "\\29" ).Replace( "\0", "\\00" );
         }
     }
 }
