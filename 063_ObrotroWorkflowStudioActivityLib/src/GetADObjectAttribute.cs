@@ -282,7 +282,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
 					// The entry is read again through a search so the attribute is requested via
 					// PropertiesToLoad. When the search finds nothing, the entry built above is
 					// kept.
-					DirectorySearcher Searcher = new DirectorySearcher(inputObject.Path);
+					DirectorySearcher Searcher = new DirectorySearcher(inputObject, "(objectClass=*)", new string[0], SearchScope.Base);
 
 					Searcher.PropertiesToLoad.Add(attrName);
 
@@ -312,15 +312,15 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
 						// Any ObjectType other than Computer or Group uses the user filter.
 						if (ObjectType == ADObjectType.Computer)
 						{
-							filter = String.Format(EnglishOnly.LDAPSearchFilter_Computer, inputObjectName);
+							filter = String.Format(EnglishOnly.LDAPSearchFilter_Computer, EscapeLdapFilterValue(inputObjectName));
 						}
 						else if (ObjectType == ADObjectType.Group)
 						{
-							filter = String.Format(EnglishOnly.LDAPSearchFilter_Group, inputObjectName);
+							filter = String.Format(EnglishOnly.LDAPSearchFilter_Group, EscapeLdapFilterValue(inputObjectName));
 						}
 						else
 						{
-							filter = String.Format(EnglishOnly.LDAPSearchFilter_User, inputObjectName);
+							filter = String.Format(EnglishOnly.LDAPSearchFilter_User, EscapeLdapFilterValue(inputObjectName));
 						}
 
 						Searcher.Filter = filter;
@@ -408,6 +408,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
 			}
 
 			return ActivityExecutionStatus.Closed;
+		}
+
+		private static string EscapeLdapFilterValue(string value)
+		{
+			return value.Replace("\\", "\\5c").Replace("*", "\\2a").Replace("(", "\\28").Replace(")", "\\29").Replace("\0", "\\00");
 		}
 	}
 	#endregion
