@@ -343,7 +343,8 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                     searcher.Filter = searchFilter;
 
                     // get the search results
-                    SearchResultCollection results = searcher.FindAll();
+                    using (SearchResultCollection results = searcher.FindAll())
+                    {
                     // The search scope stays at the DirectorySearcher default of Subtree, so
                     // computers in child containers of the root are returned too.
                     if (results != null)
@@ -371,6 +372,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                             // add the computer to collection
                             colComputers.Add(tempComputer);
                         }
+                    }
                     }
                 }
 
