@@ -55,7 +55,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
 
                 // An attributes collection with zero entries is reported as a missing mandatory
                 // property.
-                if ( ( !activity.IsBindingSet( SetADObjectAttributes.ADAttributesProperty ) && !GlobalUtilities.StringContainsBindingString( activity.ADAttributes.ToString() ) && activity.ADAttributes == null ) || activity.ADAttributes.Count == 0 )
+                if ( ( activity.ADAttributes == null && !activity.IsBindingSet( SetADObjectAttributes.ADAttributesProperty ) && !GlobalUtilities.StringContainsBindingString( Convert.ToString( activity.ADAttributes ) ) ) || ( activity.ADAttributes != null && activity.ADAttributes.Count == 0 ) )
                 {
                     retVal.Add( new ValidationError( String.Format( Resources.VALERR_MandatoryPropertyMissing, Resources.PropName_Attributes ), 101, false, EnglishOnly.Activity_Prop_ADAttributes ) );
                 }
