@@ -360,6 +360,7 @@ namespace Obrotro.WorkflowStudio.Services.Extensions
         void IExtension<ServiceHostBase>.Detach(ServiceHostBase owner)
         {
             // Stops the runtime but leaves it to be released by Dispose.
+            AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(appDomain_AssemblyResolve);
             this.workflowRuntime.StopRuntime();
         }
 
