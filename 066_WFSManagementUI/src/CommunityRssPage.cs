@@ -382,9 +382,9 @@ namespace WFSManagementUI
                 {
                     if (Posted.Length > 0)
                     {
-                        // This parses with the current culture. A format it cannot read throws, is
+                        // This parses with the invariant culture. A format it cannot read throws, is
                         // traced, and falls back to MinValue.
-                        DateTime parsedDate = DateTime.Parse(Posted, CultureInfo.CurrentCulture);
+                        DateTime parsedDate = DateTime.Parse(Posted, CultureInfo.InvariantCulture);
                         // Dropping the time of day means articles from the same day compare equal
                         // when sorted.
                         return parsedDate.Date;
@@ -444,13 +444,15 @@ namespace WFSManagementUI
                 // This sends the logged-on Windows user's credentials to the proxy and the feed
                 // server.
                 request.Credentials = CredentialCache.DefaultCredentials;
-                response = (HttpWebResponse)request.GetResponse();
-                resStream = response.GetResponseStream();
-                reader = XmlReader.Create(resStream);
-                reader.Read();
-                // feed is the document's root element, and ParseFeed reads its "channel" children.
-                feed = XElement.Load(reader);
-                ParseFeed();
+                using (response = (HttpWebResponse)request.GetResponse())
+                using (resStream = response.GetResponseStream())
+                using (reader = XmlReader.Create(resStream))
+                {
+                    reader.Read();
+                    // feed is the document's root element, and ParseFeed reads its "channel" children.
+                    feed = XElement.Load(reader);
+                    ParseFeed();
+                }
             }
             catch (Exception ex)
             {
