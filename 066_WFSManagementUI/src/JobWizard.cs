@@ -541,6 +541,15 @@ namespace WFSManagementUI
                                         // it under its own ID, with no schedule and no parameters.
                                         // A new deploy-only job makes no scheduling call.
                                         runtimeHelper.ScheduleWorkflow(runtime, instance, false, null, null, job.ID.ToString());
+                                        if (runtimeHelper.HasError)
+                                        {
+                                            jobSuccessfullyScheduled = false;
+                                            MessageBox.Show(
+                                                runtimeHelper.LastErrorMessage,
+                                                Properties.Resources.Error,
+                                                MessageBoxButton.OK,
+                                                MessageBoxImage.Exclamation);
+                                        }
                                     }
 
                                     // Runs whenever a deployment instance exists, even if the
@@ -601,11 +610,11 @@ namespace WFSManagementUI
             {
                 // Restores the cursor whether submission succeeded, failed or threw.
                 this.Cursor = savedCursor;
-                this.DialogResult = true;
             }
 
             if (jobSuccessfullyScheduled)
             {
+                this.DialogResult = true;
                 this.Close();
             }
         }
