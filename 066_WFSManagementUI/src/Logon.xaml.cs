@@ -299,6 +299,7 @@ namespace WFSManagementUI
 					string title = string.Format(CultureInfo.InvariantCulture, Properties.Resources.CannotConnect, _datasource);
 					
 					System.Windows.MessageBox.Show(GetErrorMessage(errorMessage), title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+					this.Visibility = Visibility.Visible;
 					// Component needs focus back
 					this.Focus();
                     this.textBoxDataSource.Focus();
@@ -310,6 +311,7 @@ namespace WFSManagementUI
 				string title = string.Format(CultureInfo.InvariantCulture, Properties.Resources.CannotConnect, _datasource);
 				// Bad login - was the thread cancelled (e.Cancelled) or an error?
 				System.Windows.MessageBox.Show(GetErrorMessage(this.lastErrorMessage), title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+				this.Visibility = Visibility.Visible;
 				// Component needs focus back
 				this.Focus();
                 this.textBoxDataSource.Focus();
@@ -374,6 +376,7 @@ namespace WFSManagementUI
                 string title = Properties.Resources.LoadError;
                 MessageBox.Show(title, Properties.Resources.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                 this.Close();
+                return;
             }
 
             // Connect reads these boxes back, so they must be filled before the automatic Connect
