@@ -435,7 +435,7 @@ namespace WFSManagementUI
 
             // The rows are new ServerInfo instances, so the previous selection is found again by
             // name.
-            if (collectionView.Count > 0)
+            if (collectionView != null && collectionView.Count > 0)
             {
                 // having a selection causes the typing to go directly to the row
                 // as it was last time we were on this view
@@ -474,7 +474,10 @@ namespace WFSManagementUI
 
             // Saved layout is loaded after the defaults above, so anything it sets takes
             // precedence over them.
-            GridWrapper.LoadSettings(SaveFileName);
+            if (currentServer != null)
+            {
+                GridWrapper.LoadSettings(SaveFileName);
+            }
         }
 
         /// <summary>
@@ -543,7 +546,7 @@ namespace WFSManagementUI
         public void Deactivate()
         {
             // After Delete, saving is skipped so the file just removed is not written again.
-            if (!deleting)
+            if (!deleting && currentServer != null)
             {
                 GridWrapper.SaveSettings(SaveFileName);
             }
@@ -553,7 +556,7 @@ namespace WFSManagementUI
         {
             // Set before the file is removed so a later Deactivate does not write it back.
             deleting = true;
-            string fileName = SaveFileName;
+            string fileName = currentServer != null ? SaveFileName : null;
             if (File.Exists(fileName))
             {
                 File.Delete(fileName);
