@@ -249,7 +249,7 @@ namespace WFSManagementUI
             }
             else
             {
-                e.CanExecute = false;
+                result = false;
             }
             e.CanExecute = result;
         }
@@ -291,7 +291,7 @@ namespace WFSManagementUI
         }
 
         /// <summary>
-        /// Servers can always be deleted. A category needs a nonzero ID and no sub nodes, so a
+        /// Viewer mode allows no deleting; otherwise servers can always be deleted. A category needs a nonzero ID and no sub nodes, so a
         /// category holding even one node stays undeletable until it is emptied.
         /// </summary>
         private void DeleteCategoryCommandCanExecute(object sender, CanExecuteRoutedEventArgs e)
@@ -321,7 +321,7 @@ namespace WFSManagementUI
             {
                 e.CanExecute = false;
             }
-            e.CanExecute = result;
+            e.CanExecute = result && this.mainWindow.Mode != WFSMode.Viewer;
         }
 
         private void DeleteCategoryCommandExecute(object sender, ExecutedRoutedEventArgs e)
