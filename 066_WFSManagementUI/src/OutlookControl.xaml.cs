@@ -36,6 +36,10 @@ namespace WFSManagementUI
                 foreach (Group group in this.GroupListBox.Items)
                 {
                     UIElement item = (UIElement)(this.GroupListBox.ItemContainerGenerator.ContainerFromItem(group));
+                    if (null == item)
+                    {
+                        return;
+                    }
                     groupListBoxHeight += item.DesiredSize.Height;
                 }
             }
@@ -182,7 +186,10 @@ namespace WFSManagementUI
                 UIElement item = (UIElement)(this.GroupListBox.ItemContainerGenerator.ContainerFromIndex(this.GroupListBox.Items.Count - 1));
                 // Each drag step equals the last item's rendered height, so the splitter moves one
                 // whole item at a time.
-                this.GroupSplitter.DragIncrement = item.RenderSize.Height;
+                if (null != item)
+                {
+                    this.GroupSplitter.DragIncrement = item.RenderSize.Height;
+                }
             }
         }
 
@@ -394,6 +401,10 @@ namespace WFSManagementUI
                 if (null != _groupDeactivated)
                 {
                     _groupDeactivated(this, e);
+                }
+                if (e.AddedItems.Count == 0)
+                {
+                    return;
                 }
                 Group group = (Group)e.AddedItems[0];
                 this.TitleGroupLabel.Content = group.DisplayName;
