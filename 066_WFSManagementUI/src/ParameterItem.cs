@@ -14,7 +14,7 @@ namespace WFSManagementUI
         public ParameterItem(string name, object value, Type itemType)
         {
             this.Name = name;
-            // Assigning through the Value property also resets IsDirty to false.
+            // Assigning through the Value property also sets IsDirty to true.
             this.Value = value;
             this.ItemType = itemType;
 
@@ -42,7 +42,7 @@ namespace WFSManagementUI
             set
             { 
                 itemValue = value;
-                this.IsDirty = false;
+                this.IsDirty = true;
             }
         }
 

@@ -194,7 +194,7 @@ namespace WFSManagementUI
 
         public override void SetValue(object component, object value)
         {
-            // Goes through the item's Value setter, which also clears its IsDirty flag.
+            // Goes through the item's Value setter, which also sets its IsDirty flag.
             collection[index].Value = value;
         }
     }
