@@ -402,7 +402,7 @@ namespace WFSManagementUI
                     TraceHelper.TraceException(SourceNameConstants.MUI, System.Diagnostics.TraceEventType.Critical, ex, EventID.GeneralException);
                 }
             }
-            if (collectionView.Count > 0)
+            if (collectionView != null && collectionView.Count > 0)
             {
                 GridWrapper.InnerGrid.Focus();
                 GridWrapper.InnerGrid.SelectedIndex = 0;
@@ -436,7 +436,10 @@ namespace WFSManagementUI
             }
             // Saved layout is loaded after the default columns are set, so stored settings take
             // precedence over the defaults.
-            GridWrapper.LoadSettings(SaveFileName);
+            if (currentServer != null)
+            {
+                GridWrapper.LoadSettings(SaveFileName);
+            }
         }
 
         /// <summary>
