@@ -252,8 +252,8 @@ namespace WFSManagementUI
                         catch { }
                     }
                     // Domain and UserName feed the NameTranslate InitEx call in AddUser.
-                    this.Domain = SecurityUtils.ParseDomainFromFullUserName(this.FullUserName);
-                    this.UserName = SecurityUtils.ParseFullUserName(this.FullUserName);
+                    this.Domain = SecurityUtils.ParseDomainFromFullUserName(this.FullUserName ?? String.Empty);
+                    this.UserName = SecurityUtils.ParseFullUserName(this.FullUserName ?? String.Empty);
 
                     accessViolationOccurred = true;
                 }
@@ -496,8 +496,9 @@ namespace WFSManagementUI
                 }
                 catch (Exception ex)
                 {
-                    // Failures caught here, such as bind or translation errors, are not added to
+                    // Failures caught here, such as bind or translation errors, are added to
                     // the returned list.
+                    addFailures.Add(ex.Message);
                     if (false == threadSafeMode)
                     {
                         MessageBox.Show(ex.Message, WFSManagementUI.Properties.Resources.Title, MessageBoxButton.OK, MessageBoxImage.Error);
