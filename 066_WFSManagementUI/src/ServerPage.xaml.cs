@@ -249,7 +249,7 @@ namespace WFSManagementUI
 						RuntimeSelector.SelectedIndex = 0;
 						jobWizard.Cache.Server = currentServer;
 						jobWizard.Cache.Runtime = (string)RuntimeSelector.SelectedItem;
-						pageValid = true;
+						pageValid = RuntimeSelector.Items.Count > 0;
 						
 						// Set buttons if this is initial load
 						if (jobWizard.Cache.ServerPageInitialLoad)
