@@ -35,7 +35,11 @@ namespace WFSManagementUI
 
         private void CloseImageBackground_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            this.Closed(this, new EventArgs());
+            EventHandler handler = this.Closed;
+            if (handler != null)
+            {
+                handler(this, new EventArgs());
+            }
         }
     }
 }
