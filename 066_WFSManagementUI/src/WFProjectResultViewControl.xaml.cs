@@ -28,6 +28,7 @@ namespace WFSManagementUI
 	public partial class WorkflowsGroupResultViewControl : UserControl, IView
 	{
 		Point mouseDownLocation = new Point();
+		bool mouseDownOverGridRow;
 		System.Windows.Controls.ContextMenu _contextMenu;
         /// <summary>
         /// Static, so the grid rebuild is serialized across all instances of this view.
@@ -788,14 +789,21 @@ namespace WFSManagementUI
         }
 
         /// <summary>
-        /// Drag begins only once the pointer has moved more than the system drag size from
-        /// mouseDownLocation on either axis. DataGrid_MouseUp resets that origin to (0,0).
+        /// Records the drag origin and whether it is on a grid row. DataGrid_MouseMove begins a drag only once the pointer has moved
+        /// more than the system drag size from mouseDownLocation on either axis. DataGrid_MouseUp
+        /// resets that origin to (0,0).
         /// </summary>
         private void DataGrid_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            Point currentpos = e.GetPosition(this);
+            mouseDownLocation = e.GetPosition(GridWrapper.InnerGrid);
+            mouseDownOverGridRow = GridWrapper.MouseCursorOverGridRow(e);
+        }
 
-            if (e.LeftButton == MouseButtonState.Pressed && GridWrapper.MouseCursorOverGridRow(e))
+        private void DataGrid_MouseMove(object sender, MouseEventArgs e)
+        {
+            Point currentpos = e.GetPosition(GridWrapper.InnerGrid);
+
+            if (e.LeftButton == MouseButtonState.Pressed && mouseDownOverGridRow)
             {
                 System.Drawing.Size dragSize = System.Windows.Forms.SystemInformation.DragSize;
 
@@ -830,10 +838,6 @@ namespace WFSManagementUI
         private void DataGrid_MouseUp(object sender, MouseButtonEventArgs e)
         {
             mouseDownLocation = new Point(0, 0);
-        }
-
-        private void DataGrid_MouseMove(object sender, MouseEventArgs e)
-        {
         }
 
         private void InnerGrid_MouseDoubleClick( object sender, MouseButtonEventArgs e )
