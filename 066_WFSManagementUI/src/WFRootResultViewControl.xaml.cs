@@ -39,6 +39,7 @@ namespace WFSManagementUI
         private bool hasError;
         private bool refreshing;
         private bool deleting;
+        private bool refreshPending;
         #endregion
 
         public WFRootResultResultViewControl(MainWindowClass main, INavigation navigation, object data)
@@ -380,7 +381,7 @@ namespace WFSManagementUI
             }
 
             // Focus and selection are applied outside the lock, and only when the view has rows.
-            if (collectionView.Count > 0)
+            if (collectionView != null && collectionView.Count > 0)
             {
                 ////Issue Fixed: 2003-06-27 Focus issue with right click selection.
                 ////It seems as if the grid control is not focused anymore to receive WPF selection events.
@@ -419,7 +420,16 @@ namespace WFSManagementUI
 
             // This runs after the defaults above are applied, so whatever the saved layout for
             // this category sets is applied last.
-            GridWrapper.LoadSettings(SaveFileName);
+            if (refreshPending)
+            {
+                refreshPending = false;
+                RefreshView(null);
+                return;
+            }
+            if (null != currentNode)
+            {
+                GridWrapper.LoadSettings(SaveFileName);
+            }
         }
 
         /// <summary>
@@ -507,6 +517,7 @@ namespace WFSManagementUI
 
             if (backgroundWorker.IsBusy)
             {
+                refreshPending = true;
                 return;
             }
             ////remember the selected item
