@@ -181,8 +181,11 @@ namespace WFSManagementUI
                         isChild = true;
                         break;
                     }
-                    else // if they don't match see if the category has children
-                        isChild = IsChild(node, searchCategory);
+                    else if (IsChild(node, searchCategory)) // if they don't match see if the category has children
+                    {
+                        isChild = true;
+                        break;
+                    }
                 }
             }
 
