@@ -31,6 +31,7 @@ namespace WFSManagementUI
         // the m_workflow : set only when calling Refresh
         private Workflow currentWorkflow;
         private bool initialized = false;
+        private bool refreshPending = false;
         private static object wfHistoryRefreshLock =  
             new object();
 
@@ -217,6 +218,11 @@ namespace WFSManagementUI
             {
                 // Also called here so the progress display is hidden even when setup throws.
                 GridWrapper.HideProgress();
+                if (refreshPending)
+                {
+                    refreshPending = false;
+                    this.backgroundWorker.RunWorkerAsync(this.currentWorkflow);
+                }
             }
         }
 
@@ -287,9 +293,13 @@ namespace WFSManagementUI
             if (this.backgroundWorker.IsBusy == false)
             {
                 // RunWorkerAsync throws when the worker is busy, hence the check. If the wait
-                // above did not free the worker, this request is dropped.
+                // above did not free the worker, this request runs once the current load completes.
                 this.backgroundWorker.RunWorkerAsync(
                     this.currentWorkflow);
+            }
+            else
+            {
+                refreshPending = true;
             }
         }
 
