@@ -308,7 +308,7 @@ namespace WFSManagementUI
         private void RenameTimerPulse(Object sender, EventArgs e)
         {
             // Stopped first so each timer fires RenameHelper once.
-            this.renameTimer.Stop();
+            ((DispatcherTimer)sender).Stop();
             {
                 try
                 {
@@ -339,7 +339,7 @@ namespace WFSManagementUI
             }
             else
             {
-                e.CanExecute = false;
+                canExecute = false;
             }
             e.CanExecute = canExecute;
 
