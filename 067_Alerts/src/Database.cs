@@ -1080,11 +1080,11 @@ END";
                         adapter.Fill(alertsTable, "AlertsTable");
 
                         // For a MinValue start, the TIMESTAMP of the earliest listed alert becomes
-                        // the start, as read from the database, before the axis calculation. This
+                        // the start, converted to local time, before the axis calculation. This
                         // relies on the list query's ORDER BY TIMESTAMP.
                         if (startTime == DateTime.MinValue && alertsTable.Tables["AlertsTable"].Rows.Count > 0)
                         {
-                            startTime = (DateTime)alertsTable.Tables["AlertsTable"].Rows[0]["TIMESTAMP"];
+                            startTime = ((DateTime)alertsTable.Tables["AlertsTable"].Rows[0]["TIMESTAMP"]).ToLocalTime();
                         }
                         // Alerts percentages table
                         DataTable alertsProportionTable =
