@@ -183,6 +183,8 @@ namespace Alerts
 						connection.Close();
 				}
 			}
+			// defaults are applied on the first activation only
+			m_InitialSelectionSet = true;
 			// expand all nodes
 			foreach( TreeNode aNode in u_Selection.Nodes)
 			{
