@@ -308,6 +308,7 @@ namespace Obrotro.ObtaNo.Loader
                             // becomes "tmp1A2.zpd". File.Copy throws if that file already exists,
                             // and the catch records the failure.
                             redirectPath = copyPath.Substring(0, copyPath.LastIndexOf(".")) + ".zpd";
+                            System.IO.File.Delete(copyPath);
                             System.IO.File.Copy(path, redirectPath);
                         }
 
