@@ -363,6 +363,11 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
                 if (this.UseSQLStoreForWFData)
                 {
+                    new SqlCommandBuilder(adapter_DepW);
+                    new SqlCommandBuilder(adapter_Acct);
+                    new SqlCommandBuilder(adapter_DepHist);
+                    new SqlCommandBuilder(adapter_WfName);
+                    new SqlCommandBuilder(adapter_Schedule);
                     adapter_DepW.Update(dataSet, "DeployedWorkflow");
                     adapter_Acct.Update(dataSet, "Account");
                     adapter_DepHist.Update(dataSet, "DeploymentHistory");
@@ -604,6 +609,10 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                 // Need to delete the ones from the runtime instance
                 if (this.UseSQLStoreForWFData)
                 {
+                    new SqlCommandBuilder(adapter_DepW);
+                    new SqlCommandBuilder(adapter_Acct);
+                    new SqlCommandBuilder(adapter_DepHist);
+                    new SqlCommandBuilder(adapter_Schedule);
                     adapter_DepW.Update(dataSet, "DeployedWorkflow");
                     adapter_Acct.Update(dataSet, "Account");
                     adapter_DepHist.Update(dataSet, "DeploymentHistory");
@@ -643,6 +652,9 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                 if (this.UseSQLStoreForWFData)
                 {
                     connection = new SqlConnection(this.WFDataStore);
+
+                    SqlDataAdapter adapter_JobInst = new SqlDataAdapter("SELECT * FROM JobInstances", connection);
+                    adapter_JobInst.Fill(dataSet, "JobInstances");
 
                     adapter_DepW = new SqlDataAdapter("SELECT * FROM DeployedWorkflow", connection);
                     adapter_DepW.Fill(dataSet, "DeployedWorkflow");
@@ -881,6 +893,9 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
                 if (this.UseSQLStoreForWFData)
                 {
+                    new SqlCommandBuilder(adapter_Acct);
+                    new SqlCommandBuilder(adapter_DepHist);
+                    new SqlCommandBuilder(adapter_Schedule);
                     adapter_Acct.Update(dataSet, "Account");
                     adapter_DepHist.Update(dataSet, "DeploymentHistory");
                     adapter_Schedule.Update(dataSet, "WorkflowSchedule");
@@ -991,7 +1006,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                                 deploymentsToUpdateInstanceCount.Add(depWorkflowId);
                             }
                         }
-                        dataSet.WorkflowSchedule.RemoveWorkflowScheduleRow(schedRow);
+                        schedRow.Delete();
                     }
                 }
                 else if (null != removeRequest && Guid.Empty != removeRequest.ParentJobID)
@@ -1015,7 +1030,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                                 depW_ID = (Guid)depWScheduledDepWorkflowId;
                             }
                             relevantJobsAndDeployedWFsToUnschedule.Add(itemJobId, depW_ID);
-                            dataSet.WorkflowSchedule.RemoveWorkflowScheduleRow(schedRow);
+                            schedRow.Delete();
                             if (false == deploymentsToUpdateInstanceCount.Contains(depW_ID))
                             {
                                 deploymentsToUpdateInstanceCount.Add(depW_ID);
@@ -1045,7 +1060,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
                             }
 
-                            dataSet.WorkflowSchedule.RemoveWorkflowScheduleRow(schedRow);
+                            schedRow.Delete();
                             // Parent Job Instance rows don't contain workflow schedule rows, 
                             // no need to delete anything from the JobInstances table in this case
                         }
@@ -1078,7 +1093,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                                     {
                                         relevantJobsAndDeployedWFsToUnschedule.Add((Guid)depWFID, depWorkflowId);
                                     }
-                                    dataSet.WorkflowSchedule.RemoveWorkflowScheduleRow(schedRow);
+                                    schedRow.Delete();
                                 }
                             }
                         }
@@ -1169,6 +1184,8 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                 
                 if (this.UseSQLStoreForWFData)
                 {
+                    new SqlCommandBuilder(adapter_DepHist);
+                    new SqlCommandBuilder(adapter_Schedule);
                     adapter_DepHist.Update(dataSet, "DeploymentHistory");
                     adapter_Schedule.Update(dataSet, "WorkflowSchedule");
                 }
@@ -1384,6 +1401,8 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
                 if (this.UseSQLStoreForWFData)
                 {
+                    new SqlCommandBuilder(adapter_DepHist);
+                    new SqlCommandBuilder(adapter_Schedule);
                     adapter_DepHist.Update(dataSet, "DeploymentHistory");
                     adapter_Schedule.Update(dataSet, "WorkflowSchedule");
                 }
@@ -2353,6 +2372,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
                 if (this.UseSQLStoreForWFData)
                 {
+                    new SqlCommandBuilder(adapter_InstHist);
                     adapter_InstHist.Update(dataSet, "JobInstances");
                 }
                 else
@@ -2621,7 +2641,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
                 using (MutexObj lck = new MutexObj(this.storeLock2))
                 {
-                    if (this.UseSQLStoreForWFData)
+                    if (this.UseSQLStoreForRuntimeConfig)
                     {
                         connection = new SqlConnection(this.RuntimeConfigStore);
 
@@ -2718,7 +2738,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
             using (MutexObj lck = new MutexObj(this.storeLock2))
             {
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
                     connection = new SqlConnection(this.RuntimeConfigStore);
 
@@ -2800,7 +2820,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
             using (MutexObj lck = new MutexObj(this.storeLock2))
             {
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
                     connection = new SqlConnection(this.RuntimeConfigStore);
 
@@ -2866,7 +2886,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
             using (MutexObj lck = new MutexObj(this.storeLock2))
             {
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
                     connection = new SqlConnection(this.RuntimeConfigStore);
 
@@ -2956,7 +2976,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
             using (MutexObj lck = new MutexObj(this.storeLock2))
             {
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
                     connection = new SqlConnection(this.RuntimeConfigStore);
 
@@ -3013,15 +3033,16 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                     runtime["RuntimeFlags"] = rt.RuntimeFlags;
                     dataSet.RuntimeName.AddRuntimeNameRow(runtime);
                 }
-            }
-            
-            if (this.UseSQLStoreForWFData)
-            {
-                adapter.Update(dataSet, "RuntimeName");
-            }
-            else
-            {
-                dataSet.WriteXml(this.RuntimeConfigStore, System.Data.XmlWriteMode.WriteSchema);
+
+                if (this.UseSQLStoreForRuntimeConfig)
+                {
+                    new SqlCommandBuilder(adapter);
+                    adapter.Update(dataSet, "RuntimeName");
+                }
+                else
+                {
+                    dataSet.WriteXml(this.RuntimeConfigStore, System.Data.XmlWriteMode.WriteSchema);
+                }
             }
             Obrotro.WorkflowStudio.Helpers.TraceHelper.TraceExit(Obrotro.WorkflowStudio.Helpers.SourceNameConstants.RUNTIME);
         }
@@ -3038,7 +3059,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
             using (MutexObj lck = new MutexObj(this.storeLock2))
             {
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
                     connection = new SqlConnection(this.RuntimeConfigStore);
 
@@ -3069,17 +3090,18 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                 if (results.Length > 0)
                 {
                     runtime = (ControllingRuntimeDataDataSet.RuntimeNameRow)results[0];
-                    dataSet.RuntimeName.RemoveRuntimeNameRow(runtime);
+                    runtime.Delete();
                 }
-            }
 
-            if (this.UseSQLStoreForWFData)
-            {
-                adapter.Update(dataSet, "RuntimeName");
-            }
-            else
-            {
-                dataSet.WriteXml(this.RuntimeConfigStore, System.Data.XmlWriteMode.WriteSchema);
+                if (this.UseSQLStoreForRuntimeConfig)
+                {
+                    new SqlCommandBuilder(adapter);
+                    adapter.Update(dataSet, "RuntimeName");
+                }
+                else
+                {
+                    dataSet.WriteXml(this.RuntimeConfigStore, System.Data.XmlWriteMode.WriteSchema);
+                }
             }
             Obrotro.WorkflowStudio.Helpers.TraceHelper.TraceExit(Obrotro.WorkflowStudio.Helpers.SourceNameConstants.RUNTIME);
         }
@@ -3095,7 +3117,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
             
             using (MutexObj lck = new MutexObj(this.storeLock2))
             {
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
                     connection = new SqlConnection(this.RuntimeConfigStore);
 
@@ -3157,8 +3179,9 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                     }
                 }
                 
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
+                    new SqlCommandBuilder(adapter);
                     adapter.Update(dataSet, "RuntimeName");
                 }
                 else
@@ -3179,7 +3202,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
             using (MutexObj lck = new MutexObj(this.storeLock2))
             {
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
                     connection = new SqlConnection(this.RuntimeConfigStore);
 
@@ -3189,7 +3212,10 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                     // Associate the XmlDataDoc with the DataSet object.
                     XmlDataDocument xmlWFDataDoc = new XmlDataDocument(dataSet);
 
-                    dataSet.RuntimeName.Clear();
+                    foreach (DataRow oldRow in dataSet.RuntimeName.Select())
+                    {
+                        oldRow.Delete();
+                    }
                 }
                 else
                 {
@@ -3214,8 +3240,9 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                     dataSet.RuntimeName.AddRuntimeNameRow(runtime);
                 }
 
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
+                    new SqlCommandBuilder(adapter);
                     adapter.Update(dataSet, "RuntimeName");
                 }
                 else
@@ -3238,7 +3265,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
             using (MutexObj lck = new MutexObj(this.storeLock2))
             {
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
                     connection = new SqlConnection(this.RuntimeConfigStore);
 
@@ -3267,7 +3294,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                 {
                     if (newCert.IsDefault == true)
                     {
-                        DataRow[] results = dataSet.RuntimeCertificate.Select(string.Format(CultureInfo.InvariantCulture, "RuntimeID = '{0}'", EscapeFilterValue(RuntimeID)));
+                        DataRow[] results = dataSet.RuntimeCertificate.Select(string.Format(CultureInfo.InvariantCulture, "RuntimeID = '{0}'", GetRuntimeIDGuid(RuntimeID).ToString()));
 
                         if (null != results)
                         {
@@ -3288,7 +3315,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
                     ControllingRuntimeDataDataSet.RuntimeCertificateRow certInf = null;
                     DataRow[] instanceintances = dataSet.RuntimeCertificate.Select(string.Format(CultureInfo.InvariantCulture, "RuntimeID = '{0}' AND CertificateThumbprint = '{1}'",
-                            EscapeFilterValue(RuntimeID), EscapeFilterValue(newCert.Thumbprint)));
+                            GetRuntimeIDGuid(RuntimeID).ToString(), EscapeFilterValue(newCert.Thumbprint)));
 
                     if (instanceintances.Length > 0)
                     {
@@ -3318,9 +3345,10 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                 }
 
                 
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
-                    adapter.Update(dataSet, "RuntimeName");
+                    new SqlCommandBuilder(adapter);
+                    adapter.Update(dataSet, "RuntimeCertificate");
                 }
                 else
                 {
@@ -3347,7 +3375,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
 
             using (MutexObj lck = new MutexObj(this.storeLock2))
             {
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
                     connection = new SqlConnection(this.RuntimeConfigStore);
 
@@ -3404,7 +3432,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
             
             using (MutexObj lck = new MutexObj(this.storeLock2))
             {
-                if (this.UseSQLStoreForWFData)
+                if (this.UseSQLStoreForRuntimeConfig)
                 {
                     connection = new SqlConnection(this.RuntimeConfigStore);
 
@@ -3430,17 +3458,26 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                 }
                 
                 DataRow[] results = dataSet.RuntimeCertificate.Select(string.Format(CultureInfo.InvariantCulture, "RuntimeID = '{0}' AND CertificateThumbprint = '{1}'",
-                    EscapeFilterValue(RuntimeID), EscapeFilterValue(inf.Thumbprint)));
+                    GetRuntimeIDGuid(RuntimeID).ToString(), EscapeFilterValue(inf.Thumbprint)));
                 
                 if (null != results) 
                 {
                     foreach (DataRow row in results)
                     {
                         ControllingRuntimeDataDataSet.RuntimeCertificateRow certInfo = (ControllingRuntimeDataDataSet.RuntimeCertificateRow)row;
-                        dataSet.RuntimeCertificate.RemoveRuntimeCertificateRow(certInfo);
+                        certInfo.Delete();
                     }
                 }
 
+                if (this.UseSQLStoreForRuntimeConfig)
+                {
+                    new SqlCommandBuilder(adapter);
+                    adapter.Update(dataSet, "RuntimeCertificate");
+                }
+                else
+                {
+                    dataSet.WriteXml(this.RuntimeConfigStore, System.Data.XmlWriteMode.WriteSchema);
+                }
             }
 
             if( true == bDeleteFromStore ) 

@@ -122,5 +122,17 @@ namespace WorkflowStudio.Runtime.Tests
             UserTrackingRecord record = new UserTrackingRecord(typeof(Activity), "report", Guid.NewGuid(), Guid.Empty, DateTime.Now, 1, "Total", 2.5);
             Assert.Equal(new[] { observer }, subscriptions.GetWorkflowSubscribers(tracked, record));
         }
+
+        [Fact]
+        public void RemovedCertificateIsGoneFromTheRuntimeConfigStore()
+        {
+            // The runtime's certificates are kept under its GUID in the XML configuration store.
+            RuntimeDataStorageService store = new RuntimeDataStorageService(false, Path.Combine(folder, "RuntimeConfig.xml"), false, folder + Path.DirectorySeparatorChar, "3");
+            store.AddRuntime(new GALRETIAWorkflowRuntime { ServerName = Environment.MachineName, ServiceName = "WFSRuntime", WindowsServiceId = 3 });
+            store.AddCertificate(new[] { new GALRETIARuntimeCertificateInfo { Thumbprint = "AA11", IsDefault = true }, new GALRETIARuntimeCertificateInfo { Thumbprint = "BB22" } });
+            store.RemoveCertificate(new GALRETIARuntimeCertificateInfo { Thumbprint = "AA11" }, false);
+            DataTable kept = store.GetDataset(true).DataSet.Tables["RuntimeCertificate"];
+            Assert.Equal("BB22", Assert.Single(kept.Select())["CertificateThumbprint"]);
+        }
     }
 }
