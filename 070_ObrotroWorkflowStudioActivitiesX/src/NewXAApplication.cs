@@ -222,7 +222,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 // before the value is returned. Otherwise the entries of whichever property was
                 // read last would be shown.
                 DropDownList.listEntries = entries;
-                return ((string)base.GetValue(ApplicationTypeProperty));
+                return (base.GetValue(ApplicationTypeProperty));
             }
             set
             {
@@ -1076,7 +1076,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 // The list is exactly the enum names with no Clear entry. Unlike ApplicationType,
                 // this property cannot be reset from the grid once chosen.
                 DropDownList.listEntries = Enum.GetNames(typeof(Obrotro.XenApp.Commands.CpuPriorityLevel));
-                return (string)base.GetValue(CpuPriorityLevelProperty);
+                return base.GetValue(CpuPriorityLevelProperty);
 
             }
             set
@@ -1111,7 +1111,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 // Enum names only, with no Clear entry, so a chosen audio type cannot be reset
                 // from the grid.
                 DropDownList.listEntries = Enum.GetNames(typeof(Obrotro.XenApp.Commands.AudioType));
-                return ((string)base.GetValue(AudioTypeProperty));
+                return (base.GetValue(AudioTypeProperty));
 
             }
             set
@@ -1221,7 +1221,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 // Enum names only, with no Clear entry, so a chosen level cannot be reset from the
                 // grid.
                 DropDownList.listEntries = Enum.GetNames(typeof(Obrotro.XenApp.Commands.EncryptionLevel));
-                return ((string)base.GetValue(EncryptionLevelProperty));
+                return (base.GetValue(EncryptionLevelProperty));
 
             }
             set
@@ -1352,7 +1352,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 // Enum names only, with no Clear entry, so a chosen color depth cannot be reset
                 // from the grid.
                 DropDownList.listEntries = Enum.GetNames(typeof(Obrotro.XenApp.Commands.ColorDepth));
-                return ((string)base.GetValue(ColorDepthProperty));
+                return (base.GetValue(ColorDepthProperty));
 
             }
             set
