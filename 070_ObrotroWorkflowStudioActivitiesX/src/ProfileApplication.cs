@@ -372,13 +372,19 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                 {
                     foreach (int pid in leftOverProcesses)
                     {
-                        System.Diagnostics.Process p = System.Diagnostics.Process.GetProcessById(pid);
-                        if (p != null)
+                        try
                         {
-                            // Logs each left-over process's main module before the whole batch is
-                            // killed in one call below.
-                            TrackData(String.Format(Properties.Resources.TRACK_ProcessWillBeTerminated, p.MainModule));
+                            System.Diagnostics.Process p = System.Diagnostics.Process.GetProcessById(pid);
+                            if (p != null)
+                            {
+                                // Logs each left-over process's main module before the whole batch is
+                                // killed in one call below.
+                                TrackData(String.Format(Properties.Resources.TRACK_ProcessWillBeTerminated, p.MainModule));
+                            }
                         }
+                        catch (ArgumentException) { }
+                        catch (InvalidOperationException) { }
+                        catch (Win32Exception) { }
                     }
                 }
 
