@@ -26,9 +26,9 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
         /// <param name="obj">The root activity.</param>
         /// <returns>A validation error collection that contains the errors for this activity and all child activities in the tree.</returns>
         public override ValidationErrorCollection Validate(ValidationManager manager, object obj) {
-            // Other types, and activities with no parent, return an empty collection.
+            // Other types, and activities with no parent, return only the base validation errors.
             SetXAApplicationAccount myActivity = obj as SetXAApplicationAccount;
-            ValidationErrorCollection validationErrors = new ValidationErrorCollection();
+            ValidationErrorCollection validationErrors = base.Validate(manager, obj);
 
             if (myActivity != null && myActivity.Parent != null)
             {
