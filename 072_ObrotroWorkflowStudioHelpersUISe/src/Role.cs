@@ -228,7 +228,8 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                     PSSnapInException warning;
                     runspaceConfiguration.AddPSSnapIn(EnglishOnly.Core_PSSnapIn_Name, out warning);
 
-                    Runspace runspace = RunspaceFactory.CreateRunspace(runspaceConfiguration);
+                    using (Runspace runspace = RunspaceFactory.CreateRunspace(runspaceConfiguration))
+                    {
                     runspace.Open();
 
                     using (Pipeline pipeLine = runspace.CreatePipeline())
@@ -246,6 +247,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                         // The cache updates below run only after Invoke returns. If it throws,
                         // neither the local lists nor the shared caches change.
                         pipeLine.Invoke();
+                    }
                     }
 
                     //
@@ -328,7 +330,8 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                     PSSnapInException warning;
                     runspaceConfiguration.AddPSSnapIn(EnglishOnly.Core_PSSnapIn_Name, out warning);
 
-                    Runspace runspace = RunspaceFactory.CreateRunspace(runspaceConfiguration);
+                    using (Runspace runspace = RunspaceFactory.CreateRunspace(runspaceConfiguration))
+                    {
                     runspace.Open();
 
                     using (Pipeline pipeLine = runspace.CreatePipeline())
@@ -344,6 +347,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                         // If the command throws, neither the shared caches nor the local lists are
                         // updated.
                         pipeLine.Invoke();
+                    }
                     }
 
                     //
