@@ -132,6 +132,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
         /// </summary>
         public void RefreshRoleMembership(Boolean threadSafeMode)
         {
+            Runspace rs = null;
             try
             {
                 // The mode is set first so that the Roles and Server accesses below use the
@@ -157,7 +158,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                 // The core snap-in is added to the configuration before the runspace is created,
                 // so the assignment cmdlet can be resolved in it.
                 rc.AddPSSnapIn(EnglishOnly.Core_PSSnapIn_Name, out warning);
-                Runspace rs = RunspaceFactory.CreateRunspace(rc);
+                rs = RunspaceFactory.CreateRunspace(rc);
                 rs.Open();
                 GALRETIAWorkflowRuntime workingRuntime = null;
 
@@ -305,6 +306,11 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                 // failure.
                 TraceHelper.TraceException(SourceNameConstants.MUI, TraceEventType.Error, ex, 6303);
                 throw ex;
+            }
+            finally
+            {
+                if (rs != null)
+                    rs.Dispose();
             }
 
         }
