@@ -405,6 +405,9 @@ namespace WFSDesignerLibrary
             }
         }
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         /// Returns null when the type has no ToolboxBitmapAttribute.
         /// </summary>
@@ -415,12 +418,24 @@ namespace WFSDesignerLibrary
                 ImageSource rtn = null;
                 // Name and AssemblyName together form an assembly-qualified type name.
                 Type t = Type.GetType(Name + "," + AssemblyName);
+                if (t == null)
+                {
+                    return rtn;
+                }
                 System.Drawing.ToolboxBitmapAttribute attr = (System.Drawing.ToolboxBitmapAttribute)System.ComponentModel.TypeDescriptor.GetAttributes(t)[typeof(System.Drawing.ToolboxBitmapAttribute)];
 
                 if (attr != null)
                 {
                     Bitmap thumbnail = (Bitmap)attr.GetImage(t, false);
-                    rtn = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(thumbnail.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                    IntPtr hBitmap = thumbnail.GetHbitmap();
+                    try
+                    {
+                        rtn = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                    }
+                    finally
+                    {
+                        DeleteObject(hBitmap);
+                    }
                 }
 
                 return rtn;
