@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media;
@@ -122,6 +123,9 @@ namespace WFSDesignerLibrary
         public static readonly DependencyProperty FilesProperty;
         public static readonly DependencyProperty IsDirtyProperty;
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         #region ICustomTypeDescriptor Members
 
         /// <summary>
@@ -133,8 +137,18 @@ namespace WFSDesignerLibrary
         {
             get
             {
-                Bitmap bitmap = Resources.VSProject_genericfile;
-                treeImage = Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                using (Bitmap bitmap = Resources.VSProject_genericfile)
+                {
+                    IntPtr hBitmap = bitmap.GetHbitmap();
+                    try
+                    {
+                        treeImage = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                    }
+                    finally
+                    {
+                        DeleteObject(hBitmap);
+                    }
+                }
                 return treeImage;
             }
         }
@@ -235,12 +249,25 @@ namespace WFSDesignerLibrary
 
         }
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public override ImageSource TreeImage
         {
             get
             {
-                Bitmap bitmap = Resources.TreeFolder;
-                treeImage = Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                using (Bitmap bitmap = Resources.TreeFolder)
+                {
+                    IntPtr hBitmap = bitmap.GetHbitmap();
+                    try
+                    {
+                        treeImage = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                    }
+                    finally
+                    {
+                        DeleteObject(hBitmap);
+                    }
+                }
                 return treeImage;
             }
         }
