@@ -68,6 +68,7 @@ namespace WFSDesignerLibrary
         {
             public string instanceName;
             public EventWaitHandle eventWaitHandle;
+            public Exception error;
             public StartExpressRuntimeData(string instanceName, EventWaitHandle eventWaitHandle)
             {
                 this.instanceName = instanceName;
@@ -78,8 +79,18 @@ namespace WFSDesignerLibrary
         private void StartExpressRuntimeThreadStart(object data)
         {
             StartExpressRuntimeData startData = data as StartExpressRuntimeData;
-            RuntimeHelper.StartExpressRuntime(startData.instanceName);
-            startData.eventWaitHandle.Set();
+            try
+            {
+                RuntimeHelper.StartExpressRuntime(startData.instanceName);
+            }
+            catch (Exception e)
+            {
+                startData.error = e;
+            }
+            finally
+            {
+                startData.eventWaitHandle.Set();
+            }
         }
 
         /// <summary>
@@ -106,6 +117,10 @@ namespace WFSDesignerLibrary
 
                 // Wait until the thread says we can go.
                 eventWaitHandle.WaitOne();
+                if (data.error != null)
+                {
+                    throw data.error;
+                }
 
                 // Create runtime
                 wfRuntime = new GALRETIAWorkflowRuntime();
@@ -189,6 +204,7 @@ namespace WFSDesignerLibrary
                 pipeline.Commands.Add(cmd);
                 pipeline.Invoke();
             }
+            runspace.Close();
         }
 
         /// <summary>
@@ -214,6 +230,7 @@ namespace WFSDesignerLibrary
                 /// result...
                 PSOutput = pipeline.Invoke();
             }
+            runspace.Close();
 
             //cast the results and return the runtimes to the caller.
             foreach (PSObject psObj in PSOutput)
@@ -862,7 +879,7 @@ namespace WFSDesignerLibrary
                         Directory.CreateDirectory(Path.GetDirectoryName(dstPath));
                     }
                     //Copy the rule files in the project to the new location
-                    File.Copy(srcPath, dstPath);
+                    File.Copy(srcPath, dstPath, true);
                     if (saveAsProject)
                     {
                         this.ReplaceInFile(dstPath, workflowProject.Name, name);
@@ -1038,10 +1055,13 @@ namespace WFSDesignerLibrary
                     }
                     else
                         assemblyFullName = strongName;
-                    // Loading is by identity, so the file at path is not opened here. The name
+                    // A given path is loaded from that file. Otherwise loading is by identity: the name
                     // must resolve through normal probing or through appDomain_AssemblyResolve,
                     // which looks only in currentPath.
-                    workflowActivityAssembly = System.Reflection.Assembly.Load(assemblyFullName);
+                    if ((path != null) && (path.Trim().Length > 0))
+                        workflowActivityAssembly = System.Reflection.Assembly.LoadFrom(path);
+                    else
+                        workflowActivityAssembly = System.Reflection.Assembly.Load(assemblyFullName);
                 }
                 catch (Exception e)
                 {
@@ -1429,7 +1449,7 @@ namespace WFSDesignerLibrary
                 if (proxyCommObject != null)
                 {
                     // The handler is attached before the entry is added to the list.
-                    // proxyCommObject_Faulted acts on whichever entry is last in the list.
+                    // proxyCommObject_Faulted acts on the entry that holds the faulted channel.
                     proxyCommObject.Faulted += new EventHandler(proxyCommObject_Faulted);
                 }
 
@@ -1501,8 +1521,12 @@ namespace WFSDesignerLibrary
             TraceHelper.TraceWarning(SourceNameConstants.DUI, (int)MessageCodes.MSG_DUI_ERROR_CALLBACK_WCF_PROXYFAULTED);
             if (subscriptions != null && subscriptions.Count > 0)
             {
-                // this is the last subscription.
-                SubscriptionInformation lastSub = subscriptions[subscriptions.Count - 1];
+                // this is the subscription whose channel faulted.
+                SubscriptionInformation lastSub = subscriptions.Find(s => object.ReferenceEquals(s.channel, sender));
+                if (lastSub == null)
+                {
+                    return;
+                }
                 System.ServiceModel.ICommunicationObject c = lastSub.channel as System.ServiceModel.ICommunicationObject;
                 if (c != null)
                 {
