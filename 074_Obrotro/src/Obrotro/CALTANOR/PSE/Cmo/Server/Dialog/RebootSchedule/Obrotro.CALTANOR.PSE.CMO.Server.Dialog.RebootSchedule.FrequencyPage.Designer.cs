@@ -115,6 +115,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule
             this.u_enabledChk.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.setRsDataBindingSource, "EnableReboots", true));
             this.u_enabledChk.Name = "u_enabledChk";
             this.u_enabledChk.UseVisualStyleBackColor = true;
+            this.u_enabledChk.CheckedChanged += new System.EventHandler(this.PageDirty);
             // 
             // u_frequencyGrp
             // 
