@@ -153,7 +153,14 @@ namespace Obrotro.CMI.PSE.BaseClasses
             // NOTE: IMPORTANT - if we start passing in anything other than the matching
             // CMOs, we need to make sure that we call UpdateCmos in the same way as the
             // timer -- see comment in UpdateTimerFired, above.
-            Extension.UpdateCmos(new CollectionOfICmo(m_matchingCmos));
+            CollectionOfICmo cmos;
+
+            lock (m_matchingCmos)
+            {
+                cmos = new CollectionOfICmo(m_matchingCmos);
+            }
+
+            Extension.UpdateCmos(cmos);
         }
 
         /// <summary>
