@@ -573,11 +573,20 @@ namespace Obrotro.CMI.PSE.BaseClasses
                 // A non-forced update only refreshes DNs that were already computed. Unread ones
                 // stay lazy.
                 UpdateFolderNames(false);
-                // Only direct subfolders are refreshed by this loop.
-                foreach (FolderCmoBase<T, U> subfolder in SubFolders)
-                {
-                    subfolder.UpdateFolderNames(false);
-                }
+                // Each subfolder and all of its descendants are refreshed.
+                UpdateSubfolderNames();
+            }
+        }
+
+        /// <summary>
+        /// Refreshes the already computed DNs of all descendant folders.
+        /// </summary>
+        private void UpdateSubfolderNames()
+        {
+            foreach (FolderCmoBase<T, U> subfolder in SubFolders)
+            {
+                subfolder.UpdateFolderNames(false);
+                subfolder.UpdateSubfolderNames();
             }
         }
 
