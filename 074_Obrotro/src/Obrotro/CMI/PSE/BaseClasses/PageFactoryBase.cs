@@ -213,6 +213,10 @@ namespace Obrotro.CMI.PSE.BaseClasses
                     // The placeholder is built from the original page before that page is
                     // disposed.
                     ValidatingPageBase page2 = UnloadablePropertyPage.Create(page, reason);
+                    if (m_pageCache != null)
+                    {
+                        m_pageCache.Remove(new KeyValuePair<Type, ValidatingPageBase>(page.GetType(), page));
+                    }
                     page.Dispose();
 
                     page = page2;
