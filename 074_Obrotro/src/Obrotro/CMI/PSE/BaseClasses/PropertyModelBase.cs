@@ -16,10 +16,10 @@ namespace Obrotro.CMI.PSE.BaseClasses
         private bool m_hasRolledback;
         private EventHandler m_committedEvent;
         /// <summary>
-        /// Starts unsignalled and is only ever Set, never Reset. UserCanceled(true) waits on it, so
-        /// it returns only after some Commit has finished.
+        /// Starts signalled, is Reset when a Commit starts and Set when it ends. UserCanceled(true) waits on it, so
+        /// it returns only when no Commit is in progress.
         /// </summary>
-        private ManualResetEvent m_commitCompletedEvent = new ManualResetEvent(false);
+        private ManualResetEvent m_commitCompletedEvent = new ManualResetEvent(true);
 
         #region Construction
 
@@ -102,6 +102,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
         {
             try
             {
+                m_commitCompletedEvent.Reset();
                 // Reset for each attempt, so UserCanceled judges only the latest commit.
                 m_hasRolledback = false;
                 CommitMemento(false);
