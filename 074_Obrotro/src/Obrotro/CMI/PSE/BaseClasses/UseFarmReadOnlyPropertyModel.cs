@@ -824,7 +824,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
 		/// </summary>
         [DependsOn("IsUseFarmSettingsForSnmpTraps", false)]
         [DependsOn("IsSessionTrapsEnabled")]
-        [DependsOn("SessionLimitReached")]
+        [DependsOn("IsSessionLimitReached")]
         [DependsOn("LicensableFeature:SnmpSupport")]
 		[FarmDisplayableProperty("SessionLimitPerServer", "SNMP", IsDynamic = true)]
 		public int SessionLimitPerServer
