@@ -122,8 +122,8 @@ namespace Obrotro.CMI.PSE.Cmo.Alert
                 throw new System.ArgumentNullException("app");
             }
 
-            // Only streaming applications are checked. All others return without posting.
-            if (app.AppTypes.Contains(AppProtocolTypes.Streaming) == false)
+            // Only applications installed on servers are checked. All others return without posting.
+            if (app.AppTypes.Contains(AppProtocolTypes.InstalledIca) == false)
             {
                 // alert does not apply
                 return;
