@@ -179,19 +179,17 @@ namespace Obrotro.CMI.PSE.Cmo.App
                     if (value == null)
                     {
                         LargeIconImage = null;
+                        CtxIcon = null;
+                        CtxIconDirtyState = DirtyableState.Dirty;
                     }
                     else
                     {
                         var icon = new CtxIcon(value);
 
                         LargeIconImage = Obrotro.CMI.PSE.Core.ServiceManager.Services.ResIcon.GetUncachedImage(icon);
-                        // CtxIcon is set only when none exists yet. Later assignments change
-                        // LargeIconImage alone.
-                        if (CtxIcon == null)
-                        {
-                            CtxIcon = icon;
-                            CtxIconDirtyState = DirtyableState.Dirty;
-                        }
+                        // CtxIcon is replaced on every assignment, together with LargeIconImage.
+                        CtxIcon = icon;
+                        CtxIconDirtyState = DirtyableState.Dirty;
                     }
                 }
             }
