@@ -404,6 +404,11 @@ namespace Obrotro.CMI.PSE.Cmo.App
                 return new List<FtaData>(ConfiguredFtas);
             }
 
+            if (FtaDatas == null)
+            {
+                return new List<FtaData>();
+            }
+
             List<FtaData> invalidFtas = new List<FtaData>(ConfiguredFtas);
 
             foreach (FtaData fta in ConfiguredFtas)
