@@ -89,7 +89,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
         public object Clone()
         {
             // This goes through the constructor, so the package name is trimmed again.
-            return new AlternatePackage(IPRange, AltPackage);
+            return new AlternatePackage(IPRange == null ? null : new IPRange(IPRange.Start, IPRange.End), AltPackage);
         }
 
         #endregion
