@@ -176,6 +176,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
                 {
                     return;
                 }
+                FillOutLE();
                 // Only a real change sets LoadEvaluatorDirty. IsDirty is never touched here.
                 if (m_leName == null || !m_leName.Equals(value, StringComparison.CurrentCulture))
                 {
