@@ -70,7 +70,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
             {
                 // A false result means the package library could not be loaded,
                 // a true result means the file is not a valid package
-                bool invalidPackage = (bool)result;
+                bool invalidPackage = result == null || (bool)result;
                 if (!invalidPackage)
                 {
                     popupHandler.ShowError(ResString.Get(PSESubsystem.App, "$ErrorLoadLibrary", fileName), "$ErrorLoadLibraryTitle");
