@@ -80,12 +80,17 @@ namespace Obrotro.CMI.PSE.Cmo.App.Dialog
         }
 
         /// <summary>
-        /// Needs at least one selected item. The edit button is enabled only when there is a
+        /// Does nothing when no item is selected. The edit button is enabled only when there is a
         /// selection, and double-click checks that button. The first selected row's evaluator seeds
         /// the selector, and the choice is then applied to every selected row.
         /// </summary>
         private void EditSelected()
         {
+            if( u_serversList.SelectedItems.Count == 0 )
+            {
+                return;
+            }
+
             // Call the loadevaluator selection dialog, passing in the load evaluator name as a starting point
             m_subDialog.SelectedEvaluatorName = u_serversList.SelectedItems[0].SubItems[1].Text;
 
