@@ -48,9 +48,9 @@ namespace ConsoleFramework.Tests
 
         /// <summary>
         /// Opens the task's dialog as the console's window does, chooses its Users page and returns the users that page lists; add
-        /// is then added to them, and OK (else Cancel) closes the dialog as its button does.
+        /// is then added to them (anonymous, where given, chooses anonymous or explicit users), and OK (else Cancel) closes the dialog as its button does.
         /// </summary>
-        private IIdentity[] Open(AppCmo app, IPropertyEditTask task, bool ok, IIdentity add)
+        private IIdentity[] Open(AppCmo app, IPropertyEditTask task, bool ok, IIdentity add, bool? anonymous = null)
         {
             IIdentity[] shown = null;
             Timer answer = new Timer();
@@ -66,6 +66,8 @@ namespace ConsoleFramework.Tests
                 tree.SelectedNode = all(tree.Nodes).Single(n => n.Tag is Obrotro.CMI.PSE.Cmo.App.PropertyPages.UsersPage);
                 UserGroupControl users = dialog.Controls.Find("userGroupControl", true).OfType<UserGroupControl>().Single(c => c.Visible);
                 shown = users.AllObjects.Cast<IIdentity>().ToArray();
+                if (anonymous != null)
+                    dialog.Controls.Find(anonymous.Value ? "anonymousRB" : "explicitRB", true).OfType<RadioButton>().Single(c => c.Visible).Checked = true;
                 if (add != null)
                     users.AllObjects.Add(add);
                 ((IButtonControl)(ok ? dialog.AcceptButton : dialog.CancelButton)).PerformClick();
@@ -106,6 +108,20 @@ namespace ConsoleFramework.Tests
             // Users > Add..., OK keeps the user the farm held beside the new one (Wren Notes' daemon, as its page lists it).
             Open(otter, Task<AppTask.UsersPropertiesTask>(otter), true, Open(wren, Task<AppTask.UsersPropertiesTask>(wren), false, null).Single());
             Assert.Equal(new[] { "bin", "daemon" }, Held(otter));
+        }
+
+        [Fact]
+        public void AnonymousUsers_ChosenOnTheUsersPage_AreKeptByTheFarm()
+        {
+            AppCmo heron = Publish("Heron Atlas", "bin");
+            IIdentity bin = Open(heron, Task<AppTask.UsersPropertiesTask>(heron), false, null).Single();
+            foreach (bool anonymous in new[] { true, false })
+            {
+                Open(heron, Task<AppTask.UsersPropertiesTask>(heron), true, anonymous ? null : bin, anonymous);
+                var saved = new MetaFrameCOM.MetaFrameApplicationClass();
+                saved.InitByAppID(new MetaFrameCOM.MetaFrameIDClass { ID64 = heron.UID });
+                Assert.Equal(anonymous ? 1 : 0, saved.AllowAnonymousConnections);
+            }
         }
     }
 }

@@ -202,6 +202,17 @@ namespace Obrotro.CMI.PSE.Cmo.App
                         );
                     }
 
+                    // The anonymous flag carries the selected connection, whichever branch above ran.
+                    if (AppData.AppConnectionVal.IsDirty)
+                    {
+                        int anonymous = AppData.AppConnectionVal.Value == AppConnection.Anonymous ? 1 : 0;
+                        wtp.QueueUserWorkItem(delegate(object a)
+                        {
+                            AppCom.AllowAnonymousConnections = anonymous;
+                        }
+                        );
+                    }
+
                     foreach (ComTypeConverter converter in m_comTypeConverters)
                     {
                         converter.CopyServersToCom(wtp);
