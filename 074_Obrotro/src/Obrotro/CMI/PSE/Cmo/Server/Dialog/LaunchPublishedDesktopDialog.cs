@@ -43,13 +43,18 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog
                 throw new ArgumentNullException("apps");
             }
 
-            using (ImageList images = new ImageList())
+            ImageList previousImages = this.desktopCombo.ImageList;
+            ImageList images = new ImageList();
             {
                 // A 32-bit depth keeps the icons' alpha channel.
                 images.ColorDepth = ColorDepth.Depth32Bit;
                 // Clearing first makes a repeated call replace the list rather than append to it.
                 this.desktopCombo.Items.Clear();
                 this.desktopCombo.ImageList = images;
+                if (previousImages != null)
+                {
+                    previousImages.Dispose();
+                }
 
                 foreach (ICmo icmo in apps)
                 {
@@ -151,6 +156,10 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog
             if ( disposing && (components != null) )
             {
                 components.Dispose();
+            }
+            if ( disposing && (desktopCombo != null) && (desktopCombo.ImageList != null) )
+            {
+                desktopCombo.ImageList.Dispose();
             }
             base.Dispose( disposing );
         }
