@@ -55,9 +55,9 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog.RebootSchedule
         /// </summary>
         private void UpdateWizardPages()
         {
-            // The over-week radio is bound to UseSchedule and checked by default, so the schedule
-            // page is chosen unless the fixed option is selected.
-            if (u_staggerFixedRadio.Checked)
+            // The over-week radio is bound to UseSchedule and checked by default, so the fixed
+            // stagger page is chosen whenever the over-week option is not selected.
+            if (!u_staggerOverWeekRadio.Checked)
             {
                 m_wizard.ShowFixedStaggerPage();
             }
