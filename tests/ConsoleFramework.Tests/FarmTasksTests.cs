@@ -177,5 +177,21 @@ namespace ConsoleFramework.Tests
             Assert.Contains("bob", names);
             Assert.Contains("carol", names);
         }
+
+        [Fact]
+        public void SetEdition_Other_TakesATypedEditionOnlyWhileChosen()
+        {
+            bool[] typable = null;
+            Run(m_server, typeof(Obrotro.CMI.PSE.Cmo.Server.Task.SetEditionTask), delegate(Form dialog)
+            {
+                Control other = dialog.Controls.Find("otherTB", true)[0];
+                ((RadioButton)dialog.Controls.Find("pltRB", true)[0]).Checked = true;
+                bool withPlatinum = other.Enabled;
+                ((RadioButton)dialog.Controls.Find("otherRB", true)[0]).Checked = true;
+                typable = new[] { withPlatinum, other.Enabled };
+                ((Button)dialog.Controls.Find("cancelButton", true)[0]).PerformClick();
+            });
+            Assert.Equal(new[] { false, true }, typable);
+        }
     }
 }

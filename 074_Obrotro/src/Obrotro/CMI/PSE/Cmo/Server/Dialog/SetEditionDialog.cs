@@ -29,7 +29,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Dialog
         private void CreateUIController()
         {
             UIController controller = new UIController();
-            controller.Add(otherRB, EnableChildrenWhen.ChildIsVisible).Add(otherTB);
+            controller.Add(otherRB, EnableChildrenWhen.Checked).Add(otherTB);
             controller.InitializeController();
         }
 
