@@ -83,6 +83,8 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Task
             if (DialogResult.OK == setEditionDlg.ShowDialog(context.CMIExtension.MainWindow))
             {
                 Obrotro.CpsSdk.ServerCollection updateCpsCollection = new ServerCollection();
+                Dictionary<ServerCmo, string> previousEditions = new Dictionary<ServerCmo, string>();
+                bool saved = false;
                 foreach (Obrotro.CMI.CmiInterface.ICmo curcmo in context.Cmos)
                 {
 
@@ -91,8 +93,9 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Task
                     // match, nothing is saved and no reboot warning is shown.
                     if (serverCmo.Edition != setEditionDlg.Edition)
                     {
-                        // The new edition is set on the cmo before Save, so it stays set even if
-                        // Save throws.
+                        // The new edition is set on the cmo before Save; the previous edition is
+                        // restored if Save throws.
+                        previousEditions[serverCmo] = serverCmo.Edition;
                         serverCmo.Edition = setEditionDlg.Edition;
                         updateCpsCollection.Add(serverCmo.CpsServer);                        
                     }
@@ -105,6 +108,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Task
                     try
                     {                       
                         updateCpsCollection.Save();
+                        saved = true;
                         // The reboot warning appears only after Save returns without an exception.
                         Core.ServiceManager.Services.Message.ShowWarning(context.CMIExtension, PSESubsystem.OtherTasks, "$ServersMustBeRebootedText", "$ServersMustBeRebootedTitle");
 
@@ -144,6 +148,16 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Task
                         {
                             //Otherwise pass through to higher level
                             throw;
+                        }
+                    }
+                    finally
+                    {
+                        if (!saved)
+                        {
+                            foreach (KeyValuePair<ServerCmo, string> entry in previousEditions)
+                            {
+                                entry.Key.Edition = entry.Value;
+                            }
                         }
                     }
                 }
