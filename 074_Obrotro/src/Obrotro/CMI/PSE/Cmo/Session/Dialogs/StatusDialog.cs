@@ -66,7 +66,10 @@ namespace Obrotro.CMI.PSE.Cmo.Session.Dialogs
             StatusDialog dialog = CreateDialog(session);
             dialog.ShowInTaskbar = false;
             dialog.UpdateLabels();
-            dialog.ShowDialog();
+            if (!dialog.IsDisposed)
+            {
+                dialog.ShowDialog();
+            }
         }
 
         private static StatusDialog CreateDialog(Obrotro.CpsSdk.Session session)
