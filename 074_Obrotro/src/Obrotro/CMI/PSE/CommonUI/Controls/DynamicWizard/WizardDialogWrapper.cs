@@ -99,7 +99,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.DynamicWizard
 
         /// <summary>
         /// Add a page to the end of the wizard, or at the specified
-        /// index (zero-based).
+        /// page number (one-based).
         /// </summary>
         public override bool InsertPage (int PageNumber, IWizardPage newPage)
         {
@@ -110,7 +110,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls.DynamicWizard
                 pages.Insert (PageNumber - 1, newPage);
                 return base.InsertPage (PageNumber, newPage);
             }
-            else if (PageNumber == pages.Count)
+            else if (PageNumber == pages.Count + 1)
             {
                 this.AddPage (newPage);
                 return true;
