@@ -83,7 +83,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Controls
                     if (iItem.IsSeparator) shiftedRect.Height -= separatorHeight;
 
                     // Get the image drawn, as long as its valid (i.e. not '-1')
-                    if (iItem.ImageIndex != -1) this.ImageList.Draw(e.Graphics, e.Bounds.Left, e.Bounds.Top, iItem.ImageIndex);
+                    if (iItem.ImageIndex != -1 && this.ImageList != null) this.ImageList.Draw(e.Graphics, e.Bounds.Left, e.Bounds.Top, iItem.ImageIndex);
 
                     // Then draw the item text into our shifted box
                     TextRenderer.DrawText(e.Graphics, iItem.Text, e.Font, shiftedRect, e.ForeColor, e.BackColor, TextFormatFlags.Default);
