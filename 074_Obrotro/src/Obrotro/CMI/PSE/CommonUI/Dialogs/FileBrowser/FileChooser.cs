@@ -263,6 +263,10 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser
                 // never above the root.
                 while (files == null)
                 {
+                    if (newFolder == m_fileSystem.Root)
+                    {
+                        throw new InvalidOperationException("Unable to read " + newFolder);
+                    }
                     // Can't open this file in the file system - try one layer less
                     newFolder = RemoveLastElement(newFolder);
                     if (newFolder.Length < m_fileSystem.Root.Length)
@@ -289,8 +293,8 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser
                 string errorText = newFolder.Substring(m_fileSystem.Root.Length);
                 int idx = errorText.IndexOf('\\');
 
-                string server = errorText.Substring(0, idx);
-                string path = errorText.Substring(idx + 1);
+                string server = idx < 0 ? errorText : errorText.Substring(0, idx);
+                string path = idx < 0 ? string.Empty : errorText.Substring(idx + 1);
 
                 errorText = ServiceManager.Services.ResString.Get(PSESubsystem.PSE,
                                                                   "$ErrorReadingFilesText",
