@@ -199,8 +199,10 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker {
                 return 1;
 
             // Icon 1 (built-in) entries go toward the end, then icon 3 entries (servers and
-            // unlisted types); all others order by display text.
-            if (this.ImageIndex == 1)
+            // unlisted types); entries with the same icon order by display text.
+            if (this.ImageIndex == a.ImageIndex)
+                return Text.CompareTo(a.Text);
+            else if (this.ImageIndex == 1)
                 return 1;
             else if (a.ImageIndex == 1)
                 return -1;
