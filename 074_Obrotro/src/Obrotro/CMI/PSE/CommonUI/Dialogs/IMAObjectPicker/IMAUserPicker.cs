@@ -683,6 +683,10 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker
                 ArrayList users = new ArrayList(names.Length);
                 foreach (string username in names)
                 {
+                    if (String.IsNullOrEmpty(username))
+                    {
+                        continue;
+                    }
                     // Each typed name must already be in m_userLookup from CheckNames.
                     users.Add(LookupUser(username));
                 }
