@@ -456,11 +456,12 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker
                 if (m_creds.ContainsKey(aa))
                 {
                     var cred = m_creds[aa];
-                    // Only the shared default is disposed and replaced. Other AAs mapped to the
-                    // previous object keep that mapping.
+                    // Only the shared default is replaced, and its password is disposed only when
+                    // no other AA still maps to it. Other AAs mapped to the previous object keep
+                    // that mapping.
                     if (cred == m_defaultCreds)
                     {
-                        m_defaultCreds.Password.Dispose();
+                        if (m_creds.Values.Count(c => c == cred) == 1) m_defaultCreds.Password.Dispose();
                         m_defaultCreds = new Obrotro.MfcomClient.WrapperTypes.ImaCredentials();
                     }
                     m_creds.Remove(aa);
