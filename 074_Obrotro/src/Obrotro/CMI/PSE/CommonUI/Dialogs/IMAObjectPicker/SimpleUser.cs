@@ -211,7 +211,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker
 
       public override int GetHashCode()
       {
-         return (AAName + "\\" + AccountName).GetHashCode();
+         return StringComparer.OrdinalIgnoreCase.GetHashCode(AAName + "\\" + AccountName);
       }
 
       /// <summary>
