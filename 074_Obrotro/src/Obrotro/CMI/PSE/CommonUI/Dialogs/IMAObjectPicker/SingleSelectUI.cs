@@ -237,7 +237,6 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker
         private void SingleSelectUI_Shown(object sender, EventArgs e)
         {
             u_availableList.Focus();
-            u_selected.Text = string.Empty;
         }
 
         private void InitializeComponent()
