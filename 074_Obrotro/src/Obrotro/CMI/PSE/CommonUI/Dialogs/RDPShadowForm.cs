@@ -42,7 +42,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs
             ConnectionTimedOut = 264,
             WinsockSocketConnectFailure = 516,
             OutOfMemory2 = 518,
-            HostNotFound=250,
+            HostNotFound=520,
             WinsockSendCallFailure = 772,
             OutOfMemory3 = 774,
             InvalidIPAddressSpecified = 776,
