@@ -53,9 +53,8 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs
                 if (title != value)
                 {
                     title = value;
-                    // Title and Prompt changes are reported under the name "Text", so listeners
-                    // should refresh all three on that name.
-                    OnPropertyChanged("Text");
+                    // Title and Prompt changes are reported under their own names.
+                    OnPropertyChanged("Title");
                 }
             }
         }
@@ -70,7 +69,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs
                 if (prompt != value)
                 {
                     prompt = value;
-                    OnPropertyChanged("Text");
+                    OnPropertyChanged("Prompt");
                 }
             }
         }
@@ -140,8 +139,8 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs
                 if (maxLength != value)
                 {
                     maxLength = value;
-                    // Reported as "MaxChars", not "MaxLength", so listeners must match that name.
-                    OnPropertyChanged("MaxChars");
+                    // Reported as "MaxLength", so listeners must match that name.
+                    OnPropertyChanged("MaxLength");
                 }
             }
         }
