@@ -77,7 +77,7 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl {
 
 		protected override void OnMouseMove(MouseEventArgs e) {
 			if (mouseDown) {
-				Point point = new Point(e.X, e.Y);
+				Point point = Grid.PointToClient(this.PointToScreen(new Point(e.X, e.Y)));
 				Control c = Grid.GetChildAtPoint(point);
 
 				if (c != null) {
@@ -147,8 +147,9 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl {
 			}
 
 			/// <summary>
-			/// Each inserted cell gets its position as row index and is linked only to the cell
-			/// before it. Appending in order builds the chain: the third Add sets row index 2 and
+			/// Each inserted cell gets its position as row index and is linked to the cells
+			/// before and after it; the cells after it get their new row indices. Appending in
+			/// order builds the chain: the third Add sets row index 2 and
 			/// links the cell after cells[1].
 			/// </summary>
 			protected override void OnInsertComplete(int index, object value) {
@@ -159,6 +160,13 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl {
 					Cell prevCell = (Cell)List[index - 1];
 					cell.SetPreviousColumnSibling(prevCell);
 					prevCell.SetNextColumnSibling(cell);
+				}
+				if (index < List.Count - 1) {
+					Cell nextCell = (Cell)List[index + 1];
+					cell.SetNextColumnSibling(nextCell);
+					nextCell.SetPreviousColumnSibling(cell);
+					for (int i = index + 1; i < List.Count; i++)
+						((Cell)List[i]).SetRowIndex(i);
 				}
 				base.OnInsertComplete (index, value);
 			}
