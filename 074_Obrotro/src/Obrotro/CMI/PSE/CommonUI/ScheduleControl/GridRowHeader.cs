@@ -77,7 +77,7 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl {
 
 		protected override void OnMouseMove(MouseEventArgs e) {
 			if (mouseDown) {
-				Point point = new Point(e.X, e.Y);
+				Point point = Grid.PointToClient(this.PointToScreen(new Point(e.X, e.Y)));
 				Control c = Grid.GetChildAtPoint(point);
 
 				if (c != null) {
@@ -148,8 +148,9 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl {
 			}
 
 			/// <summary>
-			/// Each inserted cell gets its position as column index and is linked only to the cell
-			/// before it. Appending in order builds the chain: the third Add sets column index 2
+			/// Each inserted cell gets its position as column index and is linked to the cells
+			/// before and after it; later cells get their new positions as column indexes.
+			/// Appending in order builds the chain: the third Add sets column index 2
 			/// and links the cell after cells[1].
 			/// </summary>
 			protected override void OnInsertComplete(int index, object value) {
@@ -160,6 +161,13 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl {
 					Cell prevCell = (Cell)List[index - 1];
 					cell.SetPreviousRowSibling(prevCell);
 					prevCell.SetNextRowSibling(cell);
+				}
+				if (index < List.Count - 1) {
+					Cell nextCell = (Cell)List[index + 1];
+					cell.SetNextRowSibling(nextCell);
+					nextCell.SetPreviousRowSibling(cell);
+					for (int i = index + 1; i < List.Count; i++)
+						((Cell)List[i]).SetColumnIndex(i);
 				}
 				base.OnInsertComplete (index, value);
 			}
