@@ -67,5 +67,14 @@ namespace ConsoleFramework.Tests
             Assert.False(OverTheWeekChosen(fixedSlot));
             Assert.True(fixedSlot.DaysOfWeekToRebootServers[DayOfWeek.Wednesday].Hours[4].Active);
         }
+
+        /// <summary>The schedule grid moves its selection on the arrow keys alone: a digit typed there (7, 6) is no arrow.</summary>
+        [Fact]
+        public void ScheduleGridKeys_ADigitIsNoArrow()
+        {
+            Assert.True(Obrotro.CMI.PSE.CommonUI.ScheduleControl.InputHelper.IncludesRight(Keys.Right | Keys.Shift));
+            Assert.False(Obrotro.CMI.PSE.CommonUI.ScheduleControl.InputHelper.IncludesRight(Keys.D7));
+            Assert.False(Obrotro.CMI.PSE.CommonUI.ScheduleControl.InputHelper.IncludesUp(Keys.D6));
+        }
     }
 }

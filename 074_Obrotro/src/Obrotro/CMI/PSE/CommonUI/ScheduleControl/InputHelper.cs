@@ -48,11 +48,11 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl {
 		}
 
 		/// <summary>
-		/// True only when every bit of key is also set in data, so extra modifier bits in data do
-		/// not prevent a match.
+		/// True when data carries key: modifier keys are matched by their bits and other keys by
+		/// the key code, so extra modifier bits in data do not prevent a match.
 		/// </summary>
 		static bool IncludesKey(Keys data, Keys key) {
-			bool includesKey = ((data & key) == key);
+			bool includesKey = ((key & Keys.Modifiers) != 0) ? ((data & key) == key) : ((data & Keys.KeyCode) == key);
 			return includesKey;
 		}
 
