@@ -208,12 +208,12 @@ namespace Obrotro.CMI.PSE.CommonUI.Tasks.Folders
                     Assembly.Extension extension = cmo.Farm.Extension;
                     string msg = ResString.Get(PSESubsystem.Folder,
                         "$FailedMoveToSameFolderText",
-                        ((IFolderChild)cmos[0]).CboType.LocalisedName.ToLower(CultureInfo.CurrentCulture));
+                        cmo.CboType.LocalisedName.ToLower(CultureInfo.CurrentCulture));
 
                     messageService.ShowError(extension, msg,
                         ResString.Get(PSESubsystem.Folder,
                         "$ErrorMoveFailedObject",
-                        ((IFolderChild)cmos[0]).CboType.LocalisedName.ToLower(CultureInfo.CurrentCulture)));
+                        cmo.CboType.LocalisedName.ToLower(CultureInfo.CurrentCulture)));
                 }
             }
         }
