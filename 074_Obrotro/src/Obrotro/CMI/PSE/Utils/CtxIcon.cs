@@ -58,10 +58,20 @@ namespace Obrotro.CMI.PSE.Utils
             {
                 return iconStream;
             }
-            // Setting the bytes does not rebuild IconImage.
+            // Setting the bytes rebuilds IconImage from them.
             set
             {
                 iconStream = value;
+                if (value != null)
+                {
+                    using (MemoryStream imageStream = new MemoryStream(value))
+                    {
+                        using (Icon icon = new Icon(imageStream))
+                        {
+                            image = icon.ToBitmap();
+                        }
+                    }
+                }
             }
         }
 
