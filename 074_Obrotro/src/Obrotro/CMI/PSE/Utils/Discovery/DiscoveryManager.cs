@@ -481,7 +481,8 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
         {
             lock (m_discoveryStateLockObj)
             {
-                m_newState.Dispose();
+                if (m_newState != m_activeState)
+                    m_newState.Dispose();
                 m_newState = new DiscoveryState(this);
                 return m_newState;
             }
