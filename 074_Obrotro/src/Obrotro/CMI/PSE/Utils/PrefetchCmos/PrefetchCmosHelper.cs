@@ -298,7 +298,7 @@ namespace Obrotro.CMI.PSE.Utils.PrefetchCmos
             {
                 foreach (int groupId in groupIds)
                 {
-                    if ((groupId & groupsLoaded) == 0)
+                    if ((groupId != 0) && ((groupId & groupsLoaded) == 0))
                     {
                         return false;
                     }
