@@ -264,7 +264,10 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.PropertyPages
             }
 
             m_model.MemoryOptimizationPassword = secPsw;
-            m_model.MemoryOptimizationUser = m_user;
+            if (m_user != null)
+            {
+                m_model.MemoryOptimizationUser = m_user;
+            }
         }
         #endregion
 
