@@ -85,7 +85,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
             //Get LorsaLinConnection (either based on NSIP or Default)
             String nsip = NSIP;
             LorsaLinConnection nsc = ncs.GetConnection(ref nsip);
-            if ((nsc == null) || (nsc.NSConfigCookie == null) || (nsc.NSStatCookie == null))
+            if (nsc == null)
             {
                 WriteError(new ErrorRecord(new ArgumentException(), "Could not find an open connection to this LorsaLin device.", ErrorCategory.InvalidArgument, null));
                 return;

@@ -102,5 +102,17 @@ namespace LorsaLin.Tests
             Assert.Matches(@"name\s+: shell1\s+ipaddress\s+: 10.0.1.1\s+state\s+: DISABLED", output);
             Assert.Matches(@"PS> Get-LorsaLin.LBVServer shellvs \| Get-LorsaLin.LBVServerStatistics\s+name\s+: shellvs", output);
         }
+
+        // A connection opened for configuration alone (-co, no statistics login) serves Add-LorsaLin.Server.
+        [Fact]
+        public void ServerIsAddedOnAConfigurationOnlyConnection()
+        {
+            string output = CmdletShellRunner.Run("075_ObrotroWorkflowStudioCmdletsLors/bin/Debug/net48/Obrotro.WorkflowStudio.Cmdlets.LorsaLin.dll", null,
+                "Initialize-LorsaLin.Connection " + appliance.NSIP + " -user nsroot -pwd secret -co",
+                "Add-LorsaLin.Server -na coweb1 -addr 10.0.2.1");
+
+            Assert.DoesNotContain("ERROR:", output);
+            Assert.Equal("10.0.2.1", appliance.LoggedIn().getserver("coweb1", false).List.Single().ipaddress);
+        }
     }
 }
