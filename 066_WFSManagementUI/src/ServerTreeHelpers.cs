@@ -316,11 +316,11 @@ namespace WFSManagementUI
                         TreeViewHelper.SetSelectedItem(treeView, selectedNode);
 
                         // start the timer off to switch to rename mode
+                        StopRenameTimer();
                         this.renameTimer = new DispatcherTimer();
                         this.renameTimer.Tick += new EventHandler(renameTimerHandler);
                         // The delay lets the selection change finish before rename mode begins.
-                        // Each call creates a new timer, and StopRenameTimer stops only the latest
-                        // one.
+                        // Each call creates a new timer and stops the one before it.
                         this.renameTimer.Interval = TimeSpan.FromMilliseconds(this.renameTimerInterval);
                         this.renameTimer.Start();
                     }
