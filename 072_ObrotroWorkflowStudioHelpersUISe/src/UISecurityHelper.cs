@@ -714,6 +714,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                 rs.Open();
                 Pipeline pipeline = rs.CreatePipeline();
                 Collection<PSObject> results = null;
+                using (rs)
                 using (pipeline)
                 {
                     Command getWorkflowRuntime = new Command(EnglishOnly.Cmdlet_GetWFRuntime);
@@ -784,6 +785,7 @@ namespace Obrotro.WorkflowStudio.Helpers.UISecurityHelper
                     Pipeline pipeline = rs.CreatePipeline();
                     Collection<PSObject> results = null;
 
+                    using (rs)
                     using (pipeline)
                     {
                         Command getRoles = new Command(EnglishOnly.Cmdlet_GetWFSRole);
