@@ -382,7 +382,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs
             else if (e.Cancelled)
             {
                 m_status = LaunchCompletionStatus.Canceled;
-                m_result = e.Result;
+                m_result = null;
             }
             else
             {
