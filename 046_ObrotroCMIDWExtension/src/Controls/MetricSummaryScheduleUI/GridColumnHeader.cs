@@ -114,7 +114,7 @@ namespace Obrotro.CMI.DWExtension.Controls.MetricSummaryScheduleUI
 		{
 			if (mouseDown)
 			{
-				Control target = Grid.GetChildAtPoint(new Point(e.X, e.Y));
+				Control target = Grid.GetChildAtPoint(Grid.PointToClient(PointToScreen(new Point(e.X, e.Y))));
 				
 				if (target!=null)
 				{
