@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
+using System.Runtime.InteropServices;
 
 
 using Obrotro.WorkflowStudio.Helpers;
@@ -58,6 +59,9 @@ namespace WFDesignerControls
             set { name = value; }
         }
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public virtual ImageSource Glyph
         {
             get
@@ -74,7 +78,16 @@ namespace WFDesignerControls
                 }
 
                 // A new BitmapSource is built on every get, replacing the stored field.
-                glyph = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                IntPtr hBitmap = bmp.GetHbitmap();
+                try
+                {
+                    glyph = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                    bmp.Dispose();
+                }
 
                 return glyph;
             }
