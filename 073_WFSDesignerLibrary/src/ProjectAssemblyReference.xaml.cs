@@ -15,9 +15,6 @@ namespace WFSDesignerLibrary
         bool isValid = false;
         System.Configuration.Configuration config = null;
 
-        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         /// <summary>
         /// XmlSerializer uses this constructor and then sets only AssemblyFullName, so assemblyName
         /// stays null until SetValidity or the AssemblyName getter resolves it.
@@ -96,20 +93,7 @@ namespace WFSDesignerLibrary
                     image = WFSDesignerLibrary.Properties.Resources.VSProject_brokenreference;
                 }
 
-                IntPtr hBitmap = image.GetHbitmap();
-                try
-                {
-                    treeImage = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                                     hBitmap,
-                                     System.IntPtr.Zero,
-                                     System.Windows.Int32Rect.Empty,
-                                     BitmapSizeOptions.FromEmptyOptions());
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                    image.Dispose();
-                }
+                treeImage = ToTreeImage(image);
 
                 return treeImage;
             }

@@ -5,15 +5,11 @@ using System.Windows.Media;
 using System.Windows;
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.InteropServices;
 
 namespace WFSDesignerLibrary
 {
     public class ProjectCodeFile : ProjectEntry
     {
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         public ProjectCodeFile() { }
         public ProjectCodeFile(String path)
             : base(path)
@@ -48,15 +44,7 @@ namespace WFSDesignerLibrary
 
                 // Converted from the GDI bitmap on every get. The value stored in treeImage is
                 // replaced each time, not reused.
-                IntPtr hBitmap = b.GetHbitmap();
-                try
-                {
-                    treeImage = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                }
+                treeImage = ToTreeImage(b);
                 return treeImage;
 
             }

@@ -126,6 +126,25 @@ namespace WFSDesignerLibrary
         [DllImport("gdi32.dll")]
         private static extern bool DeleteObject(IntPtr hObject);
 
+        /// <summary>
+        /// Converts a resource bitmap for the tree, then frees its GDI handle and the bitmap.
+        /// </summary>
+        protected static ImageSource ToTreeImage(Bitmap bitmap)
+        {
+            using (bitmap)
+            {
+                IntPtr hBitmap = bitmap.GetHbitmap();
+                try
+                {
+                    return Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
+            }
+        }
+
         #region ICustomTypeDescriptor Members
 
         /// <summary>
@@ -137,18 +156,7 @@ namespace WFSDesignerLibrary
         {
             get
             {
-                using (Bitmap bitmap = Resources.VSProject_genericfile)
-                {
-                    IntPtr hBitmap = bitmap.GetHbitmap();
-                    try
-                    {
-                        treeImage = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                    }
-                    finally
-                    {
-                        DeleteObject(hBitmap);
-                    }
-                }
+                treeImage = ToTreeImage(Resources.VSProject_genericfile);
                 return treeImage;
             }
         }
@@ -249,25 +257,11 @@ namespace WFSDesignerLibrary
 
         }
 
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         public override ImageSource TreeImage
         {
             get
             {
-                using (Bitmap bitmap = Resources.TreeFolder)
-                {
-                    IntPtr hBitmap = bitmap.GetHbitmap();
-                    try
-                    {
-                        treeImage = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                    }
-                    finally
-                    {
-                        DeleteObject(hBitmap);
-                    }
-                }
+                treeImage = ToTreeImage(Resources.TreeFolder);
                 return treeImage;
             }
         }
