@@ -332,19 +332,13 @@ namespace Obrotro.CMI.DWExtension.EventQueue
 			{
 				switch (result)
 				{
-				case WaitHandles.Pause:
-					// While paused, a Process signal stays set and is consumed on a later pass.
-					// Events queued meanwhile remain in the queue.
-					result = WaitForUnpauseOrTerminate();
-                    if (result == WaitHandles.Unpause)
-                    {
-                        result = Process();
-                    }
-					break;
                 case WaitHandles.Process:
                     result = Process();
                     break;
                 }
+                // A Pause, whether signalled or consumed while processing, waits here. While
+                // paused, a Process signal stays set and is consumed on a later pass. Events
+                // queued meanwhile remain in the queue.
                 while (result == WaitHandles.Pause)
                 {
                     result = WaitForUnpauseOrTerminate();
