@@ -65,13 +65,19 @@ namespace ActivityLibraries2.Tests
             return (T)Assert.IsType<WorkflowCompletedEventArgs>(result).WorkflowDefinition.GetActivityByName(name);
         }
 
-        [Fact]
-        public void ProvisioningServerDevicesOfOneCollectionComeBackAndNeedAConnection()
+        private static int FreePort()
         {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void ProvisioningServerDevicesOfOneCollectionComeBackAndNeedAConnection()
+        {
+            int port = FreePort();
             ProvisioningServerDouble server = new ProvisioningServerDouble();
             server.Devices.Add(new[] { new KeyValuePair<string, string>("deviceName", "vd01"), new KeyValuePair<string, string>("deviceMac", "00-1A-2B-3C-4D-01"), new KeyValuePair<string, string>("collectionName", "Lab") });
             server.Devices.Add(new[] { new KeyValuePair<string, string>("deviceName", "vd02"), new KeyValuePair<string, string>("deviceMac", "00-1A-2B-3C-4D-02"), new KeyValuePair<string, string>("collectionName", "Lab") });
@@ -148,10 +154,7 @@ namespace ActivityLibraries2.Tests
         [Fact]
         public void ProvisioningServerConnectionStillAnswersAfterItIsSaved()
         {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = FreePort();
             using (ServiceHost host = new ServiceHost(new ProvisioningServerDouble()))
             {
                 host.AddServiceEndpoint(typeof(ICommandSet), new NetTcpBinding(), "net.tcp://127.0.0.1:" + (port + 1) + "/pvs/mapi/commandset");
