@@ -525,15 +525,6 @@ namespace WFSManagementUI
                                         }
 
                                         runtimeHelper.ScheduleWorkflow(runtime, instance, runNow, Cache.ScheduleInfo, paramTable, jobID);
-                                        if (runtimeHelper.HasError)
-                                        {
-                                            jobSuccessfullyScheduled = false;
-                                            MessageBox.Show(
-                                                runtimeHelper.LastErrorMessage,
-                                                Properties.Resources.Error,
-                                                MessageBoxButton.OK,
-                                                MessageBoxImage.Exclamation);
-                                        }
                                     }
                                     else if (wizardCache.IsUpdateMode)
                                     {
@@ -541,15 +532,18 @@ namespace WFSManagementUI
                                         // it under its own ID, with no schedule and no parameters.
                                         // A new deploy-only job makes no scheduling call.
                                         runtimeHelper.ScheduleWorkflow(runtime, instance, false, null, null, job.ID.ToString());
-                                        if (runtimeHelper.HasError)
-                                        {
-                                            jobSuccessfullyScheduled = false;
-                                            MessageBox.Show(
-                                                runtimeHelper.LastErrorMessage,
-                                                Properties.Resources.Error,
-                                                MessageBoxButton.OK,
-                                                MessageBoxImage.Exclamation);
-                                        }
+                                    }
+
+                                    // HasError was false before the scheduling calls, so it is
+                                    // set only by the one above, if any.
+                                    if (runtimeHelper.HasError)
+                                    {
+                                        jobSuccessfullyScheduled = false;
+                                        MessageBox.Show(
+                                            runtimeHelper.LastErrorMessage,
+                                            Properties.Resources.Error,
+                                            MessageBoxButton.OK,
+                                            MessageBoxImage.Exclamation);
                                     }
 
                                     // Runs whenever a deployment instance exists, even if the
