@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Builds Program.sln and runs every tests project listed in it under Mono (and Xvfb),
 # then prints "N passed, N failed"; exits non-zero when any test failed or the build failed. A tests project whose run
-# writes no results in 5 minutes is run once more, then counts as failed.
+# writes no results in 5 minutes is run up to twice more, then counts as failed.
 set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -23,9 +23,9 @@ for proj in $(dotnet sln Program.sln list | tr '\\' '/' | grep '^tests/.*\.Tests
   fi
   for run in $runs; do
     filter=(); [ "$run" = "$name" ] || filter=(-class "$run")
-    # Mono can spin for ever unloading the test domain after the last test (a timer thread being aborted), before
-    # the results are written: such a run is ended and run once more.
-    for try in 1 2; do
+    # Mono can spin for ever, or now and then abort (handle.c:271), unloading the test domain after the last test
+    # (a timer thread being aborted), before the results are written: such a run is ended and run up to twice more.
+    for try in 1 2 3; do
       xvfb-run -a timeout -s KILL 300 mono "$runner" "$dll" -noshadow "${filter[@]}" -xml "$results/$run.xml" || true
       [ -f "$results/$run.xml" ] && break
     done
