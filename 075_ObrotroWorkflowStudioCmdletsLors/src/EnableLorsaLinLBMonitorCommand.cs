@@ -87,7 +87,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
             NSConfigService service = new NSConfigService();
             service.Url = "http://" + NSIP.ToString() + "/soap/";
             service.Cookie = nsc.NSConfigCookie;
-            simpleResult r = service.enablelbmonitor(ServiceName, ServiceGroupName, Name.Trim());
+            simpleResult r = service.enablelbmonitor(ServiceName, ServiceGroupName, Name == null ? null : Name.Trim());
 
             //Update the LorsaLinConnection
             nsc.NSConfigCookie = service.Cookie;
