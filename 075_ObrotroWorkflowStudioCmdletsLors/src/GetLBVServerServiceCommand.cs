@@ -9,7 +9,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
     /// This cmdlet get the service(s) of a vserver
     /// </summary>
     [Cmdlet("Get", "LBVserver.Service")]
-    internal class GetLBVServerServiceCommand: PSCmdlet
+    public class GetLBVServerServiceCommand: PSCmdlet
     {
 
         string name;
