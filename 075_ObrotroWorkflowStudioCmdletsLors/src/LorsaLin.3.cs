@@ -248,9 +248,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
     public enum cookieverEnum {
         
         /// <remarks/>
+        [System.Xml.Serialization.SoapEnumAttribute("0")]
         _0,
         
         /// <remarks/>
+        [System.Xml.Serialization.SoapEnumAttribute("1")]
         _1,
         
         /// <remarks/>
