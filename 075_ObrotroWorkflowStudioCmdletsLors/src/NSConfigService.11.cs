@@ -500,7 +500,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
             servername,
             servicetype,
             port,
-            cleartextport,
+            ((int)(cleartextport)),
             cachetype,
             state}, this.addserviceOperationCompleted, userState);
         }
