@@ -34,7 +34,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
             System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)base.GetWebRequest(uri);
             if ((this.Cookie != null))
             {
-                request.Headers.Add("Set-Cookie", this.Cookie);
+                request.Headers.Add("Cookie", this.Cookie);
             }
             return request;
         }

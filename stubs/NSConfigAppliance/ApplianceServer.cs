@@ -82,8 +82,8 @@ namespace NSConfigAppliance
                 if (e == null || e.GetAttribute("nil", Xsi) == "true") continue;
                 args.Add(new Param(e.LocalName, ReadValue(e)));
             }
-            // The client keeps the session value as it came and sends it back under the same header name.
-            string session = context.Request.Headers["Cookie"] ?? context.Request.Headers["Set-Cookie"];
+            // The client sends back, as a request cookie, the session value that login set.
+            string session = context.Request.Headers["Cookie"];
             Reply reply = appliance.Call(call.LocalName, args, session);
             if (reply.NewSession != null)
                 context.Response.Headers.Add("Set-Cookie", reply.NewSession);
