@@ -155,7 +155,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin {
             System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)base.GetWebRequest(uri);
             if (Cookie != null && Cookie.Length > 0)
             {
-                request.Headers.Add("Set-Cookie", Cookie);
+                request.Headers.Add("Cookie", Cookie);
             }
             return request;
         }
