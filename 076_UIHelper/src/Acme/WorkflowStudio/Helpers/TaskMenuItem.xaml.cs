@@ -81,6 +81,7 @@ namespace Obrotro.WorkflowStudio.Helpers
             {
                 BitmapImage res = new BitmapImage();
                 res.BeginInit();
+                res.CacheOption = BitmapCacheOption.OnLoad;
                 res.StreamSource = sri.Stream;
                 res.EndInit();
 
