@@ -129,6 +129,9 @@ namespace UIHelper
                 case "ulong":
                 case "uint":
                 case "ushort":
+                case "System.UInt16":
+                case "System.UInt32":
+                case "System.UInt64":
                     result = AreAllValidNONFloatingPointNumericChars(str);
                     break;
 
@@ -246,6 +249,7 @@ namespace UIHelper
                         }
 
                     case "ulong":
+                    case "System.UInt64":
                         {
                             ulong v;
                             ulong.TryParse(InnerTextBox.Text, out v);
@@ -254,6 +258,7 @@ namespace UIHelper
                         }
 
                     case "uint":
+                    case "System.UInt32":
                         {
                             uint v;
                             uint.TryParse(InnerTextBox.Text, out v);
@@ -262,6 +267,7 @@ namespace UIHelper
                         }
 
                     case "ushort":
+                    case "System.UInt16":
                         {
                             ushort v;
                             ushort.TryParse(InnerTextBox.Text, out v);
