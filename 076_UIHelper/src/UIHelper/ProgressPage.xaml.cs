@@ -34,7 +34,7 @@ namespace UIHelper
 
         private static void ChangeProgressMessage(DependencyObject source, DependencyPropertyChangedEventArgs e)
         {
-            (source as ProgressPage).UpdateProgressMessage(e.NewValue.ToString());
+            (source as ProgressPage).UpdateProgressMessage((string)e.NewValue);
         }
 
         private void UpdateProgressMessage(string newText)
