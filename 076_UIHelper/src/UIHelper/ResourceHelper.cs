@@ -29,6 +29,7 @@ namespace UIHelper
             {
                 BitmapImage image = new BitmapImage();
                 image.BeginInit();
+                image.CacheOption = BitmapCacheOption.OnLoad;
                 image.StreamSource = info.Stream;
                 image.EndInit();
                 if (typeof(T) == typeof(ImageSource))
