@@ -49,9 +49,9 @@ namespace UIHelper
             // The timer is kept in a field so the tick handler can stop it; otherwise it would
             // keep firing Close on every interval.
             autoCloseTimer.Tick += AutoCloseTimer;
-            // The interval is built with TimeSpan.FromMilliseconds, so the argument is read as
-            // milliseconds when the timer is set up.
-            autoCloseTimer.Interval = TimeSpan.FromMilliseconds(timeoutInSeconds);
+            // The interval is built with TimeSpan.FromSeconds, so the argument is read as
+            // seconds when the timer is set up.
+            autoCloseTimer.Interval = TimeSpan.FromSeconds(timeoutInSeconds);
             autoCloseTimer.Start();
         }
 
