@@ -164,7 +164,7 @@ namespace UIHelper
             btnCancel.IsEnabled = false;
             // Setting DialogResult closes the modal window and ends the ShowDialog call in
             // RunWorkerThread.
-            DialogResult = error == null && !e.Cancelled;
+            if (!cancelled) DialogResult = error == null && !e.Cancelled;
         }
         
         /// <summary>
