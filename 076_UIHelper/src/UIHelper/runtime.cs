@@ -42,7 +42,7 @@ namespace UIHelper
             lastErrorMessage = "";
             hasError = false;
             // This check comes before Clear, so without a runspace the previous list stays intact.
-            if (myRunSpace == null)
+            if (myRunSpace == null || runtimes == null)
             {
                 lastErrorMessage =  Properties.Resources.InvalidRunspace;
                 hasError = true;
@@ -278,7 +278,7 @@ namespace UIHelper
         }
 
         /// <summary>
-        /// Opens its own runspace in the myRunSpace field and closes it in finally on every path.
+        /// Opens its own local runspace, leaving the connected one untouched, and closes it in finally on every path.
         /// Reports ActiveDirectory (as Get-WFSMode does with no local runtime) when the shell returns
         /// nothing or throws; exceptions are traced, not rethrown.
         /// </summary>
@@ -288,6 +288,7 @@ namespace UIHelper
             {
                 lastErrorMessage = "";
                 hasError = false;
+                Runspace myRunSpace = null;
                 try
                 {
                     RunspaceConfiguration runSpaceConfig = RunspaceConfiguration.Create();
