@@ -146,6 +146,10 @@ namespace WFSManagementUI
                 {
                     var currentItemContainer = treeViewThing.ItemContainerGenerator.ContainerFromIndex(i);
                     tvi = currentItemContainer as TreeViewItem;
+                    if (tvi == null)
+                    {
+                        continue;
+                    }
                     UIExpand(tvi);
                     ExpandAllInternal(tvi);
                 }
