@@ -431,8 +431,11 @@ ORDER BY SERVERNAME, UPDATETIME DESC
 						{
 							string filter = "EVENTTIME ASC";
 							DataRow[] rows = serverRecords.Select(null, filter);
-							startTime = (DateTime)rows[0]["EVENTTIME"];
-							localStartTime = startTime.ToLocalTime();
+							if (rows.Length > 0)
+							{
+								startTime = (DateTime)rows[0]["EVENTTIME"];
+								localStartTime = startTime.ToLocalTime();
+							}
 						}
 
 						DataTable serverUpdateTimes = queryResultDataSet.Tables["Server Update Times"];
@@ -821,7 +824,10 @@ ORDER BY SERVERNAME, UPDATETIME DESC
 												currentCalculatedTime = updateTimestamp;
 
 											if (updateTimestamp > updateTime) 
+											{
 												updateTime = updateTimestamp;
+												localUpdateTime = updateTime.ToLocalTime();
+											}
 
 											if (updateTimestamp > endTime) 
 												totalTimePossible = endTime - lastTime;
@@ -1009,8 +1015,14 @@ ORDER BY SERVERNAME, UPDATETIME DESC
 							}
 						}
 					} 
-					catch (SystemException)
+					catch (SystemException exc)
 					{
+						if (m_exceptionMsg == null)
+						{
+							m_caughtException = exc;
+							m_exceptionMsg = Resources.GetString("ErrorExecutingReportQuery") + "\n" + exc.Message;
+							m_report.LogError(m_exceptionMsg);
+						}
 					}
 				}
 			}
