@@ -571,7 +571,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
             }
         }
 
-        private void RefreshEvents()
+        private void UnsubscribeFromEvents()
         {
             // Unsubscribe to any existing event subscriptions
             if (!String.IsNullOrEmpty(this.SubscriptionServiceName))
@@ -598,7 +598,13 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                     // unsubscribe from workflow events on the subscription server
                     designerLib.UnSubscribeToWorkflowEvents(this.SubscriptionServiceName, this.SubscriptionServiceImpl, host);
                 }
+                this.SubscriptionServiceName = null;
             }
+        }
+
+        private void RefreshEvents()
+        {
+            UnsubscribeFromEvents();
 
             // Live events are subscribed to only for instances that can still change: Running,
             // Created or Suspended. Finished instances show their recorded history only.
@@ -623,6 +629,9 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                     // Subscription is per workflow instance id. It runs on the runtime's service,
                     // reached through the first IPv4 address of its server where there is one.
                     designerLib.SubscribeToWorkflowEvents(this.SelectedWorkflowInstance.GALRETIATrackingWorkflowInstance.WorkflowInstanceId, this.SelectedWorkflowInstance.GALRETIATrackingWorkflowInstance.WorkflowRuntime.ServiceName, this, host, this.Dispatcher);
+                    this.SubscriptionServiceName = this.SelectedWorkflowInstance.GALRETIATrackingWorkflowInstance.WorkflowRuntime.ServiceName;
+                    this.SubscriptionServiceImpl = this;
+                    this.SubsriptionServer = this.SelectedWorkflowInstance.GALRETIATrackingWorkflowInstance.WorkflowRuntime.ServerName;
                 }
             }
 
@@ -696,12 +705,8 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                 (this.SelectedWorkflowInstance.GALRETIATrackingWorkflowInstance.JobId))
             {
                 workflowProjectDirectory = JobInspectionGlobals.JobIdToTempPathDict[this.SelectedWorkflowInstance.GALRETIATrackingWorkflowInstance.JobId];
-                // Selecting an instance whose project is already shown returns at once. The
-                // existing designer keeps its view and recorded statuses.
-                if (workflowProjectDirectory == lastSelectedWorkflowProjectDirectory)
-                {
-                    return;
-                }
+                // The cached project is reused, but the designer is built again so that each
+                // instance starts with empty recorded statuses.
                 lastSelectedWorkflowProjectDirectory = workflowProjectDirectory;
             }
             else
@@ -1093,6 +1098,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
 
         private void Window_Closed(object sender, EventArgs e)
         {
+            UnsubscribeFromEvents();
             DisposeTrackingWorkflowInstanceWrappers();
         }
 
@@ -1461,8 +1467,8 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                                 // newest Persisted record counts as suspended when the record one
                                 // event order earlier is Suspended. Example: Suspended(12),
                                 // Persisted(13) enables resume.
-                                WorkflowEventNotificationRecord prevStatus = wfRecords.Where(s => s.EventOrder == (status.EventOrder - 1)).First();
-                                if (prevStatus.WorkflowEvent == TrackingWorkflowEvent.Suspended)
+                                WorkflowEventNotificationRecord prevStatus = wfRecords.Where(s => s.EventOrder == (status.EventOrder - 1)).FirstOrDefault();
+                                if (prevStatus != null && prevStatus.WorkflowEvent == TrackingWorkflowEvent.Suspended)
                                 {
                                     e.CanExecute = true;
                                     return;
@@ -1603,8 +1609,8 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                     {
                         // The record exactly one event order before the newest is the one
                         // compared. Records further back are not considered.
-                        WorkflowEventNotificationRecord prevStatus = wfRecords.Where(s => s.EventOrder == (status.EventOrder - 1)).First();
-                        if (prevStatus.WorkflowEvent == TrackingWorkflowEvent.Suspended)
+                        WorkflowEventNotificationRecord prevStatus = wfRecords.Where(s => s.EventOrder == (status.EventOrder - 1)).FirstOrDefault();
+                        if (prevStatus != null && prevStatus.WorkflowEvent == TrackingWorkflowEvent.Suspended)
                         {
                             e.CanExecute = false;
                             return;
