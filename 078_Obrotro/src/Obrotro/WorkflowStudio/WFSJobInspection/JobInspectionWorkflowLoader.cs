@@ -149,7 +149,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
 
         public override TextWriter GetFileWriter(string filePath)
         {
-            StreamWriter sw = new StreamWriter(new FileStream(filePath, FileMode.OpenOrCreate));
+            StreamWriter sw = new StreamWriter(new FileStream(filePath, FileMode.Create));
             return sw;
         }
 
@@ -253,7 +253,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
                         WorkflowMarkupSerializer serRules = new WorkflowMarkupSerializer();
                         System.Workflow.Activities.Rules.RuleDefinitions rules = serRules.Deserialize(dsm, rulesReader) as System.Workflow.Activities.Rules.RuleDefinitions;
                         // Anything other than RuleDefinitions in the rules file is ignored.
-                        if (rules != null)
+                        if (rules != null && rootActivity != null)
                             rootActivity.SetValue(System.Workflow.Activities.Rules.RuleDefinitions.RuleDefinitionsProperty, rules);
                     }
                 }
