@@ -219,7 +219,7 @@ namespace Obrotro.ObtaNo.Web.Browse
                         first = false;
                     else
                         querystring.Append(_filterKeywordSeparator);
-                    querystring.Append(keyword);
+                    querystring.Append(HttpUtility.UrlEncode(keyword));
                 }
             }
 
