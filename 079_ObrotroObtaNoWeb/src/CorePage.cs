@@ -169,7 +169,7 @@ namespace Obrotro.ObtaNo.Web
         {
             // The marker is used as a regular expression pattern, and the tag is inserted before
             // every match. For example "x</HEAD>" becomes "x<BASE HREF=\"...\"/></HEAD>".
-            string result = Regex.Replace(stringSrc, stringMarker, stringToAdd+stringMarker);
+            string result = Regex.Replace(stringSrc, stringMarker, stringToAdd+"$0", RegexOptions.IgnoreCase);
             
             return result;
         }
