@@ -59,14 +59,10 @@ namespace Obrotro.ObtaNo.Web
 
             if (!string.IsNullOrEmpty(serialized))
             {
-                foreach (string credential in serialized.Split(new string[] { "||" }, System.StringSplitOptions.None))
+                string[] credentialParts = serialized.Split('|');
+                for (int i = 0; i + 3 < credentialParts.Length; i += 5)
                 {
-                    string[] credentialParts = credential.Split('|');
-                    if (credentialParts.Length < 4)
-                    {
-                        continue;
-                    }
-                    FarmCredentials fc = new FarmCredentials(credentialParts[0], credentialParts[1], credentialParts[2], credentialParts[3], true);
+                    FarmCredentials fc = new FarmCredentials(credentialParts[i], credentialParts[i + 1], credentialParts[i + 2], credentialParts[i + 3], true);
                     Add(fc);
                 }
             }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Xml;
+using Obrotro.ObtaNo.Web;
 using Obrotro.ObtaNo.Web.Navigation;
 using Obrotro.ObtaNo.Web.Security;
 using Xunit;
@@ -31,6 +34,19 @@ namespace MonitoringWeb.Tests
             Assert.False(page.MatchesUrl(new Uri("http://127.0.0.1/web/ops/alerts.aspx?view=2")));
             Assert.False(page.MatchesUrl(new Uri("http://127.0.0.1/web/ops/alerts.aspx")));
             Assert.True(new PageInfo("all", "ops/alerts.aspx").MatchesUrl(new Uri("http://127.0.0.1/ops/alerts.aspx?any=1")));
+        }
+
+        [Fact]
+        public void FarmCredentialsCookie_KeepsEveryEntryWithAnEmptyDomainOrPassword()
+        {
+            FarmCredentialsList saved = new FarmCredentialsList();
+            saved.Add(new FarmCredentials("farm1", "alice", "", "", true));
+            saved.Add(new FarmCredentials("farm2", "bob", "corp", "c2VjcmV0", true));
+
+            FarmCredentialsList loaded = new FarmCredentialsList();
+            loaded.LoadFromString(saved.ToString());
+            Assert.Equal(saved.ToString(), loaded.ToString());
+            Assert.Equal("corp", loaded[1].DomainName);
         }
     }
 }
