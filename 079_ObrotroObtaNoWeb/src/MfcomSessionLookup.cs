@@ -53,7 +53,7 @@ namespace Obrotro.ObtaNo.Web
                         {
                             server = (string)reader[0];
                             AppendSessionTable(dt, server, credential, domainName, accountName);
-                            break;
+                            return true;
                         }
                         catch (UnauthorizedAccessException)
                         {
