@@ -296,7 +296,15 @@ namespace Obrotro.ObtaNo.Web.Navigation
 
 			// parse query strings
 			NameValueCollection qs1 = ParseQueryString(Query.Substring(1));
-			NameValueCollection qs2 = ParseQueryString(url.Query.Substring(1));
+			NameValueCollection qs2;
+			try
+			{
+				qs2 = ParseQueryString(url.Query.Substring(1));
+			}
+			catch (ArgumentException)
+			{
+				return false;
+			}
 
 			// make sure this instances query string matches the specified url's query string
 			foreach (string key in qs1.AllKeys)
