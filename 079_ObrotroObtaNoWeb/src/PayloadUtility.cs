@@ -251,7 +251,8 @@ namespace Obrotro.ObtaNo.Web
                 if (payload.Vars.HasVar(PAYLOAD_VAR_COMPANY))
                 {
                     Company comp = EntityManager.Instance.GetCompany(payload.Vars[PAYLOAD_VAR_COMPANY].Value as string);
-                    dbCompId = comp.CompID;
+                    if (comp != null)
+                        dbCompId = comp.CompID;
                 }
 
                 // Add the ip address
@@ -491,6 +492,7 @@ namespace Obrotro.ObtaNo.Web
                         // Sort out our temp directory
                         string tempPath = AppUtility.GetApplicationString("SPECT_TEMP_PATH");
                         string tempName = Path.GetTempFileName();
+                        File.Delete(tempName);
                         tempName = tempName.Substring(tempName.LastIndexOf("\\"));
 
                         // Open payload
@@ -745,7 +747,7 @@ namespace Obrotro.ObtaNo.Web
                         {
                             _dbHelp.ExecuteNonQuery(
                                 "core_config_inst_trans_success",
-                                DataUtility.MP("@instguid", SqlDbType.Int, 0, InstGuid),
+                                DataUtility.MP("@instguid", SqlDbType.UniqueIdentifier, 0, GetInstGuid(InstGuid)),
                                 DataUtility.MP("@lconfigid",
                                 SqlDbType.Int,
                                 0,
@@ -760,7 +762,7 @@ namespace Obrotro.ObtaNo.Web
                             resultvars = ResultVar.Split(new char[] { ';' });
                             _dbHelp.ExecuteNonQuery(
                             "core_config_inst_trans_error",
-                                DataUtility.MP("@instguid", SqlDbType.Int, 0, InstGuid),
+                                DataUtility.MP("@instguid", SqlDbType.UniqueIdentifier, 0, GetInstGuid(InstGuid)),
                                 DataUtility.MP("@lconfigid", SqlDbType.Int, 0,
                                 Convert.ToInt32(configvars[1].ToString())),
                                 DataUtility.MP("@lerror", SqlDbType.Int, 0,
@@ -838,7 +840,7 @@ namespace Obrotro.ObtaNo.Web
                         xslStyleSheet.Load(request.MapPath(url),xsltSettings, new XmlUrlResolver());
 
                         // Transform
-                        string tempFileName = Path.GetTempFileName(); tempFileName = tempFileName.Substring(tempFileName.LastIndexOf("\\"));
+                        string tempFileName = Path.GetTempFileName(); File.Delete(tempFileName); tempFileName = tempFileName.Substring(tempFileName.LastIndexOf("\\"));
                         tempFileName = tempPath + tempFileName;
                         xslStyleSheet.Transform(filePath, tempFileName);
 
@@ -1020,6 +1022,7 @@ namespace Obrotro.ObtaNo.Web
 		{
             string tempFileName = System.IO.Path.GetTempFileName();
             string tempPaylodPath = tempFileName.Substring(0, tempFileName.IndexOf(".")) + ".zpd";
+            File.Delete(tempFileName);
 			payload.SaveAs(tempPaylodPath);
 
             return MailCore.SendErrMailLocale(instGuid, compId, tempPaylodPath, isClientError, source, textId, parameters);
