@@ -123,15 +123,15 @@ namespace Obrotro.ObtaNo.Web
         {
             // Make the request
             HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create( uri );
-            // Browser headers are copied so the report server sees the user's agent, language,
-            // accepted encodings and cookies.
+            // Browser headers are copied so the report server sees the user's agent, language
+            // and cookies. Replies are requested uncompressed so text bodies can be rewritten.
             webRequest.UserAgent = context.Request.Headers.Get( "User-Agent" );
             // Following redirects automatically would fetch any host with the report server
             // credentials. Only redirects back to the report server are followed below.
             webRequest.AllowAutoRedirect = false;      // we'll handle redirects
             webRequest.Accept = context.Request.Headers.Get( "Accept" );
             webRequest.Referer = context.Request.Headers.Get( "Referer" );
-            webRequest.Headers.Add( "Accept-Encoding", context.Request.Headers.Get( "Accept-Encoding" ) );
+            webRequest.Headers.Add( "Accept-Encoding", "identity" );
             webRequest.Headers.Add( "Accept-Language", context.Request.Headers.Get( "Accept-Language" ) );
             webRequest.Headers.Add( "Cookie", context.Request.Headers.Get( "Cookie" ) );
             webRequest.Timeout = WebRequestTimeout;
@@ -194,6 +194,7 @@ namespace Obrotro.ObtaNo.Web
             if ( response.StatusCode == HttpStatusCode.Unauthorized )
             {
                 // LDAP gets a 401 the first time, let's try again
+                response.Close();
                 response = MakeRequest( uri, context );
             }
 
