@@ -35,6 +35,8 @@ namespace Obrotro.ObtaNo.Web
                 // first read, not during a request.
                 foreach ( XmlNode handlerItem in handlersNode.ChildNodes )
                 {
+                    if ( handlerItem.NodeType != XmlNodeType.Element )
+                        continue;
                     _handlers.Add( this.LoadHandler( GetAttributeValue( handlerItem, "type" ) ) );
                 }
             }
@@ -44,6 +46,8 @@ namespace Obrotro.ObtaNo.Web
             {
                 foreach ( XmlNode valueItem in valuesNode.ChildNodes )
                 {
+                    if ( valueItem.NodeType != XmlNodeType.Element )
+                        continue;
                     string name = GetAttributeValue( valueItem, "name" );
                     // This attribute is optional; when it is absent, the value is treated as
                     // company specific.

@@ -48,5 +48,14 @@ namespace MonitoringWeb.Tests
             Assert.Equal(saved.ToString(), loaded.ToString());
             Assert.Equal("corp", loaded[1].DomainName);
         }
+
+        [Fact]
+        public void QueryStringMonitorSection_PassesOverCommentsAmongItsEntries()
+        {
+            XmlDocument config = new XmlDocument();
+            config.LoadXml("<queryStringMonitor enabled='true'><handlers><!-- none --></handlers><values><!-- dept --><add name='deptid' /></values></queryStringMonitor>");
+            QSMonitor monitor = (QSMonitor)new QSMonitorSectionHandler().Create(null, null, config.DocumentElement);
+            Assert.Equal(1, monitor.ValueDefs.Count);
+        }
     }
 }
