@@ -347,7 +347,8 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
         /// </summary>
         public override void LoadDefaultSchedules(bool overwrite) {
             // Existing schedules are read once, before the loop. A default is matched to the first
-            // existing schedule with the exact same name and updates it; otherwise it is created.
+            // existing schedule with the exact same name and updates it only when overwrite is set;
+            // an unmatched default is created.
             // Schedules absent from the defaults are left untouched.
             Schedule[] exitingSchedules = ReportingService.ListSchedules();
             RPScheduleDefinition[] loadingSchedules = ScheduleParser.GetDefaultSchedules();
@@ -361,7 +362,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices {
                 }
                 if (string.IsNullOrEmpty(id)) {
                     CreateSchedule(item);
-                } else {
+                } else if (overwrite) {
                     UpdateSchedule(id, item);
                 }
             }
