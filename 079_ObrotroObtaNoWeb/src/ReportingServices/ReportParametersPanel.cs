@@ -365,10 +365,13 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
                                     string tempValue = rp.Name.Substring(7, rp.Name.Length - 7);
                                     // Worked example: for "GroupBy2" the suffix is "2", so the
                                     // default is ValidValues[1], the second option, and "GroupBy1"
-                                    // takes the first. The suffix must parse as an integer and
-                                    // ValidValues must hold at least that many entries, or this
-                                    // throws.
-                                    paramValue = rp.ValidValues[Convert.ToInt32(tempValue) - 1].Value;
+                                    // takes the first. A suffix that does not parse as an integer
+                                    // skips the parameter. ValidValues must hold at least that
+                                    // many entries, or this throws.
+                                    int groupIdx;
+                                    if (!int.TryParse(tempValue, out groupIdx))
+                                        continue;
+                                    paramValue = rp.ValidValues[groupIdx - 1].Value;
                                 }
                                 else
                                 {
@@ -1121,8 +1124,12 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
                 {
                     // A value that is not a date is read as a whole number of days from today, so
                     // "-7" shows the date a week ago. A value that is neither a date nor an
-                    // integer throws out of Render.
-                    dp.Value = DateTime.Today.AddDays(Convert.ToInt32(paramValue));
+                    // integer is shown as empty.
+                    int days;
+                    if (int.TryParse(paramValue, out days))
+                        dp.Value = DateTime.Today.AddDays(days);
+                    else
+                        dp.Value = DateTime.MinValue;
                 }
             }
             else
