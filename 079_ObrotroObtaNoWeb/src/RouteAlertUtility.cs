@@ -100,6 +100,7 @@ namespace Obrotro.ObtaNo.Web
 
                     // Build CSV body here
                     string csvText = BuildCSVForAlert(reader, alertLanguage);
+                    reader.Close();
                     if (preview)
                         sb.Append(csvText);
                     else
@@ -215,13 +216,13 @@ namespace Obrotro.ObtaNo.Web
                         // with false, as for the Text format.
                         if (reader.GetName(i) == "format_text")
                         {
-                            sb.Append(GetAlertText(reader["param_list"].ToString(),reader.GetValue(i).ToString(), Convert.ToInt32(reader["alert_typeid"].ToString()), false));
+                            sb.Append(CsvField(GetAlertText(reader["param_list"].ToString(),reader.GetValue(i).ToString(), Convert.ToInt32(reader["alert_typeid"].ToString()), false)));
                         }
                         else
                         {
                             // Trailing whitespace, such as the padding of fixed-length columns, is
                             // dropped.
-                            sb.Append(reader.GetValue(i).ToString().TrimEnd());
+                            sb.Append(CsvField(reader.GetValue(i).ToString().TrimEnd()));
                         }
 
                         if (i < reader.FieldCount -1)
@@ -335,6 +336,13 @@ namespace Obrotro.ObtaNo.Web
             DateTime inDate = DateTime.Parse(date);
             CultureInfo culture = new CultureInfo(cultureName, true);
             return inDate.ToString(culture);
+        }
+
+        private static string CsvField(string value)
+        {
+            if (value == null || value.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+                return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
 
     }
