@@ -604,7 +604,7 @@ namespace Obrotro.ObtaNo.Web.Security {
                 }
 
                 // Perform a lookup on groups using tokenGroups
-                string objectSid = string.Format(CultureInfo.InvariantCulture, "(&(objectCategory=group)(|({0})))", groupLookup.ToString());
+                string objectSid = string.Format(CultureInfo.InvariantCulture, "(&(objectCategory=group)(|{0}))", groupLookup.ToString());
                 using (DirectoryEntry de = GetRootEntry()) {
                     DirectorySearcher ds = new DirectorySearcher(de, objectSid);
                     ds.SearchScope = SearchScope.Subtree;
