@@ -604,7 +604,9 @@ namespace Obrotro.ObtaNo.Web.Security
 				cookie = context.Request.Cookies[SessionCookieName];
 				if (cookie != null)
 				{
-					CookieUtility.Set(cookie, CookieType.Temp);
+					UserSession session = GetSession();
+					bool temp = (session != null && session[CookieKeys.Public] is bool && (bool) session[CookieKeys.Public]);
+					CookieUtility.Set(cookie, (temp ? CookieType.Public : CookieType.Temp));
 				}
 			}
 		}
@@ -673,12 +675,15 @@ namespace Obrotro.ObtaNo.Web.Security
 							if (compid != 0 && compid != (int) session[CookieKeys.CompID])
 							{
 								deptRole = person.GetCompanyRolePermissions(compid);
-								session[CookieKeys.DNode] = deptRole.DeptID;
-								session[CookieKeys.CompID] = compid;
+								if (deptRole != null)
+								{
+									session[CookieKeys.DNode] = deptRole.DeptID;
+									session[CookieKeys.CompID] = compid;
+								}
 							}
 						}
 
-						valid = true;
+						valid = (deptRole != null);
 					}
 				}
 
