@@ -57,5 +57,16 @@ namespace MonitoringWeb.Tests
             QSMonitor monitor = (QSMonitor)new QSMonitorSectionHandler().Create(null, null, config.DocumentElement);
             Assert.Equal(1, monitor.ValueDefs.Count);
         }
+
+        [Fact]
+        public void AuthenticationSection_PassesOverCommentsAmongItsEntries()
+        {
+            XmlDocument config = new XmlDocument();
+            config.LoadXml("<authentication loginPage='badconfig.aspx'><ignore><!-- login --><add value='/badconfig.aspx' /></ignore>"
+                + "<providers><!-- AD --><add name='AD' displayName='AD' description='AD' entityType='Obrotro.ObtaNo.Web.Security.ADAuthProvider,Obrotro.ObtaNo.Web' loginControl='' userControl='' isCreatable='false' /></providers></authentication>");
+            IDictionary auth = (IDictionary)new AuthenticationSectionHandler().Create(null, null, config.DocumentElement);
+            Assert.Equal(new object[] { "/badconfig.aspx" }, ((ArrayList)auth["ignore"]).ToArray());
+            Assert.Equal(1, ((ICollection)auth["providers"]).Count);
+        }
     }
 }

@@ -90,13 +90,14 @@ namespace Obrotro.ObtaNo.Web.Security {
             ArrayList ignorePatterns = new ArrayList();
 
             foreach (XmlNode node in section.ChildNodes) {
+                if (node.NodeType != XmlNodeType.Element) continue;
                 string pattern = GetAttributeValue(node, "value");
                 if (pattern.StartsWith("/")) {
                     ignorePatterns.Add(pattern);
                 } else {
                     HttpContext context = HttpContext.Current;
                     if (context != null) {
-                        pattern = context.Request.ApplicationPath + "/" + pattern;
+                        pattern = context.Request.ApplicationPath.TrimEnd('/') + "/" + pattern;
                         ignorePatterns.Add(pattern);
                     } else {
                         ignorePatterns.Add(pattern);
@@ -116,6 +117,7 @@ namespace Obrotro.ObtaNo.Web.Security {
             AuthProviderTypeCollection providers = new AuthProviderTypeCollection();
 
             foreach (XmlNode node in section.ChildNodes) {
+                if (node.NodeType != XmlNodeType.Element) continue;
                 AuthProviderType provider = new AuthProviderType();
                 provider.Name = GetAttributeValue(node, "name", true);
                 provider.DisplayName = GetAttributeValue(node, "displayName", true);
