@@ -29,6 +29,8 @@ namespace Obrotro.ObtaNo.Web.UI
 
         protected override void OnInit(EventArgs e)
         {
+            base.OnInit(e);
+            Page.RegisterRequiresControlState(this);
             // The AlertConfigID query value overrides any AlertRuleID set in markup, and it is
             // read on every init. Convert.ToInt32 throws if the value is not numeric.
             if (Page.Request.QueryString["AlertConfigID"] != null)
