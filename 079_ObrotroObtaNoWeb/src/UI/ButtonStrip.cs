@@ -114,7 +114,7 @@ namespace Obrotro.ObtaNo.Web.UI
           if (button.OnClientClick.Length > 0)
             writer.AddAttribute(HtmlTextWriterAttribute.Onclick, button.OnClientClick);
           else if (button.Href.Length > 0)
-            writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("window.open('{0}', '{1}');", button.Href, button.Target));
+            writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("window.open('{0}', '{1}');", EscapeScriptString(button.Href), EscapeScriptString(button.Target)));
           if (button.OnClientMouseOver.Length > 0)
             writer.AddAttribute("onmouseover", button.OnClientMouseOver);
           if (button.OnClientMouseOut.Length > 0)
@@ -137,6 +137,12 @@ namespace Obrotro.ObtaNo.Web.UI
         // Output the close table tag.
         writer.RenderEndTag();
       }
+    }
+
+    private static string EscapeScriptString(string value)
+    {
+      if (value == null) return string.Empty;
+      return value.Replace("\\", "\\\\").Replace("'", "\\'");
     }
   }
 }
