@@ -24,6 +24,7 @@ namespace Obrotro.ObtaNo.Web.UI
     private string _selectCssClass = string.Empty;
     private string _selectStyle = string.Empty;
     private string _value = string.Empty;
+    private string _selectValue = string.Empty;
 
     /// <summary>Creates a new CategoryLister.</summary>
     public CategoryLister()
@@ -122,6 +123,7 @@ namespace Obrotro.ObtaNo.Web.UI
         selectValue = Context.Request.QueryString[SelectID];
         if (null == selectValue) selectValue = string.Empty;
       }
+      _selectValue = selectValue;
       if (SelectCssClass.Length > 0)
         writer.AddAttribute(HtmlTextWriterAttribute.Class, SelectCssClass);
       if (SelectStyle.Length > 0)
@@ -147,10 +149,10 @@ namespace Obrotro.ObtaNo.Web.UI
           for (int i = 0; i < categories.Rows.Count; ++i)
           {
             // Expects an int pkgid and a string pkg_name; the casts throw on other types or
-            // DBNull. An option is selected when its id text equals Value.
+            // DBNull. An option is selected when its id text equals the selected value.
             value = (int)(categories.Rows[i]["pkgid"]);
             name = (string)categories.Rows[i]["pkg_name"];
-            RenderOption(writer, name, value.ToString(), (value.ToString() == Value));
+            RenderOption(writer, name, value.ToString(), (value.ToString() == _selectValue));
           }
         }
         else
@@ -201,7 +203,7 @@ namespace Obrotro.ObtaNo.Web.UI
         writer.AddAttribute(HtmlTextWriterAttribute.Selected, string.Empty);
       writer.AddAttribute(HtmlTextWriterAttribute.Value, optionValue);
       writer.RenderBeginTag(HtmlTextWriterTag.Option);
-      writer.Write(optionText);
+      writer.WriteEncodedText(optionText);
       writer.RenderEndTag();    // option
     }
   }
