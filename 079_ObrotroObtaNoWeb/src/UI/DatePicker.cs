@@ -199,12 +199,12 @@ namespace Obrotro.ObtaNo.Web.UI
         {
             get
             {
-                // The request field is looked up by ID, not Name. A missing, empty or unparsable
+                // The request field is looked up by Name, as rendered. A missing, empty or unparsable
                 // entry falls back to Today, and parsing follows the current culture. The result
                 // is cached, so assigning MaxValue is the only way to trigger a fresh lookup.
                 if (System.DateTime.MaxValue == _value )
                 {
-                    string selectedDate = HttpContext.Current.Request[this.ID];
+                    string selectedDate = HttpContext.Current.Request[this.Name];
 
                     if ( selectedDate != null && selectedDate.Length > 0)
                     {
@@ -344,6 +344,7 @@ namespace Obrotro.ObtaNo.Web.UI
                     if (displayText == null || displayText.Length == 0)
                         displayText = _defaultButtonText;
 
+                    writer.AddAttribute(HtmlTextWriterAttribute.Type, "button");
                     writer.RenderBeginTag(HtmlTextWriterTag.Button);
                     writer.Write(displayText);
                     writer.RenderEndTag();
