@@ -32,7 +32,7 @@ namespace Obrotro.ObtaNo.Web.UI
 
             HttpContext currentContext = HttpContext.Current;
             if (null != currentContext)
-                applicationPath = currentContext.Request.ApplicationPath;
+                applicationPath = currentContext.Request.ApplicationPath.TrimEnd('/');
             sb.Append("<script type=\"text/javascript\" language=\"javascript\" src='" + applicationPath + "/_common/scripts/Popup.js'></script>");
             sb.Append("<script type=\"text/javascript\" language=\"javascript\" src='" + applicationPath + "/_common/scripts/datagrid.js'></script>");
             sb.Append("<script type=\"text/javascript\" language=\"javascript\" src='" + applicationPath + "/_common/scripts/checkboxcolumn.js'></script>");

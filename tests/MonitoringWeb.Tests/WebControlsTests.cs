@@ -1,0 +1,30 @@
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Web;
+using System.Web.Hosting;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Obrotro.ObtaNo.Web.UI;
+using Obrotro.ObtaNo.Web.UI.WebControls;
+using Xunit;
+
+namespace MonitoringWeb.Tests
+{
+    public class WebControlsTests
+    {
+        [Fact]
+        public void ScriptIncludesOfTheSiteServedAtTheRootStartWithOneSlash()
+        {
+            HttpContext.Current = new HttpContext(new SimpleWorkerRequest("/", Path.GetTempPath(), "default.aspx", "", TextWriter.Null));
+            try
+            {
+                Assert.Contains("src='/_common/scripts/Popup.js'", JavaScriptUtils.RegisterJavaScriptIncludes());
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+    }
+}
