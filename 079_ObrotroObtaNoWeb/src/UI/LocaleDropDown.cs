@@ -37,6 +37,7 @@ namespace Obrotro.ObtaNo.Web.UI
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
             if (Items.Count == 0)
             {
                 string cultureName;
@@ -91,7 +92,7 @@ namespace Obrotro.ObtaNo.Web.UI
                     {
                         case CultureValueType.DisplayName:
                             DataValueField = k_DisplayName;
-                            cultureName = CultureInfo.CurrentCulture.Name;
+                            cultureName = CultureInfo.CurrentCulture.DisplayName;
                             break;
                         case CultureValueType.CultureName:
                             DataValueField = k_CultureName;
@@ -119,13 +120,12 @@ namespace Obrotro.ObtaNo.Web.UI
                     // is selected. If nothing selected, default to english.
                     bool selected = true;
                     // The flag stays true only when no item is selected. The "en-US" fallback
-                    // finds an item only when the values are culture names. Otherwise FindByValue
-                    // returns null and the selection is cleared.
+                    // looks the item up by its text, the display name, whatever the value type.
                     foreach (ListItem cultureItem in Items)
                         if (cultureItem.Selected)
                             selected = false;
                     if (selected)
-                        SelectedIndex = Items.IndexOf(Items.FindByValue("en-US"));
+                        SelectedIndex = Items.IndexOf(Items.FindByText(new CultureInfo("en-US").DisplayName));
 
                 }
             }
