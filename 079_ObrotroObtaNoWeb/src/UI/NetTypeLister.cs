@@ -50,7 +50,7 @@ namespace Obrotro.ObtaNo.Web.UI
 			get 
 			{
 				string selectID = ID;
-				if (selectID.Length == 0)
+				if (string.IsNullOrEmpty(selectID))
 					selectID = _defaultId;
 				return selectID;
 			}
