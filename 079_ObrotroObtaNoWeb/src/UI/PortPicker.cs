@@ -758,7 +758,7 @@ namespace Obrotro.ObtaNo.Web.UI {
                 renderedPreviousControl = true;
             }
 
-            if ((this.RenderFlags & PortPickerRenderFlags.RenderPortNameBox) != 0)
+            if ((this.RenderFlags & PortPickerRenderFlags.RenderButton) != 0)
             {
                 // Render a little bit of space between the textboxes and the button
                 if (renderedPreviousControl)
