@@ -241,6 +241,7 @@ namespace Obrotro.ObtaNo.Web.UI {
 				if (buttonText == null || buttonText.Length == 0) {
 					buttonText = this._defaultButtonText;
 				}
+				writer.AddAttribute(HtmlTextWriterAttribute.Type, "button");
 				writer.RenderBeginTag(HtmlTextWriterTag.Button);
 				writer.Write(buttonText);
 				writer.RenderEndTag();
