@@ -81,10 +81,10 @@ namespace Obrotro.ObtaNo.Web.UI
 		{
 			get 
 			{ 
-				// Only an empty ID falls back to "usergroup". The result is both the select's id
+				// Only a null or empty ID falls back to "usergroup". The result is both the select's id
 				// and its query-string key.
 				string id = this.ID;
-				if(id.Length == 0)
+				if(string.IsNullOrEmpty(id))
 				{
 					id = _defaultId;
 				}
@@ -198,7 +198,7 @@ namespace Obrotro.ObtaNo.Web.UI
 						// Each row must carry an int "usergroupid" and a string "name". A DBNull
 						// in either makes the cast throw.
 						groupId = (int) ugList.Rows[i]["usergroupid"];
-						groupName = (string) ugList.Rows[i]["name"];
+						groupName = HttpUtility.HtmlEncode((string) ugList.Rows[i]["name"]);
 
 						// The id is compared as a decimal string, so group 12 matches "12" but not
 						// "012".
