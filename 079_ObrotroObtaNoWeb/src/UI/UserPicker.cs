@@ -233,7 +233,7 @@ namespace Obrotro.ObtaNo.Web.UI
 			get 
 			{ 
 				string id = this.ID;
-				if(id.Length == 0)
+				if(id == null || id.Length == 0)
 				{
 					id = _defaultId;
 				}
