@@ -101,7 +101,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
             {
                 if (-1 == _typeID)
                 {
-                    _typeID = GetSelectedTypeID();
+                    _typeID = (ToggleState.Type == Toggle) ? Convert.ToInt32(UrlUtility.GetQSValue(FilterBar.k_QS_ALERTTYPEID, 0)) : 0;
                 }
 
                 return _typeID;
