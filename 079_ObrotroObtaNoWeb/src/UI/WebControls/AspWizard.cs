@@ -100,7 +100,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
             else
             {
                 if (this.ActiveStep.StepType == WizardStepType.Auto)
-                    this.ActiveStep.StepType = WizardStepType.Step;
+                    this.ActiveStep.StepType = (this.ActiveStepIndex == this.WizardSteps.Count - 1) ? WizardStepType.Finish : WizardStepType.Step;
             }
 
             // Clear any message label text
@@ -121,6 +121,8 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
                     _navStepItem.ClearMessageText();
                     break;
             }
+
+            base.OnActiveStepChanged(sender, e);
 
             if (null != OnActiveStep)
             {
