@@ -26,5 +26,17 @@ namespace MonitoringWeb.Tests
                 HttpContext.Current = null;
             }
         }
+
+        [Fact]
+        public void RefTemplateColumn_ItemRowKeepsItsTextBoxBesideTheItemTemplate()
+        {
+            RefTemplateColumn column = new RefTemplateColumn();
+            column.TextBoxItemTemplate = new CreateItemTemplateTextBox("", "note", false);
+            column.ItemTemplate = new CompiledTemplateBuilder(container => container.Controls.Add(new Label()));
+            TableCell cell = new TableCell();
+            column.InitializeCell(cell, 0, ListItemType.Item);
+            Assert.Single(cell.Controls.OfType<TextBox>());
+            Assert.Single(cell.Controls.OfType<Label>());
+        }
     }
 }

@@ -280,8 +280,15 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
                     {
                         cell.Text = string.Empty;
                         this.textBoxTemplate.InstantiateIn(cell);
+                        if (itemTemplate != null)
+                        {
+                            itemTemplate.InstantiateIn(cell);
+                        }
                     }
-                    tempItemTemplate = itemTemplate;
+                    else
+                    {
+                        tempItemTemplate = itemTemplate;
+                    }
                     break;
 
                 // Edit rows fall back to the item template when no edit template is set. They stay
