@@ -508,9 +508,9 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
                 case ButtonType.next:
                     buttonText = _nextButtonText;
                     baseUrl = "NEXT";
-                    // Next and last are disabled only when the current index is the last page,
-                    // PageCount - 1.
-                    enabled = !(dgData.CurrentPageIndex == dgData.PageCount - 1);
+                    // Next and last are disabled when the current index is at or past the last
+                    // page, PageCount - 1, which includes a grid with no pages.
+                    enabled = !(dgData.CurrentPageIndex >= dgData.PageCount - 1);
                     if(enabled){
                         buttonUrl = NextButtonImageUrl = UrlUtility.MakeFullRequestTop(ImagePath(ENABLED_RIGHT));
                     }
@@ -521,7 +521,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
                 case ButtonType.last:
                     buttonText = _lastButtonText;
                     baseUrl = "LAST";
-                    enabled = !(dgData.CurrentPageIndex == dgData.PageCount - 1);
+                    enabled = !(dgData.CurrentPageIndex >= dgData.PageCount - 1);
                     if(enabled){
                         buttonUrl = LastButtonImageUrl = UrlUtility.MakeFullRequestTop(ImagePath(ENABLED_END));
                     }
