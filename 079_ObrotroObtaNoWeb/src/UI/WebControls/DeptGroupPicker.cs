@@ -550,14 +550,14 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
                     if (usersDeptId == (int)dv[i]["deptid"])
                     {
                         // render the user's department;
-                        string usersDeptName = dv[i]["dept_name"].ToString();
+                        string usersDeptName = System.Web.HttpUtility.HtmlEncode(dv[i]["dept_name"].ToString());
                         rgt = (int)dv[i]["rgt"];
                         lft = (int)dv[i]["lft"];
 
                         string text;
                         if (deptNameOnly)
                         {
-                            text = dv[i]["dept_path"].ToString();
+                            text = System.Web.HttpUtility.HtmlEncode(dv[i]["dept_path"].ToString());
                             int deptIndex = text.LastIndexOf(usersDeptName);
                             // Strips the path prefix that comes before the user's department name.
                             // Example: with path "A/B" and name "B", "A/" is kept in path and the
@@ -597,7 +597,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
                         string text;
                         if (deptNameOnly)
                         {
-                            text = dv[i]["dept_path"].ToString();
+                            text = System.Web.HttpUtility.HtmlEncode(dv[i]["dept_path"].ToString());
                             if (path.Length > 0)
                             {
                                 text = text.Replace(path, string.Empty);
@@ -613,7 +613,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
                             {
                                 text += "&nbsp;&nbsp;";
                             }
-                            text += dv[i]["dept_name"].ToString(); // dept name
+                            text += System.Web.HttpUtility.HtmlEncode(dv[i]["dept_name"].ToString()); // dept name
                         }
 
                         int deptId = (int)dv[i]["deptid"];
@@ -737,7 +737,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
                 {
                     id = (int)table.Rows[i]["groupid"];
                     string name;
-                    name = (string)table.Rows[i]["name"];
+                    name = System.Web.HttpUtility.HtmlEncode((string)table.Rows[i]["name"]);
                     // Private groups are listed with a " [private]" suffix.
                     if ((int)table.Rows[i]["private"] != 0)
                     {
