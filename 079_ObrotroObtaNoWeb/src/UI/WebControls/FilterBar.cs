@@ -185,7 +185,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
                 // /gx/_common/images/. Setting null restores the default.
                 if (_imagesBasePath == null)
                 {
-                    return _appPath + "/_common/images/";
+                    return _appPath.TrimEnd('/') + "/_common/images/";
                 }
                 else
                 {
@@ -461,7 +461,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
             //My reports link.
             if (ShowMyReports)
             {
-                reportInQueryString = UrlUtility.StripQS("tab", "browseqs");
+                reportInQueryString = UrlUtility.StripQS("tab", "browseqs").Replace("'", "%27");
                 // The return URL is encoded as a whole so its own & and = stay inside the backRef
                 // value instead of becoming parameters of the target page.
                 back = "&backRef=" + HttpUtility.UrlEncode(Context.Request.ServerVariables["URL"] + HttpContext.Current.Request.Url.Query);
@@ -510,7 +510,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
             {
                 // Reached only when the page asks for the link and the user may manage public
                 // subscriptions.
-                reportInQueryString2 = UrlUtility.StripQS("tab", "browseqs");
+                reportInQueryString2 = UrlUtility.StripQS("tab", "browseqs").Replace("'", "%27");
                 reportFilterCommand = "&backRef=" + HttpUtility.UrlEncode(Context.Request.ServerVariables["URL"] + HttpContext.Current.Request.Url.Query);
                 writer.AddAttribute("onclick", "location.href='sub.aspx?" + reportInQueryString2 + reportFilterCommand + "';");
                 writer.AddAttribute(HtmlTextWriterAttribute.Href, "#");
