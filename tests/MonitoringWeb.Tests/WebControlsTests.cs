@@ -28,6 +28,20 @@ namespace MonitoringWeb.Tests
         }
 
         [Fact]
+        public void RefDataGrid_KeepsTheRowsPerPageAskedForWhenTheDataHasMoreRows()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("name");
+            for (int i = 0; i < 8; i++)
+                table.Rows.Add("row" + i);
+            RefDataGrid grid = new RefDataGrid();
+            grid.SetDataGridData(table);
+            grid.SetPageCount = 5;
+            grid.GetDataGrid();
+            Assert.Equal(5, grid.PageSize);
+        }
+
+        [Fact]
         public void RefTemplateColumn_ItemRowKeepsItsTextBoxBesideTheItemTemplate()
         {
             RefTemplateColumn column = new RefTemplateColumn();

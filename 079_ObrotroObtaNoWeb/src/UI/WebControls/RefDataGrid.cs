@@ -301,7 +301,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
 			}
 
 			//Get the speficied number of rows and what the display count should be after that.
-			if(_recordCount <= this.PageSize && _recordCount != 0)
+			if(_recordCount <= nNumberRows_ && _recordCount != 0)
 			{
 				nNumberRows_ = _recordCount;
 			}
