@@ -211,7 +211,7 @@ namespace Obrotro.ObtaNo.Web
                 // The redirKey value carries the URL-encoded absolute address of the current page,
                 // so the target page can send the user back.
                 if ( request.QueryString.Count > 0 )
-                    postParams = redirKey + "=" + HttpUtility.UrlEncode( MakeFullRequestTop( request.ServerVariables["URL"] ) + "?" + request.Url.Query);
+                    postParams = redirKey + "=" + HttpUtility.UrlEncode( MakeFullRequestTop( request.ServerVariables["URL"] ) + request.Url.Query);
                 else
                     postParams = redirKey + "=" + HttpUtility.UrlEncode( MakeFullRequestTop( request.ServerVariables["URL"] ) );
 
@@ -259,7 +259,7 @@ namespace Obrotro.ObtaNo.Web
                     // Paths starting with "app/" are rebased onto the application root. With
                     // ApplicationPath "/es", "app/x.aspx" becomes "/es/app/x.aspx".
                     if ( sRedirUrl.StartsWith( "app/" ) )
-                        sRedirUrl = ctx.Request.ApplicationPath + "/" + sRedirUrl;
+                        sRedirUrl = ctx.Request.ApplicationPath.TrimEnd( '/' ) + "/" + sRedirUrl;
                     // Clears any buffered output so that only the redirect is sent.
                     ctx.Response.Clear();
                     ctx.Response.Redirect( sRedirUrl, true );
