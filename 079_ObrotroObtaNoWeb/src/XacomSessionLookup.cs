@@ -62,7 +62,7 @@ namespace Obrotro.ObtaNo.Web
                             AppendSessionTable(dt, serverSessionLookup, credential, domainName, accountName);
 
                             // exit loop on first success
-                            break;
+                            return true;
                         }
                         catch (UnauthorizedAccessException)
                         {
