@@ -469,7 +469,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 
             for (double j = 0; j <= maxYDataValue; j = j + dataAxisMajorTicksQuantum)
             {
-                double scale = maxYDataValue / j;
+                double scale = j;
                 string label = scale.ToString();
                 m_GSChart.Chart.Grid.AxisY.SetUserLabel(scale, label);
             }
