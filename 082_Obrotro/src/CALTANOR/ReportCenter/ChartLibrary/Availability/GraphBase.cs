@@ -73,6 +73,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability
 				}
 				else
 				{
+					SaveAsPng (fileName, bm);
 					bm.Dispose();
 					bm = null;
 				}
