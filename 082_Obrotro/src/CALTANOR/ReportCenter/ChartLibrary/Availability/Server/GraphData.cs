@@ -28,7 +28,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability.Server
 				eventStartTime = m_ReportStartTime;
 			}
 			// Remove any unnecessary data
-			else if (eventEndTime.IsNull || eventEndTime.Value > m_ReportEndTime)
+			if (eventEndTime.IsNull || eventEndTime.Value > m_ReportEndTime)
 			{
 				eventEndTime = m_ReportEndTime;
 			}
