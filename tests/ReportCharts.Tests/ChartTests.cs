@@ -91,5 +91,24 @@ namespace ReportCharts.Tests
 			Assert.Equal(1, minor);
 			Assert.Equal("d", format);
 		}
+
+		[Fact]
+		public void DateAxis_UnderTwoDaysThatRoundsOutTo49HoursKeepsHoursAndCoversTheEnd()
+		{
+			DateTime start = new DateTime(2024, 3, 5, 9, 20, 0);
+			DateTime end = new DateTime(2024, 3, 7, 9, 10, 0);
+			int major = 0, minor = 0;
+			string format = null;
+			long adjustment = 0;
+
+			ChartBase.CalculateDateAxisRangeAndTickCounts(ref start, ref end, ref major, ref minor, ref format,
+				ref adjustment, 8, "d", "t", "g");
+
+			// 47 h 50 min rounds out to 9:00 - 10:00 two days on, 49 hours: six-hourly ticks (9) are nearest 8.
+			Assert.Equal(new DateTime(2024, 3, 5, 9, 0, 0), start);
+			Assert.Equal(new DateTime(2024, 3, 7, 15, 0, 0), end);
+			Assert.Equal(9, major);
+			Assert.Equal("g", format);
+		}
 	}
 }

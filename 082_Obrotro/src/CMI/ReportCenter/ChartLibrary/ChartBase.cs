@@ -18,6 +18,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary
         protected Graphics m_Graphics;
         protected IxsaVexWinChart m_GSChart;
         protected string m_Prefix;
+        private Bitmap m_Bitmap;
         #endregion
 
         #region Constructors
@@ -37,8 +38,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary
             // It is 32bpp because Mono's GDI+ cannot draw into 16bpp bitmaps.
             Bitmap bitmap = new Bitmap(1, 1, PixelFormat.Format32bppArgb);
             m_Graphics = Graphics.FromImage(bitmap);
-            bitmap.Dispose();
-            bitmap = null;
+            m_Bitmap = bitmap;
         }
 
         /// <summary>
@@ -68,7 +68,10 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary
             {
                 stream = new MemoryStream();
                 m_GSChart.Chart.Export(m_Graphics, stream, ImageFormat.Bmp);
-                bitmap = new Bitmap(stream);
+                using (Bitmap streamBitmap = new Bitmap(stream))
+                {
+                    bitmap = new Bitmap(streamBitmap);
+                }
             }
             catch (Exception)
             {
@@ -241,7 +244,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary
             totalHours = (long)range.TotalHours;
             long totalDays = (long)range.TotalDays;
 
-            if (totalHours <= 48L)
+            if (unit == TimeSpan.TicksPerHour)
             {
                 // Candidate hour intervals, paired by index with their minor tick counts.
                 long[] hourIntervals = new long[] { 1L, 2L, 4L, 6L, 12L, 48L };
