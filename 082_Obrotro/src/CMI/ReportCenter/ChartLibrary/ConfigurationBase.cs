@@ -129,7 +129,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary
                     start += color.Length;
                     // The ";" must fall within four characters after "=", so "R=255" with no
                     // trailing semicolon yields -1.
-                    int end = entry.IndexOf(";", start, 4);
+                    int end = entry.IndexOf(";", start, Math.Min(4, entry.Length - start));
                     if (end != -1)
                     {
                         value = int.Parse(entry.Substring(start, end - start));
