@@ -451,8 +451,9 @@ namespace WFSConfiguration
                     cbUseLocalCache.IsChecked = true;
                     tbRefreshInterval.Text = "15";
 
-                    IsUseLocalCacheDirty = true;
-                    IsLocalCacheRefreshIntervalDirty = true;
+                    isUseLocalCacheDirty = true;
+                    isLocalCacheRefreshIntervalDirty = true;
+                    ((Window1)Application.Current.MainWindow).IsDirty = true;
                 }
                 else
                 {
