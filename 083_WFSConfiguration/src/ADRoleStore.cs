@@ -44,10 +44,16 @@ namespace WFSConfiguration
                 this.SetValue(StorePathProperty, value);
                 // The simple name is the text between the first "CN=" and the next comma. For
                 // example, "CN=Store1,OU=Stores" gives start 3, comma 9, length 6, so "Store1".
-                // With no comma after it, Substring throws.
+                // With no comma after it, the rest of the path is used; with no "CN=", the whole path is used.
                 int cnIndex = this.StorePath.IndexOf("CN=");
-                int cnCommaDelimiter = this.StorePath.IndexOf(',', cnIndex + 3);
-                this.StoreSimpleName = this.StorePath.Substring(cnIndex + 3, cnCommaDelimiter - (cnIndex + 3));
+                int cnStart = cnIndex < 0 ? 0 : cnIndex + 3;
+                int cnCommaDelimiter = cnIndex < 0 ? -1 : this.StorePath.IndexOf(',', cnStart);
+                if (cnCommaDelimiter < 0)
+                {
+                    cnCommaDelimiter = this.StorePath.Length;
+                }
+
+                this.StoreSimpleName = this.StorePath.Substring(cnStart, cnCommaDelimiter - cnStart);
             }
         }
 
