@@ -209,9 +209,9 @@ namespace WFSConfiguration
 
         private void UseCreateCommandExecute(object sender, ExecutedRoutedEventArgs e)
         {
-            // Only a switch away from the current store marks the setup dirty; re-choosing the
-            // current store or having no list selection does not.
-            if (IsSelectedStoreSameAsCurrent == false)
+            // Any choice other than the current store, including a typed name with no list
+            // selection, marks the setup dirty; re-choosing the current store does not.
+            if (IsSelectedStoreSameAsCurrent != true)
             {
                 IsDirty = true;
             }
