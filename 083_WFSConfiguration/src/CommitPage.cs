@@ -684,6 +684,10 @@ namespace WFSConfiguration
                 this.Cursor = null;
             }
             SetAreTasksCompleted();
+            if (null != e.Error)
+            {
+                return;
+            }
             // Each task type refreshes the page it came from. A security task refreshes all three
             // security pages, so they show the applied state rather than their pending edits.
             if (e.Result is WFSConfigTaskDatabase)
