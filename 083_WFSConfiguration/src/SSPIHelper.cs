@@ -15,6 +15,8 @@ namespace WFSConfiguration
     {
         private static readonly TcpListener tcpListener;
 
+        private static readonly object logonLock = new object();
+
         static SSPIHelper()
         {
             // Port 0 lets the system choose a free port. The listener is started once per process
@@ -25,6 +27,8 @@ namespace WFSConfiguration
 
         public static WindowsPrincipal LogonUser(string userName, string domain, string password)
         {
+            lock (logonLock)
+            {
             try
             {
                 //
@@ -39,13 +43,21 @@ namespace WFSConfiguration
                 //
 
                 System.Threading.AutoResetEvent waitEvent = new System.Threading.AutoResetEvent(false);
-                // The server side accepts one connection and captures the authenticated remote
+                TcpClient client = new TcpClient("localhost", ((IPEndPoint)tcpListener.LocalEndpoint).Port);
+                EndPoint clientEndPoint = client.Client.LocalEndPoint;
+                // The server side accepts this call's connection and captures the authenticated remote
                 // identity.
                 tcpListener.BeginAcceptTcpClient(new AsyncCallback((IAsyncResult asyncResult) =>
                 {
                     try
                     {
-                        using (NegotiateStream ns = new NegotiateStream(tcpListener.EndAcceptTcpClient(asyncResult).GetStream()))
+                        TcpClient accepted = tcpListener.EndAcceptTcpClient(asyncResult);
+                        while (!clientEndPoint.Equals(accepted.Client.RemoteEndPoint))
+                        {
+                            accepted.Close();
+                            accepted = tcpListener.AcceptTcpClient();
+                        }
+                        using (NegotiateStream ns = new NegotiateStream(accepted.GetStream()))
                         {
                             ns.AuthenticateAsServer(CredentialCache.DefaultNetworkCredentials, ProtectionLevel.None, TokenImpersonationLevel.Impersonation);
                             id = (System.Security.Principal.WindowsIdentity)ns.RemoteIdentity;
@@ -61,7 +73,7 @@ namespace WFSConfiguration
                 }), null);
 
                 // Connects to this process's own listener as the given user.
-                using (NegotiateStream ns = new NegotiateStream(new TcpClient("localhost", ((IPEndPoint)tcpListener.LocalEndpoint).Port).GetStream()))
+                using (NegotiateStream ns = new NegotiateStream(client.GetStream()))
                 {
                     ns.AuthenticateAsClient(new NetworkCredential(userName, password, domain), "", ProtectionLevel.None, TokenImpersonationLevel.Impersonation);
 
@@ -81,6 +93,7 @@ namespace WFSConfiguration
             catch (Exception)
             {
                 return null;
+            }
             }
         }
     }
