@@ -459,7 +459,11 @@ namespace WFSConfiguration
             string sqlServerName = String.IsNullOrEmpty(sqlServerInstance) ? server : server + EnglishOnly.SQL_DELIMITER_CHAR + sqlServerInstance;
             // wCheck for the  successful connection
             bool result = storeDB.Connect(sqlServerName, databaseName);
-            // If the connection fails, no role is assigned and nothing is reported to the caller.
+            // If the connection fails, no role is assigned and the error is reported to the caller.
+            if (result != true)
+            {
+                throw new ArgumentException("Could not connect to database " + databaseName + ".");
+            }
             if (result == true)
             {
                 //  varibale user is just a local variable to hold results from the function call.
@@ -468,14 +472,17 @@ namespace WFSConfiguration
                 // A null user with no LastError text is not treated as an error.
                 if ((user == null) && (storeDB.LastError != null && storeDB.LastError.Length > 0))
                 {
-                    // An already-existing login is expected when the wizard runs a second time. No
-                    // branch here throws, so the task can still succeed when the role assignment
-                    // fails.
+                    // An already-existing login is expected when the wizard runs a second time. Any
+                    // other role assignment error is reported to the caller.
                     if (storeDB.LastError.StartsWith(Resources.ERR_MSG_FROM_SQL_ALREADYLOGIN, StringComparison.OrdinalIgnoreCase))
                     {
                         //This is fine as we were trying to set the login as a Administrator on the second time around.
 
                     }//end if user has been added to the Database
+                    else
+                    {
+                        throw new ArgumentException(storeDB.LastError);
+                    }
                 }// end if Database returned an error
             }//end if connection to the database succeeded 
         } // end of ApplySecurity      
