@@ -157,7 +157,11 @@ namespace ADSecurityHelper
                 SecurityHelperService service = (SecurityHelperService)data;
                 while (true)
                 {
-                    service.RebuildLocalCacheFile();
+                    try
+                    {
+                        service.RebuildLocalCacheFile();
+                    }
+                    catch (Exception exx) { TraceHelper.TraceException(SourceNameConstants.RUNTIME, TraceEventType.Error, exx, ResourceIdConstants.ENUMERATION_ERROR); }
                     Thread.Sleep(service.SecurityRoleCacheInterval * 60 * 1000);
                 }
             }
@@ -297,7 +301,8 @@ namespace ADSecurityHelper
             try
             {
                 //get runspace with snap-in
-                Runspace r = GetRunspaceWithWFSSnapinLoaded();
+                using (Runspace r = GetRunspaceWithWFSSnapinLoaded())
+                {
                 //create powershell pipeline to enumarate the workflow runtimes
                 Pipeline psPipeline = r.CreatePipeline();
                 Command psCommand = new Command(EnglishOnly.Cmdlet_GetWorkflowRuntime);
@@ -319,6 +324,7 @@ namespace ADSecurityHelper
                             TraceHelper.TraceException(SourceNameConstants.RUNTIME, TraceEventType.Warning, es, ResourceIdConstants.WARNING_FAILED_TO_CHECK_FOR_ROLE_CACHE_REBUILD, azmanConnectionString);
                         }
                     }
+                }
                 }
             }
             catch (Exception e)
@@ -423,6 +429,7 @@ namespace ADSecurityHelper
                 catch (Exception e)
                 {
                     TraceHelper.TraceException(SourceNameConstants.RUNTIME, TraceEventType.Error, e, ResourceIdConstants.UNABLE_TO_REBUILD_AZMAN_CACHE);
+                    return;
                 }
                 // Grab errors and log them
                 Collection<object> errors = pipeline.Error.ReadToEnd();
@@ -431,6 +438,8 @@ namespace ADSecurityHelper
                     String errorString = psObject.ToString();
                     TraceHelper.TraceError(SourceNameConstants.RUNTIME, ResourceIdConstants.UNABLE_TO_REBUILD_AZMAN_CACHE, errorString);
                 }
+                if (errors.Count > 0)
+                    return;
 
                 // Grab output and log them
                 Collection<PSObject> output = pipeline.Output.ReadToEnd();
@@ -456,6 +465,7 @@ namespace ADSecurityHelper
                 }
                 
                 //Change the private props so the local store is used
+                lock (localLock)
                 using (new MutexObj(mylock))
                 {
                     this.localCacheConnectionString = finalCacheConnectionString;
