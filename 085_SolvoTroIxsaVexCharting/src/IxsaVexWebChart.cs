@@ -413,6 +413,8 @@ namespace SolvoTro.IxsaVex.Charting
 						imageFilename += ".wmf";
 					else
 						imageFilename += ".tmp";
+
+					System.IO.File.Delete(tempFile);
 				}
 			}
 			catch(Exception) 
@@ -507,9 +509,9 @@ namespace SolvoTro.IxsaVex.Charting
 				else
 				{
 					// Builds a src relative to the page, with one "..\\" for each folder between
-					// the page and the site root. Example: root C:\\www\\ and app C:\\www\\app\\
-					// give 1; the path "/app/sub/page.aspx" has 3 slashes, and 3 - 2 = 1. That is
-					// 2 in total, giving "..\\..\\IxsaVexImages\\x.png".
+					// the page and the site root. The request path already includes the
+					// application folders, so "/app/sub/page.aspx" has 3 slashes, and 3 - 1 = 2,
+					// giving "..\\..\\IxsaVexImages\\x.png".
 					String serverPath = Context.Server.MapPath("/");
 					String appPath = Context.Request.PhysicalApplicationPath;
 					String relativeAppPath = appPath.Remove( 0, serverPath.Length );
@@ -529,10 +531,10 @@ namespace SolvoTro.IxsaVex.Charting
 							pathNesting++;
 					}
 
-					//subtract 2, since always have at least file name in directory.
-					pathNesting -= 2;
+					//subtract 1, since always have at least file name in directory.
+					pathNesting -= 1;
 
-					appNesting += pathNesting;
+					appNesting = pathNesting;
 
 					for( int i=0; i<appNesting; ++i )
 						fileWithRightPath += "..\\";
@@ -581,7 +583,7 @@ namespace SolvoTro.IxsaVex.Charting
 			// other chart size leaves it at zero.
 			if( Width.Value == 0 )
 			{
-				if( 600 == theChart.Size.Width )
+				if( theChart != null && 600 == theChart.Size.Width )
 				{
 					Width = 600;
 				}
@@ -589,7 +591,7 @@ namespace SolvoTro.IxsaVex.Charting
 
 			if( Height.Value == 0 )
 			{
-				if( 400 == theChart.Size.Height )
+				if( theChart != null && 400 == theChart.Size.Height )
 				{
 					Height = 400;
 				}
@@ -601,13 +603,16 @@ namespace SolvoTro.IxsaVex.Charting
 			{
 				Width = 600;
 				Height = 400;
-				theChart.BestFitControlsInChart(new System.Drawing.Size((int)Width.Value,(int)Height.Value));
-				FirstTimeChartInit();
+				if( theChart != null )
+				{
+					theChart.BestFitControlsInChart(new System.Drawing.Size((int)Width.Value,(int)Height.Value));
+					FirstTimeChartInit();
+				}
 
 				if( controlDesigner != null)
 					controlDesigner.IsDirty = true;
 			}
-			else if( theChart.Size.Width == -1 )
+			else if( theChart != null && theChart.Size.Width == -1 )
 			{
 				if( theChart.Size.Height == -1 )
 				{
@@ -690,7 +695,7 @@ namespace SolvoTro.IxsaVex.Charting
 
 			try
 			{
-				if( !InDesignTime )
+				if( !InDesignTime && runTimeImageDir.Length > 0 )
 				{
 					String imgDir = Context.Server.MapPath("/");
 					imgDir += runTimeImageDir;
