@@ -344,6 +344,8 @@ namespace SolvoTro.IxsaVex.Charting
 
 		private void layoutList_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if(layoutList.SelectedIndex < 0)
+				return;
 			LayoutItem item = (LayoutItem) layoutList.Items[layoutList.SelectedIndex];
             // Fractions are scaled by the chart's current pixel size, and the int casts truncate.
             // GridHeight 0.75 on a 301 px tall chart gives 225.75, stored as 225.
