@@ -337,6 +337,12 @@ namespace SolvoTro.IxsaVex.Charting
 			if(saveFileDlg.ShowDialog() == DialogResult.OK) 
 			{
 				exportFileExtIndex = saveFileDlg.FilterIndex;
+				exportFileExtType = new System.Drawing.Imaging.ImageFormat[] {
+					System.Drawing.Imaging.ImageFormat.Bmp, System.Drawing.Imaging.ImageFormat.Emf,
+					System.Drawing.Imaging.ImageFormat.Exif, System.Drawing.Imaging.ImageFormat.Gif,
+					System.Drawing.Imaging.ImageFormat.Icon, System.Drawing.Imaging.ImageFormat.Jpeg,
+					System.Drawing.Imaging.ImageFormat.Png, System.Drawing.Imaging.ImageFormat.Tiff,
+					System.Drawing.Imaging.ImageFormat.Wmf }[exportFileExtIndex - 1];
 				exportFilename = saveFileDlg.FileName;
 				// The page's own Graphics is handed to Export and disposed right after.
 				Graphics g = CreateGraphics();
