@@ -554,6 +554,7 @@ namespace SolvoTro.IxsaVex.Charting
 
 			XmlTextReader reader = null;
 			XmlDocument doc = new XmlDocument();
+			Exception loadError = null;
 			try
 			{ 
 				reader = new XmlTextReader(filename);
@@ -562,9 +563,9 @@ namespace SolvoTro.IxsaVex.Charting
 				XmlElement nodeList = doc.DocumentElement;
 				this.ReadProperties(nodeList, newFlags);
 			}
-			catch(Exception )
+			catch(Exception ex)
 			{ 
-
+				loadError = ex;
 			}
 			finally
 			{ 
@@ -574,9 +575,11 @@ namespace SolvoTro.IxsaVex.Charting
 			this.AutoInvalidate = saveAutoInvalidate;
 
 			this.ReconcileDataAndRecalc();
-			// The event fires whether or not the file was read, since load failures are caught
-			// above.
+			// The event fires whether or not the file was read; a load failure is then passed on
+			// to the caller.
 			this.FireChartReadTemplateEvent();
+			if (loadError != null)
+				throw loadError;
 		}
 		//----------------------------------------------------------------------
 		public XmlElement WriteProperties(XmlDocument doc, TemplateFlags flags, string nodeName)

@@ -139,8 +139,8 @@ namespace SolvoTro.IxsaVex.Charting
 
 		private void LoadTemplateBtn_Click(object sender, System.EventArgs e)
 		{
-			// Any exception from the file dialog, the read or the layout pass is swallowed. The
-			// dialog stays open and no message is shown.
+			// Any exception from the file dialog, the read or the layout pass is reported to the
+			// user in a message box. The dialog stays open.
 			try 
 			{
 				OpenFileDialog ofd = new OpenFileDialog();
@@ -163,7 +163,11 @@ namespace SolvoTro.IxsaVex.Charting
 					Close();
 				}
 			}
-			catch (Exception) {}
+			catch (Exception ex)
+			{
+				MessageBox.Show(this, "The template could not be loaded. The chart may be partly changed.\n" + ex.Message,
+					"Load Template", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		private void SaveTemplateBtn_Click(object sender, System.EventArgs e)
