@@ -87,7 +87,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions
                 // Next excludes its upper bound, so one is added to make MaxNumber itself
                 // reachable: min 1 and max 6 give 1 through 6. If MinNumber is larger than
                 // MaxNumber, Next throws and the catch below reports it.
-                int iNextNumber = _rngNumber.Next(iMinNumber, iMaxNumber + 1);
+                int iNextNumber;
+                lock (_rngNumber)
+                {
+                    iNextNumber = _rngNumber.Next(iMinNumber, iMaxNumber + 1);
+                }
 
                 // The result is stored as text, not as an Int32.
                 Output = iNextNumber.ToString();
