@@ -73,8 +73,10 @@ namespace WFDesignerControls
                 }
                 catch
                 {
-                    // Any exception from validation counts as a rejected name and moves on to the
-                    // next numeric suffix.
+                    // An exception from validation counts as a rejected name and moves on to the
+                    // next numeric suffix, unless the name is not a valid identifier at all.
+                    if (!CodeGenerator.IsValidLanguageIndependentIdentifier(baseName))
+                        throw;
                     i++;
                     name = baseName + i.ToString();
                 }
@@ -288,12 +290,12 @@ namespace WFDesignerControls
             TraceHelper.TraceEnter(SourceNameConstants.DUI);
 
             bool result = true;
-            // Each method parameter type must be the event's type or derived from it, e.g. an
-            // EventArgs parameter accepts a method taking a subclass of EventArgs. Return types
+            // Each method parameter type must be the event's type or a base of it, e.g. a method
+            // taking EventArgs accepts an event whose arguments derive from EventArgs. Return types
             // are not compared, and with zero parameters every method passes.
             for (int i = 0; i < eventParameters.Length; i++)
             {
-                if (!eventParameters[i].ParameterType.IsAssignableFrom(parameters[i].ParameterType))
+                if (!parameters[i].ParameterType.IsAssignableFrom(eventParameters[i].ParameterType))
                 {
                     result = false;
                     break;
