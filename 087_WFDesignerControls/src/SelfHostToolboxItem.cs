@@ -52,9 +52,9 @@ namespace WFDesignerControls
         {
             get
             {
-                if(this.className == null)
+                if(this.className == null && this.ComponentClass != null)
                     this.className = this.ComponentClass.FullName;
-                return this.className;
+                return this.className ?? this.componentClassName;
             }
         }
 
