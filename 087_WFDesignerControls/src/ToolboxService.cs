@@ -230,12 +230,12 @@ namespace WFDesignerControls
                         if (parts.Length != 1)
                         {
                             // This creator is not global, ensure that the host matches
-                            if (host == null || !host.GetHashCode().ToString().Equals(parts[1]))
+                            if (host == null || !host.GetHashCode().ToString().Equals(parts[1].Trim()))
                             {
                                 continue;
                             }
                         }
-                        cb = (ToolboxItemCreatorCallback)customCreators[formatName];
+                        cb = (ToolboxItemCreatorCallback)customCreators[registeredFormat];
                         foundFormat = formatName;
                         break;
                     }
@@ -418,9 +418,9 @@ namespace WFDesignerControls
                     throw new Exception(err);
                 }
             }
-            // The callback is stored under the bare format, which is also the key
-            // FindToolboxItemCreator reads it back with.
-            customCreators[format] = creator;
+            // The callback is stored under the same key the duplicate check and RemoveCreator
+            // build, which is also the key FindToolboxItemCreator reads it back with.
+            customCreators[host != null ? format + ", " + host.GetHashCode().ToString() : format] = creator;
         }
 
         public void AddLinkedToolboxItem(ToolboxItem toolboxItem, string category, IDesignerHost host)
