@@ -373,7 +373,7 @@ namespace WFDesignerControls
         /// <returns>TextWriter object to write the file.</returns>
         public override TextWriter GetFileWriter(string filePath)
         {
-            return new StreamWriter(new FileStream(filePath, FileMode.OpenOrCreate));
+            return new StreamWriter(new FileStream(filePath, FileMode.Create));
         }
 
         protected override void OnEndLoad(bool successful, ICollection errors)
@@ -579,14 +579,15 @@ namespace WFDesignerControls
                     if (manager.Errors.Count > 0)
                     {
                         this.hasLoaderErrors = true;
-                        WorkflowMarkupSerializationException workflowMarkupError = manager.Errors[0] as WorkflowMarkupSerializationException;
-                        this.loaderErrorMessage = workflowMarkupError.Message;
-                        TraceHelper.TraceException(SourceNameConstants.DUI, System.Diagnostics.TraceEventType.Error, workflowMarkupError, 8309);
+                        Exception workflowMarkupError = manager.Errors[0] as Exception;
+                        this.loaderErrorMessage = workflowMarkupError != null ? workflowMarkupError.Message : Convert.ToString(manager.Errors[0]);
+                        if (workflowMarkupError != null)
+                            TraceHelper.TraceException(SourceNameConstants.DUI, System.Diagnostics.TraceEventType.Error, workflowMarkupError, 8309);
                     } 
                 }
 
                 // Now lets check if the accompanying rules file exists out there.
-                string rulesFile = WorkflowLoader.GetRulesFileName(fileName);
+                string rulesFile = Path.Combine(Path.GetDirectoryName(fileName), WorkflowLoader.GetRulesFileName(fileName));
                 if (File.Exists(rulesFile))
                 {
                     using (XmlReader reader = XmlReader.Create(rulesFile))
