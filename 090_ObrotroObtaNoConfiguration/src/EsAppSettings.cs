@@ -61,8 +61,8 @@ namespace Obrotro.ObtaNo.Configuration {
             LoadRegistry();
             // The registry must load first, because these categories are read with the connection
             // string it supplies.
-            _settings.Add(EsConfigurationManager.GetCategory(this.ConnectionString, AppSettingsCategory));
-            _settings.Add(EsConfigurationManager.GetCategory(this.ConnectionString, SecurityHashCategory));
+            AddMissing(EsConfigurationManager.GetCategory(this.ConnectionString, AppSettingsCategory));
+            AddMissing(EsConfigurationManager.GetCategory(this.ConnectionString, SecurityHashCategory));
             // Runs last, so a value missing from the registry can still be supplied by a database
             // row of the same name.
             this.Validate();
@@ -83,7 +83,13 @@ namespace Obrotro.ObtaNo.Configuration {
             if (subKey == null)
                 throw new EsConfigurationException();
             foreach (var valueName in subKey.GetValueNames())
-                _settings.Add(valueName, subKey.GetValue(valueName).ToString());
+                _settings.Set(valueName, subKey.GetValue(valueName).ToString());
+        }
+        private void AddMissing(NameValueCollection values)
+        {
+            foreach (string key in values.AllKeys)
+                if (String.IsNullOrEmpty(_settings[key]))
+                    _settings.Set(key, values[key]);
         }
        private void Validate()
         {
