@@ -48,6 +48,11 @@ namespace Obrotro.ObtaNo.Configuration
 			{
 				//First case: there is an attribute named 'value', as in <add value="string" />
 				//Second case: there is a value within the node, as in <add>string<add/>
+				if (reader.NodeType == XmlNodeType.Comment || reader.NodeType == XmlNodeType.Whitespace
+					|| reader.NodeType == XmlNodeType.SignificantWhitespace)
+				{
+					continue;
+				}
 				string val = reader.GetAttribute("value");
 				if( val == null) 
 				{
