@@ -258,10 +258,10 @@ namespace UsageReport
 
                             // add each user to the database, if the user has not already been added.
                             // remove duplicate users
-                            Hashtable insertedUsers = new Hashtable(allUsers.Count);
+                            Hashtable insertedUsers = new Hashtable(allUsers.Count, StringComparer.OrdinalIgnoreCase);
                             // Several selected groups can yield the same user, so names are
-                            // inserted only once. Hashtable compares strings case-sensitively, so
-                            // names differing only in case are both inserted.
+                            // inserted only once. Names are compared without regard to case, so
+                            // names differing only in case are inserted once.
                             foreach (IIdentity identity in allUsers)
                             {
                                 if (!insertedUsers.ContainsKey(identity.Name))
@@ -651,8 +651,14 @@ BEGIN
                             }
                         }
                     }
-                    catch( System.SystemException )
+                    catch( System.SystemException exception )
                     {
+                        if (m_exceptionMsg == null)
+                        {
+                            m_caughtException = exception;
+                            m_exceptionMsg = Resources.GetString("ErrorExecutingReportQuery") + "\n" + exception.Message;
+                            m_report.LogError(m_exceptionMsg);
+                        }
                     }
                 }
             }
@@ -832,9 +838,10 @@ BEGIN
                         IADsGroup group = member as IADsGroup;
 
                         //check to see whether the group exists
-                        if (!visitedGroup.ContainsKey(group.Name))
+                        string nestedName = group.Name.Remove(0, 3);
+                        if (!visitedGroup.ContainsKey(nestedName))
                         {
-                            GetAllUsersAD(domain, group.Name, allUsers);
+                            GetAllUsersAD(domain, nestedName, allUsers);
                         }
 
                     }
