@@ -125,8 +125,8 @@ namespace PolicyReport
           // will throw an exception if the server does not implement winstation server
           IMetaFrameWinFarm3 winFarm = mfFarm.WinFarmObject3; 
           IMetaFramePolicies policies = winFarm.get_Policies(MetaFrameObjectType.mfObjectPolicy);
-          // Any failure while reading policies lands in the empty handler below. success stays
-          // false, so the loop moves on to the next server. The tables are not cleared on this
+          // Any failure while reading policies lands in the handler below. success stays
+          // false, so the loop moves on to the next server. The tables are cleared on this
           // path.
           try
           {
@@ -171,6 +171,8 @@ namespace PolicyReport
           catch (Exception error)
           {
             // ignore problems while reading the policies to this point
+            m_policyTbl.Rows.Clear();
+            m_userPolicyTable.Rows.Clear();
           }
         }
         catch (System.SystemException)
@@ -1009,7 +1011,7 @@ namespace PolicyReport
       System.Data.DataRow r = m_userPolicyTable.NewRow();
       r[m_fKeyIdx] = key;
       r[m_userIdx] = PolicyReport.Resources.GetString("FilterBasedOnAccessControl"); // 33
-      r[m_ruleIdx] = (filter.ApplyClientNameFilter != 0) ? enabled : notConfigured;
+      r[m_ruleIdx] = (filter.ApplyAccessControlFilter != 0) ? enabled : notConfigured;
       if (filter.ApplyAccessControlFilter != 0)
       {
         StringBuilder sb = new StringBuilder();
