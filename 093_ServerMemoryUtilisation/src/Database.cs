@@ -301,15 +301,15 @@ namespace ServerMemoryUtilisation
                                         startTimeString  = "TO_DATE('" + ReportFormatting.SQLDate(startTime.ToUniversalTime()) + "','YYYY-mM-dD hH24:mI:sS')";
                                         toTimeString     = "TO_DATE('" + ReportFormatting.SQLDate(endTime.ToUniversalTime())   + "','YYYY-mM-dD hH24:mI:sS')";
 
-                                        // This query has no row limit and averages raw byte
-                                        // values; the top N cut is applied when rows are copied
+                                        // This query has no row limit and averages values in
+                                        // megabytes; the top N cut is applied when rows are copied
                                         // below.
                                         SQLSelect =
 @"
     SELECT
         FK_SERVERID,
         NETDOMAIN || '\' || server.VALUE SERVER,
-        ROUND(AVG(MEANMETRICVALUE),3) AVERAGE_MEMORY
+        ROUND(AVG(MEANMETRICVALUE)/(1024*1024),3) AVERAGE_MEMORY
     FROM
         SDB_METRICS,
         LU_SERVER,
@@ -355,7 +355,7 @@ namespace ServerMemoryUtilisation
         SDOMAIN.NETDOMAIN || '\' || SERVERNAME SERVERNAME,
         PROCESSNAME,
         UDOMAIN.NETDOMAIN || '\' || USERNAME USERNAME,
-        DECODE(TOTALTIME, 0, 0, ROUND((KERNELUSE+USERUSE)/TOTALTIME * 100, 3)) AVERAGE_MEMORY,
+        DECODE(TOTALTIME, 0, 0, ROUND((MEMORY)/TOTALTIME * 60000, 3)) AVERAGE_MEMORY,
         STARTTIME,
         ENDTIME
     FROM
@@ -718,6 +718,7 @@ END";
                                     // Copy info from the dataset into the ServerProcesses table in the result set
                                     DataTable newTable2 = processDataSet2.Tables["ServerProcesses"];
 
+                                    Int32 serverStartCount = Processtable.Rows.Count;
                                     foreach (DataRow row2 in newTable2.Rows)
                                     {
                                         DataRow newRow = Processtable.NewRow();
@@ -746,9 +747,9 @@ END";
                                         }
 
                                         // Processtable holds rows from every server, so this stops
-                                        // once the table as a whole reaches topMem. A topMem of
+                                        // once this server's rows reach topMem. A topMem of
                                         // zero or less never stops early.
-                                        if (Processtable.Rows.Count == topMem)
+                                        if (Processtable.Rows.Count - serverStartCount == topMem)
                                         {
                                             // Stop when we have got the top N wanted
                                             break;
