@@ -321,7 +321,7 @@ namespace ServerReboot
                         FROM
                             SDB_EVENTLOG a
                         WHERE
-                            FK_SERVERID = a.FK_SERVERID
+                            SDB_EVENTLOG.FK_SERVERID = a.FK_SERVERID
                         AND
                             EVENTTIME <= " + startTimeString + @"
                     )
@@ -390,7 +390,7 @@ DECLARE
                     FROM
                         SDB_EVENTLOG a
                     WHERE
-                        FK_SERVERID = a.FK_SERVERID
+                        SDB_EVENTLOG.FK_SERVERID = a.FK_SERVERID
                     AND
                         EVENTTIME <= @pStartTime
                 )
