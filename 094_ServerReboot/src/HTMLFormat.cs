@@ -65,7 +65,7 @@ namespace ServerReboot
             try 
             {
                 long positionInStream = dataSet.Position;
-                dataSet.Seek (positionInStream, SeekOrigin.Begin);
+                dataSet.Seek (0, SeekOrigin.Begin);
                 
                 // The output is always path\HTML\Report.HTML. Only the file name is returned,
                 // relative to the HTML folder, and on failure a warning is logged and null is
