@@ -67,8 +67,10 @@ namespace Obrotro.ObtaNo.Alerts {
         /// </summary>
         public override void LoadFromProperties(NameValueCollection properties) {
             string[] values = properties.GetValues(AddressPropertyKey);
-            foreach (string value in values) {
-                Addresses.Add(value);
+            if (values != null) {
+                foreach (string value in values) {
+                    Addresses.Add(value);
+                }
             }
 
             Subject = properties[SubjectPropertyKey];
