@@ -289,6 +289,14 @@ namespace Obrotro.ObtaNo.Alerts.Internal
                     impContext.Dispose();
                 }
                 impContext = null;
+
+                // Remove the access granted above for the specified user once the process has
+                // ended; with no wait it is still starting and needs that access.
+                if (timeoutMs > 0)
+                {
+                    ApplyDesktopSecurity(identity, false);
+                    ApplyWindowStationSecurity(identity, false);
+                }
             }
 
             return exitCode;
