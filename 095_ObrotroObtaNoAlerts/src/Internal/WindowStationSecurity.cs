@@ -57,7 +57,7 @@ namespace Obrotro.ObtaNo.Alerts.Internal
         {
             get
             {
-                return typeof(WindowStationRights);
+                return typeof(WindowStationAccessRule);
             }
         }
 
