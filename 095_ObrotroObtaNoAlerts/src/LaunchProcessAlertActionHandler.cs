@@ -170,7 +170,7 @@ namespace Obrotro.ObtaNo.Alerts
             arguments = SafeReplaceArgument(arguments, "%SERVER_NAME%", EsConfigurationManager.AppSettings["ZTECH_WEB_ADDR"]);
             arguments = SafeReplaceArgument(arguments, "%USER_NAME%", context.UserName);
 
-            return arguments;
+            return arguments.Replace('\0', '%');
         }
 
         /// <summary>
@@ -188,6 +188,9 @@ namespace Obrotro.ObtaNo.Alerts
             // Quotes are removed so the value cannot close the surrounding quotes early, e.g. a"b
             // becomes "ab".
             safeReplacement = safeReplacement.Replace("\"", string.Empty);
+            // Percent signs are held as '\0' until all tags are replaced, so a value is never
+            // read as a tag. ReplaceArguments restores them.
+            safeReplacement = safeReplacement.Replace('%', '\0');
             // Trailing backslashes are doubled so the closing quote added next is not read as
             // escaped. For example, C:\dir\ becomes "C:\dir\\", which parses as C:\dir\.
             // Backslashes elsewhere are left as they are.
