@@ -140,7 +140,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Alert
 
             
 
-            if (m_smaAlertPrototypeCmo.Singleton)
+            if (m_smaAlertPrototypeCmo != null && m_smaAlertPrototypeCmo.Singleton)
             {
                 // The parts are joined with no separators. For example, an upper-case type GUID,
                 // an owning object string, severity 20 and raiser "SRV1" give
@@ -184,7 +184,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Alert
 
             
 
-            if (m_alertScope.AdministratorInformation.HasPrivilege(MetaFrameAdminPrivilege.MetaFrameAdminPrivilege_Alert_General_Configuration))
+            if (m_smaAlertPrototypeCmo != null && m_alertScope.AdministratorInformation.HasPrivilege(MetaFrameAdminPrivilege.MetaFrameAdminPrivilege_Alert_General_Configuration))
             {
                 if (m_smaAlertPrototypeCmo.Status == AlertPrototypeStatus.Enabled)
                 {
