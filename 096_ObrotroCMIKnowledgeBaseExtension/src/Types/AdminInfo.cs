@@ -92,6 +92,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
             m_FolderMap.Clear();
             m_AdminType = MetaFrameAdminPermissionType.METAFRAME_ADMIN_TYPE_NOACCESS;
             m_Privileges = null;
+            m_UsesOBDA = true;
             LoadAdminFolders(m_comServer);
         }
 
@@ -210,7 +211,17 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
                             if (admin.AdminType != MetaFrameCOM.MetaFrameAdminPermissionType.METAFRAME_ADMIN_TYPE_NOACCESS)
                             {
                                 IMetaFrameFolders folders = admin.Folders;
+                                ArrayList granted = new ArrayList();
                                 foreach (IMetaFrameFolder folder in ComUtil.SetSecurityForList(folders, typeof(IMetaFrameFolders), typeof(IMetaFrameFolder), callerComMgr))
+                                    granted.Add(folder);
+                                // A parent DN is always shorter than its child's, so loading in
+                                // order of DN length maps granted parents before their subfolders.
+                                IMetaFrameFolder[] grantedFolders = (IMetaFrameFolder[])granted.ToArray(typeof(IMetaFrameFolder));
+                                int[] dnLengths = new int[grantedFolders.Length];
+                                for (int i = 0; i < grantedFolders.Length; i++)
+                                    dnLengths[i] = grantedFolders[i].FolderDN.Length;
+                                Array.Sort(dnLengths, grantedFolders);
+                                foreach (IMetaFrameFolder folder in grantedFolders)
                                 {
                                     // The DN overload adds placeholder parents so each granted
                                     // folder hangs below its root. For example, a grant on "A/B/C"
