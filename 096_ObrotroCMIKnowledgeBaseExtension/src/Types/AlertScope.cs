@@ -477,6 +477,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 				catch (Exception)
 				{
 					//max number of retries exceeded - keep sleeping
+					m_isSubscribed = false;
 					if (sleepDurationMillis < MAX_SLEEP_TIME)
 					{
 						sleepDurationMillis += SLEEP_INC;
@@ -530,16 +531,16 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 
 			// Removing with a new delegate instance works, because delegates compare equal by
 			// target and method. It is removed before the database is disposed.
-			m_companyDb.DatabaseConfigurationChanged -= new EventHandler(DbConfigurationChanged);
-			m_companyDb.Dispose();
+			if (m_companyDb != null) m_companyDb.DatabaseConfigurationChanged -= new EventHandler(DbConfigurationChanged);
+			if (m_companyDb != null) m_companyDb.Dispose();
 			m_companyDb = null;
-			// Assumes InitialiseListeners completed, since these members are used here without
-			// null checks.
-			m_alerts.Dispose();
+			// These members may be null when InitialiseListeners did not complete, so each is
+			// checked before use.
+			if (m_alerts != null) m_alerts.Dispose();
 			m_alerts = null;
-			m_alertsConfig.Dispose();
+			if (m_alertsConfig != null) m_alertsConfig.Dispose();
 			m_alertsConfig = null;
-			m_smaCommsInfo.Dispose();
+			if (m_smaCommsInfo != null) m_smaCommsInfo.Dispose();
 			m_smaCommsInfo = null;
 			m_adminInfo = null;
 			m_extension = null;
