@@ -98,9 +98,12 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 			{
 				// Returns a snapshot copy. A merged singleton appears once for each alert key it
 				// holds.
-				Alert.Cmo[] currentAlerts = new Alert.Cmo[m_alertKeyToAlertCmo.Count];
-				m_alertKeyToAlertCmo.Values.CopyTo(currentAlerts, 0);
-				return currentAlerts;
+				lock (m_alertKeyToAlertCmo.SyncRoot)
+				{
+					Alert.Cmo[] currentAlerts = new Alert.Cmo[m_alertKeyToAlertCmo.Count];
+					m_alertKeyToAlertCmo.Values.CopyTo(currentAlerts, 0);
+					return currentAlerts;
+				}
 			}
 		}
 
@@ -412,6 +415,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 			// Example: two raises share a SingletonKey but have different alert keys. The second
 			// is added to the first through AddSingleton, its key maps to the first Cmo, and the
 			// first Cmo is reported again.
+			lock (m_alertKeyToAlertCmo.SyncRoot)
 			if (alertCmo.SmaAlertPrototypeCmo.Singleton)
 			{
 				Alert.Cmo existingAlertCmo = m_singletons[alertCmo.SingletonKey] as Alert.Cmo;
@@ -431,6 +435,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 			}
 
 			//create new alert, if there isn't one currently corresponding to the given key
+			lock (m_alertKeyToAlertCmo.SyncRoot)
 			if (raiseEvent && m_alertKeyToAlertCmo[alertCmo.AlertKey] == null)
 			{
 				raisedAlerts.Add(alertCmo);
@@ -455,6 +460,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 			{
 				//remove from table - although note that there may be other alerts using
 				//this key who will also need to be cleared.
+				lock (m_alertKeyToAlertCmo.SyncRoot)
 				try
 				{
 					// Clearing any key of a merged singleton removes every key it absorbed, its
