@@ -675,6 +675,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 						if (GetNumber(dbConnection, dbReader, 0) == 1) 
 						{
 							// success
+							OnDatabaseContentsChanged(new EventArgs());
 							return true;
 						} 
 					}
@@ -754,6 +755,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 						if (GetNumber(dbConnection, dbReader, 0) == 1)
 						{
 							// success
+							OnDatabaseContentsChanged(new EventArgs());
 							return true;
 						} 
 					}
