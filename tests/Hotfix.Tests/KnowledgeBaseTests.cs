@@ -94,5 +94,19 @@ namespace Hotfix.Tests
                 Assert.Same(third, list.NextArticle(first));
             }
         }
+
+        [Fact]
+        public void StoredOracleCredentialsReadBackAsTheyWereSaved()
+        {
+            // Saved without the password, only the Save Password flag follows the user name.
+            DBCredentials withoutPassword = DBCredentials.Parse("Data Source=ORCL;User ID=kb;Save Password=False;Database Connection Type=DatabaseType.ORACLE8I;");
+            DBCredentials withPassword = DBCredentials.Parse("Data Source=ORCL;User ID=kb;Password=\"a==b;c\";Save Password=True;Database Connection Type=DatabaseType.ORACLE8I;");
+
+            Assert.Equal("kb", withoutPassword.UserName);
+            Assert.False(withoutPassword.SavePassword);
+            Assert.Equal(new DBCredentials().Password, withoutPassword.Password);
+            Assert.Equal("a=b;c", withPassword.Password);
+        }
+
     }
 }

@@ -319,9 +319,14 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
         {
             if (keyValue == null) keyValue = string.Empty;
             // A null value becomes empty, and each '=' in the value is doubled. For example, key
-            // "Password" with value "a=b" gives "Password=a==b;". A ';' in the value is written
-            // unchanged and ends the value when it is read back.
-            return string.Format("{0}={1};", key, keyValue.Replace("=", "=="));
+            // "Password" with value "a=b" gives "Password=a==b;". A value that contains ';' or
+            // starts with '"' is wrapped in double quotes, with each '"' inside it doubled.
+            string escaped = keyValue.Replace("=", "==");
+            if (escaped.IndexOf(';') >= 0 || escaped.StartsWith("\""))
+            {
+                escaped = "\"" + escaped.Replace("\"", "\"\"") + "\"";
+            }
+            return string.Format("{0}={1};", key, escaped);
         }
 
         public static string MakeKeyValuePair(string key, bool keyValue)
@@ -334,14 +339,14 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
             return MakeKeyValuePair(key, keyValue.ToString());
         }
 
-        const string keyValueMatchString = "{0}=(?<value>[^;]*)";
+        const string keyValueMatchString = "(?:^|;)\\s*{0}=(?:\"(?<quoted>(?:[^\"]|\"\")*)\"(?=;|$)|(?<value>[^;]*))";
 
         #region ReadKeyValuePair
         /// <summary>
-        /// Keys are inserted into the pattern unescaped and are not anchored, so "Password" also
-        /// matches inside "Save Password". The first occurrence wins, which is why
-        /// GetConnectionString writes Password before Save Password. The value runs up to the next
-        /// ';' or the end of the string, and "==" is not turned back into "=".
+        /// Keys are inserted into the pattern unescaped and must start the string or follow a ';',
+        /// so "Password" does not match inside "Save Password". The first occurrence wins. A
+        /// quoted value runs to its closing quote; otherwise the value runs up to the next ';' or
+        /// the end of the string. "==" is turned back into "=".
         /// </summary>
         static string readKeyValuePair(string connectionString, string key)
         {
@@ -349,7 +354,11 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
             Match match = regex.Match(connectionString);
             if (match.Success)
             {
-                return match.Groups["value"].Value;
+                if (match.Groups["quoted"].Success)
+                {
+                    return match.Groups["quoted"].Value.Replace("\"\"", "\"").Replace("==", "=");
+                }
+                return match.Groups["value"].Value.Replace("==", "=");
             }
             else
             {
