@@ -405,7 +405,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 				{
 					try
 					{
-						this.m_OracleCommand = new OracleCommand(storedProcedure, this.m_Connection.OracleConn);
+						this.m_OracleCommand = new OracleCommand(storedProcedure, this.m_Connection.OracleConn, this.m_Connection.OracleTrans);
 					}
 					catch (OracleException e)
 					{
