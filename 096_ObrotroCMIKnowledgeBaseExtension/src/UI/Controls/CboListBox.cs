@@ -104,7 +104,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
 			{
 				if(value != null)
 				{
-	                this.SelectedIndex = this.Items.IndexOf(new CboListItem(value, this.DefaultIcon));
+	                this.SelectedIndex = this.Items.IndexOf(new CboListItem(value, getIcon(value)));
 				}
 				else
 				{
