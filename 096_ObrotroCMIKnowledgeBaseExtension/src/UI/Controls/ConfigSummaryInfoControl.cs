@@ -146,7 +146,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
 				{					
 					// the Enable state is entirely derived from the Status, therefore additional information is necessary 
 					// all alerts created with AlertPrototypeStatus greater then Disabled should represent themselves as Enabled
-					if (m_smaAlertPrototypeCmo.Status < AlertPrototypeStatus.Disabled)
+					if (m_smaAlertPrototypeCmo.Status <= AlertPrototypeStatus.Disabled)
 						u_theEnabledTLabel.UText = PrototypeWrapperCmo.GetStatusString(m_smaAlertPrototypeCmo.Status);
 					else
 						u_theEnabledTLabel.UText = PrototypeWrapperCmo.GetStatusString(AlertPrototypeStatus.Enabled);
@@ -239,6 +239,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
 				// Visibility is restored here as well as in RefreshDisplay, which only hides.
 				// Switching back to the full form depends on this.
 				u_enabledLabel.Visible = m_fullVersion;
+				u_theEnabledTLabel.Visible = m_fullVersion;
 				u_summaryTLabel.Visible = m_fullVersion;
 
 				if (m_fullVersion)
