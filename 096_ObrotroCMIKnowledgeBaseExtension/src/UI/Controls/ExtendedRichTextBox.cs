@@ -208,7 +208,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
             {
                 CharFormat charFormat = createCharFormat(CharFormatMasks.FACE);
                 if (getCharFormat(ref charFormat, CharFormatMasks.FACE))
-                    return new string(charFormat.szFaceName);
+                    return new string(charFormat.szFaceName).TrimEnd('\0');
                 else
                     return "";
             }
@@ -734,6 +734,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
         }
 
         protected override void Dispose(bool disposing)
-        { }
+        {
+            base.Dispose(disposing);
+        }
     }
 }
