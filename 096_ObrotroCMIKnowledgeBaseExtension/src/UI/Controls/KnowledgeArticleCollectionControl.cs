@@ -166,6 +166,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
 			knowledgeArticleControl.RtfBox.GotFocus -= new EventHandler(RtfBoxGotFocus);
 			knowledgeArticleControl.RtfBox.PageUpDownHandler = null;
 			this.Controls.Remove(knowledgeArticleControl);
+			m_knowledgeArticleControlLookup.Remove(knowledgeArticle);
+			knowledgeArticleControl.Dispose();
 			Sort();
 		}
 
