@@ -465,7 +465,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
 				// only, so OnFontSizeChangedHandler does not apply it.
 				if (value > 0)
 				{
-					int index = u_comboBoxFontSize.FindString(value.ToString());
+					int index = u_comboBoxFontSize.FindStringExact(value.ToString());
 					
 					if (index >= 0)
 					{
