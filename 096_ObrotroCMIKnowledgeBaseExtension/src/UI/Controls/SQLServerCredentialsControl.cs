@@ -62,6 +62,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
 			{
                 // Only shows that a password exists; the stored text is not put in the box. The
                 // password handler is not attached yet, so nothing is written back.
+                m_DBCredentials.Password = password;
                 u_passwordTxt.Text = "            ";
 			}
         }
