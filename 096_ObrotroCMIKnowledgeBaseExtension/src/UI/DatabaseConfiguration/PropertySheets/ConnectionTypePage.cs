@@ -602,9 +602,9 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration.PropertySh
 				if (this.m_SQLServers == null)
 				{
 					// The wait cursor covers the enumeration, which blocks the UI thread.
-					this.PropertyDialog.Cursor = Cursors.WaitCursor;
+					this.FindForm().Cursor = Cursors.WaitCursor;
           LoadSQLServers();
-          this.PropertyDialog.Cursor = Cursors.Default;
+          this.FindForm().Cursor = Cursors.Default;
 				}
       }
       else if (m_DBConfig.DBConnectionType == DBConnection.DatabaseType.ORACLE8I)
@@ -613,9 +613,9 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration.PropertySh
 				// so that it can find the oracle_sid that should be upgraded.
 				if (this.m_OracleServiceNames == null)
 				{
-					this.PropertyDialog.Cursor = Cursors.WaitCursor;
+					this.FindForm().Cursor = Cursors.WaitCursor;
 					LoadOracleServiceNames();
-					this.PropertyDialog.Cursor = Cursors.Default;
+					this.FindForm().Cursor = Cursors.Default;
 				}
 			}
 		}
@@ -641,7 +641,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration.PropertySh
       {
         // The database query runs on the UI thread, so the wait cursor stays up until it returns
         // or fails.
-        this.PropertyDialog.Cursor = Cursors.WaitCursor;
+        this.FindForm().Cursor = Cursors.WaitCursor;
         u_ConnectionErrorLabel.Visible = false;
 
         // The list is cleared before the query so a failed query cannot leave the previous
@@ -677,7 +677,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration.PropertySh
         // We're done, there's no need to refresh the contents until the
         // name in the sql server combobox changes
         m_GetDatabaseNameComboBoxContents = false;
-        this.PropertyDialog.Cursor = Cursors.Default;
+        this.FindForm().Cursor = Cursors.Default;
       }
     }
 
