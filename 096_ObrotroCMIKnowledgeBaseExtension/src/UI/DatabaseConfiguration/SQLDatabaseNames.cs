@@ -22,12 +22,11 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration
 
 			ArrayList names = new ArrayList();
 
-			// Work on a clone so the caller's configuration keeps its database name and encryption
-			// setting.
+			// Work on a clone so the caller's configuration keeps its database name. The
+			// encryption setting is the caller's, as the real connection uses it.
 			DBConfiguration cfg = config.Clone();
 
 			cfg.SqlDatabaseName = "master";
-			cfg.SQLServerAdvancedOptions.UseEncryption = false;
 
 			SqlConnection conn = null;
 			SqlDataReader reader = null;
