@@ -4,6 +4,8 @@ using Obrotro.CMI.KnowledgeBaseExtension.KBArticles;
 using Obrotro.CMI.KnowledgeBaseExtension.Localisation;
 using Obrotro.CMI.KnowledgeBaseExtension.Types;
 using Obrotro.CMI.KnowledgeBaseExtension.UI.Controls;
+using Obrotro.CMI.KnowledgeBaseExtension.UI.Dialogs;
+using Obrotro.WinFormsControls.Forms;
 using Xunit;
 
 namespace Hotfix.Tests
@@ -108,5 +110,23 @@ namespace Hotfix.Tests
             Assert.Equal("a=b;c", withPassword.Password);
         }
 
+        [Fact]
+        public void AConflictWithADeletedArticleSaysItWasDeleted()
+        {
+            LocalisedString.Register();
+            KnowledgeArticle mine = new KnowledgeArticle();
+            mine.Article = @"{\rtf1 mine}";
+            KnowledgeArticle theirs = new KnowledgeArticle();
+            theirs.Article = @"{\rtf1 theirs}";
+            theirs.Domain = "DOM";
+            theirs.Username = "other";
+            theirs.Deleted = true;
+
+            using (ConflictResolutionDialog dialog = new ConflictResolutionDialog(null, null, mine, theirs, 1000))
+            {
+                string message = ((TLabel)dialog.Controls.Find("u_label1", true)[0]).UText;
+                Assert.Equal(string.Format(LocalisedString.Load("KnowledgeCenterExtension_Global_", "$ConflictChangesDeleted1"), "DOM", "other"), message);
+            }
+        }
     }
 }

@@ -84,7 +84,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Dialogs
 		public void PopulateDialog()
 		{
 			String message;
-			if ( m_ConflictingArticle.Deleted )
+			if ( !m_ConflictingArticle.Deleted )
 			{
 				message = LocalisedString.Load("KnowledgeCenterExtension_Global_", "$ConflictChangesMessage1");
 				u_label1.UText = string.Format ( message, m_ConflictingArticle.Domain, m_ConflictingArticle.Username);
