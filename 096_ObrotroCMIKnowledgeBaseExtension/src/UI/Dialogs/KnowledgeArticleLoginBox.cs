@@ -34,9 +34,9 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Dialogs
             sqlServerCredentialsControl1.SpecifiedCredentials = !useIntegratedSecurity;
             sqlServerCredentialsControl1.UserName = username;
             m_password = password;
-            // The placeholder appears only in user name and password mode with a non-empty stored
+            // The placeholder appears in either mode whenever there is a non-empty stored
             // password. Otherwise the field stays empty.
-            if ( !useIntegratedSecurity && password != null && password.Length > 0 )
+            if ( password != null && password.Length > 0 )
             {
                 sqlServerCredentialsControl1.Password = PASSWORDFIELD_DEFAULT_VALUE;
             }
