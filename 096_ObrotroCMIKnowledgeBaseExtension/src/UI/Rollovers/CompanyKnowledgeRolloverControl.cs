@@ -239,7 +239,14 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Rollovers
             {
                 // The status setter and the error panel touch child controls, so they must run on
                 // the UI thread.
-                Invoke(new fillCompanyKnowledgeGeneralErrorDelegate(fillCompanyKnowledgeGeneralError), exception);
+                try
+                {
+                    Invoke(new fillCompanyKnowledgeGeneralErrorDelegate(fillCompanyKnowledgeGeneralError), exception);
+                }
+                catch (InvalidOperationException)
+                {
+                    // Control.Invoke requires that the handle for the control already exists.
+                }
                 return;
             }
             //loop until disposing - this condition determines when giving up
@@ -265,7 +272,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Rollovers
                 //allow other stuff to proceed - don't torch the processor with this idle loop
                 Thread.Sleep(10);
             }
-            while (!Disposing);
+            while (!Disposing && !IsDisposed);
             //after dispose everything goes away and we don't care anyway as everything has been disposed of
         }
 
