@@ -115,7 +115,7 @@ namespace ConnectionsReport
 				createJobCommand.ExecuteScalar();
 
 				// The job id is readable only after the command has run. While m_jobID stays 0,
-				// SendParametersAndRunSQL runs no queries and DeleteJob does nothing.
+				// SendParametersAndRunSQL runs no queries and DeleteJob only closes the connection.
 				this.m_jobID = (int) prmJobID.Value;
 			}
 			catch (SystemException exc)
@@ -143,8 +143,8 @@ namespace ConnectionsReport
 		/// </summary>
 		public void DeleteJob()
 		{
-			// The connection is closed and released only here, and only when a job exists and its
-			// deletion succeeds.
+			// The connection is closed and released only here: when a job exists and its deletion
+			// succeeds, or straight away when no job was created.
 			if (m_jobID != 0)
 			{
 				try
@@ -165,6 +165,11 @@ namespace ConnectionsReport
 				catch (SystemException)
 				{
 				}
+			}
+			else if (m_connection != null)
+			{
+				this.m_connection.Close();
+				this.m_connection = null;
 			}
 		}
 
@@ -667,6 +672,8 @@ FROM
     LU_FARMNAME,
     RPT_PARAMETERS
 WHERE
+    FK_SERVERID = PK_SERVERID
+AND
     FK_FARMNAMEID = PK_FARMNAMEID
 AND
     FARMNAME = '"+ sqlFarmName + @"'
