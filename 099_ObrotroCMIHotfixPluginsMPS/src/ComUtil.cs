@@ -69,7 +69,8 @@ namespace Obrotro.CMI.HotfixPlugins.MPS
                         farmCom.Initialize( MetaFrameObjectType.jmoFarm );
 
                         winFarm = farmCom.WinFarmObject as IMetaFrameWinFarm3;
-                        SetClientSecurity( winFarm, typeof(IMetaFrameWinFarm3), tempComMgr);
+                        if (winFarm != null)
+                            SetClientSecurity( winFarm, typeof(IMetaFrameWinFarm3), tempComMgr);
 
                         if (winFarm != null && winFarm.IsObrotroAdministrator == 0)
                         {
