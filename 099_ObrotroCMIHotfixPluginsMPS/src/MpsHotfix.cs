@@ -447,7 +447,12 @@ namespace Obrotro.CMI.HotfixPlugins.MPS
                             productLegacy.Product.Language = new CultureInfo(127);  // Invariant language
                             productLegacy.Servers.Add(ExactServer);
 
-                            productLegacy.Product.Version = VersionToString(winServer5.MFWinVerMajor,winServer5.MFWinVerMinor,winServer5.MFWinBuild);
+                            IMetaFrameWinServer2 winServer2 = (serverObject.WinServerObject as IMetaFrameWinServer2);
+                            if (winServer2 != null)
+                            {
+                                ComUtil.SetClientSecurity(winServer2,typeof(IMetaFrameWinServer2), comMgr);
+                                productLegacy.Product.Version = VersionToString(winServer2.MFWinVerMajor,winServer2.MFWinVerMinor,winServer2.MFWinBuild);
+                            }
                             productList.Add(productLegacy);
                         }
                     } // using (ComMgr comMgr = new ComMgr())
@@ -505,13 +510,14 @@ namespace Obrotro.CMI.HotfixPlugins.MPS
                                         ComUtil.SetClientSecurity(winServer6,typeof(IMetaFrameWinServer6), comMgr);
                                     }
                                     object[] hotfixes = metaServer.Hotfixes;
-                                    if (hotfixes != null)
+                                    if (hotfixes != null && hotfixes.Length > 0)
                                     {
                                         // The first element decides which interface the whole
                                         // array is read through. The foreach casts every element
                                         // to that interface, so a mixed array throws
-                                        // InvalidCastException. An empty array throws here. Either
-                                        // way the outer catch ends the scan with result false.
+                                        // InvalidCastException. An empty array is skipped. A
+                                        // mixed array makes the outer catch end the scan with
+                                        // result false.
                                         if(hotfixes[0] is IMetaFrameHotfix2 )
                                         {
                                             foreach(IMetaFrameHotfix2 metaHotfix in hotfixes)
