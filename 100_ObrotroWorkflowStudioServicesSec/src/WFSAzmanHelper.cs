@@ -176,6 +176,10 @@ namespace Obrotro.WorkflowStudio.Services.Security
             {
                 TraceHelper.TraceException(SourceNameConstants.RUNTIME, System.Diagnostics.TraceEventType.Error, ex, 4309, azmanConnectionString);		
             }
+            finally
+            {
+                myRunspace.Dispose();
+            }
         }
 
         #endregion
@@ -207,7 +211,10 @@ namespace Obrotro.WorkflowStudio.Services.Security
         /// </summary>
         public GetSecurityRolesResponse GetSecurityRoles(GetSecurityRolesRequest request)
         {
-            return GetSecurityRoles(request, GetRunspaceWithSnapinLoaded());
+            using (Runspace myRunspace = GetRunspaceWithSnapinLoaded())
+            {
+                return GetSecurityRoles(request, myRunspace);
+            }
         }
 
         /// <summary>
@@ -254,7 +261,7 @@ namespace Obrotro.WorkflowStudio.Services.Security
             if (myRunspace == null)
                 myRunspace = GetRunspaceWithSnapinLoaded();
             GetSecurityRolesRequest request = new GetSecurityRolesRequest(null);
-            GetSecurityRolesResponse response = GetSecurityRoles(request);
+            GetSecurityRolesResponse response = GetSecurityRoles(request, myRunspace);
             AzmanRoleInfo[] ret = null;
             if ((response != null) && (response.Roles != null))
             {
@@ -280,7 +287,10 @@ namespace Obrotro.WorkflowStudio.Services.Security
         /// </summary>
         public GetSecurityRoleAssignmentsResponse GetSecurityRoleAssignments(GetSecurityRoleAssignmentsRequest request)
         {
-            return GetSecurityRoleAssignments(request, GetRunspaceWithSnapinLoaded());
+            using (Runspace myRunspace = GetRunspaceWithSnapinLoaded())
+            {
+                return GetSecurityRoleAssignments(request, myRunspace);
+            }
         }
 
         /// <summary>
@@ -408,12 +418,13 @@ namespace Obrotro.WorkflowStudio.Services.Security
             GetSecurityRoleAssignmentsResponse response = GetSecurityRoleAssignments(request, myRunspace);
             AzmanRoleAssignmentInfo[] ret = null;
             GALRETIARoleAssignmentInfo[] delegateAssignmentInfo = GetDelegationAssignments(request, myRunspace);
-            if (response.RoleAssignments != null)
+            if (response.RoleAssignments != null || delegateAssignmentInfo != null)
             {
+                int roleCount = (response.RoleAssignments == null) ? 0 : response.RoleAssignments.Length;
                 if (delegateAssignmentInfo == null)
                     delegateAssignmentInfo = new GALRETIARoleAssignmentInfo[0];
-                ret = new AzmanRoleAssignmentInfo[response.RoleAssignments.Length + delegateAssignmentInfo.Length];
-                for (int i = 0; i < response.RoleAssignments.Length; i++)
+                ret = new AzmanRoleAssignmentInfo[roleCount + delegateAssignmentInfo.Length];
+                for (int i = 0; i < roleCount; i++)
                 {
                     ret[i] = new AzmanRoleAssignmentInfo();
                     ret[i].AccountName = response.RoleAssignments[i].AccountName;
@@ -422,13 +433,13 @@ namespace Obrotro.WorkflowStudio.Services.Security
                     ret[i].RoleName = response.RoleAssignments[i].RoleName;
                     ret[i].ScopeName = response.RoleAssignments[i].ScopeName;
                 }
-                for (int i = response.RoleAssignments.Length; i < ret.Length; i++)
+                for (int i = roleCount; i < ret.Length; i++)
                 {
                     ret[i] = new AzmanRoleAssignmentInfo();
-                    ret[i].AccountName = delegateAssignmentInfo[i - response.RoleAssignments.Length].AccountName;
-                    ret[i].AccountSid = delegateAssignmentInfo[i - response.RoleAssignments.Length].AccountSid;
-                    ret[i].AccountType = delegateAssignmentInfo[i - response.RoleAssignments.Length].AccountType;
-                    ret[i].RoleName = delegateAssignmentInfo[i - response.RoleAssignments.Length].RoleName;
+                    ret[i].AccountName = delegateAssignmentInfo[i - roleCount].AccountName;
+                    ret[i].AccountSid = delegateAssignmentInfo[i - roleCount].AccountSid;
+                    ret[i].AccountType = delegateAssignmentInfo[i - roleCount].AccountType;
+                    ret[i].RoleName = delegateAssignmentInfo[i - roleCount].RoleName;
                     // Delegation role types are shown under the same resource names that
                     // AddSecurityRoleAssignment2 accepts. Because an admin also holds
                     // PolicySubmitter, an admin appears once more under the writer name.
@@ -436,7 +447,7 @@ namespace Obrotro.WorkflowStudio.Services.Security
                         ret[i].RoleName = Resources.PolicyWriter_RoleName;
                     else if (ret[i].RoleName == AzmanCmdlets.DelegationRoleType.PolicyReader.ToString())
                         ret[i].RoleName = Resources.PolicyReader_RoleName;
-                    ret[i].ScopeName = delegateAssignmentInfo[i - response.RoleAssignments.Length].ScopeName;
+                    ret[i].ScopeName = delegateAssignmentInfo[i - roleCount].ScopeName;
                 }
             }
             return ret;
@@ -448,7 +459,10 @@ namespace Obrotro.WorkflowStudio.Services.Security
         /// </summary>
         public AddSecurityRoleAssignmentResponse AddSecurityRoleAssignment(AddSecurityRoleAssignmentRequest request)
         {
-            return AddSecurityRoleAssignment(request, GetRunspaceWithSnapinLoaded());
+            using (Runspace myRunspace = GetRunspaceWithSnapinLoaded())
+            {
+                return AddSecurityRoleAssignment(request, myRunspace);
+            }
         }
 
         /// <summary>
@@ -612,7 +626,10 @@ namespace Obrotro.WorkflowStudio.Services.Security
         /// </summary>
         public RemoveSecurityRoleAssignmentResponse RemoveSecurityRoleAssignment(RemoveSecurityRoleAssignmentRequest request)
         {
-            return RemoveSecurityRoleAssignment(request, GetRunspaceWithSnapinLoaded());
+            using (Runspace myRunspace = GetRunspaceWithSnapinLoaded())
+            {
+                return RemoveSecurityRoleAssignment(request, myRunspace);
+            }
         }
 
         /// <summary>
@@ -679,7 +696,11 @@ namespace Obrotro.WorkflowStudio.Services.Security
                 {
                     GetSecurityRoleAssignmentsRequest sRARequest = new GetSecurityRoleAssignmentsRequest(request.WorkflowRuntime);
                     sRARequest.Role = Resources.WorkflowAdmin_RoleName;
-                    GetSecurityRoleAssignmentsResponse sRAResponse = GetSecurityRoleAssignments(sRARequest);
+                    GetSecurityRoleAssignmentsResponse sRAResponse;
+                    using (Runspace sRARunspace = GetRunspaceWithSnapinLoaded())
+                    {
+                        sRAResponse = GetSecurityRoleAssignments(sRARequest, sRARunspace);
+                    }
                     // Fewer than two assignments refuses the removal. With one admin the call
                     // throws; with two, one admin remains afterwards. A null response or null list
                     // counts as zero.
@@ -762,7 +783,10 @@ namespace Obrotro.WorkflowStudio.Services.Security
         /// </summary>
         public int AccessCheck(WindowsIdentity identity, AzmanOpDefs opID, string scope)
         {
-            return AccessCheck(identity, opID, scope, GetRunspaceWithSnapinLoaded());
+            using (Runspace myRunspace = GetRunspaceWithSnapinLoaded())
+            {
+                return AccessCheck(identity, opID, scope, myRunspace);
+            }
         }
 
         /// <summary>
@@ -819,7 +843,10 @@ namespace Obrotro.WorkflowStudio.Services.Security
         /// </summary>
         public int AccessCheck(string identity, AzmanOpDefs opID, string scope)
         {
-            return AccessCheck(identity, opID, scope, GetRunspaceWithSnapinLoaded());
+            using (Runspace myRunspace = GetRunspaceWithSnapinLoaded())
+            {
+                return AccessCheck(identity, opID, scope, myRunspace);
+            }
         }
 
         /// <summary>
