@@ -281,10 +281,10 @@ namespace Obrotro.PasswordManager.Admin.CommonControls
                 this.label1.Enabled = this.checkBox.Checked;
                 this.labelUnits.Enabled = this.checkBox.Checked;
 
-                // Resets the field on both checking and unchecking. DefaultValue must then lie
+                // Resets the field on unchecking only. DefaultValue must then lie
                 // between Minimum and Maximum, or NumericUpDown rejects it with
                 // ArgumentOutOfRangeException.
-                if (bUseDefault)
+                if (bUseDefault && !this.checkBox.Checked)
                 {
                     this.numericUpDown.Value = defaultValue;
                 }
@@ -307,7 +307,7 @@ namespace Obrotro.PasswordManager.Admin.CommonControls
             set
             {
                 // Does not touch the field. It takes effect in the Value getter while unchecked,
-                // and on the next Checked assignment when UseDefaultOnDisabled is true.
+                // and on the next unchecking Checked assignment when UseDefaultOnDisabled is true.
                 defaultValue = value;
             }
         }
