@@ -69,10 +69,10 @@ namespace Obrotro.PasswordManager.Admin.CommonControls
             // Set before ShowDialog so the first paint already uses this icon.
             this.icon = icon;
 
+            dialogAction = DialogAction.Cancel;
             this.ShowDialog();
             // Each button's Click records the action before the modal dialog closes, and Escape
-            // clicks Cancel. Closing from the title bar returns whatever dialogAction already
-            // holds, including an earlier answer when the instance is shown again.
+            // clicks Cancel. Closing from the title bar returns Cancel.
             return dialogAction;            
         }
 

@@ -2,6 +2,7 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using Obrotro.PasswordManager.Admin.ADTool.Tasks;
 using Obrotro.PasswordManager.Admin.BusinessLayer;
+using Obrotro.PasswordManager.Admin.CommonControls;
 using Obrotro.PasswordManager.Admin.CommonUI;
 using Obrotro.PasswordManager.Admin.CommonUI.Data;
 using Obrotro.PasswordManager.Admin.CommonUI.Serialization;
@@ -63,6 +64,16 @@ namespace PasswordManager.Tests
             page.FormType = FormType.PasswordChangeConfirmation;
             Utilities helper = new Utilities();
             Assert.Equal("Password change confirmation", helper.GetEnumDescription(helper.ConvertFormTypeIntoWindowAction(page)));
+        }
+
+        [Fact]
+        public void ReplaceConfirmation_ClosedFromItsTitleBar_AnswersCancel()
+        {
+            using (ConfirmReplaceMessageBox confirm = new ConfirmReplaceMessageBox())
+            {
+                confirm.Shown += delegate { confirm.Close(); };
+                Assert.Equal(DialogAction.Cancel, confirm.Show("Save as template", "The template exists."));
+            }
         }
     }
 }
