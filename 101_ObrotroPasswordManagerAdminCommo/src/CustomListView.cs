@@ -81,8 +81,8 @@ namespace Obrotro.PasswordManager.Admin.CommonControls
 
 		private struct NMHDR
 		{
-			public int hwndFrom;
-			public int idFrom;
+			public IntPtr hwndFrom;
+			public IntPtr idFrom;
 			public int code;
 		}
 		
@@ -511,6 +511,7 @@ namespace Obrotro.PasswordManager.Admin.CommonControls
 			if( m_headerImageList != null && m_headerImageList.Images.Count > imageIndex )
 			{
 				Win32.LVCOLUMN lvc = new Win32.LVCOLUMN();
+				lvc.mask = Win32.LVCF_FMT;
 				Win32.SendMessage( Handle , Win32.LVM_GETCOLUMNW , columnIndex , ref lvc );
 				// The mask limits the set call to the format field, plus the image when one is
 				// given.
