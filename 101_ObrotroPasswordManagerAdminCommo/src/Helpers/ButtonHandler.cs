@@ -78,20 +78,24 @@ namespace Obrotro.PasswordManager.Admin.CommonControls.Helpers
 
             if (control != null)
             {
-                // Keyed by TabIndex, so two buttons in one container with the same TabIndex make
-                // Add throw ArgumentException.
-                SortedList<int, ButtonBase> sortedButtons = new SortedList<int, ButtonBase>();
+                // Ordered by TabIndex; buttons with the same TabIndex keep their Controls order.
+                List<ButtonBase> sortedButtons = new List<ButtonBase>();
                 foreach (Control ctrl in control.Controls)
                 {
                     ButtonBase cbtn = ctrl as ButtonBase;
                     if (cbtn != null)
                     {
-                        sortedButtons.Add(cbtn.TabIndex, cbtn);
+                        int index = sortedButtons.Count;
+                        while (0 < index && cbtn.TabIndex < sortedButtons[index - 1].TabIndex)
+                        {
+                            index--;
+                        }
+                        sortedButtons.Insert(index, cbtn);
                     }
                 }
-                if (0 < sortedButtons.Values.Count)
+                if (0 < sortedButtons.Count)
                 {
-                    buttonsInControl.AddRange(sortedButtons.Values);
+                    buttonsInControl.AddRange(sortedButtons);
                 }
             }
             return buttonsInControl;
