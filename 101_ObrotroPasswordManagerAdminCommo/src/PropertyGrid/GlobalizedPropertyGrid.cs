@@ -56,7 +56,7 @@ namespace Obrotro.PasswordManager.Admin.CommonControls.PropertyGrid
         {
             get
             {
-                GlobalizedObject obj = _selectedObj as GlobalizedObject;
+                GlobalizedObject obj = base.SelectedObject as GlobalizedObject;
 
                 if ( null != obj )
                 {
