@@ -335,7 +335,7 @@ namespace Obrotro.PasswordManager.Admin.CommonControls.PropertyGrid
         {
             get
             {
-                if (localizedName.Length == 0)
+                if (localizedName != null && localizedName.Length == 0)
                 {
                     string itemName = this._basePropertyDescriptor.DisplayName;
                     string componentTypeName = this.ComponentType.Name;
@@ -422,9 +422,9 @@ namespace Obrotro.PasswordManager.Admin.CommonControls.PropertyGrid
                 return val;
 
             // The text is looked up from the first value read, and later reads return it.
-            if (localizedValue.Length == 0)
+            if (localizedValue != null && localizedValue.Length == 0)
             {
-                string itemValue = val.ToString();
+                string itemValue = Convert.ToString(val);
                 localizedValue = LocalizedResourceManager.GetString(globalPrefix + itemValue);
             }
 
@@ -438,7 +438,7 @@ namespace Obrotro.PasswordManager.Admin.CommonControls.PropertyGrid
         {
             get
             {
-                if (localizedCategory.Length == 0)
+                if (localizedCategory != null && localizedCategory.Length == 0)
                 {
                     string category = "";
 
