@@ -117,24 +117,33 @@ namespace Obrotro.CMI.ReportCentre.GenerateReport
 		{
 			Console.Error.WriteLine (e.Message);
 			
-			// If the source cannot be created, WriteEntry is still attempted.
-			if (EventLog.SourceExists (EVENT_SOURCE) == false)
-			{
-				try
-				{
-					EventLog.CreateEventSource (EVENT_SOURCE,@"Application");
-				}
-				catch (System.ApplicationException)
-				{
-					// rely on default logging			
-				}
-			}
-			
 			string formattedMessage = e.Message;
 
-			// EventLogID is -1 for exceptions built from a plain message rather than a code.
-			EventLog.WriteEntry (EVENT_SOURCE,formattedMessage,
-								 EventLogEntryType.Error,e.EventLogID); 
+			// If the source cannot be created, WriteEntry is still attempted.
+			try
+			{
+				if (EventLog.SourceExists (EVENT_SOURCE) == false)
+				{
+					try
+					{
+						EventLog.CreateEventSource (EVENT_SOURCE,@"Application");
+					}
+					catch (System.ApplicationException)
+					{
+						// rely on default logging			
+					}
+				}
+
+				// EventLogID is -1 for exceptions built from a plain message rather than a code.
+				EventLog.WriteEntry (EVENT_SOURCE,formattedMessage,
+									 EventLogEntryType.Error,e.EventLogID); 
+			}
+			catch (SecurityException)
+			{
+			}
+			catch (ArgumentException)
+			{
+			}
 
 			string messageText = LocalisedString.Load (LocalisedString.MESSAGE,"$ErrorFormat",formattedMessage);
 			// Top-level failures are also written to the status file, so the job shows as failed
@@ -182,6 +191,10 @@ namespace Obrotro.CMI.ReportCentre.GenerateReport
 			catch (SpecificationLoadException sle)
 			{
 				System.Exception inner = sle.InnerException;
+				if (inner == null)
+				{
+					throw;
+				}
 				
 				// These are exact type comparisons, so derived types such as FileNotFoundException
 				// do not match these tests.
@@ -205,6 +218,8 @@ namespace Obrotro.CMI.ReportCentre.GenerateReport
 						(ReportGenerationException.SPEC_FILE_UNAUTHORISED_ACCESS,inner,
 						 new string[] {sle.FileName,inner.Message});					
 				}
+
+				throw;
 			}
 
 			Generate (theSpecification,outputDir);
@@ -319,7 +334,16 @@ namespace Obrotro.CMI.ReportCentre.GenerateReport
 			{
 				try
 				{
-					CreateOutputDirectory (reportPath,format);
+					try
+					{
+						CreateOutputDirectory (reportPath,format);
+					}
+					catch (ReportGenerationException rge)
+					{
+						string messageText = LocalisedString.Load (LocalisedString.MESSAGE,"$ErrorFormat",rge.Message);
+						UpdateStatus (JobStatus.Status.FailedAtStage(c_Status.Stage),messageText);
+						throw;
+					}
 					// Rewind before each render, because generation or the previous render leaves
 					// the position at the end.
 					dataSetStream.Seek (0L,SeekOrigin.Begin);

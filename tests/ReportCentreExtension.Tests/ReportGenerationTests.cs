@@ -205,6 +205,25 @@ namespace ReportCentreExtension.Tests
         }
 
         [Fact]
+        public void Genrep_WhenTheFormatFolderCannotBeMade_MarksTheJobFailedAtRendering()
+        {
+            string reportDir = Path.Combine(m_Root, "blocked");
+            Directory.CreateDirectory(reportDir);
+            using (FileStream fs = File.Create(Path.Combine(reportDir, StorageRoot.SpecificationFileName)))
+            {
+                ReportSpecification.Serialize(fs, NewSpecification("Servers", 2));
+            }
+            // A file takes the name of the text format's folder.
+            File.WriteAllText(Path.Combine(reportDir, "Text"), "");
+
+            RunGenrep(reportDir);
+
+            Status status = new Indicator(reportDir).ReadStatus();
+            Assert.True(status.Failed);
+            Assert.Equal(Status.FailedAtStage(Stage.Render), status.Stage);
+        }
+
+        [Fact]
         public void SavedSpecification_IsListedAndLoadsBack_AndItsNameIsThenTaken()
         {
             ReportSpecification spec = NewSpecification("Weekly", 5);
