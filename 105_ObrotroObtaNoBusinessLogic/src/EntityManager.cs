@@ -441,8 +441,8 @@ namespace Obrotro.ObtaNo.BusinessLogic
 			}
 			else
 			{
-				Company comp = new Company(person.CompID);
-				if (!String.IsNullOrEmpty(comp.CultureName))
+				Company comp = GetCompany(person.CompID);
+				if (comp != null && !String.IsNullOrEmpty(comp.CultureName))
 				{
 					person.CultureName = comp.CultureName;
 				}
