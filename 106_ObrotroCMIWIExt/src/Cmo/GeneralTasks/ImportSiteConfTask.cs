@@ -153,6 +153,10 @@ namespace Obrotro.CMI.WIExt.Cmo.GeneralTasks
                                 // current one is not a valid base URL.
                                 authPointAG.AuthServiceURL = authServiceURL;
                             }
+                            else
+                            {
+                                authPointAG.AuthServiceURL = ((IAuthPointAG)authCfg41.AuthPoint).AuthServiceURL;
+                            }
                             authCfg41.AuthPoint = authPointAG;
                         }
                         else // set to default
