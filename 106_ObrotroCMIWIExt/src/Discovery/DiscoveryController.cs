@@ -187,12 +187,12 @@ namespace Obrotro.CMI.WIExt.Discovery
         }
 
         /// <summary>
-        /// Only the path depth decides here, not the operation. Depth two or less ends through
-        /// DiscoveryCompleted(true), which raises alerts again.
+        /// Deletes and paths deeper than two levels end through the manager. Any other depth of two
+        /// or less ends through DiscoveryCompleted(true), which raises alerts again.
         /// </summary>
         public void LocalDiscoveryCompleted(ILocalDiscoveryContext context)
         {
-            if (context.Path.Count > 2)
+            if (context.Operation == LocalDiscoveryOperations.Delete || context.Path.Count > 2)
             {
                 m_discoveryManager.LocalDiscoveryCompleted(context);
             }
@@ -317,6 +317,7 @@ namespace Obrotro.CMI.WIExt.Discovery
                             // provider whose configuration source is remote; local sources never
                             // raise it.
                             if (configurable.Provider == null &&
+                                configurable.ConfigurationSource != null &&
                                 configurable.ConfigurationSource.Remote)
                             {
                                 cmo.RaiseProviderNotFoundAlert();
@@ -373,6 +374,10 @@ namespace Obrotro.CMI.WIExt.Discovery
             List<IConfigurableSite> sites = new List<IConfigurableSite>();
 
             CmoTreeNode waTreeNode = GetWebInterfaceTreeNodeFromFramework();
+            if (waTreeNode == null)
+            {
+                return sites;
+            }
             // Only direct children of the top node are scanned. Grouped sites sit under their
             // group nodes, so they are never picked up here.
             foreach (CmoTreeNode cmoTreeNode in waTreeNode.Children)
@@ -403,6 +408,10 @@ namespace Obrotro.CMI.WIExt.Discovery
             IList<IConfigurableGroup> groups = new List<IConfigurableGroup>();
 
             CmoTreeNode waTreeNode = GetWebInterfaceTreeNodeFromFramework();
+            if (waTreeNode == null)
+            {
+                return groups;
+            }
             foreach (CmoTreeNode cmoTreeNode in waTreeNode.Children)
             {
                 Group.GroupCmo cmoGroup = cmoTreeNode.Cmo as Group.GroupCmo;
@@ -433,6 +442,10 @@ namespace Obrotro.CMI.WIExt.Discovery
             CmoTreeNode waTreeNode = null;
 
             waTreeNode = GetWebInterfaceTreeNodeFromFramework();
+            if (waTreeNode == null)
+            {
+                return sites;
+            }
 
             // Only direct children are counted, so sites held under group nodes are left out.
             foreach (CmoTreeNode cmoTreeNode in waTreeNode.Children)
@@ -462,6 +475,10 @@ namespace Obrotro.CMI.WIExt.Discovery
             numGroupedSites = 0;
 
             CmoTreeNode waTreeNode = GetWebInterfaceTreeNodeFromFramework();
+            if (waTreeNode == null)
+            {
+                return groups;
+            }
 
             foreach (CmoTreeNode cmoTreeNode in waTreeNode.Children)
             {
@@ -506,6 +523,10 @@ namespace Obrotro.CMI.WIExt.Discovery
         {
             ArrayList siteCmos = new ArrayList();
             CmoTreeNode waTreeNode = GetWebInterfaceTreeNodeFromFramework();
+            if (waTreeNode == null)
+            {
+                return siteCmos;
+            }
             foreach (CmoTreeNode subtree in waTreeNode.Children)
             {
                 if (groupCmo == subtree.Cmo)
