@@ -64,18 +64,22 @@ namespace Obrotro.CMI.WIExt.Forms.Controls
 
       private void HookAssistiveTextControls(ContainerControl parent)
       {
+         HookAssistiveTextChildren(parent);
+      }
+
+      private void HookAssistiveTextChildren(Control parent)
+      {
          foreach (Control child in parent.Controls)
          {
-            // Recurses only into ContainerControl children. AssistiveText inside a Panel or
-            // GroupBox, which are not container controls, is never hooked.
+            // Recurses into every child that holds controls, including Panel and GroupBox.
             if (child is AssistiveText)
             {
                AssistiveText assistText = (AssistiveText)child;
                assistText.HelpLinkClicked += new AssistiveTextLinkClickedHandler(AssistiveTextHelpLinkClicked);
             }
-            else if (child is ContainerControl)
+            else if (child.HasChildren)
             {
-               HookAssistiveTextControls((ContainerControl)child);
+               HookAssistiveTextChildren(child);
             }
          }
       }
