@@ -150,7 +150,7 @@ namespace Obrotro.CMI.WIExt.Forms.Controls
       
       private static Dictionary<IconType, Icon> m_IconMap;
 
-      private IconType m_IconType;
+      private IconType m_IconType = IconType.Information;
 
       private IContainer components;
       private PictureBox u_Icon;
