@@ -216,6 +216,10 @@ namespace Obrotro.CMI.WIExt.Forms.Controls
 					// Find the location of where to start word wrap
 					int overflowIndex = (endString.Length - (int)(overflow / pixelsPerChar))
 						- SCROLL_BAR_WIDTH;
+					if (overflowIndex <= TAB.Length)
+					{
+						break;
+					}
 
 					// Chop string into 2 parts
 					result += endString.Substring(0, overflowIndex);
