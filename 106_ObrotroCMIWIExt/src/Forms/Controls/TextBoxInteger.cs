@@ -37,6 +37,7 @@ namespace Obrotro.CMI.WIExt.Forms.Controls
 			autoSelect = true;
 			maxPositiveValue = DefaultMaxPositiveValue;
 			minNegativeValue = DefaultMinNegativeValue;
+			this.MaxLength = DefaultMaxLength;
 
 			this.Text = string.Empty;
 			this.TextAlign = HorizontalAlignment.Right;
@@ -153,6 +154,7 @@ namespace Obrotro.CMI.WIExt.Forms.Controls
 			else
 			{
 				this.SelectionStart = this.Text.Length;
+				base.OnGotFocus(e);
 			}
 		}
 
