@@ -60,8 +60,8 @@ namespace Obrotro.CMI.WIExt.Forms.Controls
 		/// <param name="page">contents</param>
 		public void AddPage(string locName, Control page)
 		{
-			// Only visibility is managed here; placing the page in a container is left to the
-			// caller.
+			// The page is placed in the contents panel; visibility is managed here as well.
+			this.u_ContentsPanel.Controls.Add( page );
 			this.u_ViewSelector.Items.Add( locName );
 			// A repeated name adds a second list entry but replaces the stored page, so both
 			// entries show the later page.
