@@ -279,7 +279,7 @@ namespace Obrotro.CMI.WIExt.Resources
 
         public static Image GetSmallImage(ImageID id, bool lowres, bool enabled)
         {
-            return GetImageInternal(id, IconSize.Size_16, enabled);
+            return GetImageInternal(id, IconSize.Size_16, enabled, lowres);
         }
 
 		public static Image GetMediumImage(ImageID id)
@@ -302,7 +302,7 @@ namespace Obrotro.CMI.WIExt.Resources
 
         public static Image GetLargeImage(ImageID id, bool lowres, bool enabled)
         {
-            return GetImageInternal(id, IconSize.Size_32, enabled);
+            return GetImageInternal(id, IconSize.Size_32, enabled, lowres);
         }
 
 		/// <summary>
