@@ -71,7 +71,11 @@ namespace Obrotro.CMI.WIExt.Util
 				}
 				else
 				{
-					found = Contains(collection, lookForThis);
+					if (enumerable == lookForThis)
+					{
+						found = true;
+						break;
+					}
 				}
 			}
 			return found;
