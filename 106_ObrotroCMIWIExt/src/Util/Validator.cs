@@ -153,7 +153,7 @@ namespace Obrotro.CMI.WIExt.Util
             int lastSlashIndex = url.LastIndexOf('/');
             int lastDotIndex = url.LastIndexOf('.');
             
-            if (lastSlashIndex == -1 || lastSlashIndex == (url.Length - 1))
+            if (lastSlashIndex == -1)
             {
                 isFile = (lastDotIndex == -1)? false : true;
             }
