@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.WIExt.WIForms;
+using Obrotro.CMI.WIExt.WIForms.AGEURL;
 using Obrotro.CMI.WIExt.WIForms.ManageAuth;
 using Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages;
 using Obrotro.WI.ConfigLibraryImpl;
@@ -96,6 +97,26 @@ namespace WIExtension.Tests
                 string upn = "Users may log on with a UPN; its accepted suffixes can be set.";
                 Assert.Equal(new[] { upn, "", upn }, Descriptions(form));
             }
+        }
+
+        [Fact]
+        public void TheBookmarkChoiceIsSavedWithNormalSignOn()
+        {
+            ConfigurationFactory.ConfigType type = new ConfigurationFactory.ConfigType(SiteType.WI, new WIVersion("4.6.0.0"), SiteTechnology.Wing);
+            IWIConfiguration config = (IWIConfiguration)ConfigurationFactory.FromConfigType(type);
+            bool before = ((IWIConfiguration45)config).EnablePassthroughURLs;
+
+            using (AGEURLForm form = new AGEURLForm("Site", config.Version.MajorMinor, config))
+            {
+                form.Show();
+                Assert.True(Find<RadioButton>(form, "u_normal").Checked);
+                CheckBox bookmarks = Find<CheckBox>(form, "u_AllowBookmarks");
+                bookmarks.Checked = !before;
+                form.DialogResult = DialogResult.OK;
+                form.Close();
+            }
+
+            Assert.Equal(!before, ((IWIConfiguration45)config).EnablePassthroughURLs);
         }
     }
 }

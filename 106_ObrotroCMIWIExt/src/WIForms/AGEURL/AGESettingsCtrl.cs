@@ -132,6 +132,10 @@ namespace Obrotro.CMI.WIExt.WIForms.AGEURL
                 // Switch to Normal because pass-through authentication is not selected
                 authupper.ExplicitUDP.Enabled = true;
                 authupper.AuthPoint = new WI.ConfigLibraryImpl.Authentication.AuthPointWI();
+                if (version.GreaterThanOrEqual(WI.ConfigLibraryImpl.MajorMinorVersion.WI45))
+                {
+                    ((WI.Configuration.IWIConfiguration45)conf).EnablePassthroughURLs = u_AllowBookmarks.Checked;
+                }
             }
             else
             {
@@ -147,7 +151,7 @@ namespace Obrotro.CMI.WIExt.WIForms.AGEURL
                 {
                     authupper.AuthPoint = new WI.ConfigLibraryImpl.Authentication.AuthPointAG45(ServiceURL, u_PromptPassword.Checked);
                     WI.Configuration.IWIConfiguration45 iWIConfiguration = (WI.Configuration.IWIConfiguration45)conf;
-                    // The bookmark setting is saved only on this path, from 4.5 on.
+                    // The bookmark setting is saved from 4.5 on.
                     iWIConfiguration.EnablePassthroughURLs = u_AllowBookmarks.Checked;
                 }
 
