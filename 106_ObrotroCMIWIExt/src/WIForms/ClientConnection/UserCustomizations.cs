@@ -109,7 +109,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientConnection
             {
                 UpdateConfiguration(Config as IMCMConfiguration);
             }
-            else
+            else if (Config is IWIConfiguration)
             {
                 UpdateConfiguration(Config as IWIConfiguration);
             }
