@@ -212,6 +212,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Controls
             resources.ApplyResources(this.u_certFilenameValue, "u_certFilenameValue");
             this.u_certFilenameValue.CtxAccessibilityName = "";
             this.u_certFilenameValue.Name = "u_certFilenameValue";
+            this.u_certFilenameValue.TextChanged += new System.EventHandler(this.u_certFilenameValue_TextChanged);
             // 
             // u_certificateBar
             // 
