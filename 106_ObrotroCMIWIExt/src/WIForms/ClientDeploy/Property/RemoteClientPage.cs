@@ -659,11 +659,10 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Property
 		private int EnabledMethodsCount()
 		{
 			int count = 0;
-			// This counts every client in the collection, including ones hidden by
-			// IsSupportedClient.
+			// This counts the clients in the collection that IsSupportedClient does not hide.
 			foreach (ClientMethod client in AllClientsCollection)
 			{
-				if (client.Enabled)
+				if (client.Enabled && IsSupportedClient(client))
 				{
 					count++;
 				}
@@ -723,6 +722,10 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Property
 					}
 				}
 
+				RemoteClientConfig.LocalICAClientConfig.Default = false;
+				RemoteClientConfig.ICAWebClientConfig.Default = false;
+				RemoteClientConfig.JavaClientConfig.Default = false;
+				RemoteClientConfig.RDPWebClientConfig.Default = false;
 				if (defaultClient == AllClientsCollection.EmbeddedClient)
 				{
 					RemoteClientConfig.ICAWebClientConfig.Default = true;
