@@ -86,7 +86,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.View
             resources.ApplyResources(this.u_AppTypesTable, "u_AppTypesTable");
             this.u_AppTypesTable.Controls.Add(this.u_RemoteEnabledLabel, 0, 0);
             this.u_AppTypesTable.Controls.Add(this.u_StreamingEnabledLabel, 4, 0);
-            this.u_AppTypesTable.Controls.Add(this.u_ArrowLeftIcon, 0, 1);
+            this.u_AppTypesTable.Controls.Add(this.u_ArrowLeftIcon, 1, 1);
             this.u_AppTypesTable.Controls.Add(this.u_UsersIcon, 2, 1);
             this.u_AppTypesTable.Controls.Add(this.u_ArrowRightIcon, 3, 1);
             this.u_AppTypesTable.Controls.Add(this.u_RadeServerIcon, 4, 1);
