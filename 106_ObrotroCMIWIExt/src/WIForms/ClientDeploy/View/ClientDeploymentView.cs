@@ -110,6 +110,13 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.View
                 u_RdpClientIcon.Visible = false;
                 u_RDPLabel.Visible = false;
             }
+            else
+            {
+                u_JavaClientIcon.Visible = true;
+                u_JavaLabel.Visible = true;
+                u_RdpClientIcon.Visible = true;
+                u_RDPLabel.Visible = true;
+            }
 
             this.u_clientDescriptionPicker.PopulateFromData(m_Config);
 
