@@ -445,8 +445,11 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
                 AddOwnedForm(form);
                 form.ShowDialog();
                 // to force combo box to resort
+                bool wasSelected = u_defaultLangCombo.SelectedItem == item;
                 u_defaultLangCombo.Items.Remove(item);
                 u_defaultLangCombo.Items.Add(item);
+                if (wasSelected)
+                    u_defaultLangCombo.SelectedItem = item;
 
 				UpdateControlStates(customManagedList);
                	e.Handled = true;
