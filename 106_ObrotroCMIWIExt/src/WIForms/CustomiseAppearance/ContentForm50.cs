@@ -345,7 +345,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
 
         private void UpdateConfiguration()
         {
-            if (m_configTransaction.Configuration is IWIConfiguration)
+            if (m_configTransaction.Configuration is IWIConfiguration50)
             {
                 IWIConfiguration50 config = (IWIConfiguration50)m_configTransaction.Configuration;
                 ICustomText50 customText = (ICustomText50)config.BrandingConfiguration.CustomisedText; 
