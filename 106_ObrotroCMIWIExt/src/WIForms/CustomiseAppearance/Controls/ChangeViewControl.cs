@@ -233,6 +233,12 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls
         /// <param name="defaultViewStyle"></param>
         public void PopulateFromData(IList viewStyleArray, ViewStyleType defaultViewStyle)
         {
+            // Uncheck every box so that only the styles in the array end up checked
+            u_iconsCB.Checked = false;
+            u_listCB.Checked = false;
+            u_detailsCB.Checked = false;
+            u_treeCB.Checked = false;
+            u_groupsCB.Checked = false;
             // Clear the items in the combo
             u_defaultViewCombo.Items.Clear();
             // Check the checkbox for each view style
