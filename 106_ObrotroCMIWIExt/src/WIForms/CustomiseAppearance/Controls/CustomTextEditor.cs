@@ -206,8 +206,11 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls {
                 }
             }
 
-            m_lastAcceptedButton = this.ParentForm.AcceptButton;
-            this.ParentForm.AcceptButton = null;
+            if (this.ParentForm.AcceptButton != null)
+            {
+                m_lastAcceptedButton = this.ParentForm.AcceptButton;
+                this.ParentForm.AcceptButton = null;
+            }
         }
 
         // When the control gets the focus, we want to select everything in it so
