@@ -511,12 +511,13 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
         {
             // The outcome is decided after the base handler has run. OK commits every edit made
             // through the sub-dialogs; any other result rolls back to the checkpoint taken in
-            // OnLoad. A failed commit returns without rolling back.
+            // OnLoad. A failed commit keeps the dialog open without rolling back.
             base.OnClosing(e);
             if(DialogResult == DialogResult.OK)
             {
                 if(!m_configTransaction.Commit())
                 {
+                    e.Cancel = true;
                     return;
                 }
             }
