@@ -186,6 +186,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance
             {
                 if (!m_configTransaction.Commit())
                 {
+                    e.Cancel = true;
                     return;
                 }
             }
