@@ -1274,7 +1274,7 @@ namespace Obrotro.ObtaNo.Loader
                         if (string.IsNullOrEmpty(Value))
                         {
                             _dbHelp.ExecuteNonQuery("core_config_inst_trans_success",
-                                DataUtility.MP("@instguid", SqlDbType.Int, 0, instGUID),
+                                DataUtility.MP("@instguid", SqlDbType.UniqueIdentifier, 0, new Guid(instGUID)),
                                 DataUtility.MP("@lconfigid", SqlDbType.Int, 0, Convert.ToInt32(splitters[1].ToString())),
                                 DataUtility.MP("@lconfigseq", SqlDbType.Int, 0, Convert.ToInt32(splitters[2].ToString()))
                             );
@@ -1283,7 +1283,7 @@ namespace Obrotro.ObtaNo.Loader
                         {
                             splitters2 = Value.Split(';');
                             _dbHelp.ExecuteNonQuery("core_config_inst_trans_error",
-                                DataUtility.MP("@instguid", SqlDbType.Int, 0, instGUID),
+                                DataUtility.MP("@instguid", SqlDbType.UniqueIdentifier, 0, new Guid(instGUID)),
                                 DataUtility.MP("@lconfigid", SqlDbType.Int, 0, Convert.ToInt32(splitters[1].ToString())),
                                 DataUtility.MP("@lerror", SqlDbType.Int, 0, Convert.ToInt32(splitters2[0])),
                                 DataUtility.MP("@sresult", SqlDbType.NVarChar, 50, splitters2[1])
