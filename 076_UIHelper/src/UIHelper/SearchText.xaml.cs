@@ -22,7 +22,7 @@ namespace UIHelper
 
         private static void ChangeSearchInfoText(DependencyObject source, DependencyPropertyChangedEventArgs e)
         {
-            (source as SearchText).UpdateSearchInfoText(e.NewValue.ToString());
+            (source as SearchText).UpdateSearchInfoText((string)e.NewValue);
         }
 
         private void UpdateSearchInfoText(string newText)
