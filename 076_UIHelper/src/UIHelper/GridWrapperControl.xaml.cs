@@ -86,7 +86,7 @@ namespace UIHelper
         private static void ChangeSearchInfoText(DependencyObject source, DependencyPropertyChangedEventArgs e)
         {
             GridWrapperControl control = source as GridWrapperControl;
-            control.UpdateSearchInfoText(e.NewValue.ToString());
+            control.UpdateSearchInfoText((string)e.NewValue);
         }
 
         private void UpdateSearchInfoText(string newText)
