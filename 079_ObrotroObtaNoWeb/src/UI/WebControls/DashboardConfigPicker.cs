@@ -186,7 +186,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
             writer.AddAttribute(HtmlTextWriterAttribute.Value, optionValue);
             writer.RenderBeginTag(HtmlTextWriterTag.Option);
 
-            writer.Write(optionText);
+            writer.WriteEncodedText(optionText);
 
             writer.RenderEndTag();
         }
