@@ -119,7 +119,7 @@ namespace Obrotro.ObtaNo.Web
 		static public string AppPath()
 		{
 			if ( System.Web.HttpContext.Current != null )
-                return System.Web.HttpContext.Current.Request.ApplicationPath;
+                return System.Web.HttpContext.Current.Request.ApplicationPath.TrimEnd( '/' );
 			return String.Empty;
 		}
 
