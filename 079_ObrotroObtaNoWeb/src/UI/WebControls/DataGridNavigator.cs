@@ -245,7 +245,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
                 // try to get it from HttpContext.Current..
                 HttpContext ctx = HttpContext.Current;
                 if (ctx !=null)
-                    _appPath = ctx.Request.ApplicationPath;
+                    _appPath = ctx.Request.ApplicationPath.TrimEnd('/');
             }
             return _appPath + baseImage;
         }
