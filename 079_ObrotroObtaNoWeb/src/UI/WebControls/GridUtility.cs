@@ -139,7 +139,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
                 HttpContext content = HttpContext.Current;
                 if (content != null)
                 {
-                    _appPath = content.Request.ApplicationPath;
+                    _appPath = content.Request.ApplicationPath.TrimEnd('/');
                 }
             }
 
