@@ -800,7 +800,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls
             // Without an HttpContext the image path starts at "/_common".
             if (context != null)
             {
-                root = context.Request.ApplicationPath;
+                root = context.Request.ApplicationPath.TrimEnd('/');
             }
 
 
