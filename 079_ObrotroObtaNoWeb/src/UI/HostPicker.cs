@@ -386,6 +386,7 @@ namespace Obrotro.ObtaNo.Web.UI
                         if (buttonText == null || buttonText.Length == 0)
                             buttonText = _defaultButtonText;
 
+                        writer.AddAttribute(HtmlTextWriterAttribute.Type, "button");
                         writer.RenderBeginTag(HtmlTextWriterTag.Button);
                         writer.Write(buttonText);
                         writer.RenderEndTag();
