@@ -817,6 +817,7 @@ namespace Obrotro.ObtaNo.Web.UI {
                         {
                             caption = _defaultButtonText;
                         }
+                        writer.AddAttribute(HtmlTextWriterAttribute.Type, "button");
                         writer.RenderBeginTag(HtmlTextWriterTag.Button);
                         writer.Write(caption);
                         writer.RenderEndTag();
