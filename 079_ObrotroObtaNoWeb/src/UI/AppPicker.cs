@@ -462,6 +462,7 @@ namespace Obrotro.ObtaNo.Web.UI
             string text = ButtonText;
             // A null or empty ButtonText falls back to the resource default.
             if ((null == text) || (0 == text.Length)) text = _defaultButtonText;
+            writer.AddAttribute(HtmlTextWriterAttribute.Type, "button");
             writer.RenderBeginTag(HtmlTextWriterTag.Button);
             writer.Write(text);
             writer.RenderEndTag();
