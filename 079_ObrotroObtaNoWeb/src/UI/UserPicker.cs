@@ -387,6 +387,7 @@ namespace Obrotro.ObtaNo.Web.UI
 					{
 						buttonText = _defaultButtonText;
 					}
+					writer.AddAttribute(HtmlTextWriterAttribute.Type, "button");
 					writer.RenderBeginTag(HtmlTextWriterTag.Button);
 					writer.Write(buttonText);
 					writer.RenderEndTag();
