@@ -535,6 +535,7 @@ namespace Obrotro.ObtaNo.Web.UI
                         {
                             buttonText = _defaultButtonText;
                         }
+                        writer.AddAttribute(HtmlTextWriterAttribute.Type, "button");
                         writer.RenderBeginTag(HtmlTextWriterTag.Button);
                         writer.Write(buttonText);
                         writer.RenderEndTag();
