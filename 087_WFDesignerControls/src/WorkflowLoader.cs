@@ -432,7 +432,7 @@ namespace WFDesignerControls
                 // Load the rules
                 if(this.xomlFile.Length > 0)
                 {
-                    string rulesFile = WorkflowLoader.GetRulesFileName(XomlFile);
+                    string rulesFile = Path.Combine(Path.GetDirectoryName(XomlFile), WorkflowLoader.GetRulesFileName(XomlFile));
                     if (File.Exists(rulesFile))
                     {
                         using (StreamReader reader = new StreamReader(rulesFile))
@@ -482,7 +482,7 @@ namespace WFDesignerControls
 
         private void SerializeRulesFile(string xomlFileName)
         {
-            string rulesFile = WorkflowLoader.GetRulesFileName(xomlFileName);
+            string rulesFile = Path.Combine(Path.GetDirectoryName(xomlFileName), WorkflowLoader.GetRulesFileName(xomlFileName));
             if (!File.Exists(rulesFile) && this.tempRulesStream != null)
             {
                 using (StreamWriter writer = new StreamWriter(rulesFile))
