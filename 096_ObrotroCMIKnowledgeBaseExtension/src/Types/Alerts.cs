@@ -385,6 +385,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 				catch (Exception)
 				{
 					//max number of retries exceeded - keep sleeping
+					m_isSubscribed = false;
 					if (sleepDurationMillis < MAX_SLEEP_TIME)
 					{
 						sleepDurationMillis += SLEEP_INC;
