@@ -417,7 +417,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 			// is added to the first through AddSingleton, its key maps to the first Cmo, and the
 			// first Cmo is reported again.
 			lock (m_alertKeyToAlertCmo.SyncRoot)
-			if (alertCmo.SmaAlertPrototypeCmo.Singleton)
+			if (alertCmo.SmaAlertPrototypeCmo != null && alertCmo.SmaAlertPrototypeCmo.Singleton)
 			{
 				Alert.Cmo existingAlertCmo = m_singletons[alertCmo.SingletonKey] as Alert.Cmo;
 				if (existingAlertCmo != null)
