@@ -457,7 +457,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.AlertPrototypes
                             {
                                 // Equals is not overridden, so only alerts referring to this exact
                                 // instance match, not clones.
-                                if (cmo.SmaAlertPrototypeCmo.Equals(this))
+                                if (this.Equals(cmo.SmaAlertPrototypeCmo))
                                 {
                                     tmp.Add(cmo);
                                 }
