@@ -231,6 +231,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
                     UpdateConfiguration();
                     if (!m_configTransaction.Commit())
                     {
+                        e.Cancel = true;
                         return;
                     }
                 }
