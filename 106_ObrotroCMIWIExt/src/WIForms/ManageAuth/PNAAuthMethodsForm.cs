@@ -379,6 +379,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
                     if (!m_configTransaction.Commit())
                     {
                         // leave in edit mode
+                        e.Cancel = true;
                         return;
                     }
                 }
