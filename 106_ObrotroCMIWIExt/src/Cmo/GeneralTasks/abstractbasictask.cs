@@ -537,6 +537,7 @@ namespace Obrotro.CMI.WIExt.Cmo.GeneralTasks
                     // Local sites and children without a configurable are skipped. The result can
                     // be empty, but never null, in this branch.
                     if (childConfigurable != null &&
+                        childConfigurable.ConfigurationSource != null &&
                         childConfigurable.ConfigurationSource.Remote)
                     {
                         // if the configurable represents a remote site,
