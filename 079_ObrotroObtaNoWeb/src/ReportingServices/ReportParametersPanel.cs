@@ -250,7 +250,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
                     // The first image lookup caches the request's application path in AppPath, so
                     // setting AppPath beforehand overrides it. For example, "/Site" plus CALENDAR
                     // gives "/Site/_common/images/calendar.gif".
-                    this._appPath = context.Request.ApplicationPath;
+                    this._appPath = context.Request.ApplicationPath.TrimEnd('/');
                 }
             }
             return this._appPath + baseImage;
