@@ -77,8 +77,8 @@ namespace Alerts
 
                 // Any state other than Present logs an error and returns with m_jobID still 0,
                 // so the later calls skip their database work. m_exceptionMsg is not set on this
-                // path, so SendParametersAndRunSQL produces no Error table for it. The connection
-                // opened above stays open.
+                // path, so SendParametersAndRunSQL produces no Error table for it. DeleteJob then
+                // closes the connection opened above.
                 if (farmInDB != DBMSInfo.FarmInDB.Present)
                 {
                     switch (farmInDB)
@@ -206,6 +206,11 @@ namespace Alerts
                 catch (SystemException)
                 {
                 }
+            }
+            else if (m_connection != null)
+            {
+                m_connection.Close();
+                m_connection = null;
             }
         }
 
