@@ -126,8 +126,9 @@ namespace DisconnectedSessionsReport
 
         public void DeleteJob()
         {
-            // Runs only if a job was created. If the delete throws, the exception is ignored, and
-            // the connection stays open with m_jobID unchanged.
+            // Deletes the job if one was created; otherwise only closes the connection. If the
+            // delete throws, the exception is ignored, and the connection stays open with m_jobID
+            // unchanged.
             if (m_jobID != 0)
             {
                 try
@@ -148,6 +149,11 @@ namespace DisconnectedSessionsReport
                 catch (SystemException)
                 {
                 }
+            }
+            else if (m_connection != null)
+            {
+                m_connection.Close();
+                m_connection = null;
             }
         }
 
