@@ -139,8 +139,9 @@ namespace ApplicationAvailability
         }
 
         /// <summary>
-        /// Acts only when a job exists. Resetting m_jobID makes a second call do nothing. A failure
-        /// leaves the id set, so a later call tries again.
+        /// Deletes the job when one exists, and otherwise only closes the connection. Resetting
+        /// m_jobID makes a second call do nothing. A failure leaves the id set, so a later call
+        /// tries again.
         /// </summary>
         public void DeleteJob()
         {
@@ -162,6 +163,11 @@ namespace ApplicationAvailability
                 {
                     ;
                 }
+            }
+            else if (m_connection != null)
+            {
+                m_connection.Close();
+                m_connection = null;
             }
         }
 
