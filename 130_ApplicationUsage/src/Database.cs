@@ -54,8 +54,8 @@ namespace ApplicationUsage
 
                 string aFarmName = null;
 
-                // On any of these results m_jobID stays 0 and the connection stays open, so later
-                // calls skip their queries.
+                // On any of these results m_jobID stays 0, so later calls skip their queries and
+                // DeleteJob only closes the connection.
                 switch( DBMSInfo.IsFarmInDB( farm, m_connection, ref aFarmName ) )
                 {
                     case DBMSInfo.FarmInDB.Error:
@@ -103,7 +103,7 @@ namespace ApplicationUsage
                 cmdLogin.ExecuteScalar();
 
                 // The job id arrives through the return-value parameter, not the ExecuteScalar
-                // result. DeleteJob and SendParametersAndRunSQL act only when m_jobID is nonzero.
+                // result. SendParametersAndRunSQL acts only when m_jobID is nonzero.
                 m_jobID = (int)prmRetVal.Value;
             }
             catch( SystemException e )
@@ -147,6 +147,11 @@ namespace ApplicationUsage
                 catch( SystemException )
                 {
                 }
+            }
+            else if( m_connection != null )
+            {
+                m_connection.Close();
+                m_connection = null;
             }
         }
 
