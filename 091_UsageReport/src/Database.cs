@@ -56,7 +56,8 @@ namespace UsageReport
                 string shortErrorMsg = null;
                 DBMSInfo.FarmInDB farmInDB = DBMSInfo.IsFarmInDB(farm, m_connection, ref shortErrorMsg);
                 // Only YES continues. Every other outcome logs an error and returns with m_jobID
-                // still 0, so SendParametersAndRunSQL and DeleteJob later skip all database work.
+                // still 0, so SendParametersAndRunSQL later skips all database work and DeleteJob
+                // only closes the connection.
                 if (farmInDB != DBMSInfo.FarmInDB.Present)
                 {
                     // handle errors in a user friendly manner
@@ -191,6 +192,11 @@ namespace UsageReport
                     // user friendly error handling. Successful and unsuccessful return
                     // statuses are approximately the same
                 }
+            }
+            else if( m_connection != null )
+            {
+                m_connection.Close();
+                m_connection = null;
             }
         }
 
