@@ -78,7 +78,7 @@ namespace ServerUtilisation
 							break;
 					}
 					// The job id stays 0, so a later SendParametersAndRunSQL runs no queries and
-					// DeleteJob does nothing.
+					// DeleteJob only closes the connection.
 					return;
 				}
 				
@@ -181,6 +181,11 @@ namespace ServerUtilisation
 				{
 				}		
 			}		
+			else if(m_connection != null)
+			{
+				m_connection.Close();
+				m_connection = null;
+			}
 		}
 		/// <summary>
 		/// Function to sent parameters to server and run the sql.
