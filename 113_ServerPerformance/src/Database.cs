@@ -166,6 +166,11 @@ namespace ServerPerformance
                 {
                 }
             }
+            else if (m_connection != null)
+            {
+                m_connection.Close();
+                m_connection = null;
+            }
         }
 
         /// <summary>
