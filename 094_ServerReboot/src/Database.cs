@@ -57,7 +57,8 @@ namespace ServerReboot
                 string farmName = null;
                 DBMSInfo.FarmInDB farmInDB = DBMSInfo.IsFarmInDB (farm, m_connection, ref farmName);
                 // Any result other than Yes logs the error and returns with m_jobID still 0.
-                // SendParametersAndRunSQL then runs no query and DeleteJob does nothing.
+                // SendParametersAndRunSQL then runs no query and DeleteJob only closes the
+                // connection.
                 if (farmInDB != DBMSInfo.FarmInDB.Present)
                 {
                     string error = null;
@@ -145,7 +146,8 @@ namespace ServerReboot
         public void DeleteJob ()
         {
             // The delete runs only after CreateJob has set a job ID. The connection is closed and
-            // m_jobID reset only after the delete succeeds; if it throws, both stay as they were.
+            // m_jobID reset after the delete succeeds, or straight away when there is no job; if
+            // the delete throws, both stay as they were.
             if (m_jobID != 0)
             {
                 try
@@ -171,6 +173,11 @@ namespace ServerReboot
                 {
                     // No action necessary if job cannot be deleted
                 }
+            }
+            else if (m_connection != null)
+            {
+                m_connection.Close();
+                m_connection = null;
             }
         }
 
