@@ -141,8 +141,9 @@ namespace ServerMemoryUtilisation
         }
 
         /// <summary>
-        /// DeleteJob only acts when a job was created. Any failure is absorbed, which leaves the
-        /// connection open and the job ID unchanged.
+        /// DeleteJob deletes the job when one was created, and otherwise only closes the
+        /// connection. Any failure is absorbed, which leaves the connection open and the job ID
+        /// unchanged.
         /// </summary>
         public void DeleteJob()
         {
@@ -171,6 +172,11 @@ namespace ServerMemoryUtilisation
                 catch (SystemException)
                 {
                 }
+            }
+            else if (m_connection != null)
+            {
+                m_connection.Close();
+                m_connection = null;
             }
         }
 
