@@ -32,7 +32,8 @@ namespace ServerAvailability
 
 		/// <summary>
 		/// Opens the connection and registers a job. When the farm check fails, an error is logged
-		/// and m_jobID stays 0, so the query step and DeleteJob do nothing.
+		/// and m_jobID stays 0, so the query step does nothing and DeleteJob only closes the
+		/// connection.
 		/// </summary>
 		public void CreateJob(string farm)
 		{
@@ -125,8 +126,9 @@ namespace ServerAvailability
 		}
 
 		/// <summary>
-		/// Only runs when a job exists. On success it closes the connection and clears the id. If
-		/// the procedure throws, the id and connection are left as they were.
+		/// Deletes a job that exists. On success it closes the connection and clears the id. If
+		/// the procedure throws, the id and connection are left as they were. With no job it only
+		/// closes the connection.
 		/// </summary>
 		public void DeleteJob()
 		{
@@ -152,6 +154,11 @@ namespace ServerAvailability
 				catch (SystemException) 
 				{
 				}
+			}
+			else if (m_connection != null)
+			{
+				m_connection.Close();
+				m_connection = null;
 			}
 		}
 
