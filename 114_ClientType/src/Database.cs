@@ -173,6 +173,11 @@ namespace ClientType
                     //    clean-up of the database has failed, which isn't brilliant, but lets just continue
                 }
             }
+            else if (m_connection != null)
+            {
+                m_connection.Close();
+                m_connection = null;
+            }
         }
 
         /// <summary>
