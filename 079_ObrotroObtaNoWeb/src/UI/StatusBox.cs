@@ -132,10 +132,10 @@ namespace Obrotro.ObtaNo.Web.UI {
 				if (this.Messages.Count > 1) {
 					string nextUrl, nextDisabledUrl, previousUrl, previousDisabledUrl;
 
-					nextUrl = this.Context.Request.ApplicationPath.TrimEnd('/') + "/_common/images/nextArrow.gif";
-					nextDisabledUrl = this.Context.Request.ApplicationPath.TrimEnd('/') + "/_common/images/nextArrow_off.gif";
-					previousUrl = this.Context.Request.ApplicationPath.TrimEnd('/') + "/_common/images/prevArrow.gif";
-					previousDisabledUrl = this.Context.Request.ApplicationPath.TrimEnd('/') + "/_common/images/prevArrow_off.gif";
+					nextUrl = UrlUtility.AppPath() + "/_common/images/nextArrow.gif";
+					nextDisabledUrl = UrlUtility.AppPath() + "/_common/images/nextArrow_off.gif";
+					previousUrl = UrlUtility.AppPath() + "/_common/images/prevArrow.gif";
+					previousDisabledUrl = UrlUtility.AppPath() + "/_common/images/prevArrow_off.gif";
 
 					Panel p = new Panel();
 					p.ID = "statusPager";
