@@ -696,11 +696,7 @@ namespace Obrotro.WorkflowStudio.Services.Security
                 {
                     GetSecurityRoleAssignmentsRequest sRARequest = new GetSecurityRoleAssignmentsRequest(request.WorkflowRuntime);
                     sRARequest.Role = Resources.WorkflowAdmin_RoleName;
-                    GetSecurityRoleAssignmentsResponse sRAResponse;
-                    using (Runspace sRARunspace = GetRunspaceWithSnapinLoaded())
-                    {
-                        sRAResponse = GetSecurityRoleAssignments(sRARequest, sRARunspace);
-                    }
+                    GetSecurityRoleAssignmentsResponse sRAResponse = GetSecurityRoleAssignments(sRARequest);
                     // Fewer than two assignments refuses the removal. With one admin the call
                     // throws; with two, one admin remains afterwards. A null response or null list
                     // counts as zero.
