@@ -62,12 +62,7 @@ namespace Obrotro.CMI.WIExt.Forms.Controls
          return extendee is Form;
       }
 
-      private void HookAssistiveTextControls(ContainerControl parent)
-      {
-         HookAssistiveTextChildren(parent);
-      }
-
-      private void HookAssistiveTextChildren(Control parent)
+      private void HookAssistiveTextControls(Control parent)
       {
          foreach (Control child in parent.Controls)
          {
@@ -79,7 +74,7 @@ namespace Obrotro.CMI.WIExt.Forms.Controls
             }
             else if (child.HasChildren)
             {
-               HookAssistiveTextChildren(child);
+               HookAssistiveTextControls(child);
             }
          }
       }
