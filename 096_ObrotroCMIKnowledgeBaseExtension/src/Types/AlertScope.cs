@@ -531,8 +531,11 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 
 			// Removing with a new delegate instance works, because delegates compare equal by
 			// target and method. It is removed before the database is disposed.
-			if (m_companyDb != null) m_companyDb.DatabaseConfigurationChanged -= new EventHandler(DbConfigurationChanged);
-			if (m_companyDb != null) m_companyDb.Dispose();
+			if (m_companyDb != null)
+			{
+				m_companyDb.DatabaseConfigurationChanged -= new EventHandler(DbConfigurationChanged);
+				m_companyDb.Dispose();
+			}
 			m_companyDb = null;
 			// These members may be null when InitialiseListeners did not complete, so each is
 			// checked before use.
