@@ -132,6 +132,8 @@ namespace Obrotro.CMI.WIExt.WIForms.LocalSiteTasks.NewSite
                 }
                 catch ( LocalSiteManagerException le )
                 {
+                    m_WizBase.Enabled = true;
+                    m_WizBase.Cursor = cursor_old;
                     m_WizBase.ErrorHappened( le.Error );
                     return; // Return without making page visible.
                 }
@@ -167,6 +169,7 @@ namespace Obrotro.CMI.WIExt.WIForms.LocalSiteTasks.NewSite
             if (m_SiteTypeChanged)
             {
                 GenerateSitePath();
+                m_SiteTypeChanged = false;
             }
 
             // The checkbox may stay checked while disabled; PageValidate ignores it in that state.
