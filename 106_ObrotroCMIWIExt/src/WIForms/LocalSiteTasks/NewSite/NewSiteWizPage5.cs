@@ -181,6 +181,10 @@ namespace Obrotro.CMI.WIExt.WIForms.LocalSiteTasks.NewSite
                 // Only LocalSiteManagerException is turned into an error for WorkDone.
                 error = lsme.Error;
             }
+            catch (Exception)
+            {
+                // Other failures leave error null; WorkDone still runs and restores the buttons.
+            }
             
             // Hands the results to the UI thread, which needs the page's window handle to exist.
             this.BeginInvoke(new WorkDoneRoutine(WorkDone), error, warnings, newSite);
