@@ -70,7 +70,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Controls
             // This raises SelectedIndexChanged when the selection changes, which refreshes control
             // states and fires DataChanged during loading.
             u_2factorCombo.SelectedItem = twoFactor;
-            // u_SendDomain has no change handler here, so this assignment raises no event.
+            // Like the other check box, this assignment fires DataChanged when the value changes.
             u_SendDomain.Checked = explicitAuth.SecurID.UseFullyQualifiedUserNames;
             u_PasswordIntegration.Checked = explicitAuth.SecurID.PasswordIntegration;
         }
@@ -195,6 +195,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Controls
             // 
             resources.ApplyResources(this.u_SendDomain, "u_SendDomain");
             this.u_SendDomain.Name = "u_SendDomain";
+            this.u_SendDomain.CheckedChanged += new System.EventHandler(this.PageDataChanged);
             // 
             // u_2factorCombo
             // 
