@@ -28,6 +28,9 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Controls
             // The warning and the Add button are re-evaluated after every add, edit or remove in
             // the list.
             u_loginDomains.UpdateDomains += UpdateControlStates;
+            // Hiding the domain field or changing the purpose re-evaluates them as well.
+            u_hideDomain.CheckedChanged += delegate { UpdateControlStates(); };
+            u_options.SelectionChangeCommitted += delegate { UpdateControlStates(); };
        
         }
 
