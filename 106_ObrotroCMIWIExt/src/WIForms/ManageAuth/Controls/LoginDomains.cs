@@ -172,7 +172,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Controls
 
             foreach (string domain in conf.Domains)
             {
-                if (domain.Length > 0)
+                if (!string.IsNullOrEmpty(domain))
                 {
                     u_domainList.ManagedList.Items.Add(domain);
                 }
