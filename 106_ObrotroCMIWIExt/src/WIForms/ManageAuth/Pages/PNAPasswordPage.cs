@@ -122,10 +122,9 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages
 			{
 				u_ChangeGroup.Visible = true;
 				// Note we should access the appropriate setting regardless of Auth Type.
-				IExplicitUDPAuth settings = m_configTransaction.Configuration.AuthenticationConfiguration.ExplicitUDP;
-				// The checkbox is loaded from AuthenticationConfiguration.ExplicitUDP, while
-				// UpdateConfiguration writes it to ClientConfiguration.ChangePassword.
-				u_ChangePassword.Checked = (settings.PasswordChangePolicy == AllowChangePassword.Enabled);
+				// The checkbox is loaded from, and UpdateConfiguration writes it to,
+				// ClientConfiguration.ChangePassword.
+				u_ChangePassword.Checked = (m_configTransaction.ClientConfiguration.ChangePassword.AllowChangePassword == AllowChangePassword.Enabled);
 				ChangePasswordMethod cpMethod = m_configTransaction.ClientConfiguration.ChangePassword.ChangePasswordMethod;
 				u_Direct.Checked = (cpMethod == ChangePasswordMethod.Direct);
 				u_Proxy.Checked = (cpMethod == ChangePasswordMethod.Proxy);
