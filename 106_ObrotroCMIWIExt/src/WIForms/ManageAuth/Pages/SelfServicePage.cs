@@ -72,14 +72,14 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages
 
         /// <summary>
         /// A URL is required only when a box is ticked. An empty prefix is reported first and the
-        /// full URL is checked only when a prefix exists, so at most one warning appears. Checked
-        /// is tested, not Enabled, so a disabled but ticked box still demands a URL.
+        /// full URL is checked only when a prefix exists, so at most one warning appears. A box
+        /// counts only while it is enabled, so a disabled but ticked box does not demand a URL.
         /// </summary>
         protected override bool ValidateInput()
         {
             bool dataValid = true;
 
-            if (u_PwdReset.Checked || u_Unlock.Checked)
+            if ((u_PwdReset.Enabled && u_PwdReset.Checked) || (u_Unlock.Enabled && u_Unlock.Checked))
             {
                 if (UIStringsHelper.IsTrimmedEmpty(u_URLTextbox.Prefix))
                 {
