@@ -107,7 +107,10 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageFarms
             {
                 // Revert to original data.
                 u_ttlValue.Duration = m_IcaTicketDuration;
+                bool populated = m_Populated;
+                m_Populated = false;
                 u_useTickets.Checked = m_IcaTicketsEnabled;
+                m_Populated = populated;
                 u_RadeTtlValue.Duration = m_RadeTicketDuration;
                 UpdateControlStates();
             }
