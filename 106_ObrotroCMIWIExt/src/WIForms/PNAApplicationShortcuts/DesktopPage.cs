@@ -417,7 +417,7 @@ namespace Obrotro.CMI.WIExt.WIForms.PNAApplicationShortcuts {
               isValid = false;
             }
           }
-          if (isValid && !Uri.IsWellFormedUriString(url, UriKind.Relative)) {
+          if (isValid && !Uri.IsWellFormedUriString(url, (url.IndexOf("://") > 0) ? UriKind.Absolute : UriKind.Relative)) {
             MessageBoxHelper.WarningBox("$PNAAppShortcut_InvalidDesktopIconURL");
             isValid = false;
           }
