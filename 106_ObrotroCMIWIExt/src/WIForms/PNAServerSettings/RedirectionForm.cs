@@ -46,11 +46,15 @@ namespace Obrotro.CMI.WIExt.WIForms.PNAServerSettings
                 {
                     m_Time = RedirectTime.Never;
                 }
+                else
+                {
+                    m_Time = config.ConfigSource.Source.RedirectNow ? RedirectTime.Now : RedirectTime.NextTime;
+                }
             }
             else
             {
-                // Only an absolute source picks Now or NextTime from RedirectNow; a relative
-                // source leaves m_Time at Never.
+                // An absolute source, or a relative source naming another file, picks Now or
+                // NextTime from RedirectNow.
                 m_Time = config.ConfigSource.Source.RedirectNow ? RedirectTime.Now : RedirectTime.NextTime;
             }
             // Kept in every case, but shown in the URL box only when a redirect option is
@@ -104,7 +108,10 @@ namespace Obrotro.CMI.WIExt.WIForms.PNAServerSettings
             }
             else
             {
-                config.ConfigSource.Source.FullUrl = m_RedirectURL;
+                if (m_RedirectURL != config.ConfigSource.Source.FullUrl)
+                {
+                    config.ConfigSource.Source.FullUrl = m_RedirectURL;
+                }
                 config.ConfigSource.Source.RedirectNow = m_Time == RedirectTime.Now;
             }
         }
@@ -233,9 +240,9 @@ namespace Obrotro.CMI.WIExt.WIForms.PNAServerSettings
         {
             bool valid = true;
 
-            // The URL is checked only when a redirect is chosen; an invalid one shows a warning,
-            // and OnClosing then cancels the close.
-            if (RedirectChecked())
+            // The URL is checked only when a redirect is chosen and its URL was changed; an
+            // invalid one shows a warning, and OnClosing then cancels the close.
+            if (RedirectChecked() && u_URLBox.FullURL != m_RedirectURL)
             {
                 if (!Validator.IsValidBaseURL(u_URLBox.FullURL))
                 {
