@@ -28,6 +28,7 @@ namespace Obrotro.CMI.WIExt.WIForms.SecureAccess.View
 		/// Stays null when GetConfiguration throws. The pane then keeps its designer defaults.
 		/// </summary>
 		private IConfiguration m_Config;
+		private IConfigurableCmo m_Site;
 		private CmiInterface.ICmiFramework m_Framework;
 		#endregion
 
@@ -60,6 +61,7 @@ namespace Obrotro.CMI.WIExt.WIForms.SecureAccess.View
 			: this()
 		{
 			m_Framework = framework;
+			m_Site = site;
 
             // Any exception is swallowed here. In that case the pane neither populates nor
             // subscribes to site updates.
@@ -86,7 +88,7 @@ namespace Obrotro.CMI.WIExt.WIForms.SecureAccess.View
 		/// </summary>
 		private void PopulateFromData()
 		{
-			// Reads from the configuration object captured at construction; it is not fetched
+			// Reads from the configuration object held in m_Config; it is not fetched
 			// again here.
 			IConnectionRoutingPolicy policy = m_Config.DMZRoutingPolicy;
 
@@ -161,6 +163,14 @@ namespace Obrotro.CMI.WIExt.WIForms.SecureAccess.View
         /// <param name="e"></param>
 		private void site_SiteUpdated(object sender, EventArgs e)
 		{
+			try
+			{
+				m_Config = m_Site.GetConfiguration(true) ?? m_Config;
+			}
+			catch
+			{
+			}
+
 			// now updated the appropriate page
 			PopulateFromData();
 		}
