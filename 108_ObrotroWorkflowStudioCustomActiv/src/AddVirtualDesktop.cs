@@ -90,6 +90,14 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
                 base.GetAs<XdVirtualDesktop>(this.Desktop, ref desktop);
                 XdDesktopGroup desktopGroup = null;
                 base.GetAs<XdDesktopGroup>(this.DesktopGroup, ref desktopGroup);
+                if (desktopGroup == null && this.DesktopGroup is IEnumerable<XdDesktopGroup>)
+                {
+                    foreach (XdDesktopGroup group in (IEnumerable<XdDesktopGroup>)this.DesktopGroup)
+                    {
+                        group.Desktops.Add(desktop);
+                    }
+                    return this.DesktopGroup;
+                }
                 desktopGroup.Desktops.Add(desktop);
 
                 return desktopGroup;
