@@ -96,7 +96,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
                     base.SetValue(propToBeSet, obj);
                 }
                 else
-                    base.SetValue(SetDesktopGroup.EnableGroupProperty, bool.FalseString);
+                    base.SetValue(SetDesktopGroup.EnableGroupProperty, null);
             }
         }
 
