@@ -139,7 +139,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
 
             // Each user name is tested against User as a wildcard pattern, ignoring case.
             // currentOp always starts with "*", so the -like branch is the one taken. Example:
-            // User "Smith" becomes "*smith", then "^*smith$", then "^.*smith$". That matches
+            // User "Smith" becomes "*smith", then "^\*smith$", then "^.*smith$". That matches
             // "jsmith" and "smith" but not "smithj". A null or empty User gives "^.*$", which
             // selects every user in the group.
             string currentOp;
@@ -160,10 +160,10 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
 
                 if (currentOp.Contains("*") || currentOp.Contains("?"))
                 {
-                    currentOp = string.Format("^{0}$", currentOp.ToLower());
-                    currentOp = currentOp.Replace("*", ".*");
+                    currentOp = string.Format("^{0}$", Regex.Escape(currentOp.ToLower()));
+                    currentOp = currentOp.Replace("\\*", ".*");
                     // "?" stands for exactly one character.
-                    currentOp = currentOp.Replace("?", ".");
+                    currentOp = currentOp.Replace("\\?", ".");
                     addedOp = " -like ";
 
                     if (Regex.IsMatch(xu.Name.ToLower(), currentOp, RegexOptions.IgnoreCase))
