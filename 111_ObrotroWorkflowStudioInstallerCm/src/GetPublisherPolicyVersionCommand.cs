@@ -86,10 +86,11 @@ namespace Obrotro.WorkflowStudio.InstallerCmdlets
 
             while ( fusionName != null )
             {
-                // Name is inserted unescaped, so any period in it matches any character. For
+                // Name is inserted escaped and must end the assembly name. For
                 // "Policy.1.0.Lib, ..." with Name "Lib", the version group captures "1.0.",
                 // because [0-9.]+ also takes the period before the name.
-                string regExFormat = string.Format( CultureInfo.InvariantCulture, "Policy\\.(?<version>[0-9.]+){0}", Name );
+                string namePattern = ( ( Name == null ) || ( Name.Trim().Length == 0 ) ) ? "[^,]*" : Regex.Escape( Name );
+                string regExFormat = string.Format( CultureInfo.InvariantCulture, "Policy\\.(?<version>[0-9.]+){0}(,|$)", namePattern );
 
                 Regex nameRegEx = new Regex( regExFormat, RegexOptions.IgnoreCase );
                 Match nameMatch = nameRegEx.Match( fusionName );
