@@ -106,6 +106,13 @@ namespace Obrotro.WorkflowStudio.InstallerCmdlets
                     Version = sVersion;
                 }
 
+                if ( ( Version == null ) || ( Version.Trim() == string.Empty ) )
+                {
+                    this.WriteError( new ErrorRecord( new ArgumentException(), Properties.Resources.ERR_PARAM_NOVERSION_CHECKASMEXISTS, ErrorCategory.InvalidArgument,
+                        null ) );
+                    return;
+                }
+
                 string[] versionParts = Version.Split( '.' );
                 if ( versionParts.Length >= 2 )
                 {
