@@ -61,11 +61,13 @@ namespace Obrotro.CMI.PSE.Core.Classes
                 return m_permissions.Count == 0;
             }
 
-            // If the number of permissions differs then they cannot be equal.
-            if (m_permissions.Count != permissionsCollection.Count)
+            // If this set holds more permissions than the collection lists then they cannot be equal.
+            if (m_permissions.Count > permissionsCollection.Count)
             {
                 return false;
             }
+
+            IDictionary distinctPermissions = new HybridDictionary();
 
             // If any permission isn't the same then they are not equal
             foreach (AdminTask permission in permissionsCollection)
@@ -74,9 +76,10 @@ namespace Obrotro.CMI.PSE.Core.Classes
                 {
                     return false;
                 }
+                distinctPermissions[permission] = true;
             }
 
-            return true;
+            return distinctPermissions.Count == m_permissions.Count;
         }
 
         private void InitPermissionsDictionary(ValueCollection<AdminTask> permissionsCollection)
