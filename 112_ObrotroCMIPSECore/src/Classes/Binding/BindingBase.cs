@@ -1346,11 +1346,11 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
         private bool SyncData(SyncAction action)
         {
             bool syncDataSuccess = true;
-            if (action == Obrotro.CMI.PSE.Core.Interfaces.SyncAction.Validate) //perform data validation first
+            if (action == Obrotro.CMI.PSE.Core.Interfaces.SyncAction.Validate || action == Obrotro.CMI.PSE.Core.Interfaces.SyncAction.ValidateThenCommit) //perform data validation first
             {
                 syncDataSuccess = ValidateInput(overrideAutoSync: true);
             }
-            if (action == Obrotro.CMI.PSE.Core.Interfaces.SyncAction.Commit)
+            if (action == Obrotro.CMI.PSE.Core.Interfaces.SyncAction.Commit || (action == Obrotro.CMI.PSE.Core.Interfaces.SyncAction.ValidateThenCommit && syncDataSuccess))
             {
                 UpdateDataSource(overrideAutoSync: true);
             }
@@ -1360,7 +1360,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
         }
         private bool SyncView(SyncAction action)
         {
-            if (action == Obrotro.CMI.PSE.Core.Interfaces.SyncAction.Commit)
+            if (action == Obrotro.CMI.PSE.Core.Interfaces.SyncAction.Commit || action == Obrotro.CMI.PSE.Core.Interfaces.SyncAction.ValidateThenCommit)
             {
                 UpdateViewSource(overrideAutoSync: true);
             }
@@ -1620,8 +1620,10 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
                 if (ViewBinding.IsDirty)
                 {
                     UpdateInProgress = true;
-                    ValidateInput(overrideAutoSync: false);
-                    UpdateDataSource(overrideAutoSync: false);
+                    if (ValidateInput(overrideAutoSync: false))
+                    {
+                        UpdateDataSource(overrideAutoSync: false);
+                    }
                 }
             }
             catch (Exception ex)
