@@ -137,7 +137,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
 			{
 				if(HasDefaultValue)
 				{
-					if(DataBinding.Value.Equals(this.DefaultValue))
+					if(object.Equals(DataBinding.Value, this.DefaultValue))
 					{
 						updateValue(false, true);
 					}
