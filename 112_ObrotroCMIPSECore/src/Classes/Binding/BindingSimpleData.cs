@@ -118,7 +118,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
 			Control ctrl = (Control) ViewBinding.Object;
 			// A stored default does not push the default into the control; it only switches off
 			// the master's children.
-			if (HasDefaultValue && DataBinding.Value.Equals(this.DefaultValue))
+			if (HasDefaultValue && object.Equals(DataBinding.Value, this.DefaultValue))
 			{
 				// Overloads without a master controller pass null, and then only the view update
 				// is skipped.
