@@ -271,24 +271,35 @@ namespace Obrotro.CMI.PSE.Core.Classes
                 // actions.
                 T current = (T)change.Element;
                 T currentCopy = default(T);
+                bool found = false;
                 if (change.Action == CollectionChangeAction.Add)
                 {
                     // for added elements, we want to refer to the new item in
                     // the list rather than making an extra copy.
                     foreach (T itemCopy in listcopy.Items)
                     {
-                        // A match is found only when the item's clone Equals the original item.
-                        // Under reference equality, each Add entry gets a separate clone instead.
+                        // A match is found when the item's clone Equals the original item.
+                        // Under reference equality, the clone at the original item's position is used.
                         if (itemCopy.Equals(current))
                         {
                             currentCopy = itemCopy;
+                            found = true;
                             break;
                         }
                     }
+                    if (!found)
+                    {
+                        int index = this.Items.IndexOf(current);
+                        if (index >= 0)
+                        {
+                            currentCopy = listcopy.Items[index];
+                            found = true;
+                        }
+                    }
                 }
-                // For reference types, Remove entries and unmatched Add entries get their own
+                // Remove entries and unmatched Add entries get their own
                 // clone, or share the element if it is not ICloneable.
-                if (currentCopy == null)
+                if (!found)
                 {
                     // need to make a copy
                     ICloneable iClone = current as ICloneable;
