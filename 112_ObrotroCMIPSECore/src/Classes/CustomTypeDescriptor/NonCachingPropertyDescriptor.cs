@@ -258,7 +258,7 @@ namespace Obrotro.CMI.PSE.Core.Classes.CustomTypeDescriptor
                 MethodInfo mi = ComponentType.GetMethod("ShouldSerialize"+m_propertyName, Type.EmptyTypes );
                 return mi == null || mi.ReturnType != typeof(bool) ? true : (bool)mi.Invoke( component, null );
             }
-            return m_defaultValue != this.GetValue(component);
+            return !object.Equals( m_defaultValue, this.GetValue(component) );
         }
 
         /// <summary>
