@@ -147,7 +147,7 @@ internal class UIControllerBasicNode : UIControllerNode, IDisposable
 		else
 			throw new InvalidOperationException("The Control must be either a RadioButton or a CheckBox");
 		// and enable the children.
-		UpdateChildren(toChecked);
+		UpdateChildren(Enabled);
 	}
 
 	/// <summary> Updates the state of the Controls under this. </summary>
