@@ -101,8 +101,8 @@ namespace Obrotro.CMI.PSE.Core.Classes.UIController
                 // Failures while unhooking are logged and swallowed, so release never throws.
                 try
                 {
-                    PropertyDescriptor enabledPropInfo = GetPropertyDescriptor(MasterControl, "Enabled");
-                    enabledPropInfo.RemoveValueChanged(MasterControl, new EventHandler(MasterControl_EnabledChanged));
+                    PropertyDescriptor enabledPropInfo = GetPropertyDescriptor(control, "Enabled");
+                    enabledPropInfo.RemoveValueChanged(control, new EventHandler(MasterControl_EnabledChanged));
                 }
                 catch (Exception e)
                 {
