@@ -75,10 +75,14 @@ public class WaitableThreadPool
 			while (m_count > 0)
 				Monitor.Wait(m_syncInstanceObject);
 
-			// The last callback exception is rethrown wrapped. It is never reset, so later Wait
-			// calls on this instance throw again.
+			// The last callback exception is rethrown wrapped. It is reset first, so later Wait
+			// calls on this instance throw only for new failures.
 			if (Exception != null)
-				throw new TargetInvocationException(Exception);
+			{
+				System.Exception callbackException = Exception;
+				Exception = null;
+				throw new TargetInvocationException(callbackException);
+			}
 		}
 	}
 
