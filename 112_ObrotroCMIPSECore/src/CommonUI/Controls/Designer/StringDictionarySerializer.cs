@@ -167,8 +167,13 @@ namespace Obrotro.CMI.PSE.Core.CommonUI.Controls.Designer
             
 			// The first assignment yields the instance, and every later one is read as a
 			// single-key indexer write onto it.
-			foreach(CodeAssignStatement statement in code) 
+			foreach(CodeStatement codeStatement in code) 
 			{
+				CodeAssignStatement statement = codeStatement as CodeAssignStatement;
+				if(statement == null) 
+				{
+					continue;
+				}
 				if(dictionary == null) 
 				{
 					dictionary = (StringDictionary)DeserializeStatementToInstance(manager, statement);
@@ -179,7 +184,8 @@ namespace Obrotro.CMI.PSE.Core.CommonUI.Controls.Designer
 					tmpKey =  ((CodePrimitiveExpression)aiexpr.Indices[0]).Value.ToString();
 					// The value comes back through ToString, so whatever the expression
 					// deserializes to is stored as text.
-					dictionary[tmpKey] = DeserializeExpression(manager, null, statement.Right).ToString();
+					object itemValue = DeserializeExpression(manager, null, statement.Right);
+					dictionary[tmpKey] = (itemValue == null) ? null : itemValue.ToString();
 				}
 			}
 
