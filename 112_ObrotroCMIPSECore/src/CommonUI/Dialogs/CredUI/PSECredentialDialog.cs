@@ -92,9 +92,12 @@ namespace Obrotro.CMI.PSE.Core.CommonUI.Dialogs.CredUI
             }
             set
             {
-                // Unlike Target and Caption, setting Message does not call UpdateUI, so a new
-                // message shows only after the next Target or Caption change.
-                m_message = value;
+                // Like Target and Caption, only an actual change triggers UpdateUI.
+                if (m_message != value)
+                {
+                    m_message = value;
+                    UpdateUI();
+                }
             }
         }
 
