@@ -451,10 +451,15 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Database
             }
 
             // A null value becomes empty, so a missing name still yields "Server=;". Every '=' in
-            // the value is doubled: ("Password", "a=b") gives "Password=a==b;". Each pair ends
+            // the key is doubled, and a value holding ';' or starting with a quote is enclosed
+            // in double quotes with inner double quotes doubled. Each pair ends
             // with ';', so pairs can be appended with no separator.
+            if (keyValue.IndexOf(';') >= 0 || keyValue.StartsWith("\"") || keyValue.StartsWith("'"))
+            {
+                keyValue = "\"" + keyValue.Replace("\"", "\"\"") + "\"";
+            }
             return String.Format(CultureInfo.CurrentCulture,
-                "{0}={1};", key, keyValue.Replace("=", "=="));
+                "{0}={1};", key.Replace("=", "=="), keyValue);
         }
 
         /// <summary>
