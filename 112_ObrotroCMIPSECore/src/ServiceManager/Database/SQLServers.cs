@@ -13,11 +13,11 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Database
 		/// Unmanaged type definition.
 		/// </summary>
 		/// <remarks>http://msdn.microsoft.com/library/default.asp?url=/library/en-us/apdplwin/plapi_95_4bp6.asp</remarks>
-		[StructLayout(LayoutKind.Sequential, Pack=4, CharSet=CharSet.Unicode)]
+		[StructLayout(LayoutKind.Sequential, CharSet=CharSet.Unicode)]
 		private struct SERVER_INFO_101
 		{
 			/// <summary>
-			/// Field order, types and Pack must match the native SERVER_INFO_101 layout, or
+			/// Field order and types must match the native SERVER_INFO_101 layout, or
 			/// PtrToStructure reads the wrong offsets.
 			/// </summary>
 			public uint sv101_platform_id;
@@ -46,7 +46,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Database
 			IntPtr buffer = new IntPtr();
 			int entriesRead = 0, totalEntries = 0, retVal;
 
-			int si_start_location;
+			long si_start_location;
 
 			try 
 			{
@@ -58,7 +58,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Database
 				// Any non-zero status leaves the list empty.
 				if ( retVal == 0 )
 				{
-					si_start_location = buffer.ToInt32();
+					si_start_location = buffer.ToInt64();
 
 					for(int i = 0; i < entriesRead; i++ )
 					{
