@@ -396,6 +396,12 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
                 curComponent++;
             }
 
+            // An absolute path that climbs back to its drive keeps the root backslash.
+            if (isAbsolute && pathComponents.Count == 1)
+            {
+                pathComponents.Add(string.Empty);
+            }
+
             // "a\.." resolves to nothing and throws here; "..\.." ends in ".." and throws below.
             if (pathComponents.Count == 0)
             {
