@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Resources;
+using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
@@ -484,10 +485,31 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
             // afterwards leaves the icon usable.
             using (Bitmap bitmap = new Bitmap(image))
             {
-                Icon icon = Icon.FromHandle(bitmap.GetHicon());
-                return icon;
+                IntPtr hIcon = bitmap.GetHicon();
+                try
+                {
+                    using (Icon temp = Icon.FromHandle(hIcon))
+                    {
+                        Icon icon = (Icon)temp.Clone();
+                        return icon;
+                    }
+                }
+                finally
+                {
+                    try
+                    {
+                        DestroyIcon(hIcon);
+                    }
+                    // Where user32 has no DestroyIcon (Mono on Linux), the handle is not a Windows icon.
+                    catch (Exception e) when (e is EntryPointNotFoundException || e is DllNotFoundException)
+                    {
+                    }
+                }
             }
         }
+
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         // Choose the color depth
         // The color depth of a 124x18 image and a normal image can not be different.
