@@ -244,7 +244,16 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
         private static bool ContainsPseStrings(ResourceManager manager)
         {
             // tryParents is true, so a missing specific culture falls back to its parent cultures.
-            ResourceSet set = manager.GetResourceSet(System.Globalization.CultureInfo.CurrentUICulture, true, true);
+            ResourceSet set;
+            try
+            {
+                set = manager.GetResourceSet(System.Globalization.CultureInfo.CurrentUICulture, true, true);
+            }
+            catch (MissingManifestResourceException)
+            {
+                // The manifest holds no readable resource set, e.g. an embedded image.
+                return false;
+            }
             foreach (DictionaryEntry entry in set)
             {
                 if (entry.Key.ToString().StartsWith(PSE_PREFIX) && entry.Value is string)
