@@ -108,7 +108,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
 
 				m_sb.Length = 0;
 
-				// The padding reflects the level before this call changes it. At level 2 it is 4
+				// An entry is padded at the level before it, an exit at the level after it. At level 2 it is 4
 				// spaces (2 × INDENT_SIZE).
 				m_sb.Append(Indent(entry));
 				m_sb.Append("(");
@@ -136,12 +136,14 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
 			 */
 			private static string Indent(bool indent)
 			{
-				StringBuilder sb = new StringBuilder(s_indentLevel * INDENT_SIZE);
-				sb.Append(' ', s_indentLevel * INDENT_SIZE);
-				// Only an entry raises the level, after its own padding is taken.
-				s_indentLevel += (indent == true ? 1 : 0);
+				// An exit lowers the level before its padding is taken, so it lines up with its entry;
+				// an entry raises the level after its own padding is taken.
+				s_indentLevel += (indent == true ? 0 : -1);
 				if (s_indentLevel < 0)
 					s_indentLevel = 0;
+				StringBuilder sb = new StringBuilder(s_indentLevel * INDENT_SIZE);
+				sb.Append(' ', s_indentLevel * INDENT_SIZE);
+				s_indentLevel += (indent == true ? 1 : 0);
 				return sb.ToString();
 			}
 		}
@@ -436,12 +438,13 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager
 		 */
 		private static string Indent(bool indent)
 		{
+			s_indentLevel += (indent == true ? 0 : -1);
+			if (s_indentLevel < 0)
+				s_indentLevel = 0;
+
 			StringBuilder sb = new StringBuilder(s_indentLevel * INDENT_SIZE);
 			sb.Append(' ', s_indentLevel * INDENT_SIZE);
 			s_indentLevel += (indent == true ? 1 : 0);
-
-			if (s_indentLevel < 0)
-				s_indentLevel = 0;
 
 			return sb.ToString();
 		}
