@@ -112,7 +112,7 @@ namespace Obrotro.ObtaNo.Utility
 		public static bool IsValidEmail(string address)
 		{
 			string trimAddress = address.Trim();
-			Regex regexMail = new Regex(@"^(.)+\@+([^\.]{1,}\.*)+\.+([\w:]{2,})$");
+			Regex regexMail = new Regex(@"^(.)+\@([^\.][\s\S]*)\.([\w:]{2,})$");
 			if (!regexMail.IsMatch(trimAddress))
 			{
 				return false;
