@@ -127,8 +127,7 @@ namespace ConfigurationLoggingReport
 
 		public override void Generate(Stream o)
 		{
-			try{base.Generate(o);}
-			catch(Exception){}
+			base.Generate(o);
 		}
 		#endregion
 
@@ -252,10 +251,11 @@ namespace ConfigurationLoggingReport
 			info.AddValue("m_UserName", m_UserName);
 			info.AddValue("m_FarmName", m_FarmName);
 			
-			info.AddValue("owner", FarmSelArg.m_SchemaInfoFarmSel.owner);
-			info.AddValue("databaseType", FarmSelArg.m_SchemaInfoFarmSel.databaseType);
-			info.AddValue("schemaVersion", FarmSelArg.m_SchemaInfoFarmSel.schemaVersion);
-			info.AddValue("farmName", FarmSelArg.m_SchemaInfoFarmSel.farmName);
+			SchemaInfoRec farmSchema = (FarmSelArg != null && FarmSelArg.m_SchemaInfoFarmSel != null) ? FarmSelArg.m_SchemaInfoFarmSel : new SchemaInfoRec();
+			info.AddValue("owner", farmSchema.owner);
+			info.AddValue("databaseType", farmSchema.databaseType);
+			info.AddValue("schemaVersion", farmSchema.schemaVersion);
+			info.AddValue("farmName", farmSchema.farmName);
 			info.AddValue("m_OwnerPrefix", LogDBConnection.m_OwnerPrefix);
 			// The current version is always written, not m_Version, so a report loaded as version
 			// 1 is saved back as version 2.
