@@ -127,10 +127,11 @@ namespace ConfigurationLoggingReport
                 throw new ArgumentException();
              }
              // The current value is read from m_Object, so EditableObject must be set before this
-             // property. A value that is not a SchemaInfoRec is replaced by a new empty one.
-             m_Arguments = m_Property.GetValue(m_Object, null) as SchemaInfoRec;
-             if ( m_Arguments == null )
-                   m_Arguments = new SchemaInfoRec();
+             // property. A new record takes the farm name of the stored FarmSelection, if it has one.
+             FarmSelection current = m_Property.GetValue(m_Object, null) as FarmSelection;
+             m_Arguments = new SchemaInfoRec();
+             if ( current != null && current.m_SchemaInfoFarmSel != null )
+                m_Arguments.farmName = current.m_SchemaInfoFarmSel.farmName;
 
              //update the UI
              u_cbFarmList.Text = m_Arguments.farmName;
@@ -169,7 +170,7 @@ namespace ConfigurationLoggingReport
           m_Arguments.farmName = u_cbFarmList.Text;
           // Writes the combo text back through the recorded property. Always returns null, so a
           // failure shows only as an exception from SetValue.
-          m_Property.SetValue( m_Object, m_Arguments, null );
+          SetValue();
           return null;
        }
 
@@ -252,6 +253,7 @@ namespace ConfigurationLoggingReport
           System.Diagnostics.Trace.WriteLine( "FarmListUIControl.refreshFromSchemas(): m_arrSchemaInfoRecs has " + cArraySize+ " schemas.\nGetAS=" + LogDBConnection.GetASCalled.ToString() + "\nGetSI=" + LogDBConnection.GetSICalled.ToString() );
 
           ArrayList  arrFarms = new ArrayList();
+          string storedFarm = (u_cbFarmList.Items.Count > 0) ? u_cbFarmList.Text : ((m_Arguments != null) ? m_Arguments.farmName : null);
 
           FarmSelection fs; 
           foreach (SchemaInfoRec aSchemaInfo in LogDBConnection.m_arrSchemaInfoRecs)
@@ -273,10 +275,17 @@ namespace ConfigurationLoggingReport
           // below can call SetValue. That needs the property and object already set.
           this.u_cbFarmList.DisplayMember = "Displayed";
           this.u_cbFarmList.ValueMember   = "Actual";
-          // An empty schema list leaves nothing selected. Otherwise the first farm is selected,
-          // which fires SetValue.
+          // An empty schema list leaves nothing selected. Otherwise the stored farm, or else the
+          // first farm, is selected, which fires SetValue.
           if ( arrFarms.Count > 0 )
-             this.u_cbFarmList.SelectedIndex = 0;
+          {
+             int idx = 0;
+             for (int i = 0; i < arrFarms.Count; i++)
+             {
+                if (((FarmSelHelper)arrFarms[i]).Displayed == storedFarm) { idx = i; break; }
+             }
+             this.u_cbFarmList.SelectedIndex = idx;
+          }
        }
     }
 

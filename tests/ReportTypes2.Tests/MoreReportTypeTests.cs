@@ -76,6 +76,37 @@ namespace ReportTypes2.Tests
 		}
 
 		[Fact]
+		public void ConfigurationLoggingFarmPageKeepsTheStoredFarmAndValidates()
+		{
+			// The farm list that the page shows is the logging database's schema list.
+			System.Collections.ArrayList schemas = (System.Collections.ArrayList)typeof(ConfigurationLoggingReport.SchemaInfoRec).Assembly
+				.GetType("ConfigurationLoggingReport.LogDBConnection").GetField("m_arrSchemaInfoRecs").GetValue(null);
+			schemas.Clear();
+			foreach (string farm in new[] { "FarmA", "FarmB" })
+			{
+				ConfigurationLoggingReport.SchemaInfoRec rec = new ConfigurationLoggingReport.SchemaInfoRec();
+				rec.farmName = farm;
+				schemas.Add(rec);
+			}
+			ConfigurationLoggingReport.ConfigurationLogging report = new ConfigurationLoggingReport.ConfigurationLogging();
+			report.FarmSelArg = new ConfigurationLoggingReport.FarmSelection();
+			report.FarmSelArg.m_SchemaInfoFarmSel = new ConfigurationLoggingReport.SchemaInfoRec();
+			report.FarmSelArg.m_SchemaInfoFarmSel.farmName = "FarmB";
+
+			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+			{
+				ConfigurationLoggingReport.FarmListUIControl page = new ConfigurationLoggingReport.FarmListUIControl();
+				page.EditableObject = report;
+				page.EditableProperty = typeof(ConfigurationLoggingReport.ConfigurationLogging).GetProperty("FarmSelArg");
+				form.Controls.Add(page);
+				form.Show();
+
+				Assert.Null(((ICategoryDescriptor)page).Validate(report));
+				Assert.Equal("FarmB", report.FarmSelArg.m_SchemaInfoFarmSel.farmName);
+			}
+		}
+
+		[Fact]
 		public void ConfigurationLoggingDetailsRejectLongNamesAndBackwardSpans()
 		{
 			ICategoryDescriptor details = new ConfigurationLoggingReport.ReportSelectionParams();
