@@ -127,7 +127,7 @@ namespace ConfigurationLoggingReport
                 }
 
 
-                mainPage = System.IO.Path.GetFileName(resultPath);
+                mainPage = System.IO.Path.GetFileName(CONFIG_LOGGING_HTML_FILE);
             }
             catch (System.Exception e)
             {

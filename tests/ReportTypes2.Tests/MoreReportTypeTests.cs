@@ -69,7 +69,7 @@ namespace ReportTypes2.Tests
 
 			string page = report.Render(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(data)), dir, ConfigurationLoggingReport.HTMLFormat.Instance);
 
-			Assert.Equal("entry1.HTML", page);
+			Assert.Equal("Report.HTML", page);
 			Assert.True(File.Exists(Path.Combine(dir, "HTML", "Report.HTML")));
 			Assert.Contains("1494", File.ReadAllText(Path.Combine(dir, "HTML", "entry1.HTML")));
 			Assert.Equal(2, Directory.GetFiles(Path.Combine(dir, "HTML")).Length);
