@@ -74,13 +74,17 @@ namespace ConfigurationLoggingReport
 				}
 
 				// Now add any LDB instances that were created during the enumeration process.
-				while (m_NewQueue.Count > 0) 
+				lock (m_QueueLock)
 				{
-					LDBDatabaseConnection db = m_NewQueue.Dequeue() as LDBDatabaseConnection;
-					if (db != null) 
+					while (m_NewQueue.Count > 0) 
 					{
-						this[db.Name] = db;
+						LDBDatabaseConnection db = m_NewQueue.Dequeue() as LDBDatabaseConnection;
+						if (db != null) 
+						{
+							this[db.Name] = db;
+						}
 					}
+					m_Constructed = true;
 				}
 			}
 			finally 
@@ -141,6 +145,8 @@ namespace ConfigurationLoggingReport
 		}
 
 		private readonly Queue m_NewQueue = new Queue();
+		private readonly object m_QueueLock = new object();
+		private bool m_Constructed;
 		private bool m_ReadOnly;
 
 		/// <summary>
@@ -194,7 +200,18 @@ namespace ConfigurationLoggingReport
 				Monitor.Exit (m_NewQueue);
 				return;
 			}
-			m_NewQueue.Enqueue (db);
+			lock (m_QueueLock)
+			{
+				if (!m_Constructed)
+				{
+					m_NewQueue.Enqueue (db);
+					return;
+				}
+			}
+			lock (m_NewQueue)
+			{
+				this[db.Name] = db;
+			}
 		}
 
 	}
