@@ -704,6 +704,8 @@ namespace ConfigurationLoggingReport
                 if (connEdit != null)
                 {
                     
+                    m_newConnection = connEdit;
+                    m_ConnectionValidated = ValidateDBConnection(connEdit);
                     LogDBConnection.ui_SelectedDatabaseConnection = connEdit;
                     UpdateState();
                 }
