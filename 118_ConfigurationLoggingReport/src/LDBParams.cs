@@ -185,9 +185,9 @@ namespace ConfigurationLoggingReport
             int[] iReportEntries = {500, 100, 100};
 
             // Each limit falls back to its default string when the registry value is absent.
-            object aLogEntry = Microsoft.Win32.Registry.LocalMachine.GetValue(@"Obrotro\ReportCenter\ConfigurationLoggingReport\LogEntryTestCount", "500");
-            object aLogObjectCnt = Microsoft.Win32.Registry.LocalMachine.GetValue(@"Obrotro\ReportCenter\ConfigurationLoggingReport\LogObjectTestCount", "100");
-            object aLogRefCnt = Microsoft.Win32.Registry.LocalMachine.GetValue(@"Obrotro\ReportCenter\ConfigurationLoggingReport\LogReferenceTestCount", "100");
+            object aLogEntry = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\Obrotro\ReportCenter\ConfigurationLoggingReport", "LogEntryTestCount", "500") ?? "500";
+            object aLogObjectCnt = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\Obrotro\ReportCenter\ConfigurationLoggingReport", "LogObjectTestCount", "100") ?? "100";
+            object aLogRefCnt = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\Obrotro\ReportCenter\ConfigurationLoggingReport", "LogReferenceTestCount", "100") ?? "100";
             // Int32.Parse throws on text that is not an integer, so a bad registry value ends
             // validation with an exception.
             iReportEntries[0] = Int32.Parse(aLogEntry.ToString());
