@@ -398,6 +398,11 @@ namespace ConfigurationLoggingReport
                 }
             }
 
+            if (reader != null)
+            {
+                reader.Close();
+            }
+
             return lastDBError;
 
         } // GetProviderVersion()
@@ -448,6 +453,7 @@ namespace ConfigurationLoggingReport
                     ownerList.Add(owner);
                 }
             } while (reader.NextResult());
+            reader.Close();
             // Now step through that list, calling GetFarmData in each one ...
             foreach (String pOwner in ownerList)
             {
@@ -590,6 +596,7 @@ namespace ConfigurationLoggingReport
                             String owner = reader.GetString(0);
                             m_OwnerPrefix = owner + ".";
                         }
+                        reader.Close();
                     }
                     catch (Exception e1)
                     {
@@ -636,6 +643,7 @@ namespace ConfigurationLoggingReport
 
                         lCount_GetFarmData++;
                     } 
+                    reader.Close();
                 }
                 catch (Exception e1)
                 {
@@ -1385,15 +1393,17 @@ namespace ConfigurationLoggingReport
                 Cmd.Parameters.Add((OleDbParameter)ObjNameParam);
 
                 // execute command
-                OleDbDataReader msReader = Cmd.ExecuteReader();
-                DbDataReader reader      = new DbDataReader(m_DatabaseType, msReader);
-                // The result of Read is not checked. With no row, GetInteger throws and the catch
-                // returns failureStoredProcCall. RecCount must be non-null with at least three
-                // elements, or the same catch applies.
-                reader.Read();
-                RecCount[0]  = reader.GetInteger(0);
-                RecCount[1]  = reader.GetInteger(1);
-                RecCount[2]  = reader.GetInteger(2);
+                using (OleDbDataReader msReader = Cmd.ExecuteReader())
+                using (DbDataReader reader      = new DbDataReader(m_DatabaseType, msReader))
+                {
+                    // The result of Read is not checked. With no row, GetInteger throws and the catch
+                    // returns failureStoredProcCall. RecCount must be non-null with at least three
+                    // elements, or the same catch applies.
+                    reader.Read();
+                    RecCount[0]  = reader.GetInteger(0);
+                    RecCount[1]  = reader.GetInteger(1);
+                    RecCount[2]  = reader.GetInteger(2);
+                }
                 return ConfigLogError.success;
             }
             catch (Exception e1)
