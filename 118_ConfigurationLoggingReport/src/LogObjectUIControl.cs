@@ -165,13 +165,14 @@ namespace ConfigurationLoggingReport
 		}
  
 		/// <summary>
-		/// This writes u_ObjectType and u_ObjectName back through the property and overwrites
-		/// whatever ObjectSelection SetValue stored last.
+		/// This reads back the ObjectSelection SetValue stored last, refreshes u_ObjectType and
+		/// u_ObjectName from it, and writes it back through the property.
 		/// </summary>
 		public ValidationError Validate(IReportType toValidate)
 		{		
-			m_Arguments.m_ObjType = u_ObjectType;
-			m_Arguments.m_ObjName = u_ObjectName.Text;
+			m_Arguments = m_Property.GetValue(m_Object, null) as ObjectSelection ?? m_Arguments;
+			u_ObjectType = m_Arguments.m_ObjType;
+			u_ObjectName.Text = m_Arguments.m_ObjName;
 			m_Property.SetValue(m_Object, m_Arguments, null);
 			return null;
 		}

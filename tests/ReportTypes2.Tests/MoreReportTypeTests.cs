@@ -107,6 +107,32 @@ namespace ReportTypes2.Tests
 		}
 
 		[Fact]
+		public void ConfigurationLoggingObjectPageKeepsTheChosenTypeAndName()
+		{
+			ConfigurationLoggingReport.ConfigurationLogging report = new ConfigurationLoggingReport.ConfigurationLogging();
+			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+			{
+				ConfigurationLoggingReport.LogObjectUIControl page = new ConfigurationLoggingReport.LogObjectUIControl();
+				page.EditableObject = report;
+				page.EditableProperty = typeof(ConfigurationLoggingReport.ConfigurationLogging).GetProperty("LogObjSelArg");
+				form.Controls.Add(page);
+				form.Show();
+
+				System.Windows.Forms.ComboBox types = (System.Windows.Forms.ComboBox)page.Controls["cbObjType"];
+				for (int i = 0; i < types.Items.Count; i++)
+				{
+					if (((ConfigurationLoggingReport.LogObjTypHelper)types.Items[i]).Actual == ConfigurationLoggingReport.ConfigurationLogging.LogObjectType.SERVER)
+						types.SelectedIndex = i;
+				}
+				page.Controls["tbObjName"].Text = "S1";
+
+				Assert.Null(((ICategoryDescriptor)page).Validate(report));
+				Assert.Equal(ConfigurationLoggingReport.ConfigurationLogging.LogObjectType.SERVER, report.LogObjSelArg.m_ObjType);
+				Assert.Equal("S1", report.LogObjSelArg.m_ObjName);
+			}
+		}
+
+		[Fact]
 		public void ConfigurationLoggingDetailsRejectLongNamesAndBackwardSpans()
 		{
 			ICategoryDescriptor details = new ConfigurationLoggingReport.ReportSelectionParams();
