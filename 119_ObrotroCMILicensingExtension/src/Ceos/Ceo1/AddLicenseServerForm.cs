@@ -214,6 +214,7 @@ namespace Obrotro.CMI.LicensingExtension.Ceos.Ceo1
 			if (verifyThread != null)
 			{
 				verifyThread.Interrupt();
+				verifyThread = null;
 			}
 
 			this.Close();
@@ -435,6 +436,23 @@ namespace Obrotro.CMI.LicensingExtension.Ceos.Ceo1
 
 		private void VerifyComplete(bool verified, string url)
 		{
+			// Run the completion on the UI thread.
+			if (this.InvokeRequired == true)
+			{
+				try
+				{
+					this.Invoke(new UrlVerifier.VerifyCallback(VerifyComplete), new object[] { verified, url });
+				}
+				catch (InvalidOperationException)
+				{
+					// The form has already been closed and disposed.
+				}
+				return;
+			}
+
+			// The user has pressed "Cancel" or the form is gone.
+			if (this.IsDisposed || verifyThread == null) return;
+
 			verifyThread = null;
 
 			// First off - check we were actually verified - if not allow the user to edit the URL
