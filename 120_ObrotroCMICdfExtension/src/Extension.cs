@@ -324,7 +324,7 @@ namespace Obrotro.CMI.CdfExtension
                 BinaryFormatter bfe = new BinaryFormatter();
                 DeserialisationHelper helper = new DeserialisationHelper();
                 helper.AddAssemblyMapping(typeof(PersistInfo).Assembly);
-                bfe.Binder = helper;
+                bfe.Binder = new PersistInfoBinder(helper);
                 try
                 {
                     persistInfo = bfe.Deserialize(persistedStream) as PersistInfo;
@@ -654,6 +654,46 @@ namespace Obrotro.CMI.CdfExtension
             {
                 // Define the GOID as CMIEXT:GUID
                 m_PseProductGoids.Add("CMIEXT:" + guid);
+            }
+        }
+
+        private sealed class PersistInfoBinder : SerializationBinder
+        {
+            private readonly SerializationBinder m_inner;
+
+            public PersistInfoBinder(SerializationBinder inner)
+            {
+                m_inner = inner;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = m_inner.BindToType(assemblyName, typeName);
+                if (type == null)
+                {
+                    type = Type.GetType(typeName + ", " + assemblyName, false);
+                }
+                if (type == null || !IsAllowed(type))
+                {
+                    throw new SerializationException("Unexpected type in persisted data: " + typeName);
+                }
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAllowed(type.GetElementType());
+                }
+                if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                {
+                    return IsAllowed(type.GetGenericArguments()[0]);
+                }
+                return type.Assembly == typeof(PersistInfo).Assembly || type.IsPrimitive || type.IsEnum
+                    || type == typeof(string) || type == typeof(Guid) || type == typeof(DateTime)
+                    || type == typeof(TimeSpan) || type == typeof(decimal)
+                    || type == typeof(StringCollection) || type == typeof(ArrayList);
             }
         }
         #endregion
