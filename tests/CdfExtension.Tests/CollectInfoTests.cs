@@ -19,5 +19,25 @@ namespace CdfExtension.Tests
             Assert.StartsWith("Writes the server's operating system", script.GetDescription());
             Assert.Equal("The server's operating system could not be read.", script.GetErrorString(1));
         }
+
+        [Fact]
+        public void ScriptWithAnErrorTagThatIsNotANumber_IsStillOfferedWithItsOtherErrors()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".vbs");
+            File.WriteAllLines(file, new string[] {
+                "' CDFSCRIPT_VER=1.0", "' CDFSCRIPT_DEFAULT_LANG=EN", "' CDFSCRIPT_NAME_EN=Disks",
+                "' CDFSCRIPT_DESCRIPTION_EN=Lists the disks.", "' CDFSCRIPT_ERRORX_EN=Unusable.", "' CDFSCRIPT_ERROR2_EN=No disks." });
+            try
+            {
+                ScriptFile script = new ScriptFile(new FileInfo(file), ScriptFile.Language.en);
+                Assert.True(script.ParseFile());
+                Assert.Equal("Disks", script.ToString());
+                Assert.Equal("No disks.", script.GetErrorString(2));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }

@@ -495,11 +495,12 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.CollectSysInfo {
 													   // The error number is whatever follows
 													   // "CDFSCRIPT_ERROR", so "CDFSCRIPT_ERROR12_DE"
 													   // stores entry 12 in the German table. A suffix that
-													   // is not a decimal Int32 makes Convert.ToInt32 throw
-													   // out of ParseFile.
+													   // is not a decimal Int32 is ignored like other
+													   // unusable tags.
 													   String errNumStr = param.Substring("CDFSCRIPT_ERROR".Length);
-													   if( errNumStr.Length > 0) {
-														   errMsg[Convert.ToInt32(errNumStr)] = val;
+													   int errNum;
+													   if( errNumStr.Length > 0 && Int32.TryParse(errNumStr, out errNum)) {
+														   errMsg[errNum] = val;
 											   
 													   }
 												   }
