@@ -320,6 +320,12 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.PackageCollectedInfo
 		/// </summary>
 		private void WorkerThread()
 		{
+			// Controls and dialogs are only touched on the thread that owns them
+			if (InvokeRequired)
+			{
+				Invoke(new MethodInvoker(WorkerThread));
+				return;
+			}
 
 			// Verify that all settings have been completed if the user wants to send the package	
 			if(!m_radioJustPackage.Checked && !VerifyFTPSettings())
@@ -396,7 +402,16 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.PackageCollectedInfo
 				makeCab.StartInfo				= processInfo;
 				
 				// Run process
-				makeCab.Start();			
+				try
+				{
+					makeCab.Start();
+				}
+				catch (Exception)
+				{
+					CtxMsgBox.ShowWarning(this, "CDF_PACKAGE_INFO_", "$PAGE3_ERROR_FTPCOMMAND");
+					((Control)ParentWizard).Enabled = true;
+					return;
+				}
 			}
 
 			// Save FTPSettings if user wants to.
@@ -462,6 +477,11 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.PackageCollectedInfo
 
 				// Dump file , close file, then our work is done!
 				w.Close();
+			}
+			catch (System.IO.IOException)
+			{
+				CtxMsgBox.ShowError(this, "CDF_PACKAGE_INFO_", "$PAGE3_ERROR_DIRSECURITY", filePath);
+				return false;
 			}
 			catch (System.Security.SecurityException) 
 			{
