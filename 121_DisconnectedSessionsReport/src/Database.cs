@@ -336,8 +336,14 @@ namespace DisconnectedSessionsReport
                                 resultDataSet.Tables.Add(resultTable);
                         }
                     }
-                    catch (SystemException)
+                    catch (SystemException e)
                     {
+                        if (m_caughtException != e)
+                        {
+                            m_caughtException = e;
+                            m_exceptionMsg = DisconnectedSessionsReport.Resources.GetString("ErrorExecutingReportQuery") + "\n" + e.Message;
+                            m_report.LogError(m_exceptionMsg);
+                        }
                     }
                 }
             }
@@ -429,7 +435,7 @@ namespace DisconnectedSessionsReport
                 throw;
             }
 
-            if (ds.Tables["StartTime"].Rows.Count > 0)
+            if (ds.Tables["StartTime"].Rows.Count > 0 && !(ds.Tables["StartTime"].Rows[0][0] is DBNull))
             {
                 // We want to use the UTC time for all the report dates
                 // from the database, and we'll display them in the local timezone later.
@@ -472,7 +478,7 @@ namespace DisconnectedSessionsReport
                         + sqlStart
                         + " AND TIMESTAMP <= "
                         + sqlEnd
-                        + "\r\n    OR\r\n        TIMESTAMP =\r\n        (\r\n            SELECT MAX(TIMESTAMP)\r\n                FROM\r\n                    SDB_CONNECTIONHISTORY tsub\r\n                WHERE\r\n                    tsub.FK_SERVERID = FK_SERVERID\r\n                AND\r\n                    TIMESTAMP <= "
+                        + "\r\n    OR\r\n        TIMESTAMP =\r\n        (\r\n            SELECT MAX(TIMESTAMP)\r\n                FROM\r\n                    SDB_CONNECTIONHISTORY tsub\r\n                WHERE\r\n                    tsub.FK_SERVERID = SDB_CONNECTIONHISTORY.FK_SERVERID\r\n                AND\r\n                    TIMESTAMP <= "
                         + sqlStart
                         + "\r\n        )\r\n    )\r\n    ORDER BY TIMESTAMP ASC\r\n";
                     break;
@@ -490,7 +496,7 @@ namespace DisconnectedSessionsReport
                         + ReportFormatting.SQLDate(endTime.ToUniversalTime())
                         + "', 120)\r\n    SET @farmName   = '"
                         + farm
-                        + "'\r\n\r\nSELECT\r\n    FK_SERVERID,\r\n    TIMESTAMP,\r\n    DISCONNECTED\r\nFROM\r\n    SDB_CONNECTIONHISTORY\r\n        INNER JOIN LU_SERVER ON FK_SERVERID = PK_SERVERID\r\n        INNER JOIN LU_SERVERNAME ON FK_SERVERNAMEID = PK_SERVERNAMEID\r\n        INNER JOIN LU_FARMNAME ON FK_FARMNAMEID = PK_FARMNAMEID AND FARMNAME = @farmName\r\n        INNER JOIN RPT_PARAMETERS ON SERVERNAME = VALUE AND PARAMID = @valueId AND FK_JOBID = @pk_JobId\r\nWHERE\r\n    (\r\n        TIMESTAMP > @pStartTime AND TIMESTAMP <= @pEndTime\r\n    OR\r\n        TIMESTAMP =\r\n        (\r\n            SELECT MAX(TIMESTAMP)\r\n            FROM\r\n                SDB_CONNECTIONHISTORY tsub\r\n            WHERE\r\n                tsub.FK_SERVERID = FK_SERVERID\r\n            AND\r\n                TIMESTAMP <= @pStartTime\r\n        )\r\n    )\r\nORDER BY TIMESTAMP ASC\r\nEND";
+                        + "'\r\n\r\nSELECT\r\n    FK_SERVERID,\r\n    TIMESTAMP,\r\n    DISCONNECTED\r\nFROM\r\n    SDB_CONNECTIONHISTORY\r\n        INNER JOIN LU_SERVER ON FK_SERVERID = PK_SERVERID\r\n        INNER JOIN LU_SERVERNAME ON FK_SERVERNAMEID = PK_SERVERNAMEID\r\n        INNER JOIN LU_FARMNAME ON FK_FARMNAMEID = PK_FARMNAMEID AND FARMNAME = @farmName\r\n        INNER JOIN RPT_PARAMETERS ON SERVERNAME = VALUE AND PARAMID = @valueId AND FK_JOBID = @pk_JobId\r\nWHERE\r\n    (\r\n        TIMESTAMP > @pStartTime AND TIMESTAMP <= @pEndTime\r\n    OR\r\n        TIMESTAMP =\r\n        (\r\n            SELECT MAX(TIMESTAMP)\r\n            FROM\r\n                SDB_CONNECTIONHISTORY tsub\r\n            WHERE\r\n                tsub.FK_SERVERID = SDB_CONNECTIONHISTORY.FK_SERVERID\r\n            AND\r\n                TIMESTAMP <= @pStartTime\r\n        )\r\n    )\r\nORDER BY TIMESTAMP ASC\r\nEND";
                     break;
             }
 
