@@ -222,10 +222,20 @@ namespace Obrotro.PasswordManager.Admin.ADTool.HelperForms
 				{
 					IApplication app = (IApplication)entityInfo;
 					IApplicationManager cmoManager = new ApplicationManager();
-					// The rename only runs when the application validates; a false result still
-					// returns SUCCEEDED.
-					if (((IEntityInfo)app).Validate(new ValidationIssueList()) == true)
-						cmoManager.RenameApplication(StorageReference, app, textBoxNewName.Text.Trim(), progressHandler);
+					// The rename only runs when the application validates; a false result shows
+					// the first issue and returns ERROR.
+					ValidationIssueList issues = new ValidationIssueList();
+					if (((IEntityInfo)app).Validate(issues) == false)
+					{
+						HideStatusBar();
+						foreach (IValidationIssue issue in issues)
+						{
+							Display.Error(issue.Target + issue.Code);
+							break;
+						}
+						return TaskStatus.ERROR;
+					}
+					cmoManager.RenameApplication(StorageReference, app, textBoxNewName.Text.Trim(), progressHandler);
 					return TaskStatus.SUCCEEDED;
 				}
 				else
