@@ -982,13 +982,28 @@ namespace Obrotro.PasswordManager.Admin.ADTool
 
 		private void RefreshApplicationsImp(object nodeToSelect)
 		{
-			SetCursor(applicationTreeView, System.Windows.Forms.Cursors.WaitCursor);
-			Obrotro.PasswordManager.Admin.Entities.IApplicationList apps = GetApplications(ValueData.StoreInfo);
+			try
+			{
+				SetCursor(applicationTreeView, System.Windows.Forms.Cursors.WaitCursor);
+				Obrotro.PasswordManager.Admin.Entities.IApplicationList apps = GetApplications(ValueData.StoreInfo);
 			
-			// Update tree
-			applicationTreeView.Invoke(new TreeUpdater(this.UpdateTreeView), new object[]{apps, nodeToSelect});
-			
-			SetCursor(applicationTreeView, System.Windows.Forms.Cursors.Default);
+				// Update tree
+				applicationTreeView.Invoke(new TreeUpdater(this.UpdateTreeView), new object[]{apps, nodeToSelect});
+			}
+			catch (System.Exception ex)
+			{
+				Log.Error(ex);
+			}
+			finally
+			{
+				try
+				{
+					SetCursor(applicationTreeView, System.Windows.Forms.Cursors.Default);
+				}
+				catch (System.Exception)
+				{
+				}
+			}
 		}
 
 		private void UpdateTreeView(Obrotro.PasswordManager.Admin.Entities.IApplicationList apps, string nodeToSelect)
