@@ -313,6 +313,7 @@ namespace Obrotro.PasswordManager.Admin.ADTool
                 Graphics g = Graphics.FromImage(myBitmap);
                 SizeF strSize = new SizeF();
                 strSize = MeasureStringExtended(g, this.Text, this.Font, TaskLinkWidth);
+                g.Dispose(); myBitmap.Dispose();
                 // Setting Height can raise OnResize again. By then the text is already wrapped, so
                 // that pass keeps it.
                 this.Height = (int)strSize.Height;
