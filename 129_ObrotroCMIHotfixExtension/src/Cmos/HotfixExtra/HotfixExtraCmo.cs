@@ -256,9 +256,9 @@ namespace Obrotro.CMI.HotfixExtension.Cmos.HotfixExtra
         {
             get
             {
-                // Built from the hotfix name alone, so extra hotfixes with the same name on
-                // different servers get the same identifier.
-                return "HOTFIX_EXTRA:" + m_hotfix.Name;                                                
+                // Built from the server name and the hotfix name, so extra hotfixes with the same
+                // name on different servers get distinct identifiers.
+                return "HOTFIX_EXTRA:" + m_hotfix.ServerName + ":" + m_hotfix.Name;
             }
         }
 
