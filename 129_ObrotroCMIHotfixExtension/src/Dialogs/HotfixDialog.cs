@@ -208,7 +208,7 @@ namespace Obrotro.CMI.HotfixExtension.Dialogs
         }
 
         /// <summary>
-        /// Save and Save As also overwrite this with the name chosen in the save dialog.
+        /// Save As, and Save while this is null, set it to the name chosen in the save dialog.
         /// </summary>
         internal string FilePath
         {
@@ -324,7 +324,10 @@ namespace Obrotro.CMI.HotfixExtension.Dialogs
             // Cancelling the prompt leaves the path, the title and the dirty flag unchanged.
             if (saveResult == System.Windows.Forms.DialogResult.OK)
             {
-                m_filePath = m_saveFileDialog.FileName;
+                if (m_filePath == null)
+                {
+                    m_filePath = m_saveFileDialog.FileName;
+                }
 
                 // Update the form title to include the hotfix xml config file since we just saved it
                 string filename = Path.GetFileName(m_filePath);
@@ -338,7 +341,7 @@ namespace Obrotro.CMI.HotfixExtension.Dialogs
                 parent.Text = LocalisedString.Load("Hotfix_Config_", "$EditHotfixList_Text") + filename;
 
                 // Save the changes
-                if (HotfixConfiguration.SaveHotfixConfiguration(m_saveFileDialog.FileName, m_hotfixConfigurations))
+                if (HotfixConfiguration.SaveHotfixConfiguration(m_filePath, m_hotfixConfigurations))
                 {
                     m_fieldsDirty = false;
                 }
