@@ -66,8 +66,8 @@ namespace Obrotro.CMI.HotfixExtension.Export
         {
             foreach (CmoProperty property in columnsEntry)
             {
-                // A null property value throws here.
-                m_writer.Write(property.Value.ToString());
+                // A null property value is written as an empty cell.
+                m_writer.Write(Convert.ToString(property.Value));
                 m_writer.Write("\t");
             }
             m_writer.WriteLine();
@@ -132,7 +132,7 @@ namespace Obrotro.CMI.HotfixExtension.Export
         {
             foreach (CmoProperty property in columnsEntry)
             {
-                m_writer.Write(property.Value.ToString());
+                m_writer.Write(Quote(Convert.ToString(property.Value)));
                 m_writer.Write(",");
             }
             m_writer.WriteLine();
@@ -148,6 +148,13 @@ namespace Obrotro.CMI.HotfixExtension.Export
             return true;
         }
         #endregion
+
+        private static string Quote(string value)
+        {
+            if (value.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+                return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
+        }
     }
 
     /// <summary>
