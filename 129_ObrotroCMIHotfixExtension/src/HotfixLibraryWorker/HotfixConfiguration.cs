@@ -97,7 +97,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 			{
 				// FileMode.Open requires the file to exist. A missing file takes the error path
 				// below.
-				fileStream = new FileStream(configurationFile, FileMode.Open);
+				fileStream = new FileStream(configurationFile, FileMode.Open, FileAccess.Read);
 				hotfixConfiguration = (RootHotfixConfiguration)serializer.Deserialize(fileStream);
 			}
 			catch(Exception exp)
