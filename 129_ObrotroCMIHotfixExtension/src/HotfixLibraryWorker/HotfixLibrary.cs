@@ -107,7 +107,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 					BuildLibraryDelegate buildLibDel = new BuildLibraryDelegate(BuildLibraryWorker);
 					// Runs on a thread-pool thread and returns at once. Only the first plugin with
 					// a matching goid is used.
-					buildLibDel.BeginInvoke(iface, farmServers, null, null);
+					buildLibDel.BeginInvoke(iface, farmServers, new AsyncCallback(BuildLibraryDone), buildLibDel);
 					break;
 				}
 			}
@@ -126,7 +126,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 				{
 					iface.AddNewFarmsAndServers(farmServers);
 					BuildLibraryDelegate buildLibDel = new BuildLibraryDelegate(BuildLibraryWorker);
-					buildLibDel.BeginInvoke(iface, farmServers, null, null);
+					buildLibDel.BeginInvoke(iface, farmServers, new AsyncCallback(BuildLibraryDone), buildLibDel);
 					break;
 				}
 			}
@@ -164,6 +164,21 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 		}
 
 		private delegate bool BuildLibraryDelegate(IHotfixInterface iface, HybridDictionary farmServers);
+
+		private void BuildLibraryDone(IAsyncResult ar)
+		{
+			try
+			{
+				((BuildLibraryDelegate)ar.AsyncState).EndInvoke(ar);
+			}
+			catch (Exception exp)
+			{
+				HotfixLibrary.Tracer.LogErrMsg("Exception occured while building library.\n{0}", exp.ToString());
+				Interlocked.Exchange(ref m_bBuildLibraryThreadRunning, 0);
+				m_stoppedEvent.Set();
+			}
+		}
+
 		/// <summary>
 		/// Every exit path clears the busy flag and signals m_stoppedEvent. A new return path must
 		/// do the same, or queries keep reporting discovery running.
@@ -268,6 +283,8 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 				}
 			}
 			
+			Interlocked.Exchange(ref m_bBuildLibraryThreadRunning, 0);
+			m_stoppedEvent.Set();
 			if (bDiscoveryStatus)
 			{
 				RegistryHelper.ClearBackupRegistry();
