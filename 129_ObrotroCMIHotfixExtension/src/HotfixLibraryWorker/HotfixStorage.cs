@@ -7,7 +7,7 @@ using Obrotro.CMI.HotfixInterface.Data;
 namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
 {
 	[Serializable]
-	public class HotfixStorage 
+	public class HotfixStorage : ISerializable, IDeserializationCallback
 	{
 		public HotfixStorage()
 		{
