@@ -1043,7 +1043,7 @@ namespace Obrotro.CMI.HotfixExtension.HotfixLibraryWorker
             {
                 // The live tree is replaced wholesale rather than merged. If the copy fails
                 // partway, the cache stays partly rebuilt and the backup is kept for another try.
-                Registry.CurrentUser.DeleteSubKeyTree(c_registryPath);
+                Registry.CurrentUser.DeleteSubKeyTree(c_registryPath, false);
                 prodKey = Registry.CurrentUser.CreateSubKey(c_registryPath);
                 CopyRegistryKeysAndValues(key, prodKey);
             }
