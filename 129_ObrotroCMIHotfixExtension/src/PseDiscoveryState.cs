@@ -166,6 +166,20 @@ namespace Obrotro.CMI.HotfixExtension
             // to newNode. Copies of discarded children are simply dropped.
             bool thisOneToKeep = false;
 
+            // A node without a CboType is skipped, as in WalkCmoTree, and its kept children go to
+            // the parent.
+            if (node.Cmo.CboType == null)
+            {
+                foreach (CmoTreeNode child in node.Children)
+                {
+                    if (ConstructSupportedTree(parent, child))
+                    {
+                        thisOneToKeep = true;
+                    }
+                }
+                return thisOneToKeep;
+            }
+
             CmoTreeNode newNode = new CmoTreeNode(new HotfixContainerCmo(node.Cmo, node.Cmo.CboType));
 
             bool hasChildrenInTree;
