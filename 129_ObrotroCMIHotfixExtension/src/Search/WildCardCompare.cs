@@ -167,7 +167,7 @@ namespace Obrotro.CMI.HotfixExtension.Search
                     return false;
             }
 
-            index += (compWords[0].Length + 1);
+            index += compWords[0].Length;
 
             // Covers only the inner segments. Each search starts after the previous match, so the
             // segments must appear in pattern order.
@@ -177,7 +177,7 @@ namespace Obrotro.CMI.HotfixExtension.Search
                 if (index < 0)
                     return false;
                 else
-                    index += (compWords[i].Length + 1);
+                    index += compWords[i].Length;
             }
 
             // With a trailing '*' the last segment only has to appear after the earlier ones.
