@@ -143,6 +143,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.View
         {
             // Each Enabled value and each Visible value above is assigned again from the saved
             // configuration.
+            m_Config = ((Cmo.IConfigurableCmo)sender).GetConfiguration(true) as IWIConfiguration ?? m_Config;
             PopulateFromData();
         }
         #endregion
