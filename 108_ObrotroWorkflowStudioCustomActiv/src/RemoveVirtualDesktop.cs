@@ -67,8 +67,8 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
 
         #region Sync Parameters
         /// <summary>
-        /// Registered as object so that any type in BindTypes can be bound. The Group getter only
-        /// reads a single XdDesktopGroup from it through GetAs.
+        /// Registered as object so that any type in BindTypes can be bound. The Group getter takes
+        /// the desktop out of each XdDesktopGroup it holds.
         /// </summary>
         public static readonly DependencyProperty DesktopGroupProperty = System.Workflow.ComponentModel.DependencyProperty.Register("DesktopGroup", typeof(object), typeof(RemoveVirtualDesktop));
 
@@ -131,6 +131,14 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
 
                 XdDesktopGroup groupObj = null;
                 GetAs(DesktopGroup, ref groupObj);
+                if (groupObj == null && DesktopGroup is IEnumerable<XdDesktopGroup>)
+                {
+                    foreach (XdDesktopGroup group in (IEnumerable<XdDesktopGroup>)DesktopGroup)
+                    {
+                        group.Desktops.Remove(desktopObj);
+                    }
+                    return DesktopGroup;
+                }
 
                 // Every read changes the bound group object itself by removing the desktop from
                 // its Desktops. The value handed to the cmdlet is that same group without the
