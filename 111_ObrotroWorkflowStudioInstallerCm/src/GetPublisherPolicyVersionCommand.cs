@@ -67,14 +67,19 @@ namespace Obrotro.WorkflowStudio.InstallerCmdlets
             if ( ( Name == null ) || ( Name.Trim().Length == 0 ) )
             {
                 // A given Name takes precedence, and the strong name only supplies a missing one.
-                // If the strong name does not parse, Name stays blank and the pattern below
-                // matches any policy assembly.
+                // If the strong name does not parse, an error is written and nothing is enumerated.
                 if ( ( StrongName != null ) && ( StrongName.Trim().Length > 0 ) )
                 {
                     string name, version, culture, pkt;
                     if ( InstallerHelper.GetAssemblySNParts( StrongName, out name, out version, out culture, out pkt ) )
                     {
                         Name = name;
+                    }
+                    else
+                    {
+                        this.WriteError( new ErrorRecord( new ArgumentException(), Properties.Resources.ERR_PARAM_NOLIBNAME_GETPUBPOLVERSION, ErrorCategory.InvalidArgument,
+                            StrongName ) );
+                        return;
                     }
                 }
             }
