@@ -73,12 +73,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                         }
                         // With a wildcard, the filter becomes an anchored regex: "*" becomes ".*"
                         // and "?" becomes ".". For example, "web*" becomes "^web.*$". Other
-                        // characters keep their regex meaning as they are.
+                        // characters match only themselves.
                         if (vmNameFilter.Contains("*") || vmNameFilter.Contains("?"))
                         {
-                            vmNameFilter = string.Format("^{0}$", vmNameFilter.ToLower());
-                            vmNameFilter = vmNameFilter.Replace("*", ".*");
-                            vmNameFilter = vmNameFilter.Replace("?", ".");
+                            vmNameFilter = string.Format("^{0}$", Regex.Escape(vmNameFilter.ToLower()));
+                            vmNameFilter = vmNameFilter.Replace("\\*", ".*");
+                            vmNameFilter = vmNameFilter.Replace("\\?", ".");
                             if (Regex.IsMatch(ctxvm.name_label.ToLower(), vmNameFilter, RegexOptions.IgnoreCase))
                             {
                                 vms.Add(ctxvm);
