@@ -1589,8 +1589,8 @@ namespace Obrotro.CMI.PSE.Core.Classes.Binding
                 // Validation and the write run under the same guard, so the data-change event they
                 // cause is not synced back to the view.
                 UpdateInProgress = true;
-                ValidateInput(overrideAutoSync: false);
-                UpdateDataSource(overrideAutoSync: false);
+                if (ValidateInput(overrideAutoSync: false))
+                    UpdateDataSource(overrideAutoSync: false);
             }
             catch (Exception ex)
             {
