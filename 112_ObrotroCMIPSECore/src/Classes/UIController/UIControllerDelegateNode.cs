@@ -100,8 +100,8 @@ internal class UIControllerDelegateNode : UIControllerNode
 			{
 				// A new delegate removes the earlier one because delegates compare by target and
 				// method. Failures are logged, not rethrown.
-				PropertyDescriptor controllerPropInfo = UIControllerNode.GetPropertyDescriptor(MasterControl, m_propertyName);
-				controllerPropInfo.RemoveValueChanged(MasterControl, new EventHandler(Master_PropertyChanged));
+				PropertyDescriptor controllerPropInfo = UIControllerNode.GetPropertyDescriptor(control, m_propertyName);
+				controllerPropInfo.RemoveValueChanged(control, new EventHandler(Master_PropertyChanged));
 			}
 			catch (System.Exception ex)
 			{
