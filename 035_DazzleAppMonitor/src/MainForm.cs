@@ -702,8 +702,7 @@ namespace Dazzle.AppMonitor
                 else if (m.Msg == Win32.WM_USER + 106)
                 {
                     // Update config
-                    // LParam is ok to parse as it is guaranteed to be size contained.
-                    var lParamPtr = new IntPtr(m.LParam.ToInt32());
+                    var lParamPtr = m.LParam;
 
                     string data = Marshal.PtrToStringUni(lParamPtr);
 
