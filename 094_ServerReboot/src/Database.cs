@@ -861,9 +861,14 @@ END";
                         }
                         #endregion Extract data
                     } 
-                    catch (SystemException)
+                    catch (SystemException e)
                     {
-                        // Fall through - allow an exception description to go back as dataset if one has been defined.
+                        if (m_exceptionMsg == null)
+                        {
+                            m_caughtException = e;
+                            m_exceptionMsg = Resources.GetString("ErrorExecutingReportQuery") + "\n" + e.Message;
+                            m_report.LogError(m_exceptionMsg);
+                        }
                     }
                 }
             }
