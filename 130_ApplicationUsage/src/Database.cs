@@ -905,8 +905,14 @@ END";
                             }
                         }
                     }
-                    catch (SystemException)
+                    catch (SystemException e)
                     {
+                        if (m_exceptionMsg == null)
+                        {
+                            m_caughtException = e;
+                            m_exceptionMsg = Resources.GetString("ErrorExecutingReportQuery") + "\n" + e.Message;
+                            m_report.LogError(m_exceptionMsg);
+                        }
                     }
                 }
             }
