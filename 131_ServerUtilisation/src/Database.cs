@@ -837,8 +837,15 @@ END";
 						}
 						#endregion
 					}
-					catch(System.SystemException)
-					{}
+					catch(System.SystemException e)
+					{
+						if (m_exceptionMsg == null)
+						{
+							m_caughtException = e;
+							m_exceptionMsg = Resources.GetString("ErrorExecutingReportQuery") + "\n" + e.Message;
+							m_report.LogError(m_exceptionMsg);
+						}
+					}
 				}
 			}
 
