@@ -276,10 +276,9 @@ namespace Alerts
             if (m_jobID != 0)
             {
                 // Every exception thrown below, including the rethrows from the inner catch
-                // blocks, ends in the empty catch at the bottom of this block, so none of them
+                // blocks, ends in the catch at the bottom of this block, so none of them
                 // reaches the caller. Failures are reported only through m_exceptionMsg, which the
-                // finally block turns into an Error table. An exception that leaves m_exceptionMsg
-                // null produces no Error table.
+                // finally block turns into an Error table.
                 try
                 {
                 try
@@ -1280,7 +1279,7 @@ END";
                     resultDataSet.Tables.Add(alertsTable.Tables["AlertsFrequency"].Copy());
                     resultDataSet.Tables.Add(alertsTableView);
 
-                    if (startTime == DateTime.MinValue && alertsTable.Tables.Contains("MinStartTime"))
+                    if (startTime == DateTime.MinValue && alertsTable.Tables.Contains("MinStartTime") && alertsTable.Tables["MinStartTime"].Rows[0]["STARTTIME"] != DBNull.Value)
                     {
                         startTime = ((DateTime)alertsTable.Tables["MinStartTime"].Rows[0]["STARTTIME"]).ToLocalTime();
                     }
@@ -1369,8 +1368,14 @@ END";
                         resultDataSet.Tables.Add(orderedPerfAlertTable);
                     }
                 }
-                catch( Exception )
+                catch( Exception e )
                 {
+                    if (m_exceptionMsg == null)
+                    {
+                        m_caughtException = e;
+                        m_exceptionMsg = Alerts.Resources.GetString("ErrorExecutingReportQuery") + "\n" + e.Message;
+                        m_report.LogError(m_exceptionMsg);
+                    }
                 }
                 
             }
