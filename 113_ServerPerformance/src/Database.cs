@@ -1536,13 +1536,19 @@ GROUP BY server.VALUE, OBJECT
                         // A MIN aggregate with no GROUP BY always returns exactly one row, so
                         // Rows[0] is present. The value returned through the ref startTime is in
                         // local time.
-                        if(startTime == DateTime.MinValue && tempDataSet.Tables.Contains("MinStartTime"))
+                        if(startTime == DateTime.MinValue && tempDataSet.Tables.Contains("MinStartTime") && tempDataSet.Tables["MinStartTime"].Rows[0]["STARTTIME"] != DBNull.Value)
                         {
                             startTime = ((DateTime)tempDataSet.Tables["MinStartTime"].Rows[0]["STARTTIME"]).ToLocalTime();
                         }
                     }
-                    catch (SystemException)
+                    catch (SystemException e)
                     {
+                        if (m_exceptionMsg == null)
+                        {
+                            m_caughtException = e;
+                            m_exceptionMsg = Resources.GetString("ErrorExecutingReportQuery") + "\n" + e.Message;
+                            m_report.LogError(m_exceptionMsg);
+                        }
                     }
                 }
             }
