@@ -810,7 +810,7 @@ END";
                                 }
                             }
 
-                            if (startTime == DateTime.MinValue && pDataset.Tables.Contains("MinStartTime"))
+                            if (startTime == DateTime.MinValue && pDataset.Tables.Contains("MinStartTime") && pDataset.Tables["MinStartTime"].Rows[0]["STARTTIME"] != DBNull.Value)
                             {
                                 // MIN(STARTTIME) replaces the unset start so the caller can show
                                 // the real span. The bounds were sent as UTC, so the value is
@@ -832,8 +832,14 @@ END";
                             }
                         }  
                     }
-                    catch (SystemException)
+                    catch (SystemException e)
                     {
+                        if (m_exceptionMsg == null)
+                        {
+                            m_caughtException = e;
+                            m_exceptionMsg = Resources.GetString("ErrorExecutingReportQuery") + "\n" + e.Message;
+                            m_report.LogError(m_exceptionMsg);
+                        }
                     }
                 }
             }
