@@ -334,6 +334,7 @@ namespace Obrotro.PasswordManager.Admin.ADTool
                 Graphics g = Graphics.FromImage(myBitmap);
                 SizeF strSize = new SizeF();
                 strSize = MeasureStringExtended(g, this.Text, this.Font, TaskLinkWidth);
+                g.Dispose(); myBitmap.Dispose();
                 this.Height = (int)strSize.Height;
                 base.OnTextChanged(e);
             }
