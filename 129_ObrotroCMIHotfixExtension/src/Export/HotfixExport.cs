@@ -363,7 +363,7 @@ namespace Obrotro.CMI.HotfixExtension.Export
                 m_writer.WriteFullBeginTag("td");
                 m_writer.WriteLine();
                 m_writer.Indent++;
-                m_writer.WriteLine(property.Value.ToString());
+                m_writer.WriteLine(Convert.ToString(property.Value));
                 m_writer.Indent--;
                 m_writer.WriteEndTag("td");
                 m_writer.WriteLine();
