@@ -187,7 +187,7 @@ namespace UIHelper
                     SettingsRepository settingsRepository;
 
                     // Load the UserSettings class from the file
-                    using (FileStream stream = new FileStream(settingsFile, FileMode.Open))
+                    using (FileStream stream = new FileStream(settingsFile, FileMode.Open, FileAccess.Read))
                     {
                         XmlSerializer ser = new XmlSerializer(typeof(SettingsRepository));
                         settingsRepository = ser.Deserialize(stream) as SettingsRepository;
