@@ -23,7 +23,7 @@ namespace DAL
                 return "";
 
             byte[] filecontent = null;
-            using (FileStream fs = File.Open(files[0], System.IO.FileMode.Open))
+            using (FileStream fs = File.Open(files[0], System.IO.FileMode.Open, System.IO.FileAccess.Read))
             {
                 filecontent = new byte[fs.Length];
                 fs.Read(filecontent, 0, (int)fs.Length);
@@ -65,7 +65,7 @@ namespace DAL
                 return "";
 
             byte[] filecontent = null;
-            using (FileStream fs = File.Open(files[0], System.IO.FileMode.Open))
+            using (FileStream fs = File.Open(files[0], System.IO.FileMode.Open, System.IO.FileAccess.Read))
             {
                 filecontent = new byte[fs.Length];
                 fs.Read(filecontent, 0, (int)fs.Length);
@@ -102,7 +102,7 @@ namespace DAL
                 return "";
 
             byte[] filecontent = null;
-            using (FileStream fs = File.Open(files[0], System.IO.FileMode.Open))
+            using (FileStream fs = File.Open(files[0], System.IO.FileMode.Open, System.IO.FileAccess.Read))
             {
                 filecontent = new byte[fs.Length];
                 fs.Read(filecontent, 0, (int)fs.Length);
