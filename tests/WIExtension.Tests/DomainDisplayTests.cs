@@ -9,7 +9,7 @@ using Xunit;
 
 namespace WIExtension.Tests
 {
-    public class ManageAuthMendsW1
+    public class DomainDisplayTests
     {
         private static Control Find(Control parent, string name)
         {

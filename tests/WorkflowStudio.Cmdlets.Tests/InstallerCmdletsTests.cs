@@ -6,7 +6,7 @@ using Xunit;
 namespace WorkflowStudio.Cmdlets.Tests
 {
     /// <summary>The installer snap-in's cmdlets, as the example shell runs them, on names that point at one library among several.</summary>
-    public class InstallerMendsW3
+    public class InstallerCmdletsTests
     {
         [Fact]
         public void InstallerCmdlets_KeepToTheLibraryNamed_AndRefuseAStrongNameThatDoesNotParse()

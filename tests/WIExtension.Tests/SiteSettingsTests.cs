@@ -16,7 +16,7 @@ using Xunit;
 namespace WIExtension.Tests
 {
     /// <summary>Saving a PNAgent client's server settings and a site's explicit authentication pages (#87).</summary>
-    public class WIExtMendsW2
+    public class SiteSettingsTests
     {
         private static T Find<T>(Control parent, string name) where T : Control
         {

@@ -13,7 +13,7 @@ namespace Hotfix.Tests
 {
     // The hotfix filters' wildcard rule, the CSV export of the views, and a refresh of the hotfix
     // cache that finds nothing to rebuild.
-    public class HotfixMendsW8
+    public class HotfixLibraryTests
     {
         [Fact]
         public void InnerWildcardMatchesAnEmptyRunBetweenSegments()

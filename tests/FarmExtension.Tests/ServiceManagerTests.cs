@@ -7,7 +7,7 @@ using Xunit;
 
 namespace FarmExtension.Tests
 {
-    public class PseCoreMendsW5
+    public class ServiceManagerTests
     {
         // The configuration logging database is reached with the connection string the farm's settings build.
         [Fact]
