@@ -70,7 +70,7 @@ namespace ConsoleFramework.Tests
                     dialog.Controls.Find(anonymous.Value ? "anonymousRB" : "explicitRB", true).OfType<RadioButton>().Single(c => c.Visible).Checked = true;
                 if (add != null)
                     users.AllObjects.Add(add);
-                ((IButtonControl)(ok ? dialog.AcceptButton : dialog.CancelButton)).PerformClick();
+                (ok ? dialog.AcceptButton : dialog.CancelButton).PerformClick();
             };
             answer.Start();
             using (answer)

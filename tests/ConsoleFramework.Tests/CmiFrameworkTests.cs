@@ -72,7 +72,7 @@ namespace ConsoleFramework.Tests
             framework.RegisterExtension(second);
             Discover.Run(framework, DiscoveryRequest.CreateGlobalDiscoveryRequest(framework));
 
-            ICmo firstFarm = ((CmoTreeNode)first.TopNodes[0]).Cmo;
+            ICmo firstFarm = first.TopNodes[0].Cmo;
             ICmo secondFarm = second.TopNodes[0].Cmo;
             Assert.Equal(2, framework.GetGlobalObject("farm1").Cmos.Count);
             Assert.Same(secondFarm, Assert.Single(framework.GetCmosAssociatedWith(firstFarm).Cast<ICmo>()));

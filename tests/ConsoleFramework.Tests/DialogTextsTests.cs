@@ -12,7 +12,7 @@ using Xunit;
 
 namespace ConsoleFramework.Tests
 {
-    /// <summary>Dialogs and lists of the console whose words show whole (#66).</summary>
+    /// <summary>Dialogs and lists of the console whose words show whole.</summary>
     public class DialogTextsTests : IClassFixture<DiscoveredFarm>
     {
         private readonly DiscoveredFarm m_discovered;

@@ -67,7 +67,7 @@ namespace WIExtension.Tests
             return (IList<BasicPropertyPage>)builder.GetType().GetMethod("BuildPages", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(builder, null);
         }
 
-        /// <summary>Authentication Type's user name settings for Domain user name or UPN, Domain user name only and UPN only (#71).</summary>
+        /// <summary>Authentication Type's user name settings for Domain user name or UPN, Domain user name only and UPN only.</summary>
         private static string[] Descriptions(Form form)
         {
             form.Show();

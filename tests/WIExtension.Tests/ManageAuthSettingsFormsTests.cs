@@ -8,7 +8,7 @@ using Xunit;
 
 namespace WIExtension.Tests
 {
-    /// <summary>The settings dialogs of a web site's explicit authentication type, with their own words, in sight (#66).</summary>
+    /// <summary>The settings dialogs of a web site's explicit authentication type, with their own words, in sight.</summary>
     public class ManageAuthSettingsFormsTests
     {
         private static Transaction<IWIConfiguration> Site()

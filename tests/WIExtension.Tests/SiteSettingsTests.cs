@@ -15,7 +15,7 @@ using Xunit;
 
 namespace WIExtension.Tests
 {
-    /// <summary>Saving a PNAgent client's server settings and a site's explicit authentication pages (#87).</summary>
+    /// <summary>Saving a PNAgent client's server settings and a site's explicit authentication pages.</summary>
     public class SiteSettingsTests
     {
         private static T Find<T>(Control parent, string name) where T : Control
