@@ -106,7 +106,7 @@ namespace Obrotro.CpsSdk
         /// </summary>
         internal static App Create( long uid, string browserName, FarmConnection farmConnection  )
         {
-            App app = new App( farmConnection, new TypedKey<App>((object)uid ) );
+            App app = new App( farmConnection, new TypedKey<App>(uid ) );
 
             //set for a new app
             app.m_uid         = uid;
@@ -916,7 +916,7 @@ namespace Obrotro.CpsSdk
             {
                 //update the Uid incase it has been "worked around" earlier
                 m_uid = obj.GetUidProperty( "AppUID" );
-                SetKey( new TypedKey<App>( (object) m_uid ) );                
+                SetKey( new TypedKey<App>( m_uid ) );                
             }
 
             // A browser name is filled in only when it is null or empty, so one that is already
@@ -996,7 +996,7 @@ namespace Obrotro.CpsSdk
         /// </summary>
         private void LoadParentAppFolderKey( XmlDataObj obj )
         {
-            m_parentFolderKey = new TypedKey<AppFolder>( (object) obj.GetUidProperty( "FolderUID" ) );
+            m_parentFolderKey = new TypedKey<AppFolder>( obj.GetUidProperty( "FolderUID" ) );
             m_origParentKey   = m_parentFolderKey;
         }
 

@@ -920,7 +920,7 @@ namespace Obrotro.CpsSdk
 		[return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType="Obrotro.CpsSdk.ComInterop.WrapperMarshaler")]
 		public object /* variant */ EnumObjects(string type)
 		{
-			return InvokeMethod(type, "EnumObjects") as object;
+			return InvokeMethod(type, "EnumObjects");
 		}
 
 		/// <summary>

@@ -918,7 +918,7 @@ namespace Obrotro.CpsSdk
         private static void AddNewPerformanceMetrics(MonitoringProfile profile)
         {
             int currentItem = 0;
-            int numNewMetrics = (int)profile.ServerPerformanceMetrics.NewItems.Count;
+            int numNewMetrics = profile.ServerPerformanceMetrics.NewItems.Count;
             
             if (numNewMetrics > 0)
             {

@@ -121,7 +121,7 @@ namespace Obrotro.CpsSdk
             // Only the Basic group is filled and marked loaded here. The Parent group stays
             // unloaded.
             SetBasicMonitoringFolderData(profileFolder, contents);
-            profileFolder.OnGroupLoaded((int)GroupIds.Basic);
+            profileFolder.OnGroupLoaded(GroupIds.Basic);
 
             //Finish initialisation
             profileFolder.Initialise();
@@ -160,7 +160,7 @@ namespace Obrotro.CpsSdk
         /// This property gets the key of the folder containing this folder.
         /// it is set when a either the ParentfolderTypedKey is assigned
         /// </summary>
-        [PropertyGroup((int)GroupIds.Parent)]
+        [PropertyGroup(GroupIds.Parent)]
         [NoCopy]
         public string ParentFolderKey
         {
@@ -185,7 +185,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         /// This property gets the key of the folder containing this folder.
         /// </summary>
-        [PropertyGroup((int)GroupIds.Parent)]
+        [PropertyGroup(GroupIds.Parent)]
         [ComVisible(false)]
         public TypedKey<MonitoringProfileFolder> ParentFolderTypedKey
         {
@@ -224,7 +224,7 @@ namespace Obrotro.CpsSdk
         ///     Get and set local, human readable, name of the monitoring profile folder, 
         ///     which is not folder path.
         /// </summary>
-        [PropertyGroup((int)GroupIds.Basic)]
+        [PropertyGroup(GroupIds.Basic)]
         [Key(Primary = false)]
         public string Name
         {
@@ -252,7 +252,7 @@ namespace Obrotro.CpsSdk
                 OnPropertyModified("Name");
             }
         }
-        [PropertyGroup((int)GroupIds.Basic)]
+        [PropertyGroup(GroupIds.Basic)]
         public override String ObjectName
         {
             get { return Name; }
@@ -261,7 +261,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         ///     Get the distinguished name of MonitoringProfileFolder
         /// </summary>
-        [PropertyGroup((int)GroupIds.Basic)]
+        [PropertyGroup(GroupIds.Basic)]
         public string DN
         {
             // DN is read-only and built in SetBasicMonitoringFolderData from the root name, the
@@ -277,7 +277,7 @@ namespace Obrotro.CpsSdk
         /// This property gets the keys of the sub-folders of this folder.
         /// </summary>
         [NoBind]
-        [PropertyGroup((int)GroupIds.Basic)]
+        [PropertyGroup(GroupIds.Basic)]
         [NoCopy]
         public virtual StringCollection SubFolderKeys
         {
@@ -289,7 +289,7 @@ namespace Obrotro.CpsSdk
                 return TypedKeyCollection<MonitoringProfileFolder>.NullableStringCollection(SubFolderTypedKeys);
             }
         }
-        [PropertyGroup((int)GroupIds.Basic)]
+        [PropertyGroup(GroupIds.Basic)]
         [ComVisible(false)]
         public virtual TypedKeyCollection<MonitoringProfileFolder> SubFolderTypedKeys
         {
@@ -306,7 +306,7 @@ namespace Obrotro.CpsSdk
         ///     Provides a list of the monitoring profile keys (supplied from the object) 
         /// </summary>
         [NoBind]
-        [PropertyGroup((int)GroupIds.Basic)]
+        [PropertyGroup(GroupIds.Basic)]
         [NoCopy]
         public virtual StringCollection MonitoringProfileKeys
         {
@@ -336,7 +336,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         ///     Provides a list of monitoring profile keys (supplied from the object) 
         /// </summary>
-        [PropertyGroup((int)GroupIds.Basic)]
+        [PropertyGroup(GroupIds.Basic)]
         [ComVisible(false)]
         public virtual TypedKeyCollection<MonitoringProfile> MonitoringProfileTypedKeys
         {
@@ -717,7 +717,7 @@ namespace Obrotro.CpsSdk
                 if (results[result] == 0)
                 {
                     SetBasicMonitoringFolderData(pf, data[result]);
-                    pf.OnGroupLoaded((int)GroupIds.Basic);
+                    pf.OnGroupLoaded(GroupIds.Basic);
                 }
                 result++;
             }
@@ -805,7 +805,7 @@ namespace Obrotro.CpsSdk
                     long parentFolderSigned = ImaUtil.ConvertToSignedUid(parentUids[result]);
                     pf.m_parentFolderKey = new TypedKey<MonitoringProfileFolder>("Uid",
                         parentFolderSigned);
-                    pf.OnGroupLoaded((int)GroupIds.Parent);
+                    pf.OnGroupLoaded(GroupIds.Parent);
                 }
                 else if ((pf.IsRootFolder) &&
                     (results[result] == UnableToFindDataError))
@@ -813,7 +813,7 @@ namespace Obrotro.CpsSdk
                     pf.m_parentFolderKey = null;
                     results[result] = 0;
 
-                    pf.OnGroupLoaded((int)GroupIds.Parent);
+                    pf.OnGroupLoaded(GroupIds.Parent);
 
                 }
                 result++;
@@ -847,8 +847,8 @@ namespace Obrotro.CpsSdk
             m_uid = ImaUtil.ConvertToSignedUid(uid);
 
             //Mark all groups saved
-            OnGroupSaved((int)GroupIds.Basic);
-            OnGroupSaved((int)GroupIds.Parent);
+            OnGroupSaved(GroupIds.Basic);
+            OnGroupSaved(GroupIds.Parent);
 
             return new TypedKey<MonitoringProfileFolder>("Uid", m_uid);
         }

@@ -257,7 +257,7 @@ namespace Obrotro.CpsSdk.Base
             {
                 foreach (T collectionObj in this)
                 {
-                    KeyedObject keyedObject = (KeyedObject) collectionObj;
+                    KeyedObject keyedObject = collectionObj;
                     keyedObject.CurrentlyLoadingGroups = groupFlags;
                 }
 
@@ -267,7 +267,7 @@ namespace Obrotro.CpsSdk.Base
             {
                 foreach (T collectionObj in this)
                 {
-                    KeyedObject keyedObject = (KeyedObject) collectionObj;
+                    KeyedObject keyedObject = collectionObj;
                     keyedObject.CurrentlyLoadingGroups.Clear();
                 }
             }

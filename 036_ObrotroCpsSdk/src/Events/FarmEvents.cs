@@ -93,7 +93,7 @@ namespace Obrotro.CpsSdk.Events
                     // this UID. ids receives the per-item result codes, which go to
                     // ProcessImaResults before comUids[0] is read.
                     UInt64[] suids = { (UInt64)suid };
-                    UInt64[] comUids = wrapper.Interface.GetComUIDsByAppUIDs((UInt64[])suids, out ids);
+                    UInt64[] comUids = wrapper.Interface.GetComUIDsByAppUIDs(suids, out ids);
 
                     Ima.ImaUtil.ProcessImaResults(suids, ids, true);
 

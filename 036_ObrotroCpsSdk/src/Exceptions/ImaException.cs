@@ -421,274 +421,274 @@ namespace Obrotro.CpsSdk.Exceptions
 
         // IMA Error Codes--System Specific Errors (facility 0)
 
-        internal static readonly int IMA_RESULT_SUCCESS = (int)MakeImaResult(SUCCESS, SYSTEM, 0);
+        internal static readonly int IMA_RESULT_SUCCESS = MakeImaResult(SUCCESS, SYSTEM, 0);
         /// <summary>
         /// Success codes leave bit 31 clear, so they are zero or positive. Facility 0 code 1 is
         /// simply 1.
         /// </summary>
-        internal static readonly int IMA_RESULT_OPERATION_INCOMPLETE = (int)MakeImaResult(SUCCESS, SYSTEM, 1);
-        internal static readonly int IMA_RESULT_CALL_NEXT_HOOK = (int)MakeImaResult(SUCCESS, SYSTEM, 2);
-        internal static readonly int IMA_RESULT_DISCARD_MESSAGE = (int)MakeImaResult(SUCCESS, SYSTEM, 3);
-        internal static readonly int IMA_RESULT_CREATED_NEW = (int)MakeImaResult(SUCCESS, SYSTEM, 4);
-        internal static readonly int IMA_RESULT_FOUND_EXISTING = (int)MakeImaResult(SUCCESS, SYSTEM, 5);
+        internal static readonly int IMA_RESULT_OPERATION_INCOMPLETE = MakeImaResult(SUCCESS, SYSTEM, 1);
+        internal static readonly int IMA_RESULT_CALL_NEXT_HOOK = MakeImaResult(SUCCESS, SYSTEM, 2);
+        internal static readonly int IMA_RESULT_DISCARD_MESSAGE = MakeImaResult(SUCCESS, SYSTEM, 3);
+        internal static readonly int IMA_RESULT_CREATED_NEW = MakeImaResult(SUCCESS, SYSTEM, 4);
+        internal static readonly int IMA_RESULT_FOUND_EXISTING = MakeImaResult(SUCCESS, SYSTEM, 5);
         /// <summary>
         /// Same value as IMA_RESULT_FOUND_EXISTING, and not added to the table. An exception built
         /// from this code is therefore described as IMA_RESULT_FOUND_EXISTING.
         /// </summary>
-        internal static readonly int IMA_RESULT_FINDEXIST = (int)MakeImaResult(SUCCESS, SYSTEM, 5);
-        internal static readonly int IMA_RESULT_CONNECTION_IDLE = (int)MakeImaResult(SUCCESS, SYSTEM, 9);
-        internal static readonly int IMA_RESULT_ZONE_OBJECTS_UPDATE_IMCOMPLETE = (int)MakeImaResult(SUCCESS, SYSTEM, 10);
-        internal static readonly int IMA_RESULT_BAD_ZONE_EXISTS = (int)MakeImaResult(SUCCESS, SYSTEM, 11);
-        internal static readonly int IMA_RESULT_WSC_RECONNECT_INCOMPLETE = (int)MakeImaResult(SUCCESS, SYSTEM, 12);
+        internal static readonly int IMA_RESULT_FINDEXIST = MakeImaResult(SUCCESS, SYSTEM, 5);
+        internal static readonly int IMA_RESULT_CONNECTION_IDLE = MakeImaResult(SUCCESS, SYSTEM, 9);
+        internal static readonly int IMA_RESULT_ZONE_OBJECTS_UPDATE_IMCOMPLETE = MakeImaResult(SUCCESS, SYSTEM, 10);
+        internal static readonly int IMA_RESULT_BAD_ZONE_EXISTS = MakeImaResult(SUCCESS, SYSTEM, 11);
+        internal static readonly int IMA_RESULT_WSC_RECONNECT_INCOMPLETE = MakeImaResult(SUCCESS, SYSTEM, 12);
 
         /// <summary>
         /// With facility 0, an error is just the sign bit plus the code. Code 1 gives 0x80000001,
         /// which is -2147483647.
         /// </summary>
-        internal static readonly int IMA_RESULT_FAILURE = (int)MakeImaResult(ERROR, SYSTEM, 1);
-        internal static readonly int IMA_RESULT_NO_MEMORY = (int)MakeImaResult(ERROR, SYSTEM, 2);
-        internal static readonly int IMA_RESULT_INVALID_ARG = (int)MakeImaResult(ERROR, SYSTEM, 3);
-        internal static readonly int IMA_RESULT_UNKNOWN_MESSAGE = (int)MakeImaResult(ERROR, SYSTEM, 4);
-        internal static readonly int IMA_RESULT_DESTINATION_UNREACHABLE = (int)MakeImaResult(ERROR, SYSTEM, 5);
-        internal static readonly int IMA_RESULT_REFERENCE_COUNT_NOT_ZERO = (int)MakeImaResult(ERROR, SYSTEM, 6);
-        internal static readonly int IMA_RESULT_ENTRY_NOT_FOUND = (int)MakeImaResult(ERROR, SYSTEM, 7);
-        internal static readonly int IMA_RESULT_NETWORK_FAILURE = (int)MakeImaResult(ERROR, SYSTEM, 8);
-        internal static readonly int IMA_RESULT_NOT_IMPLEMENTED = (int)MakeImaResult(ERROR, SYSTEM, 9);
-        internal static readonly int IMA_RESULT_INVALID_MESSAGE = (int)MakeImaResult(ERROR, SYSTEM, 10);
-        internal static readonly int IMA_RESULT_TIMEOUT = (int)MakeImaResult(ERROR, SYSTEM, 11);
-        internal static readonly int IMA_RESULT_POINTER_IS_NULL = (int)MakeImaResult(ERROR, SYSTEM, 12);
-        internal static readonly int IMA_RESULT_UNINITIALIZED = (int)MakeImaResult(ERROR, SYSTEM, 13);
-        internal static readonly int IMA_RESULT_FINDITEM_FAILURE = (int)MakeImaResult(ERROR, SYSTEM, 14);
-        internal static readonly int IMA_RESULT_CREATEPOOL_FAILURE = (int)MakeImaResult(ERROR, SYSTEM, 15);
-        internal static readonly int IMA_RESULT_SUBSYS_NOT_FOUND = (int)MakeImaResult(ERROR, SYSTEM, 16);
+        internal static readonly int IMA_RESULT_FAILURE = MakeImaResult(ERROR, SYSTEM, 1);
+        internal static readonly int IMA_RESULT_NO_MEMORY = MakeImaResult(ERROR, SYSTEM, 2);
+        internal static readonly int IMA_RESULT_INVALID_ARG = MakeImaResult(ERROR, SYSTEM, 3);
+        internal static readonly int IMA_RESULT_UNKNOWN_MESSAGE = MakeImaResult(ERROR, SYSTEM, 4);
+        internal static readonly int IMA_RESULT_DESTINATION_UNREACHABLE = MakeImaResult(ERROR, SYSTEM, 5);
+        internal static readonly int IMA_RESULT_REFERENCE_COUNT_NOT_ZERO = MakeImaResult(ERROR, SYSTEM, 6);
+        internal static readonly int IMA_RESULT_ENTRY_NOT_FOUND = MakeImaResult(ERROR, SYSTEM, 7);
+        internal static readonly int IMA_RESULT_NETWORK_FAILURE = MakeImaResult(ERROR, SYSTEM, 8);
+        internal static readonly int IMA_RESULT_NOT_IMPLEMENTED = MakeImaResult(ERROR, SYSTEM, 9);
+        internal static readonly int IMA_RESULT_INVALID_MESSAGE = MakeImaResult(ERROR, SYSTEM, 10);
+        internal static readonly int IMA_RESULT_TIMEOUT = MakeImaResult(ERROR, SYSTEM, 11);
+        internal static readonly int IMA_RESULT_POINTER_IS_NULL = MakeImaResult(ERROR, SYSTEM, 12);
+        internal static readonly int IMA_RESULT_UNINITIALIZED = MakeImaResult(ERROR, SYSTEM, 13);
+        internal static readonly int IMA_RESULT_FINDITEM_FAILURE = MakeImaResult(ERROR, SYSTEM, 14);
+        internal static readonly int IMA_RESULT_CREATEPOOL_FAILURE = MakeImaResult(ERROR, SYSTEM, 15);
+        internal static readonly int IMA_RESULT_SUBSYS_NOT_FOUND = MakeImaResult(ERROR, SYSTEM, 16);
         /// <summary>
         /// The code number is taken from the USER facility constant (19), not a literal. Changing
         /// USER would also change this code.
         /// </summary>
-        internal static readonly int IMA_RESULT_PS_UNINITIALIZED = (int)MakeImaResult(ERROR, SYSTEM, USER);
-        internal static readonly int IMA_RESULT_REGMAPFAIL = (int)MakeImaResult(ERROR, SYSTEM, 20);
-        internal static readonly int IMA_RESULT_DEST_TOO_SMALL = (int)MakeImaResult(ERROR, SYSTEM, 21);
+        internal static readonly int IMA_RESULT_PS_UNINITIALIZED = MakeImaResult(ERROR, SYSTEM, USER);
+        internal static readonly int IMA_RESULT_REGMAPFAIL = MakeImaResult(ERROR, SYSTEM, 20);
+        internal static readonly int IMA_RESULT_DEST_TOO_SMALL = MakeImaResult(ERROR, SYSTEM, 21);
         /// <summary>
         /// The code number comes from the ADMIN constant (22), so it moves if ADMIN changes.
         /// </summary>
-        internal static readonly int IMA_RESULT_ACCESS_DENIED = (int)MakeImaResult(ERROR, SYSTEM, ADMIN);
-        internal static readonly int IMA_RESULT_NOT_SHUTTING_DOWN = (int)MakeImaResult(ERROR, SYSTEM, 23);
-        internal static readonly int IMA_RESULT_MUSTLOAD_FAILURE = (int)MakeImaResult(ERROR, SYSTEM, 24);
-        internal static readonly int IMA_RESULT_CREATELOCK_FAILURE = (int)MakeImaResult(ERROR, SYSTEM, 25);
-        internal static readonly int IMA_RESULT_SHUTDOWN_FAILURE = (int)MakeImaResult(ERROR, SYSTEM, 26);
-        internal static readonly int IMA_RESULT_SENDWAIT_FAILURE = (int)MakeImaResult(ERROR, SYSTEM, 28);
-        internal static readonly int IMA_RESULT_NO_COLLECTORS = (int)MakeImaResult(ERROR, SYSTEM, 29);
-        internal static readonly int IMA_RESULT_UPDATED = (int)MakeImaResult(ERROR, SYSTEM, 30);
-        internal static readonly int IMA_RESULT_NO_CHANGE = (int)MakeImaResult(ERROR, SYSTEM, 31);
-        internal static readonly int IMA_RESULT_LEGACY_NOT_ENABLED = (int)MakeImaResult(ERROR, SYSTEM, 32);
-        internal static readonly int IMA_RESULT_VALUE_ALREADY_CREATED = (int)MakeImaResult(ERROR, SYSTEM, 33);
-        internal static readonly int IMA_RESULT_UID_EXCEEDED_BOUNDS = (int)MakeImaResult(ERROR, SYSTEM, 34);
-        internal static readonly int IMA_RESULT_NO_EVENTS = (int)MakeImaResult(ERROR, SYSTEM, 35);
-        internal static readonly int IMA_RESULT_NOT_FOUND = (int)MakeImaResult(ERROR, SYSTEM, 36);
-        internal static readonly int IMA_RESULT_ALREADY_EXISTS = (int)MakeImaResult(ERROR, SYSTEM, 37);
+        internal static readonly int IMA_RESULT_ACCESS_DENIED = MakeImaResult(ERROR, SYSTEM, ADMIN);
+        internal static readonly int IMA_RESULT_NOT_SHUTTING_DOWN = MakeImaResult(ERROR, SYSTEM, 23);
+        internal static readonly int IMA_RESULT_MUSTLOAD_FAILURE = MakeImaResult(ERROR, SYSTEM, 24);
+        internal static readonly int IMA_RESULT_CREATELOCK_FAILURE = MakeImaResult(ERROR, SYSTEM, 25);
+        internal static readonly int IMA_RESULT_SHUTDOWN_FAILURE = MakeImaResult(ERROR, SYSTEM, 26);
+        internal static readonly int IMA_RESULT_SENDWAIT_FAILURE = MakeImaResult(ERROR, SYSTEM, 28);
+        internal static readonly int IMA_RESULT_NO_COLLECTORS = MakeImaResult(ERROR, SYSTEM, 29);
+        internal static readonly int IMA_RESULT_UPDATED = MakeImaResult(ERROR, SYSTEM, 30);
+        internal static readonly int IMA_RESULT_NO_CHANGE = MakeImaResult(ERROR, SYSTEM, 31);
+        internal static readonly int IMA_RESULT_LEGACY_NOT_ENABLED = MakeImaResult(ERROR, SYSTEM, 32);
+        internal static readonly int IMA_RESULT_VALUE_ALREADY_CREATED = MakeImaResult(ERROR, SYSTEM, 33);
+        internal static readonly int IMA_RESULT_UID_EXCEEDED_BOUNDS = MakeImaResult(ERROR, SYSTEM, 34);
+        internal static readonly int IMA_RESULT_NO_EVENTS = MakeImaResult(ERROR, SYSTEM, 35);
+        internal static readonly int IMA_RESULT_NOT_FOUND = MakeImaResult(ERROR, SYSTEM, 36);
+        internal static readonly int IMA_RESULT_ALREADY_EXISTS = MakeImaResult(ERROR, SYSTEM, 37);
         /// <summary>
         /// The code number comes from ID_PRINTER (38), so it moves if ID_PRINTER changes.
         /// </summary>
-        internal static readonly int IMA_RESULT_GROUP_ALREADY_EXISTS = (int)MakeImaResult(ERROR, SYSTEM, ID_PRINTER);
-        internal static readonly int IMA_RESULT_NOT_A_GROUP = (int)MakeImaResult(ERROR, SYSTEM, 39);
-        internal static readonly int IMA_RESULT_GROUP_DIR_ACCESS_FAILURE = (int)MakeImaResult(ERROR, SYSTEM, 40);
-        internal static readonly int IMA_RESULT_EOF = (int)MakeImaResult(ERROR, SYSTEM, 41);
-        internal static readonly int IMA_RESULT_REGISTRY_ERROR = (int)MakeImaResult(ERROR, SYSTEM, 42);
-        internal static readonly int IMA_RESULT_DSN_OPEN_FAILURE = (int)MakeImaResult(ERROR, SYSTEM, 43);
-        internal static readonly int IMA_RESULT_REMOVING_PSSERVER = (int)MakeImaResult(ERROR, SYSTEM, 44);
+        internal static readonly int IMA_RESULT_GROUP_ALREADY_EXISTS = MakeImaResult(ERROR, SYSTEM, ID_PRINTER);
+        internal static readonly int IMA_RESULT_NOT_A_GROUP = MakeImaResult(ERROR, SYSTEM, 39);
+        internal static readonly int IMA_RESULT_GROUP_DIR_ACCESS_FAILURE = MakeImaResult(ERROR, SYSTEM, 40);
+        internal static readonly int IMA_RESULT_EOF = MakeImaResult(ERROR, SYSTEM, 41);
+        internal static readonly int IMA_RESULT_REGISTRY_ERROR = MakeImaResult(ERROR, SYSTEM, 42);
+        internal static readonly int IMA_RESULT_DSN_OPEN_FAILURE = MakeImaResult(ERROR, SYSTEM, 43);
+        internal static readonly int IMA_RESULT_REMOVING_PSSERVER = MakeImaResult(ERROR, SYSTEM, 44);
         /// <summary>
         /// The code number comes from RUNTIME (45), so it moves if RUNTIME changes.
         /// </summary>
-        internal static readonly int IMA_RESULT_NO_REPLY_SENT = (int)MakeImaResult(ERROR, SYSTEM, RUNTIME);
-        internal static readonly int IMA_RESULT_PLUGIN_FAILED_VERIFY = (int)MakeImaResult(ERROR, SYSTEM, 46);
-        internal static readonly int IMA_RESULT_FILE_NOT_FOUND = (int)MakeImaResult(ERROR, SYSTEM, 47);
+        internal static readonly int IMA_RESULT_NO_REPLY_SENT = MakeImaResult(ERROR, SYSTEM, RUNTIME);
+        internal static readonly int IMA_RESULT_PLUGIN_FAILED_VERIFY = MakeImaResult(ERROR, SYSTEM, 46);
+        internal static readonly int IMA_RESULT_FILE_NOT_FOUND = MakeImaResult(ERROR, SYSTEM, 47);
         /// <summary>
         /// The code number comes from REMOTE_ACCESS (48), so it moves if REMOTE_ACCESS changes.
         /// </summary>
-        internal static readonly int IMA_RESULT_PLUGIN_ENTRY_NOT_FOUND = (int)MakeImaResult(ERROR, SYSTEM, REMOTE_ACCESS);
-        internal static readonly int IMA_RESULT_CLOSED = (int)MakeImaResult(ERROR, SYSTEM, 49);
-        internal static readonly int IMA_RESULT_PATH_NAME_TOO_LONG = (int)MakeImaResult(ERROR, SYSTEM, 50);
-        internal static readonly int IMA_RESULT_CREATEMESSAGEPORT_FAILED = (int)MakeImaResult(ERROR, SYSTEM, 51);
-        internal static readonly int IMA_RESULT_ALTADDRESS_NOT_DEFINED = (int)MakeImaResult(ERROR, SYSTEM, 52);
-        internal static readonly int IMA_RESULT_WOULD_BLOCK = (int)MakeImaResult(ERROR, SYSTEM, 53);
-        internal static readonly int IMA_RESULT_ALREADY_CLOSED = (int)MakeImaResult(ERROR, SYSTEM, 54);
-        internal static readonly int IMA_RESULT_TOO_BUSY = (int)MakeImaResult(ERROR, SYSTEM, 55);
-        internal static readonly int IMA_RESULT_HOST_SHUTTING_DOWN = (int)MakeImaResult(ERROR, SYSTEM, 56);
-        internal static readonly int IMA_RESULT_PORT_IN_USE = (int)MakeImaResult(ERROR, SYSTEM, 57);
-        internal static readonly int IMA_RESULT_NOT_SUPPORTED = (int)MakeImaResult(ERROR, SYSTEM, 58);
-        internal static readonly int IMA_RESULT_NOT_TRUSTED = (int)MakeImaResult(ERROR, SYSTEM, 59);
-        internal static readonly int IMA_RESULT_WRITE_TO_LOG_FAILED = (int)MakeImaResult(ERROR, SYSTEM, 60);
-        internal static readonly int IMA_RESULT_NOT_AVAILABLE_IN_SR = (int)MakeImaResult(ERROR, SYSTEM, 61);
-        internal static readonly int IMA_RESULT_LOG_TESTCONN_FAILED = (int)MakeImaResult(ERROR, SYSTEM, 62);
-        internal static readonly int IMA_RESULT_LOG_CLEARLOG_FAILED = (int)MakeImaResult(ERROR, SYSTEM, 63);
-        internal static readonly int IMA_RESULT_IMADS_TO_XML_FAILED = (int)MakeImaResult(ERROR, SYSTEM, 64);
-        internal static readonly int IMA_RESULT_INCONSISTENT_XML_KEY_TYPE = (int)MakeImaResult(ERROR, SYSTEM, 65);
-        internal static readonly int IMA_RESULT_BAD_XML_TAG = (int)MakeImaResult(ERROR, SYSTEM, 66);
-        internal static readonly int IMA_RESULT_BAD_XML_PARAM = (int)MakeImaResult(ERROR, SYSTEM, 67);
-        internal static readonly int IMA_RESULT_INVALID_FARM_TYPE = (int)MakeImaResult(ERROR, SYSTEM, 68);
-        internal static readonly int IMA_RESULT_LOG_TESTCONN_IMPERSONATE_FAILED = (int)MakeImaResult(ERROR, SYSTEM, 69);
-        internal static readonly int IMA_RESULT_LOG_TESTCONN_TRANSACTION_FAILED = (int)MakeImaResult(ERROR, SYSTEM, 70);
-        internal static readonly int IMA_RESULT_BAD_FARM_TYPE = (int)MakeImaResult(ERROR, SYSTEM, 71);
-        internal static readonly int IMA_RESULT_INVALID_LICENSE_SERVER = (int)MakeImaResult(ERROR, SYSTEM, 72);
-        internal static readonly int IMA_RESULT_INCOMPATIBLE_LICENSE_SERVER = (int)MakeImaResult(ERROR, SYSTEM, 73);
+        internal static readonly int IMA_RESULT_PLUGIN_ENTRY_NOT_FOUND = MakeImaResult(ERROR, SYSTEM, REMOTE_ACCESS);
+        internal static readonly int IMA_RESULT_CLOSED = MakeImaResult(ERROR, SYSTEM, 49);
+        internal static readonly int IMA_RESULT_PATH_NAME_TOO_LONG = MakeImaResult(ERROR, SYSTEM, 50);
+        internal static readonly int IMA_RESULT_CREATEMESSAGEPORT_FAILED = MakeImaResult(ERROR, SYSTEM, 51);
+        internal static readonly int IMA_RESULT_ALTADDRESS_NOT_DEFINED = MakeImaResult(ERROR, SYSTEM, 52);
+        internal static readonly int IMA_RESULT_WOULD_BLOCK = MakeImaResult(ERROR, SYSTEM, 53);
+        internal static readonly int IMA_RESULT_ALREADY_CLOSED = MakeImaResult(ERROR, SYSTEM, 54);
+        internal static readonly int IMA_RESULT_TOO_BUSY = MakeImaResult(ERROR, SYSTEM, 55);
+        internal static readonly int IMA_RESULT_HOST_SHUTTING_DOWN = MakeImaResult(ERROR, SYSTEM, 56);
+        internal static readonly int IMA_RESULT_PORT_IN_USE = MakeImaResult(ERROR, SYSTEM, 57);
+        internal static readonly int IMA_RESULT_NOT_SUPPORTED = MakeImaResult(ERROR, SYSTEM, 58);
+        internal static readonly int IMA_RESULT_NOT_TRUSTED = MakeImaResult(ERROR, SYSTEM, 59);
+        internal static readonly int IMA_RESULT_WRITE_TO_LOG_FAILED = MakeImaResult(ERROR, SYSTEM, 60);
+        internal static readonly int IMA_RESULT_NOT_AVAILABLE_IN_SR = MakeImaResult(ERROR, SYSTEM, 61);
+        internal static readonly int IMA_RESULT_LOG_TESTCONN_FAILED = MakeImaResult(ERROR, SYSTEM, 62);
+        internal static readonly int IMA_RESULT_LOG_CLEARLOG_FAILED = MakeImaResult(ERROR, SYSTEM, 63);
+        internal static readonly int IMA_RESULT_IMADS_TO_XML_FAILED = MakeImaResult(ERROR, SYSTEM, 64);
+        internal static readonly int IMA_RESULT_INCONSISTENT_XML_KEY_TYPE = MakeImaResult(ERROR, SYSTEM, 65);
+        internal static readonly int IMA_RESULT_BAD_XML_TAG = MakeImaResult(ERROR, SYSTEM, 66);
+        internal static readonly int IMA_RESULT_BAD_XML_PARAM = MakeImaResult(ERROR, SYSTEM, 67);
+        internal static readonly int IMA_RESULT_INVALID_FARM_TYPE = MakeImaResult(ERROR, SYSTEM, 68);
+        internal static readonly int IMA_RESULT_LOG_TESTCONN_IMPERSONATE_FAILED = MakeImaResult(ERROR, SYSTEM, 69);
+        internal static readonly int IMA_RESULT_LOG_TESTCONN_TRANSACTION_FAILED = MakeImaResult(ERROR, SYSTEM, 70);
+        internal static readonly int IMA_RESULT_BAD_FARM_TYPE = MakeImaResult(ERROR, SYSTEM, 71);
+        internal static readonly int IMA_RESULT_INVALID_LICENSE_SERVER = MakeImaResult(ERROR, SYSTEM, 72);
+        internal static readonly int IMA_RESULT_INCOMPATIBLE_LICENSE_SERVER = MakeImaResult(ERROR, SYSTEM, 73);
 
         // IMA Error Codes--Distribution Errors (facility 4)
 
-        internal static readonly int IMA_RESULT_FILE_OPEN_FAILURE = (int)MakeImaResult(ERROR, DISTRIBUTION, 1);
-        internal static readonly int IMA_RESULT_SESSION_REQUEST_DENIED = (int)MakeImaResult(ERROR, DISTRIBUTION, 2);
-        internal static readonly int IMA_RESULT_JOB_NOT_FOUND = (int)MakeImaResult(ERROR, DISTRIBUTION, 3);
-        internal static readonly int IMA_RESULT_SESSION_NOT_FOUND = (int)MakeImaResult(ERROR, DISTRIBUTION, 4);
-        internal static readonly int IMA_RESULT_FILE_SEEK_FAILURE = (int)MakeImaResult(ERROR, DISTRIBUTION, 5);
-        internal static readonly int IMA_RESULT_FILE_READ_FAILURE = (int)MakeImaResult(ERROR, DISTRIBUTION, 6);
-        internal static readonly int IMA_RESULT_FILE_WRITE_FAILURE = (int)MakeImaResult(ERROR, DISTRIBUTION, 7);
-        internal static readonly int IMA_RESULT_JOB_CANNOT_BE_UPDATED = (int)MakeImaResult(ERROR, DISTRIBUTION, 8);
-        internal static readonly int IMA_RESULT_NO_TARGET_HOSTS = (int)MakeImaResult(ERROR, DISTRIBUTION, 9);
-        internal static readonly int IMA_RESULT_NO_SOURCE_FILES = (int)MakeImaResult(ERROR, DISTRIBUTION, 10);
+        internal static readonly int IMA_RESULT_FILE_OPEN_FAILURE = MakeImaResult(ERROR, DISTRIBUTION, 1);
+        internal static readonly int IMA_RESULT_SESSION_REQUEST_DENIED = MakeImaResult(ERROR, DISTRIBUTION, 2);
+        internal static readonly int IMA_RESULT_JOB_NOT_FOUND = MakeImaResult(ERROR, DISTRIBUTION, 3);
+        internal static readonly int IMA_RESULT_SESSION_NOT_FOUND = MakeImaResult(ERROR, DISTRIBUTION, 4);
+        internal static readonly int IMA_RESULT_FILE_SEEK_FAILURE = MakeImaResult(ERROR, DISTRIBUTION, 5);
+        internal static readonly int IMA_RESULT_FILE_READ_FAILURE = MakeImaResult(ERROR, DISTRIBUTION, 6);
+        internal static readonly int IMA_RESULT_FILE_WRITE_FAILURE = MakeImaResult(ERROR, DISTRIBUTION, 7);
+        internal static readonly int IMA_RESULT_JOB_CANNOT_BE_UPDATED = MakeImaResult(ERROR, DISTRIBUTION, 8);
+        internal static readonly int IMA_RESULT_NO_TARGET_HOSTS = MakeImaResult(ERROR, DISTRIBUTION, 9);
+        internal static readonly int IMA_RESULT_NO_SOURCE_FILES = MakeImaResult(ERROR, DISTRIBUTION, 10);
 
         // IMA Error Codes--User and group Errors (facility 19)
-        internal static readonly int IMA_RESULT_MORE_ITEMS = (int)MakeImaResult(ERROR, USER, 1);
-        internal static readonly int IMA_RESULT_INVALID_ACCOUNT = (int)MakeImaResult(ERROR, USER, 2);
-        internal static readonly int IMA_RESULT_INVALID_PASSWORD = (int)MakeImaResult(ERROR, USER, 3);
-        internal static readonly int IMA_RESULT_EXPIRED_PASSWORD = (int)MakeImaResult(ERROR, USER, 4);
-        internal static readonly int IMA_RESULT_GROUP_IGNORED = (int)MakeImaResult(ERROR, USER, 5);
-        internal static readonly int IMA_RESULT_BUILTIN_GROUP = (int)MakeImaResult(ERROR, USER, 6);
-        internal static readonly int IMA_RESULT_DC_NOT_AVAILABLE = (int)MakeImaResult(ERROR, USER, 7);
-        internal static readonly int IMA_RESULT_NW_CLIENT_NOT_INSTALLED = (int)MakeImaResult(ERROR, USER, 8);
-        internal static readonly int IMA_RESULT_ACCOUNT_LOCKED_OUT = (int)MakeImaResult(ERROR, USER, 9);
-        internal static readonly int IMA_RESULT_INVALID_LOGON_HOURS = (int)MakeImaResult(ERROR, USER, 10);
-        internal static readonly int IMA_RESULT_ACCOUNT_DISABLED = (int)MakeImaResult(ERROR, USER, 11);
-        internal static readonly int IMA_RESULT_PREFERRED_TREE_NOT_SET = (int)MakeImaResult(ERROR, USER, 12);
-        internal static readonly int IMA_RESULT_EXPIRED_ACCOUNT = (int)MakeImaResult(ERROR, USER, 13);
+        internal static readonly int IMA_RESULT_MORE_ITEMS = MakeImaResult(ERROR, USER, 1);
+        internal static readonly int IMA_RESULT_INVALID_ACCOUNT = MakeImaResult(ERROR, USER, 2);
+        internal static readonly int IMA_RESULT_INVALID_PASSWORD = MakeImaResult(ERROR, USER, 3);
+        internal static readonly int IMA_RESULT_EXPIRED_PASSWORD = MakeImaResult(ERROR, USER, 4);
+        internal static readonly int IMA_RESULT_GROUP_IGNORED = MakeImaResult(ERROR, USER, 5);
+        internal static readonly int IMA_RESULT_BUILTIN_GROUP = MakeImaResult(ERROR, USER, 6);
+        internal static readonly int IMA_RESULT_DC_NOT_AVAILABLE = MakeImaResult(ERROR, USER, 7);
+        internal static readonly int IMA_RESULT_NW_CLIENT_NOT_INSTALLED = MakeImaResult(ERROR, USER, 8);
+        internal static readonly int IMA_RESULT_ACCOUNT_LOCKED_OUT = MakeImaResult(ERROR, USER, 9);
+        internal static readonly int IMA_RESULT_INVALID_LOGON_HOURS = MakeImaResult(ERROR, USER, 10);
+        internal static readonly int IMA_RESULT_ACCOUNT_DISABLED = MakeImaResult(ERROR, USER, 11);
+        internal static readonly int IMA_RESULT_PREFERRED_TREE_NOT_SET = MakeImaResult(ERROR, USER, 12);
+        internal static readonly int IMA_RESULT_EXPIRED_ACCOUNT = MakeImaResult(ERROR, USER, 13);
         /// <summary>
         /// Built with SUCCESS, so it is positive: 0x00130001, which is 1245185. Code 1 here and
         /// IMA_RESULT_MORE_ITEMS differ only in bit 31, so both can be in the table.
         /// </summary>
-        internal static readonly int IMA_RESULT_ADSI_NOT_INSTALLED = (int)MakeImaResult(SUCCESS, USER, 1);
-        internal static readonly int IMA_RESULT_SECURITY_INFO_INCOMPLETE = (int)MakeImaResult(SUCCESS, USER, 2);
+        internal static readonly int IMA_RESULT_ADSI_NOT_INSTALLED = MakeImaResult(SUCCESS, USER, 1);
+        internal static readonly int IMA_RESULT_SECURITY_INFO_INCOMPLETE = MakeImaResult(SUCCESS, USER, 2);
 
         // IMA Error Codes--Administration Errors (facility 22)
-        internal static readonly int IMA_RESULT_NODE_NOT_FOUND = (int)MakeImaResult(ERROR, ADMIN, 1);
-        internal static readonly int IMA_RESULT_NODE_NAME_INVALID = (int)MakeImaResult(ERROR, ADMIN, 2);
-        internal static readonly int IMA_RESULT_NODE_NOT_EMPTY = (int)MakeImaResult(ERROR, ADMIN, 3);
-        internal static readonly int IMA_RESULT_NODE_MOVE_DENIED = (int)MakeImaResult(ERROR, ADMIN, 4);
-        internal static readonly int IMA_RESULT_NODE_NAME_NOT_UNIQUE = (int)MakeImaResult(ERROR, ADMIN, 5);
-        internal static readonly int IMA_RESULT_NODE_RENAME_DENIED = (int)MakeImaResult(ERROR, ADMIN, 6);
-        internal static readonly int IMA_RESULT_CONSTRAINT_VIOLATION = (int)MakeImaResult(ERROR, ADMIN, 7);
-        internal static readonly int IMA_RESULT_LDAP_PROTOCOL_ERROR = (int)MakeImaResult(ERROR, ADMIN, 8);
-        internal static readonly int IMA_RESULT_LDAP_SERVER_DOWN = (int)MakeImaResult(ERROR, ADMIN, 9);
-        internal static readonly int IMA_RESULT_NODE_DELETE_DENIED = (int)MakeImaResult(ERROR, ADMIN, 12);
-        internal static readonly int IMA_RESULT_CANNOTCHANGE_PASSWORD = (int)MakeImaResult(ERROR, ADMIN, 15);
-        internal static readonly int IMA_RESULT_CANNOTCHANGE_LAST_RW = (int)MakeImaResult(ERROR, ADMIN, 16);
+        internal static readonly int IMA_RESULT_NODE_NOT_FOUND = MakeImaResult(ERROR, ADMIN, 1);
+        internal static readonly int IMA_RESULT_NODE_NAME_INVALID = MakeImaResult(ERROR, ADMIN, 2);
+        internal static readonly int IMA_RESULT_NODE_NOT_EMPTY = MakeImaResult(ERROR, ADMIN, 3);
+        internal static readonly int IMA_RESULT_NODE_MOVE_DENIED = MakeImaResult(ERROR, ADMIN, 4);
+        internal static readonly int IMA_RESULT_NODE_NAME_NOT_UNIQUE = MakeImaResult(ERROR, ADMIN, 5);
+        internal static readonly int IMA_RESULT_NODE_RENAME_DENIED = MakeImaResult(ERROR, ADMIN, 6);
+        internal static readonly int IMA_RESULT_CONSTRAINT_VIOLATION = MakeImaResult(ERROR, ADMIN, 7);
+        internal static readonly int IMA_RESULT_LDAP_PROTOCOL_ERROR = MakeImaResult(ERROR, ADMIN, 8);
+        internal static readonly int IMA_RESULT_LDAP_SERVER_DOWN = MakeImaResult(ERROR, ADMIN, 9);
+        internal static readonly int IMA_RESULT_NODE_DELETE_DENIED = MakeImaResult(ERROR, ADMIN, 12);
+        internal static readonly int IMA_RESULT_CANNOTCHANGE_PASSWORD = MakeImaResult(ERROR, ADMIN, 15);
+        internal static readonly int IMA_RESULT_CANNOTCHANGE_LAST_RW = MakeImaResult(ERROR, ADMIN, 16);
         /// <summary>
         /// The code number comes from ID_LMS (17), so it moves if ID_LMS changes.
         /// </summary>
-        internal static readonly int IMA_RESULT_LOGON_USER_DISABLED = (int)MakeImaResult(ERROR, ADMIN, ID_LMS);
-        internal static readonly int IMA_RESULT_CMC_CONNECTION_DISABLED = (int)MakeImaResult(ERROR, ADMIN, 18);
+        internal static readonly int IMA_RESULT_LOGON_USER_DISABLED = MakeImaResult(ERROR, ADMIN, ID_LMS);
+        internal static readonly int IMA_RESULT_CMC_CONNECTION_DISABLED = MakeImaResult(ERROR, ADMIN, 18);
         /// <summary>
         /// The code number comes from USER (19), so it moves if USER changes.
         /// </summary>
-        internal static readonly int IMA_RESULT_INSUFFICIENT_SERVER_SEC_FOR_USER = (int)MakeImaResult(ERROR, ADMIN, USER);
-        internal static readonly int IMA_RESULT_FEATURE_LICENSE_NOT_FOUND = (int)MakeImaResult(ERROR, ADMIN, 20);
-        internal static readonly int IMA_RESULT_DISALLOW_CMC_LOGON = (int)MakeImaResult(ERROR, ADMIN, 21);
+        internal static readonly int IMA_RESULT_INSUFFICIENT_SERVER_SEC_FOR_USER = MakeImaResult(ERROR, ADMIN, USER);
+        internal static readonly int IMA_RESULT_FEATURE_LICENSE_NOT_FOUND = MakeImaResult(ERROR, ADMIN, 20);
+        internal static readonly int IMA_RESULT_DISALLOW_CMC_LOGON = MakeImaResult(ERROR, ADMIN, 21);
 
         // IMA Error Codes--LDAP Errors (facility 6)
-        internal static readonly int IMA_RESULT_ATTR_NOT_FOUND = (int)MakeImaResult(ERROR, DIRECTORY, 1);
-        internal static readonly int IMA_RESULT_CONTEXT_NOT_FOUND = (int)MakeImaResult(ERROR, DIRECTORY, 2);
-        internal static readonly int IMA_RESULT_VALUE_NOT_FOUND = (int)MakeImaResult(ERROR, DIRECTORY, 3);
-        internal static readonly int IMA_RESULT_DATA_NOT_FOUND = (int)MakeImaResult(ERROR, DIRECTORY, 4);
-        internal static readonly int IMA_RESULT_ENTRY_LOCKED = (int)MakeImaResult(ERROR, DIRECTORY, 5);
-        internal static readonly int IMA_RESULT_SEARCH_HASMORE = (int)MakeImaResult(ERROR, DIRECTORY, 6);
-        internal static readonly int IMA_RESULT_INCOMPLETE = (int)MakeImaResult(ERROR, DIRECTORY, 7);
-        internal static readonly int IMA_RESULT_READEXCEPTION = (int)MakeImaResult(ERROR, DIRECTORY, 8);
-        internal static readonly int IMA_RESULT_WRITEEXCEPTION = (int)MakeImaResult(ERROR, DIRECTORY, 9);
-        internal static readonly int IMA_RESULT_LDAP_PARTIALINSTALL = (int)MakeImaResult(ERROR, DIRECTORY, 10);
-        internal static readonly int IMA_RESULT_LDAP_NOTREADEY = (int)MakeImaResult(ERROR, DIRECTORY, 11);
-        internal static readonly int IMA_RESULT_BUFFER_TOO_SMALL = (int)MakeImaResult(ERROR, DIRECTORY, 12);
-        internal static readonly int IMA_RESULT_CONTAINER_NOT_EMPTY = (int)MakeImaResult(ERROR, DIRECTORY, 13);
-        internal static readonly int IMA_RESULT_CONFIGURATION_ERROR = (int)MakeImaResult(ERROR, DIRECTORY, 14);
-        internal static readonly int IMA_RESULT_GET_BASEOBJECT = (int)MakeImaResult(ERROR, DIRECTORY, 15);
-        internal static readonly int IMA_RESULT_GET_DERIVEDOBJECT = (int)MakeImaResult(ERROR, DIRECTORY, 16);
+        internal static readonly int IMA_RESULT_ATTR_NOT_FOUND = MakeImaResult(ERROR, DIRECTORY, 1);
+        internal static readonly int IMA_RESULT_CONTEXT_NOT_FOUND = MakeImaResult(ERROR, DIRECTORY, 2);
+        internal static readonly int IMA_RESULT_VALUE_NOT_FOUND = MakeImaResult(ERROR, DIRECTORY, 3);
+        internal static readonly int IMA_RESULT_DATA_NOT_FOUND = MakeImaResult(ERROR, DIRECTORY, 4);
+        internal static readonly int IMA_RESULT_ENTRY_LOCKED = MakeImaResult(ERROR, DIRECTORY, 5);
+        internal static readonly int IMA_RESULT_SEARCH_HASMORE = MakeImaResult(ERROR, DIRECTORY, 6);
+        internal static readonly int IMA_RESULT_INCOMPLETE = MakeImaResult(ERROR, DIRECTORY, 7);
+        internal static readonly int IMA_RESULT_READEXCEPTION = MakeImaResult(ERROR, DIRECTORY, 8);
+        internal static readonly int IMA_RESULT_WRITEEXCEPTION = MakeImaResult(ERROR, DIRECTORY, 9);
+        internal static readonly int IMA_RESULT_LDAP_PARTIALINSTALL = MakeImaResult(ERROR, DIRECTORY, 10);
+        internal static readonly int IMA_RESULT_LDAP_NOTREADEY = MakeImaResult(ERROR, DIRECTORY, 11);
+        internal static readonly int IMA_RESULT_BUFFER_TOO_SMALL = MakeImaResult(ERROR, DIRECTORY, 12);
+        internal static readonly int IMA_RESULT_CONTAINER_NOT_EMPTY = MakeImaResult(ERROR, DIRECTORY, 13);
+        internal static readonly int IMA_RESULT_CONFIGURATION_ERROR = MakeImaResult(ERROR, DIRECTORY, 14);
+        internal static readonly int IMA_RESULT_GET_BASEOBJECT = MakeImaResult(ERROR, DIRECTORY, 15);
+        internal static readonly int IMA_RESULT_GET_DERIVEDOBJECT = MakeImaResult(ERROR, DIRECTORY, 16);
         /// <summary>
         /// The code number comes from ID_LMS (17), so it moves if ID_LMS changes.
         /// </summary>
-        internal static readonly int IMA_RESULT_OBJECTCLASS_NOTMATCH = (int)MakeImaResult(ERROR, DIRECTORY, ID_LMS);
-        internal static readonly int IMA_RESULT_ATTRIBUTE_NOTINDEXED = (int)MakeImaResult(ERROR, DIRECTORY, 18);
+        internal static readonly int IMA_RESULT_OBJECTCLASS_NOTMATCH = MakeImaResult(ERROR, DIRECTORY, ID_LMS);
+        internal static readonly int IMA_RESULT_ATTRIBUTE_NOTINDEXED = MakeImaResult(ERROR, DIRECTORY, 18);
         /// <summary>
         /// The code number comes from USER (19), so it moves if USER changes.
         /// </summary>
-        internal static readonly int IMA_RESULT_OBJECTCLASS_VIOLATION = (int)MakeImaResult(ERROR, DIRECTORY, USER);
-        internal static readonly int IMA_RESULT_ENUMFAIL = (int)MakeImaResult(ERROR, DIRECTORY, 20);
-        internal static readonly int IMA_RESULT_ENUMNODATA = (int)MakeImaResult(ERROR, DIRECTORY, 21);
+        internal static readonly int IMA_RESULT_OBJECTCLASS_VIOLATION = MakeImaResult(ERROR, DIRECTORY, USER);
+        internal static readonly int IMA_RESULT_ENUMFAIL = MakeImaResult(ERROR, DIRECTORY, 20);
+        internal static readonly int IMA_RESULT_ENUMNODATA = MakeImaResult(ERROR, DIRECTORY, 21);
         /// <summary>
         /// The code number comes from ADMIN (22), so it moves if ADMIN changes.
         /// </summary>
-        internal static readonly int IMA_RESULT_DBCONNECT_FAILURE = (int)MakeImaResult(ERROR, DIRECTORY, ADMIN);
-        internal static readonly int IMA_RESULT_TRUNCATE = (int)MakeImaResult(ERROR, DIRECTORY, 23);
-        internal static readonly int IMA_RESULT_DUPLICATE = (int)MakeImaResult(ERROR, DIRECTORY, 24);
-        internal static readonly int IMA_RESULT_PS_NOTINITIALIZED = (int)MakeImaResult(ERROR, DIRECTORY, 25);
-        internal static readonly int IMA_RESULT_USING_ORACLE_7 = (int)MakeImaResult(ERROR, DIRECTORY, 26);
-        internal static readonly int IMA_RESULT_USING_ORACLE_8 = (int)MakeImaResult(ERROR, DIRECTORY, 27);
-        internal static readonly int IMA_RESULT_USING_ORACLE_UNKNOWN = (int)MakeImaResult(ERROR, DIRECTORY, 28);
-        internal static readonly int IMA_RESULT_LOAD_DAO_ENGINE_FAILED = (int)MakeImaResult(ERROR, DIRECTORY, 29);
-        internal static readonly int IMA_RESULT_COMPACT_DB_FAILED = (int)MakeImaResult(ERROR, DIRECTORY, 30);
+        internal static readonly int IMA_RESULT_DBCONNECT_FAILURE = MakeImaResult(ERROR, DIRECTORY, ADMIN);
+        internal static readonly int IMA_RESULT_TRUNCATE = MakeImaResult(ERROR, DIRECTORY, 23);
+        internal static readonly int IMA_RESULT_DUPLICATE = MakeImaResult(ERROR, DIRECTORY, 24);
+        internal static readonly int IMA_RESULT_PS_NOTINITIALIZED = MakeImaResult(ERROR, DIRECTORY, 25);
+        internal static readonly int IMA_RESULT_USING_ORACLE_7 = MakeImaResult(ERROR, DIRECTORY, 26);
+        internal static readonly int IMA_RESULT_USING_ORACLE_8 = MakeImaResult(ERROR, DIRECTORY, 27);
+        internal static readonly int IMA_RESULT_USING_ORACLE_UNKNOWN = MakeImaResult(ERROR, DIRECTORY, 28);
+        internal static readonly int IMA_RESULT_LOAD_DAO_ENGINE_FAILED = MakeImaResult(ERROR, DIRECTORY, 29);
+        internal static readonly int IMA_RESULT_COMPACT_DB_FAILED = MakeImaResult(ERROR, DIRECTORY, 30);
         /// <summary>
         /// Numbering jumps from 30 to 51; codes 31 to 50 in this facility have no name and would
         /// print as unknown.
         /// </summary>
-        internal static readonly int IMA_RESULT_ODBC_NO_CONNECTIONS_AVAILABLE = (int)MakeImaResult(ERROR, DIRECTORY, 51);
-        internal static readonly int IMA_RESULT_CREATE_SQL_ENVIRONMENT_FAILED = (int)MakeImaResult(ERROR, DIRECTORY, 52);
-        internal static readonly int IMA_RESULT_SQL_EXECUTE_FAILED = (int)MakeImaResult(ERROR, DIRECTORY, 53);
-        internal static readonly int IMA_RESULT_SQL_FETCH_FAILED = (int)MakeImaResult(ERROR, DIRECTORY, 54);
-        internal static readonly int IMA_RESULT_SQL_BIND_PARAM_FAILED = (int)MakeImaResult(ERROR, DIRECTORY, 55);
-        internal static readonly int IMA_RESULT_SQL_GET_COLUMN_DATA_FAILED = (int)MakeImaResult(ERROR, DIRECTORY, 56);
-        internal static readonly int IMA_RESULT_REPLICATED_DATA_CONTENTION = (int)MakeImaResult(ERROR, DIRECTORY, 57);
-        internal static readonly int IMA_RESULT_DB_TABLE_NOT_FOUND = (int)MakeImaResult(ERROR, DIRECTORY, 58);
-        internal static readonly int IMA_RESULT_CONNECTION_EXIST = (int)MakeImaResult(ERROR, DIRECTORY, 59);
-        internal static readonly int IMA_RESULT_QUERY_MAX_NODEID_FAILED = (int)MakeImaResult(ERROR, DIRECTORY, 60);
-        internal static readonly int IMA_RESULT_SQL_FUNCTION_SEQUENCE_ERROR = (int)MakeImaResult(ERROR, DIRECTORY, 61);
-        internal static readonly int IMA_RESULT_DB_CONNECTION_TIMEOUT = (int)MakeImaResult(ERROR, DIRECTORY, 62);
-        internal static readonly int IMA_RESULT_SQL_INVALID_TRANSACTION_STATE = (int)MakeImaResult(ERROR, DIRECTORY, 63);
-        internal static readonly int IMA_RESULT_DB_NO_DISK_SPACE = (int)MakeImaResult(ERROR, DIRECTORY, 64);
-        internal static readonly int IMA_RESULT_USING_ORACLE_9 = (int)MakeImaResult(ERROR, DIRECTORY, 65);
-        internal static readonly int IMA_RESULT_TRANSACTION_ROLLEDBACK = (int)MakeImaResult(ERROR, DIRECTORY, 66);
+        internal static readonly int IMA_RESULT_ODBC_NO_CONNECTIONS_AVAILABLE = MakeImaResult(ERROR, DIRECTORY, 51);
+        internal static readonly int IMA_RESULT_CREATE_SQL_ENVIRONMENT_FAILED = MakeImaResult(ERROR, DIRECTORY, 52);
+        internal static readonly int IMA_RESULT_SQL_EXECUTE_FAILED = MakeImaResult(ERROR, DIRECTORY, 53);
+        internal static readonly int IMA_RESULT_SQL_FETCH_FAILED = MakeImaResult(ERROR, DIRECTORY, 54);
+        internal static readonly int IMA_RESULT_SQL_BIND_PARAM_FAILED = MakeImaResult(ERROR, DIRECTORY, 55);
+        internal static readonly int IMA_RESULT_SQL_GET_COLUMN_DATA_FAILED = MakeImaResult(ERROR, DIRECTORY, 56);
+        internal static readonly int IMA_RESULT_REPLICATED_DATA_CONTENTION = MakeImaResult(ERROR, DIRECTORY, 57);
+        internal static readonly int IMA_RESULT_DB_TABLE_NOT_FOUND = MakeImaResult(ERROR, DIRECTORY, 58);
+        internal static readonly int IMA_RESULT_CONNECTION_EXIST = MakeImaResult(ERROR, DIRECTORY, 59);
+        internal static readonly int IMA_RESULT_QUERY_MAX_NODEID_FAILED = MakeImaResult(ERROR, DIRECTORY, 60);
+        internal static readonly int IMA_RESULT_SQL_FUNCTION_SEQUENCE_ERROR = MakeImaResult(ERROR, DIRECTORY, 61);
+        internal static readonly int IMA_RESULT_DB_CONNECTION_TIMEOUT = MakeImaResult(ERROR, DIRECTORY, 62);
+        internal static readonly int IMA_RESULT_SQL_INVALID_TRANSACTION_STATE = MakeImaResult(ERROR, DIRECTORY, 63);
+        internal static readonly int IMA_RESULT_DB_NO_DISK_SPACE = MakeImaResult(ERROR, DIRECTORY, 64);
+        internal static readonly int IMA_RESULT_USING_ORACLE_9 = MakeImaResult(ERROR, DIRECTORY, 65);
+        internal static readonly int IMA_RESULT_TRANSACTION_ROLLEDBACK = MakeImaResult(ERROR, DIRECTORY, 66);
 
         // ZRM Error Codes (facility 45)
-        internal static readonly int IMA_RESULT_ALREADY_MASTER = (int)MakeImaResult(SUCCESS, RUNTIME, 1);
-        internal static readonly int IMA_RESULT_TABLE_NOT_FOUND = (int)MakeImaResult(ERROR, RUNTIME, 1);
-        internal static readonly int IMA_RESULT_NOT_TABLE_OWNER = (int)MakeImaResult(ERROR, RUNTIME, 2);
-        internal static readonly int IMA_RESULT_INVALID_QUERY = (int)MakeImaResult(ERROR, RUNTIME, 3);
-        internal static readonly int IMA_RESULT_TABLE_OWNER_HAS_CHANGED = (int)MakeImaResult(ERROR, RUNTIME, 4);
-        internal static readonly int IMA_RESULT_SERVICE_NOT_AVAILABLE = (int)MakeImaResult(ERROR, RUNTIME, 5);
-        internal static readonly int IMA_RESULT_ZONE_MASTER_UNKNOWN = (int)MakeImaResult(ERROR, RUNTIME, 6);
-        internal static readonly int IMA_RESULT_NON_UNIQUE_HOSTID = (int)MakeImaResult(ERROR, RUNTIME, 7);
-        internal static readonly int IMA_RESULT_REG_VALUE_NOT_FOUND = (int)MakeImaResult(ERROR, RUNTIME, 8);
-        internal static readonly int IMA_RESULT_PARTIAL_LOAD = (int)MakeImaResult(ERROR, RUNTIME, 9);
-        internal static readonly int IMA_RESULT_GATEWAY_NOT_ESTABLISHED = (int)MakeImaResult(ERROR, RUNTIME, 10);
-        internal static readonly int IMA_RESULT_INVALID_GATEWAY = (int)MakeImaResult(ERROR, RUNTIME, 11);
-        internal static readonly int IMA_RESULT_SERVER_NOT_AVAILABLE = (int)MakeImaResult(ERROR, RUNTIME, 12);
+        internal static readonly int IMA_RESULT_ALREADY_MASTER = MakeImaResult(SUCCESS, RUNTIME, 1);
+        internal static readonly int IMA_RESULT_TABLE_NOT_FOUND = MakeImaResult(ERROR, RUNTIME, 1);
+        internal static readonly int IMA_RESULT_NOT_TABLE_OWNER = MakeImaResult(ERROR, RUNTIME, 2);
+        internal static readonly int IMA_RESULT_INVALID_QUERY = MakeImaResult(ERROR, RUNTIME, 3);
+        internal static readonly int IMA_RESULT_TABLE_OWNER_HAS_CHANGED = MakeImaResult(ERROR, RUNTIME, 4);
+        internal static readonly int IMA_RESULT_SERVICE_NOT_AVAILABLE = MakeImaResult(ERROR, RUNTIME, 5);
+        internal static readonly int IMA_RESULT_ZONE_MASTER_UNKNOWN = MakeImaResult(ERROR, RUNTIME, 6);
+        internal static readonly int IMA_RESULT_NON_UNIQUE_HOSTID = MakeImaResult(ERROR, RUNTIME, 7);
+        internal static readonly int IMA_RESULT_REG_VALUE_NOT_FOUND = MakeImaResult(ERROR, RUNTIME, 8);
+        internal static readonly int IMA_RESULT_PARTIAL_LOAD = MakeImaResult(ERROR, RUNTIME, 9);
+        internal static readonly int IMA_RESULT_GATEWAY_NOT_ESTABLISHED = MakeImaResult(ERROR, RUNTIME, 10);
+        internal static readonly int IMA_RESULT_INVALID_GATEWAY = MakeImaResult(ERROR, RUNTIME, 11);
+        internal static readonly int IMA_RESULT_SERVER_NOT_AVAILABLE = MakeImaResult(ERROR, RUNTIME, 12);
 
         // LMS Error Codes (facility 17)
-        internal static readonly int LMS_RESULT_NO_SERVER_AVAILABLE = (int)MakeImaResult(ERROR, ID_LMS, 260);
+        internal static readonly int LMS_RESULT_NO_SERVER_AVAILABLE = MakeImaResult(ERROR, ID_LMS, 260);
         /// <summary>
         /// 512 is 0x200, giving 0x80110200.
         /// </summary>
-        internal static readonly int IMA_RESULT_FULL_SERVER_OR_APP_LOAD_REACHED = (int)MakeImaResult(ERROR, ID_LMS, 512);
+        internal static readonly int IMA_RESULT_FULL_SERVER_OR_APP_LOAD_REACHED = MakeImaResult(ERROR, ID_LMS, 512);
 
         // IMA API Specific (facility 38)
-        internal static readonly int IMA_RESULT_NW_PRINT_SERVER_ALREADY_PRESENT = (int)MakeImaResult(ERROR, ID_PRINTER, 1);
-        internal static readonly int IMA_RESULT_SERVER_ALREADY_PRESENT = (int)MakeImaResult(ERROR, ID_PRINTER, 2);
+        internal static readonly int IMA_RESULT_NW_PRINT_SERVER_ALREADY_PRESENT = MakeImaResult(ERROR, ID_PRINTER, 1);
+        internal static readonly int IMA_RESULT_SERVER_ALREADY_PRESENT = MakeImaResult(ERROR, ID_PRINTER, 2);
 
         // RADE Error Codes (facility 48)
-        internal static readonly int IMA_RESULT_SERVICE_NOT_SUPPORTED = (int)MakeImaResult(ERROR, REMOTE_ACCESS, 1);
-        internal static readonly int IMA_RESULT_BUILD_SD_FAILED = (int)MakeImaResult(ERROR, REMOTE_ACCESS, 2);
-        internal static readonly int IMA_RESULT_RPC_USE_ENDPOINT_FAILED = (int)MakeImaResult(ERROR, REMOTE_ACCESS, 3);
-        internal static readonly int IMA_RESULT_RPC_REG_INTERFACE_FAILED = (int)MakeImaResult(ERROR, REMOTE_ACCESS, 4);
-        internal static readonly int IMA_RESULT_RPC_LISTEN_FAILED = (int)MakeImaResult(ERROR, REMOTE_ACCESS, 5);
-        internal static readonly int IMA_RESULT_BUILD_FILTER_FAILED = (int)MakeImaResult(ERROR, REMOTE_ACCESS, 6);
-        internal static readonly int IMA_RESULT_RPC_BUFFER_TOO_SMALL = (int)MakeImaResult(ERROR, REMOTE_ACCESS, 7);
-        internal static readonly int IMA_RESULT_REQUEST_TICKET_FAILED = (int)MakeImaResult(ERROR, REMOTE_ACCESS, 8);
-        internal static readonly int IMA_RESULT_INVALID_TICKET = (int)MakeImaResult(ERROR, REMOTE_ACCESS, 9);
-        internal static readonly int IMA_RESULT_LOAD_TICKETDLL_FAILED = (int)MakeImaResult(ERROR, REMOTE_ACCESS, 10);
+        internal static readonly int IMA_RESULT_SERVICE_NOT_SUPPORTED = MakeImaResult(ERROR, REMOTE_ACCESS, 1);
+        internal static readonly int IMA_RESULT_BUILD_SD_FAILED = MakeImaResult(ERROR, REMOTE_ACCESS, 2);
+        internal static readonly int IMA_RESULT_RPC_USE_ENDPOINT_FAILED = MakeImaResult(ERROR, REMOTE_ACCESS, 3);
+        internal static readonly int IMA_RESULT_RPC_REG_INTERFACE_FAILED = MakeImaResult(ERROR, REMOTE_ACCESS, 4);
+        internal static readonly int IMA_RESULT_RPC_LISTEN_FAILED = MakeImaResult(ERROR, REMOTE_ACCESS, 5);
+        internal static readonly int IMA_RESULT_BUILD_FILTER_FAILED = MakeImaResult(ERROR, REMOTE_ACCESS, 6);
+        internal static readonly int IMA_RESULT_RPC_BUFFER_TOO_SMALL = MakeImaResult(ERROR, REMOTE_ACCESS, 7);
+        internal static readonly int IMA_RESULT_REQUEST_TICKET_FAILED = MakeImaResult(ERROR, REMOTE_ACCESS, 8);
+        internal static readonly int IMA_RESULT_INVALID_TICKET = MakeImaResult(ERROR, REMOTE_ACCESS, 9);
+        internal static readonly int IMA_RESULT_LOAD_TICKETDLL_FAILED = MakeImaResult(ERROR, REMOTE_ACCESS, 10);
         #endregion
 
         private static int MakeImaResult(int Severity, int Facility, int Code)

@@ -654,7 +654,7 @@ namespace Obrotro.CpsSdk.Monitoring
 															m_metrics.Objects,
 															m_metrics.Counters,
 															m_metrics.Instances,
-															(uint) m_refreshIntervalMinutes, 
+															m_refreshIntervalMinutes, 
 															ref InvalidUids, 
 															ref m_subsid, 
 															ref m_hostid); 

@@ -49,7 +49,7 @@ namespace Obrotro.CpsSdk.Servers
         {
             // Any other group id leaves m_obj unset. Reading a property before a matching group
             // has loaded then fails with NullReferenceException.
-            if (groupId == (int)PropertyGroups.HmrFarm || groupId == (int)PropertyGroups.HmrServer)
+            if (groupId == PropertyGroups.HmrFarm || groupId == PropertyGroups.HmrServer)
             {
                 this.m_obj = obj;
 
@@ -89,8 +89,8 @@ namespace Obrotro.CpsSdk.Servers
         /// <value><b>True</b> indicates HCA is enabled. <b>False</b> indicates HCA is disabled.</value>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public bool Enabled
         {
             get
@@ -113,7 +113,7 @@ namespace Obrotro.CpsSdk.Servers
         /// <exception cref="ArgumentException">An argument is out of bounds for this property.</exception>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
         virtual public int PercentOfDisabledServers
         {
             get
@@ -158,7 +158,7 @@ namespace Obrotro.CpsSdk.Servers
         /// </summary>
         /// <exception cref="Connection.ServerException">Get: Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
         virtual public ValueCollection<int> Actions
         {
             // COM callers receive the collection through the library's custom marshaler instead of
@@ -188,8 +188,8 @@ namespace Obrotro.CpsSdk.Servers
         /// </remarks>
         /// <exception cref="Connection.ServerException">Get: Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public HmrTestCollection Tests
         {
             // The same collection instance is returned every time until the next group load
@@ -222,10 +222,10 @@ namespace Obrotro.CpsSdk.Servers
             List<XmlDataObj> servers = XmlDataObj.GetXmlNodesFromXml("Servers/Server", xmlOutput);
 
             //Init property group for the output
-            Server.InitServerGroups(servers, objectsToLoad, (int)PropertyGroups.HmrServer, ret);
+            Server.InitServerGroups(servers, objectsToLoad, PropertyGroups.HmrServer, ret);
             // Servers whose code is non-zero are recorded in errors instead of stopping the load
             // for the rest.
-            ImaUtil.ProcessImaResults(objectsToLoad, ret, (int)PropertyGroups.HmrServer, errors);
+            ImaUtil.ProcessImaResults(objectsToLoad, ret, PropertyGroups.HmrServer, errors);
         }
 
         internal static void LoadFarmData(Farm farm)
@@ -239,7 +239,7 @@ namespace Obrotro.CpsSdk.Servers
                 // Exactly one Farm node is expected. If the output holds none, xmlObjs[0] throws
                 // ArgumentOutOfRangeException.
                 List<XmlDataObj> xmlObjs = XmlDataObj.GetXmlNodesFromXml("Farm", xmlOutput);
-                Farm.InitGroups(xmlObjs[0], farm, (int)PropertyGroups.HmrFarm, ret);
+                Farm.InitGroups(xmlObjs[0], farm, PropertyGroups.HmrFarm, ret);
             }
         }
 
@@ -254,11 +254,11 @@ namespace Obrotro.CpsSdk.Servers
                 Hmr hmr = farm.Hmr;
                 // WriteFarmXml writes no enclosing element of its own, unlike WriteServerXml. The
                 // "Farm" name passed here is the only one wrapping the farm values.
-                byte[] xmlInput = XmlDataObj.GetXmlFromDataObjChanges(new Hmr[] { hmr }, "Farm", (int)PropertyGroups.HmrFarm, new XmlGroupWriterDelegate(WriteFarmXml));
+                byte[] xmlInput = XmlDataObj.GetXmlFromDataObjChanges(new Hmr[] { hmr }, "Farm", PropertyGroups.HmrFarm, new XmlGroupWriterDelegate(WriteFarmXml));
                 ime.Interface.SetHcaFarmData(xmlInput);
                 // The reload is forced (true) so that the cached values, including the test list,
                 // match what the server stored.
-                farm.LoadPropertyGroups((int)PropertyGroups.HmrFarm, true);
+                farm.LoadPropertyGroups(PropertyGroups.HmrFarm, true);
             }
         }
 
@@ -276,14 +276,14 @@ namespace Obrotro.CpsSdk.Servers
             {
                 // Each Server element is produced by WriteServerXml, and all changed servers go in
                 // one call.
-                byte[] xmlInput = XmlDataObj.GetXmlFromDataObjChanges(objs, "Servers", (int)PropertyGroups.HmrServer, new XmlGroupWriterDelegate(WriteServerXml));
+                byte[] xmlInput = XmlDataObj.GetXmlFromDataObjChanges(objs, "Servers", PropertyGroups.HmrServer, new XmlGroupWriterDelegate(WriteServerXml));
                 ime.Interface.SetHcaServerData(xmlInput, out ret);
             }
 
             // Every server is reloaded from the server after the save, whether or not its entry in
             // ret reports failure. The test collections are told of the save only afterwards.
             foreach (Server server in objectsToSave)
-                server.LoadPropertyGroups((int)PropertyGroups.HmrServer, true);
+                server.LoadPropertyGroups(PropertyGroups.HmrServer, true);
 
             // Only servers whose code in ret is 0 have their test collections marked as saved.
             NotifyHmrSaved(objs, ret);
@@ -466,7 +466,7 @@ namespace Obrotro.CpsSdk.Servers
         /// </remarks>
         internal void InitPropertyGroup(int groupId, XmlDataObj obj)
         {
-            if (groupId == (int)PropertyGroups.HmrFarm || groupId == (int)PropertyGroups.HmrServer)
+            if (groupId == PropertyGroups.HmrFarm || groupId == PropertyGroups.HmrServer)
             {
                 InitPropertyGroup(obj);
             }
@@ -483,8 +483,8 @@ namespace Obrotro.CpsSdk.Servers
         /// <summary>
         /// Test identifier. 
         /// </summary>        
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public long Id
         {
             get
@@ -498,8 +498,8 @@ namespace Obrotro.CpsSdk.Servers
         /// </summary>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public string Name
         {
             get
@@ -521,8 +521,8 @@ namespace Obrotro.CpsSdk.Servers
         /// </summary>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public string Path
         {
             get
@@ -550,8 +550,8 @@ namespace Obrotro.CpsSdk.Servers
         /// <exception cref="ArgumentException">The argument specified is an absolute path.</exception>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public string RelativeTestPath
         {
             get
@@ -574,8 +574,8 @@ namespace Obrotro.CpsSdk.Servers
         /// </summary>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public string Arguments
         {
             get
@@ -593,8 +593,8 @@ namespace Obrotro.CpsSdk.Servers
         /// </summary>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public string Description
         {
             get
@@ -612,8 +612,8 @@ namespace Obrotro.CpsSdk.Servers
         /// </summary>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public int Interval
         {
             get
@@ -631,8 +631,8 @@ namespace Obrotro.CpsSdk.Servers
         /// </summary>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public int Threshold
         {
             get
@@ -650,8 +650,8 @@ namespace Obrotro.CpsSdk.Servers
         /// </summary>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public int Timeout
         {
             get
@@ -669,8 +669,8 @@ namespace Obrotro.CpsSdk.Servers
         /// </summary>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.HmrFarm)]
-        [PropertyGroup((int)PropertyGroups.HmrServer)]
+        [PropertyGroup(PropertyGroups.HmrFarm)]
+        [PropertyGroup(PropertyGroups.HmrServer)]
         virtual public int ActionId
         {
             get
@@ -806,7 +806,7 @@ namespace Obrotro.CpsSdk.Servers
         /// </remarks>
         internal void InitPropertyGroup(int groupId, XmlDataObj obj)
         {
-            if (groupId == (int)PropertyGroups.HmrFarm || groupId == (int)PropertyGroups.HmrServer)
+            if (groupId == PropertyGroups.HmrFarm || groupId == PropertyGroups.HmrServer)
             {
                 // The old items are cleared first, so that loading the group again does not
                 // duplicate tests.
@@ -920,7 +920,7 @@ namespace Obrotro.CpsSdk.Servers
         {
             switch (groupId)
             {
-                case (int)PropertyGroups.Display:                    
+                case PropertyGroups.Display:                    
                 this.m_obj = obj;
                     break;                
             }
@@ -942,7 +942,7 @@ namespace Obrotro.CpsSdk.Servers
         /// Check ReadTrust general log for any unknown boolean string values.</exception>           
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete cannot complete 
         /// the action due to technical/connectivity problems.</exception>        
-        [PropertyGroup((int)PropertyGroups.Display)]
+        [PropertyGroup(PropertyGroups.Display)]
         virtual public bool DiscardQueuedImages
         {
             get
@@ -967,7 +967,7 @@ namespace Obrotro.CpsSdk.Servers
         /// Check ReadTrust general log for any unknown boolean string values.</exception>           
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>        
-        [PropertyGroup((int)PropertyGroups.Display)]
+        [PropertyGroup(PropertyGroups.Display)]
         virtual public bool CacheImageForSmoothScrolling
         {
             get
@@ -991,7 +991,7 @@ namespace Obrotro.CpsSdk.Servers
         /// Check ReadTrust general log for any unknown boolean string values.</exception>           
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.Display)]        
+        [PropertyGroup(PropertyGroups.Display)]        
         virtual public int MaximumGraphicsMemory
         {
             get
@@ -1010,7 +1010,7 @@ namespace Obrotro.CpsSdk.Servers
         /// <summary>
         /// Gets the object responsible for configuring the handling of degraded and non-degraded ICA session.
         /// </summary>        
-        [PropertyGroup((int)PropertyGroups.Display)]
+        [PropertyGroup(PropertyGroups.Display)]
         virtual public IcaDegradation IcaDegradation
         {
             get
@@ -1067,7 +1067,7 @@ namespace Obrotro.CpsSdk.Servers
         {
             switch (groupId)
             {
-                case (int)PropertyGroups.Display:
+                case PropertyGroups.Display:
                     this.m_obj = obj;
                     break;
             }
@@ -1083,7 +1083,7 @@ namespace Obrotro.CpsSdk.Servers
         /// Check ReadTrust general log for any unknown boolean string values.</exception>           
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>        
-        [PropertyGroup((int)PropertyGroups.Display)]
+        [PropertyGroup(PropertyGroups.Display)]
         virtual public DegradationBias Bias
         {
             get
@@ -1111,7 +1111,7 @@ namespace Obrotro.CpsSdk.Servers
         /// Check ReadTrust general log for any unknown boolean string values.</exception>           
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>        
-        [PropertyGroup((int)PropertyGroups.Display)]
+        [PropertyGroup(PropertyGroups.Display)]
         virtual public bool NotifyUser
         {
             get
@@ -1175,7 +1175,7 @@ namespace Obrotro.CpsSdk.Servers
             {
                 // Keep-alive settings are read from the Display group node, the same node that
                 // IcaDisplay uses.
-                case (int)PropertyGroups.Display:
+                case PropertyGroups.Display:
                     this.m_obj = obj;
                     break;
             }
@@ -1194,7 +1194,7 @@ namespace Obrotro.CpsSdk.Servers
         /// Check ReadTrust general log for any unknown boolean string values.</exception>           
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>        
-        [PropertyGroup((int)PropertyGroups.Display)]
+        [PropertyGroup(PropertyGroups.Display)]
         virtual public bool Enabled
         {
             get
@@ -1217,7 +1217,7 @@ namespace Obrotro.CpsSdk.Servers
         /// <value>A value from 60 to 3600. The default is 60.</value>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>        
-        [PropertyGroup((int)PropertyGroups.Display)]
+        [PropertyGroup(PropertyGroups.Display)]
         virtual public int Timeout
         {
             get
@@ -1279,7 +1279,7 @@ namespace Obrotro.CpsSdk.Servers
         {
             switch (groupId)
             {
-                case (int)PropertyGroups.IsolationEnvironment:
+                case PropertyGroups.IsolationEnvironment:
                     this.m_obj = obj;
                     break;
             }
@@ -1295,7 +1295,7 @@ namespace Obrotro.CpsSdk.Servers
         /// Check ReadTrust general log for any unknown boolean string values.</exception>           
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>        
-        [PropertyGroup((int)PropertyGroups.IsolationEnvironment)]
+        [PropertyGroup(PropertyGroups.IsolationEnvironment)]
         virtual public bool Enabled
         {
             get
@@ -1358,7 +1358,7 @@ namespace Obrotro.CpsSdk.Servers
         {
             switch (groupId)
             {
-                case (int)PropertyGroups.LicenseServer:
+                case PropertyGroups.LicenseServer:
                     this.m_obj = obj;
                     break;
             }
@@ -1372,7 +1372,7 @@ namespace Obrotro.CpsSdk.Servers
         /// value to null or string empty.</value>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-        [PropertyGroup((int)PropertyGroups.LicenseServer)]
+        [PropertyGroup(PropertyGroups.LicenseServer)]
         virtual public string Name
         {
             get
@@ -1400,7 +1400,7 @@ namespace Obrotro.CpsSdk.Servers
         /// </summary>
         /// <exception cref="Connection.ServerException">Thrown if the IME cannot complete 
         /// cannot complete the action due to technical/connectivity problems.</exception>
-         [PropertyGroup((int)PropertyGroups.LicenseServer)]
+         [PropertyGroup(PropertyGroups.LicenseServer)]
         virtual public int PortNumber
         {
             get
