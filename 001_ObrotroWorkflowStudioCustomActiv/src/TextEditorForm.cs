@@ -173,7 +173,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors {
             // compile the list of all templates (activities) in a flat list
 
             Stack<Activity> activity_stack = new Stack<Activity>();
-            activity_stack.Push((Activity)rootActivity); // push the root
+            activity_stack.Push(rootActivity); // push the root
             while (activity_stack.Count > 0) {
                 Activity activity = activity_stack.Pop();
                 allActivityList.Add(activity);
@@ -784,7 +784,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors {
             LoadActivityComboBox();
 
             TextEditorDynamicSyntaxLanguage myLanguage = new TextEditorDynamicSyntaxLanguage(EnglishOnly.TEXTEDITOR_LANGUAGE, false);
-            syntaxEditor1.Document.Language = (SyntaxLanguage)myLanguage;
+            syntaxEditor1.Document.Language = myLanguage;
             syntaxEditor1.Focus();
         }
 
