@@ -55,7 +55,7 @@ namespace NetRadePkg
 			{
 				return null;
 			}
-			IntPtr hicon = new IntPtr((void*)newHandle);
+			IntPtr hicon = new IntPtr(newHandle);
 			return new Icon(Icon.FromHandle(hicon), 32, 32);
 		}
 		#endregion
@@ -149,7 +149,7 @@ namespace NetRadePkg
 			/// </summary>
 			private unsafe _CTX_RADE_PKG_ICON_GROUP* ConvertHiconToGroupStruct(HICON__* hicon)
 			{
-				IntPtr ptr = new IntPtr((void*)hicon);
+				IntPtr ptr = new IntPtr(hicon);
 				Icon ic = Icon.FromHandle(ptr);
 				MemoryStream ms = new MemoryStream();
 				ic.Save(ms);
@@ -157,7 +157,7 @@ namespace NetRadePkg
 				byte* lastArray = this.lastArray;
 				if (lastArray != null)
 				{
-					NetRadePkgApp.Free((void*)lastArray);
+					NetRadePkgApp.Free(lastArray);
 					this.lastArray = null;
 				}
 				// Save leaves the position at the end; without rewinding, ReadByte would return -1
@@ -182,7 +182,7 @@ namespace NetRadePkg
 				byte* lastArray = this.lastArray;
 				if (lastArray != null)
 				{
-					NetRadePkgApp.Free((void*)lastArray);
+					NetRadePkgApp.Free(lastArray);
 					this.lastArray = null;
 				}
 			}
