@@ -34,7 +34,7 @@ namespace Obrotro.CMI.ReportCentre.Dissemination
 			FileAttributes fileType;
 			try
 			{
-				fileType = (FileAttributes)File.GetAttributes(reportPath);
+				fileType = File.GetAttributes(reportPath);
 				if (fileType == (FileAttributes)(-1))
 					throw new LocalisedException("$ReportPathNotFound", reportPath);
 			}

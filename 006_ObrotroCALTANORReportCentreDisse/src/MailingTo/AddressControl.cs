@@ -51,7 +51,7 @@ namespace Obrotro.CMI.ReportCentre.Dissemination.MailingTo
     {
       // This returns the same instance the handler writes to, so later edits show up through a
       // reference already handed out.
-      get { return m_addressArguments as Arguments; }
+      get { return m_addressArguments; }
       set
       {
         // The value must be an AddressArguments; any other type leaves the field null, and the
