@@ -306,7 +306,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
         {
             get
             {
-                return (object)base.GetValue(NonRepeaterProperty);
+                return base.GetValue(NonRepeaterProperty);
             }
             set
             {
@@ -336,7 +336,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Networking.SNMPManager
         {
             get
             {
-                return (object)base.GetValue(MaxRepetitionProperty);
+                return base.GetValue(MaxRepetitionProperty);
             }
             set
             {
