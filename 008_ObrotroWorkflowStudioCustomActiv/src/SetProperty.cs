@@ -81,7 +81,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.WorkflowControl.V2
         {
             get
             {
-            	return (Object)GetValue(TargetPropertyProperty);
+            	return GetValue(TargetPropertyProperty);
             }
             set
             {

@@ -127,7 +127,7 @@ using Obrotro.WorkflowStudio.User;
         {
             get
             {
-                return (System.Object)GetValue(MaxExecuteCountProperty);
+                return GetValue(MaxExecuteCountProperty);
             }
             set
             {

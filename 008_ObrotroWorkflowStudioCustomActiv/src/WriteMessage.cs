@@ -112,7 +112,7 @@ using Obrotro.WorkflowStudio.User;
         {
             get
             {
-                return (Object)GetValue(ValueProperty);
+                return GetValue(ValueProperty);
             }
             set
             {
