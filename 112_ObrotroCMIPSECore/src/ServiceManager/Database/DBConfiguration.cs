@@ -266,7 +266,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Database
             }
 
             // Handle the connection credentials.
-            if (dbCredentials != (DBCredentials)null)
+            if (dbCredentials != null)
             {
                 // Integrated security is written only for SQL Server. For Oracle, User ID and
                 // Password are always written, even when UseIntegratedSecurity is set.
