@@ -644,7 +644,7 @@ namespace Obrotro.CpsSdk
                         obj.m_associatedServers.Add(new TypedKey<Server>("Uid", ImaUtil.ConvertToSignedUid(uid)));
                     }
 
-                    obj.OnGroupLoaded(4);
+                    obj.OnGroupLoaded(GroupIds.Servers);
                 }
             }
         }

@@ -168,7 +168,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         /// A system generated unique ID used to represent an instance of <see cref="ServerFolder"/>.
         /// </summary>
-        [Key(Primary = true), PropertyGroup(0)]
+        [Key(Primary = true), PropertyGroup(GroupIds.Inherent)]
         public virtual long Uid
         {
             get
@@ -183,7 +183,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         /// Gets the System generated unique ID used to represent an instance of <see cref="ServerFolder"/>.
         /// </summary>
-        [PropertyGroup(0)]
+        [PropertyGroup(GroupIds.Inherent)]
         public virtual string UidString
         {
             get
@@ -201,7 +201,7 @@ namespace Obrotro.CpsSdk
         /// </summary>
         /// <exception cref="System.NotSupportedException">The root folder can't be renamed.</exception>
         /// <exception cref="System.ArgumentNullException"><paramref name="value"/> is <b>null</b>.</exception>
-        [PropertyGroup(2)]
+        [PropertyGroup(GroupIds.Basic)]
         public virtual string Name 
         {
             get
@@ -236,7 +236,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         /// Gets an object that can be used to identify the instance of the <see cref="IKeyedObject"/>.
         /// </summary>
-        [PropertyGroup(2)]
+        [PropertyGroup(GroupIds.Basic)]
         public override string ObjectName
         {
             get { return Name; }
@@ -249,7 +249,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         /// Gets the distinguished name of the <see cref="ServerFolder"/>.
         /// </summary>
-        [Key, PropertyGroup(2)]
+        [Key, PropertyGroup(GroupIds.Basic)]
         public virtual string DN
         {
             get
@@ -264,7 +264,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         /// True indicates this is a root folder.
         /// </summary>
-        [PropertyGroup(2)]
+        [PropertyGroup(GroupIds.Basic)]
         public virtual bool IsRootFolder
         {
             get { return m_isRootFolder; }
@@ -276,7 +276,7 @@ namespace Obrotro.CpsSdk
         /// Gets or sets a key to the <see cref="Farm"/>'s <see cref="ServerFolder"/> object used to identify the parent of
         /// a sub <see cref="ServerFolder"/> in the database.
         /// </summary>
-        [NoCopy, PropertyGroup(8)]
+        [NoCopy, PropertyGroup(GroupIds.Parent)]
         public virtual string ParentFolderKey
         {
             get
@@ -302,7 +302,7 @@ namespace Obrotro.CpsSdk
         /// <exception cref="System.NotSupportedException">The root folder has no parent.</exception>
         /// <exception cref="System.InvalidOperationException">The parent folder of a new folder is not initialized.</exception>
         /// <exception cref="System.ArgumentNullException"><paramref name="value"/> is <b>null</b>.</exception>
-        [ComVisible(false), PropertyGroup(8)]
+        [ComVisible(false), PropertyGroup(GroupIds.Parent)]
         public virtual TypedKey<ServerFolder> ParentFolderTypedKey
         {
             get
@@ -355,7 +355,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         /// Gets a collection of keys to <see cref="Farm"/>'s <see cref="ServerFolder"/> object that are sub-folders of the current folder.
         /// </summary>
-        [NoBind, NoCopy, PropertyGroup(2)]
+        [NoBind, NoCopy, PropertyGroup(GroupIds.Basic)]
         public virtual StringCollection SubFolderKeys
         {
             get
@@ -370,7 +370,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         /// Gets a collection of typed keys to <see cref="Farm"/>'s <see cref="ServerFolder"/> object that are sub-folders of the current folder.
         /// </summary>
-        [PropertyGroup(2), ComVisible(false)]
+        [PropertyGroup(GroupIds.Basic), ComVisible(false)]
         public virtual TypedKeyCollection<ServerFolder> SubFolderTypedKeys
         {
             get
@@ -385,7 +385,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         /// Gets a collection of keys to <see cref="Farm"/>'s server objects that are directly in the current folder.
         /// </summary>
-        [NoBind, NoCopy, PropertyGroup(2)]
+        [NoBind, NoCopy, PropertyGroup(GroupIds.Basic)]
         public virtual StringCollection ServerKeys
         {
             get
@@ -422,7 +422,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         /// Gets a collection of typed keys to <see cref="Farm"/>'s server objects that are directly in the current folder.
         /// </summary>
-        [ComVisible(false), PropertyGroup(2)]
+        [ComVisible(false), PropertyGroup(GroupIds.Basic)]
         public virtual TypedKeyCollection<Server> ServerTypedKeys
         {
             get
@@ -437,7 +437,7 @@ namespace Obrotro.CpsSdk
         /// <summary>
         /// Gets a collection of administrator tasks that is applicable to a <see cref="ServerFolder"/> instance.
         /// </summary>
-        [PropertyGroup(4)]
+        [PropertyGroup(GroupIds.Permissions)]
         public virtual ValueCollection<AdminTask> TaskPermissions
         {
             [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Obrotro.CpsSdk.ComInterop.WrapperMarshaler")]

@@ -131,7 +131,7 @@ namespace Obrotro.CpsSdk
             get { return (TypedKey<Session>)base.TypedKey; }
         }
 
-        [PropertyGroup(0)]
+        [PropertyGroup(GroupIds.Inherent)]
         public virtual int SessionId
         {
             get
@@ -166,7 +166,7 @@ namespace Obrotro.CpsSdk
             }
         }
 
-        [PropertyGroup(0)]
+        [PropertyGroup(GroupIds.Inherent)]
         public virtual String ServerName
         {
             get
@@ -176,7 +176,7 @@ namespace Obrotro.CpsSdk
             }
         }
 
-        [PropertyGroup(0)]
+        [PropertyGroup(GroupIds.Inherent)]
         [Key(Primary = true)]
         public virtual String FarmSessionId
         {
@@ -185,7 +185,7 @@ namespace Obrotro.CpsSdk
                 return m_farmSessionId;
             }
         }
-        [PropertyGroup(0)]
+        [PropertyGroup(GroupIds.Inherent)]
         public virtual ProductTypes Product
         {
             get

@@ -27,7 +27,7 @@ namespace Obrotro.CpsSdk.Events
         protected override EventType[] GetEventTypes()
         {
             // The ids here must stay the same as those passed to Subscribe and Unsubscribe below.
-            return new EventType[] { CreateEventType(23, 24) };
+            return new EventType[] { CreateEventType(23, POST_SERVER_TRACK_GRAPH) };
         }
 
         // event handler for monitoring service events
@@ -42,7 +42,7 @@ namespace Obrotro.CpsSdk.Events
                     // more handlers never subscribes twice.
                     if (m_metricUpdate == null)
                     {
-                        Subscribe(23, 24, OnMetricUpdate);
+                        Subscribe(23, POST_SERVER_TRACK_GRAPH, OnMetricUpdate);
                     }
                     m_metricUpdate += value;
                 }
@@ -55,7 +55,7 @@ namespace Obrotro.CpsSdk.Events
                     // Unsubscribe only once the last handler has been removed.
                     if (m_metricUpdate == null)
                     {
-                        Unsubscribe(23, 24, OnMetricUpdate);
+                        Unsubscribe(23, POST_SERVER_TRACK_GRAPH, OnMetricUpdate);
                     }
                 }
             }
