@@ -58,8 +58,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors
             {
                 get
                 {
-                    string fullString = this.activityName + EnglishOnly.PERIOD_CHAR + this.memberName;
-                    return fullString;
+                    return this.activityName + EnglishOnly.PERIOD_CHAR + this.memberName;
                 }
             }
 
@@ -1057,8 +1056,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors
             if (y.Header == BindingDropDownListEditor.RootActivityGroupHeader)
                 return 1; // return before String.Compare as we want the sort to return in ALPHABETICAL order with the Root Activity at top
 
-            int result = String.Compare(x.Header, y.Header, StringComparison.OrdinalIgnoreCase);
-            return result;
+            return String.Compare(x.Header, y.Header, StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -641,8 +641,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.Editors {
                     } else {
                         activityPath = MemberName;
                     }
-                    string ret = string.Format(CultureInfo.InvariantCulture, EnglishOnly.TEXTEDITOR_ACTIVTY_FORMAT, ActivityName, activityPath);
-                    return ret;
+                    return string.Format(CultureInfo.InvariantCulture, EnglishOnly.TEXTEDITOR_ACTIVTY_FORMAT, ActivityName, activityPath);
                 }
             }
 
