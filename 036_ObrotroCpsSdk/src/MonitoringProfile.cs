@@ -470,8 +470,7 @@ namespace Obrotro.CpsSdk
         internal static MonitoringProfile CreateCpsObject(FarmConnection farmConnection)
         {
             farmConnection.RaiseExceptionIfMonitoringNotSupported();
-            MonitoringProfile newObj = Create(farmConnection);
-            return newObj;
+            return Create(farmConnection);
         }
 
         internal static MonitoringProfileCollection CreateCollectionObject()

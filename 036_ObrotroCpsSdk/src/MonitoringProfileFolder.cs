@@ -581,8 +581,7 @@ namespace Obrotro.CpsSdk
         internal static MonitoringProfileFolder CreateCpsObject(
             FarmConnection farmConnection)
         {
-            MonitoringProfileFolder newObject = Create(farmConnection);
-            return newObject;
+            return Create(farmConnection);
         }
 
         internal static MonitoringProfileFolderCollection CreateCollectionObject()

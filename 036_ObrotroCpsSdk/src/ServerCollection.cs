@@ -43,8 +43,7 @@ namespace Obrotro.CpsSdk
                     true);
             }
 
-            SessionCollection newCollection = new SessionCollection();
-            return newCollection;
+            return new SessionCollection();
         }
 
         /// <summary>

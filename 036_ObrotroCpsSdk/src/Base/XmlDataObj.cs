@@ -243,8 +243,7 @@ namespace Obrotro.CpsSdk.Base
         /// <returns>The integer property required.</returns>
         internal int GetIntProperty(string xPath)
         {
-            int prop = Convert.ToInt32(this[xPath]);
-            return prop;
+            return Convert.ToInt32(this[xPath]);
         }
 
         /// <summary>
@@ -264,8 +263,7 @@ namespace Obrotro.CpsSdk.Base
         /// <returns>The Uinteger property required.</returns>
         internal uint GetUIntProperty(string xPath)
         {
-            uint prop = Convert.ToUInt32(this[xPath]);
-            return prop;
+            return Convert.ToUInt32(this[xPath]);
         }
 
         /// <summary>
@@ -287,8 +285,7 @@ namespace Obrotro.CpsSdk.Base
         {
             // Parsed as unsigned, then reinterpreted in an unchecked context. Values above
             // long.MaxValue come back negative, e.g. 18446744073709551615 becomes -1.
-            long prop = (long)Convert.ToUInt64(this[xPath]);
-            return prop;
+            return (long)Convert.ToUInt64(this[xPath]);
         }
 
         /// <summary>
