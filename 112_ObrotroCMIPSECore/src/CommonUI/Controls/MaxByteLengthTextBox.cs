@@ -140,8 +140,7 @@ public class MaxByteLengthTextBox : TextBox
 	{
 		// Code page 0 is the system ANSI code page, the default encoding. A double-byte character
 		// counts 2, ASCII 1, and empty text gives 0. (Mono has no kernel32 to ask.)
-		int cbCount = System.Text.Encoding.Default.GetByteCount(text);
-		return cbCount;
+		return System.Text.Encoding.Default.GetByteCount(text);
 	}
 
 	/// <summary> Releases unmanaged and - optionally - managed resources. </summary>

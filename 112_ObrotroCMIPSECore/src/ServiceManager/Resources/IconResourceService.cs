@@ -490,8 +490,7 @@ namespace Obrotro.CMI.PSE.Core.ServiceManager.Resources
                 {
                     using (Icon temp = Icon.FromHandle(hIcon))
                     {
-                        Icon icon = (Icon)temp.Clone();
-                        return icon;
+                        return (Icon)temp.Clone();
                     }
                 }
                 finally
