@@ -60,10 +60,10 @@ namespace Obrotro.CMI.PSE.Utils
             strFilename = Temp.ToString();
             // The header is written as ASCII, so the file starts with a plain [Encoding] section
             // that declares UTF8.
-            StreamWriter sw1 = new StreamWriter(strFilename, false, Encoding.ASCII);
-            sw1.WriteLine("[Encoding]");
-            sw1.WriteLine("InputEncoding=UTF8");
-            sw1.Close();
+            StreamWriter headerWriter = new StreamWriter(strFilename, false, Encoding.ASCII);
+            headerWriter.WriteLine("[Encoding]");
+            headerWriter.WriteLine("InputEncoding=UTF8");
+            headerWriter.Close();
 
             // Using temp file (of 0 bytes) as the ica file
             StreamWriter sw = new StreamWriter(strFilename, true, Encoding.UTF8);

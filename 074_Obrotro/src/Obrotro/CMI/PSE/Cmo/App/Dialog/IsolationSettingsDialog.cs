@@ -108,7 +108,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.Dialog
             
             set
             {
-                string value2 = string.Empty;
+                string arguments = string.Empty;
                 
                 //To remove application name from command line and display only arguments
                 if (value.StartsWith("\""))
@@ -121,11 +121,11 @@ namespace Obrotro.CMI.PSE.Cmo.App.Dialog
 
                     if (index > 1 && index < value.Length)
                     {
-                        value2 = value.Substring(index);
+                        arguments = value.Substring(index);
                     }
                 }
 
-                this.u_argumentsBox.Text = value2;
+                this.u_argumentsBox.Text = arguments;
             }
         }
 
