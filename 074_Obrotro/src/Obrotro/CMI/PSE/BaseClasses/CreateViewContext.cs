@@ -38,7 +38,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
             // reassigned, and all the locking depends on that.
             m_matchingCmos = new CollectionOfICmo();
             m_queryCmos = (CollectionOfICmo)ctx.Roots.GetRoots(extension);
-            m_searchProgressService = (ISearchProgressService)((IServiceProvider)ctx).GetService(typeof(ISearchProgressService));
+            m_searchProgressService = (ISearchProgressService)ctx.GetService(typeof(ISearchProgressService));
             m_extension = (Extension)extension;
 
             //Configure dynamic nodes based on whether search UI has provided a place

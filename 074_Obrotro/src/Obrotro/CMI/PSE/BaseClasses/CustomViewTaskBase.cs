@@ -45,7 +45,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
             {
                 // The extension must be the PSE Extension type; a failed cast here would escape
                 // the catch.
-                ServiceManager.Services.Exception.DisplayExceptionError((CMIExtension)(Obrotro.CMI.PSE.Assembly.Extension)extension, e, FailureErrorText, FailureErrorTitle);
+                ServiceManager.Services.Exception.DisplayExceptionError((Obrotro.CMI.PSE.Assembly.Extension)extension, e, FailureErrorText, FailureErrorTitle);
                 // An empty control is returned so that the host always gets a non-null control
                 // once the error has been shown.
                 return new System.Windows.Forms.UserControl();

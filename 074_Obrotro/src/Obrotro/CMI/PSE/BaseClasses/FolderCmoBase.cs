@@ -115,8 +115,8 @@ namespace Obrotro.CMI.PSE.BaseClasses
                 foreach (IFolderChild child in Children)
                 {
                     // Every child must implement IBackgroundLoader, or the cast throws.
-                    if (!((IBackgroundLoader)child).LoadBackgroundData(true))
-                        UnreachableAlertCmo.MarkUnreachable((ICmoInFarm)child);
+                    if (!child.LoadBackgroundData(true))
+                        UnreachableAlertCmo.MarkUnreachable(child);
                 }
                 foreach (FolderCmoBase<T, U> subfolder in SubFolders)
                 {
@@ -383,9 +383,9 @@ namespace Obrotro.CMI.PSE.BaseClasses
             // ParentFolder is dereferenced without a check. The root, which has no parent, is kept
             // out by CanBeRenamed. This folder is among the siblings, but an unchanged name
             // already returned above, so it cannot match itself.
-            foreach (IFolderCmo folder in ((IBaseFolderCmo)ParentFolder).SubFolders)
+            foreach (IFolderCmo folder in ParentFolder.SubFolders)
             {
-                if (((IBaseFolderCmo)folder).FolderName == newName)
+                if (folder.FolderName == newName)
                 {
                     Message.ShowError(Farm.Extension, PSESubsystem.Application,
                         "$AppNameMustBeUniqueText", "$AppNameMustBeUniqueTitle");
@@ -610,7 +610,7 @@ namespace Obrotro.CMI.PSE.BaseClasses
             {
                 // The parent's DN getter computes its own DN lazily, so this walks up to the root.
                 // Example: root "Applications" with child "Sales" gives "Applications/Sales".
-                m_folderDN = ((IBaseFolderCmo)ParentFolder).FolderDN + "/" + FolderName;
+                m_folderDN = ParentFolder.FolderDN + "/" + FolderName;
                 m_localizedFolderDN = ParentFolder.LocalizedFolderDN + "/" + LocalizedFolderName;
             }
         }

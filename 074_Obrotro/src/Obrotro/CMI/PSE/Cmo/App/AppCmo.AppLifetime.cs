@@ -1012,7 +1012,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                     ima.AppName = value;
                     // The browser name is cleared and then read back after the save, so the local
                     // BrowserName matches whatever the farm stored.
-                    ima.BrowserName2 = (string)null;
+                    ima.BrowserName2 = null;
 
                     // Save it in the database
                     ima.SaveData2();

@@ -229,7 +229,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
             catch (System.Exception ex)
             {
                 Obrotro.CMI.PSE.Core.ServiceManager.Services.Exception.DisplayExceptionError(
-                    (CMIExtension)Extension,
+                    Extension,
                     ex,
                     ResString.Get(PSESubsystem.Applications, "$FailedPublishText", cmos[0].Name),
                     ResString.Get(PSESubsystem.Applications, "$FailedPublishTitle"));

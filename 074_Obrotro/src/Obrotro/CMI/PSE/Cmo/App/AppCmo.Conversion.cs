@@ -358,7 +358,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                             // object.
                             wtp.QueueUserWorkItem(delegate(object state)
                             {
-                                accounts.Add((MfCom.IMetaFrameMyAccount)(MfCom.IMetaFrameMyAccount2)state);
+                                accounts.Add((MfCom.IMetaFrameMyAccount2)state);
                             }, myAcct);
                         }
 

@@ -939,7 +939,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
                     if (Mode != AppDataModelMode.Properties)
                     {
                         throw new TaskFailureException(Services.ResString.Get(PSESubsystem.PSE, 
-                            "$ErrorPublishFailedText", ((ICbo)TheApp.ParentFolder).Name), TheApp, exception);
+                            "$ErrorPublishFailedText", TheApp.ParentFolder.Name), TheApp, exception);
                     }
                     else
                     {

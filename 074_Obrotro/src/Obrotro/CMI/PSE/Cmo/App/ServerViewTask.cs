@@ -52,7 +52,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
 
             if (nErrorCode > 0)
             {
-                Services.Message.ShowError((CMIExtension)context.Extension, "$TaskErrorMessage");
+                Services.Message.ShowError(context.Extension, "$TaskErrorMessage");
             }
 
             return SearchStatus.Success;

@@ -383,7 +383,7 @@ namespace Obrotro.CMI.PSE.Cmo.Process
 			catch (System.Exception e)
 			{
 				Services.Exception.DisplayExceptionError(
-					(CMIExtension) Extension,
+					Extension,
 					e,
 					ResString.Get(PSESubsystem.Processes, "$FailedGetProcessInfoText"),
 					ResString.Get(PSESubsystem.Processes, "$FailedGetProcessInfoTitle"));

@@ -569,7 +569,7 @@ namespace Obrotro.CMI.PSE.Cmo.Session
             }
 
             if (bFailedToGetInstalledModules == true)
-                Services.Message.ShowError((Core.Extension.CMIExtension)context.Extension, "$TaskErrorMessage");
+                Services.Message.ShowError(context.Extension, "$TaskErrorMessage");
 
             return SearchStatus.Success;
         }

@@ -60,7 +60,7 @@ namespace Obrotro.CMI.PSE.Cmo.Zone
             }
 
             // One message for all failed zones, shown after the loop rather than once per zone.
-            if (errors > 0) ServiceManager.Services.Message.ShowError((Core.Extension.CMIExtension)context.Extension, "$TaskErrorMessage");
+            if (errors > 0) ServiceManager.Services.Message.ShowError(context.Extension, "$TaskErrorMessage");
 
             return SearchStatus.NoMoreMatches;
         }

@@ -174,7 +174,7 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl
 			{
 				for (int column = HotIndices.FirstColumnIndex; column <= HotIndices.LastColumnIndex; column++)
 				{
-					Cell cell = (Cell)Rows[row].Cells[column];
+					Cell cell = Rows[row].Cells[column];
 					selectedFlags[cell.Index] = true;
 				}
 			}
@@ -203,26 +203,26 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl
 			// Make sure all the headers are refreshed
 			for (int i = oldIndices.FirstRowIndex; i <= oldIndices.LastRowIndex; i++)
 			{
-				((GridRowHeader)Rows[i]).Cells[oldIndices.FirstColumnIndex].Refresh();
-				((GridRowHeader)Rows[i]).Cells[oldIndices.LastColumnIndex].Refresh();
+				Rows[i].Cells[oldIndices.FirstColumnIndex].Refresh();
+				Rows[i].Cells[oldIndices.LastColumnIndex].Refresh();
 			}
 			for (int i = oldIndices.FirstColumnIndex; i <= oldIndices.LastColumnIndex; i++)
 			{
-				((GridColumnHeader)Columns[i]).Cells[oldIndices.FirstRowIndex].Refresh();
-				((GridColumnHeader)Columns[i]).Cells[oldIndices.LastRowIndex].Refresh();
+				Columns[i].Cells[oldIndices.FirstRowIndex].Refresh();
+				Columns[i].Cells[oldIndices.LastRowIndex].Refresh();
 			}
 
 			// The new rectangle's edge cells are repainted after the old ones. A cell that sits on
 			// both edges ends up drawn for the new rectangle.
 			for (int i = hotIndices.FirstRowIndex; i <= hotIndices.LastRowIndex; i++)
 			{
-				((GridRowHeader)Rows[i]).Cells[hotIndices.FirstColumnIndex].Refresh();
-				((GridRowHeader)Rows[i]).Cells[hotIndices.LastColumnIndex].Refresh();
+				Rows[i].Cells[hotIndices.FirstColumnIndex].Refresh();
+				Rows[i].Cells[hotIndices.LastColumnIndex].Refresh();
 			}
 			for (int i = hotIndices.FirstColumnIndex; i <= hotIndices.LastColumnIndex; i++)
 			{
-				((GridColumnHeader)Columns[i]).Cells[hotIndices.FirstRowIndex].Refresh();
-				((GridColumnHeader)Columns[i]).Cells[hotIndices.LastRowIndex].Refresh();
+				Columns[i].Cells[hotIndices.FirstRowIndex].Refresh();
+				Columns[i].Cells[hotIndices.LastRowIndex].Refresh();
 			}
 			OnSelectionChanged(EventArgs.Empty);
 		}
@@ -231,7 +231,7 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl
 		{
 			// Cells[0] must exist. Clearing the pivot makes the next Shift+arrow start from the
 			// focused cell.
-			Cell corner = (Cell)Cells[0];
+			Cell corner = Cells[0];
 			SelectRectangleOfCells(corner, corner);
 			this.ActiveControl = corner;
 			shiftPivotCell = null;
@@ -393,7 +393,7 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl
 		{
 			if (Cells.Count != 0)
 			{
-				Cell corner = (Cell)Cells[0];
+				Cell corner = Cells[0];
 				this.ActiveControl = corner;
 				corner.Selected = true;
 				selectedCells.Add(corner);
@@ -975,7 +975,7 @@ namespace Obrotro.CMI.PSE.CommonUI.ScheduleControl
 
 			public void Remove(Cell value)
 			{
-				Cell cell = (Cell)value;
+				Cell cell = value;
 
 				//
 				// If we do this, the selection event will be fired

@@ -395,7 +395,7 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
             catch (System.Exception e)
             {
                 Services.Exception.DumpException(e);
-                ((ICmiFramework2)Framework).AddDiscoveryError(e.Message, ErrorType.Fatal);
+                Framework.AddDiscoveryError(e.Message, ErrorType.Fatal);
                 return false;
             }
         }
@@ -1076,7 +1076,7 @@ namespace Obrotro.CMI.PSE.Utils.Discovery
                 string title = ResString.Get(PSESubsystem.PSE, "$Error_Title");
                 foreach (string serverName in errorServerNames.Keys)
                 {
-                    ((ICmiFramework2)Extension.Framework).AddDiscoveryError(string.Format(CultureInfo.CurrentCulture, title, serverName), errorServerNames[serverName].Message, errorServerNames[serverName].Type);
+                    Extension.Framework.AddDiscoveryError(string.Format(CultureInfo.CurrentCulture, title, serverName), errorServerNames[serverName].Message, errorServerNames[serverName].Type);
                 }
             }
 

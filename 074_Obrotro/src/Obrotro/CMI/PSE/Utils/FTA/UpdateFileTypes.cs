@@ -133,14 +133,14 @@ namespace Obrotro.CMI.PSE.Utils.FTA
                         // The IMetaFrameFileType3 cast gives access to the "2" setters. If the
                         // object does not support it, the cast throws, and the catch turns that
                         // into Failed with a farm alert.
-                        IMetaFrameFileType3 ftaInfo = (IMetaFrameFileType3)fta;
+                        IMetaFrameFileType3 ftaInfo = fta;
                         ftaInfo.Name2 = ftaData.Name;
                         ftaInfo.Description2 = ftaData.Description;
                         ftaInfo.Extensions2 = ConvertToObjectArray(ftaData.Extensions);
                         ftaInfo.MimeTypes2 = ConvertToObjectArray(ftaData.MimeTypes);
                         ftaInfo.Executables2 = ConvertToObjectArray(ftaData.Executables);
 
-                        ((IMetaFrameFileTypes2)ftas).Add(fta);
+                        ftas.Add(fta);
                     }
 
                     IMetaFrameFarm7 mfFarmCom = farmCmo.ComFactory.GetFarmCom(comMgr);

@@ -145,7 +145,7 @@ namespace Obrotro.CMI.PSE.Cmo.Admin.Task
             {
                 // On any failure, including the last full administrator refusal, the first admin's
                 // farm view is refreshed and the error is rethrown.
-                context.Framework.RefreshView((ICmo)((AdminCmo)context.Cmos[0]).Farm, this);
+                context.Framework.RefreshView(((AdminCmo)context.Cmos[0]).Farm, this);
                 throw;
             }
         }

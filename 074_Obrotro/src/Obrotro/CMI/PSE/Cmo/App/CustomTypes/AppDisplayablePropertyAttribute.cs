@@ -58,12 +58,12 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
                 // "$Size_Width".
                 string prefix = "$" + type.Name + "_";
 
-                return ResString.Get( PSESubsystem.AppEditor, prefix + (string)curPartValue );
+                return ResString.Get( PSESubsystem.AppEditor, prefix + curPartValue );
             }
             else
             {
                 // For every other type the part value is used unchanged as the resource ID.
-                return ResString.Get(PSESubsystem.AppEditor, (string)curPartValue);
+                return ResString.Get(PSESubsystem.AppEditor, curPartValue);
             }
         }
 

@@ -211,7 +211,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
             {
                 // Lists the parent with a wildcard, then looks for the directory by name among the
                 // returned entries.
-                var list = server.QueryDirEntries(parent + "\\*", (string)null);
+                var list = server.QueryDirEntries(parent + "\\*", null);
 
                 if (doSlash)
                 {
@@ -253,7 +253,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.CustomTypes
 
             try
             {
-                var list = server.QueryDirEntries(fileName, (string)null);
+                var list = server.QueryDirEntries(fileName, null);
                 // The file counts as existing only when exactly one entry comes back. A name that
                 // matches several entries gives false.
                 return ((list != null) && (list.Count == 1));

@@ -101,7 +101,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.Dialog
 
             m_fileHandler = m_isRemote
                 ? m_fileHandler = new RemoteFileHandler(m_farm)
-                : (IIcaFileHandler)(new LocalFileHandler());
+                : new LocalFileHandler();
         }
         private void SetDefaultFilename(string appName)
         {

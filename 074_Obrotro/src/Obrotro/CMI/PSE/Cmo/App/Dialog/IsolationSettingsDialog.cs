@@ -487,7 +487,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.Dialog
                     IMetaFrameAIE2 aie = m_model.Farm.ComFactory.CreateIsolationEnvironment(mgr, isolationEnvironmentName, this.SelectedDN);
                     aie.SaveData();
                     // Remember the new uid so the reload below selects the new environment.
-                    m_initialAie = m_model.Farm.ComFactory.GetIsolationEnvironmentUid( mgr, (IMetaFrameAIE)aie ).ID64;
+                    m_initialAie = m_model.Farm.ComFactory.GetIsolationEnvironmentUid( mgr, aie ).ID64;
                 }
             }
             catch( System.Exception ex )

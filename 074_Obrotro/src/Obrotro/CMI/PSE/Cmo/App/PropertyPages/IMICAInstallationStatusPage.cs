@@ -290,7 +290,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             Image iconSmall;
             Image iconLarge;
             CollectionOfICmo server_cmos = new CollectionOfICmo();
-            server_cmos.Add(TransientServerCmo.Create((FarmCmo) AppDataModel.Farm, server));
+            server_cmos.Add(TransientServerCmo.Create(AppDataModel.Farm, server));
             AppDataModel.Farm.Extension.Framework.GetCmoIcons(server_cmos, out iconSmall, out iconLarge);
             statusIconList.Images.Add(iconSmall);
             return iconSmall;

@@ -44,7 +44,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.Task
                         MetaFrameCOM.IMetaFrameApplication6 appCom = appCmo.Farm.ComFactory.GetAppComByUid(comMgr, appCmo.UID);
                         // The flag takes effect only when SaveData2 commits it.
                         appCom.EnableApp = 0;
-                        appCom.SaveData2((int)0);
+                        appCom.SaveData2(0);
                     }
                     catch (System.Exception comEx)
                     {

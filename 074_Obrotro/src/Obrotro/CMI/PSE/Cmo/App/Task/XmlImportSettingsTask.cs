@@ -74,7 +74,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.Task
                 {
                     verifier.ErrorText = ResString.Get(PSESubsystem.Application, "$WarningUsersNotImported");
                     if (errorShower == null)
-                        errorShower = () => verifier.ShowError((CMIExtension)app.Farm.Extension, CtxButton.OK | CtxButton.Cancel) == CtxButton.OK;
+                        errorShower = () => verifier.ShowError(app.Farm.Extension, CtxButton.OK | CtxButton.Cancel) == CtxButton.OK;
 
                     errorHandler = errorShower;
                 }

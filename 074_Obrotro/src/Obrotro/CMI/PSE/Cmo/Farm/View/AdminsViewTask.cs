@@ -91,7 +91,7 @@ namespace Obrotro.CMI.PSE.Cmo.Farm.View
 
             if (errorCount > 0)
             {
-                Message.ShowError((CMIExtension) context.Extension, "$TaskErrorMessage");
+                Message.ShowError(context.Extension, "$TaskErrorMessage");
             }
 
     		context.Extension.UpdateCmos(resultsSet);

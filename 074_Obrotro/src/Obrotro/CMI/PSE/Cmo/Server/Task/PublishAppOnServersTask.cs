@@ -78,7 +78,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.Task
                 // until they are assigned back.
                 if( farm != serverCmo.Farm)
                 {
-                    Core.ServiceManager.Services.Message.ShowError((Core.Extension.CMIExtension)farm.Extension, "$ErrorCmosNotInSameFarmText", "$ErrorCmosNotInSameFarmTitle");
+                    Core.ServiceManager.Services.Message.ShowError(farm.Extension, "$ErrorCmosNotInSameFarmText", "$ErrorCmosNotInSameFarmTitle");
                     return;
                 }
 

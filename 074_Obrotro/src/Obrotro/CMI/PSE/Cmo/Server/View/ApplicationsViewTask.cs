@@ -77,7 +77,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.View
             }
             if (numException > 0)
             {
-                Message.ShowError((CMIExtension)context.Extension, "$TaskErrorMessage");
+                Message.ShowError(context.Extension, "$TaskErrorMessage");
             }
 
             return SearchStatus.DoneSearching;

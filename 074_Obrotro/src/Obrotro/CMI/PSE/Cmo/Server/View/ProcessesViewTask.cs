@@ -100,7 +100,7 @@ namespace Obrotro.CMI.PSE.Cmo.Server.View
             }//__using
             if (numException > 0)
             {
-                Message.ShowError((Obrotro.CMI.PSE.Core.Extension.CMIExtension)context.Extension, "$TaskErrorMessage");
+                Message.ShowError(context.Extension, "$TaskErrorMessage");
             }
             return SearchStatus.DoneSearching;
         }

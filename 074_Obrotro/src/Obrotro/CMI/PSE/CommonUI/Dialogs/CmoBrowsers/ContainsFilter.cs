@@ -66,7 +66,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.CmoBrowsers
             // This is a case-insensitive substring match in the current culture. For example,
             // "web" keeps "WebServer01". An empty string excludes nothing. The node's Cmo must
             // implement ICbo.
-            return ((ICbo)node.Cmo).Name.IndexOf(this.m_filterString, StringComparison.CurrentCultureIgnoreCase) < 0;
+            return node.Cmo.Name.IndexOf(this.m_filterString, StringComparison.CurrentCultureIgnoreCase) < 0;
         }
 
         protected virtual void Dispose(bool disposing)

@@ -181,7 +181,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.CmoBrowsers
                 // An empty filter string matches at index 0, so nothing is excluded. The match
                 // ignores case under the current culture. For example, "web" matches "WEB01". The
                 // cast throws if the Cmo is not an ICbo.
-                return (((ICbo)node.Cmo).Name.IndexOf(m_filterString, StringComparison.CurrentCultureIgnoreCase) < 0);
+                return (node.Cmo.Name.IndexOf(m_filterString, StringComparison.CurrentCultureIgnoreCase) < 0);
             }
 
             protected virtual void Dispose(bool disposing)

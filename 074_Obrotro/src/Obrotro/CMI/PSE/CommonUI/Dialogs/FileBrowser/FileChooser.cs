@@ -31,7 +31,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.FileBrowser
         {
             m_fileSystem = fileSystem;
             // The UI must exist before SetCurrentFolder below, which pushes the listing into it.
-            m_ui = ui == null ? (IBrowserUI) new FileBrowserUI(this) : ui;
+            m_ui = ui == null ? new FileBrowserUI(this) : ui;
 
             // The chooser opens at the file system root.
             SetCurrentFolder(m_fileSystem.Root);

@@ -125,37 +125,37 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IMAObjectPicker
                     // account type to index into this array, and it's also hard-coded
                     // throughout the PSE. DO NOT CHANGE OR REORDER!
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.Domain, IconType.Small, IconColorDepth.Color8));
+                        UserImages.Domain, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.Builtin, IconType.Small, IconColorDepth.Color8));
+                        UserImages.Builtin, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.CommonPrimaryInstance, IconType.Small, IconColorDepth.Color8));
+                        UserImages.CommonPrimaryInstance, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.Computer, IconType.Small, IconColorDepth.Color8));
+                        UserImages.Computer, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.Tree, IconType.Small, IconColorDepth.Color8));
+                        UserImages.Tree, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)Obrotro.CMI.PSE.Core.Resources.IconId.User, IconType.Small, IconColorDepth.Color8));
+                        Obrotro.CMI.PSE.Core.Resources.IconId.User, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.UserGroup, IconType.Small, IconColorDepth.Color8));
+                        UserImages.UserGroup, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.DomainLocalGroup, IconType.Small, IconColorDepth.Color8));
+                        UserImages.DomainLocalGroup, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.UniversalGroup, IconType.Small, IconColorDepth.Color8));
+                        UserImages.UniversalGroup, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.Container, IconType.Small, IconColorDepth.Color8));
+                        UserImages.Container, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.Org, IconType.Small, IconColorDepth.Color8));
+                        UserImages.Org, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.OrgUnit, IconType.Small, IconColorDepth.Color8));
+                        UserImages.OrgUnit, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.Alias, IconType.Small, IconColorDepth.Color8));
+                        UserImages.Alias, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.Country, IconType.Small, IconColorDepth.Color8));
+                        UserImages.Country, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)UserImages.Locality, IconType.Small, IconColorDepth.Color8));
+                        UserImages.Locality, IconType.Small, IconColorDepth.Color8));
                     s_icons.Images.Add(ServiceManager.Services.ResIcon.GetCachedImage(
-                        (IconId)Obrotro.CMI.PSE.Core.Resources.IconId.Folder, IconType.Small, IconColorDepth.Color8));
+                        Obrotro.CMI.PSE.Core.Resources.IconId.Folder, IconType.Small, IconColorDepth.Color8));
                 }
                 return s_icons;
             }

@@ -414,12 +414,12 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IconBrowser
                         defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon(Core.Resources.IconId.PubApp)));
                         defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon(Core.Resources.IconId.PubDesktop)));
                         defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon(Core.Resources.IconId.PubContent)));
-                        defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon((PSE.Core.Resources.IconId)DefaultIcons.Streaming)));
+                        defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon(DefaultIcons.Streaming)));
                         defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon(Core.Resources.IconId.PubIMApp)));
-                        defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon((PSE.Core.Resources.IconId)DefaultIcons.WebIndex)));
-                        defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon((PSE.Core.Resources.IconId)DefaultIcons.CtxNotepad)));
-                        defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon((PSE.Core.Resources.IconId)DefaultIcons.Page)));
-                        defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon((PSE.Core.Resources.IconId)DefaultIcons.SingleUser)));
+                        defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon(DefaultIcons.WebIndex)));
+                        defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon(DefaultIcons.CtxNotepad)));
+                        defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon(DefaultIcons.Page)));
+                        defaultIcons.Add(new CtxIcon(Core.ServiceManager.Services.ResIcon.GetCachedIcon(DefaultIcons.SingleUser)));
                     }
                     return defaultIcons;
                 }

@@ -91,7 +91,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IconBrowser
                 }
                 else
                 {
-                    ServiceManager.Services.Exception.DisplayExceptionError((Core.Extension.CMIExtension)farm.Extension, exception, message, title);
+                    ServiceManager.Services.Exception.DisplayExceptionError(farm.Extension, exception, message, title);
                 }
             }
             OnIconSourceIconsChanged(EventArgs.Empty);
