@@ -8,7 +8,7 @@ using Obrotro.CMI.PSE.Core.Classes;
 using NetRadePkg;
 using Obrotro.CMI.PSE.Utils;
 
-namespace Obrotro .CMI.PSE.CommonUI.Dialogs.IconBrowser
+namespace Obrotro.CMI.PSE.CommonUI.Dialogs.IconBrowser
 {
     public class RadePackageIconProvider : IIconProvider, IDisposable
     {
