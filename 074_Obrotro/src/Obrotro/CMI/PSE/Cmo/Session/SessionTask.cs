@@ -467,8 +467,7 @@ namespace Obrotro.CMI.PSE.Cmo.Session
                 Services.Exception.DumpException(cops);
             }
 
-            ClientCacheView customControl = new ClientCacheView(resultScopeSelectedItemTag);
-            return customControl;
+            return new ClientCacheView(resultScopeSelectedItemTag);
         }
 
         private static Dictionary<CmoTypeBase, ClientCacheViewTask> s_instances =
@@ -505,8 +504,7 @@ namespace Obrotro.CMI.PSE.Cmo.Session
             {
             }
 
-            InfoView customControl = new InfoView(resultScopeSelectedItemTag);
-            return customControl;
+            return new InfoView(resultScopeSelectedItemTag);
         }
 
         private static Dictionary<CmoTypeBase, InfoViewTask> s_instances =

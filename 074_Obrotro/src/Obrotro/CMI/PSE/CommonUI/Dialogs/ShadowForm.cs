@@ -528,8 +528,7 @@ namespace Obrotro.CMI.PSE.CommonUI.Dialogs
             public override string ToString()
             {
                 // The combo box shows items through ToString.
-                string str = m_KeyStr;
-                return str;
+                return m_KeyStr;
             }
         }
 

@@ -51,8 +51,7 @@ namespace Obrotro.CMI.PSE.Utils.Utils
         public IPermissionsDialog GetPermissionsDialog(string farmName, IMonitoringProfileFolder monitoringProfileFolder)
         {
             // Nothing is shown yet. The folder and farm are resolved only when ShowDialog runs.
-            PermissionsDialog result = new PermissionsDialog(m_extension, monitoringProfileFolder, farmName);
-            return result;
+            return new PermissionsDialog(m_extension, monitoringProfileFolder, farmName);
         }
     }
 
