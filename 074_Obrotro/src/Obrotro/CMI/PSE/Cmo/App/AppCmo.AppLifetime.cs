@@ -261,7 +261,7 @@ namespace Obrotro.CMI.PSE.Cmo.App
 
                     // The original still exists at this point, so the clone gets a temporary
                     // unique name (limit 256) and no browser name to avoid clashing with it.
-                    clonedApp.AppName = ParentFolder.CreateUniqueName(AppName, 256);
+                    clonedApp.AppName = ParentFolder.CreateUniqueName(AppName, MaxFriendlyNameLength);
                     clonedApp.BrowserName = null;
                     AppCmo.ComConverter clonedAppConverter = AppCmo.ComConverter.CreateInstance(clonedApp, null, comMgr);
                     IMetaFrameApplication6 clonedIma = clonedAppConverter.PublishNew();

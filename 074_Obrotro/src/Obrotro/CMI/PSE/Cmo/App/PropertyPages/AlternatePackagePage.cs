@@ -49,7 +49,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             ListViewColumnSorter.Attach(alternatePackagesList);
             
             //limit the primary package location textbox to the 259 chars in the db
-            this.primaryPackageLocationTB.MaxLength = 259;
+            this.primaryPackageLocationTB.MaxLength = AppCmo.MaxPackageLocationLength;
 
             //Create a UIController that will process some of the requirements of the Hide behaviors 
             CreateUIController();

@@ -52,7 +52,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             InitializeComponent();
             // MaxLength limits only typing. Text set in code, such as several joined job names, is
             // not cut at 50.
-            jobNameTB.MaxLength = 50;
+            jobNameTB.MaxLength = AppCmo.MaxJobNameLength;
         }
         #endregion
 

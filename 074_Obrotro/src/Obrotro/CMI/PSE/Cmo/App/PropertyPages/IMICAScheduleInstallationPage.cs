@@ -26,7 +26,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             // Disallow selection of a year earlier than current year, technically not a min time daterange setting.
             startDatePicker.MinDate = DateTime.Now;
             // Job names are limited to 50 characters.
-            jobNameTextBox.MaxLength = 50;
+            jobNameTextBox.MaxLength = AppCmo.MaxJobNameLength;
         
             // The controller must exist before InitializeController runs. It ties the date and
             // time controls to the state of scheduleLaterRB.

@@ -35,8 +35,8 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
 			InitializeComponent();
 			// Both boxes take at most 256 typed characters. Text filled in by the browse buttons
 			// is set from code.
-			u_commandLineTextBox.MaxLength = 256;
-            u_workingDirectoryTextBox.MaxLength = 256;
+			u_commandLineTextBox.MaxLength = AppCmo.MaxCommandLineLength;
+            u_workingDirectoryTextBox.MaxLength = AppCmo.MaxWorkingDirLength;
 			m_popupHandler = PopupHandlerFactory.CreateInstance(this, Obrotro.CMI.PSE.Core.ServiceManager.Resources.PSESubsystem.App);
 		}
 

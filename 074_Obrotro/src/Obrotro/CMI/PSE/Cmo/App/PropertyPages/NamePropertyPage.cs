@@ -24,7 +24,7 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             // NameWizardPage. The description is limited by characters.
             this.applicationNameTextBox.MaxByteLength = 38;
             this.displayNameTextBox.MaxByteLength = 256;    // if you change this, also change it in NameWizardPage
-            this.descriptionTextBox.MaxLength = 256;
+            this.descriptionTextBox.MaxLength = AppCmo.MaxDescriptionLength;
 
             CreateUIController();
 

@@ -27,7 +27,7 @@ public partial class NameWizardPage : ValidatingPageBase
         // This page has no browser name, so only the display-name limit needs to match
         // NamePropertyPage.
         this.displayNameTextBox.MaxByteLength = 256; // if you change this, also change it in NamePropertyPage
-        this.descriptionTextBox.MaxLength = 256;
+        this.descriptionTextBox.MaxLength = AppCmo.MaxDescriptionLength;
     }
 
     #region Class overrides

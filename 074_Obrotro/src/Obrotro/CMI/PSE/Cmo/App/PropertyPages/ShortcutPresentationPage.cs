@@ -65,8 +65,8 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
             // with the application's icon.
             u_icon.Image = ResIcon.GetCachedImage(global::Obrotro.CMI.PSE.Core.Resources.IconId.Application, global::Obrotro.CMI.PSE.Core.Resources.IconType.Page, global::Obrotro.CMI.PSE.Core.Resources.IconColorDepth.Bit32);
             // The client is limited to 256 characters (null port) per MSDN.
-            this.pnFolderTextBox.MaxLength = 256;
-            this.startMenuFolderTextBox.MaxLength = 255;
+            this.pnFolderTextBox.MaxLength = AppCmo.MaxClientApplicationFolderLength;
+            this.startMenuFolderTextBox.MaxLength = AppCmo.MaxStartMenuFolderLength;
 
             // The controller must exist before InitializeController runs below, because
             // uiController is null until then.

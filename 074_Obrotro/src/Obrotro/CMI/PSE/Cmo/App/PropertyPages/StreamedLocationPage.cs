@@ -41,8 +41,8 @@ namespace Obrotro.CMI.PSE.Cmo.App.PropertyPages
 
             u_icon.Image = ResIcon.GetCachedImage(IconId.Info);
 
-            argsTB.MaxLength = 259;
-            packageAddress.MaxLength = 259;
+            argsTB.MaxLength = AppCmo.MaxPackageArgsLength;
+            packageAddress.MaxLength = AppCmo.MaxPackageLocationLength;
             m_popupHandler = PopupHandlerFactory.CreateInstance(this, PSESubsystem.Main);
         }
 
