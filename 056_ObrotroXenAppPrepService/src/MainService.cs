@@ -54,7 +54,7 @@ namespace Obrotro.XenAppPrep.Service
 
 		private void _InitClone()
 		{
-			bool flag = true;
+			bool succeeded = true;
 			// Nothing below runs until WMI answers, because the version checks and the MAC lookup
 			// depend on it.
 			if (!MainService._WaitForWmi())
@@ -78,17 +78,17 @@ namespace Obrotro.XenAppPrep.Service
 					// summary entry is logged at the end.
 					if (!MainService._InitRegistry())
 					{
-						flag = false;
+						succeeded = false;
 					}
 					if (!MainService._InitSta())
 					{
-						flag = false;
+						succeeded = false;
 					}
 					if (!MainService._InitServices())
 					{
-						flag = false;
+						succeeded = false;
 					}
-					if (flag)
+					if (succeeded)
 					{
 						MainService._WriteEventLog("Successfully initialized this XenApp clone.", EventLogEntryType.Information);
 					}
@@ -101,46 +101,46 @@ namespace Obrotro.XenAppPrep.Service
 		{
 			// An 8-byte pointer means a 64-bit process, so the install path is read from the
 			// Wow6432Node view.
-			bool flag = Marshal.SizeOf(IntPtr.Zero) == 8;
-			bool flag1 = true;
-			object obj = (!flag ? RegistryHelper.GetValue(Registry.LocalMachine, "SOFTWARE\\Obrotro\\Install", "Location") : RegistryHelper.GetValue(Registry.LocalMachine, "SOFTWARE\\Wow6432Node\\Obrotro\\Install", "Location"));
-			string str = obj as string;
-			if (str == null)
+			bool is64Bit = Marshal.SizeOf(IntPtr.Zero) == 8;
+			bool succeeded = true;
+			object installLocation = (!is64Bit ? RegistryHelper.GetValue(Registry.LocalMachine, "SOFTWARE\\Obrotro\\Install", "Location") : RegistryHelper.GetValue(Registry.LocalMachine, "SOFTWARE\\Wow6432Node\\Obrotro\\Install", "Location"));
+			string installDir = installLocation as string;
+			if (installDir == null)
 			{
 				MainService._WriteInitError("There was a problem finding the installation directory of XenApp. The CtxSta.config file will not be updated.");
-				flag1 = false;
+				succeeded = false;
 			}
 			else
 			{
-				string str1 = System.IO.Path.Combine(str, "system32\\CtxSta.config");
-				if (!System.IO.File.Exists(str1))
+				string staConfigPath = System.IO.Path.Combine(installDir, "system32\\CtxSta.config");
+				if (!System.IO.File.Exists(staConfigPath))
 				{
-					MainService._WriteInitError(string.Concat("Unable to find the CtxSta.config file at ", str1, ". This file will not be updated."));
-					flag1 = false;
+					MainService._WriteInitError(string.Concat("Unable to find the CtxSta.config file at ", staConfigPath, ". This file will not be updated."));
+					succeeded = false;
 				}
 				else
 				{
-					string _GetMacAddress = MainService._GetMacAddress();
-					if (_GetMacAddress == null)
+					string macAddress = MainService._GetMacAddress();
+					if (macAddress == null)
 					{
 						MainService._WriteInitError("Unable to find a valid MAC address for this server. The CtxSta.config file will not be updated.");
-						flag1 = false;
+						succeeded = false;
 					}
 					else
 					{
 						// Writes UID=STA plus the MAC, for example "STA005056C00008", into the
 						// [GlobalConfig] section of CtxSta.config.
-						NativeMethods.WritePrivateProfileString("GlobalConfig", "UID", string.Concat("STA", _GetMacAddress), str1);
+						NativeMethods.WritePrivateProfileString("GlobalConfig", "UID", string.Concat("STA", macAddress), staConfigPath);
 					}
 				}
 			}
-			return flag1;
+			return succeeded;
 		}
 
 		private static bool _InitRegistry()
 		{
 			bool is64Bit = IntPtr.Size == 8;
-			bool flag = true;
+			bool succeeded = true;
 			XenAppVersion xenAppVersion = RegistryHelper.GetXenAppVersion();
 			// HostName is set only for versions above Xa400. RunAs below applies only to exactly
 			// Xa400.
@@ -149,36 +149,36 @@ namespace Obrotro.XenAppPrep.Service
 				if ((!is64Bit && !RegistryHelper.SetValue(Registry.LocalMachine, "SOFTWARE\\Obrotro\\IMA\\Logging\\", "HostName", Environment.MachineName)) || (is64Bit && !RegistryHelper.SetValue(Registry.LocalMachine, "SOFTWARE\\Wow6432Node\\Obrotro\\IMA\\Logging\\", "HostName", Environment.MachineName)))
 				{
 					MainService._WriteInitError(string.Concat("There was a problem setting the HKLM\\SOFTWARE\\Obrotro\\IMA\\Logging\\HostName registry value to ", Environment.MachineName, "."));
-					flag = false;
+					succeeded = false;
 				}
 			}
 			if (xenAppVersion == XenAppVersion.Xa400 && !RegistryHelper.SetValue(Registry.ClassesRoot, "AppID\\{BBBF5400-E091-11D8-AD76-005056C00008}", "RunAs", string.Concat(Environment.MachineName, "\\Ctx_SmaUser")))
 			{
 				MainService._WriteInitError(string.Concat("There was a problem setting the HKCR\\AppID\\{BBBF5400-E091-11D8-AD76-005056C00008}\\RunAs registry value to ", Environment.MachineName, "\\Ctx_SmaUser."));
-				flag = false;
+				succeeded = false;
 			}
-			return flag;
+			return succeeded;
 		}
 
 		private static bool _InitServices()
 		{
-			bool flag = true;
+			bool succeeded = true;
 			// This service is set to Manual so it does not start automatically at later boots. On
 			// PVS clones both start modes are left unchanged, but IMA is still started.
 			if (!RegistryHelper.IsPvsClone() && !ServiceHelper.ConfigureServiceStart(StringResources.XenAppPrepService, ServiceStartMode.Manual))
 			{
 				MainService._WriteInitError("There was a problem disabling the Obrotro XenApp Clone Initialization Service.");
-				flag = false;
+				succeeded = false;
 			}
 			if (!RegistryHelper.IsPvsClone() && !ServiceHelper.ConfigureServiceStart(StringResources.ImaService, ServiceStartMode.Automatic))
 			{
 				MainService._WriteInitError("There was a problem configuring the Obrotro IMA Service to automatically start.");
-				flag = false;
+				succeeded = false;
 			}
 			if (!ServiceHelper.StartStopService(StringResources.ImaService, true))
 			{
 				MainService._WriteInitError("There was a problem starting the Obrotro IMA Service.");
-				flag = false;
+				succeeded = false;
 			}
 			XenAppVersion xenAppVersion = RegistryHelper.GetXenAppVersion();
 			// SMA is handled only for Xa400 through Xa500 inclusive.
@@ -187,15 +187,15 @@ namespace Obrotro.XenAppPrep.Service
 				if (!RegistryHelper.IsPvsClone() && !ServiceHelper.ConfigureServiceStart(StringResources.SmaService, ServiceStartMode.Automatic))
 				{
 					MainService._WriteInitError("There was a problem configuring the Obrotro SMA Service to automatically start.");
-					flag = false;
+					succeeded = false;
 				}
 				if (!ServiceHelper.StartStopService(StringResources.SmaService, true))
 				{
 					MainService._WriteInitError("There was a problem starting the Obrotro SMA Service.");
-					flag = false;
+					succeeded = false;
 				}
 			}
-			return flag;
+			return succeeded;
 		}
 
 		private static bool _WaitForWmi()
@@ -229,8 +229,8 @@ namespace Obrotro.XenAppPrep.Service
 		{
 			// The continue-notice goes after a blank line, so the specific error stays first in
 			// the entry.
-			string empty = string.Concat(Environment.NewLine, Environment.NewLine, "The initialization process will continue, however you may experience problems with this XenApp clone.");
-			MainService._WriteEventLog(string.Concat(msgText, empty), EventLogEntryType.Error);
+			string continueNotice = string.Concat(Environment.NewLine, Environment.NewLine, "The initialization process will continue, however you may experience problems with this XenApp clone.");
+			MainService._WriteEventLog(string.Concat(msgText, continueNotice), EventLogEntryType.Error);
 		}
 
 		protected override void Dispose(bool disposing)
