@@ -15,25 +15,25 @@ namespace Obrotro.PasswordManager.Service
 		public unsafe DataIntegrityCommon()
 		{
 			bd* ptr = (bd*)NativeMethods.Allocate(4u);
-			bool flag = false;
+			bool constructed = false;
 			try
 			{
 				if (ptr != null)
 				{
 					this.native = NativeMethods.ConstructVerifier(ptr);
-					flag = true;
+					constructed = true;
 				}
 				else
 				{
 					this.native = null;
-					flag = true;
+					constructed = true;
 				}
 			}
 			finally
 			{
-				// flag stays false only if ConstructVerifier throws; the raw block is then
+				// constructed stays false only if ConstructVerifier throws; the raw block is then
 				// released so it is not lost.
-				if (!flag)
+				if (!constructed)
 				{
 					NativeMethods.Release(ptr);
 				}
@@ -49,12 +49,12 @@ namespace Obrotro.PasswordManager.Service
 			}
 			IntPtr hglobal = (IntPtr)ptr;
 			Marshal.Copy(certStore, certStoreOffset, hglobal, certStoreCount);
-			uint num = NativeMethods.UpdateCertificates(this.native, ptr, (uint)certStoreCount);
+			uint errorCode = NativeMethods.UpdateCertificates(this.native, ptr, (uint)certStoreCount);
 			// Freed before the status check, so the buffer is released on failure too.
 			NativeMethods.Release(ptr);
-			if (num != 0)
+			if (errorCode != 0)
 			{
-				throw new Win32Exception((int)num);
+				throw new Win32Exception((int)errorCode);
 			}
 		}
 
@@ -67,21 +67,21 @@ namespace Obrotro.PasswordManager.Service
 			}
 			IntPtr hglobal = (IntPtr)ptr;
 			Marshal.Copy(data, dataOffset, hglobal, dataCount);
-			byte* ptr2 = (byte*)NativeMethods.Allocate((uint)signatureCount);
-			if (ptr2 == null)
+			byte* signaturePtr = (byte*)NativeMethods.Allocate((uint)signatureCount);
+			if (signaturePtr == null)
 			{
 				// The data buffer already exists and must be freed before throwing.
 				NativeMethods.Release(ptr);
 				throw new Win32Exception(14);
 			}
-			IntPtr hglobal2 = (IntPtr)ptr2;
-			Marshal.Copy(signature, signatureOffset, hglobal2, signatureCount);
-			uint num = NativeMethods.VerifySignature(this.native, ptr, (uint)dataCount, ptr2, (uint)signatureCount);
+			IntPtr signatureHandle = (IntPtr)signaturePtr;
+			Marshal.Copy(signature, signatureOffset, signatureHandle, signatureCount);
+			uint errorCode = NativeMethods.VerifySignature(this.native, ptr, (uint)dataCount, signaturePtr, (uint)signatureCount);
 			NativeMethods.Release(ptr);
-			NativeMethods.Release(ptr2);
-			if (num != 0)
+			NativeMethods.Release(signaturePtr);
+			if (errorCode != 0)
 			{
-				throw NativeMethods.CreateException((int)num);
+				throw NativeMethods.CreateException((int)errorCode);
 			}
 		}
 	}
