@@ -182,13 +182,13 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management
             Guid g = configMgrType.GUID;
             // throwOnError is true, so a CLSID that cannot be resolved on configMgrHost throws
             // here, outside the try below. A class that is not a COM import is created in this process.
-            Type type1 = configMgrType.IsCOMObject ? Type.GetTypeFromCLSID(g, configMgrHost, true) : configMgrType;
+            Type instanceType = configMgrType.IsCOMObject ? Type.GetTypeFromCLSID(g, configMgrHost, true) : configMgrType;
 
             object objConfig;
 
             try
             {
-                objConfig = Activator.CreateInstance(type1);
+                objConfig = Activator.CreateInstance(instanceType);
             }
             catch (System.Runtime.InteropServices.COMException cex)
             {

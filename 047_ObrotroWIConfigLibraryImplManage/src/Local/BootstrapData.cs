@@ -361,20 +361,20 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Local
             {
                 cnt++;
 
-                String part3 = part.Trim();
+                String trimmedPart = part.Trim();
                 // A part with two or more colons, such as a host with a port, is rejected below.
-                String[] split2 = part3.Split(':');
+                String[] colonParts = trimmedPart.Split(':');
 
                 // An empty part, as from a trailing comma, is added as an empty server name.
-                if (split2.Length == 1)
+                if (colonParts.Length == 1)
                 {
                     // if there's only 1 value then its gotta be a webserver
-                    webServersTmp.Add(part3);
+                    webServersTmp.Add(trimmedPart);
                 }
-                else if (split2.Length == 2)
+                else if (colonParts.Length == 2)
                 {
-                    string key = split2[0].Trim();
-                    string val = split2[1].Trim();
+                    string key = colonParts[0].Trim();
+                    string val = colonParts[1].Trim();
 
                     if (String.Compare(key, "Port", true) == 0)
                     {
@@ -475,20 +475,20 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Local
             {
                 cnt++;
 
-                String part3 = part.Trim();
-                String[] split2 = part3.Split(':');
+                String trimmedPart = part.Trim();
+                String[] colonParts = trimmedPart.Split(':');
 
                 // A host without a port is rejected in this format.
-                if (split2.Length == 1)
+                if (colonParts.Length == 1)
                 {
                     throw new LocalSiteManagerException(new LocalSiteManagerError(
                                                             LocalSiteManagerError.Category.NO_CONFIGURATION_SOURCES));
                 }
-                else if (split2.Length == 2)
+                else if (colonParts.Length == 2)
                 {
                     // its a web server in the form of <fqdn>:<port> so extract those values                                   
-                    String fqdn = split2[0].Trim();
-                    String port = split2[1].Trim();
+                    String fqdn = colonParts[0].Trim();
+                    String port = colonParts[1].Trim();
 
                     int portNum;
                     if (Validator.IsValidPortNumber(port, out portNum))
