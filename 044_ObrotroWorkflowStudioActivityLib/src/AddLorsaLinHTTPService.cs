@@ -134,7 +134,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ((Object)(base.GetValue(AddLorsaLinHTTPService.PortProperty)));
+                return base.GetValue(AddLorsaLinHTTPService.PortProperty);
             }
             set
             {

@@ -79,7 +79,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 // Type refills it so the editor offers these four kinds rather than whatever an
                 // earlier property read left there.
                 DropDownList.listEntries = getIPTypes();
-                return ((object)(base.GetValue(AddLorsaLinIP.TypeProperty)));
+                return base.GetValue(AddLorsaLinIP.TypeProperty);
             }
             set
             {

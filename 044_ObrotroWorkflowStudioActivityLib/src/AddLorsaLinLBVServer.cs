@@ -132,7 +132,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return (object)GetValue(PortProperty);
+                return GetValue(PortProperty);
             }
             set
             {
@@ -157,7 +157,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return (object)GetValue(RangeProperty);
+                return GetValue(RangeProperty);
             }
             set
             {

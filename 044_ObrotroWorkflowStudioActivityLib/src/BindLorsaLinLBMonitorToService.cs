@@ -65,7 +65,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return (object)this.GetValue(LBMonitorNameProperty);
+                return this.GetValue(LBMonitorNameProperty);
             }
             set
             {
@@ -86,7 +86,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return (object)this.GetValue(ServiceNameProperty);
+                return this.GetValue(ServiceNameProperty);
             }
             set
             {
@@ -112,7 +112,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ( object )this.GetValue( WeightProperty );
+                return this.GetValue( WeightProperty );
             }
             set
             {

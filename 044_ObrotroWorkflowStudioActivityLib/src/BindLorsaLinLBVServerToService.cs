@@ -63,7 +63,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return (object)GetValue(ServerNameProperty);
+                return GetValue(ServerNameProperty);
             }
             set
             {
@@ -83,7 +83,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return (object)GetValue(ServiceNameProperty);
+                return GetValue(ServiceNameProperty);
             }
             set
             {
@@ -104,7 +104,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return (object)GetValue(WeightProperty);
+                return GetValue(WeightProperty);
             }
             set
             {

@@ -136,7 +136,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ((object)(base.GetValue(BindLorsaLinServiceGroupIp.PortProperty)));
+                return base.GetValue(BindLorsaLinServiceGroupIp.PortProperty);
             }
             set
             {
@@ -176,7 +176,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ((object)(base.GetValue(BindLorsaLinServiceGroupIp.WeightProperty)));
+                return base.GetValue(BindLorsaLinServiceGroupIp.WeightProperty);
             }
             set
             {
@@ -215,7 +215,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ((object)(base.GetValue(BindLorsaLinServiceGroupIp.ServerIdProperty)));
+                return base.GetValue(BindLorsaLinServiceGroupIp.ServerIdProperty);
             }
             set
             {

@@ -232,7 +232,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 string[] strArr = new String[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(strArr, 0);
                 DropDownList.listEntries = strArr;
-                return (Object)(base.GetValue(ConnectToDevice.StatOnlyProperty));
+                return base.GetValue(ConnectToDevice.StatOnlyProperty);
             }
             // Null is stored as the string "False", not as null. Any other value goes through
             // EditorHelper, and the string it returns is stored.
@@ -268,7 +268,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 string[] strArr = new String[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(strArr, 0);
                 DropDownList.listEntries = strArr;
-                return (Object)(base.GetValue(ConnectToDevice.ConfigOnlyProperty));
+                return base.GetValue(ConnectToDevice.ConfigOnlyProperty);
             }
             // Same rule as StatOnly: null becomes "False", other values are routed through
             // EditorHelper.

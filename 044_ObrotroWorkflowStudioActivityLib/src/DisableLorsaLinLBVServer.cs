@@ -51,7 +51,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 // ServerName is typed object so it can hold literal text or a binding, and
                 // BindTypes limits bindings to strings. Reading and writing go through the
                 // dependency property, so binding and serialization see the same value.
-                return (object)GetValue(DisableLorsaLinLBVServer.ServerNameProperty);
+                return GetValue(DisableLorsaLinLBVServer.ServerNameProperty);
             }
             set
             {

@@ -124,7 +124,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
             {
                 // Delay is stored untyped so it can hold literal text or a value of any type
                 // listed in BindTypes. Readers work from its ToString text.
-                return (object)(base.GetValue(DisableLorsaLinService.DelayProperty));
+                return base.GetValue(DisableLorsaLinService.DelayProperty);
             }
             set
             {

@@ -96,7 +96,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ((object)(base.GetValue(PortProperty)));
+                return base.GetValue(PortProperty);
             }
             set
             {
@@ -117,7 +117,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ((object)(base.GetValue(DelayProperty)));
+                return base.GetValue(DelayProperty);
             }
             set
             {

@@ -58,7 +58,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ( object )this.GetValue( ServerNameProperty );
+                return this.GetValue( ServerNameProperty );
             }
             set
             {

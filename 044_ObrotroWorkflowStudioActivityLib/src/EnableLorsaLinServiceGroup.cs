@@ -100,7 +100,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ((Object)(base.GetValue(EnableLorsaLinServiceGroup.PortProperty)));
+                return base.GetValue(EnableLorsaLinServiceGroup.PortProperty);
             }
             set
             {

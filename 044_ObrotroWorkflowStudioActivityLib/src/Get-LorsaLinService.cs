@@ -115,11 +115,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
                 // Typed as object so the property can hold either literal text or an activity
                 // binding. Via CTXPSParameterInfo it maps to the cmdlet parameter "Name", not
                 // "ServiceName".
-                return (object)GetValue(GetLorsaLinService.ServiceNameProperty);
+                return GetValue(GetLorsaLinService.ServiceNameProperty);
             }
             set
             {
-                SetValue(GetLorsaLinService.ServiceNameProperty, (object)value);
+                SetValue(GetLorsaLinService.ServiceNameProperty, value);
             }
         }
 
@@ -155,7 +155,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
 
                 DropDownList.listEntries = values;
 
-                return ((object)(GetValue(GetLorsaLinService.AllProperty)));
+                return GetValue(GetLorsaLinService.AllProperty);
             }
             set
             {
@@ -201,7 +201,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
 
                 DropDownList.listEntries = values;
 
-                return ((object)(GetValue(GetLorsaLinService.InternalProperty)));
+                return GetValue(GetLorsaLinService.InternalProperty);
             }
             set
             {

@@ -51,7 +51,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ((object)(base.GetValue(ServiceNameProperty)));
+                return base.GetValue(ServiceNameProperty);
             }
             set
             {

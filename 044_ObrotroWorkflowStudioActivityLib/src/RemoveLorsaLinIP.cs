@@ -54,7 +54,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return (object)(base.GetValue(RemoveLorsaLinIP.IPAddressProperty));
+                return base.GetValue(RemoveLorsaLinIP.IPAddressProperty);
             }
             set
             {

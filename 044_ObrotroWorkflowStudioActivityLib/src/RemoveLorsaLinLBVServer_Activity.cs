@@ -45,7 +45,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ((object)(base.GetValue(RemoveLorsaLinLBVServer.ServerNameProperty)));
+                return base.GetValue(RemoveLorsaLinLBVServer.ServerNameProperty);
             }
             set
             {

@@ -48,7 +48,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ((object)(base.GetValue(UnbindLorsaLinLBMonitorFromService.LBMonitorNameProperty)));
+                return base.GetValue(UnbindLorsaLinLBMonitorFromService.LBMonitorNameProperty);
             }
             set
             {
@@ -74,7 +74,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         {
             get
             {
-                return ((object)(base.GetValue(UnbindLorsaLinLBMonitorFromService.ServiceNameProperty)));
+                return base.GetValue(UnbindLorsaLinLBMonitorFromService.ServiceNameProperty);
             }
             set
             {
