@@ -103,7 +103,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
             if (r.rc != 0)
                 ThrowTerminatingError(new ErrorRecord(new UnauthorizedAccessException(r.message), r.rc.ToString(), ErrorCategory.InvalidOperation, service));
 
-            WriteObject((object)Name, true);
+            WriteObject(Name, true);
            
         }
 

@@ -28,9 +28,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
         private string name;
         private string ipAddress;
         private string server;
-        private uint port = (uint)80;
-        private uint weight = (uint)1;
-        private uint serverId = (uint)1;
+        private uint port = 80;
+        private uint weight = 1;
+        private uint serverId = 1;
         private object state = "Enabled";
 
 
@@ -181,12 +181,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
             connections.AddConnection(NSIP, connection);
             SessionState.PSVariable.Set("LorsaLinConnections", connections);
 
-            if ((response as simpleResult).rc != 0)
+            if (response.rc != 0)
             {
 
                 ThrowTerminatingError(new ErrorRecord(
-                        new UnauthorizedAccessException((response as simpleResult).message),
-                        (response as simpleResult).rc.ToString(),
+                        new UnauthorizedAccessException(response.message),
+                        response.rc.ToString(),
                         ErrorCategory.PermissionDenied,
                         ns
                     ));

@@ -98,9 +98,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
                 ThrowTerminatingError(new ErrorRecord(new UnauthorizedAccessException(r.message), r.rc.ToString(), ErrorCategory.InvalidOperation, service));
 
             if ((ServiceName != null) && (ServiceName.Length > 0))
-                WriteObject((object)ServiceName, true);
+                WriteObject(ServiceName, true);
             else
-                WriteObject((object)ServiceGroupName, true);
+                WriteObject(ServiceGroupName, true);
            
         }
 

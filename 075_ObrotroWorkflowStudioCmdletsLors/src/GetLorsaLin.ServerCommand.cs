@@ -139,7 +139,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
                     }
                 }
             }
-            WriteObject(((getserverResult)response).List,true);                  
+            WriteObject(response.List,true);                  
             
         }
 

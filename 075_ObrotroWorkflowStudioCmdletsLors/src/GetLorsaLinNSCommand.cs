@@ -59,7 +59,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
             ncs.AddConnection(NSIP, nsc);
             SessionState.PSVariable.Set("LorsaLinConnections", ncs);
 
-            WriteObject((object)r.List, true);
+            WriteObject(r.List, true);
            
         }
 

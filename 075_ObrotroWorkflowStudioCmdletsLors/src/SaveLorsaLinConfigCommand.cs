@@ -70,7 +70,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
                     )
                 );
 
-            WriteObject((object)NSIP, true);
+            WriteObject(NSIP, true);
            
         }
 

@@ -124,12 +124,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets.LorsaLin
             connections.AddConnection(NSIP, connection);
             SessionState.PSVariable.Set("LorsaLinConnections", connections);
 
-            if ((response as simpleResult).rc != 0)
+            if (response.rc != 0)
             {
 
                 ThrowTerminatingError(new ErrorRecord(
-                        new UnauthorizedAccessException((response as simpleResult).message),
-                        (response as simpleResult).rc.ToString(),
+                        new UnauthorizedAccessException(response.message),
+                        response.rc.ToString(),
                         ErrorCategory.PermissionDenied,
                         ns
                     ));
