@@ -88,7 +88,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management
             // Only the low word is matched, so severity and facility are ignored. 0x202 gives
             // StaleDataException, InternalError gives IMAAccessException, and anything else keeps
             // the ConfigurationManagerException created first.
-            switch(ExceptionHelper.HresultErrorCode( (int) comException.ErrorCode ))
+            switch(ExceptionHelper.HresultErrorCode( comException.ErrorCode ))
             {
                 case 0x202:
                     exceptionToCatch = new StaleDataException( comException.Message );
@@ -117,7 +117,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management
         /// </summary>
         internal static int MakeHRESULT(int sev, int fac, int code)
         {
-            return (int) ((sev << 31) | (fac << 16) | code);
+            return ((sev << 31) | (fac << 16) | code);
         }
     }
 }
