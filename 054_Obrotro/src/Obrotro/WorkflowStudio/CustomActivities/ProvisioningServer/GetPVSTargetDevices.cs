@@ -181,11 +181,11 @@ namespace Obrotro.WorkflowStudio.CustomActivities.ProvisioningServer
         {
             get
             {
-                return (object)base.Output;
+                return base.Output;
             }
             set
             {
-                base.Output = (object)value;
+                base.Output = value;
             }
         }
 
