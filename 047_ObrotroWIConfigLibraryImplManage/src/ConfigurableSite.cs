@@ -378,8 +378,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management
             // Callable only while Provider is a RemoteSiteProvider; otherwise rp is null.
             RemoteSiteProvider rp = Provider as RemoteSiteProvider;
             IGroupProvider gp = rp.CreateGroup(name);
-            IConfigurableGroup cg = WIManagement.GetInstance().GetConfigurableGroup(gp);
-            return cg;
+            return WIManagement.GetInstance().GetConfigurableGroup(gp);
         }
 
         //#######################################################################

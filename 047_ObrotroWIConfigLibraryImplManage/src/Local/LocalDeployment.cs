@@ -209,8 +209,7 @@ public class LocalDeployment : ISiteDeployment
     {
         get
         {
-            IConfigurationSource ret = m_Site.m_ConfigSource;
-            return ret;
+            return m_Site.m_ConfigSource;
         }
     }
 

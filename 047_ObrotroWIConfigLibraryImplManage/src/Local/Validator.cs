@@ -33,8 +33,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Local
         /// </summary>
         public static bool IsValidPortNumber(int portNum)
         {
-            bool valid = ((portNum >= 1) && (portNum <= 65535));
-            return valid;
+            return ((portNum >= 1) && (portNum <= 65535));
         }
     }
 }

@@ -54,8 +54,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
                 // The indexer throws KeyNotFoundException when the component did not register this
                 // key. The same applies to the other required keys below.
                 string s = m_RegInfoCache["type"];
-                SiteType t = SiteTypeStrings.FromString(s);
-                return t;
+                return SiteTypeStrings.FromString(s);
             }
         }
 
@@ -64,8 +63,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
             get
             {
                 string s = m_RegInfoCache["technology"];
-                SiteTechnology t = SiteTechnologyStrings.FromString(s);
-                return t;
+                return SiteTechnologyStrings.FromString(s);
             }
         }
 
@@ -73,8 +71,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
         {
             get
             {
-                string s = m_RegInfoCache["loginurl"];
-                return s;
+                return m_RegInfoCache["loginurl"];
             }
             set
             {
@@ -86,8 +83,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
         {
             get
             {
-                string s = m_RegInfoCache["updateurl"];
-                return s;
+                return m_RegInfoCache["updateurl"];
             }
             set
             {
@@ -99,8 +95,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
         {
             get
             {
-                string s = m_RegInfoCache["platformos"];
-                return s;
+                return m_RegInfoCache["platformos"];
             }
         }
 

@@ -293,8 +293,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
         {
             get
             {
-                SiteTechnology tech = SiteTechnologyStrings.FromInt(m_GroupInfo.Technology);
-                return tech;
+                return SiteTechnologyStrings.FromInt(m_GroupInfo.Technology);
             }
         }
 
@@ -316,8 +315,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
         {
             get 
             { 
-                string id = m_GroupInfo.UniqueId;
-                return id;
+                return m_GroupInfo.UniqueId;
             }
         }
 

@@ -89,8 +89,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
         {
             get
             {
-                String id = m_ComponentInfo.UniqueId;
-                return id;
+                return m_ComponentInfo.UniqueId;
             }
         }
 
@@ -240,8 +239,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Remote
         {
             get
             {
-                String compId = m_ComponentInfo.ComponentId;
-                return compId;
+                return m_ComponentInfo.ComponentId;
             }
         }
 

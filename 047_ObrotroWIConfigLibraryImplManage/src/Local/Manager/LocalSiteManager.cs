@@ -247,8 +247,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Local.Manager
             }
 
             // Empty output yields an empty array. GetIISSites throws in that case instead.
-            LocalSite[] result = (LocalSite[])sitesList.ToArray(typeof(LocalSite));
-            return result;
+            return (LocalSite[])sitesList.ToArray(typeof(LocalSite));
         }
 
 
