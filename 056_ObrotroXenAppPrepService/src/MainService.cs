@@ -36,7 +36,6 @@ namespace Obrotro.XenAppPrep.Service
 
 		private static string _GetMacAddress()
 		{
-			string str;
 			// Only the first IP-enabled adapter WMI returns is used. Colons and spaces are
 			// stripped, so "00:50:56:C0:00:08" becomes "005056C00008". Returns null when no
 			// adapter is IP-enabled.
@@ -45,8 +44,7 @@ namespace Obrotro.XenAppPrep.Service
 				ManagementObjectCollection managementObjectCollections = managementObjectSearcher.Get();
 				foreach (ManagementObject managementObject in managementObjectCollections)
 				{
-                    str = managementObject["MacAddress"].ToString().Replace(":", string.Empty).Replace(" ", string.Empty);
-                    return str;
+                    return managementObject["MacAddress"].ToString().Replace(":", string.Empty).Replace(" ", string.Empty);
 				}
 			}
 			return null;
