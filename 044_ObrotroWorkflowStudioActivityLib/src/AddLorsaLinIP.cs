@@ -140,9 +140,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         /// </summary>
         private string[] getIPTypes()
         {
-            string[] types;
-            types = new string[] { "Subnet IP", "Virtual IP", "Mapped IP", "GSLB Site IP" };
-            return types;
+            return new string[] { "Subnet IP", "Virtual IP", "Mapped IP", "GSLB Site IP" };
         }
     }
 }
