@@ -94,9 +94,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management.Local
         {
             get
             {
-                ArrayList result = null;
-                result = new ArrayList(GetAllClientFileInfo().Keys);
-                return result;
+                return new ArrayList(GetAllClientFileInfo().Keys);
             }
         }
 
