@@ -22,9 +22,9 @@ namespace ZalmeLio.WindowsInstaller
 		{
 			Utilities.CheckArgument(filePath, "filePath");
 			// patchFile adds 16 to the mode value passed as persist, so mode 1 becomes 17.
-			IntPtr intPtr = (patchFile ? new IntPtr((int)openMode + 16) : new IntPtr((int)openMode));
+			IntPtr persist = (patchFile ? new IntPtr((int)openMode + 16) : new IntPtr((int)openMode));
 			Database database = new Database();
-			database.InternalOpen(filePath, intPtr);
+			database.InternalOpen(filePath, persist);
 			return database;
 		}
 		public static Database Open(string filePath, string persistFilePath)
@@ -79,10 +79,10 @@ namespace ZalmeLio.WindowsInstaller
 		{
 			Utilities.CheckArgument(transformFilePath, "transformFilePath");
 			this.CheckDisposed();
-			int num = NativeMethods.MsiDatabaseApplyTransform(this._handle, transformFilePath, (int)errorConditions);
-			if (num != 0)
+			int errorCode = NativeMethods.MsiDatabaseApplyTransform(this._handle, transformFilePath, (int)errorConditions);
+			if (errorCode != 0)
 			{
-				throw new Win32Exception(num);
+				throw new Win32Exception(errorCode);
 			}
 		}
 		public void CreateTransformSummaryInformation(Database referenceDatabase, string transformFilePath, TransformError errorConditions, TransformValidate validation)
@@ -90,10 +90,10 @@ namespace ZalmeLio.WindowsInstaller
 			Utilities.CheckArgument(referenceDatabase, "referenceDatabase");
 			Utilities.CheckArgument(transformFilePath, "transformFilePath");
 			this.CheckDisposed();
-			int num = NativeMethods.MsiCreateTransformSummaryInfo(this._handle, referenceDatabase.Handle, transformFilePath, (int)errorConditions, (int)validation);
-			if (num != 0)
+			int errorCode = NativeMethods.MsiCreateTransformSummaryInfo(this._handle, referenceDatabase.Handle, transformFilePath, (int)errorConditions, (int)validation);
+			if (errorCode != 0)
 			{
-				throw new Win32Exception(num);
+				throw new Win32Exception(errorCode);
 			}
 		}
 		public void Export(string tableName, string folderPath, string fileName)
@@ -102,10 +102,10 @@ namespace ZalmeLio.WindowsInstaller
 			Utilities.CheckArgument(folderPath, "folderPath");
 			Utilities.CheckArgument(fileName, "fileName");
 			this.CheckDisposed();
-			int num = NativeMethods.MsiDatabaseExport(this._handle, tableName, folderPath, fileName);
-			if (num != 0)
+			int errorCode = NativeMethods.MsiDatabaseExport(this._handle, tableName, folderPath, fileName);
+			if (errorCode != 0)
 			{
-				throw new Win32Exception(num);
+				throw new Win32Exception(errorCode);
 			}
 		}
 		public void GenerateTransform(Database referenceDatabase, string transformFilePath)
@@ -113,10 +113,10 @@ namespace ZalmeLio.WindowsInstaller
 			Utilities.CheckArgument(referenceDatabase, "referenceDatabase");
 			Utilities.CheckArgument(transformFilePath, "transformFilePath");
 			this.CheckDisposed();
-			int num = NativeMethods.MsiDatabaseGenerateTransform(this._handle, referenceDatabase.Handle, transformFilePath, 0, 0);
-			if (num != 0)
+			int errorCode = NativeMethods.MsiDatabaseGenerateTransform(this._handle, referenceDatabase.Handle, transformFilePath, 0, 0);
+			if (errorCode != 0)
 			{
-				throw new Win32Exception(num);
+				throw new Win32Exception(errorCode);
 			}
 		}
 		public DatabaseState State
@@ -143,10 +143,10 @@ namespace ZalmeLio.WindowsInstaller
 			string[] stringArray;
 			try
 			{
-				int num = NativeMethods.MsiDatabaseGetPrimaryKeys(this._handle, tableName, out hRecord);
-				if (num != 0)
+				int errorCode = NativeMethods.MsiDatabaseGetPrimaryKeys(this._handle, tableName, out hRecord);
+				if (errorCode != 0)
 				{
-					throw new Win32Exception(num);
+					throw new Win32Exception(errorCode);
 				}
 				using (Record record = new Record(hRecord, false))
 				{
@@ -170,10 +170,10 @@ namespace ZalmeLio.WindowsInstaller
 			Utilities.CheckArgument(folderPath, "folderPath");
 			Utilities.CheckArgument(fileName, "fileName");
 			this.CheckDisposed();
-			int num = NativeMethods.MsiDatabaseImport(this._handle, folderPath, fileName);
-			if (num != 0)
+			int errorCode = NativeMethods.MsiDatabaseImport(this._handle, folderPath, fileName);
+			if (errorCode != 0)
 			{
-				throw new Win32Exception(num);
+				throw new Win32Exception(errorCode);
 			}
 		}
 		public Condition IsTablePersistent(string tableName)
@@ -192,10 +192,10 @@ namespace ZalmeLio.WindowsInstaller
 			Utilities.CheckArgument(mergeDatabase, "mergeDatabase");
 			Utilities.CheckArgument(tableName, "tableName");
 			this.CheckDisposed();
-			int num = NativeMethods.MsiDatabaseMerge(this._handle, mergeDatabase.Handle, tableName);
-			if (num != 0)
+			int errorCode = NativeMethods.MsiDatabaseMerge(this._handle, mergeDatabase.Handle, tableName);
+			if (errorCode != 0)
 			{
-				throw new Win32Exception(num);
+				throw new Win32Exception(errorCode);
 			}
 		}
 		public SummaryInformation OpenSummaryInformation(bool writable)
@@ -207,10 +207,10 @@ namespace ZalmeLio.WindowsInstaller
 			{
 				// The path is null because the open database handle is used. Writable passes
 				// int.MaxValue as the update count and read-only passes 0.
-				int num = NativeMethods.MsiGetSummaryInformation(this._handle, null, writable ? 2147483647 : 0, out hSummaryInfo);
-				if (num != 0)
+				int errorCode = NativeMethods.MsiGetSummaryInformation(this._handle, null, writable ? 2147483647 : 0, out hSummaryInfo);
+				if (errorCode != 0)
 				{
-					throw new Win32Exception(num);
+					throw new Win32Exception(errorCode);
 				}
 				// On success the handle passes to SummaryInformation, and only the failure path
 				// closes it here.
@@ -235,10 +235,10 @@ namespace ZalmeLio.WindowsInstaller
 			View result;
 			try
 			{
-				int num = NativeMethods.MsiDatabaseOpenView(this._handle, query, out hView);
-				if (num != 0)
+				int errorCode = NativeMethods.MsiDatabaseOpenView(this._handle, query, out hView);
+				if (errorCode != 0)
 				{
-					throw new Win32Exception(num);
+					throw new Win32Exception(errorCode);
 				}
 				// On success the handle passes to View, and only the failure path closes it here.
 				result = new View(hView);
@@ -257,10 +257,10 @@ namespace ZalmeLio.WindowsInstaller
 		public void Commit()
 		{
 			this.CheckDisposed();
-			int num = NativeMethods.MsiDatabaseCommit(this._handle);
-			if (num != 0)
+			int errorCode = NativeMethods.MsiDatabaseCommit(this._handle);
+			if (errorCode != 0)
 			{
-				throw new Win32Exception(num);
+				throw new Win32Exception(errorCode);
 			}
 		}
 		private Database()
@@ -274,10 +274,10 @@ namespace ZalmeLio.WindowsInstaller
 		{
 			try
 			{
-				int num = NativeMethods.MsiOpenDatabase(filePath, persist, out this._handle);
-				if (num != 0)
+				int errorCode = NativeMethods.MsiOpenDatabase(filePath, persist, out this._handle);
+				if (errorCode != 0)
 				{
-					throw new Win32Exception(num);
+					throw new Win32Exception(errorCode);
 				}
 			}
 			catch (Exception)

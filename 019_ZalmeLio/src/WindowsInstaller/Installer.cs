@@ -7,18 +7,18 @@ namespace ZalmeLio.WindowsInstaller
 			Utilities.CheckArgument(packageFilePath, "packageFilePath");
 			// Only the package path is validated, and commandLine is passed through as given,
 			// including null.
-			int num = NativeMethods.MsiInstallProduct(packageFilePath, commandLine);
-			if (num != 0) {
-				throw new Win32Exception(num);
+			int errorCode = NativeMethods.MsiInstallProduct(packageFilePath, commandLine);
+			if (errorCode != 0) {
+				throw new Win32Exception(errorCode);
 			}
 		}
 		public static void ConfigureProduct(string productCode, InstallLevel installLevel, InstallState installState, string commandLine)
 		{
 			Utilities.CheckArgument(productCode, "productCode");
-			int num = NativeMethods.MsiConfigureProductEx(productCode, (int)installLevel, (NativeMethods.INSTALLSTATE)installState, commandLine);
-			if (num != 0)
+			int errorCode = NativeMethods.MsiConfigureProductEx(productCode, (int)installLevel, (NativeMethods.INSTALLSTATE)installState, commandLine);
+			if (errorCode != 0)
 			{
-				throw new Win32Exception(num);
+				throw new Win32Exception(errorCode);
 			}
 		}
 		/// <summary>
@@ -27,19 +27,19 @@ namespace ZalmeLio.WindowsInstaller
 		public static void EnableLog(string filePath, InstallLogMode mode, InstallLogAttributes attributes)
 		{
 			Utilities.CheckArgument(filePath, "filePath");
-			int num = NativeMethods.MsiEnableLog((int)mode, filePath, (int)attributes);
-			if (num != 0)
+			int errorCode = NativeMethods.MsiEnableLog((int)mode, filePath, (int)attributes);
+			if (errorCode != 0)
 			{
-				throw new Win32Exception(num);
+				throw new Win32Exception(errorCode);
 			}
 		}
 		public static void DisableLog()
 		{
 			// Mode 0 with a null path turns installer logging off.
-			int num = NativeMethods.MsiEnableLog(0, null, 0);
-			if (num != 0)
+			int errorCode = NativeMethods.MsiEnableLog(0, null, 0);
+			if (errorCode != 0)
 			{
-				throw new Win32Exception(num);
+				throw new Win32Exception(errorCode);
 			}
 		}
 	}

@@ -53,8 +53,8 @@ namespace ZalmeLio.WindowsInstaller
 			{
 				try
 				{
-					IntPtr zero = this._originalWindowHandle;
-					NativeMethods.MsiSetInternalUI((NativeMethods.INSTALLUILEVEL)this._originalLevel, zero);
+					IntPtr originalWindowHandle = this._originalWindowHandle;
+					NativeMethods.MsiSetInternalUI((NativeMethods.INSTALLUILEVEL)this._originalLevel, originalWindowHandle);
 				}
 				catch (Exception ex)
 				{

@@ -67,9 +67,9 @@ namespace ZalmeLio.WindowsInstaller
 		{
 			// The high byte holds the message type and the low 24 bits hold type-specific flags.
 			// For example, 0x01000034 splits into 0x01000000 and 0x34.
-			NativeMethods.INSTALLMESSAGE installmessage = (NativeMethods.INSTALLMESSAGE)(messageType & -16777216);
-			int num = messageType & 16777215;
-			switch (installmessage)
+			NativeMethods.INSTALLMESSAGE installMessage = (NativeMethods.INSTALLMESSAGE)(messageType & -16777216);
+			int flags = messageType & 16777215;
+			switch (installMessage)
 			{
 			case NativeMethods.INSTALLMESSAGE.INSTALLMESSAGE_ACTIONDATA:
 				return this.ProcessActionData(message);
@@ -86,7 +86,7 @@ namespace ZalmeLio.WindowsInstaller
 			case NativeMethods.INSTALLMESSAGE.INSTALLMESSAGE_WARNING:
 			case NativeMethods.INSTALLMESSAGE.INSTALLMESSAGE_USER:
 			case NativeMethods.INSTALLMESSAGE.INSTALLMESSAGE_OUTOFDISKSPACE:
-				return this.ProcessMessageBox(message, num);
+				return this.ProcessMessageBox(message, flags);
 			case NativeMethods.INSTALLMESSAGE.INSTALLMESSAGE_PROGRESS:
 				return this.ProcessProgress(message);
 			case NativeMethods.INSTALLMESSAGE.INSTALLMESSAGE_TERMINATE:
@@ -141,19 +141,19 @@ namespace ZalmeLio.WindowsInstaller
 			{
 				return this.MakeResult();
 			}
-			int num;
-			if (!MessageProcessor.GetIntegerField(message, "1: ", out num))
+			int subMessageType;
+			if (!MessageProcessor.GetIntegerField(message, "1: ", out subMessageType))
 			{
 				return this.MakeResult();
 			}
 			// 2 is the CancelShow subtype, and a non-zero field 2 means the cancel control should
 			// be enabled.
-			if (num == 2)
+			if (subMessageType == 2)
 			{
-				int num2;
-				if (MessageProcessor.GetIntegerField(message, "2: ", out num2))
+				int cancelShowState;
+				if (MessageProcessor.GetIntegerField(message, "2: ", out cancelShowState))
 				{
-					this.OnCancelState(num2 != 0);
+					this.OnCancelState(cancelShowState != 0);
 				}
 			}
 			return this.MakeResult();
@@ -186,23 +186,23 @@ namespace ZalmeLio.WindowsInstaller
 			{
 				return this.MakeResult();
 			}
-			int num;
-			int num2;
-			int num3;
-			int num4;
-			if (!MessageProcessor.ParseProgressMessage(message, out num, out num2, out num3, out num4))
+			int subMessageType;
+			int field2;
+			int field3;
+			int field4;
+			if (!MessageProcessor.ParseProgressMessage(message, out subMessageType, out field2, out field3, out field4))
 			{
 				return this.MakeResult();
 			}
-			switch ((MessageProcessor.ProgressSubMessageType)num)
+			switch ((MessageProcessor.ProgressSubMessageType)subMessageType)
 			{
 			// A zero field 3 means forward. Forward starts at 0 and counts up, backward starts at
 			// the total and counts down. For example, a backward total of 1000 starts at 1000, and
 			// a report of 250 leaves 750.
 			case MessageProcessor.ProgressSubMessageType.Reset:
 				this._progressReset = true;
-				this._progressForward = num3 == 0;
-				this._progressTotal = num2;
+				this._progressForward = field3 == 0;
+				this._progressTotal = field2;
 				this._progressStep = false;
 				this._progressStepValue = 0;
 				if (this._progressForward)
@@ -221,7 +221,7 @@ namespace ZalmeLio.WindowsInstaller
 				if (this._progressReset)
 				{
 					// A non-zero field 3 makes each later action-data message advance by field 2.
-					if (num3 == 0)
+					if (field3 == 0)
 					{
 						this._progressStep = false;
 						this._progressStepValue = 0;
@@ -229,7 +229,7 @@ namespace ZalmeLio.WindowsInstaller
 					else
 					{
 						this._progressStep = true;
-						this._progressStepValue = num2;
+						this._progressStepValue = field2;
 					}
 				}
 				break;
@@ -238,11 +238,11 @@ namespace ZalmeLio.WindowsInstaller
 				{
 					if (this._progressForward)
 					{
-						this._progressValue += num2;
+						this._progressValue += field2;
 					}
 					else
 					{
-						this._progressValue -= num2;
+						this._progressValue -= field2;
 					}
 					this.OnProgress();
 				}
@@ -251,7 +251,7 @@ namespace ZalmeLio.WindowsInstaller
 				if (this._progressReset)
 				{
 					// Grows the total without moving the current value.
-					this._progressTotal += num2;
+					this._progressTotal += field2;
 					this.OnProgress();
 				}
 				break;
@@ -359,17 +359,17 @@ namespace ZalmeLio.WindowsInstaller
 			{
 				return false;
 			}
-			int num = "Action ".Length;
-			int length = message.IndexOf(": ", num) - num;
+			int position = "Action ".Length;
+			int timeLength = message.IndexOf(": ", position) - position;
 			// For "Action 10:15:02: InstallFiles. Copying files" this yields time "10:15:02", name
 			// "InstallFiles" and description "Copying files". The time is parsed with the current
 			// culture.
-			actionStartTime = DateTime.Parse(message.Substring(num, length));
-			num += length + ": ".Length;
-			int length2 = message.IndexOf(". ", num) - num;
-			actionName = message.Substring(num, length2);
-			num += length2 + ". ".Length;
-			actionDescription = message.Substring(num).Trim();
+			actionStartTime = DateTime.Parse(message.Substring(position, timeLength));
+			position += timeLength + ": ".Length;
+			int nameLength = message.IndexOf(". ", position) - position;
+			actionName = message.Substring(position, nameLength);
+			position += nameLength + ". ".Length;
+			actionDescription = message.Substring(position).Trim();
 			return true;
 		}
 		/// <summary>
@@ -397,16 +397,16 @@ namespace ZalmeLio.WindowsInstaller
 		private static bool GetIntegerField(string message, string leadString, out int value)
 		{
 			value = 0;
-			int num = message.IndexOf(leadString);
-			if (num == -1)
+			int leadIndex = message.IndexOf(leadString);
+			if (leadIndex == -1)
 			{
 				return false;
 			}
-			int num2 = num + leadString.Length;
-			int num3 = message.IndexOf(' ', num2);
-			string s = (num3 == -1) ? message.Substring(num2) : message.Substring(num2, num3 - num2);
+			int valueStart = leadIndex + leadString.Length;
+			int valueEnd = message.IndexOf(' ', valueStart);
+			string valueText = (valueEnd == -1) ? message.Substring(valueStart) : message.Substring(valueStart, valueEnd - valueStart);
 			// Empty or non-numeric text fails, leaving value 0 and returning false.
-			return int.TryParse(s, out value);
+			return int.TryParse(valueText, out value);
 		}
 		/// <summary>
 		/// Splits the style flags: the low 4 bits give the buttons, the next 4 the icon, bits 8 to
@@ -415,8 +415,8 @@ namespace ZalmeLio.WindowsInstaller
 		/// </summary>
 		private static void ConvertMessageBoxFlags(int flags, out InstallMessageBoxButtons buttons, out InstallMessageBoxIcon icon, out InstallMessageBoxDefaultButton defaultButton, out InstallMessageBoxOptions options)
 		{
-			int num = flags & 15;
-			switch (num)
+			int buttonBits = flags & 15;
+			switch (buttonBits)
 			{
 			case 0:
 				buttons = InstallMessageBoxButtons.OK;
@@ -441,8 +441,8 @@ namespace ZalmeLio.WindowsInstaller
 				buttons = InstallMessageBoxButtons.OK;
 				break;
 			}
-			int num2 = flags & 240;
-			switch (num2)
+			int iconBits = flags & 240;
+			switch (iconBits)
 			{
 			case 16:
 				icon = InstallMessageBoxIcon.Error;
@@ -460,8 +460,8 @@ namespace ZalmeLio.WindowsInstaller
 				icon = InstallMessageBoxIcon.None;
 				break;
 			}
-			int num3 = flags & 3840;
-			switch (num3)
+			int defaultButtonBits = flags & 3840;
+			switch (defaultButtonBits)
 			{
 			case 256:
 				defaultButton = InstallMessageBoxDefaultButton.Button2;
@@ -474,12 +474,12 @@ namespace ZalmeLio.WindowsInstaller
 				break;
 			}
 			options = (InstallMessageBoxOptions)0;
-			int num4 = flags & 1572864;
-			if ((num4 & 524288) == 524288)
+			int optionBits = flags & 1572864;
+			if ((optionBits & 524288) == 524288)
 			{
 				options |= InstallMessageBoxOptions.RightAlign;
 			}
-			if ((num4 & 1048576) == 1048576)
+			if ((optionBits & 1048576) == 1048576)
 			{
 				options |= InstallMessageBoxOptions.RtlReading;
 			}
