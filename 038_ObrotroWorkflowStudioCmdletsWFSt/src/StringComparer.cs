@@ -12,9 +12,9 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
     {
         #region IEqualityComparer<string> Members
 
-        public bool Equals(string str1, string str2)
+        public bool Equals(string x, string y)
         {
-            if (String.Compare(str1, str2, true, CultureInfo.CurrentUICulture) == 0)
+            if (String.Compare(x, y, true, CultureInfo.CurrentUICulture) == 0)
             {
                 return true;
             }
