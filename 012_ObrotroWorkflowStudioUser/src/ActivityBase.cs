@@ -490,20 +490,20 @@ namespace Obrotro.WorkflowStudio.User
                 {
                     foreach (object o in inputCollection)
                     {
-                        Object o2 = null;
+                        Object unwrappedValue = null;
                         if (o is System.Management.Automation.PSVariable)
                         {
                             PSVariable v = o as PSVariable;
                             if (v != null)
                             {
-                                o2 = v.Value;
+                                unwrappedValue = v.Value;
                             }
                         } 
                         else
                         {
-                            o2 = o;
+                            unwrappedValue = o;
                         }
-                        PSObject pso = new PSObject(o2);
+                        PSObject pso = new PSObject(unwrappedValue);
                         if (pso != null)
                         {
                             result.Add(pso);
@@ -513,20 +513,20 @@ namespace Obrotro.WorkflowStudio.User
             }
             else
             {
-                Object o2 = null;
+                Object unwrappedValue = null;
                 if (inputObject is System.Management.Automation.PSVariable)
                 {
                     PSVariable v = inputObject as PSVariable;
                     if (v != null)
                     {
-                        o2 = v.Value;
+                        unwrappedValue = v.Value;
                     }
                 } 
                 else
                 {
-                    o2 = inputObject;
+                    unwrappedValue = inputObject;
                 }
-                PSObject pso = new PSObject(o2);
+                PSObject pso = new PSObject(unwrappedValue);
                 if (pso != null)
                 {
                     result.Add(pso);
