@@ -76,7 +76,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 			if (Name == null || Name.Length == 0)
 			{
 				ErrorRecord errorRecord = new ErrorRecord(new ArgumentException(), Resources.ERR_PARAM_NOSERVERNAME_ADDSERVER, ErrorCategory.InvalidArgument, Name);
-				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_Error, Resources.ERR_PARAM_NOSERVERNAME_ADDSERVER, errorRecord.ToString());
+				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_Error, Resources.ERR_PARAM_NOSERVERNAME_ADDSERVER, errorRecord.ToString());
 				WriteError(errorRecord);
 				TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
 				return;
@@ -95,7 +95,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 				if (sdbName == null || sdataStore == null)
 				{
 					ErrorRecord errorRecord = new ErrorRecord(new ArgumentException(), Resources.ERR_PARAM_NODSCONNSTR_ADDSERVER, ErrorCategory.InvalidArgument, DataStore);
-					TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_Error, Resources.ERR_PARAM_NODSCONNSTR_ADDSERVER, errorRecord.ToString());
+					TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_Error, Resources.ERR_PARAM_NODSCONNSTR_ADDSERVER, errorRecord.ToString());
 					WriteError(errorRecord);
 					TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
 					return;
@@ -129,7 +129,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 				svrCatID = SVCategory.ID;
 			}
 
-			TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_AddServer1, svrCatID);
+			TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_AddServer1, svrCatID);
 
 			Servers servers = new Servers(DataStore);
 			foreach (String svrName in Name)
@@ -138,7 +138,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 				newServer.Name = svrName;
 				newServer.CategoryID = (int)svrCatID;
 				servers.AddNew(newServer);
-				TraceHelper.TraceVerbose(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_AddServer2, svrName);
+				TraceHelper.TraceVerbose(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_AddServer2, svrName);
 			}
 			// All new servers are submitted in a single call. Errors are checked only once, after
 			// it.
@@ -148,7 +148,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 			// no output.
 			if (servers.Errors.Count > 0)
 			{
-				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_AddServer3, servers.Errors[0].Message);
+				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_AddServer3, servers.Errors[0].Message);
 				WriteError(new ErrorRecord(new InvalidOperationException(servers.Errors[0].Message), "AddServerSubmitFailed", ErrorCategory.WriteError, Name));
 				DataStore.Close();
 				TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
@@ -165,10 +165,10 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 			{
 				items = items1.ToList();
 				// The count is traced only when at least one row matched.
-				TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_AddServer4, items.Count);
+				TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_AddServer4, items.Count);
 			}
 
-			TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_AddServer5);
+			TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_AddServer5);
 			WriteObject(items, true);
 			DataStore.Close();
 			TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);

@@ -75,7 +75,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 				if (sdbName == null || sdataStore == null)
 				{
 					ErrorRecord errorRecord = new ErrorRecord(new ArgumentException(), Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, ErrorCategory.InvalidArgument, DataStore);
-					TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_Error, Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, errorRecord.ToString());
+					TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_Error, Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, errorRecord.ToString());
 					WriteError(errorRecord);
 					TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
 					return;
@@ -109,7 +109,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 			newUser.FullName = Account;
 			newUsers.AddNew(newUser);
 
-			TraceHelper.TraceVerbose(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_AddStoreRoleAssignment2, Account);
+			TraceHelper.TraceVerbose(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_AddStoreRoleAssignment2, Account);
 			newUsers.SubmitChanges();
 			// The outcome is known only from newUsers.Errors after SubmitChanges. The first
 			// message becomes the details of a UserRoleAssignmentFailure error.
@@ -118,7 +118,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 				ErrorRecord errorRecord = new ErrorRecord(new Exception(), Resources.UserRoleAssignmentFailure, ErrorCategory.InvalidOperation, "");
 				errorRecord.ErrorDetails = new ErrorDetails(newUsers.Errors[0].Message);
 				WriteError(errorRecord);
-				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_AddStoreRoleAssignment3, newUsers.Errors[0].Message);
+				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_AddStoreRoleAssignment3, newUsers.Errors[0].Message);
 				DataStore.Close();
 				TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
 				return;
@@ -137,8 +137,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 
 			if (items != null)
 			{
-				TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_AddStoreRoleAssignment4, items.Count);
-				TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_AddStoreRoleAssignment5);
+				TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_AddStoreRoleAssignment4, items.Count);
+				TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_AddStoreRoleAssignment5);
 				WriteObject(items, true);
 			}
 			else

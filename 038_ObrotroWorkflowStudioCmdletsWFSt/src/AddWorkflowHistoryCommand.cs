@@ -39,14 +39,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
         protected override void BeginProcessing()
         {
             TraceHelper.InitializeSource(LogNameConstants.DSCmdletLogFile, SourceNameConstants.DSCMDLETS);
-            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, (int)EventID.AddWorkflowHistoryBegin);
+            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, EventID.AddWorkflowHistoryBegin);
             base.BeginProcessing();
         }
 
 
         protected override void EndProcessing()
         {
-            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, (int)EventID.AddWorkflowHistoryEnd);
+            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, EventID.AddWorkflowHistoryEnd);
             base.EndProcessing();
         }
 
@@ -65,7 +65,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 if (dbname == null || dataStore == null)
                 {
                     ErrorRecord er = new ErrorRecord(new ArgumentException(), WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_GETPROJECT, ErrorCategory.InvalidArgument, this.DataStore);
-                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectNoDSConnection, ((object)WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_GETPROJECT), er.ToString());
+                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.GetProjectNoDSConnection, WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_GETPROJECT, er.ToString());
                     WriteError(er);
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                     return;
@@ -99,14 +99,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             if (whis.Errors.Count > 0)
             {
                 //write to system log
-                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.SaveWorkflowError, (whis.Errors[0].Message));
+                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.SaveWorkflowError, (whis.Errors[0].Message));
                 WriteError(new ErrorRecord(new Exception(whis.Errors[0].Message), EventID.SaveWorkflowError.ToString(), ErrorCategory.WriteError, wi));
 
                 this.DataStore.Close();
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                 return;
             }
-            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.SaveWorkflowSuccess, null);
+            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.SaveWorkflowSuccess, null);
 
             // With enumerate set to true, each item of the collection is written as its own
             // object.

@@ -51,14 +51,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
         protected override void BeginProcessing()
         {
             TraceHelper.InitializeSource(LogNameConstants.DSCmdletLogFile, SourceNameConstants.DSCMDLETS);
-            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, (int)EventID.CopyProjectBegin);
+            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, EventID.CopyProjectBegin);
             base.BeginProcessing();
         }
 
 
         protected override void EndProcessing()
         {
-            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, (int)EventID.CopyProjectEnd);
+            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, EventID.CopyProjectEnd);
             base.EndProcessing();
         }
         
@@ -74,7 +74,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                     if (this.ProjectID == null)
                     {
                         ErrorRecord er = new ErrorRecord(new ArgumentException(), WFStore.Properties.Resources.ERR_PARAM_NOSRCPROJ_COPYPROJECT, ErrorCategory.InvalidArgument, null);
-                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectNoDSConnection, ((object)WFStore.Properties.Resources.ERR_PARAM_NOSRCPROJ_COPYPROJECT), er.ToString());
+                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.GetProjectNoDSConnection, WFStore.Properties.Resources.ERR_PARAM_NOSRCPROJ_COPYPROJECT, er.ToString());
                         WriteError(er);
                         TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                         return;
@@ -93,8 +93,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 if (dbname == null || dataStore == null)
                 {
                     ErrorRecord er = new ErrorRecord(new System.ArgumentException(), WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_COPYPROJECT, ErrorCategory.InvalidArgument, this.DataStore);
-                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectNoDSConnection,
-                                                         ((object)WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_COPYPROJECT),
+                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.GetProjectNoDSConnection,
+                                                         WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_COPYPROJECT,
                                                         er.ToString());
                     WriteError(er);
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
@@ -125,7 +125,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 ErrorRecord er = new ErrorRecord(new Exception(), wfs.Errors[0].Message, ErrorCategory.InvalidOperation, null);
                 er.ErrorDetails = new ErrorDetails(wfs.Errors[0].Message);
                 WriteError(er);
-                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.CopyProjectListWFProjectsFailed, wfs.Errors[0].Message);
+                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.CopyProjectListWFProjectsFailed, wfs.Errors[0].Message);
                 this.DataStore.Close();
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                 return;
@@ -139,8 +139,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             {
                 ErrorRecord er = new ErrorRecord(new ArgumentException(), WFStore.Properties.Resources.ERR_PARAM_NOMATCHINGPROJECT_FOUND_COPYPROJECT, ErrorCategory.InvalidArgument, null);
                 er.ErrorDetails = new ErrorDetails(WFStore.Properties.Resources.ERR_PROJECTNOTFOUND);
-                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectNoDSConnection,
-                                                     ((object)WFStore.Properties.Resources.ERR_PARAM_NOMATCHINGPROJECT_FOUND_COPYPROJECT), 
+                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.GetProjectNoDSConnection,
+                                                     WFStore.Properties.Resources.ERR_PARAM_NOMATCHINGPROJECT_FOUND_COPYPROJECT, 
                                                     er.ToString());
                 WriteError(er);
                 this.DataStore.Close();
@@ -168,7 +168,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             addWf.Name = copyName;
 
             newlyCopiedWorkflows.AddNew(addWf);
-            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.CopyProjectCopyProject, new object[]{copyName});
+            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.CopyProjectCopyProject, new object[]{copyName});
             newlyCopiedWorkflows.SubmitChanges();
             
             if (newlyCopiedWorkflows.Errors.Count > 0)
@@ -176,13 +176,13 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 ErrorRecord er = new ErrorRecord(new Exception(), "", ErrorCategory.InvalidOperation, null);
                 er.ErrorDetails = new ErrorDetails(newlyCopiedWorkflows.Errors[0].Message);
                 WriteError(er);
-                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.CopyProjectSubmitChangeFailed,
+                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.CopyProjectSubmitChangeFailed,
                                                      newlyCopiedWorkflows.Errors[0].Message);
                 this.DataStore.Close();
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                 return;
             }
-            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.CopyProjectSubmitChangeSuccess, null);
+            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.CopyProjectSubmitChangeSuccess, null);
             Workflow copiedWf = null;
             IEnumerable<Workflow> wfll = null;
 
@@ -194,7 +194,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             {
                 copiedWf = wfll.First();
             }
-            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.CopyProjectQueryNewlyCopiedProjectSuccess, null);
+            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.CopyProjectQueryNewlyCopiedProjectSuccess, null);
 
             // The new workflow is written as a single object before its content is copied, so it
             // is already in the pipeline if the content copy fails.

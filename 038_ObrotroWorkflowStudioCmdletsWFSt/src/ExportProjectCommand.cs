@@ -175,7 +175,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             // The query is deferred, so Count and ElementAt each enumerate the loaded workflows
             // again. If several workflows share the id, only the first is exported.
             IEnumerable<Workflow> searchQuery = (from n in workflows where n.ID == workflowId.GetValueOrDefault() && workflowId.HasValue select n);
-            int count = (int) searchQuery.Count();
+            int count = searchQuery.Count();
             if (count > 0)
             {
                 Workflow workflow = searchQuery.ElementAt(0);

@@ -49,14 +49,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
         protected override void BeginProcessing()
         {
             TraceHelper.InitializeSource(LogNameConstants.DSCmdletLogFile, SourceNameConstants.DSCMDLETS);
-            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectBegin);
+            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, EventID.GetProjectBegin);
             base.BeginProcessing();
         }
 
 
         protected override void EndProcessing()
         {
-            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectEnd);
+            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, EventID.GetProjectEnd);
             base.EndProcessing();
         }
 
@@ -73,7 +73,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 if (dbname == null || dataStore == null)
                 {
                     ErrorRecord er = new ErrorRecord(new ArgumentException(), WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_ADDPROJECT, ErrorCategory.InvalidArgument, this.DataStore);
-                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectNoDSConnection, ((object)WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_ADDPROJECT), er.ToString());
+                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.GetProjectNoDSConnection, WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_ADDPROJECT, er.ToString());
                     WriteError(er);
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                     return;
@@ -104,7 +104,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 return;
             }
 
-            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectAssemblyComplete, null);
+            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.GetProjectAssemblyComplete, null);
 
             // Output order is fixed: the boolean first, then the server list only when deployed.
             base.WriteObject(isDeployed, true);

@@ -34,14 +34,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
         protected override void BeginProcessing()
         {
             TraceHelper.InitializeSource(LogNameConstants.DSCmdletLogFile, SourceNameConstants.DSCMDLETS);
-            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectAssemblyBegin);
+            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, EventID.GetProjectAssemblyBegin);
             base.BeginProcessing();
         }
 
 
         protected override void EndProcessing()
         {
-            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectAssemblyEnd);
+            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, EventID.GetProjectAssemblyEnd);
             base.EndProcessing();
         }
         
@@ -60,7 +60,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 if (dbname == null || dataStore == null)
                 {
                     ErrorRecord er = new ErrorRecord(new System.ArgumentException(), WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_ADDPROJECT, ErrorCategory.InvalidArgument, this.DataStore);
-                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectNoDSConnection, ((object)WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_ADDPROJECT), er.ToString());
+                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.GetProjectNoDSConnection, WFStore.Properties.Resources.ERR_PARAM_NODSCONNSTR_ADDPROJECT, er.ToString());
                     WriteError(er);
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                     return;
@@ -93,7 +93,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             {
                 workflowID = this.WorkflowID;
             }
-            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectAssemblySuccess, workflowID);
+            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.GetProjectAssemblySuccess, workflowID);
             Workflows wflist = new Workflows(DataStore);
 
             // All workflows are loaded and then filtered in memory by ID.
@@ -117,7 +117,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 
                 base.WriteObject(cc, true);
             }
-            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.GetProjectAssemblyComplete, null);
+            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.GetProjectAssemblyComplete, null);
             this.DataStore.Close();
             TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
         }  

@@ -82,7 +82,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             // runs once per invocation, so the activity spans every piped record and is stopped in
             // EndProcessing.
             TraceHelper.InitializeSource(LogNameConstants.DSCmdletLogFile, SourceNameConstants.DSCMDLETS);
-            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, (int)EventID.ServerRetrievalOperation);
+            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, EventID.ServerRetrievalOperation);
             base.BeginProcessing();
         }
 
@@ -91,7 +91,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
         /// </summary>        
         protected override void EndProcessing()
         {
-            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, (int)EventID.ServerRetrievalOperation);
+            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, EventID.ServerRetrievalOperation);
             base.EndProcessing();
         }
 
@@ -116,7 +116,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 if (dbName == null || dsInstance == null)
                 {
                     ErrorRecord err = new ErrorRecord(new ArgumentException(), Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, ErrorCategory.InvalidArgument, DataStore);
-                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.DSConnectionStringNotFoundError, new object[] { Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, err.ToString() });
+                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.DSConnectionStringNotFoundError, new object[] { Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, err.ToString() });
                     WriteError(err);
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                     return;
@@ -147,7 +147,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             // error stream, so the caller just sees no output.
             if (table.Errors.Count > 0)
             {
-                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.NoMatchingServersError, new object[] { table.Errors[0].Message });
+                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.NoMatchingServersError, new object[] { table.Errors[0].Message });
                 DataStore.Close();                
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                 return;
@@ -168,7 +168,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 
             // Write out the returned instance. The instance will contain a collection of materialized database
             // entities.
-            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.NoOfServersRetrieved, null);
+            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.NoOfServersRetrieved, null);
             //Write to Pipeline with multiple objects
             WriteObject(svRet, true);
             // WriteObject enumerates the list, so each Server goes down the pipeline as a separate

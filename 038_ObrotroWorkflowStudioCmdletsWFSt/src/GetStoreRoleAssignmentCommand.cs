@@ -67,7 +67,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 				if (sdbName == null || sdataStore == null)
 				{
 					ErrorRecord errorRecord = new ErrorRecord(new ArgumentException(), Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, ErrorCategory.InvalidArgument, DataStore);
-					TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_Error, Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, errorRecord.ToString());
+					TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_Error, Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, errorRecord.ToString());
 					WriteError(errorRecord);
 					TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
 					return;
@@ -96,7 +96,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 			// record.
 			if (users.Errors.Count > 0)
 			{
-				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_QueryStoreRoleAssignment, users.Errors[0].Message);
+				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_QueryStoreRoleAssignment, users.Errors[0].Message);
 				DataStore.Close();
 				TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
 				return;
@@ -111,7 +111,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 			}
 			List<User> items = CommonCmdletFunctions.GetAssignments(DataStore, users, roles);
 
-			TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_GetStoreRoleAssignment2);
+			TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_GetStoreRoleAssignment2);
 			// Enumerating sends each User to the pipeline as its own object rather than one list.
 			WriteObject(items, true);
 			DataStore.Close();

@@ -27,14 +27,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
         protected override void BeginProcessing()
         {
             TraceHelper.InitializeSource(LogNameConstants.DSCmdletLogFile, SourceNameConstants.DSCMDLETS);
-            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, (int)EventID.GetStoreRoleBegin);
+            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, EventID.GetStoreRoleBegin);
             base.BeginProcessing();
         }
 
 
         protected override void EndProcessing()
         {
-            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, (int)EventID.GetStoreRoleEnd);
+            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, EventID.GetStoreRoleEnd);
             base.EndProcessing();
         }
         
@@ -48,7 +48,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 RoleType.Operator
             };
 
-            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.GetStoreRoleSuccess, null);
+            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.GetStoreRoleSuccess, null);
             // Admin and Operator are written as two separate pipeline objects, not as one list.
             base.WriteObject(list, true);
             TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);

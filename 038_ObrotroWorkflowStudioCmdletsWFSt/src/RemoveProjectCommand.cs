@@ -89,7 +89,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             // The trace source is initialized before the activity starts. The activity covers all
             // piped records and is stopped in EndProcessing.
             TraceHelper.InitializeSource(LogNameConstants.DSCmdletLogFile,SourceNameConstants.DSCMDLETS);
-            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, (int)EventID.ProjectRemovalOperation);
+            TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, EventID.ProjectRemovalOperation);
             base.BeginProcessing();
         }
 
@@ -98,7 +98,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
         /// </summary>        
         protected override void EndProcessing()
         {
-            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, (int)EventID.ProjectRemovalOperation);
+            TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, EventID.ProjectRemovalOperation);
             base.EndProcessing();
         }
 
@@ -127,7 +127,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                                 if (Status == null || Status.Length == 0)
                                 {
                                     ErrorRecord err = new ErrorRecord(new ArgumentException(), Resources.ERR_PARAM_NOSRCPROJ_REMOVEPROJECT, ErrorCategory.InvalidArgument, null);
-                                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.DSConnectionStringNotFoundError,new object[]{Resources.ERR_PARAM_NOSRCPROJ_REMOVEPROJECT, err.ToString()});
+                                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.DSConnectionStringNotFoundError,new object[]{Resources.ERR_PARAM_NOSRCPROJ_REMOVEPROJECT, err.ToString()});
                                     WriteError(err);
                                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                                     return;
@@ -153,7 +153,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 if (dbName == null || dsInstance == null)
                 {
                     ErrorRecord err = new ErrorRecord(new ArgumentException(), Resources.ERR_PARAM_NODSCONNSTR_REMOVEPROJECT, ErrorCategory.InvalidArgument, DataStore);
-                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.DSConnectionStringNotFoundError, new object[] { Resources.ERR_PARAM_NODSCONNSTR_REMOVEPROJECT, err.ToString() });
+                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.DSConnectionStringNotFoundError, new object[] { Resources.ERR_PARAM_NODSCONNSTR_REMOVEPROJECT, err.ToString() });
                     WriteError(err);
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                     return;
@@ -191,7 +191,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 ErrorRecord typeError = new ErrorRecord(new Exception(table.Errors[0].Message), Resources.ERR_SPERROR, ErrorCategory.NotSpecified, null);
                 typeError.ErrorDetails = new ErrorDetails(table.Errors[0].Message);
                 WriteError(typeError);
-                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.ProjectsNotRetrievedError, new object[] { table.Errors[0].Message });
+                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.ProjectsNotRetrievedError, new object[] { table.Errors[0].Message });
                 DataStore.Close();            
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                 return;
@@ -206,7 +206,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 // Unlike an empty result in Get-Server, finding nothing to remove is a
                 // non-terminating error. Nothing is marked or submitted, and the store is closed.
                 ErrorRecord err = new ErrorRecord(new ArgumentException(), Resources.ERR_PARAM_NOMATCHINGPROJECTS_FOUND_REMOVEPROJECT, ErrorCategory.InvalidArgument, null);
-                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.DSConnectionStringNotFoundError, new object[] { Resources.ERR_PARAM_NOMATCHINGPROJECTS_FOUND_REMOVEPROJECT, err.ToString() });
+                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.DSConnectionStringNotFoundError, new object[] { Resources.ERR_PARAM_NOMATCHINGPROJECTS_FOUND_REMOVEPROJECT, err.ToString() });
                 WriteError(err);
                 DataStore.Close();
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
@@ -234,13 +234,13 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 // still closed before returning.
                 typeError.ErrorDetails = new ErrorDetails(table.Errors[0].Message);
                 WriteError(typeError);
-                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.ProjectRemovalOperationError,new object[]{table.Errors[0].Message});
+                TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.ProjectRemovalOperationError,new object[]{table.Errors[0].Message});
                 DataStore.Close();
                 TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                 return;
             }
             // Trace how many rows were deleted
-            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.ProjectRemovalSuccessful, new object[]{svRet.Count});
+            TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.ProjectRemovalSuccessful, new object[]{svRet.Count});
             // The logged count is the number of projects marked for deletion. This line is reached
             // only when SubmitChanges reported no errors.
             DataStore.Close();            

@@ -75,7 +75,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 				if (sdbName == null || sdataStore == null)
 				{
 					ErrorRecord errorRecord = new ErrorRecord(new ArgumentException(), Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, ErrorCategory.InvalidArgument, DataStore);
-					TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_Error, Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, errorRecord.ToString());
+					TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_Error, Resources.ERR_PARAM_NODSCONNSTR_GETSERVER, errorRecord.ToString());
 					WriteError(errorRecord);
 					TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
 					return;
@@ -101,7 +101,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 			users.QueryAll();
 			if (users.Errors.Count > 0)
 			{
-				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_QueryStoreRoleAssignment, users.Errors[0].Message);
+				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_QueryStoreRoleAssignment, users.Errors[0].Message);
 				DataStore.Close();
 				TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
 				return;
@@ -126,13 +126,13 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 			{
 				ErrorRecord errorRecord = new ErrorRecord(new Exception(users.Errors[0].Message), Resources.ERR_SPERROR, ErrorCategory.NotSpecified, null);
 				WriteError(errorRecord);
-				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_RemoveStoreRoleAssignment3, users.Errors[0].Message);
+				TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_RemoveStoreRoleAssignment3, users.Errors[0].Message);
 				DataStore.Close();
 				TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
 				return;
 			}
 
-			TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.RS_Cmdlet_RemoveStoreRoleAssignment4, 1); // There is no way to find actual number returned by SP
+			TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.RS_Cmdlet_RemoveStoreRoleAssignment4, 1); // There is no way to find actual number returned by SP
 			DataStore.Close();
 			TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
 		}

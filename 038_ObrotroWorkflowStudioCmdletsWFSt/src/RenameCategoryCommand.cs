@@ -97,13 +97,13 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             {
                 //write the diagrnostic messages to trace source
                 TraceHelper.InitializeSource(LogNameConstants.DSCmdletLogFile, SourceNameConstants.DSCMDLETS);
-                TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, (int)EventID.CmdletEntry);
+                TraceHelper.StartActivity(SourceNameConstants.DSCMDLETS, EventID.CmdletEntry);
                 base.BeginProcessing();
             }
 
             protected override void EndProcessing()
             {
-                TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, (int)EventID.CmdletEntry);
+                TraceHelper.StopActivity(SourceNameConstants.DSCMDLETS, EventID.CmdletEntry);
                 base.EndProcessing();
             }
 
@@ -127,7 +127,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                         // non-terminating error is written and only this record is skipped.
                         ErrorRecord errRecord = new ErrorRecord(new ArgumentException(), Properties.Resources.ERR_PARAM_NOSRCCAT_RENAMECATEGORY, ErrorCategory.InvalidArgument, null);
 
-                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.MissingParameter, Properties.Resources.ERR_PARAM_NOSRCCAT_RENAMECATEGORY, errRecord.ToString());
+                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.MissingParameter, Properties.Resources.ERR_PARAM_NOSRCCAT_RENAMECATEGORY, errRecord.ToString());
 
                         //The error is written to PowerShell. Any cmdlet or function that reads from the command pipeline can handle the error and continue processing objects in the command pipeline.                         
                         WriteError(errRecord);
@@ -141,7 +141,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                 if (NewName == null || NewName.Length == 0)
                 {
                     ErrorRecord err = new ErrorRecord(new ArgumentException(), Properties.Resources.ERR_PARAM_NONEWCATNAME_RENAMECATEGORY, ErrorCategory.InvalidArgument, NewName);
-                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.MissingParameter, Properties.Resources.ERR_PARAM_NONEWCATNAME_RENAMECATEGORY, err.ToString());
+                    TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.MissingParameter, Properties.Resources.ERR_PARAM_NONEWCATNAME_RENAMECATEGORY, err.ToString());
                     WriteError(err);
                     TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                     return;
@@ -165,7 +165,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                     {
                         ErrorRecord errRecord = new ErrorRecord(new ArgumentException(), Properties.Resources.ERR_PARAM_NODSCONNSTR_RENAMECATEGORY, ErrorCategory.InvalidArgument, DataStore);
 
-                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.MissingParameter, Properties.Resources.ERR_PARAM_NODSCONNSTR_RENAMECATEGORY, errRecord.ToString());
+                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.MissingParameter, Properties.Resources.ERR_PARAM_NODSCONNSTR_RENAMECATEGORY, errRecord.ToString());
                         WriteError(errRecord);
                         TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                         return;
@@ -212,7 +212,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                         // The object is neither kind of category. The store is already open here,
                         // so it is closed before skipping the record.
                         ErrorRecord errRecord = new ErrorRecord(new ArgumentException(), Properties.Resources.ERR_PARAM_INVALID_CATEGORYTYPE, ErrorCategory.InvalidArgument, Category);
-                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.MissingParameter, Properties.Resources.ERR_PARAM_INVALID_CATEGORYTYPE, errRecord.ToString());
+                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.MissingParameter, Properties.Resources.ERR_PARAM_INVALID_CATEGORYTYPE, errRecord.ToString());
                         WriteError(errRecord);
 
                         DataStore.Close();
@@ -247,7 +247,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                         // output, and the record is skipped.
                         ErrorRecord qErr = new ErrorRecord(new InvalidOperationException(svrCatObj.Errors[0].Message), System.String.Empty, System.Management.Automation.ErrorCategory.ReadError, null);
                         WriteError(qErr);
-                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.ErrorQueryingData, svrCatObj.Errors[0].Message);
+                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.ErrorQueryingData, svrCatObj.Errors[0].Message);
                         DataStore.Close();
                         TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                         return;
@@ -259,7 +259,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                     if (cat == null)
                     {
                         ErrorRecord errRec = new ErrorRecord(new ArgumentException(), Properties.Resources.ERR_NOCATEGORYFOUND, ErrorCategory.InvalidArgument, null);
-                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.parameterInvalid, null);
+                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.parameterInvalid, null);
                         WriteError(errRec);
                         DataStore.Close();
                         TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
@@ -278,14 +278,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                     {
                         ErrorRecord err = new ErrorRecord(new ArgumentException(svrCatObj.Errors[0].Message), System.String.Empty, System.Management.Automation.ErrorCategory.InvalidArgument, null);
                         WriteError(err);
-                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.ErrorUpdatingData, svrCatObj.Errors[0].Message);
+                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.ErrorUpdatingData, svrCatObj.Errors[0].Message);
                         DataStore.Close();
                         TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                         return;
                     }
                     // cat.Name was already set to NewName, so both values traced here are the new
                     // name.
-                    TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.PrintServerCategoryRenamed, cat.Name, NewName);
+                    TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.PrintServerCategoryRenamed, cat.Name, NewName);
 
                     ServerCategory newsvrCat = null;
                     System.Collections.Generic.IEnumerable<ServerCategory> qServerCat = null;
@@ -304,7 +304,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 
                     }
 
-                    TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.PrintWorkflowCategories, null);
+                    TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.PrintWorkflowCategories, null);
                     //write the renamed object to pipeline
                     WriteObject(newsvrCat, true);
 
@@ -331,7 +331,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                         // traced, and produces no output.
                         ErrorRecord qErr = new ErrorRecord(new InvalidOperationException(wrkflwCatObj.Errors[0].Message), System.String.Empty, System.Management.Automation.ErrorCategory.ReadError, null);
                         WriteError(qErr);
-                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.ErrorQueryingWorkflowCategories, wrkflwCatObj.Errors[0].Message);
+                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.ErrorQueryingWorkflowCategories, wrkflwCatObj.Errors[0].Message);
                         DataStore.Close();
                         TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                         return;
@@ -341,7 +341,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                     if (cat == null)
                     {
                         ErrorRecord errRec = new ErrorRecord(new ArgumentException(), Properties.Resources.ERR_NOCATEGORYFOUND, ErrorCategory.InvalidArgument, null);
-                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.parameterInvalid, null);
+                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.parameterInvalid, null);
                         WriteError(errRec);
                         DataStore.Close();
                         TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
@@ -361,14 +361,14 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
                     {
                         ErrorRecord err = new ErrorRecord(new ArgumentException(wrkflwCatObj.Errors[0].Message), System.String.Empty, System.Management.Automation.ErrorCategory.InvalidArgument, null);
                         WriteError(err);
-                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, (int)EventID.ErrorUpdatingData, wrkflwCatObj.Errors[0].Message);
+                        TraceHelper.TraceError(SourceNameConstants.DSCMDLETS, EventID.ErrorUpdatingData, wrkflwCatObj.Errors[0].Message);
                         DataStore.Close();
                         TraceHelper.TraceExit(SourceNameConstants.DSCMDLETS);
                         return;
                     }
                     // cat.Name already holds NewName at this point, so both traced values are the
                     // new name.
-                    TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.PrintWorkflowCategoryRenamed, cat.Name, NewName);
+                    TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.PrintWorkflowCategoryRenamed, cat.Name, NewName);
 
                     WorkflowCategory newwrkflwCat = null;
                     System.Collections.Generic.IEnumerable<WorkflowCategory> qwrkflwCat = null;
@@ -387,7 +387,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 
                     }
 
-                    TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, (int)EventID.PrintWorkflowCategories, null);
+                    TraceHelper.TraceInformation(SourceNameConstants.DSCMDLETS, EventID.PrintWorkflowCategories, null);
                     //write the renamed object to pipeline
                     WriteObject(newwrkflwCat, true);
 
