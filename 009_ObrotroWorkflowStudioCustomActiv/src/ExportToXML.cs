@@ -125,7 +125,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                 string[] entries = new string[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(entries, 0);
                 DropDownList.listEntries = entries;
-                return (object)GetValue(ContinueIfInputObjectNullProperty);
+                return GetValue(ContinueIfInputObjectNullProperty);
             }
             set
             {
@@ -160,7 +160,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                 string[] entries = new string[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(entries, 0);
                 DropDownList.listEntries = entries;
-                return (object)GetValue(SaveAsHTMLProperty);
+                return GetValue(SaveAsHTMLProperty);
             }
             set
             {
@@ -193,7 +193,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                 string[] entries = new string[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(entries, 0);
                 DropDownList.listEntries = entries;
-                return (object)GetValue(ShowAsHTMLProperty);
+                return GetValue(ShowAsHTMLProperty);
             }
             set
             {
@@ -226,7 +226,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                 string[] entries = new string[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(entries, 0);
                 DropDownList.listEntries = entries;
-                return (object)GetValue(ForceProperty);
+                return GetValue(ForceProperty);
             }
             set
             {
@@ -272,7 +272,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
         LocDisplayName("PropName_ExportToXML_Depth", typeof(ExportToXML))]
         public object Depth
         {
-            get { return (object)GetValue(DepthProperty); }
+            get { return GetValue(DepthProperty); }
             set { SetValue(DepthProperty, value); }
         }
 
@@ -289,7 +289,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                 string[] entries = new string[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(entries, 0);
                 DropDownList.listEntries = entries;
-                return (object)GetValue(OverwriteProperty);
+                return GetValue(OverwriteProperty);
             }
             set
             {

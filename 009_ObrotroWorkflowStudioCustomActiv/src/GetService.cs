@@ -237,7 +237,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                     {
                         if (servicesCollection[index].Properties[EnglishOnly.Service_PropName_Name] != null)
                         {
-                            _serviceNames = ((PSMemberInfo)servicesCollection[index].Properties[EnglishOnly.Service_PropName_Name]).Value.ToString().Trim();
+                            _serviceNames = servicesCollection[index].Properties[EnglishOnly.Service_PropName_Name].Value.ToString().Trim();
                         }
                         else if (servicesCollection[index].BaseObject != null)
                         {
@@ -248,7 +248,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                     {
                         if (servicesCollection[index].Properties[EnglishOnly.Service_PropName_Name] != null)
                         {
-                            _serviceNames = _serviceNames + EnglishOnly.COMMA_CHAR + ((PSMemberInfo)servicesCollection[index].Properties[EnglishOnly.Service_PropName_Name]).Value.ToString().Trim();
+                            _serviceNames = _serviceNames + EnglishOnly.COMMA_CHAR + servicesCollection[index].Properties[EnglishOnly.Service_PropName_Name].Value.ToString().Trim();
                         }
                         else if (servicesCollection[index].BaseObject != null)
                         {

@@ -243,7 +243,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.PowerShell.V2
                 string[] values = new string[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(values, 0);
                 DropDownList.listEntries = values;
-                return (object)GetValue(UniqueProperty);
+                return GetValue(UniqueProperty);
             }
             // A null value stores the localized "false" text rather than null. This keeps Unique
             // valid for BooleanValidates.
