@@ -139,7 +139,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
                 if (value != null)
                 {
                     EncryptedPasswordInfo password = new EncryptedPasswordInfo();
-                    if (password.SetData((string)value))
+                    if (password.SetData(value))
                     {
                         HiddenPassword = password;
                     }
@@ -200,7 +200,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
 
                 EncryptedPasswordInfo password = new EncryptedPasswordInfo();
 
-                if ((password.SetData((string)value)) && (password.encryptionType != CTXPasswordEncryptionType.NotSet))
+                if ((password.SetData(value)) && (password.encryptionType != CTXPasswordEncryptionType.NotSet))
                 {
                     HiddenPassword = password;
                 }

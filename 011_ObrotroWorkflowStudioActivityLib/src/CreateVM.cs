@@ -119,7 +119,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
         {
             get
             {
-                return ((object)(base.GetValue(CreateVM.VMTemplateProperty)));
+                return base.GetValue(CreateVM.VMTemplateProperty);
             }
             set
             {
@@ -172,7 +172,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
                 string[] values = new string[GlobalUtilities.BoolValues.Length];
                 GlobalUtilities.BoolValues.CopyTo(values, 0);
                 DropDownList.listEntries = values;
-                return ((object)(this.GetValue(CreateVM.StartAutomaticallyProperty)));
+                return this.GetValue(CreateVM.StartAutomaticallyProperty);
             }
             set
             {
@@ -209,7 +209,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
         {
             get
             {
-                return ((object)(base.GetValue(CreateVM.NewVMOutputProperty)));
+                return base.GetValue(CreateVM.NewVMOutputProperty);
             }
             set
             {

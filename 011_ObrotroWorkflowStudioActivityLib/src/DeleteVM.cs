@@ -102,7 +102,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
                     SetValue(DeleteVDIProperty, "False");
                     return;
                 }
-                DependencyProperty dp = (DependencyProperty)DeleteVDIProperty;
+                DependencyProperty dp = DeleteVDIProperty;
                 string valueEntered;
                 string resolvedValue;
                 string updatedValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, GetValue(dp), this, dp, out valueEntered, out resolvedValue);
@@ -172,7 +172,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
                 connObject = this.GetConnection();
                 foreach (CTXVM vm in vms)
                 {
-                    vmuuid = (string)vm.uuid;
+                    vmuuid = vm.uuid;
                     // A VM without a uuid cannot be looked up on the server, so the run stops and
                     // names that VM.
                     if (vmuuid == null)

@@ -21,7 +21,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
 
             if ((null != disconnect) && (disconnect.Parent != null))
             {
-                CompositeActivity parent = (CompositeActivity)disconnect.Parent;
+                CompositeActivity parent = disconnect.Parent;
                 Activity connect = null;
                 Activity disconnectActivity = null;
                 Boolean foundConnect = false;

@@ -52,7 +52,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
         {
             get
             {
-                return (object)(base.GetValue(VMInputProperty));
+                return base.GetValue(VMInputProperty);
             }
             set
             {
@@ -76,7 +76,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
                 GlobalUtilities.BoolValues.CopyTo(values, 0);
                 DropDownList.listEntries = values;
 
-                return (object)(base.GetValue(ForceProperty));
+                return base.GetValue(ForceProperty);
             }
             set
             {

@@ -220,7 +220,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
                 {
                     // A failure whose message equals the power-state code gets readable text. The
                     // state shown comes from the record read before the failing call.
-                    if (0 == ((Exception)xe).Message.CompareTo("VM_BAD_POWER_STATE"))
+                    if (0 == xe.Message.CompareTo("VM_BAD_POWER_STATE"))
                     {
                         builder.Append("Resume operation failed as VM in bad power state. ");
                         if(null != vmobj)

@@ -62,7 +62,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
         {
             get
             {
-                return (object)(base.GetValue(VMInputProperty));
+                return base.GetValue(VMInputProperty);
             }
             set
             {
@@ -99,7 +99,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
         {
             get
             {
-                return (object)(base.GetValue(VMOutputProperty));
+                return base.GetValue(VMOutputProperty);
             }
             set
             {

@@ -63,7 +63,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
         {
             get
             {
-                return ((object)(base.GetValue(SuspendVM.VMInputProperty)));
+                return base.GetValue(SuspendVM.VMInputProperty);
             }
             set
             {
@@ -86,7 +86,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer
         {
             get
             {
-                return ((object)(base.GetValue(SuspendVM.VMOutputProperty)));
+                return base.GetValue(SuspendVM.VMOutputProperty);
             }
             set
             {

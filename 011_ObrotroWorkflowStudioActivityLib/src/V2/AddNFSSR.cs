@@ -141,7 +141,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
             get
             {
                 DropDownList.listEntries = boolDropDownList;
-                return ((object)(base.GetValue(SharedProperty)));
+                return base.GetValue(SharedProperty);
             }
             set 
             {

@@ -468,7 +468,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                     string expStr;
                     string desc;
                     string val = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop),
-                        this as Activity, prop, out expStr, out desc);
+                        this, prop, out expStr, out desc);
                     base.SetValue(prop, val);
                 }
                 else
@@ -499,7 +499,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                     string expStr;
                     string desc;
                     string val = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop),
-                        this as Activity, prop, out expStr, out desc);
+                        this, prop, out expStr, out desc);
                     base.SetValue(prop, val);
                 }
                 else
@@ -530,7 +530,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                     string expStr;
                     string desc;
                     string val = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop),
-                        this as Activity, prop, out expStr, out desc);
+                        this, prop, out expStr, out desc);
                     base.SetValue(prop, val);
                 }
                 else
@@ -580,7 +580,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                     string expStr;
                     string desc;
                     string val = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(prop),
-                        this as Activity, prop, out expStr, out desc);
+                        this, prop, out expStr, out desc);
                     base.SetValue(prop, val);
                 }
                 else
@@ -618,22 +618,22 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 if (String.IsNullOrEmpty(this.NetAppIP))
                 {
                     throw new Exception(String.Format(Resources.ERR_Value0_IsNull,
-                        GlobalUtilities.GetPropertyDisplayName(this as Activity, NetAppIPProperty.Name)));
+                        GlobalUtilities.GetPropertyDisplayName(this, NetAppIPProperty.Name)));
                 }
                 if (String.IsNullOrEmpty(this.UserName))
                 {
                     throw new Exception(String.Format(Resources.ERR_Value0_IsNull,
-                        GlobalUtilities.GetPropertyDisplayName(this as Activity, UserNameProperty.Name)));
+                        GlobalUtilities.GetPropertyDisplayName(this, UserNameProperty.Name)));
                 }
                 if (String.IsNullOrEmpty(this.Password))
                 {
                     throw new Exception(String.Format(Resources.ERR_Value0_IsNull,
-                        GlobalUtilities.GetPropertyDisplayName(this as Activity,PasswordProperty.Name)));
+                        GlobalUtilities.GetPropertyDisplayName(this,PasswordProperty.Name)));
                 }
                 if (String.IsNullOrEmpty(this.AggregateName))
                 {
                     throw new Exception(String.Format(Resources.ERR_Value0_IsNull,
-                        GlobalUtilities.GetPropertyDisplayName(this as Activity,AggregateNameProperty.Name)));
+                        GlobalUtilities.GetPropertyDisplayName(this,AggregateNameProperty.Name)));
                 }
                 // The range is inclusive: 1 and 32 pass, while 0 and 33 fail. These are the same
                 // bounds as the design-time check in the validator.
@@ -671,12 +671,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                     if (String.IsNullOrEmpty(this.CHAPUserName))
                     {
                         throw new Exception(String.Format(Resources.ERR_Value0_IsNull,
-                            GlobalUtilities.GetPropertyDisplayName(this as Activity, CHAPUserNameProperty.Name)));
+                            GlobalUtilities.GetPropertyDisplayName(this, CHAPUserNameProperty.Name)));
                     }
                     if (String.IsNullOrEmpty(this.CHAPPassword))
                     {
                         throw new Exception(String.Format(Resources.ERR_Value0_IsNull,
-                            GlobalUtilities.GetPropertyDisplayName(this as Activity, CHAPPasswordProperty.Name)));
+                            GlobalUtilities.GetPropertyDisplayName(this, CHAPPasswordProperty.Name)));
                     }
                 }
 
@@ -694,7 +694,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 {
                     if (HostInput == null)
                         throw new ArgumentNullException(String.Format(Resources.ERR_Value0_IsNull,
-                            GlobalUtilities.GetPropertyDisplayName(this as Activity, HostInputProperty.Name)));
+                            GlobalUtilities.GetPropertyDisplayName(this, HostInputProperty.Name)));
 
                     hostUUID = HostInput.uuid;
                 }

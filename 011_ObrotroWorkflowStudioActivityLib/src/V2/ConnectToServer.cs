@@ -114,7 +114,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return ((object)(base.GetValue(PortProperty)));
+                return base.GetValue(PortProperty);
             }
             set
             {
@@ -338,7 +338,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 xenSession = new CTXXSSession(HostName, XSPagePort, UserName, GlobalUtilities.GetPasswordValue(Password, HiddenPassword));
                 // The new session is exposed through the ConnectionOutput output property, whose
                 // bindings are limited to CTXXSSession.
-                ConnectionOutput = (CTXXSSession)xenSession;
+                ConnectionOutput = xenSession;
             }
             catch (Failure ex)
             {

@@ -121,7 +121,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 // boolean choices on every read, before the DropDownList editor can show it.
                 DropDownList.listEntries = new string[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(DropDownList.listEntries, 0);
-                return ((object)(base.GetValue(CreateAndConfigureVPX.StartAutomaticallyProperty)));
+                return base.GetValue(CreateAndConfigureVPX.StartAutomaticallyProperty);
             }
             set
             {
@@ -192,7 +192,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         [BindTypes(new Type[] { typeof(CTXVM), typeof(List<CTXVM>) })]
         public object NewVMOutput
         {
-            get { return ((object)(base.GetValue(CreateAndConfigureVPX.NewVMOutputProperty))); }
+            get { return base.GetValue(CreateAndConfigureVPX.NewVMOutputProperty); }
             set { base.SetValue(CreateAndConfigureVPX.NewVMOutputProperty, value); }
         }
         

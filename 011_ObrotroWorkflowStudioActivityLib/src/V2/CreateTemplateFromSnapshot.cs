@@ -217,7 +217,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                     if (!activity.IsBindingSet(VMInputProperty))
                     {
                         errors.Add(new ValidationError(
-                        String.Format(Resources.ERR_Prop0_Must_Set, GlobalUtilities.GetPropertyDisplayName((Activity)activity, VMInputProperty.Name)),
+                        String.Format(Resources.ERR_Prop0_Must_Set, GlobalUtilities.GetPropertyDisplayName(activity, VMInputProperty.Name)),
                         UtilityErrorNumber.ActivityMissingInput_ERRORNUM,
                         false,
                         VMInputProperty.Name));

@@ -108,7 +108,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return ((object)(base.GetValue(VMTemplateProperty)));
+                return base.GetValue(VMTemplateProperty);
             }
             set
             {
@@ -129,7 +129,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return ((object)(base.GetValue(HostNameProperty)));
+                return base.GetValue(HostNameProperty);
             }
             set
             {
@@ -155,7 +155,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 string[] BoolValues = new string[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(BoolValues, 0);
                 DropDownList.listEntries = BoolValues; // need to store the reference to the array containing the dropdown entries
-                return ((object)(base.GetValue(StartAutomaticallyProperty)));
+                return base.GetValue(StartAutomaticallyProperty);
             }
             set
             {
@@ -189,7 +189,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return ((object)(base.GetValue(NewVMOutputProperty)));
+                return base.GetValue(NewVMOutputProperty);
             }
             set
             {

@@ -79,7 +79,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 // listEntries is static, so every activity that uses DropDownList shares it. It is
                 // set again on each read so the editor lists this activity's choices.
                 DropDownList.listEntries = vmTypeList;
-                return ((object)(base.GetValue(VMTypeProperty)));
+                return base.GetValue(VMTypeProperty);
             }
             set
             {

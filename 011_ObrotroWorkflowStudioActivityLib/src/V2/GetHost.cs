@@ -70,7 +70,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return (Object)GetValue(GetHost.ListOutputProperty);
+                return GetValue(GetHost.ListOutputProperty);
             }
             set
             {
@@ -189,7 +189,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
             {
                 // Make sure the required ConnectToServer ancestor activity exists
 
-                if (!GlobalUtilities.DependentActivityValidates((Activity)_getHostActivity, "ConnectToServer", typeof(XenServerActivityBase)))
+                if (!GlobalUtilities.DependentActivityValidates(_getHostActivity, "ConnectToServer", typeof(XenServerActivityBase)))
                 {
                     // Every error here uses number 101. The false argument makes a missing
                     // ConnectToServer a blocking error.
@@ -201,14 +201,14 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                     if (!GlobalUtilities.OnlyOneDependentActivityValidates(_getHostActivity, "ConnectToServer", typeof(XenServerActivityBase)))
                     {
                         // Several ConnectToServer steps raise a warning (true), not an error.
-                        validationErrors.Add(new ValidationError(String.Format(Properties.Resources.ERR_Multiple_ConnectToServer, GlobalUtilities.GetPropertyDisplayName((Activity)_getHostActivity, XenServerActivityBase.XenServerConnectionProperty.Name)), 101, true, XenServerActivityBase.XenServerConnectionProperty.Name));
+                        validationErrors.Add(new ValidationError(String.Format(Properties.Resources.ERR_Multiple_ConnectToServer, GlobalUtilities.GetPropertyDisplayName(_getHostActivity, XenServerActivityBase.XenServerConnectionProperty.Name)), 101, true, XenServerActivityBase.XenServerConnectionProperty.Name));
                     }
                 }
 
                 // Make sure the optional XenServerConnection, if present, is locally bound correctly
                 if (!GlobalUtilities.OptionalBindingValidates(_getHostActivity, XenServerActivityBase.XenServerConnectionProperty))
                 {
-                    validationErrors.Add(new ValidationError(String.Format(Properties.Resources.ERR_ConnectToServer_BindStrInvalid, GlobalUtilities.GetPropertyDisplayName((Activity)_getHostActivity, XenServerActivityBase.XenServerConnectionProperty.Name)), 101, false, XenServerActivityBase.XenServerConnectionProperty.Name));
+                    validationErrors.Add(new ValidationError(String.Format(Properties.Resources.ERR_ConnectToServer_BindStrInvalid, GlobalUtilities.GetPropertyDisplayName(_getHostActivity, XenServerActivityBase.XenServerConnectionProperty.Name)), 101, false, XenServerActivityBase.XenServerConnectionProperty.Name));
                 }
 
                 // Validate the StopOnError binding if present

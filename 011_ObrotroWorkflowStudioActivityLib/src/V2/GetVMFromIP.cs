@@ -67,7 +67,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return ((Object)(GetValue(GetVMFromIP.VMOutputProperty)));
+                return GetValue(GetVMFromIP.VMOutputProperty);
             }
             set
             {

@@ -55,8 +55,8 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         [BindTypes(new Type[] {typeof(CTXVM)})]
         public CTXVM VMInput
         {
-            get {return (CTXVM)((System.Workflow.ComponentModel.DependencyObject)this).GetValue(GetVMIP.VMInputProperty);}
-            set {((System.Workflow.ComponentModel.DependencyObject)this).SetValue(GetVMIP.VMInputProperty, value);}
+            get {return (CTXVM)this.GetValue(GetVMIP.VMInputProperty);}
+            set {this.SetValue(GetVMIP.VMInputProperty, value);}
         }
 
     // Defines a design time property that participates in workflow change
@@ -72,8 +72,8 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         [Output]
         public object IPList
         {
-            get { return ((System.Workflow.ComponentModel.DependencyObject)this).GetValue(GetVMIP.IPListProperty); }
-            set { ((System.Workflow.ComponentModel.DependencyObject)this).SetValue(GetVMIP.IPListProperty, value); }
+            get { return this.GetValue(GetVMIP.IPListProperty); }
+            set { this.SetValue(GetVMIP.IPListProperty, value); }
         }
 
     // Defines a design time property that participates in workflow change

@@ -172,7 +172,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 {
                     // The target is identified by uuid, read once here. It is compared against
                     // each VM's current host and its possible hosts.
-                    XenAPI.Host targetHostRecord = (XenAPI.Host)XenAPI.Host.get_record(session, targetHost);
+                    XenAPI.Host targetHostRecord = XenAPI.Host.get_record(session, targetHost);
 
                     string uuidTargetHost = targetHostRecord.uuid;
                     foreach (CTXVM vm in vmsIn)
@@ -189,7 +189,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                         XenAPI.XenRef<XenAPI.VM> vmRef = XenAPI.VM.get_by_uuid(session, strVMUuid);
                         // The record is read fresh from the server, so allowed_operations and
                         // resident_on reflect the server's state rather than the wrapper's.
-                        vmToMigrate = (XenAPI.VM) XenAPI.VM.get_record(session, vmRef);
+                        vmToMigrate = XenAPI.VM.get_record(session, vmRef);
 
                         bool valid = false;
                         if (vmToMigrate != null)
@@ -210,7 +210,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                             if (valid == true)
                             {
                                 // Verify the Source Host - validate that they're not the same
-                                XenAPI.Host sourceHost = (XenAPI.Host)XenAPI.Host.get_record(session, vmToMigrate.resident_on);
+                                XenAPI.Host sourceHost = XenAPI.Host.get_record(session, vmToMigrate.resident_on);
 
                                 // A VM already resident on the target host gets no call and is not
                                 // added to the output.
@@ -225,7 +225,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
 
                                     foreach (XenAPI.XenRef<XenAPI.Host> hostRef in possibleHosts)
                                     {
-                                        XenAPI.Host host = (XenAPI.Host)XenAPI.Host.get_record(session, hostRef);
+                                        XenAPI.Host host = XenAPI.Host.get_record(session, hostRef);
                                         if (host.uuid.CompareTo(uuidTargetHost) == 0)
                                         {
                                             verifyTargetHost = true;
@@ -239,7 +239,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                                         XenAPI.VM.pool_migrate(session, vmRef, targetHost, options);
                                         // The record is re-read after the move so the returned
                                         // CTXVM reflects the new resident host.
-                                        vmToMigrate = (XenAPI.VM)XenAPI.VM.get_record(session, vmRef);
+                                        vmToMigrate = XenAPI.VM.get_record(session, vmRef);
                                         CTXVM ctxVM = new CTXVM(session, vmToMigrate);
 
                                         if (returnAsList)

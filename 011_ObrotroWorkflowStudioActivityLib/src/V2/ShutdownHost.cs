@@ -62,7 +62,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return ((object)(base.GetValue(ShutdownHost.HostInputProperty)));
+                return base.GetValue(ShutdownHost.HostInputProperty);
             }
             set
             {

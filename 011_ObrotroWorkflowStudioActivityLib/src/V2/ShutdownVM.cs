@@ -57,7 +57,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return (Object)(base.GetValue(VMInputProperty));
+                return base.GetValue(VMInputProperty);
             }
             set
             {
@@ -81,7 +81,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 String[] dropValues = new String[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(dropValues, 0);
                 DropDownList.listEntries = dropValues;
-                return (Object)(base.GetValue(ForceProperty));
+                return base.GetValue(ForceProperty);
             }
             set
             {
@@ -112,7 +112,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return (Object)(base.GetValue(VMOutputProperty));
+                return base.GetValue(VMOutputProperty);
             }
             set
             {

@@ -63,7 +63,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return ((object)(base.GetValue(StartVM.VMInputProperty)));
+                return base.GetValue(StartVM.VMInputProperty);
             }
             set
             {
@@ -104,7 +104,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return ((object)(base.GetValue(StartVM.VMOutputProperty)));
+                return base.GetValue(StartVM.VMOutputProperty);
             }
             set
             {
@@ -209,7 +209,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                             }
 
                             // Refresh the data with the new state.
-                            x_vm = (XenAPI.VM)XenAPI.VM.get_record(x_conn, vmReference);
+                            x_vm = XenAPI.VM.get_record(x_conn, vmReference);
 
                             // And return the list of CTXVM objects
                             CTXVM newCTXVM = new CTXVM(x_conn, x_vm);

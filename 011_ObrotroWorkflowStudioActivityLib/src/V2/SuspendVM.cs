@@ -49,7 +49,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return (Object)GetValue(SuspendVM.VMInputProperty);
+                return GetValue(SuspendVM.VMInputProperty);
             }
             set
             {
@@ -68,7 +68,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
         {
             get
             {
-                return (Object)GetValue(SuspendVM.VMOutputProperty);
+                return GetValue(SuspendVM.VMOutputProperty);
             }
             set
             {

@@ -86,7 +86,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.XenServer.V2
                 // The DropDownList editor reads a shared static list, so it is reassigned whenever
                 // this value is read, before the property grid opens the editor.
                 DropDownList.listEntries = dropDownList;
-                return ((object)(base.GetValue(QuiesceProperty)));
+                return base.GetValue(QuiesceProperty);
             }
             set
             {
