@@ -588,7 +588,7 @@ namespace Obrotro.WorkflowStudio.User
                                         (int)WorkflowStudioTraceMessageId.WF360233, p.Name, input);
                                     if (oObject != null)
                                     {
-                                        input = (string)oObject.ToString();
+                                        input = oObject.ToString();
                                     }
 
                                     if (input != null)
@@ -624,7 +624,7 @@ namespace Obrotro.WorkflowStudio.User
                                                 BindingList<FileWithConstructor> newList = new BindingList<FileWithConstructor>();
                                                 foreach (FileWithConstructor f in fwf)
                                                 {
-                                                    string input = ((object)f).ToString();
+                                                    string input = f.ToString();
                                                     TraceHelper.TraceVerbose(SourceNameConstants.RUNTIME,
                                                         (int)WorkflowStudioTraceMessageId.WF360233, p.Name, input);
 
@@ -650,7 +650,7 @@ namespace Obrotro.WorkflowStudio.User
                                                 BindingList<FolderWithConstructor> newList = new BindingList<FolderWithConstructor>();
                                                 foreach (FolderWithConstructor f in fwf)
                                                 {
-                                                    string input = ((object)f).ToString();
+                                                    string input = f.ToString();
                                                     TraceHelper.TraceVerbose(SourceNameConstants.RUNTIME,
                                                         (int)WorkflowStudioTraceMessageId.WF360233, p.Name, input);
 
@@ -676,7 +676,7 @@ namespace Obrotro.WorkflowStudio.User
                                                 BindingList<StringEdit> newList = new BindingList<StringEdit>();
                                                 foreach (StringEdit f in fwf)
                                                 {
-                                                    string input = ((object)f).ToString();
+                                                    string input = f.ToString();
                                                     TraceHelper.TraceVerbose(SourceNameConstants.RUNTIME,
                                                         (int)WorkflowStudioTraceMessageId.WF360233, p.Name, input);
 

@@ -45,7 +45,7 @@ namespace Obrotro.WorkflowStudio.User
         {
             // Execute sets this from the command's results, but only when the concrete activity's
             // Output property is writable.
-            get { return ((Object)(base.GetValue(PSActivityBase.OutputProperty))); }
+            get { return base.GetValue(PSActivityBase.OutputProperty); }
             set { base.SetValue(PSActivityBase.OutputProperty, value); }
         }
 
@@ -92,7 +92,7 @@ namespace Obrotro.WorkflowStudio.User
         [ShowInWFSEditors]
         public virtual Object Input
         {
-            get { return ((Object)(base.GetValue(PSActivityBase.InputProperty))); }
+            get { return base.GetValue(PSActivityBase.InputProperty); }
             set { base.SetValue(PSActivityBase.InputProperty, value); }
         }
 
