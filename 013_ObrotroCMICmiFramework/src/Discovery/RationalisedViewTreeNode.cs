@@ -21,7 +21,7 @@ namespace Obrotro.CMI.CmiFramework.Discovery
 		private readonly IDictionary m_joined;
 
 		internal RationalisedViewTreeNode(CollectionOfCmoTreeNode cmoTreeNodes, IDictionary globalObjects, IDictionary joined)
-			: base(((ICbo)cmoTreeNodes[0].Cmo).Name)
+			: base(cmoTreeNodes[0].Cmo.Name)
 		{
 			m_cmoTreeNodes = cmoTreeNodes;
 			m_globalObjects = globalObjects;

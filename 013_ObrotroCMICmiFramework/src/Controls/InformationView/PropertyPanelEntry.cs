@@ -366,7 +366,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.InformationView
             {
                 get
                 {
-                    return (object)(m_enum.Current);
+                    return m_enum.Current;
                 }
             }
 

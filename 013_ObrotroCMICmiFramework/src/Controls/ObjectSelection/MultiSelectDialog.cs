@@ -165,7 +165,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.ObjectSelection
                 // Don't add more than one item one by one
                 if (node.ScopeCmos == null ||
                     node.ScopeCmos.Count<=0 ||
-                    ((ICbo)node.ScopeCmos[0]).CboType.IsCollection)
+                    node.ScopeCmos[0].CboType.IsCollection)
                 {
                     canAdd = false;
                     break;

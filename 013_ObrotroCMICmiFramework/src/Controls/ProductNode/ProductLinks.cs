@@ -295,7 +295,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.ProductNode
                 String proposed = CmiFramework._loc("$Dialog_Caption");
                 object[] errorIds = { url };
                 String proposed2 = _loc("$LoadUrlErrorText", errorIds);
-                Obrotro.WinFormsControls.Forms.CtxMessageBox.Show(proposed2, proposed, (CtxButton)CtxButton.CTX_OK, CtxButton.CTX_OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                Obrotro.WinFormsControls.Forms.CtxMessageBox.Show(proposed2, proposed, CtxButton.CTX_OK, CtxButton.CTX_OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
             }
         }
         /// <summary>

@@ -592,7 +592,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.SaveAsMyView
 							if (l_layoutHelper != null && l_layoutHelper.CmoExplorerViewType == Obrotro.CMI.CmiInterface.ICmoExplorerView.IconView)
 							{
 								Obrotro.CMI.CmiLib.CustomControls.Explorer.ExplorerItem ei =
-									l_layoutHelper.GetExplorerItem((Obrotro.CMI.CmiInterface.ICmo)cmo) as Obrotro.CMI.CmiLib.CustomControls.Explorer.ExplorerItem;
+									l_layoutHelper.GetExplorerItem(cmo);
 								gogl.Location = ei.ImageLocation;
 							}
 						}
@@ -608,7 +608,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.SaveAsMyView
 			if (m_frame.ConsoleVTN is Obrotro.CMI.CmiFramework.Types.ExplorerNode)
 			{
 				target.ViewTreeNodeCustomisation = 
-					(Obrotro.CMI.CmiFramework.Types.ViewTreeNodeCustomisation) ((Obrotro.CMI.CmiFramework.Types.ExplorerNode)m_frame.ConsoleVTN).ViewTreeNodeCustomisation.Clone();
+					(Obrotro.CMI.CmiFramework.Types.ViewTreeNodeCustomisation) m_frame.ConsoleVTN.ViewTreeNodeCustomisation.Clone();
 			}
 			// The console node's customisation is copied, but its object list is emptied so only
 			// the source's objects are added by CloneNode.

@@ -222,7 +222,7 @@ namespace Obrotro.CMI.CmiFramework.Controls.Search
 
         private void u_searchInBrowseButton_Click(object sender, System.EventArgs e)
         {
-            SingleSelectDialog ssd = new SingleSelectDialog(LocalisedString.Load("Search_", "$whereToSearch"), (ViewTreeNode)m_framework.DiscoveredViewTree);
+            SingleSelectDialog ssd = new SingleSelectDialog(LocalisedString.Load("Search_", "$whereToSearch"), m_framework.DiscoveredViewTree);
 
             // Preselection needs a parent to act as the look-in node. A root without a parent
             // opens the picker with nothing selected.
