@@ -495,7 +495,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                             WriteObject(result, true);
                         }
                     }
-                    ((ICommunicationObject)chn).Close();
+                    chn.Close();
                 }
             }
             Obrotro.WorkflowStudio.Helpers.TraceHelper.TraceExit(Obrotro.WorkflowStudio.Helpers.SourceNameConstants.CMDLETS);

@@ -220,7 +220,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
 
                 // Only a DN whose first comma is past position 0 has its parent created. For
                 // example, "CN=Store,CN=Data,DC=x" creates "CN=Data,DC=x".
-                int iSep = this.ContainerDN.IndexOf((char)',');
+                int iSep = this.ContainerDN.IndexOf(',');
                 if (iSep > 0)
                 {
                     //create all containers required, in case at least the parent to the holder is not created.

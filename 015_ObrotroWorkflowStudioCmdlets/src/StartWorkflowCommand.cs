@@ -257,7 +257,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
             // A name with no '.' is repeated on both sides of EnglishOnly.DOT_CHAR, so "Payroll"
             // becomes "Payroll", DOT_CHAR, "Payroll". A name that already contains '.' is used
             // unchanged.
-            int iport = wfName.IndexOf((char)'.');
+            int iport = wfName.IndexOf('.');
             if (iport == -1)
             {
                 wfName = wfName + EnglishOnly.DOT_CHAR + wfName;
