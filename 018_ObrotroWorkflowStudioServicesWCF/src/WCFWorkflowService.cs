@@ -1924,7 +1924,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                 return null;
             }
 
-            long retSize = (long)request.MaxClientMessageSize - 200;
+            long retSize = request.MaxClientMessageSize - 200;
 
             int remainingData = wholeDataset.Length - index;
 
