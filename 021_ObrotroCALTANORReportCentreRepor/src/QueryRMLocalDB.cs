@@ -173,7 +173,7 @@ namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
                     {
                         DataColumn column = (DataColumn)columns[value.LocalName];
                         if (column != null)
-                            dataRow[column] = column.DataType == typeof(bool) ? (object)(value.Value == "1" || value.Value.ToLower() == "true") : Convert.ChangeType(value.Value, column.DataType, System.Globalization.CultureInfo.InvariantCulture);
+                            dataRow[column] = column.DataType == typeof(bool) ? (value.Value == "1" || value.Value.ToLower() == "true") : Convert.ChangeType(value.Value, column.DataType, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     table.Rows.Add(dataRow);
                 }
