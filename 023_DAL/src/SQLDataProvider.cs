@@ -53,7 +53,7 @@ namespace DAL
 			try
 			{
 				DBParameters dbParameters = new DBParameters(dbManager);
-				IDataReader reader = (IDataReader)dbManager.ExecuteReader(CommandType.Text, dbParameters, "select * from version");
+				IDataReader reader = dbManager.ExecuteReader(CommandType.Text, dbParameters, "select * from version");
 
 				if (reader != null)
 				{

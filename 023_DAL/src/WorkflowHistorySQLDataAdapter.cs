@@ -138,7 +138,7 @@ namespace DAL
 								dbParameters.AddParameters(1, "@description", whi.Description);
 								iProvider.DBManager.ExecuteNonQuery(CommandType.StoredProcedure,dbParameters,"dbo.AddWFHistoryItem");
                                 // Only items that were written reach the returned collection.
-                                unchangedItems.Add((DALDataItem)whi);
+                                unchangedItems.Add(whi);
 							} 
 							catch(Exception ex)
 							{
