@@ -107,7 +107,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
             GALRETIAWorkflowInstance instance = new GALRETIAWorkflowInstance();
             Type workflowType = null;
             WorkflowInstance wi = null;
-            Dictionary<string, object> param = (parameters != null && ((Dictionary<String, Object>)parameters.ObjectDictionary).Count > 0) ? parameters.ObjectDictionary : null;
+            Dictionary<string, object> param = (parameters != null && parameters.ObjectDictionary.Count > 0) ? parameters.ObjectDictionary : null;
             try
             {
                 // An assembly plus a type name takes precedence, and xomlFile is looked at only
@@ -270,7 +270,7 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
             // An empty dictionary is passed to CreateWorkflow as null, the same as passing no
             // parameters. Non-empty entries are applied by the runtime to the workflow's
             // properties of the same name.
-            if (parameters != null && ((Dictionary<String, Object>)parameters.ObjectDictionary).Count > 0)
+            if (parameters != null && parameters.ObjectDictionary.Count > 0)
             {
                 param = parameters.ObjectDictionary;
             }
