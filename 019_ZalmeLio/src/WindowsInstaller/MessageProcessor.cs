@@ -148,7 +148,7 @@ namespace ZalmeLio.WindowsInstaller
 			}
 			// 2 is the CancelShow subtype, and a non-zero field 2 means the cancel control should
 			// be enabled.
-			if (subMessageType == 2)
+			if ((MessageProcessor.CommonDataSubMessageType)subMessageType == MessageProcessor.CommonDataSubMessageType.CancelShow)
 			{
 				int cancelShowState;
 				if (MessageProcessor.GetIntegerField(message, "2: ", out cancelShowState))
