@@ -1007,8 +1007,7 @@ namespace Obrotro.WorkflowStudio.User
         {
             Type t = a.GetType();
             // This returns null when the activity type has no public property of that name.
-            PropertyInfo pInfo = t.GetProperty(propName);
-            return pInfo;
+            return t.GetProperty(propName);
         }
     
         #region Logging methods
