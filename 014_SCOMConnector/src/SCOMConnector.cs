@@ -313,8 +313,7 @@ namespace SCOMConnector
             try
             {
                 // Connection was successful, let's give the world a chance to work with our newly connected friend.
-                ManagementGroup emg = new ManagementGroup(managementServerName);
-                return emg;
+                return new ManagementGroup(managementServerName);
             }
             // This is a parent of
             // AuthenticationException, AuthorizationException, and PrivilegeException.
@@ -355,8 +354,7 @@ namespace SCOMConnector
                     ReadOnlyCollection<MonitoringClass> CtxServerClasses = mgmtGroup.GetMonitoringClasses(this.CtxServer);
                     // An empty collection makes this index throw ArgumentOutOfRangeException. It
                     // is not caught here and ends in the GenericException handler in Main.
-                    MonitoringClass CtxServerClass = CtxServerClasses[0];
-                    return CtxServerClass;
+                    return CtxServerClasses[0];
                 }
                 else
                 {
