@@ -245,8 +245,7 @@ namespace Obrotro.CMI.CMCLaunchExtension
             {
                 CmoTreeNode[] treenodes = new CmoTreeNode[m_cmoTrees.Values.Count];
                 m_cmoTrees.Values.CopyTo(treenodes, 0);
-                CollectionOfCmoTreeNode t = new CollectionOfCmoTreeNode(treenodes);
-                return t;
+                return new CollectionOfCmoTreeNode(treenodes);
             }
         }
 
