@@ -146,8 +146,7 @@ namespace Obrotro.CMI.ReportCentre.ReportTypes.ReportLib
             // Hours and minutes are each padded to two digits and joined by the culture's time
             // separator. A 5h30m bias under a ":" separator prints "05:30". Math.Abs makes the
             // digits unsigned, so the sign comes only from the second argument.
-            string s = string.Format("{0} {1}{2:D2}{4}{3:D2}", localTime.ToString(), utcBias<=TimeSpan.Zero ? "+" : "-", Math.Abs(utcBias.Hours), Math.Abs(utcBias.Minutes), DateTimeFormatInfo.CurrentInfo.TimeSeparator);
-            return s;
+            return string.Format("{0} {1}{2:D2}{4}{3:D2}", localTime.ToString(), utcBias<=TimeSpan.Zero ? "+" : "-", Math.Abs(utcBias.Hours), Math.Abs(utcBias.Minutes), DateTimeFormatInfo.CurrentInfo.TimeSeparator);
         }
 
         /// <summary>
