@@ -226,8 +226,7 @@ namespace DAL
                     }
                 }
 
-                byte[] memoryStreamContent = sourceStream.ToArray();
-                return memoryStreamContent;
+                return sourceStream.ToArray();
             }
         }
 

@@ -83,8 +83,7 @@ namespace DAL
         public static IDbTransaction GetTransaction(DataProvider providerType)
         {
             IDbConnection tempConn = GetConnection(providerType);
-            IDbTransaction tempTran = tempConn.BeginTransaction();
-            return tempTran;
+            return tempConn.BeginTransaction();
         }
 
 
