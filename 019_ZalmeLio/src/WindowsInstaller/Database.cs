@@ -31,23 +31,23 @@ namespace ZalmeLio.WindowsInstaller
 		{
 			Utilities.CheckArgument(filePath, "filePath");
 			Utilities.CheckArgument(persistFilePath, "persistFilePath");
-			IntPtr hGlobalUni = IntPtr.Zero;
+			IntPtr persistFilePathPtr = IntPtr.Zero;
 			Database result;
 			try
 			{
 				// The persist path is passed as a native UTF-16 string. It is freed in the finally
 				// block, so it only has to outlive the open call.
-				hGlobalUni = Marshal.StringToHGlobalUni(persistFilePath);
+				persistFilePathPtr = Marshal.StringToHGlobalUni(persistFilePath);
 				Database database = new Database();
-				database.InternalOpen(filePath, hGlobalUni);
+				database.InternalOpen(filePath, persistFilePathPtr);
 				result = database;
 			}
 			finally
 			{
-				if (hGlobalUni != IntPtr.Zero)
+				if (persistFilePathPtr != IntPtr.Zero)
 				{
-					Marshal.FreeHGlobal(hGlobalUni);
-					hGlobalUni = IntPtr.Zero;
+					Marshal.FreeHGlobal(persistFilePathPtr);
+					persistFilePathPtr = IntPtr.Zero;
 				}
 			}
 			return result;
@@ -124,14 +124,14 @@ namespace ZalmeLio.WindowsInstaller
 			get
 			{
 				this.CheckDisposed();
-				NativeMethods.MSIDBSTATE mSIDBSTATE = NativeMethods.MsiGetDatabaseState(this._handle);
-				if (mSIDBSTATE == NativeMethods.MSIDBSTATE.MSIDBSTATE_ERROR)
+				NativeMethods.MSIDBSTATE databaseState = NativeMethods.MsiGetDatabaseState(this._handle);
+				if (databaseState == NativeMethods.MSIDBSTATE.MSIDBSTATE_ERROR)
 				{
 					// The native call reports failure only as an error state, so a fixed Win32
 					// code is thrown in its place.
 					throw new Win32Exception(6);
 				}
-				return (DatabaseState)mSIDBSTATE;
+				return (DatabaseState)databaseState;
 			}
 		}
 		public string[] GetPrimaryKeys(string tableName)
@@ -140,7 +140,7 @@ namespace ZalmeLio.WindowsInstaller
 			this.CheckDisposed();
 			IntPtr hRecord = IntPtr.Zero;
 
-			string[] stringArray;
+			string[] primaryKeys;
 			try
 			{
 				int errorCode = NativeMethods.MsiDatabaseGetPrimaryKeys(this._handle, tableName, out hRecord);
@@ -150,7 +150,7 @@ namespace ZalmeLio.WindowsInstaller
 				}
 				using (Record record = new Record(hRecord, false))
 				{
-					stringArray = record.ToStringArray(1);
+					primaryKeys = record.ToStringArray(1);
 				}
 			}
 			finally
@@ -163,7 +163,7 @@ namespace ZalmeLio.WindowsInstaller
 					hRecord = IntPtr.Zero;
 				}
 			}
-			return stringArray;
+			return primaryKeys;
 		}
 		public void Import(string folderPath, string fileName)
 		{
@@ -180,12 +180,12 @@ namespace ZalmeLio.WindowsInstaller
 		{
 			Utilities.CheckArgument(tableName, "tableName");
 			this.CheckDisposed();
-			NativeMethods.MSICONDITION mSICONDITION = NativeMethods.MsiDatabaseIsTablePersistent(this._handle, tableName);
-			if (mSICONDITION == NativeMethods.MSICONDITION.MSICONDITION_ERROR)
+			NativeMethods.MSICONDITION tablePersistence = NativeMethods.MsiDatabaseIsTablePersistent(this._handle, tableName);
+			if (tablePersistence == NativeMethods.MSICONDITION.MSICONDITION_ERROR)
 			{
 				throw new Win32Exception(6);
 			}
-			return (Condition)mSICONDITION;
+			return (Condition)tablePersistence;
 		}
 		public void Merge(Database mergeDatabase, string tableName)
 		{
