@@ -805,10 +805,10 @@ namespace WFSDesigner
 
                             // Each server name is wrapped in a DirectoryInfo so it can be shown
                             // and double-clicked like a folder.
-                            System.Collections.IEnumerator enumerator1 = serverEnum.GetEnumerator();
-                            while (enumerator1.MoveNext())
+                            System.Collections.IEnumerator serverEnumerator = serverEnum.GetEnumerator();
+                            while (serverEnumerator.MoveNext())
                             {
-                                string serverName = (string)enumerator1.Current;
+                                string serverName = (string)serverEnumerator.Current;
                                 DirectoryInfo hostDirectoryInfo = new DirectoryInfo(serverName);
                                 BrowserListItem browserListItem = new BrowserListItem(hostDirectoryInfo);
                                 browserListItems.Add(browserListItem);

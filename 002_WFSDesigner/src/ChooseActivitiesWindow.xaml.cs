@@ -354,11 +354,11 @@ namespace WFSDesigner
                         bool bFound = false;
                         // Items match on both AssemblyName and Name. An item with no match in the
                         // configured defaults, such as one just imported, is reset to hidden.
-                        foreach (ToolBoxItemConfigurationElement item2 in projectSettings.ToolBoxItems)
+                        foreach (ToolBoxItemConfigurationElement configuredItem in projectSettings.ToolBoxItems)
                         {
-                            if (item2.AssemblyName == item.AssemblyName && item2.Name == item.Name)
+                            if (configuredItem.AssemblyName == item.AssemblyName && configuredItem.Name == item.Name)
                             {
-                                item.ShowInToolBox = item2.ShowInToolBox;
+                                item.ShowInToolBox = configuredItem.ShowInToolBox;
                                 bFound = true;
                                 break;
                             }

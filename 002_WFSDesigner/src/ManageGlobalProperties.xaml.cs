@@ -300,14 +300,14 @@ namespace WFSDesigner
         {
             // Both pending lists are passed to the add window, so it sees the current pending
             // state.
-            AddGlobalProperty win2 = new AddGlobalProperty(model, ListGlobalPropertiesToDelete, ListGlobalPropertiesToAdd);
-            win2.Owner = this;
+            AddGlobalProperty addPropertyWindow = new AddGlobalProperty(model, ListGlobalPropertiesToDelete, ListGlobalPropertiesToAdd);
+            addPropertyWindow.Owner = this;
 
             // show the AddGlobalProperty window and when it returns a dialog result of true, i.e. OK is clicked, then add it to the collection.
-            if (win2.ShowDialog() == true)
+            if (addPropertyWindow.ShowDialog() == true)
             {
-                GlobalProperty global = new GlobalProperty(win2.tbName.Text, ((AddGlobalProperty.TypeChoice)win2.cbType.SelectedItem).Type, ((AddGlobalProperty.TypeChoice)win2.cbType.SelectedItem).DisplayName, ((AddGlobalProperty.TypeChoice)win2.cbType.SelectedItem).IsPassword,
-                    (Boolean)win2.btnWorkflowParameter.IsChecked, win2.DefaultValue);
+                GlobalProperty global = new GlobalProperty(addPropertyWindow.tbName.Text, ((AddGlobalProperty.TypeChoice)addPropertyWindow.cbType.SelectedItem).Type, ((AddGlobalProperty.TypeChoice)addPropertyWindow.cbType.SelectedItem).DisplayName, ((AddGlobalProperty.TypeChoice)addPropertyWindow.cbType.SelectedItem).IsPassword,
+                    (Boolean)addPropertyWindow.btnWorkflowParameter.IsChecked, addPropertyWindow.DefaultValue);
                 // The new property goes into both lists, which is what lets a later delete simply
                 // drop it from the pending adds.
                 listGlobalPropertiesToAdd.Add(global);
