@@ -314,22 +314,22 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                     {
                         try
                         {
-                            System.IO.FileInfo[] retVal2 = GetFiles(fld, matchPattern, srchOption, bStopOnException);
+                            System.IO.FileInfo[] subFolderFiles = GetFiles(fld, matchPattern, srchOption, bStopOnException);
                             // This folder's own listing may have failed and left null, in which
                             // case the subfolder's array is taken as is.
                             if (retVal == null)
                             {
-                                retVal = retVal2;
+                                retVal = subFolderFiles;
                             }
-                            else if (retVal2 != null)
+                            else if (subFolderFiles != null)
                             {
                                 // Concatenation keeps order, with this folder's entries first and
                                 // then the subfolder's. For example, 3 and 2 entries give a
                                 // 5-element array with the subfolder's files at indexes 3 and 4.
-                                System.IO.FileInfo[] retVal3 = new System.IO.FileInfo[retVal.Length + retVal2.Length];
-                                retVal.CopyTo(retVal3, 0);
-                                retVal2.CopyTo(retVal3, retVal.Length);
-                                retVal = retVal3;
+                                System.IO.FileInfo[] combinedFiles = new System.IO.FileInfo[retVal.Length + subFolderFiles.Length];
+                                retVal.CopyTo(combinedFiles, 0);
+                                subFolderFiles.CopyTo(combinedFiles, retVal.Length);
+                                retVal = combinedFiles;
                             }
                         }
                         catch (Exception e)

@@ -407,7 +407,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 							if (directoryExists)
 							{
 								string displayStr = "", excStr = "";
-								Exception ex1 = null;
+								Exception moveException = null;
 								try
 								{
 									if (File.Exists(destFilePath.ToString()))
@@ -421,11 +421,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 											file.MoveTo(destFilePath.ToString());
 											displayStr = Properties.Resources.MSG_SuccessfullyMoved;
 											count++;
-											ex1 = null;
+											moveException = null;
 										}
 										else
 										{
-											// An existing target with overwrite off leaves ex1
+											// An existing target with overwrite off leaves moveException
 											// null, so the file is skipped, not counted, and never
 											// stops the run.
 											displayStr = String.Format(Properties.Resources.ERR_CannotMoveFile, file.FullName.ToString(), destDirInfo.FullName.ToString());
@@ -437,12 +437,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 										file.MoveTo(destFilePath.ToString());
 										displayStr = String.Format(Properties.Resources.MSG_SuccessfullyMovedTo, file.FullName.ToString(), destDirInfo.FullName.ToString());
 										count++;
-										ex1 = null;
+										moveException = null;
 									}
 								}
 								catch (Exception ex)
 								{
-									ex1 = ex;
+									moveException = ex;
 									displayStr = String.Format(Properties.Resources.ERR_FailedToMove, file.FullName.ToString(), destDirInfo.FullName.ToString());
 									excStr = String.Format(Properties.Resources.ERR_SomeError, ex.Message.ToString());
 									// With overwrite off, the error detail is replaced by the
@@ -454,11 +454,11 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 								}
 								finally
 								{
-									// This runs after the catch, so ex1 is set only by a failed
+									// This runs after the catch, so moveException is set only by a failed
 									// delete or move. Only then, and only with
 									// StopMoveOnException, does the loop stop.
 									string excMessage = displayStr + ". " + excStr.ToString();
-									if (ex1 != null)
+									if (moveException != null)
 									{
 										if (includeFailure)
 											throw new Exception(excMessage);
