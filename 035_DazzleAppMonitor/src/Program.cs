@@ -377,52 +377,52 @@ namespace Dazzle.AppMonitor
                 else if ((args[i] == "-sub" || args[i] == "-subscribe") && Config.AllowExtendedCommandLine)
                 {
                     // The first value is required. The second value and the description are
-                    // optional, so "-sub a b" gives f1 "a", f2 "b" and desc null.
+                    // optional, so "-sub a b" gives resourceId "a", playlistDirectory "b" and desc null.
                     i++;
-                    string f1 = args[i];
+                    string resourceId = args[i];
                     i++;
-                    string f2 = null;
+                    string playlistDirectory = null;
                     string desc = null;
                     if (i < args.Count)
                     {
-                        f2 = args[i];
+                        playlistDirectory = args[i];
                         i++;
                         if (i < args.Count)
                         {
                             desc = args[i];
                         }
                     }
-                    DBController.Subscribe(f1, f2, desc);
+                    DBController.Subscribe(resourceId, playlistDirectory, desc);
                 }
                 else if ((args[i] == "-uns" || args[i] == "-unsubscribe") && Config.AllowExtendedCommandLine)
                 {
                     i++;
-                    string f2 = args[i];
-                    DBController.Unsubscribe(f2);
+                    string resourceId = args[i];
+                    DBController.Unsubscribe(resourceId);
                 }
                 else if ((args[i] == "-mark" || args[i] == "-markforupdate") && Config.AllowExtendedCommandLine)
                 {
                     i++;
-                    string f2 = args[i];
-                    DBController.MarkForUpdate(f2);
+                    string resourceId = args[i];
+                    DBController.MarkForUpdate(resourceId);
                 }
                 else if ((args[i] == "-mpl" || args[i] == "-moveplaylist") && Config.AllowExtendedCommandLine)
                 {
                     i++;
-                    string f2 = args[i];
+                    string resourceId = args[i];
                     i++;
                     string syncsDir = args[i];
                     i++;
                     string element = args[i];
-                    DBController.MovePlayList(f2, syncsDir, element);
+                    DBController.MovePlayList(resourceId, syncsDir, element);
                 }
                 else if ((args[i] == "-cpl" || args[i] == "-copyplaylist") && Config.AllowExtendedCommandLine)
                 {
                     i++;
-                    string f2 = args[i];
+                    string resourceId = args[i];
                     i++;
                     string syncsDir = args[i];
-                    DBController.CopyPlayList(f2, syncsDir);
+                    DBController.CopyPlayList(resourceId, syncsDir);
                 }
                 else if ((args[i] == "-cpld" || args[i] == "-createplaylistdirectory") && Config.AllowExtendedCommandLine)
                 {
