@@ -319,7 +319,7 @@ namespace WFSDesigner
 
         private void componentChangeService_ComponentRename(object sender, ComponentRenameEventArgs e)
         {
-            ((ProjectEntry)(Model.Project.GetXomlFiles()[0])).IsDirty = true;
+            Model.Project.GetXomlFiles()[0].IsDirty = true;
         }
 
         private void componentChangeService_ComponentRemoving(object sender, ComponentEventArgs e)
@@ -334,7 +334,7 @@ namespace WFSDesigner
             {
                 outlineCtrl.ReloadWorkflowOutline();
             }
-            ((ProjectEntry)(Model.Project.GetXomlFiles()[0])).IsDirty = true;
+            Model.Project.GetXomlFiles()[0].IsDirty = true;
         }
 
         private void componentChangeService_ComponentChanging(object sender, ComponentChangingEventArgs e)
@@ -343,7 +343,7 @@ namespace WFSDesigner
 
         private void componentChangeService_ComponentChanged(object sender, ComponentChangedEventArgs e)
         {
-            ((ProjectEntry)(Model.Project.GetXomlFiles()[0])).IsDirty = true;
+            Model.Project.GetXomlFiles()[0].IsDirty = true;
         }
 
         private string GetFaultHandlerActivityName(FaultHandlerActivity faultHandler)
@@ -491,7 +491,7 @@ namespace WFSDesigner
             {
                 outlineCtrl.ReloadWorkflowOutline();
             }
-            ((ProjectEntry)(Model.Project.GetXomlFiles()[0])).IsDirty = true;
+            Model.Project.GetXomlFiles()[0].IsDirty = true;
         }
 
         /// <summary>
@@ -817,7 +817,7 @@ namespace WFSDesigner
                     WindowsFormsHost codeCtrlHost = (WindowsFormsHost)(item.Content);
                     CodeEditorControl codeCtrl = (CodeEditorControl)codeCtrlHost.Child;
                     codeCtrl.SyntaxEditor.SelectedView.EnsureVisible(addAtPosition, true);
-                    ((ProjectEntry)codeCtrl.ProjectCodeFile).IsDirty = true;
+                    codeCtrl.ProjectCodeFile.IsDirty = true;
                 }
             }
             else

@@ -71,7 +71,7 @@ namespace WFSDesigner
             {
                 return;
             }
-            string wfInstanceId = ((EventNotificationRecord)record).SourceWFInstanceId.ToString();
+            string wfInstanceId = record.SourceWFInstanceId.ToString();
             // Records are keyed by the source instance id as a string, giving one queue per
             // running instance.
             if (!Model.WorkflowCore.WorkflowStatus.ContainsKey(wfInstanceId))

@@ -515,7 +515,7 @@ namespace WFSDesigner
         private void ViewProjectWindowCommandCanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             // Tab toggles within the left pane are enabled only while that pane is shown.
-            if ((bool)ToggleLeftView.IsChecked)
+            if (ToggleLeftView.IsChecked)
             {
                 e.CanExecute = true;
             }
@@ -536,7 +536,7 @@ namespace WFSDesigner
                 ToggleProjectView.IsChecked = true;
                 tabProject.Visibility = Visibility.Visible;
                 tabControlLeft.SelectedItem = tabProject;
-                if (!(bool)ToggleLeftView.IsChecked)
+                if (!ToggleLeftView.IsChecked)
                 {
                     ViewLeftWindowCommand.Execute(null, this);
                 }
@@ -560,7 +560,7 @@ namespace WFSDesigner
 
                 // "KeyBinding" is passed so that a checked left pane is treated as a request to
                 // hide.
-                if (onlyCollapsedTabs && (bool)ToggleLeftView.IsChecked)
+                if (onlyCollapsedTabs && ToggleLeftView.IsChecked)
                 {
                     ViewLeftWindowCommand.Execute("KeyBinding", this);
                 }   
@@ -569,7 +569,7 @@ namespace WFSDesigner
 
         private void ViewOutlineWindowCommandCanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            if ((bool)ToggleLeftView.IsChecked)
+            if (ToggleLeftView.IsChecked)
             {
                 e.CanExecute = true;
             }
@@ -587,7 +587,7 @@ namespace WFSDesigner
                 ToggleOutlineView.IsChecked = true;
                 tabWorkflowOutlive.Visibility = Visibility.Visible;
                 tabControlLeft.SelectedItem = tabWorkflowOutlive;
-                if (!(bool)ToggleLeftView.IsChecked)
+                if (!ToggleLeftView.IsChecked)
                 {
                     ViewLeftWindowCommand.Execute(null, this);
                 }
@@ -607,7 +607,7 @@ namespace WFSDesigner
                     }
                 }
 
-                if (onlyCollapsedTabs && (bool)ToggleLeftView.IsChecked)
+                if (onlyCollapsedTabs && ToggleLeftView.IsChecked)
                 {
                     ViewLeftWindowCommand.Execute("KeyBinding", this);
                 }   
@@ -616,7 +616,7 @@ namespace WFSDesigner
 
         private void ViewToolboxWindowCommandCanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            if ((bool)ToggleLeftView.IsChecked)
+            if (ToggleLeftView.IsChecked)
             {
                 e.CanExecute = true;
             }
@@ -634,7 +634,7 @@ namespace WFSDesigner
                 ToggleToolboxView.IsChecked = true;
                 tabToolbox.Visibility = Visibility.Visible;
                 tabControlLeft.SelectedItem = tabToolbox;
-                if (!(bool)ToggleLeftView.IsChecked)
+                if (!ToggleLeftView.IsChecked)
                 {
                     ViewLeftWindowCommand.Execute(null, this);
                 }
@@ -654,7 +654,7 @@ namespace WFSDesigner
                     }
                 }
 
-                if (onlyCollapsedTabs && (bool)ToggleLeftView.IsChecked)
+                if (onlyCollapsedTabs && ToggleLeftView.IsChecked)
                 {
                     ViewLeftWindowCommand.Execute("KeyBinding", this);
                 }   

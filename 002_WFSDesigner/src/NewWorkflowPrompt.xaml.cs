@@ -314,13 +314,13 @@ namespace WFSDesigner
             // return value 0.
             base.OnInitialized(e);
 
-            cbWorkflowType.Items.Insert(0, (string)Obrotro.WorkflowStudio.WFSResources.Properties.Resources.SequentialWorkflow);
+            cbWorkflowType.Items.Insert(0, Obrotro.WorkflowStudio.WFSResources.Properties.Resources.SequentialWorkflow);
             cbWorkflowType.SelectedIndex = 0;
  
-            cbWorkflowCode.Items.Insert(0, (string)Obrotro.WorkflowStudio.WFSResources.Properties.Resources.WorkflowWithCodeSeparation);
+            cbWorkflowCode.Items.Insert(0, Obrotro.WorkflowStudio.WFSResources.Properties.Resources.WorkflowWithCodeSeparation);
             cbWorkflowCode.SelectedIndex = 0;
 
-            cbWorkflowLanguage.Items.Insert(0, (string)Obrotro.WorkflowStudio.WFSResources.Properties.Resources.CSharp);
+            cbWorkflowLanguage.Items.Insert(0, Obrotro.WorkflowStudio.WFSResources.Properties.Resources.CSharp);
             cbWorkflowLanguage.SelectedIndex = 0; 
         }
 
