@@ -246,7 +246,7 @@ namespace SysaVo.ChartFX
 
 				if( InsideBackAdornment != null )
 				{
-					((IDisposable)InsideBackAdornment).Dispose();
+					InsideBackAdornment.Dispose();
 					InsideBackAdornment = null;
 				}
 
@@ -260,7 +260,7 @@ namespace SysaVo.ChartFX
 				ChartHelpers.DeleteImage( BackgroundImageValue );
 
 				if( Settings3D != null )
-					((IDisposable)Settings3D).Dispose();
+					Settings3D.Dispose();
 
 				GalleryTypes = null;
 
