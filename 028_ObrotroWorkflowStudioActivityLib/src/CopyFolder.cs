@@ -123,7 +123,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                 string[] listEntries = new string[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(listEntries, 0);
                 DropDownList.listEntries = listEntries;
-                return (object)base.GetValue(CopyFolder.CreateDestinationDirectoryProperty);
+                return base.GetValue(CopyFolder.CreateDestinationDirectoryProperty);
             }
             set
             {
@@ -158,7 +158,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                 string[] listEntries = new string[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(listEntries, 0);
                 DropDownList.listEntries = listEntries;
-                return (object)base.GetValue(CopyFolder.OverwriteExistingFilesProperty);
+                return base.GetValue(CopyFolder.OverwriteExistingFilesProperty);
             }
             set 
             {
@@ -193,7 +193,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                 string[] listEntries = new string[GlobalUtilities.BoolValues.GetLength(0)];
                 GlobalUtilities.BoolValues.CopyTo(listEntries, 0);
                 DropDownList.listEntries = listEntries;
-                return (object)base.GetValue(CopyFolder.StopCopyOnExceptionProperty);
+                return base.GetValue(CopyFolder.StopCopyOnExceptionProperty);
             }
             set
             {

@@ -49,7 +49,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
             if (wfedSvc != null)
             {
                 //use the service to load in the portion of the form we want to use as a editor for the property value
-                wfedSvc.DropDownControl((Control)Box);
+                wfedSvc.DropDownControl(Box);
                 // DropDownControl blocks until the list closes. Closing without a click leaves
                 // SelectedItem null, which keeps the old value.
                 if (Box.SelectedItem == null)

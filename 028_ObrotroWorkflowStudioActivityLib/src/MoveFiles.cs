@@ -101,7 +101,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 				string[] listEntries = new string[GlobalUtilities.BoolValues.GetLength(0)];
 				GlobalUtilities.BoolValues.CopyTo(listEntries, 0);
 				DropDownList.listEntries = listEntries;
-				return ((System.Object)(base.GetValue(MoveFiles.CreateDestinationDirectoryProperty)));
+				return base.GetValue(MoveFiles.CreateDestinationDirectoryProperty);
 			}
 			set
 			{
@@ -137,7 +137,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 				string[] listEntries = new string[GlobalUtilities.BoolValues.GetLength(0)];
 				GlobalUtilities.BoolValues.CopyTo(listEntries, 0);
 				DropDownList.listEntries = listEntries;
-				return ((System.Object)(base.GetValue(MoveFiles.OverwriteExistingFilesProperty)));
+				return base.GetValue(MoveFiles.OverwriteExistingFilesProperty);
 			}
 			set
 			{
@@ -172,7 +172,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 				string[] listEntries = new string[GlobalUtilities.BoolValues.GetLength(0)];
 				GlobalUtilities.BoolValues.CopyTo(listEntries, 0);
 				DropDownList.listEntries = listEntries;
-				return ((System.Object)(base.GetValue(MoveFiles.StopMoveOnExceptionProperty)));
+				return base.GetValue(MoveFiles.StopMoveOnExceptionProperty);
 			}
 			set
 			{
@@ -206,7 +206,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 				string[] listEntries = new string[GlobalUtilities.BoolValues.GetLength(0)];
 				GlobalUtilities.BoolValues.CopyTo(listEntries, 0);
 				DropDownList.listEntries = listEntries;
-				return ((System.Object)(base.GetValue(MoveFiles.IncludeSubDirectoriesProperty)));
+				return base.GetValue(MoveFiles.IncludeSubDirectoriesProperty);
 			}
 			set
 			{
