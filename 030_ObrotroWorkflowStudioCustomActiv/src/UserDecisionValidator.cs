@@ -24,20 +24,20 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
             // base validator's results.
             if ((decision != null) && (decision.Parent != null))
             {
-                if (!GlobalUtilities.StringValidates((Activity)decision, decision.MessageBoxText, UserDecision.MessageBoxTextProperty))
+                if (!GlobalUtilities.StringValidates(decision, decision.MessageBoxText, UserDecision.MessageBoxTextProperty))
                 {
                     errors.Add(new ValidationError(Resources.VALERR_MessageBoxText, 0x65, false, EnglishOnly.Activity_Prop_MessageBoxText));
                 }
                 // The caption may be bound. When a binding is set, only the binding is checked;
                 // otherwise the literal caption must validate. This is reported as a warning,
                 // unlike the message text.
-                if (!GlobalUtilities.OptionalBindingValidates((Activity)decision, UserDecision.MessageBoxCaptionProperty) || (!((DependencyObject)decision).IsBindingSet(UserDecision.MessageBoxCaptionProperty) && !GlobalUtilities.StringValidates((Activity)decision, decision.MessageBoxCaption, UserDecision.MessageBoxCaptionProperty)))
+                if (!GlobalUtilities.OptionalBindingValidates(decision, UserDecision.MessageBoxCaptionProperty) || (!decision.IsBindingSet(UserDecision.MessageBoxCaptionProperty) && !GlobalUtilities.StringValidates(decision, decision.MessageBoxCaption, UserDecision.MessageBoxCaptionProperty)))
                 {
                     errors.Add(new ValidationError(Resources.VALERR_MessageBoxCaption, 0x65, true, EnglishOnly.Activity_Prop_MessageBoxCaption));
                 }
                 // With StopOnError off, the step needs a FaultHandlersActivity child that holds at
                 // least one handler. A missing or empty one gets the same error.
-                if (!((ActivityBase)decision).StopOnError)
+                if (!decision.StopOnError)
                 {
                     bool faultHandlersFound = false;
                     if (decision.Activities != null)
@@ -52,13 +52,13 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
                                 CompositeActivity fa = (CompositeActivity)decision.Activities[i];
                                 if ((fa.Activities == null) || (fa.Activities.Count == 0))
                                 {
-                                    errors.Add(new ValidationError(string.Format(CultureInfo.CurrentCulture, Resources.VALERR_StopOnError, new object[] { GlobalUtilities.GetPropertyDisplayName((Activity)decision, EnglishOnly.ActivityProp_StopOnError) }), 0x65, false, EnglishOnly.ActivityProp_StopOnError));
+                                    errors.Add(new ValidationError(string.Format(CultureInfo.CurrentCulture, Resources.VALERR_StopOnError, new object[] { GlobalUtilities.GetPropertyDisplayName(decision, EnglishOnly.ActivityProp_StopOnError) }), 0x65, false, EnglishOnly.ActivityProp_StopOnError));
                                 }
                             }
                         }
                         if (!faultHandlersFound)
                         {
-                            errors.Add(new ValidationError(string.Format(CultureInfo.CurrentCulture, Resources.VALERR_StopOnError, new object[] { GlobalUtilities.GetPropertyDisplayName((Activity)decision, EnglishOnly.ActivityProp_StopOnError) }), 0x65, false, EnglishOnly.ActivityProp_StopOnError));
+                            errors.Add(new ValidationError(string.Format(CultureInfo.CurrentCulture, Resources.VALERR_StopOnError, new object[] { GlobalUtilities.GetPropertyDisplayName(decision, EnglishOnly.ActivityProp_StopOnError) }), 0x65, false, EnglishOnly.ActivityProp_StopOnError));
                         }
                     }
                 }

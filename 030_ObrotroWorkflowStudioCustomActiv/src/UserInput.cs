@@ -113,7 +113,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
 			}
 			set
 			{
-				base.SetValue(UserInput.DefaultTextProperty, (string)value);
+				base.SetValue(UserInput.DefaultTextProperty, value);
 			}
 		}
 		public static DependencyProperty DefaultTextProperty = DependencyProperty.Register("DefaultText", typeof(string), typeof(UserInput));
@@ -477,7 +477,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
 			{
 				FADialogResultButtons result = (FADialogResultButtons)value;
 
-				FADialogResultButtons w3c = (FADialogResultButtons)result;
+				FADialogResultButtons w3c = result;
 				switch (w3c)
 				{
 					case (FADialogResultButtons.Yes):

@@ -589,26 +589,26 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
                 // When StopOnError is false, the step needs a fault handlers child holding at
                 // least one handler. A missing child and an empty one give the same error, and
                 // only the first such child is examined.
-                if (!((UIActivityBase)uo).StopOnError)
+                if (!uo.StopOnError)
                 {
                     bool found = false;
-                    if (((UserOption)uo).Activities != null)
+                    if (uo.Activities != null)
                     {
                         for (int i = 0; ((i < uo.Activities.Count) && (!found)); i++)
                         {
-                            if (((UserOption)uo).Activities[i].GetType() == typeof(FaultHandlersActivity))
+                            if (uo.Activities[i].GetType() == typeof(FaultHandlersActivity))
                             {
                                 found = true;
-                                CompositeActivity ha = (FaultHandlersActivity)((UserOption)uo).Activities[i];
+                                CompositeActivity ha = (FaultHandlersActivity)uo.Activities[i];
                                 if ((null == ha.Activities) || (0 == ha.Activities.Count))
                                 {
-                                    errs.Add(new ValidationError(String.Format(CultureInfo.CurrentCulture, Resources.VALERR_StopOnError, new Object[] { GlobalUtilities.GetPropertyDisplayName((Activity)((UserOption)uo), EnglishOnly.ActivityProp_StopOnError) }), 101, false, EnglishOnly.ActivityProp_StopOnError));
+                                    errs.Add(new ValidationError(String.Format(CultureInfo.CurrentCulture, Resources.VALERR_StopOnError, new Object[] { GlobalUtilities.GetPropertyDisplayName(uo, EnglishOnly.ActivityProp_StopOnError) }), 101, false, EnglishOnly.ActivityProp_StopOnError));
                                 }
                             }
                         }
                         if (!found)
                         {
-                            errs.Add(new ValidationError(String.Format(CultureInfo.CurrentCulture, Resources.VALERR_StopOnError, new Object[] { GlobalUtilities.GetPropertyDisplayName((Activity)((UserOption)uo), EnglishOnly.ActivityProp_StopOnError) }), 101, false, EnglishOnly.ActivityProp_StopOnError));
+                            errs.Add(new ValidationError(String.Format(CultureInfo.CurrentCulture, Resources.VALERR_StopOnError, new Object[] { GlobalUtilities.GetPropertyDisplayName(uo, EnglishOnly.ActivityProp_StopOnError) }), 101, false, EnglishOnly.ActivityProp_StopOnError));
                         }
                     }
                 }
