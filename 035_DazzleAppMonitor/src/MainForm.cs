@@ -124,7 +124,7 @@ namespace Dazzle.AppMonitor
 
             AppPickerShortcut.CreateOnFirstUse();
 
-            ((INotifyPropertyChanged)MainState).PropertyChanged += delegate(object obj, PropertyChangedEventArgs propertyChangedEventArgs)
+            MainState.PropertyChanged += delegate(object obj, PropertyChangedEventArgs propertyChangedEventArgs)
             {
                 if (propertyChangedEventArgs.PropertyName != "IsRefreshInProgress" && propertyChangedEventArgs.PropertyName != null)
                 {

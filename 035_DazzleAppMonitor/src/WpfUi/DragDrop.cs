@@ -402,7 +402,7 @@ namespace Dazzle.AppMonitor.WpfUi
 
                 dropAnim.Completed += completed;
 
-                dropAnim.Begin ((FrameworkElement)animatingAdorner.ContentControl);
+                dropAnim.Begin (animatingAdorner.ContentControl);
              } else {
 
                 RemoveDraggedAdorner();
@@ -456,7 +456,7 @@ namespace Dazzle.AppMonitor.WpfUi
 
                dropAnim.Completed += completed;
 
-               dropAnim.Begin ((FrameworkElement)animatingAdorner.ContentControl);
+               dropAnim.Begin (animatingAdorner.ContentControl);
              } else {
 
                 RemoveDraggedAdorner();

@@ -29,14 +29,14 @@ namespace Dazzle.AppMonitor.WpfUi
         /// right away.
         /// </summary>
         public static DependencyProperty IndentPerLevelProperty = DependencyProperty.Register(
-       "IndentPerLevel", typeof(int), typeof(FullRowSelectTreeViewItem), new PropertyMetadata((object)0, IndentPerLevelChanged));
+       "IndentPerLevel", typeof(int), typeof(FullRowSelectTreeViewItem), new PropertyMetadata(0, IndentPerLevelChanged));
 
         /// <summary>
         /// The key stays private, so only this class can set Indent. Templates read it through
         /// IndentProperty.DependencyProperty.
         /// </summary>
         private static DependencyPropertyKey IndentProperty =
-            DependencyProperty.RegisterReadOnly("Indent", typeof(int), typeof(FullRowSelectTreeViewItem), new PropertyMetadata((object)0));
+            DependencyProperty.RegisterReadOnly("Indent", typeof(int), typeof(FullRowSelectTreeViewItem), new PropertyMetadata(0));
 
 
         public int IndentPerLevel
@@ -171,7 +171,7 @@ namespace Dazzle.AppMonitor.WpfUi
         /// Defaults to true. Setting it to false expands a collapsed item at once.
         /// </summary>
         public static DependencyProperty CanCollapseProperty = DependencyProperty.Register(
-       "CanCollapse", typeof(bool), typeof(FullRowSelectTreeViewItem), new PropertyMetadata((bool)true, CanCollapsePropertyChanged));
+       "CanCollapse", typeof(bool), typeof(FullRowSelectTreeViewItem), new PropertyMetadata(true, CanCollapsePropertyChanged));
 
     
         public bool CanCollapse

@@ -93,7 +93,7 @@ namespace Dazzle.AppMonitor.WpfUi
             SetupCanAddAllFlag();
             SetupSelectedStoreHasRecommendedAppsFlag();
 
-            ((INotifyPropertyChanged)mainState).PropertyChanged += mainState_PropertyChanged;
+            mainState.PropertyChanged += mainState_PropertyChanged;
 
             // InitialView stays true while any provider has not refreshed successfully. While it
             // is set, newly recommended apps switch the view to the Recommended category. It is
@@ -282,7 +282,7 @@ namespace Dazzle.AppMonitor.WpfUi
             if (uiProvider.Provider == null)
                 return;
 
-            ((INotifyPropertyChanged)uiProvider.Provider).PropertyChanged += Provider_PropertyChanged;
+            uiProvider.Provider.PropertyChanged += Provider_PropertyChanged;
         }
 
         void RemoveStoreWatcher(IUiProvider uiProvider)
@@ -290,14 +290,14 @@ namespace Dazzle.AppMonitor.WpfUi
             if (uiProvider.Provider == null)
                 return;
 
-            ((INotifyPropertyChanged)uiProvider.Provider).PropertyChanged -= Provider_PropertyChanged;
+            uiProvider.Provider.PropertyChanged -= Provider_PropertyChanged;
         }
 
         void DisposeStoreWatchers(IEnumerable<IProvider> Providers)
         {
             foreach (var p in Providers)
             {
-                ((INotifyPropertyChanged)p).PropertyChanged -= Provider_PropertyChanged;
+                p.PropertyChanged -= Provider_PropertyChanged;
             }
         }
 
@@ -392,7 +392,7 @@ namespace Dazzle.AppMonitor.WpfUi
                 if (SelectedStore != null && SelectedStore.Provider != null)
                 {
                     categoriesForTree = SelectedStore.Provider.Categories;
-                    collectionToWatchForChanges = SelectedStore.Provider.Categories as INotifyCollectionChanged;
+                    collectionToWatchForChanges = SelectedStore.Provider.Categories;
                 }
             }
         }
@@ -1019,7 +1019,7 @@ namespace Dazzle.AppMonitor.WpfUi
         #region IDisposable Members
         public override void Dispose()
         {
-            ((INotifyPropertyChanged)mainState).PropertyChanged -= mainState_PropertyChanged;
+            mainState.PropertyChanged -= mainState_PropertyChanged;
 
             if (disposeList != null)
             {
