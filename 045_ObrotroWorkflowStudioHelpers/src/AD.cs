@@ -159,16 +159,16 @@ namespace Obrotro.WorkflowStudio.Helpers
                 if (username != null)
                 {
                     using (DirectoryEntry rootDSE = new DirectoryEntry(String.Format(CultureInfo.InvariantCulture, EnglishOnly.RootDSE_Path_Format, dc), username, password))
-                        fLevel = (string)rootDSE.Properties[EnglishOnly.RootDSE_DomainFunctionality_Property].Value.ToString();
+                        fLevel = rootDSE.Properties[EnglishOnly.RootDSE_DomainFunctionality_Property].Value.ToString();
                 }
                 else
                     using (DirectoryEntry rootDSE = new DirectoryEntry(String.Format(CultureInfo.InvariantCulture, EnglishOnly.RootDSE_Path_Format, dc)))
-                        fLevel = (string)rootDSE.Properties[EnglishOnly.RootDSE_DomainFunctionality_Property].Value.ToString();
+                        fLevel = rootDSE.Properties[EnglishOnly.RootDSE_DomainFunctionality_Property].Value.ToString();
             }
             else
             {
                 using (DirectoryEntry rootDSE = new DirectoryEntry(EnglishOnly.RootDSE_LOCALPath))
-                    fLevel = (string)rootDSE.Properties[EnglishOnly.RootDSE_DomainFunctionality_Property].Value.ToString();
+                    fLevel = rootDSE.Properties[EnglishOnly.RootDSE_DomainFunctionality_Property].Value.ToString();
             }
 
             return fLevel;
