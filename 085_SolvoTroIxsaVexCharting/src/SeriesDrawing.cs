@@ -952,7 +952,7 @@ namespace SolvoTro.IxsaVex.Charting {
 			// Keys are boxed ints, which Hashtable matches by value. A null result means no
 			// override, but a stored null is returned the same way.
 			if (markerLabelOverrideMap.Contains (dataPoint)) {
-				markerLabelObj = (object)markerLabelOverrideMap[dataPoint];
+				markerLabelObj = markerLabelOverrideMap[dataPoint];
 			}
 			return markerLabelObj;
 		}
@@ -975,7 +975,7 @@ namespace SolvoTro.IxsaVex.Charting {
 		public object GetUserMarkerUrl (int dataPoint) {
 			object markerUrlObj = null;
 			if (markerUrlOverrideMap.Contains (dataPoint)) {
-				markerUrlObj = (object)markerUrlOverrideMap[dataPoint];
+				markerUrlObj = markerUrlOverrideMap[dataPoint];
 			}
 			return markerUrlObj;
 		}
@@ -995,7 +995,7 @@ namespace SolvoTro.IxsaVex.Charting {
 		public object GetUserMarkerExtraString (int dataPoint) {
 			object markerExtraStringObj = null;
 			if (markerExtraStringOverrideMap.Contains (dataPoint)) {
-				markerExtraStringObj = (object)markerExtraStringOverrideMap[dataPoint];
+				markerExtraStringObj = markerExtraStringOverrideMap[dataPoint];
 			}
 			return markerExtraStringObj;
 		}
@@ -1780,7 +1780,7 @@ namespace SolvoTro.IxsaVex.Charting {
 					if (trendsNode != null) {
 						XmlNodeList trendNodeList = trendsNode.SelectNodes("trend");
 						for (int i=0; i<trendNodeList.Count; i++) {
-							XmlNode trendNode = (XmlNode) trendNodeList[i];
+							XmlNode trendNode = trendNodeList[i];
 							TrendBase newTrendObj = TrendBase.CreateTrendFromXML(trendNode, flags); 
 							if (newTrendObj != null) {
 								AddTrend (newTrendObj);
