@@ -477,8 +477,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.UserInteraction.V2
 			{
 				FADialogResultButtons result = (FADialogResultButtons)value;
 
-				FADialogResultButtons w3c = result;
-				switch (w3c)
+				switch (result)
 				{
 					case (FADialogResultButtons.Yes):
 						return this.encodeYes;
