@@ -217,8 +217,7 @@ namespace SolvoTro.IxsaVex.Charting
 		{
 			get
 			{
-				Chart retVal = theChart;
-				return retVal;
+				return theChart;
 			}
 		}
 

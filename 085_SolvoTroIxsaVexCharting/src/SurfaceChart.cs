@@ -315,8 +315,7 @@ namespace SolvoTro.IxsaVex.Charting
 			// An empty string leaves the grid row blank beside the expand button.
 			if (destinationType == typeof(string) && value is SurfaceChart)
 			{
-				string val = "";
-				return val;
+				return "";
 			}
 			else
 				return base.ConvertTo(context, culture, value, destinationType);
