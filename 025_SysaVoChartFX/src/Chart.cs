@@ -1926,7 +1926,7 @@ namespace SysaVo.ChartFX
 		}
 
 		[
-		DefaultValue(30),
+		DefaultValue(DefaultAngleX),
 		Category("Appearance3D"), SfxDescription("Chart.AngleX")
 		]
 		public int AngleX
@@ -1937,7 +1937,7 @@ namespace SysaVo.ChartFX
 
 		[
 		Category("Appearance3D"), SfxDescription("Chart.AngleY"),
-		DefaultValue(30)
+		DefaultValue(DefaultAngleY)
 		]
 		public int AngleY
 		{
