@@ -59,7 +59,7 @@ namespace Obrotro.WinFormsControls.Forms
          // Leaves a 3 px margin above and below the bar.
          int barHeight = Height - 6;
          int barXPos = position;
-         int barYPos = 3;
+         int barYPos = MIN_Y_POSITION;
 		   
          // draw the animated bar if the activity is still in progress
          // otherwise draw a static blue bar
