@@ -36,7 +36,7 @@ namespace Dazzle.AppMonitor.WpfUi
         /// IndentProperty.DependencyProperty.
         /// </summary>
         private static DependencyPropertyKey IndentProperty =
-            DependencyProperty.RegisterReadOnly("Indent", typeof(int), typeof(FullRowSelectTreeViewItem), new PropertyMetadata(0));
+            DependencyProperty.RegisterReadOnly("Indent", typeof(int), typeof(FullRowSelectTreeViewItem), new PropertyMetadata(DEFAULT_INDENT));
 
 
         public int IndentPerLevel
