@@ -517,7 +517,7 @@ namespace SysaVo.ChartFX
 			Font font;
 			Size size;
 			int cx1, cy;
-			Size size1;
+			Size secondarySize;
 			int dx;
 			bool bFlag1, flag2;
 			bool bMem = false;
@@ -571,15 +571,15 @@ namespace SysaVo.ChartFX
 			else
 				rectClient = rCtrl;
 
-			int n4 = displayInfo.XScrToPrn(MARGIN);
-			Size rectCtrl = new Size(rectClient.Width - n4, rectClient.Height - n4);
+			int scaledMargin = displayInfo.XScrToPrn(MARGIN);
+			Size rectCtrl = new Size(rectClient.Width - scaledMargin, rectClient.Height - scaledMargin);
 			size = labels.GetTextExtent(gx, font, false, out bFlag1);
 			cx = size.Width;
 			cy1 = Math.Max(cy2, size.Height);
 
-			size1 = secondaryLabels.GetTextExtent(gx, font, false, out flag2);
+			secondarySize = secondaryLabels.GetTextExtent(gx, font, false, out flag2);
 			bFlag1 |= flag2;
-			cx1 = size1.Width;
+			cx1 = secondarySize.Width;
 
 			// Only secondary labels exist, so they become the main labels and the number column is
 			// dropped.
