@@ -1621,7 +1621,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
                     }
 
                     string prot = csl.Substring(0, protIndex);
-                    string csl1 = csl.Substring(protIndex + "://".Length);
+                    string hostAndPort = csl.Substring(protIndex + "://".Length);
                     string PROT = prot.ToUpper();
                     if (!EqualsInUpper(PROT, "ldap") && !EqualsInUpper(PROT, "ldaps"))
                     {
@@ -1631,10 +1631,10 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
                     }
 
                     // Make sure that the port number is an int
-                    int portIndex = csl1.IndexOf(':');
+                    int portIndex = hostAndPort.IndexOf(':');
                     if (portIndex > 0)
                     {
-                        string port = csl1.Substring(portIndex + 1);
+                        string port = hostAndPort.Substring(portIndex + 1);
                         try
                         {
                             // A port that is not a number is recorded, but the entry is still kept
@@ -1769,28 +1769,28 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
             {
                 // Credential Format
                 const string key1 = "CredentialFormat";
-                string format1 = TrimmedSetting(key1, settings);
+                string credentialFormat = TrimmedSetting(key1, settings);
                 CredentialFormat cf = CredentialFormat.All;
                 // CredentialFormat is assigned only when the key exists. An unrecognised value is
                 // recorded and All is assigned.
-                if (format1 != null)
+                if (credentialFormat != null)
                 {
-                    if (EqualsIgnoreCase(format1, "All"))
+                    if (EqualsIgnoreCase(credentialFormat, "All"))
                     {
                         cf = CredentialFormat.All;
                     }
-                    else if (EqualsIgnoreCase(format1, "UPN"))
+                    else if (EqualsIgnoreCase(credentialFormat, "UPN"))
                     {
                         cf = CredentialFormat.UPN;
                     }
-                    else if (EqualsIgnoreCase(format1, "DomainUsername"))
+                    else if (EqualsIgnoreCase(credentialFormat, "DomainUsername"))
                     {
                         cf = CredentialFormat.DomainUsername;
                     }
                     else
                     {
                         const int errCode = (int)AuthenticationSettingsError.MalformedCredentialFormat;
-                        errorRecorder.RecordWIParseError(errCode, key1, format1, settings.GetLineNumber(key1));
+                        errorRecorder.RecordWIParseError(errCode, key1, credentialFormat, settings.GetLineNumber(key1));
                     }
                     uDPAuth45.CredentialFormatPolicy = cf;
                 }
@@ -1940,43 +1940,43 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
             IExplicitUDPAuth explicitUDP = cfg.ExplicitUDP;
             explicitUDP.Enabled = false;
 
-            foreach (string authType1 in authMethodsStr.Split(','))
+            foreach (string authType in authMethodsStr.Split(','))
             {
-                string part = authType1.Trim();
-                string part1 = part.ToUpper();
+                string part = authType.Trim();
+                string upperPart = part.ToUpper();
                 
-                if (EqualsInUpper(part1, "Anonymous"))
+                if (EqualsInUpper(upperPart, "Anonymous"))
                 {
                     cfg.Anonymous.Enabled = true;
                 }
-                else if (EqualsInUpper(part1, "Certificate"))
+                else if (EqualsInUpper(upperPart, "Certificate"))
                 {
                     cfg.SmartCard.Enabled = true;
                 }
-                else if (EqualsInUpper(part1, "SingleSignOn"))
+                else if (EqualsInUpper(upperPart, "SingleSignOn"))
                 {
                     cfg.SingleSignOn.Enabled = true;
                 }
-                else if (EqualsInUpper(part1, "CertificateSingleSignOn"))
+                else if (EqualsInUpper(upperPart, "CertificateSingleSignOn"))
                 {
                     cfg.SmartCardSingleSignOn.Enabled = true;
                 }
-                else if (EqualsInUpper(part1, "Explicit"))
+                else if (EqualsInUpper(upperPart, "Explicit"))
                 {
                     // Explicit login follows LoginType, which is NDS or Default and defaults to
                     // Default. An unrecognised value is recorded against the
                     // WIAuthenticationMethods line, and explicit domain login is enabled.
                     const string key3 = "LoginType";
                     string loginType = TrimmedSetting(key3, "Default", settings);
-                    string loginType1 = loginType.ToUpper();
-                    if (EqualsInUpper(loginType1, "NDS"))
+                    string upperLoginType = loginType.ToUpper();
+                    if (EqualsInUpper(upperLoginType, "NDS"))
                     {
                         explicitNdsAuth.Enabled = true;
 
                         // Can't use two factor if explicit NDS is on
                         cfg.TwoFactorPasswordIntegration = false;
                     }
-                    else if (EqualsInUpper(loginType1, "Default"))
+                    else if (EqualsInUpper(upperLoginType, "Default"))
                     {
                         explicitUDP.Enabled = true;
                     }
@@ -1990,7 +1990,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
                         explicitUDP.Enabled = true;
                     }
                 }
-                else if (EqualsInUpper(part1, "AGEPassthrough"))
+                else if (EqualsInUpper(upperPart, "AGEPassthrough"))
                 {
                     IAuthenticationConfiguration41 cfg41 = cfg as IAuthenticationConfiguration41;
                     IAuthenticationConfiguration50 cfg50 = cfg as IAuthenticationConfiguration50;
@@ -2000,7 +2000,7 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
                     if (cfg41 == null || cfg50 != null)
                     {
                         const int errCode = (int)AuthenticationSettingsError.MalformedAuthenticationMethods;
-                        errorRecorder.RecordWIParseError(errCode, "WIAuthenticationMethods", authType1.Trim(),
+                        errorRecorder.RecordWIParseError(errCode, "WIAuthenticationMethods", authType.Trim(),
                             settings.GetLineNumber("WIAuthenticationMethods"));
                     }
                 }
@@ -2367,41 +2367,41 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
                 List<string> enabledPackages = new List<string>();
                 foreach (string p in packagesStr.Split(','))
                 {
-                    string p1 = p.Trim().ToUpper();
-                    if (EqualsInUpper(p1, "Audio"))
+                    string upperPackage = p.Trim().ToUpper();
+                    if (EqualsInUpper(upperPackage, "Audio"))
                     {
                         enabledPackages.Add("Audio");
                     }
-                    else if (EqualsInUpper(p1, "ClientDriveMapping"))
+                    else if (EqualsInUpper(upperPackage, "ClientDriveMapping"))
                     {
                         enabledPackages.Add("ClientDriveMapping");
                     }
-                    else if (EqualsInUpper(p1, "ClipBoard"))
+                    else if (EqualsInUpper(upperPackage, "ClipBoard"))
                     {
                         enabledPackages.Add("ClipBoard");
                     }
-                    else if (EqualsInUpper(p1, "ConfigUI"))
+                    else if (EqualsInUpper(upperPackage, "ConfigUI"))
                     {
                         enabledPackages.Add("ConfigUI");
                     }
-                    else if (EqualsInUpper(p1, "PrinterMapping"))
+                    else if (EqualsInUpper(upperPackage, "PrinterMapping"))
                     {
                         enabledPackages.Add("PrinterMapping");
                     }
-                    else if (EqualsInUpper(p1, "SecureICA"))
+                    else if (EqualsInUpper(upperPackage, "SecureICA"))
                     {
                         enabledPackages.Add("SecureICA");
                     }
-                    else if (EqualsInUpper(p1, "SSL"))
+                    else if (EqualsInUpper(upperPackage, "SSL"))
                     {
                         enabledPackages.Add("SSL");
                     }
-                    else if (EqualsInUpper(p1, "ZeroLatency"))
+                    else if (EqualsInUpper(upperPackage, "ZeroLatency"))
                     {
                         enabledPackages.Add("ZeroLatency");
                     }
-                    else if (EqualsInUpper(p1, "Thinwire1") || //Backward compatibility
-                             EqualsInUpper(p1, "CGP"))            //Backward compatibility
+                    else if (EqualsInUpper(upperPackage, "Thinwire1") || //Backward compatibility
+                             EqualsInUpper(upperPackage, "CGP"))            //Backward compatibility
                     {
                         ; //For forward compatibility, ignore this package.
                     }
@@ -2671,18 +2671,18 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
             }
 
             str = str.Trim();
-            string str1 = str.ToUpper();
-            if (EqualsInUpper(str1, "HTTPS"))
+            string upperStr = str.ToUpper();
+            if (EqualsInUpper(upperStr, "HTTPS"))
             {
                 return XMLServiceTransport.XMLServiceHTTPS;
             }
 
-            if (EqualsInUpper(str1, "HTTP"))
+            if (EqualsInUpper(upperStr, "HTTP"))
             {
                 return XMLServiceTransport.XMLServiceHTTP;
             }
 
-            if (EqualsInUpper(str1, "SSL"))
+            if (EqualsInUpper(upperStr, "SSL"))
             {
                 return XMLServiceTransport.XMLServiceSSLRelay;
             }
@@ -2703,23 +2703,23 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
                 return defaultValue;
             }
 
-            string str1 = str.Trim().ToUpper();
-            if (EqualsInUpper(str1, "dns"))
+            string upperStr = str.Trim().ToUpper();
+            if (EqualsInUpper(upperStr, "dns"))
             {
                 return MPSAddressingType.DNS;
             }
 
-            if (EqualsInUpper(str1, "dns-port"))
+            if (EqualsInUpper(upperStr, "dns-port"))
             {
                 return MPSAddressingType.DNSPort;
             }
 
-            if (EqualsInUpper(str1, "ipv4"))
+            if (EqualsInUpper(upperStr, "ipv4"))
             {
                 return MPSAddressingType.IPV4;
             }
 
-            if (EqualsInUpper(str1, "ipv4-port"))
+            if (EqualsInUpper(upperStr, "ipv4-port"))
             {
                 return MPSAddressingType.IPV4Port;
             }
@@ -2743,18 +2743,18 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
             }
 
             str = str.Trim();
-            string str1 = str.ToUpper();
-            if (EqualsInUpper(str1, "SSL-AnyCiphers"))
+            string upperStr = str.ToUpper();
+            if (EqualsInUpper(upperStr, "SSL-AnyCiphers"))
             {
                 return SSLConnectionMode.On;
             }
 
-            if (EqualsInUpper(str1, "TLS-GovCiphers"))
+            if (EqualsInUpper(upperStr, "TLS-GovCiphers"))
             {
                 return SSLConnectionMode.RequireGovCiphers;
             }
 
-            if (EqualsInUpper(str1, "Detect-AnyCiphers"))
+            if (EqualsInUpper(upperStr, "Detect-AnyCiphers"))
             {
                 return SSLConnectionMode.Any;
             }
@@ -2774,16 +2774,16 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
             }
 
             str = str.Trim();
-            string str1 = str.ToUpper();
-            if (EqualsInUpper(str1, "All"))
+            string upperStr = str.ToUpper();
+            if (EqualsInUpper(upperStr, "All"))
             {
                 return MultiFarmAuthMode.All;
             }
-            else if (EqualsInUpper(str1, "Any"))
+            else if (EqualsInUpper(upperStr, "Any"))
             {
                 return MultiFarmAuthMode.Any;
             }
-            else if (EqualsInUpper(str1, "Primary"))
+            else if (EqualsInUpper(upperStr, "Primary"))
             {
                 return MultiFarmAuthMode.PrimaryConfigOnly;
             }
@@ -2833,19 +2833,19 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
             }
 
             str = str.Trim();
-            string str1 = str.ToUpper();
-            if (EqualsInUpper(str1, "None"))
+            string upperStr = str.ToUpper();
+            if (EqualsInUpper(upperStr, "None"))
             {
                 return ReconnectOption.None;
             }
 
-            if (EqualsInUpper(str1, "Disconnected"))
+            if (EqualsInUpper(upperStr, "Disconnected"))
             {
                 return ReconnectOption.Disconnected;
             }
 
             // The text "DisconnectedAndActive" selects SameUser.
-            if (EqualsInUpper(str1, "DisconnectedAndActive"))
+            if (EqualsInUpper(upperStr, "DisconnectedAndActive"))
             {
                 return ReconnectOption.SameUser;
             }
@@ -3059,20 +3059,20 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
                 return defaultValue;
             }
 
-            string str1 = str.Trim().ToUpper();
+            string upperStr = str.Trim().ToUpper();
             if (version.GreaterThanOrEqual(MajorMinorVersion.WI46))
             {
-                if (EqualsInUpper(str1, "Auto"))
+                if (EqualsInUpper(upperStr, "Auto"))
                 {
                     return "Auto";
                 }
 
-                if (EqualsInUpper(str1, "Quiet"))
+                if (EqualsInUpper(upperStr, "Quiet"))
                 {
                     return "Quiet";
                 }
 
-                if (EqualsInUpper(str1, "Off"))
+                if (EqualsInUpper(upperStr, "Off"))
                 {
                     return "Off";
                 }
@@ -3083,17 +3083,17 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
             }
             else
             {
-                if (EqualsInUpper(str1, "Auto"))
+                if (EqualsInUpper(upperStr, "Auto"))
                 {
                     return "Auto";
                 }
 
-                if (EqualsInUpper(str1, "On"))
+                if (EqualsInUpper(upperStr, "On"))
                 {
                     return "On";
                 }
 
-                if (EqualsInUpper(str1, "Off"))
+                if (EqualsInUpper(upperStr, "Off"))
                 {
                     return "Off";
                 }
@@ -3117,18 +3117,18 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
                 return defaultValue;
             }
 
-            string str1 = str.Trim().ToUpper();
-            if (EqualsInUpper(str1, "On"))
+            string upperStr = str.Trim().ToUpper();
+            if (EqualsInUpper(upperStr, "On"))
             {
                 return TriState.On;
             }
 
-            if (EqualsInUpper(str1, "Off"))
+            if (EqualsInUpper(upperStr, "Off"))
             {
                 return TriState.Off;
             }
 
-            if (EqualsInUpper(str1, "Auto"))
+            if (EqualsInUpper(upperStr, "Auto"))
             {
                 return TriState.Auto;
             }
@@ -3158,13 +3158,13 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
                 return defaultValue;
             }
 
-            string str1 = setting.ToUpper();
-            if (EqualsInUpper(str1, "On"))
+            string upperSetting = setting.ToUpper();
+            if (EqualsInUpper(upperSetting, "On"))
             {
                 return true;
             }
 
-            if (EqualsInUpper(str1, "Off"))
+            if (EqualsInUpper(upperSetting, "Off"))
             {
                 return false;
             }
