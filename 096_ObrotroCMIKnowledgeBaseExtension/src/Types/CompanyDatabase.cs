@@ -388,8 +388,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 				// here we get rid of them
 				if (!Regex.Match(sqlWedge, "^\\s*$").Success) 
 				{
-					DBCommand dbCmd1 = new DBCommand(dbConnection, sqlWedge , false);
-					dbCmd1.ExecuteScalar();
+					DBCommand segmentCmd = new DBCommand(dbConnection, sqlWedge , false);
+					segmentCmd.ExecuteScalar();
 				}
 			}		
 
@@ -437,8 +437,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 			
 
 			// probably a good idea to clean up string
-			DBCommand dbCmd1 = new DBCommand(dbConnection, "DELETE FROM OPTIONS WHERE TYPE='" + testStrValue + "'" , false);
-			dbCmd1.ExecuteScalar();
+			DBCommand cleanupCmd = new DBCommand(dbConnection, "DELETE FROM OPTIONS WHERE TYPE='" + testStrValue + "'" , false);
+			cleanupCmd.ExecuteScalar();
 	
 		}
 		
@@ -600,8 +600,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 					}
 					else 
 					{
-						string ex2 = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromEditArticle");
-						DBException ex = new DBException(ex2);
+						string message = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromEditArticle");
+						DBException ex = new DBException(message);
 						ex.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
 						throw ex;
 					}
@@ -620,17 +620,17 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 				{
 					if (dbConnection != null) 
 						dbConnection.RollBackTransaction();
-					DBException ex2 = new DBException(ex);
-					ex2.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
-					throw ex2;
+					DBException dbEx = new DBException(ex);
+					dbEx.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
+					throw dbEx;
 				}
 				catch(OracleException ex) 
 				{
 					if (dbConnection != null) 
 						dbConnection.RollBackTransaction();
-					DBException ex2 = new DBException(ex);
-					ex2.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
-					throw ex2;
+					DBException dbEx = new DBException(ex);
+					dbEx.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
+					throw dbEx;
 				}
 				catch(InvalidOperationException ex) 
 				{
@@ -681,8 +681,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 					}
 					else 
 					{
-						string ex2 = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromDeleteArticle");
-						DBException ex = new DBException(ex2);
+						string message = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromDeleteArticle");
+						DBException ex = new DBException(message);
 						ex.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
 						throw ex;
 					}
@@ -696,15 +696,15 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 				}
 				catch(SqlException ex) 
 				{
-					DBException ex2 = new DBException(ex);
-					ex2.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
-					throw (ex2);
+					DBException dbEx = new DBException(ex);
+					dbEx.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
+					throw (dbEx);
 				}
 				catch(OracleException ex) 
 				{
-					DBException ex2 = new DBException(ex);
-					ex2.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
-					throw ex2;
+					DBException dbEx = new DBException(ex);
+					dbEx.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
+					throw dbEx;
 				}
 				catch(InvalidOperationException ex) 
 				{
@@ -761,8 +761,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 					}
 					else 
 					{
-						string ex2 = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromSwapOrder");
-						DBException ex = new DBException(ex2);
+						string message = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromSwapOrder");
+						DBException ex = new DBException(message);
 						ex.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
 						throw ex;
 					}
@@ -776,15 +776,15 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 				}
 				catch(SqlException ex) 
 				{
-					DBException ex2 = new DBException(ex);
-					ex2.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
-					throw (ex2);
+					DBException dbEx = new DBException(ex);
+					dbEx.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
+					throw (dbEx);
 				}
 				catch(OracleException ex) 
 				{
-					DBException ex2 = new DBException(ex);
-					ex2.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
-					throw ex2;
+					DBException dbEx = new DBException(ex);
+					dbEx.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
+					throw dbEx;
 				}
 				catch(InvalidOperationException ex) 
 				{
@@ -837,8 +837,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 					}
 					else 
 					{
-						string ex2 = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromRefreshNeeded");
-						DBException ex = new DBException(ex2);
+						string message = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromRefreshNeeded");
+						DBException ex = new DBException(message);
 						ex.ErrorLoc = DBException.ErrorLocation.READOPERATION;
 						throw ex;
 					}
@@ -850,15 +850,15 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 				}
 				catch(SqlException ex) 
 				{
-					DBException ex2 = new DBException(ex);
-					ex2.ErrorLoc = DBException.ErrorLocation.READOPERATION;
-					throw (ex2);
+					DBException dbEx = new DBException(ex);
+					dbEx.ErrorLoc = DBException.ErrorLocation.READOPERATION;
+					throw (dbEx);
 				}
 				catch(OracleException ex) 
 				{
-					DBException ex2 = new DBException(ex);
-					ex2.ErrorLoc = DBException.ErrorLocation.READOPERATION;
-					throw ex2;
+					DBException dbEx = new DBException(ex);
+					dbEx.ErrorLoc = DBException.ErrorLocation.READOPERATION;
+					throw dbEx;
 				}
 				catch(InvalidOperationException ex) 
 				{
@@ -919,8 +919,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 					}
 					else 
 					{
-						string ex2 = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromAddArticle");
-						DBException ex = new DBException(ex2);
+						string message = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromAddArticle");
+						DBException ex = new DBException(message);
 						ex.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
 						throw ex;
 					}
@@ -937,15 +937,15 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 				}
 				catch(SqlException ex) 
 				{
-					DBException ex2 = new DBException(ex);
-					ex2.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
-					throw ex2;
+					DBException dbEx = new DBException(ex);
+					dbEx.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
+					throw dbEx;
 				}
 				catch(OracleException ex) 
 				{
-					DBException ex2 = new DBException(ex);
-					ex2.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
-					throw ex2;
+					DBException dbEx = new DBException(ex);
+					dbEx.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
+					throw dbEx;
 				}
 				catch(InvalidOperationException ex) 
 				{
@@ -1021,15 +1021,15 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 			}
 			catch(SqlException ex) 
 			{
-				DBException ex2 = new DBException(ex);
-				ex2.ErrorLoc = DBException.ErrorLocation.READOPERATION;
-				throw (ex2);
+				DBException dbEx = new DBException(ex);
+				dbEx.ErrorLoc = DBException.ErrorLocation.READOPERATION;
+				throw (dbEx);
 			}
 			catch(OracleException ex) 
 			{
-				DBException ex2 = new DBException(ex);
-				ex2.ErrorLoc = DBException.ErrorLocation.READOPERATION;
-				throw ex2;
+				DBException dbEx = new DBException(ex);
+				dbEx.ErrorLoc = DBException.ErrorLocation.READOPERATION;
+				throw dbEx;
 			}
 			catch(InvalidOperationException ex) 
 			{
@@ -1080,8 +1080,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 				else 
 				{
 					// A logic error stopped it
-					string ex2 = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromReturnArticleLimit");
-					DBException ex = new DBException(ex2);
+					string message = LocalisedString.Load ("KnowledgeCenterExtension_Global_", "$UnexpectedResultFromReturnArticleLimit");
+					DBException ex = new DBException(message);
 					ex.ErrorLoc = DBException.ErrorLocation.WRITEOPERATION;
 					throw ex;
 				}
@@ -1216,21 +1216,21 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 
             private static string encryptionAlgorithm(String text)
             {                
-                char[] returnText, text2 = (text != null) ? text.ToCharArray() : new char[0];
-                returnText = new char[text2.Length * 2];
+                char[] returnText, textChars = (text != null) ? text.ToCharArray() : new char[0];
+                returnText = new char[textChars.Length * 2];
                 
-                if (text2.Length > 0)
+                if (textChars.Length > 0)
                 {                    
-                    text2[0] =  (char)(text2[0] ^ seed);
+                    textChars[0] =  (char)(textChars[0] ^ seed);
                     
-                    for (int i = 1; i < text2.Length; i++)
-                        text2[i] = (char)(text2[i] ^ (char)(text2[i-1] ^ seed));
+                    for (int i = 1; i < textChars.Length; i++)
+                        textChars[i] = (char)(textChars[i] ^ (char)(textChars[i-1] ^ seed));
 
                     int idx = 0;
-                    for (int i = 0; i < text2.Length; i++)
+                    for (int i = 0; i < textChars.Length; i++)
                     {
-                        returnText[idx]   = (char)( text2[i] & 0xff);
-                        returnText[idx+1] = (char)( text2[i] >> 8);
+                        returnText[idx]   = (char)( textChars[i] & 0xff);
+                        returnText[idx+1] = (char)( textChars[i] >> 8);
 
                         returnText[idx]   += (char)1;
                         returnText[idx+1] += (char)1;
@@ -1243,19 +1243,19 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 
             private static string decryptionAlgorithm(String text)
             {
-                char[] text2 = (text != null) ? text.ToCharArray() : new char[0];
-                char[] returnText = new char[text2.Length/2];
+                char[] textChars = (text != null) ? text.ToCharArray() : new char[0];
+                char[] returnText = new char[textChars.Length/2];
 
                 if (returnText.Length > 0)
                 {
                     int idx = 0;
                     for (int i = 0; i < returnText.Length; i++)
                     {
-                        text2[idx]   -= (char)1;
-                        text2[idx+1] -= (char)1;
+                        textChars[idx]   -= (char)1;
+                        textChars[idx+1] -= (char)1;
 
-                        returnText[i] = (char)(text2[idx+1] << 8);
-                        returnText[i] = (char)(returnText[i] + text2[idx]);
+                        returnText[i] = (char)(textChars[idx+1] << 8);
+                        returnText[i] = (char)(returnText[i] + textChars[idx]);
                         idx += 2;
                     }
 					
@@ -1265,9 +1265,9 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 
                     for (int i = 1; i < returnText.Length; i++)
                     {
-                        char temp2 = returnText[i];
+                        char nextTemp = returnText[i];
                         returnText[i] = (char)(returnText[i] ^ (char)(temp ^ seed));
-                        temp = temp2;
+                        temp = nextTemp;
                     }
                 }
 
