@@ -487,7 +487,7 @@ namespace Obrotro.ObtaNo.Loader
                     }
                     throw;
                 }
-                catch (SqlException ex2)
+                catch (SqlException rollbackEx)
                 {
                     // The bare throw above also lands in this handler when the original error was
                     // a SqlException. After a completed rollback the transaction's Connection is
@@ -495,7 +495,7 @@ namespace Obrotro.ObtaNo.Loader
                     // Rollback itself failed, and then the rollback error message replaces it.
                     if (trans.Connection != null)
                     {
-                        throw new Exception(string.Format(Resources.Instance_ErrorRollingBackTransaction, ex2.GetType()));
+                        throw new Exception(string.Format(Resources.Instance_ErrorRollingBackTransaction, rollbackEx.GetType()));
                     }
                     else
                     {
@@ -758,14 +758,14 @@ namespace Obrotro.ObtaNo.Loader
                         }
                         throw;
                     }
-                    catch (SqlException ex2)
+                    catch (SqlException rollbackEx)
                     {
                         // Same rule as in CheckForNewDept: a SqlException from the setup steps is
                         // rethrown as is after a good rollback; the rollback error message is
                         // thrown only when Rollback itself failed.
                         if (_trans.Connection != null)
                         {
-                            throw new Exception(string.Format(Resources.Instance_ErrorRollingBackTransaction, ex2.GetType()));
+                            throw new Exception(string.Format(Resources.Instance_ErrorRollingBackTransaction, rollbackEx.GetType()));
                         }
                         else
                         {
@@ -1011,13 +1011,13 @@ namespace Obrotro.ObtaNo.Loader
                         // flags whether to abort.
                         sb.AppendFormat(Resources.Instance_ErrorCallingProc, procName, instID, ex.Message);
                     }
-                    catch (SqlException ex2)
+                    catch (SqlException rollbackEx)
                     {
                         // Only a failed Rollback reaches this handler. The proc error itself is
                         // recorded in sb and not rethrown.
                         if (_trans.Connection != null)
                         {
-                            throw new Exception(string.Format(Resources.Instance_ErrorRollingBackTransaction, ex2.GetType()));
+                            throw new Exception(string.Format(Resources.Instance_ErrorRollingBackTransaction, rollbackEx.GetType()));
                         }
                         else
                         {
@@ -1254,7 +1254,7 @@ namespace Obrotro.ObtaNo.Loader
             String Value = "";
             String Name = "";
             string[] splitters;
-            string[] splitters2;
+            string[] valueParts;
 
             foreach (Var v in payloadVars)
             {
@@ -1281,12 +1281,12 @@ namespace Obrotro.ObtaNo.Loader
                         }
                         else
                         {
-                            splitters2 = Value.Split(';');
+                            valueParts = Value.Split(';');
                             _dbHelp.ExecuteNonQuery("core_config_inst_trans_error",
                                 DataUtility.MP("@instguid", SqlDbType.UniqueIdentifier, 0, new Guid(instGUID)),
                                 DataUtility.MP("@lconfigid", SqlDbType.Int, 0, Convert.ToInt32(splitters[1].ToString())),
-                                DataUtility.MP("@lerror", SqlDbType.Int, 0, Convert.ToInt32(splitters2[0])),
-                                DataUtility.MP("@sresult", SqlDbType.NVarChar, 50, splitters2[1])
+                                DataUtility.MP("@lerror", SqlDbType.Int, 0, Convert.ToInt32(valueParts[0])),
+                                DataUtility.MP("@sresult", SqlDbType.NVarChar, 50, valueParts[1])
                             );
                         }
                     }
