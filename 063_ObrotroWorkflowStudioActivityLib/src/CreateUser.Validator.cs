@@ -33,7 +33,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 #endregion
                 //Conditionally Mandatory--BEGIN
                 //These properties become mandatory when FirstName, LastName, or Initials are bound.
-                if (activity.IsBindingSet(CreateUser.FirstNameProperty) || Common.GlobalUtilities.StringContainsBindingString((String)activity.FirstName) ||
+                if (activity.IsBindingSet(CreateUser.FirstNameProperty) || Common.GlobalUtilities.StringContainsBindingString(activity.FirstName) ||
                     activity.IsBindingSet(CreateUser.InitialsProperty) || Common.GlobalUtilities.StringContainsBindingString(activity.Initials) ||
                     activity.IsBindingSet(CreateUser.LastNameProperty) || Common.GlobalUtilities.StringContainsBindingString(activity.LastName))
                 {
@@ -85,7 +85,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 // Length limits apply only to literal values. A bound property or a value holding
                 // a binding string is skipped because its length is not known at design time. A
                 // 65-character first name fails and 64 passes.
-                if (!activity.IsBindingSet(CreateUser.FirstNameProperty) && activity.FirstName != null && !Common.GlobalUtilities.StringContainsBindingString((String)activity.FirstName) && activity.FirstName.Length > 64)
+                if (!activity.IsBindingSet(CreateUser.FirstNameProperty) && activity.FirstName != null && !Common.GlobalUtilities.StringContainsBindingString(activity.FirstName) && activity.FirstName.Length > 64)
                 {
                     valColl.Add(new ValidationError(String.Format(Properties.Resources.VALERR_PropertyExceedsMaxLength, Properties.Resources.PropName_FirstName, 64), 101, false, EnglishOnly.Activity_Prop_FirstName));
                 }

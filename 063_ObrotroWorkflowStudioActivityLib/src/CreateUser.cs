@@ -386,7 +386,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                     // Non-null input is passed through EditorHelper and stored as a string. Null
                     // resets the property to its default, which here is true.
                     string strValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(dependencyProperty), this, dependencyProperty, out strErrorString, out strExpErrStr);
-                    base.SetValue(dependencyProperty, (object)strValue);
+                    base.SetValue(dependencyProperty, strValue);
                 }
                 else
                     base.SetValue(CreateUser.EnableAccountProperty, EnglishOnly.TrueString);
@@ -516,7 +516,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                     DependencyProperty dependencyProperty = CreateUser.SetUMCPNLProperty;
                     string strErrorString, strExpErrStr = string.Empty;
                     string strValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(dependencyProperty), this, dependencyProperty, out strErrorString, out strExpErrStr);
-                    base.SetValue(dependencyProperty, (object)strValue);
+                    base.SetValue(dependencyProperty, strValue);
                 }
                 else
                     base.SetValue(CreateUser.SetUMCPNLProperty, EnglishOnly.TrueString);
@@ -547,7 +547,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                     DependencyProperty dependencyProperty = CreateUser.SetUCCPProperty;
                     string strErrorString, strExpErrStr = string.Empty;
                     string strValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(dependencyProperty), this, dependencyProperty, out strErrorString, out strExpErrStr);
-                    base.SetValue(dependencyProperty, (object)strValue);
+                    base.SetValue(dependencyProperty, strValue);
                 }
                 else
                     base.SetValue(CreateUser.SetUCCPProperty, EnglishOnly.FalseString);
@@ -579,7 +579,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                     DependencyProperty dependencyProperty = CreateUser.SetPNEProperty;
                     string strErrorString, strExpErrStr = string.Empty;
                     string strValue = EditorHelper.GetStringPropertyValueWithTextEditor(value, base.GetValue(dependencyProperty), this, dependencyProperty, out strErrorString, out strExpErrStr);
-                    base.SetValue(dependencyProperty, (object)strValue);
+                    base.SetValue(dependencyProperty, strValue);
                 }
                 else 
                     base.SetValue(CreateUser.SetPNEProperty, EnglishOnly.FalseString);

@@ -320,7 +320,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
 					// value is skipped only when the raw value is null too.
 					if (varValue == null)
 					{
-						varValue = (object)varAttribute.Value;
+						varValue = varAttribute.Value;
 					}
 					if ((varValue != null) && (varName.Length > 0))
 					{
