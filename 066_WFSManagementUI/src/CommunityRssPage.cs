@@ -261,7 +261,7 @@ namespace WFSManagementUI
                     GridWrapper.InnerGrid.Columns["Summary"].ShowInColumnChooser = false;
                     GridWrapper.InnerGrid.Columns["Title"].Width = 400;
                     GridWrapper.InnerGrid.Columns["PostedDate"].Width = 200;
-                    GridWrapper.InnerGrid.Columns["PostedDate"].Title = (string)WFSManagementUI.Properties.Resources.DatePosted;
+                    GridWrapper.InnerGrid.Columns["PostedDate"].Title = WFSManagementUI.Properties.Resources.DatePosted;
                     collectionView.SortDescriptions.Add(new SortDescription("PostedDate", System.ComponentModel.ListSortDirection.Descending));
                 }
                 else

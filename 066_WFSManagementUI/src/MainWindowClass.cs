@@ -1166,7 +1166,7 @@ namespace WFSManagementUI
 
             // Registering the view lets closing the main window close it too, and lets a later
             // open request for the same workflow find it.
-            this.ListDuiWindows.Add((Window)controller.View);
+            this.ListDuiWindows.Add(controller.View);
         }
 
         /// <summary>

@@ -118,7 +118,7 @@ namespace WFSManagementUI
             {
                 // The "as" cast yields null when the click is not on a data row, such as a header
                 // or empty space.
-                Xceed.Wpf.DataGrid.DataRow row = GridWrapper.IsRowHitTest() as Xceed.Wpf.DataGrid.DataRow;
+                Xceed.Wpf.DataGrid.DataRow row = GridWrapper.IsRowHitTest();
                 if (row != null)
                 {
                     // Making the clicked row current before the menu opens lets the context menu
@@ -193,7 +193,7 @@ namespace WFSManagementUI
         private void InnerGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             //only execute if they clicked on an actual row
-            Xceed.Wpf.DataGrid.DataRow row = GridWrapper.IsRowHitTest() as Xceed.Wpf.DataGrid.DataRow;
+            Xceed.Wpf.DataGrid.DataRow row = GridWrapper.IsRowHitTest();
 
             // Double-clicks outside a data row are ignored and left unhandled.
             if (row != null)

@@ -377,12 +377,12 @@ namespace WFSManagementUI
             ServerTreeNode current = (ServerTreeNode)this.ServerTree.SelectedItem;
             if (current == null)
             {
-                current = ((ServerTreeNode)this.treeHelpers.BindingList[0] );
+                current = this.treeHelpers.BindingList[0];
             }
 
             if (current.IsServer)
             {
-                Server serverData = (Server)current.Server;
+                Server serverData = current.Server;
                 ManagementGroupResultViewControl serverView;
                 if (current.View == null)
                 {

@@ -123,7 +123,7 @@ namespace WFSManagementUI
 
         public ParameterItem Item
         {
-            get { return collection[index] as ParameterItem; }
+            get { return collection[index]; }
         }
 
         public override AttributeCollection Attributes
@@ -149,8 +149,7 @@ namespace WFSManagementUI
         {
             get
             {
-                ParameterItem m = collection[index] as
-                    ParameterItem;
+                ParameterItem m = collection[index];
                 return m.Name;
             }
         }
@@ -177,7 +176,7 @@ namespace WFSManagementUI
 
         public override Type PropertyType
         {
-            get { return (collection[index] as ParameterItem).ItemType; }
+            get { return collection[index].ItemType; }
         }
 
         public override void ResetValue(object component)

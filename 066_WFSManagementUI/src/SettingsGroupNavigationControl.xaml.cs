@@ -274,7 +274,7 @@ namespace WFSManagementUI
                 // Adding a server is disabled while a server node is selected.
                 if (selectedItem.IsServer == false)
                 {
-                    ServerCategory selectedCategory = (ServerCategory)selectedItem.Category;
+                    ServerCategory selectedCategory = selectedItem.Category;
                     if (selectedCategory.ID == 0)
                         isValid = true;
                 }
@@ -309,7 +309,7 @@ namespace WFSManagementUI
                 // Creating a category is disabled while a server node is selected.
                 if (selectedItem.IsServer == false)
                 {
-                    ServerCategory selectedCategory = (ServerCategory)selectedItem.Category;
+                    ServerCategory selectedCategory = selectedItem.Category;
                     if (selectedCategory.ID == 0)
                         isValid = true;
                 }
@@ -362,7 +362,7 @@ namespace WFSManagementUI
                 // Servers and the category with ID 0 cannot be renamed.
                 if (selectedItem.IsServer == false)
                 {
-                    ServerCategory selectedCategory = (ServerCategory)selectedItem.Category;
+                    ServerCategory selectedCategory = selectedItem.Category;
                     if (selectedCategory.ID == 0)
                         isValid = false;
                 }
@@ -415,7 +415,7 @@ namespace WFSManagementUI
                 }
                 else
                 {
-                    ServerCategory selectedCategory = (ServerCategory)selectedItem.Category;
+                    ServerCategory selectedCategory = selectedItem.Category;
                     if (selectedCategory.ID == 0)
                         isValid = false;
                     if (selectedItem.SubNodes.Count > 0)

@@ -132,7 +132,7 @@ namespace WFSManagementUI
             PropertyCollectionPropertyDescriptor propertyDescriptor = 
                 (PropertyCollectionPropertyDescriptor)e.ChangedItem.PropertyDescriptor;
 
-            ParameterItem item = (ParameterItem)propertyDescriptor.Item;
+            ParameterItem item = propertyDescriptor.Item;
 
             try
             {
