@@ -219,10 +219,10 @@ namespace Alerts
                 m_Farm = (ObjectSingleSelection) info.GetValue("m_Farm", typeof (ObjectSingleSelection));
                 m_ServerSelection = (ObjectSelection) info.GetValue("m_ServerSelection", typeof (ObjectSelection));
                 m_Span = (Interval) info.GetValue("m_Span", typeof (Interval));
-                m_Version = (int) info.GetInt32("m_Version");
-                m_showFolderContents = (bool) info.GetBoolean("m_showFolderContents");
+                m_Version = info.GetInt32("m_Version");
+                m_showFolderContents = info.GetBoolean("m_showFolderContents");
                 m_AlertSelection = (Hashtable) info.GetValue("m_AlertSelection", typeof (Hashtable));
-                m_showSelectedAlerts = (bool) info.GetBoolean("m_showSelectedAlerts");
+                m_showSelectedAlerts = info.GetBoolean("m_showSelectedAlerts");
             }
             catch (SerializationException)
             {
