@@ -567,7 +567,7 @@ namespace Obrotro.ObtaNo.Loader
                         bool bCheckDBFlag = (agent_flags & (int)(SAgentCfgClientFlags.ClientDBTrans)) != 0;
 
                         // Rows with any other config_type add nothing to the script.
-                        switch ((int)configType)
+                        switch (configType)
                         {
                             case (int)SAgentCfgConfigType.AgentConfig_Alerts:
                                 this.GetAlertConfigScript(configType, configSeq, bCheckDBFlag, sb, instID, version, script);
