@@ -507,7 +507,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                                 if (MyActivity.Activities[i].GetType() == typeof(FaultHandlersActivity))
                                 {
                                     fh_present = true;
-                                    FaultHandlersActivity fault_handlers_activity = (FaultHandlersActivity)(Activity)MyActivity.Activities[i];
+                                    FaultHandlersActivity fault_handlers_activity = (FaultHandlersActivity)MyActivity.Activities[i];
 
                                     // A handler container with no children counts as deleted and
                                     // raises the same error as having no container.

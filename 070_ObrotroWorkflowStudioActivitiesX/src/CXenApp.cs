@@ -280,7 +280,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
 				if (act.Parent != null)
 				{
 					// The Applications property must be bound.
-					if (!((DependencyObject)act).IsBindingSet(DisableXAApplication.ApplicationsProperty))
+					if (!act.IsBindingSet(DisableXAApplication.ApplicationsProperty))
 					{ errs.Add(new ValidationError(string.Format(Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.Properties.Resources.VALERR_PropertyMissing, Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.Properties.Resources.PropDisplayName_Applications), 101, false, AddXAApplicationServer.ApplicationsProperty.Name));}
                     
                     // Validate that if the Stop On Error property is set, that the handler activity "exists and is not null"

@@ -91,17 +91,17 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
                 bool handlerActivityIsPresent = false;
 
                 // Search the handler activity which should be the last activity
-                if ((currentActivity as CompositeActivity).Activities != null)
+                if (currentActivity.Activities != null)
                 {
-                    for (int i = 0; i < (currentActivity as CompositeActivity).Activities.Count && !handlerActivityIsPresent; i++)
+                    for (int i = 0; i < currentActivity.Activities.Count && !handlerActivityIsPresent; i++)
                     {
                         // Exact type match, so a class derived from FaultHandlersActivity is not
                         // counted as the handler.
-                        if ((currentActivity as CompositeActivity).Activities[i].GetType() == typeof(FaultHandlersActivity))
+                        if (currentActivity.Activities[i].GetType() == typeof(FaultHandlersActivity))
                         {
                             handlerActivityIsPresent = true;
 
-                            CompositeActivity faultActivity = (currentActivity as CompositeActivity).Activities[i] as CompositeActivity;
+                            CompositeActivity faultActivity = currentActivity.Activities[i] as CompositeActivity;
 
                             // Check whether there is atleast one activity in between.
                             if (faultActivity.Activities == null || faultActivity.Activities.Count == 0)

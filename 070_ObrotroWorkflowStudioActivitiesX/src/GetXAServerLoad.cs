@@ -165,13 +165,13 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
                 // second. Each case adds the same error twice, once per property, so both fields
                 // are marked. Bound Servers with a rejected ServerName passes, and so does a valid
                 // name with no binding.
-                if (!((DependencyObject)getServerLoad).IsBindingSet(GetXAServerLoad.ServersProperty) &&
+                if (!getServerLoad.IsBindingSet(GetXAServerLoad.ServersProperty) &&
                     !GlobalUtilities.StringValidates(getServerLoad, getServerLoad.ServerName, GetXAServerLoad.ServerNameProperty))
                 {
                     validationErrorCollection.Add(new ValidationError(string.Format(Properties.Resources.VALERR_DisableServerLogOn1, Properties.Resources.PropDisplayName_Server, Properties.Resources.PropDisplayName_ServerName), 101, false, GetXAServerLoad.ServersProperty.Name));
                     validationErrorCollection.Add(new ValidationError(string.Format(Properties.Resources.VALERR_DisableServerLogOn1, Properties.Resources.PropDisplayName_Server, Properties.Resources.PropDisplayName_ServerName), 101, false, GetXAServerLoad.ServerNameProperty.Name));
                 }
-                else if(((DependencyObject)getServerLoad).IsBindingSet(GetXAServerLoad.ServersProperty) &&
+                else if(getServerLoad.IsBindingSet(GetXAServerLoad.ServersProperty) &&
                         GlobalUtilities.StringValidates(getServerLoad, getServerLoad.ServerName, GetXAServerLoad.ServerNameProperty))
                 {
                     validationErrorCollection.Add(new ValidationError(string.Format(Properties.Resources.VALERR_DisableServerLogOn2, Properties.Resources.PropDisplayName_Server, Properties.Resources.PropDisplayName_ServerName), 101, false, GetXAServerLoad.ServersProperty.Name));

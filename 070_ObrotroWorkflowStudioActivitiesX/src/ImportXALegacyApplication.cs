@@ -183,7 +183,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                     }
                     else
                     {
-                        System.Windows.Forms.MessageBox.Show("The \"" + propertyName + "\" property value of '" + (String)value + "' is not a boolean value. Please provide a boolean value.", "Invalid Property Value", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                        System.Windows.Forms.MessageBox.Show("The \"" + propertyName + "\" property value of '" + value + "' is not a boolean value. Please provide a boolean value.", "Invalid Property Value", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     }
                 }
             }

@@ -238,11 +238,11 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
                         // casing, is stored as given.
                         if (value.ToString() == Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary.Properties.Resources.Clear)
                         {
-                            (this as NewXAApplication).SetValue(NewXAApplication.ApplicationTypeProperty, null);
+                            this.SetValue(NewXAApplication.ApplicationTypeProperty, null);
                         }
                         else
                         {
-                            (this as NewXAApplication).SetValue(NewXAApplication.ApplicationTypeProperty, value);
+                            this.SetValue(NewXAApplication.ApplicationTypeProperty, value);
                         }
                     }
                 }

@@ -200,7 +200,7 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary {
                         && (removeServer.Parent != null))) {
                 // Only a binding satisfies this check. A value set directly on Servers still
                 // reports the property as missing, and ServerName is not considered.
-                if (!(((DependencyObject)(removeServer)).IsBindingSet(RemoveXAServer.ServersProperty))) {
+                if (!(removeServer.IsBindingSet(RemoveXAServer.ServersProperty))) {
                     // The error is attached to the name of ServersProperty, so renaming that
                     // registration moves where the designer shows it.
                     validationErrorCollection.Add(new ValidationError(string.Format(Properties.Resources.VALERR_PropertyMissing, Properties.Resources.PropDisplayName_Servers), 101, false, RemoveXAServer.ServersProperty.Name));

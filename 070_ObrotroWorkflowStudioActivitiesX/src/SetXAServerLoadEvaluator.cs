@@ -301,16 +301,16 @@ namespace Obrotro.WorkflowStudio.Activities.XenAppActivityLibrary
 				if (!activity.StopOnError)
 				{
 					bool found = false;
-					if (((CompositeActivity)activity).Activities != null)
+					if (activity.Activities != null)
 					{
 						// The loop stops at the first FaultHandlersActivity. The type must match
 						// exactly, so a subclass would not count.
-						for (int i = 0; (i < ((CompositeActivity)activity).Activities.Count) && (!found); ++i)
+						for (int i = 0; (i < activity.Activities.Count) && (!found); ++i)
 						{
-							if (((CompositeActivity)activity).Activities[i].GetType() == typeof(FaultHandlersActivity))
+							if (activity.Activities[i].GetType() == typeof(FaultHandlersActivity))
 							{
 								found = true;
-								CompositeActivity faults = ((CompositeActivity)activity).Activities[i] as CompositeActivity;
+								CompositeActivity faults = activity.Activities[i] as CompositeActivity;
 								if ((faults.Activities == null) || (faults.Activities.Count == 0))
 									errors.Add(new ValidationError(XenAppActivityLibrary.Properties.Resources.ERR_HandlerActivityDeleted, 101, false, "StopOnError"));
 							}
