@@ -283,7 +283,7 @@ namespace WFSDesignerLibrary
                                         {
                                             TrackingProfileSerializer trackingProfileSerializer = new TrackingProfileSerializer();
                                             TextReader textReader = new StringReader(strtrackingProfile);
-                                            TrackingProfile trackingProfile = trackingProfileSerializer.Deserialize(textReader) as TrackingProfile;
+                                            TrackingProfile trackingProfile = trackingProfileSerializer.Deserialize(textReader);
 
                                             // Writes through base, not the property setter, so
                                             // loading does not mark the element as modified.
