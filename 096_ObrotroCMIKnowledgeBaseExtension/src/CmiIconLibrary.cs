@@ -103,7 +103,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension
 		/// </summary>
 		private static Icon GetIcon(IconId iconId, Hashtable iconHash, ImageList iconList)
 		{
-			Icon icon = (Icon)iconHash[(Enum)iconId];
+			Icon icon = (Icon)iconHash[iconId];
 
 			if(icon != null)
 				return icon;
@@ -112,7 +112,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension
 			// Icon.FromHandle does not take ownership of the HICON, so disposing the Icon does not
 			// free it. Caching keeps this to one handle per id.
 			icon = Icon.FromHandle(bitmap.GetHicon());
-			iconHash.Add((Enum)iconId, icon);
+			iconHash.Add(iconId, icon);
 				
 			return icon;
 		}

@@ -226,7 +226,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension
                         {
                             if (farm.Cmo.GlobalObjectIdentifier == parent.Cmo.GlobalObjectIdentifier)
                             {
-                                farmNode = (CmoTreeNode)farm;
+                                farmNode = farm;
                                 break;
                             }
                         }

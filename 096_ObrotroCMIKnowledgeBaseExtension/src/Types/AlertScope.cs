@@ -189,7 +189,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Types
 		{
 			m_extension = extension;
 			
-			m_smaCommsInfo = new SMACommsInfo((CmoTypes.Farm.Cmo)farmCmo);
+			m_smaCommsInfo = new SMACommsInfo(farmCmo);
 
 			m_discoveryState = discoveryState;
 

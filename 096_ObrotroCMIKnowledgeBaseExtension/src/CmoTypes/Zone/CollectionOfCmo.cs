@@ -120,17 +120,17 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.CmoTypes.Zone
 
             object IEnumerator.Current
             {
-                get { return (object)m_enum.Current; }
+                get { return m_enum.Current; }
             }
 
             public bool MoveNext()
             {
-                return (bool)m_enum.MoveNext();
+                return m_enum.MoveNext();
             }
 
             bool IEnumerator.MoveNext()
             {
-                return (bool)m_enum.MoveNext();
+                return m_enum.MoveNext();
             }
 
             public void Reset()

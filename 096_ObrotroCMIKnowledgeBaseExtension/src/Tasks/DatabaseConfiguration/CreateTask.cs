@@ -96,7 +96,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.Tasks.DatabaseConfiguration
                 }
                 CMIExtension extension2 = iCmiExtension as CMIExtension;
                 // The Child flag tells the tree that nodes under the farm have changed.
-                extension2.DiscoveryManager.NoteCmoChanged((farmCmo as Cmo), CMIInterface.NotificationFlags.Child);
+                extension2.DiscoveryManager.NoteCmoChanged(farmCmo, CMIInterface.NotificationFlags.Child);
             }
             return null;
         }

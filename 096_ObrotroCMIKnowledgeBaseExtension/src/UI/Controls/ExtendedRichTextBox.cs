@@ -261,7 +261,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
             }
             set
             {
-                setSelectionEffect(CharFormatMasks.BOLD, (uint)(value ? CharFormatEffects.BOLD : 0));
+                setSelectionEffect(CharFormatMasks.BOLD, value ? CharFormatEffects.BOLD : 0);
             }
         }
 
@@ -274,7 +274,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
             }
             set
             {
-                setSelectionEffect(CharFormatMasks.ITALIC, (uint)(value ? CharFormatEffects.ITALIC : 0));
+                setSelectionEffect(CharFormatMasks.ITALIC, value ? CharFormatEffects.ITALIC : 0);
             }
         }
 
@@ -287,7 +287,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
             }
             set
             {
-                setSelectionEffect(CharFormatMasks.UNDERLINE, (uint)(value ? CharFormatEffects.UNDERLINE : 0));
+                setSelectionEffect(CharFormatMasks.UNDERLINE, value ? CharFormatEffects.UNDERLINE : 0);
             }
         }
 
@@ -300,7 +300,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
             }
             set
             {
-                setSelectionEffect(CharFormatMasks.STRIKEOUT, (uint)(value ? CharFormatEffects.STRIKEOUT : 0));
+                setSelectionEffect(CharFormatMasks.STRIKEOUT, value ? CharFormatEffects.STRIKEOUT : 0);
             }
         }
 
@@ -313,7 +313,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
             }
             set
             {
-                setSelectionEffect(CharFormatMasks.LINK, (uint)(value ? CharFormatEffects.LINK : 0));
+                setSelectionEffect(CharFormatMasks.LINK, value ? CharFormatEffects.LINK : 0);
             }
         }
 
@@ -573,7 +573,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
                     base.WndProc(ref msg);
                     // The base result is kept and the arrows flag is OR-ed in, so the host dialog
                     // passes arrow keys to this control instead of using them to move focus.
-                    int result = (int)((int)msg.Result) | DLGC_WANTARROWS;
+                    int result = (int)msg.Result | DLGC_WANTARROWS;
                     msg.Result = new IntPtr(result);
                     return;
                 }

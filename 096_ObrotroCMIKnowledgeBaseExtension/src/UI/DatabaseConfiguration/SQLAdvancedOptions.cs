@@ -741,12 +741,12 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration
 		{
 			m_Options.MinPoolSize = Convert.ToInt32(u_minPoolSizeControl.Value);
 
-			if ((Decimal)m_Options.MinPoolSize > u_maxPoolSizeControl.Value)
+			if (m_Options.MinPoolSize > u_maxPoolSizeControl.Value)
 			{
 				// Assigning Value re-raises this handler, so m_Options.MinPoolSize is written a
 				// second time with the clamped value. Example: max 10, user enters 12, the option
 				// briefly holds 12, then the control snaps back to 10 and the option becomes 10.
-				u_minPoolSizeControl.Value = (Decimal)m_Options.MaxPoolSize;
+				u_minPoolSizeControl.Value = m_Options.MaxPoolSize;
 			}
 		}
 
@@ -754,11 +754,11 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration
 		{
 			m_Options.MaxPoolSize = Convert.ToInt32(u_maxPoolSizeControl.Value);
 
-			if ((Decimal)m_Options.MaxPoolSize < u_minPoolSizeControl.Value)
+			if (m_Options.MaxPoolSize < u_minPoolSizeControl.Value)
 			{
 				// Mirror of the minimum clamp. Example: min 5, user enters 3, the control snaps
 				// back to 5 and the handler runs again to store 5.
-				u_maxPoolSizeControl.Value = (Decimal)m_Options.MinPoolSize;
+				u_maxPoolSizeControl.Value = m_Options.MinPoolSize;
 			}
 		}
 

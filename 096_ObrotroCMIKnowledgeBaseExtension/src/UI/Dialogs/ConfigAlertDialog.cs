@@ -49,8 +49,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Dialogs
 			// Dispose keeps the prototype from holding on to a closed dialog.
 			smaAlertPrototypeCmo.IAlertPrototypeUpdated += new EventHandler(AlertPrototypeUpdated);
 			m_context = context;
-			m_smaAlertPrototypeCmo = (SmaAlertPrototypeCmo) smaAlertPrototypeCmo;
-			this.Extension = (CMIExtension)(m_smaAlertPrototypeCmo.Farm.AlertScope.CMIExtension);
+			m_smaAlertPrototypeCmo = smaAlertPrototypeCmo;
+			this.Extension = m_smaAlertPrototypeCmo.Farm.AlertScope.CMIExtension;
 			m_cmos = cmos;
 			LoadDialog();
 		}
@@ -229,7 +229,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Dialogs
 					if (!((ConfigTimeControl) control).IsValid(out message))
 					{
 						caption = LocalisedString.Load("KnowledgeCenterExtension_Config_", "$InvalidConfiguration");
-						box = (CtxMessageBox) new CtxMessageBox(message, caption, CtxButton.OK, CtxButton.OK, MessageBoxIcon.Hand, (string) null, false, (LinkLabelLinkClickedEventHandler) null, (string) null, false);
+						box = new CtxMessageBox(message, caption, CtxButton.OK, CtxButton.OK, MessageBoxIcon.Hand, null, false, null, null, false);
 						box.ShowDialog(this);
 						control.Focus();
 						return;
