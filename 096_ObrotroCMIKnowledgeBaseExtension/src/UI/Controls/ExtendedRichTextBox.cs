@@ -420,7 +420,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
             public int crTextColor;
             public byte bCharSet;
             public byte bPitchAndFamily;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = Constants.LF_FACESIZE)]
             public char[] szFaceName;
         }
 
@@ -438,7 +438,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.Controls
             public int crTextColor;
             public byte bCharSet;
             public byte bPitchAndFamily;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = Constants.LF_FACESIZE)]
             public char[] szFaceName;
             /// <summary>
             /// The fields from here on extend CHARFORMAT, and their order must match the native
