@@ -205,10 +205,10 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
 
             //Get smartcard auto logon: onremove attribute of element: SCPromptAutologon
             string scAutoLogonElement = PNAClientKeys.SC_PROMPT_AUTOLOGON_ELEMENT;
-            XmlNode node2 = settings.GetSingleNode(scAutoLogonElement);
+            XmlNode scAutoLogonNode = settings.GetSingleNode(scAutoLogonElement);
             // Without the auto logon element, auto logon is off and card removal logs off. When it
             // is present, the onremove attribute is read from that same element.
-            if (null == node2)
+            if (null == scAutoLogonNode)
             {
                 // default is false
                 sc_promptLogon.EnableAutoLogon = false;
@@ -216,11 +216,11 @@ namespace Obrotro.WI.ConfigLibraryImpl.Parsing
             }
             else
             {
-                string scAutoLogonStr = settings.GetValue(node2);
+                string scAutoLogonStr = settings.GetValue(scAutoLogonNode);
                 sc_promptLogon.EnableAutoLogon = ParseBool(scAutoLogonStr, false, errorRecorder, scAutoLogonElement);
 
                 string removeElementName = "onremove";
-                string removeAttributeValue = settings.GetAttributeValue(node2, removeElementName);
+                string removeAttributeValue = settings.GetAttributeValue(scAutoLogonNode, removeElementName);
                 sc_promptLogon.OnRemove =
                     ParseSmartcardRemovalOption(removeAttributeValue, errorRecorder, scAutoLogonElement, removeElementName);
             }
