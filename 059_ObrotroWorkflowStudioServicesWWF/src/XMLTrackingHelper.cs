@@ -885,11 +885,11 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
             rows = detailDataSet.DataSet.ActivityInstance.Select(string.Format(CultureInfo.InvariantCulture, "ActivityInstanceId = {0}", activityInstanceId));
             if ((rows != null) && (rows.Length > 0))
             {
-                WFActivityDetailDataSet.ActivityInstanceRow row1 = rows[0] as WFActivityDetailDataSet.ActivityInstanceRow;
+                WFActivityDetailDataSet.ActivityInstanceRow activityRow = rows[0] as WFActivityDetailDataSet.ActivityInstanceRow;
 
-                rec.ContextGuid = row1.ContextGuid;
-                rec.ParentContextGuid = row1.ParentContextGuid;
-                rec.QualifiedName = row1.QualifiedName;
+                rec.ContextGuid = activityRow.ContextGuid;
+                rec.ParentContextGuid = activityRow.ParentContextGuid;
+                rec.QualifiedName = activityRow.QualifiedName;
             }
 
         }
@@ -900,11 +900,11 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
             rows = detailDataSet.DataSet.ActivityInstance.Select(string.Format(CultureInfo.InvariantCulture, "ActivityInstanceId = {0}", activityInstanceId));
             if ((rows != null) && (rows.Length > 0))
             {
-                WFActivityDetailDataSet.ActivityInstanceRow row1 = rows[0] as WFActivityDetailDataSet.ActivityInstanceRow;
+                WFActivityDetailDataSet.ActivityInstanceRow activityRow = rows[0] as WFActivityDetailDataSet.ActivityInstanceRow;
 
-                rec.ContextGuid = row1.ContextGuid;
-                rec.ParentContextGuid = row1.ParentContextGuid;
-                rec.QualifiedName = row1.QualifiedName;
+                rec.ContextGuid = activityRow.ContextGuid;
+                rec.ParentContextGuid = activityRow.ParentContextGuid;
+                rec.QualifiedName = activityRow.QualifiedName;
             }
         }
 
