@@ -442,9 +442,9 @@ namespace WFSManagementUI
                         // The view is deleted before the store removes the category, whichever way
                         // RemoveCategory ends.
                         selectedNode.View.Delete();
-                        bool result1 = this.mainWindow.WorkflowStore.RemoveCategory(new PSObject[] { new PSObject(selectedCategory) }, false);
+                        bool removed = this.mainWindow.WorkflowStore.RemoveCategory(new PSObject[] { new PSObject(selectedCategory) }, false);
 
-                        if (result1)
+                        if (removed)
                         {
                             // workflowData is changed only when the store reports success. The
                             // parent is told to refresh on both outcomes.
@@ -809,11 +809,11 @@ namespace WFSManagementUI
 
 
 
-        private void OnItemSelected(object source, RoutedEventArgs e4)
+        private void OnItemSelected(object source, RoutedEventArgs e)
         {
             // OriginalSource is the TreeViewItem that became selected. RenameHelper casts Tag back
             // to that type.
-            WorkflowTree.Tag = e4.OriginalSource;
+            WorkflowTree.Tag = e.OriginalSource;
         }
         #endregion //Treeview Event Handling
 
