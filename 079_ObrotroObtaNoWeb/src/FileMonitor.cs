@@ -30,10 +30,10 @@ namespace Obrotro.ObtaNo.Web
                 // On a parse failure errorCode stays 0, and the text is still replaced with the
                 // system message for code 0.
                 int.TryParse(errorText, out errorCode);
-                System.ComponentModel.Win32Exception ex2 = new System.ComponentModel.Win32Exception(errorCode);
+                System.ComponentModel.Win32Exception win32Error = new System.ComponentModel.Win32Exception(errorCode);
                 // Example: "5" becomes the system message text followed by ", [" plus the
                 // localized label and "5]".
-                errorText = ex2.Message.ToString() + ", [" + Web_UI.FileMonitor_SystemErrorCode + errorCode + "]";
+                errorText = win32Error.Message.ToString() + ", [" + Web_UI.FileMonitor_SystemErrorCode + errorCode + "]";
             }
             catch
             {

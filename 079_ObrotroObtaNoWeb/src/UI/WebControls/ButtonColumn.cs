@@ -39,9 +39,9 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls {
         }
 
         private string FormatDataTextValue(object dataTextValue) {
-            string str2 = string.Empty;
+            string emptyText = string.Empty;
             if ((dataTextValue == null) || Convert.IsDBNull(dataTextValue)) {
-                return str2;
+                return emptyText;
             }
             string dataTextFormatString = this.DataTextFormatString;
             if (dataTextFormatString.Length == 0) {
@@ -185,11 +185,11 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls {
                 case GridUtility.eImageType.MenuDropDown:
                     if (MenuName == "alertMenu")
                     {
-                        string PrefixSup, DataTextField1, PrefixAdv, mname, alert_user, alert_source, inst_alertid, tstamp, instid, suppressadvContents, remoteContents, smgrURLRaw;
+                        string PrefixSup, alertTypeId, PrefixAdv, mname, alert_user, alert_source, inst_alertid, tstamp, instid, suppressadvContents, remoteContents, smgrURLRaw;
                         string PrefixSupVal;
                         
                         PrefixSup = "&nbsp;&nbsp;" + Web.Properties.Web_UI_WebControls.DataGridControls_AlertsPrefixSup + " <b>";
-                        DataTextField1 = DataBinder.Eval(container.DataItem, "alert_typeid").ToString();
+                        alertTypeId = DataBinder.Eval(container.DataItem, "alert_typeid").ToString();
                         PrefixSupVal = DataBinder.Eval(container.DataItem, "abbreviation").ToString();
                         mname = DataBinder.Eval(container.DataItem, "mname").ToString();
                         alert_user = DataBinder.Eval(container.DataItem, "alert_user").ToString();
@@ -203,7 +203,7 @@ namespace Obrotro.ObtaNo.Web.UI.WebControls {
                         PrefixAdv = PrefixSup + HttpUtility.HtmlEncode(PrefixSupVal) + "</b>|" + PrefixSup + HttpUtility.HtmlEncode(alert_source) + "</b>|" + PrefixSup + HttpUtility.HtmlEncode(mname) + "</b>|" + PrefixSup + HttpUtility.HtmlEncode(alert_user).Replace(@"\", @"\\") + "</b>|&nbsp;&nbsp;" + Web.Properties.Web_UI_WebControls.DataGridControls_AlertsPrefixAdv;
                         
                         suppressadvContents = "suppressadv.aspx?sRedir=default.aspx&sDevice=" + HttpUtility.UrlEncode(mname) + "&sUser=" + HttpUtility.UrlEncode(alert_user) +
-                            "&ID=" + HttpUtility.UrlEncode(inst_alertid) + "&aStamp=" + HttpUtility.UrlEncode(tstamp) + "&aType=" + HttpUtility.UrlEncode(DataTextField1) +
+                            "&ID=" + HttpUtility.UrlEncode(inst_alertid) + "&aStamp=" + HttpUtility.UrlEncode(tstamp) + "&aType=" + HttpUtility.UrlEncode(alertTypeId) +
                             "&lInstID=" + HttpUtility.UrlEncode(instid) + "&sAlertSource=" + HttpUtility.UrlEncode(alert_source) + "&sRuleTitle=" + HttpUtility.UrlEncode(ruleTitle) + "&sAlertText=" + HttpUtility.UrlEncode(paramList);
                         
                         remoteContents = Convert.ToString(AppUtility.GetApplicationVar("ZTECH_LOC")) +
