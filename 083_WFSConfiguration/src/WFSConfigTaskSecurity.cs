@@ -323,8 +323,8 @@ namespace WFSConfiguration
                                 // ERR_USER_NOT_LOCALADMIN.
                                 if (!principal.IsInRole(WindowsBuiltInRole.Administrator))
                                 {
-                                    Exception ex_1 = new Exception(Properties.Resources.ERR_USER_NOT_LOCALADMIN);
-                                    throw ex_1;
+                                    Exception notAdminError = new Exception(Properties.Resources.ERR_USER_NOT_LOCALADMIN);
+                                    throw notAdminError;
                                 }
                             }
                             else
@@ -332,8 +332,8 @@ namespace WFSConfiguration
                                 // GetLastWin32Error reads the error the failed logon left, so no
                                 // other native call may come between the logon and this line.
                                 int error = Marshal.GetLastWin32Error();
-                                Exception ex_2 = new System.ComponentModel.Win32Exception(error);
-                                throw ex_2;
+                                Exception logonError = new System.ComponentModel.Win32Exception(error);
+                                throw logonError;
                             }
 
                             if (phToken != IntPtr.Zero)
@@ -341,9 +341,9 @@ namespace WFSConfiguration
                                 Impersonator.CloseHandle(phToken);
                             }
                         }
-                        catch (Exception ex_3)
+                        catch (Exception logonCheckError)
                         {
-                            throw ex_3;
+                            throw logonCheckError;
                         }
                         #endregion
 
@@ -384,9 +384,9 @@ namespace WFSConfiguration
                             throw ex;
                         }
                     }
-                    catch (Exception ex2)
+                    catch (Exception roleServiceError)
                     {
-                        throw ex2;
+                        throw roleServiceError;
                     }
 
                 }
@@ -540,9 +540,9 @@ namespace WFSConfiguration
                     }
                 }                
             }
-            catch (Exception ex3)
+            catch (Exception taskError)
             {
-                throw ex3;
+                throw taskError;
             }
         }
     }
