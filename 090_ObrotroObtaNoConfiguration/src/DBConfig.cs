@@ -146,28 +146,28 @@ namespace Obrotro.ObtaNo.Configuration
         {
             get
             {
-                int num = 0;
+                int enabledCount = 0;
                 // Every set bit of the stored value is counted, not just the agent flags.
-                int num2 = (int)DBConfig.CurrentFeatures;
+                int featureBits = (int)DBConfig.CurrentFeatures;
 
                 // Advanced and Basic together count as one product. With single-bit flags,
                 // Advanced plus Basic alone gives false, and adding XDAgents gives true.
                 if (DBConfig.PSAgentsAdvancedEnabled && DBConfig.PSAgentsBasicEnabled)
                 {
-                    num2 &= ~Convert.ToInt32(Features.PSAgentsBasic);
+                    featureBits &= ~Convert.ToInt32(Features.PSAgentsBasic);
                 }
 
-                while (num2 != 0)
+                while (featureBits != 0)
                 {
-                    if ((num2 & 0x1) == 1)
+                    if ((featureBits & 0x1) == 1)
                     {
-                        num++;
+                        enabledCount++;
                     }
 
-                    num2 >>= 1;
+                    featureBits >>= 1;
                 }
 
-                return (num > 1);
+                return (enabledCount > 1);
             }
         }
 
