@@ -133,10 +133,10 @@ namespace PolicyReport
             // POLICY_ID restarts at 0 for each server tried. It is the only link between a
             // PolicyTable row and its UserPolicyTable rows.
             int pKey = 0;
-            System.Collections.IEnumerator e2 = ComUtil.SetSecurityForList(policies, typeof(IMetaFramePolicies), typeof(IMetaFramePolicy5), obrotroCom).GetEnumerator();
-            while (e2.MoveNext())
+            System.Collections.IEnumerator policyEnumerator = ComUtil.SetSecurityForList(policies, typeof(IMetaFramePolicies), typeof(IMetaFramePolicy5), obrotroCom).GetEnumerator();
+            while (policyEnumerator.MoveNext())
             {
-              IMetaFramePolicy5 aPolicy = (IMetaFramePolicy5)e2.Current;
+              IMetaFramePolicy5 aPolicy = (IMetaFramePolicy5)policyEnumerator.Current;
               FillInPolicyData(aPolicy, pKey);
               FillInPolicySettings(aPolicy, pKey);
               FillInPolicyFilterData(aPolicy, pKey, mfFarm, obrotroCom);
@@ -1066,38 +1066,38 @@ namespace PolicyReport
 
         if (filter.IncludeServers != null && filter.IncludeServers.Length > 0)
         {
-          System.Collections.IEnumerator e2 = ((Array)filter.IncludeServers).GetEnumerator();
-          while (e2.MoveNext())
+          System.Collections.IEnumerator includedEnumerator = ((Array)filter.IncludeServers).GetEnumerator();
+          while (includedEnumerator.MoveNext())
           {
             // they claim that the foldername & servername are part of IFarmComponent interface 
             // could not just use the one to cover both types, just a waste of time casting
-            if (mfFolderType.IsInstanceOfType(e2.Current))
+            if (mfFolderType.IsInstanceOfType(includedEnumerator.Current))
             {
-              IMetaFrameFolder4 folder = (IMetaFrameFolder4)e2.Current;
+              IMetaFrameFolder4 folder = (IMetaFrameFolder4)includedEnumerator.Current;
               ComUtil.SetClientSecurity(folder, typeof(IMetaFrameFolder4), comMgr);
               incFolders.Add(folder.FolderName);
             }
-            else if (mfServerType.IsInstanceOfType(e2.Current))
+            else if (mfServerType.IsInstanceOfType(includedEnumerator.Current))
             {
-              IMetaFrameServer server = (IMetaFrameServer)e2.Current;
+              IMetaFrameServer server = (IMetaFrameServer)includedEnumerator.Current;
               incServers.Add(server.ServerName);
             }
           }
         }
         if (filter.ExcludeServers != null && filter.ExcludeServers.Length > 0)
         {
-          System.Collections.IEnumerator e2 = ((Array)filter.ExcludeServers).GetEnumerator();
-          while (e2.MoveNext())
+          System.Collections.IEnumerator excludedEnumerator = ((Array)filter.ExcludeServers).GetEnumerator();
+          while (excludedEnumerator.MoveNext())
           {
-            if (mfFolderType.IsInstanceOfType(e2.Current))
+            if (mfFolderType.IsInstanceOfType(excludedEnumerator.Current))
             {
-              IMetaFrameFolder4 folder = (IMetaFrameFolder4)e2.Current;
+              IMetaFrameFolder4 folder = (IMetaFrameFolder4)excludedEnumerator.Current;
               ComUtil.SetClientSecurity(folder, typeof(IMetaFrameFolder4), comMgr);
               excFolders.Add(folder.FolderName);
             }
-            if (mfServerType.IsInstanceOfType(e2.Current))
+            if (mfServerType.IsInstanceOfType(excludedEnumerator.Current))
             {
-              IMetaFrameServer server = (IMetaFrameServer)e2.Current;
+              IMetaFrameServer server = (IMetaFrameServer)excludedEnumerator.Current;
               excServers.Add(server.ServerName);
             }
           }
