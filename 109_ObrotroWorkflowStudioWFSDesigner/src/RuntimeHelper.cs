@@ -91,10 +91,10 @@ namespace Obrotro.WorkflowStudio.WFSDesignerRuntimeHelper
                 //Open the host
                 devHost.Open();
             }
-            string str1 = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Obrotro\\Workflow Studio\\ReferenceAssemblies";
+            string referenceAssembliesPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Obrotro\\Workflow Studio\\ReferenceAssemblies";
             // This runs after the host opens, so only assembly loads from here on can probe the
             // shared folder.
-            AppDomain.CurrentDomain.AppendPrivatePath(str1);                
+            AppDomain.CurrentDomain.AppendPrivatePath(referenceAssembliesPath);                
             TraceHelper.TraceExit(SourceNameConstants.RUNTIME);
         }
     }
