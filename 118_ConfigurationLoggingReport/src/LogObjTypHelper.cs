@@ -70,19 +70,19 @@ namespace ConfigurationLoggingReport
 
             //perform strict comparison otherwise.
             //string comparison must be done such that the *'s don't count in the comparison
-            string str1 = this.Displayed;
-            string str2 = lot.Displayed;
+            string thisName = this.Displayed;
+            string otherName = lot.Displayed;
             
             // Only one leading asterisk is dropped, so "*Site" sorts as "Site" but "**Site" sorts
             // as "*Site".
-            if ( str1.StartsWith("*") )
-                str1 = str1.Substring(1);
+            if ( thisName.StartsWith("*") )
+                thisName = thisName.Substring(1);
             
-            if ( str2.StartsWith("*") )
-                str2 = str2.Substring(1);
+            if ( otherName.StartsWith("*") )
+                otherName = otherName.Substring(1);
 
             // Culture-sensitive compare, so the order can differ between user locales.
-            return String.Compare( str1, str2, StringComparison.CurrentCulture );
+            return String.Compare( thisName, otherName, StringComparison.CurrentCulture );
         }
 
         #endregion
