@@ -206,13 +206,13 @@ namespace ConfigurationLoggingReport
                 myConnection = new OleDbConnection(tConnectString);
                 myConnection.Open();
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                System.Diagnostics.Trace.WriteLine(e1);
+                System.Diagnostics.Trace.WriteLine(ex);
                 // After a failed Open, myConnection is null and the exception is in lastEx; no
                 // transaction exists.
                 myConnection = null;
-                lastEx        = e1;
+                lastEx        = ex;
                 lastDBError   = ConfigLogError.failureConnectDB;
                 return lastDBError;
             }
@@ -231,13 +231,13 @@ namespace ConfigurationLoggingReport
                 }
 
             }
-            catch (Exception e3)
+            catch (Exception ex)
             {
-                System.Diagnostics.Trace.WriteLine(e3);
+                System.Diagnostics.Trace.WriteLine(ex);
                 myConnection.Close();
                 myConnection.Dispose();
                 myConnection = null;
-                lastEx       = e3;
+                lastEx       = ex;
                 lastDBError  = ConfigLogError.failureBeginTransaction;
                 return lastDBError;
             }
@@ -307,9 +307,9 @@ namespace ConfigurationLoggingReport
                 Cmd.CommandType  = System.Data.CommandType.Text;
                 reader = Cmd.ExecuteReader();
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                lastEx = e1;
+                lastEx = ex;
             }
  
             // If the SQL Server query returns no row, the version statics keep their previous
@@ -353,15 +353,15 @@ namespace ConfigurationLoggingReport
 
                     reader       = Cmd.ExecuteReader();
                 }
-                catch (Exception e2)
+                catch (Exception ex)
                 {
-                    System.Diagnostics.Trace.WriteLine(e2);
+                    System.Diagnostics.Trace.WriteLine(ex);
                     // Both probes failed. The connection is closed and released and myConnection
                     // set to null, so disconnFromLDB returns at once without a commit.
                     myConnection.Close();
                     myConnection.Dispose();
                     myConnection    = null;
-                    lastEx          = e2;
+                    lastEx          = ex;
                     lastDBError     = ConfigLogError.failureSelectStatement;
                     return lastDBError;
                 }
@@ -507,16 +507,16 @@ namespace ConfigurationLoggingReport
                     // Add the SchemaInfo to an array of SchemaInfo rows ...
                     m_arrSchemaInfoRecs.Add(localInfo);
                 }
-                catch (Exception e1)
+                catch (Exception ex)
                 {
-                    String e1msg = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + e1.Message;
+                    String errorMessage = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + ex.Message;
                     System.Diagnostics.Trace.WriteLine("Exception in RetrieveDataSet. Source='"
-                                                     + e1.Source + "', Message = '" + e1.Message + "', StackTrace: "
-                                                     + e1.StackTrace);
+                                                     + ex.Source + "', Message = '" + ex.Message + "', StackTrace: "
+                                                     + ex.StackTrace);
                     // One failing owner does not stop the loop; the remaining owners are still
                     // called. lastDBError keeps failureStoredProcCall unless no owner was found at
                     // all.
-                    lastEx      = e1;
+                    lastEx      = ex;
                     lastDBError = ConfigLogError.failureStoredProcCall;
                 }
             }
@@ -598,24 +598,24 @@ namespace ConfigurationLoggingReport
                         }
                         reader.Close();
                     }
-                    catch (Exception e1)
+                    catch (Exception ex)
                     {
-                        String e1msg = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + e1.Message;
+                        String errorMessage = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + ex.Message;
                         System.Diagnostics.Trace.WriteLine("Exception in LogDBConnection.GetSchemaInfo() " +
-                                                           "Source='" + e1.Source
-                                                         + "', Message = '" + e1.Message + "'");
-                        lastEx = e1;
+                                                           "Source='" + ex.Source
+                                                         + "', Message = '" + ex.Message + "'");
+                        lastEx = ex;
                         lastDBError = ConfigLogError.failureSelectStatement;
                         return lastDBError;
                     }
                 }
-                catch (Exception e1)
+                catch (Exception ex)
                 {
-                    String e1msg = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + e1.Message;
+                    String errorMessage = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + ex.Message;
                     System.Diagnostics.Trace.WriteLine("Exception in LogDBConnection.GetSchemaInfo(). " +
-                                                       "Source='" + e1.Source
-                                                     + "', Message = '" + e1.Message + "'");
-                    lastEx = e1;
+                                                       "Source='" + ex.Source
+                                                     + "', Message = '" + ex.Message + "'");
+                    lastEx = ex;
                     lastDBError = ConfigLogError.failureSelectStatement;
                     return lastDBError;
                 }
@@ -645,13 +645,13 @@ namespace ConfigurationLoggingReport
                     } 
                     reader.Close();
                 }
-                catch (Exception e1)
+                catch (Exception ex)
                 {
-                    String e1msg = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + e1.Message;
+                    String errorMessage = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + ex.Message;
                     System.Diagnostics.Trace.WriteLine("Exception in LogDBConnection.GetSchemaInfo() " +
-                                                       "Source='" + e1.Source
-                                                     + "', Message = '" + e1.Message + "'");
-                    lastEx = e1;
+                                                       "Source='" + ex.Source
+                                                     + "', Message = '" + ex.Message + "'");
+                    lastEx = ex;
                     lastDBError = ConfigLogError.failureStoredProcCall;
                     return lastDBError;
                 }
@@ -669,12 +669,12 @@ namespace ConfigurationLoggingReport
                 Cmd.Dispose();
                 lastDBError = ConfigLogError.success;
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                String e1msg = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + e1.Message;
+                String errorMessage = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + ex.Message;
                 System.Diagnostics.Trace.WriteLine("Exception in LogDBConnection. Source='"
-                                                 + e1.Source + "', Message = '" + e1.Message + "'");
-                lastEx      = e1;
+                                                 + ex.Source + "', Message = '" + ex.Message + "'");
+                lastEx      = ex;
                 lastDBError = ConfigLogError.failureStoredProcCall;
             }
 
@@ -811,12 +811,12 @@ namespace ConfigurationLoggingReport
                 }
                 return ConfigLogError.success;
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                String e1msg = ProgramResources.GetString("ErrorUnexpectedError") + "\n"+ e1.Message;
+                String errorMessage = ProgramResources.GetString("ErrorUnexpectedError") + "\n"+ ex.Message;
                 System.Diagnostics.Trace.WriteLine("Exception in RetrieveDataSet. Source='"
-                                                 + e1.Source + "', Message = '" + e1.Message + "'");
-                lastEx = e1;
+                                                 + ex.Source + "', Message = '" + ex.Message + "'");
+                lastEx = ex;
                 lastDBError = ConfigLogError.failureStoredProcCall;
                 return lastDBError;
             }
@@ -968,12 +968,12 @@ namespace ConfigurationLoggingReport
                 lastDBError = ConfigLogError.success;
                 return lastDBError;
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                string e1msg = ProgramResources.GetString("ErrorUnexpectedError") + "\n"+ e1.Message;
+                string errorMessage = ProgramResources.GetString("ErrorUnexpectedError") + "\n"+ ex.Message;
                 System.Diagnostics.Trace.WriteLine("Exception in RetrieveDataSet. Source='"
-                                                 + e1.Source + "', Message = '" + e1.Message + "'");
-                lastEx = e1;
+                                                 + ex.Source + "', Message = '" + ex.Message + "'");
+                lastEx = ex;
                 return ConfigLogError.failureStoredProcCall;
             }
         } // FilterLogObjectMerged()
@@ -1116,13 +1116,13 @@ namespace ConfigurationLoggingReport
                     } while (reader.NextResult());
                 }
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                String e1msg = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + e1.Message; 
+                String errorMessage = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + ex.Message; 
                 System.Diagnostics.Trace.WriteLine("Exception in RetrieveDataSet. Source='"
-                                                 + e1.Source + "', Message = '"
-                                                 + e1.Message + "'");
-                lastEx = e1;
+                                                 + ex.Source + "', Message = '"
+                                                 + ex.Message + "'");
+                lastEx = ex;
                 lastDBError = ConfigLogError.failureStoredProcCall;
             }
             return lastDBError;
@@ -1272,13 +1272,13 @@ namespace ConfigurationLoggingReport
                     } while (reader.NextResult());
                 }
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                String e1msg = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + e1.Message; 
+                String errorMessage = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + ex.Message; 
                 System.Diagnostics.Trace.WriteLine("Exception in RetrieveDataSet. Source='"
-                                                 + e1.Source + "', Message = '"
-                                                 + e1.Message + "'");
-                lastEx = e1;
+                                                 + ex.Source + "', Message = '"
+                                                 + ex.Message + "'");
+                lastEx = ex;
                 lastDBError = ConfigLogError.failureStoredProcCall;
             }
             return lastDBError;
@@ -1406,13 +1406,13 @@ namespace ConfigurationLoggingReport
                 }
                 return ConfigLogError.success;
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                String e1msg = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + e1.Message; 
+                String errorMessage = ProgramResources.GetString("ErrorUnexpectedError") + "\n" + ex.Message; 
                 System.Diagnostics.Trace.WriteLine("Exception in RetrieveDataSet. Source='"
-                                                 + e1.Source + "', Message = '"
-                                                 + e1.Message + "'");
-                lastEx = e1;
+                                                 + ex.Source + "', Message = '"
+                                                 + ex.Message + "'");
+                lastEx = ex;
                 lastDBError = ConfigLogError.failureStoredProcCall;
                 return lastDBError;
             }
