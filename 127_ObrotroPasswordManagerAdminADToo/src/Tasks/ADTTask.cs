@@ -152,10 +152,10 @@ namespace Obrotro.PasswordManager.Admin.ADTool.Tasks
                     mainForm.RefreshApplications(appObject.Name);
                 }
             }
-            catch (EntityNotFoundException ex1)
+            catch (EntityNotFoundException ex)
             {
                 /* correct the bug which modify application.*/  
-                Display.Error(ex1.ExceptionId);
+                Display.Error(ex.ExceptionId);
                 // The application has left the store since the tree was loaded, so the tree is
                 // reloaded without a name to select.
                 mainForm.RefreshApplications();
@@ -194,10 +194,10 @@ namespace Obrotro.PasswordManager.Admin.ADTool.Tasks
                     mainForm.RefreshApplications();
                 }
             }
-            catch (EntityNotFoundException ex1)
+            catch (EntityNotFoundException ex)
             {
                 /* correct the bug which modify application.*/
-                Display.Error(ex1.ExceptionId);
+                Display.Error(ex.ExceptionId);
                 mainForm.RefreshApplications();
             }
             catch (DataVersionException ex)
@@ -233,10 +233,10 @@ namespace Obrotro.PasswordManager.Admin.ADTool.Tasks
                     mainForm.RefreshApplications(frmRename.NewName);
                 }
             }
-            catch (EntityNotFoundException ex1)
+            catch (EntityNotFoundException ex)
             {
                 /* correct the bug which modify application.*/
-                Display.Error(ex1.ExceptionId);
+                Display.Error(ex.ExceptionId);
                 mainForm.RefreshApplications();
             }
             catch (DataVersionException ex)
@@ -267,10 +267,10 @@ namespace Obrotro.PasswordManager.Admin.ADTool.Tasks
                 {
                     applicationList = appManager.ReadAllApplications(ValueData.StoreInfo, true);
                 }
-                catch (EntityEnumerationException ex1)
+                catch (EntityEnumerationException ex)
                 {
-                    Helper.ProcessGeneralException(ex1);
-                    applicationList = (IApplicationList)ex1.ValidEntities;
+                    Helper.ProcessGeneralException(ex);
+                    applicationList = (IApplicationList)ex.ValidEntities;
                 }
                 ADToolCopyForm frmCopy = new ADToolCopyForm();
                 frmCopy.Text = LocalizedStrings.Load("PasswordManager_Task_", "Copy_Application_Dialog_Caption");
@@ -286,10 +286,10 @@ namespace Obrotro.PasswordManager.Admin.ADTool.Tasks
                     mainForm.RefreshApplications(frmCopy.CopyName);
                 }
             }
-            catch (EntityNotFoundException ex1)
+            catch (EntityNotFoundException ex)
             {
                 /* correct the bug which modify application.*/
-                Display.Error(ex1.ExceptionId);
+                Display.Error(ex.ExceptionId);
                 mainForm.RefreshApplications();
             }
             catch (DataVersionException ex)
@@ -318,10 +318,10 @@ namespace Obrotro.PasswordManager.Admin.ADTool.Tasks
                 SaveApplicationAsTemplateForm saveAppAsTemplateForm = new SaveApplicationAsTemplateForm(appObject.Name);
                 saveAppAsTemplateForm.ShowDialog();
             }
-            catch (EntityNotFoundException ex1)
+            catch (EntityNotFoundException ex)
             {
                 /* correct the bug which modify application.*/
-                Display.Error(ex1.ExceptionId);
+                Display.Error(ex.ExceptionId);
                 mainForm.RefreshApplications();
             }
             catch (DataVersionException ex)
@@ -401,10 +401,10 @@ namespace Obrotro.PasswordManager.Admin.ADTool.Tasks
                             }
                         }
                     }
-                    catch (EntityNotFoundException ex1)
+                    catch (EntityNotFoundException ex)
                     {
                         /* correct the bug which modify application.*/
-                        Display.Error(ex1.ExceptionId);
+                        Display.Error(ex.ExceptionId);
                         mainForm.RefreshApplications();
                     }
                     catch (DataVersionException ex)
