@@ -54,7 +54,7 @@ namespace UIHelper
                 {
                     // Non-string values are stored through ToString. If this throws, the box is
                     // left empty.
-                    PasswordBox.Password = (string)propertyItem.Value.ToString();
+                    PasswordBox.Password = propertyItem.Value.ToString();
                 }
                 catch
                 { 

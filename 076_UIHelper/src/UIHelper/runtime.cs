@@ -308,7 +308,7 @@ namespace UIHelper
                         output = pipeLine.Invoke();
                     }
 
-                    return output == null || output.Count == 0 ? (WFSMode)WFSMode.ActiveDirectory : (WFSMode)output[0].BaseObject;
+                    return output == null || output.Count == 0 ? WFSMode.ActiveDirectory : (WFSMode)output[0].BaseObject;
                 }
                 catch (Exception e)
                 {

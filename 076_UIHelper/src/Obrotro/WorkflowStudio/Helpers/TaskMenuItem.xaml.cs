@@ -39,7 +39,7 @@ namespace Obrotro.WorkflowStudio.Helpers
             item.Header = command.Text;
 
             if (tooltip.Length > 0)
-                item.ToolTip = (object)tooltip;
+                item.ToolTip = tooltip;
             else
                 item.ToolTip = null;
 
