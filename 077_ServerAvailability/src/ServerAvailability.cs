@@ -167,7 +167,7 @@ namespace ServerAvailability
 				if (validErr == null)
 					validErr = err;
 			}
-			err = ((ICategoryDescriptor)new FarmParams()).Validate((IReportType)this);
+			err = ((ICategoryDescriptor)new FarmParams()).Validate(this);
 			if (err != null)
 			{
 				if (!err.CanContinue)
