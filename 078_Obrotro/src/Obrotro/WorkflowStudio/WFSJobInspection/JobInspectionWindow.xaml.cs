@@ -1282,7 +1282,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
             if (workflowCore.WorkflowView != null)
             {
                 System.Workflow.ComponentModel.Design.WorkflowPageSetupDialog dialog =
-                    new System.Workflow.ComponentModel.Design.WorkflowPageSetupDialog(workflowCore.WorkflowView as System.IServiceProvider);
+                    new System.Workflow.ComponentModel.Design.WorkflowPageSetupDialog(workflowCore.WorkflowView);
                 System.Windows.Forms.DialogResult result = dialog.ShowDialog();
                 // On OK, the view is laid out again so that the new page settings take effect.
                 if (System.Windows.Forms.DialogResult.OK == result)
