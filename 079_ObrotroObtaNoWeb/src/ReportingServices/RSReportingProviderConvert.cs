@@ -57,7 +57,7 @@ namespace Obrotro.ObtaNo.Web.ReportingServices
         {
             Obrotro.ObtaNo.Web.ReportService.ParameterValue[] aryParam = new Obrotro.ObtaNo.Web.ReportService.ParameterValue[parameters.Length];
             for (int i = 0; i < parameters.Length; i++) {
-                RPParameterValue p = (RPParameterValue)parameters[i];
+                RPParameterValue p = parameters[i];
 
                 Obrotro.ObtaNo.Web.ReportService.ParameterValue prm = new Obrotro.ObtaNo.Web.ReportService.ParameterValue();
                 prm.Label = p.Label;

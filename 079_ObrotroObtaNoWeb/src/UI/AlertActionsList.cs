@@ -341,7 +341,7 @@ namespace Obrotro.ObtaNo.Web.UI
             {
                 try
                 {
-                    ((ListItem)Items.FindByValue(id)).Selected = true;
+                    Items.FindByValue(id).Selected = true;
                 }
                 catch
                 { ;}

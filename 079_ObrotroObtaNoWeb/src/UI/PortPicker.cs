@@ -782,7 +782,7 @@ namespace Obrotro.ObtaNo.Web.UI {
                     string onClickScript = string.Format("pkr_showPortPicker('{0}', '{1}', '{2}');",
                                                          this.PortBoxID,
                                                          this.PortNameBoxID,
-                                                         (string)(user.Session[CookieKeys.DNode].ToString()));
+                                                         user.Session[CookieKeys.DNode].ToString());
                 
                     if (this.ButtonTip.Length > 0)
                     {

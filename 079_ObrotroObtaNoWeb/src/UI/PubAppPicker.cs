@@ -553,7 +553,7 @@ namespace Obrotro.ObtaNo.Web.UI {
                 // middle.
                 string onClickScript = string.Format("pkr_showPubAppPicker('{0}', '{1}', '{2}');",
                     this.AppBoxID,
-                    (string)(user.Session[CookieKeys.DNode].ToString()),
+                    user.Session[CookieKeys.DNode].ToString(),
                     this.DevicePickerID);
 
                 // If the picker is enabled, render a button that shows the popup
