@@ -170,7 +170,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActivityUtilities
             // Input.ToString() is called before the conversion, so a null Input throws
             // NullReferenceException here and never reaches the conversion's catch. The result is
             // the same as passing Input directly, because the conversion also calls ToString.
-            decimal convertedInteger = LocalUtilities.ConvertObjectToDecimal((object)Input.ToString());
+            decimal convertedInteger = LocalUtilities.ConvertObjectToDecimal(Input.ToString());
 
             // Both bounds are inclusive. With min 0.5 and max 2, "0.5" and "2" pass and "2.01"
             // throws.
