@@ -598,10 +598,10 @@ namespace SolvoTro.IxsaVex.Charting
             
             // Error bars are built after the axes exist. Each one takes the primary and prime axis
             // of its direction.
-            this.propErrorBarX = new ErrorBarX( (Axis2DLinear)this.AxisX, (Axis2DLinear)this.AxisXPrime);
+            this.propErrorBarX = new ErrorBarX( this.AxisX, this.AxisXPrime);
             this.propErrorBarX.PropertyChangedEvent += new PropertyObject.PropertyChangedEventHandler(PropertyChangedHandler);
 
-            this.propErrorBarY = new ErrorBarY( (Axis2DLinear)this.AxisY, (Axis2DLinear)this.AxisYPrime);
+            this.propErrorBarY = new ErrorBarY( this.AxisY, this.AxisYPrime);
             this.propErrorBarY.PropertyChangedEvent += new PropertyObject.PropertyChangedEventHandler(PropertyChangedHandler);
 		}
 		#endregion Constructors
