@@ -37,7 +37,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions
         #endregion
         public object MinNumber
         {
-            get { return (object)base.GetValue(RandomNumber.MinNumberProperty); }
+            get { return base.GetValue(RandomNumber.MinNumberProperty); }
             set { base.SetValue(RandomNumber.MinNumberProperty, value); }
         }
 
@@ -52,7 +52,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions
         #endregion
         public object MaxNumber
         {
-            get { return (object)base.GetValue(RandomNumber.MaxNumberProperty); }
+            get { return base.GetValue(RandomNumber.MaxNumberProperty); }
             set { base.SetValue(RandomNumber.MaxNumberProperty, value); }
         }
 
@@ -67,7 +67,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions
         #endregion
         public object Output
         {
-            get { return (object)base.GetValue(RandomNumber.OutputProperty); }
+            get { return base.GetValue(RandomNumber.OutputProperty); }
             set { base.SetValue(RandomNumber.OutputProperty, value); }
         }
 

@@ -66,7 +66,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions
         {
             get
             {
-                return (Object)base.GetValue(InputNumberProperty);
+                return base.GetValue(InputNumberProperty);
             }
             set
             {
@@ -87,7 +87,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions
         {
             get
             {
-                return (Object)base.GetValue(NumberofDecimalPlacesProperty);
+                return base.GetValue(NumberofDecimalPlacesProperty);
             }
             set
             {

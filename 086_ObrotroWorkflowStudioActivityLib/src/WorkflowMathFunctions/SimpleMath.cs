@@ -60,7 +60,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions
         #endregion
         public object Int1
         {
-            get { return (object)base.GetValue(SimpleMath.Int1Property); }
+            get { return base.GetValue(SimpleMath.Int1Property); }
             set { base.SetValue(SimpleMath.Int1Property, value); }
         }
         #endregion
@@ -78,7 +78,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions
         #endregion
         public object Int2
         {
-            get { return (object)base.GetValue(SimpleMath.Int2Property); }
+            get { return base.GetValue(SimpleMath.Int2Property); }
             set { base.SetValue(SimpleMath.Int2Property, value); }
         }
         #endregion
@@ -96,7 +96,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.WorkflowMathFunctions
         #endregion
         public object Output
         {
-            get { return (object)base.GetValue(SimpleMath.OutputProperty); }
+            get { return base.GetValue(SimpleMath.OutputProperty); }
             set { base.SetValue(SimpleMath.OutputProperty, value); }
         }
 
