@@ -43,7 +43,7 @@ namespace WFDesignerControls
             {
                 // Draws the whole bitmap into the computed bounds, with no scaling when sizes
                 // match.
-                graphics.DrawImage((Image)image,
+                graphics.DrawImage(image,
                                    GetBounds(designer, activated),
                                    new Rectangle(Point.Empty, image.Size),
                                    GraphicsUnit.Pixel);

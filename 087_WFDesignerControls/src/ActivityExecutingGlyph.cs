@@ -42,7 +42,7 @@ namespace WFDesignerControls
             {
                 // Draws the whole bitmap into the computed bounds; a missing resource draws
                 // nothing.
-                graphics.DrawImage((Image)image,
+                graphics.DrawImage(image,
                                    GetBounds(designer, activated),
                                    new Rectangle(Point.Empty, image.Size),
                                    GraphicsUnit.Pixel);

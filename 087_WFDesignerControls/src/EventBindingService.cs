@@ -104,7 +104,7 @@ namespace WFDesignerControls
                 return methodNames;
             }
 
-            IComponent component = host.RootComponent as IComponent;
+            IComponent component = host.RootComponent;
 
             // If the event cannot be found by name on the component type, eventParams stays null
             // and the list is returned empty.

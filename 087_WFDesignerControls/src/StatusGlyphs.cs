@@ -31,7 +31,7 @@ namespace WFDesignerControls
             Bitmap image = Image;
             if (image != null)
             {
-                graphics.DrawImage((Image)image, GetBounds(designer, activated), new Rectangle(Point.Empty, image.Size), GraphicsUnit.Pixel);
+                graphics.DrawImage(image, GetBounds(designer, activated), new Rectangle(Point.Empty, image.Size), GraphicsUnit.Pixel);
             }
         }
     }
