@@ -270,7 +270,7 @@ namespace Obrotro.ObtaNo.Configuration
         /// </summary>
         public SqlDataReader GetCategory(string category)
         {
-            return (SqlDataReader)this.DBHelper.ExecuteReader(
+            return this.DBHelper.ExecuteReader(
                 "core_config_get_category",
                 DataUtility.MP("@category",
                 SqlDbType.NVarChar,
