@@ -246,7 +246,7 @@ namespace PolicyReport
                 }
 
                 // capture selections in parameters
-                string farmName = ((ObjectSelection)Farm).FilteredSelection[0].Name;
+                string farmName = Farm.FilteredSelection[0].Name;
 
                 // Create the policy report XML
                 DataSet ds = new DataSet(RootElementName);

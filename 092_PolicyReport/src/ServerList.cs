@@ -37,7 +37,7 @@ namespace PolicyReport
 			IMetaFrameServers servers = mfFarm.Servers;
 
 			FolderNode currentFolder = null;
-			object[] serversAsObjectArray = (object[]) ComUtil.SetSecurityForList(servers, typeof(IMetaFrameServers), typeof(IMetaFrameServer), comMgr);
+			object[] serversAsObjectArray = ComUtil.SetSecurityForList(servers, typeof(IMetaFrameServers), typeof(IMetaFrameServer), comMgr);
 			foreach (IMetaFrameServer server in serversAsObjectArray)
 			{
 				// Find parent folder.
