@@ -120,7 +120,7 @@ namespace ServerReboot
                 // The job ID comes back as the procedure's return value, not as a result set, so
                 // the ExecuteScalar result is not used. Everywhere else, a job ID of 0 means there
                 // is no job.
-                m_jobID = (int) ((OleDbParameter)createJobCmd.Parameters["RetVal"]).Value;
+                m_jobID = (int) createJobCmd.Parameters["RetVal"].Value;
             } 
             catch (SystemException systemException)
             {
@@ -499,7 +499,7 @@ END";
                                             // seconds keeps both rows. For example, code 3 at
                                             // 10:00:00 then code 0 at 10:01:10 is 70 seconds
                                             // apart, so the code 0 row goes.
-                                            if (((TimeSpan) (eventTime - previousEventTime)) < oneMinThirtySecs) 
+                                            if ((eventTime - previousEventTime) < oneMinThirtySecs) 
                                             {
                                                 // Remove the bad row
                                                 //
@@ -517,7 +517,7 @@ END";
                                         {
                                             DateTime previousEventTime = (DateTime) previousEventRow["EVENTTIME"]; 
 
-                                            if (((TimeSpan) (eventTime - previousEventTime)) < oneMinThirtySecs) 
+                                            if ((eventTime - previousEventTime) < oneMinThirtySecs) 
                                             {
                                                 // Remove the bad row
                                                 //
