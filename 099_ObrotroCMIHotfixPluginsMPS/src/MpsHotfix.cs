@@ -478,7 +478,7 @@ namespace Obrotro.CMI.HotfixPlugins.MPS
             foreach (DictionaryEntry de in farmServers) // For each farm
             {
                 // Aggregate all unique servers
-                GetServers((StringDictionary) serverList,de.Value as CollectionOfICmo);
+                GetServers(serverList,de.Value as CollectionOfICmo);
             }
 
             try
