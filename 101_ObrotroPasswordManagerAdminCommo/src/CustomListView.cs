@@ -605,7 +605,7 @@ namespace Obrotro.PasswordManager.Admin.CommonControls
 			set
 			{
 				m_listComparer = value;
-				ListViewItemSorter = (IComparer)value;
+				ListViewItemSorter = value;
 			}
 		}
 
