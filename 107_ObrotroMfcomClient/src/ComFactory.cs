@@ -2059,7 +2059,7 @@ namespace Obrotro.MfcomClient
 
             IMetaFrameFile comFile = this.GetCom<IMetaFrameFile, MetaFrameFileClass>(comMgr);
 
-            comFile.Initialize((MetaFrameObjectType)MetaFrameObjectType.mfObjServer, server, path);
+            comFile.Initialize(MetaFrameObjectType.mfObjServer, server, path);
             try
             {
                 comFile.LoadData(0);
