@@ -97,7 +97,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
                     // Handle Variables if any
                     string outValue = EditorHelper.GetStringPropertyValueWithTextEditor(
                         value, base.GetValue(dp), 
-                        this as Activity, dp, out propertyName, out enteredValue);
+                        this, dp, out propertyName, out enteredValue);
 
                     // Validation
                     if (GlobalUtilities.IsValidBooleanValue(outValue))
@@ -165,7 +165,7 @@ namespace Obrotro.WorkflowStudio.CustomActivities.XenDesktop
         {
             get
             {
-                return ((object)(base.GetValue(SetVirtualDesktop.DesktopProperty)));
+                return base.GetValue(SetVirtualDesktop.DesktopProperty);
             }
             set
             {
