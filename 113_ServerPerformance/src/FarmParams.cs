@@ -30,7 +30,7 @@ namespace ServerPerformance
 
             // Exactly one farm must remain after filtering. Zero or several farms are rejected
             // before the database is contacted.
-            SelectedObject[] serverScope = ( (ObjectSelection)rep.Farm ).FilteredSelection;
+            SelectedObject[] serverScope = rep.Farm.FilteredSelection;
 
             if ( serverScope.Length != 1 )
             {
