@@ -429,7 +429,7 @@ namespace ApplicationAvailability
 				dataSet = new DataSet(RootElementName);
 
 				// get farm selection
-				name = ((ObjectSelection)Farm).FilteredSelection[0].Name;
+				name = Farm.FilteredSelection[0].Name;
 				db = new Database(m_DB.ConnectionString, this); 
 				
 				// register this instance of the report as a running job

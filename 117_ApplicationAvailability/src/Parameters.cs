@@ -86,7 +86,7 @@ namespace ApplicationAvailability
 			if (ad == null) return new ValidationError(null, Resources.GetString("ErrorInvalidReportType"));
 
 			// This cast throws if Farm is not an ObjectSelection.
-			ObjectSelection farmSelection = (ObjectSelection)ad.Farm;
+			ObjectSelection farmSelection = ad.Farm;
             SelectedObject[] fs = farmSelection.FilteredSelection;
 			// Exactly one farm is required, because fs[0] scopes the application selection and
 			// supplies the name looked up in the database.
