@@ -320,7 +320,7 @@ namespace ConfigurationLoggingReport
                 if (reader.Read())
                 {
                     m_DatabaseType      = LogDatabaseType.SQLServer;
-                    ProviderVersionString = (string) reader.GetString(0);
+                    ProviderVersionString = reader.GetString(0);
                     System.Diagnostics.Trace.WriteLine("GetProviderVersion(): ProviderVersionString(SQL) = '"
                                                      + ProviderVersionString + "'");
                     // Extract Product Version from Product Version String
@@ -370,7 +370,7 @@ namespace ConfigurationLoggingReport
                 {
                     // This is an Oracle connection.
                     m_DatabaseType        = LogDatabaseType.Oracle;
-                    rawString             = (string) reader.GetString(0);
+                    rawString             = reader.GetString(0);
                     char[] separators     = {'\t'};
                     // The banner is split on tabs with empty tokens dropped, and the version must
                     // be the second token. "CORE\t9.2.0.1.0\tProduction" yields "9.2.0.1.0". Fewer
@@ -639,7 +639,7 @@ namespace ConfigurationLoggingReport
                     {
                         tDatabaseType  = reader.GetInt32(0);
                         tSchemaVersion = reader.GetInt32(1);
-                        tFarmName      = (string) reader.GetString(2);
+                        tFarmName      = reader.GetString(2);
 
                         lCount_GetFarmData++;
                     } 
@@ -662,9 +662,9 @@ namespace ConfigurationLoggingReport
                 // instead stores bare owner names.
                 m_DatabaseType              = LogDatabaseType.SQLServer;
                 p_SchemaInfo.databaseType   = (int) LogDatabaseType.SQLServer;
-                p_SchemaInfo.farmName       = (string) tFarmName;
+                p_SchemaInfo.farmName       = tFarmName;
                 p_SchemaInfo.schemaVersion  = tSchemaVersion;
-                p_SchemaInfo.owner          = (string) m_OwnerPrefix;
+                p_SchemaInfo.owner          = m_OwnerPrefix;
                 m_arrSchemaInfoRecs.Add(p_SchemaInfo);
                 Cmd.Dispose();
                 lastDBError = ConfigLogError.success;
