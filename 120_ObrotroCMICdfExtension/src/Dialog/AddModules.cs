@@ -151,11 +151,11 @@ namespace Obrotro.CMI.CdfExtension.Dialog
                 // both same, or at least one different
                 if (sameClass)
                 {
-                    this.m_classValue = (int)testClass;
+                    this.m_classValue = testClass;
                 }
                 if (sameLevel)
                 {
-                    this.m_levelValue = (int)testLevel;
+                    this.m_levelValue = testLevel;
                 }
             }
             // populate the checkboxlist with all traceproviders from traceable components if adding.
@@ -447,7 +447,7 @@ namespace Obrotro.CMI.CdfExtension.Dialog
 
         private void AddModules_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            ((ICmiFramework)CdfExtension.Framework).ShowHelp(null);
+            CdfExtension.Framework.ShowHelp(null);
         }
 
         #region Component Designer generated code

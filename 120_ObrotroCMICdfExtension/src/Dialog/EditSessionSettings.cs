@@ -254,7 +254,7 @@ namespace Obrotro.CMI.CdfExtension.Dialog
 
         private void EditSessionSettings_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            ((ICmiFramework)CdfExtension.Framework).ShowHelp(null);
+            CdfExtension.Framework.ShowHelp(null);
         }
     }
 }

@@ -330,7 +330,7 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.PackageCollectedInfo
 			// Verify that all settings have been completed if the user wants to send the package	
 			if(!m_radioJustPackage.Checked && !VerifyFTPSettings())
 			{
-				((Control)ParentWizard).Enabled = true;
+				ParentWizard.Enabled = true;
 				return;
 			}
 
@@ -341,7 +341,7 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.PackageCollectedInfo
 			
 			if(!CreateCabDirectiveFile(ddfFullPath,m_cabFileName))
 			{
-				((Control)ParentWizard).Enabled = true;
+				ParentWizard.Enabled = true;
 				return;
 			}
 			
@@ -367,7 +367,7 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.PackageCollectedInfo
 			{
 				// Unable to find makecab.exe
 				CtxMsgBox.ShowError(this, "CDF_PACKAGE_INFO_", "$PAGE3_ERROR_CABNOTFOUND");				
-				((Control)ParentWizard).Enabled = true;
+				ParentWizard.Enabled = true;
 				return;
 			}
 			
@@ -379,7 +379,7 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.PackageCollectedInfo
 			{
 				// Unable to create cab file
 				CtxMsgBox.ShowError(this, "CDF_PACKAGE_INFO_", "$PAGE3_ERROR_CABNOTFOUND");				
-				((Control)ParentWizard).Enabled = true;
+				ParentWizard.Enabled = true;
 				return;
 			}
 						
@@ -409,7 +409,7 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.PackageCollectedInfo
 				catch (Exception)
 				{
 					CtxMsgBox.ShowWarning(this, "CDF_PACKAGE_INFO_", "$PAGE3_ERROR_FTPCOMMAND");
-					((Control)ParentWizard).Enabled = true;
+					ParentWizard.Enabled = true;
 					return;
 				}
 			}
@@ -713,7 +713,7 @@ namespace Obrotro.CMI.CdfExtension.Wizard.Page.PackageCollectedInfo
 		protected override void OnHelpRequested(HelpEventArgs hevent)
 		{
 			base.OnHelpRequested (hevent);
-			((ICmiFramework)CdfExtension.Framework).ShowHelp( null );
+			CdfExtension.Framework.ShowHelp( null );
 		}
 
 	}
