@@ -47,7 +47,7 @@ namespace Obrotro.PasswordManager.Admin.CommonUI
         /// </summary>
         private void ConfigurePage(IHostPage hostPage)
         {
-            numberOnlyUpDownDelay.Value = ((int)hostPage.DelayField);
+            numberOnlyUpDownDelay.Value = hostPage.DelayField;
             txtPreKeys.Text = hostPage.PreKey;
             chkBoxUseAlt.Checked = hostPage.UseAltTab;
         }
