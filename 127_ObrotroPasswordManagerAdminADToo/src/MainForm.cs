@@ -1335,7 +1335,7 @@ namespace Obrotro.PasswordManager.Admin.ADTool
 					// initialize the fall-back LogAdapter
                 
 					Obrotro.PasswordManager.Admin.Utilities.IEnhancedLogAdapter eventLogAdapter = new Obrotro.PasswordManager.Admin.Utilities.EventLogAdapter("Application", ".", "Obrotro Password Manager Console");
-					eventLogAdapter.SeverityFilter = (Obrotro.PasswordManager.Admin.Utilities.SeverityFilter) (Obrotro.PasswordManager.Admin.Utilities.SeverityFilter.Warning | Obrotro.PasswordManager.Admin.Utilities.SeverityFilter.Error);
+					eventLogAdapter.SeverityFilter = Obrotro.PasswordManager.Admin.Utilities.SeverityFilter.Warning | Obrotro.PasswordManager.Admin.Utilities.SeverityFilter.Error;
 					adapters.Add(eventLogAdapter);
 					Log.Initialize(adapters);
 				}
@@ -1370,7 +1370,7 @@ namespace Obrotro.PasswordManager.Admin.ADTool
 			this.appFormContextMenu.MenuItems.Clear();
 			if(this.contentListView.SelectedItems.Count >  0 )
 			{
-				System.Windows.Forms.ListViewItem selectedItem = this.contentListView.SelectedItems[0] as System.Windows.Forms.ListViewItem;
+				System.Windows.Forms.ListViewItem selectedItem = this.contentListView.SelectedItems[0];
 				if( (selectedItem != null) &&
 					(selectedItem.Tag is Obrotro.PasswordManager.Admin.Entities.IPage ) 
 					&& (this.listViewLabel.Text == Globals.LocalizedStrings.Load("PasswordManager_ADTool_", "ApplicationForms")) )
@@ -1400,7 +1400,7 @@ namespace Obrotro.PasswordManager.Admin.ADTool
 		#region deleteFormMenuItem_Click
 		private void deleteFormMenuItem_Click(object sender, System.EventArgs e)
 		{
-			System.Windows.Forms.ListViewItem selectedItem = this.contentListView.SelectedItems[0] as System.Windows.Forms.ListViewItem;
+			System.Windows.Forms.ListViewItem selectedItem = this.contentListView.SelectedItems[0];
 			Obrotro.PasswordManager.Admin.Entities.IApplication parentApplication = this.applicationTreeView.SelectedNode.Tag as Obrotro.PasswordManager.Admin.Entities.IApplication;
 
 			Obrotro.PasswordManager.Admin.ADTool.HelperForms.ADToolDeleteAppPageForm deleteAppPageForm = new Obrotro.PasswordManager.Admin.ADTool.HelperForms.ADToolDeleteAppPageForm();

@@ -139,7 +139,7 @@ namespace Obrotro.PasswordManager.Admin.ADTool.HelperForms
                 }
 
                 application.Pages.Remove(appPage);
-                ((IEntityInfo)application).Validate(new ValidationIssueList());
+                application.Validate(new ValidationIssueList());
                 appManager.UpdateApplication(StorageReference, application, progressHandler);
 
 				return TaskStatus.SUCCEEDED;

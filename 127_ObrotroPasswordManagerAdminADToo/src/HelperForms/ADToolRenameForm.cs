@@ -225,7 +225,7 @@ namespace Obrotro.PasswordManager.Admin.ADTool.HelperForms
 					// The rename only runs when the application validates; a false result shows
 					// the first issue and returns ERROR.
 					ValidationIssueList issues = new ValidationIssueList();
-					if (((IEntityInfo)app).Validate(issues) == false)
+					if (app.Validate(issues) == false)
 					{
 						HideStatusBar();
 						foreach (IValidationIssue issue in issues)
