@@ -224,7 +224,7 @@ namespace Obrotro.CMI.HotfixExtension.Export
                     // Get the CMO column data.
                     SortedList columnData = GetColumnInfo(collectionOfICmo[0]);
                     // The first element must implement ICbo, or this cast throws.
-                    m_writer.BeginTable(((CmiInterface.ICbo)collectionOfICmo[0]).CboType.LocalisedName,
+                    m_writer.BeginTable(collectionOfICmo[0].CboType.LocalisedName,
                                         columnData.Values);
 
                     // Fill the table contents (data)

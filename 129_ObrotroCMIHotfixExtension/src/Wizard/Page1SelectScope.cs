@@ -262,7 +262,7 @@ namespace Obrotro.CMI.HotfixExtension.Wizard
                 }
 
                 // The node's Cmo must implement ICbo or this cast throws.
-                sb.Append(((ICbo)m_node.Cmo).Name);
+                sb.Append(m_node.Cmo.Name);
                 return sb.ToString();
             }
         }

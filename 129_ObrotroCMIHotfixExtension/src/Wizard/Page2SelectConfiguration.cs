@@ -90,7 +90,7 @@ namespace Obrotro.CMI.HotfixExtension.Wizard
                 string scopeFormat = LocalisedString.Load("Hotfix_Global_", "$ScopeFormatString");
                 // ScopeTree[0] is the subtree picked on Page1, or the first node passed to the
                 // wizard when that page is not shown.
-                m_tlblScope.UText = string.Format(scopeFormat, ((ICbo)m_compareWizard.ScopeTree[0].Cmo).Name);
+                m_tlblScope.UText = string.Format(scopeFormat, m_compareWizard.ScopeTree[0].Cmo.Name);
                 return;
             }
 

@@ -108,7 +108,7 @@ namespace Obrotro.CMI.HotfixExtension.Wizard
             {
                 CompareWizard m_compareWizard = (CompareWizard)WizardDialog;
                 string scopeFormat = LocalisedString.Load("Hotfix_Global_", "$ScopeFormatString");
-                m_tlblScope.UText = string.Format(scopeFormat, ((ICbo)m_compareWizard.ScopeTree[0].Cmo).Name);
+                m_tlblScope.UText = string.Format(scopeFormat, m_compareWizard.ScopeTree[0].Cmo.Name);
 
                 // The editor starts from the wizard's collection: the empty one from the
                 // constructor, or one Page2 loaded from a server or file.
