@@ -255,7 +255,7 @@ namespace ServerUtilisation
 				DataSet ds = new DataSet(RootElementName);
 				// The farm is a single selection, so only the first filtered entry is used. An
 				// empty selection throws here and ends up in the general handler below.
-				string farmName = ((ObjectSelection)Farm).FilteredSelection[0].Name;
+				string farmName = Farm.FilteredSelection[0].Name;
 				Database database = new Database(m_DB.ConnectionString, this);
 				database.CreateJob(farmName);
 
