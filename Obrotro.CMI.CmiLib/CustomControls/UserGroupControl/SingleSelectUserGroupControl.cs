@@ -83,7 +83,7 @@ namespace Obrotro.CMI.CmiLib.CustomControls.SingleSelectUserGroupControl
         private void OnBrowseClick(object sender, EventArgs e)
         {
             if (m_pickers.Count == 0) return;
-            CollectionOfIIdentity picked = ((IObjectPicker)m_pickers[0]).InvokeDialog(Handle);
+            CollectionOfIIdentity picked = m_pickers[0].InvokeDialog(Handle);
             if (picked == null || picked.Count == 0) return;
             SelectedObject = picked[0];
             if (ObjectSelectedEvent != null)

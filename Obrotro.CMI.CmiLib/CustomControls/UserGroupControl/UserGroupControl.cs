@@ -121,7 +121,7 @@ namespace Obrotro.CMI.CmiLib.CustomControls.UserGroupControl
                     entry.Tag = picker;
                     entry.Click += new EventHandler(OnPickerChosen);
                 }
-                m_list.SmallImageList = m_pickers.Count > 0 ? ((IObjectPicker)m_pickers[0]).ImageList : null;
+                m_list.SmallImageList = m_pickers.Count > 0 ? m_pickers[0].ImageList : null;
                 ShowObjects();
                 UpdateButtons();
             }
@@ -204,7 +204,7 @@ namespace Obrotro.CMI.CmiLib.CustomControls.UserGroupControl
         {
             if (m_pickers.Count == 1)
             {
-                Pick((IObjectPicker)m_pickers[0]);
+                Pick(m_pickers[0]);
             }
             else if (m_pickers.Count > 1)
             {
