@@ -323,8 +323,7 @@ namespace WFSConfiguration
                                 // ERR_USER_NOT_LOCALADMIN.
                                 if (!principal.IsInRole(WindowsBuiltInRole.Administrator))
                                 {
-                                    Exception notAdminError = new Exception(Properties.Resources.ERR_USER_NOT_LOCALADMIN);
-                                    throw notAdminError;
+                                    throw new Exception(Properties.Resources.ERR_USER_NOT_LOCALADMIN);
                                 }
                             }
                             else
@@ -332,8 +331,7 @@ namespace WFSConfiguration
                                 // GetLastWin32Error reads the error the failed logon left, so no
                                 // other native call may come between the logon and this line.
                                 int error = Marshal.GetLastWin32Error();
-                                Exception logonError = new System.ComponentModel.Win32Exception(error);
-                                throw logonError;
+                                throw new System.ComponentModel.Win32Exception(error);
                             }
 
                             if (phToken != IntPtr.Zero)
