@@ -255,10 +255,10 @@ namespace Obrotro.ObtaNo.Web.UI
 
                     // With a missing or empty handler the cell gets no onclick. Otherwise dpHide()
                     // runs before the handler code.
-                    if ((artmp.Count < 4) || (string.Compare(artmp[3].ToString(),"") ==0))
+                    if ((artmp.Count < 4) || (string.Compare(artmp[kIdxItemHandler].ToString(),"") ==0))
                         sOnClick = "";
                     else
-                        sOnClick = "onclick='dpHide();" + artmp[3] + "'";
+                        sOnClick = "onclick='dpHide();" + artmp[kIdxItemHandler] + "'";
 
                     // Check for child items, which get an arrow.
                     if (artmp.Count > kIdxItemChild && ((string)artmp[kIdxItemChild]).Length > 0 )
