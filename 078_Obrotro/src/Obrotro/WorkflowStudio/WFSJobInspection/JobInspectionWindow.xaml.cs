@@ -534,8 +534,7 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
             System.Management.Automation.Runspaces.RunspaceConfiguration rsConfig = System.Management.Automation.Runspaces.RunspaceConfiguration.Create();
             System.Management.Automation.PSSnapInException warning;
             rsConfig.AddPSSnapIn("Obrotro.WorkflowStudio.Core", out warning);
-            System.Management.Automation.Runspaces.Runspace invokeCommandRunspace = System.Management.Automation.Runspaces.RunspaceFactory.CreateRunspace(rsConfig);
-            return invokeCommandRunspace;
+            return System.Management.Automation.Runspaces.RunspaceFactory.CreateRunspace(rsConfig);
         }
 
         private void WorkflowInstanceTreeView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)

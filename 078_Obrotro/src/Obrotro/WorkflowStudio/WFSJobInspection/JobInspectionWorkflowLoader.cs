@@ -143,14 +143,12 @@ namespace Obrotro.WorkflowStudio.WFSJobInspection
         public override TextReader GetFileReader(string filePath)
         {
             // OpenOrCreate means a missing file is created empty instead of throwing.
-            StreamReader sr = new StreamReader(new FileStream(filePath, FileMode.OpenOrCreate));
-            return sr;            
+            return new StreamReader(new FileStream(filePath, FileMode.OpenOrCreate));
         }
 
         public override TextWriter GetFileWriter(string filePath)
         {
-            StreamWriter sw = new StreamWriter(new FileStream(filePath, FileMode.Create));
-            return sw;
+            return new StreamWriter(new FileStream(filePath, FileMode.Create));
         }
 
         protected override void OnEndLoad(bool successful, System.Collections.ICollection errors)
