@@ -65,8 +65,7 @@ namespace Obrotro.ObtaNo.Web
 
             // The stored text must parse as a Version, for example "6.0.0"; other text throws
             // here.
-            Version retVersion = new Version(farmVersion);
-            return retVersion;
+            return new Version(farmVersion);
         }
 
         // returns true if farm supports Xacom interface

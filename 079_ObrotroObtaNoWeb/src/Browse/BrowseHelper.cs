@@ -174,8 +174,7 @@ namespace Obrotro.ObtaNo.Web.Browse
             SqlParameter[] parameters;
             DBHelper db = new DBHelper();
             string query = GetReportListQueryAndParams(pid, compID, out parameters);
-            DataTable dt = db.ExecuteDataTable(CommandType.Text, query, parameters);
-            return dt;
+            return db.ExecuteDataTable(CommandType.Text, query, parameters);
         }
 
         /// <summary>
