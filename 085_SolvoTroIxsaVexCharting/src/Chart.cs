@@ -1304,8 +1304,7 @@ namespace SolvoTro.IxsaVex.Charting
 			{
 				Microsoft.Win32.RegistryKey hkLocalMachine = Microsoft.Win32.Registry.LocalMachine;
 				hkLocalMachine = hkLocalMachine.OpenSubKey(@"SOFTWARE\SolvoTro Technologies\IxsaVex\1.0");
-				object objRet =  hkLocalMachine.GetValue(valName);
-				return objRet;
+				return hkLocalMachine.GetValue(valName);
 			}
 			catch(Exception)
 			{ 

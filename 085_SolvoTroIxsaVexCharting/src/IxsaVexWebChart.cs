@@ -266,8 +266,7 @@ namespace SolvoTro.IxsaVex.Charting
 			{
 				RegistryKey regkey = Registry.LocalMachine; 
 				regkey = regkey.OpenSubKey("SOFTWARE\\SolvoTro Technologies\\IxsaVex\\1.0");
-				Object retVal = regkey.GetValue(valName);
-				return retVal;
+				return regkey.GetValue(valName);
 			}
 			catch(Exception)
 			{
