@@ -825,8 +825,7 @@ namespace Obrotro.WorkflowStudio.Services.Security
             {
                 string error = Resources.ERR_AccessCheckFailed + ex.Message;
                 TraceHelper.TraceException(SourceNameConstants.RUNTIME, System.Diagnostics.TraceEventType.Error, ex, 4312);		
-                ApplicationException appEx = new ApplicationException(error, ex);
-                throw appEx;
+                throw new ApplicationException(error, ex);
             }
             // -1 is reached only when the check produced no output. IsUserInRole treats anything
             // but 0 as not granted.
@@ -884,8 +883,7 @@ namespace Obrotro.WorkflowStudio.Services.Security
             {
                 string error = Resources.ERR_AccessCheckFailed + ex.Message;
                 TraceHelper.TraceException(SourceNameConstants.RUNTIME, System.Diagnostics.TraceEventType.Error, ex, 4312);		
-                ApplicationException appEx = new ApplicationException(error, ex);
-                throw appEx;
+                throw new ApplicationException(error, ex);
             }
             return (-1);
         }
