@@ -368,8 +368,7 @@ namespace ConfigurationLoggingReport
 			// append the file name directly.
 			string root1 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
 			String root2 = "\\Obrotro\\ReportCenter\\LDBSettings\\";
-			string root = root1 + root2;
-			return root;
+			return root1 + root2;
 		}
 
 		/// <summary>
