@@ -38,11 +38,11 @@ namespace Obrotro.CMI.DWExtension
             try
             {
                 // CoCreateInstance
-                Type t1 = typeof(MetaFrameCOM.MetaFrameFolderClass);
-                Guid g = t1.GUID;
+                Type folderClassType = typeof(MetaFrameCOM.MetaFrameFolderClass);
+                Guid g = folderClassType.GUID;
                 // With throwOnError true, a class id that cannot be resolved throws here and ends
                 // in the catch below.
-                Type type = t1.IsCOMObject ? Type.GetTypeFromCLSID(g, serverName, true) : t1;
+                Type type = folderClassType.IsCOMObject ? Type.GetTypeFromCLSID(g, serverName, true) : folderClassType;
                 object nextUnknownObj = Activator.CreateInstance(type);
                 MetaFrameCOM.IMetaFrameFolder folder = nextUnknownObj as MetaFrameCOM.IMetaFrameFolder;
 
@@ -75,13 +75,13 @@ namespace Obrotro.CMI.DWExtension
         /// Same remote creation, but sets no proxy security and no initialisation. Failures are
         /// traced and return null.
         /// </summary>
-        internal static object GetComObjectForServer(string serverName, Type t1)
+        internal static object GetComObjectForServer(string serverName, Type comClassType)
         {
             try
             {
                 // CoCreateInstance
-                Guid g = t1.GUID;
-                Type type = t1.IsCOMObject ? Type.GetTypeFromCLSID(g, serverName, true) : t1;
+                Guid g = comClassType.GUID;
+                Type type = comClassType.IsCOMObject ? Type.GetTypeFromCLSID(g, serverName, true) : comClassType;
                 return Activator.CreateInstance(type);
             }
             catch (Exception error)

@@ -870,14 +870,14 @@ namespace Obrotro.CMI.DWExtension
 
         public bool StartContextBasedFeatureLocalDiscovery(Obrotro.CMI.CmiInterface.Discovery.ILocalDiscoveryCallbacks callbacks, Obrotro.CMI.CmiInterface.Discovery.ILocalDiscoveryContext context)
         {
-            DateTime t1 = DateTime.Now;
+            DateTime startTime = DateTime.Now;
             try
             {
                 return m_discoveryManager.StartContextBasedFeatureLocalDiscovery(callbacks, context);
             }
             finally
             {
-                System.TimeSpan duration = DateTime.Now - t1;
+                System.TimeSpan duration = DateTime.Now - startTime;
                 Trace.WriteLine("DW: Local discovery time ms: " + duration.TotalMilliseconds);
             }
         }

@@ -584,9 +584,9 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Farm
                     {
                         DwTrace.Exception(ex);
                     }
-                    catch (ArgumentException ex2)
+                    catch (ArgumentException ex)
                     {
-                        DwTrace.Exception(ex2);
+                        DwTrace.Exception(ex);
                     }
                 }
             }
