@@ -1087,10 +1087,10 @@ namespace Obrotro.CMI.WIExt.Forms.Controls
                 if (IsWildCard)
                     Text = String.Empty;
 
-                string text1 = Text.Substring(0, SelectionStart);
-                string text2 = Text.Substring(SelectionStart + SelectionLength);
+                string textBeforeSelection = Text.Substring(0, SelectionStart);
+                string textAfterSelection = Text.Substring(SelectionStart + SelectionLength);
 
-                return text1 + newCharTyped + text2;
+                return textBeforeSelection + newCharTyped + textAfterSelection;
             }
 
             private TextBoxIpAddress Parent

@@ -80,8 +80,8 @@ namespace Obrotro.CMI.WIExt.WIForms.PNASessionDisplayOptions {
 			colors.Add(u_TrueColor);
 			// No depth checked means the server default is used. One or more checked gives false;
 			// for example, only 256 colours gives a count of 1.
-			int num = CountChecked(colors);
-			m_SessionConfig.ColorConfig.UseServerDefault = (num == 0) ? true : false;
+			int checkedCount = CountChecked(colors);
+			m_SessionConfig.ColorConfig.UseServerDefault = (checkedCount == 0) ? true : false;
 
 			m_SessionConfig.AudioConfig.Off = u_AudioNone.Checked;
 			m_SessionConfig.AudioConfig.Low = u_AudioLow.Checked;
@@ -93,9 +93,9 @@ namespace Obrotro.CMI.WIExt.WIForms.PNASessionDisplayOptions {
 			sounds.Add(u_AudioLow);
 			sounds.Add(u_AudioMedium);
 			sounds.Add(u_AudioHigh);
-			num = CountChecked(sounds);
+			checkedCount = CountChecked(sounds);
 			// Audio follows the same rule: with nothing checked, the server default applies.
-			m_SessionConfig.AudioConfig.UseServerDefault = (num == 0) ? true : false;
+			m_SessionConfig.AudioConfig.UseServerDefault = (checkedCount == 0) ? true : false;
 		}
 
 
@@ -244,12 +244,12 @@ namespace Obrotro.CMI.WIExt.WIForms.PNASessionDisplayOptions {
 		/// </summary>
 		private int CountChecked(ArrayList checkboxes)
 		{
-			int num = 0;
+			int checkedCount = 0;
 			foreach (CheckBox checkbox in checkboxes)
 			{
-				num = (checkbox.Checked) ? num + 1 : num;
+				checkedCount = (checkbox.Checked) ? checkedCount + 1 : checkedCount;
 			}
-			return num;
+			return checkedCount;
 		}
 
 

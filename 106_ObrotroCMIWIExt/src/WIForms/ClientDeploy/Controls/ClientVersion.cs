@@ -177,15 +177,15 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientDeploy.Controls
 		/// </summary>
 		internal bool RequiredFieldsFilled()
 		{
-			bool val = (!UIStringsHelper.IsTrimmedEmpty(u_filenameValue.Text));
+			bool fileNameFilled = (!UIStringsHelper.IsTrimmedEmpty(u_filenameValue.Text));
 
-			bool val2 = true;
+			bool versionFilled = true;
 			if(ShowVersion)
-				val2 = (!UIStringsHelper.IsTrimmedEmpty(u_versionValue.Text));
+				versionFilled = (!UIStringsHelper.IsTrimmedEmpty(u_versionValue.Text));
 
-			bool val3 = (!UIStringsHelper.IsTrimmedEmpty(u_classidValue.Text));
+			bool classIdFilled = (!UIStringsHelper.IsTrimmedEmpty(u_classidValue.Text));
 
-			return (val && val2 && val3);
+			return (fileNameFilled && versionFilled && classIdFilled);
 		}
 
 		#endregion
