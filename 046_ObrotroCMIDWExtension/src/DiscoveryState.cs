@@ -181,7 +181,7 @@ namespace Obrotro.CMI.DWExtension
         {
             // The farm is found by the top-level node's name. For an unknown farm GetFarm returns
             // null and that null is passed on.
-            return AddCmoIfNecessary(node, GetFarm(((ICbo)topLevelNode.Cmo).Name));
+            return AddCmoIfNecessary(node, GetFarm(topLevelNode.Cmo.Name));
         }
 
         public void DeleteStructuredCmos(CollectionOfICmo cmos)
@@ -285,8 +285,8 @@ namespace Obrotro.CMI.DWExtension
                         if (!ok)
                         {
                             StringCollection errorDetails = new StringCollection();
-                            errorDetails.Add(LocalisedString.Load("$FarmPermissionsDiscoveryErrorDetails", ((ICbo)farmNode.Cmo).Name));
-                            m_extension.Framework.AddDiscoveryError(LocalisedString.Load("$FarmPermissionsDiscoveryError", ((ICbo)farmNode.Cmo).Name), errorDetails, ErrorType.Error);
+                            errorDetails.Add(LocalisedString.Load("$FarmPermissionsDiscoveryErrorDetails", farmNode.Cmo.Name));
+                            m_extension.Framework.AddDiscoveryError(LocalisedString.Load("$FarmPermissionsDiscoveryError", farmNode.Cmo.Name), errorDetails, ErrorType.Error);
                         }
                         else
                         {
@@ -309,7 +309,7 @@ namespace Obrotro.CMI.DWExtension
                         }
                         bool more = false;
                         // The callback runs once per farm. The value returned in more is not read.
-                        discoveryCallback(farmNode, m_discoveryDataCollector.GetUnstructuredCmosFor(((ICbo)farmNode.Cmo).Name), out more);
+                        discoveryCallback(farmNode, m_discoveryDataCollector.GetUnstructuredCmosFor(farmNode.Cmo.Name), out more);
                     }
                     catch (NotSupportedException notsup)
                     {
@@ -321,8 +321,8 @@ namespace Obrotro.CMI.DWExtension
                         #region Unexpected Exception Handling
                         StringCollection errorDetails = new StringCollection();
                         errorDetails.Add(exp.Message);
-                        m_extension.Framework.AddDiscoveryError(LocalisedString.Load("$FarmDiscoveryError", ((ICbo)farmNode.Cmo).Name), errorDetails, ErrorType.Error);
-                        DwTrace.WriteLine("Error Initialising Farm " + ((ICbo)farmNode.Cmo).Name);
+                        m_extension.Framework.AddDiscoveryError(LocalisedString.Load("$FarmDiscoveryError", farmNode.Cmo.Name), errorDetails, ErrorType.Error);
+                        DwTrace.WriteLine("Error Initialising Farm " + farmNode.Cmo.Name);
                         DwTrace.Exception(exp);
                         #endregion
                     }
@@ -412,7 +412,7 @@ namespace Obrotro.CMI.DWExtension
             }
             ICmo addedCmo = null;
 
-            switch (((ICbo)node.Cmo).CboType.Name)
+            switch (node.Cmo.CboType.Name)
             {
                 case "SERVERFOLDER":
                     AddServerFolder(node, farmCmo);
@@ -442,7 +442,7 @@ namespace Obrotro.CMI.DWExtension
                 return;
             }
 
-            if ("FARM" == ((ICbo)parent.Cmo).CboType.Name)
+            if ("FARM" == parent.Cmo.CboType.Name)
             {
                 var farmCmo = new Obrotro.CMI.DWExtension.CmoTypes.Farm.Cmo(parent.Cmo, m_extension, this);
                 var farm = new CmoTreeNode(farmCmo);
@@ -464,7 +464,7 @@ namespace Obrotro.CMI.DWExtension
             }
 
             // Children of a ZONEFOLDER are not visited.
-            if (!(((ICbo)parent.Cmo).CboType.Name.Equals("ZONEFOLDER")))
+            if (!(parent.Cmo.CboType.Name.Equals("ZONEFOLDER")))
             {
                 foreach (CmoTreeNode child in parent.Children)
                 {
@@ -879,7 +879,7 @@ namespace Obrotro.CMI.DWExtension
             internal void AddStructuredFarmTreeNode(CmoTreeNode farmNode)
             {
                 // When two farms share a name, the last one added wins.
-                m_CmoTrees[((ICbo)farmNode.Cmo).Name] = farmNode;
+                m_CmoTrees[farmNode.Cmo.Name] = farmNode;
             }
 
             internal void AddUnstructuredCmoTreeNode(string farm, CmoTreeNode node)

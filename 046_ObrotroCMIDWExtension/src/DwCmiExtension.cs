@@ -217,7 +217,7 @@ namespace Obrotro.CMI.DWExtension
 
             m_discoveryManager = new FeatureDiscoveryManager(this, m_framework, m_productGuid);
 
-            foreach (IConnectionService connectionService in (Framework as ICmiFramework3).GetServices(typeof(IConnectionService)))
+            foreach (IConnectionService connectionService in Framework.GetServices(typeof(IConnectionService)))
             {
                 if (connectionService.ProviderExtensionsGuid == m_productGuid)
                 {
@@ -225,7 +225,7 @@ namespace Obrotro.CMI.DWExtension
                 }
             }
 
-            foreach (IBasicDataService basicDataService in (Framework as ICmiFramework3).GetServices(typeof(IBasicDataService)))
+            foreach (IBasicDataService basicDataService in Framework.GetServices(typeof(IBasicDataService)))
             {
                 if (basicDataService.ProviderExtensionsGuid == m_productGuid)
                 {

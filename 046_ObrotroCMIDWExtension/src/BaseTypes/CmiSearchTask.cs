@@ -36,7 +36,7 @@ namespace Obrotro.CMI.DWExtension.BaseTypes
             // The context must implement IServiceProvider or the cast throws. The as-casts yield
             // null on a missing service or a different type, so derived Search must allow null for
             // sps, queryCmos and extension.
-            ISearchProgressService sps      = ((IServiceProvider)ctx).GetService(typeof(ISearchProgressService)) as ISearchProgressService;
+            ISearchProgressService sps      = ctx.GetService(typeof(ISearchProgressService)) as ISearchProgressService;
             CollectionOfICmo       queryCmos = ctx.Roots.GetRoots(extension) as CollectionOfICmo;
             DWCmiExtension          theExtension = extension as DWCmiExtension;
             return Search(sps, queryCmos, theExtension);

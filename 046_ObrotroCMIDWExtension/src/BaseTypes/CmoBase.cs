@@ -54,7 +54,7 @@ namespace Obrotro.CMI.DWExtension.BaseTypes
 		{
 			// Needs CmoTreeNode to be set. The cast throws unless DiscoveryManager is a
 			// BaseDiscoveryManager.
-			Extension.Framework.NavigateToPath(((BaseDiscoveryManager)Extension.DiscoveryManager).GetPathForNode(m_CmoTreeNode), null);
+			Extension.Framework.NavigateToPath(Extension.DiscoveryManager.GetPathForNode(m_CmoTreeNode), null);
 		}
 
 		public virtual CmoTreeNode CmoTreeNode
@@ -74,7 +74,7 @@ namespace Obrotro.CMI.DWExtension.BaseTypes
 			get
 			{
                 // Null while the object has no tree node.
-                return m_CmoTreeNode != null ? ((BaseDiscoveryManager)m_extension.DiscoveryManager).GetPathForNode(m_CmoTreeNode) : null;
+                return m_CmoTreeNode != null ? m_extension.DiscoveryManager.GetPathForNode(m_CmoTreeNode) : null;
 			}
 		}
 

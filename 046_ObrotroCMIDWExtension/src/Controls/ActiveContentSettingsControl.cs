@@ -396,10 +396,10 @@ namespace Obrotro.CMI.DWExtension.Controls
                     u_ScaleFactorComboBox.SelectedIndex = MetricScale.IndexOf(value.ScaleFactor);
                     // This is the inverse of the getter. For example, 5400 % 3600 = 1800, and 1800
                     // / 60 = 30 minutes. Any leftover seconds below a whole minute are dropped.
-                    u_RefreshIntervalMinutes.Value = (int)(value.RefreshInterval % 3600) / 60;
+                    u_RefreshIntervalMinutes.Value = (value.RefreshInterval % 3600) / 60;
                     // For example, 5400 / 3600 = 1 hour. The designer caps hours at 48 and minutes
                     // at 59.
-                    u_RefreshIntervalHours.Value = (int)(value.RefreshInterval / 3600);
+                    u_RefreshIntervalHours.Value = value.RefreshInterval / 3600;
 
 
                 }

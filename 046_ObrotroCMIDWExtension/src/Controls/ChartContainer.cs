@@ -2373,7 +2373,7 @@ namespace Obrotro.CMI.DWExtension.Controls
 				m_IgnoreComboBoxEvents = false;
 				return null;
 			}
-			ArrayList instancesList = new ArrayList((ICollection) instances );
+			ArrayList instancesList = new ArrayList(instances );
 			instancesList.Sort();
 			u_InstanceComboBox.Items.AddRange( instancesList.ToArray() ); 
 

@@ -347,7 +347,7 @@ namespace Obrotro.CMI.DWExtension.Forms
             {
                 // Find the parent Farm CMO for this CMO and return it's Name property
                 farmGoid = CmoHelper.GetFarmNameFromServerFolderGoid(serverCmo);
-                serverCmoTreeNode = (CmoTreeNode)CmoHelper.GetTreeNodeForTopLevelServerFolderCmo(serverCmo,extension);
+                serverCmoTreeNode = CmoHelper.GetTreeNodeForTopLevelServerFolderCmo(serverCmo,extension);
             }
             
             // Falls back to the first discovered farm. With no farms at all, farmGoid stays empty

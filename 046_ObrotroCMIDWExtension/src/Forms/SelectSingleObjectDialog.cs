@@ -56,7 +56,7 @@ namespace Obrotro.CMI.DWExtension.Forms
             //
             m_extension = extension;
             // Becomes null if the framework does not implement ICmiFramework2.
-            u_cmoSelector.Framework = extension.Framework as ICmiFramework2;
+            u_cmoSelector.Framework = extension.Framework;
             u_cmoSelector.RootNodes = rootNodes;
             u_cmoSelector.CboTypes = cmoTypes;
             // Selector changes are relayed through this dialog's own SelectedNodeChanged event.

@@ -18,7 +18,7 @@ namespace Obrotro.CMI.DWExtension.Types
 
             if (goids.Length == 3)
             {
-                return (string)goids[1];
+                return goids[1];
             }
 
             else return string.Empty;

@@ -144,7 +144,7 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
                 {
                     // Only the clone is renamed and saved, so m_sdkObject keeps the old name even
                     // after a successful save.
-                    MonitoringProfile newProf = SdkObject.Clone() as MonitoringProfile; // don't save anything until rename is successful
+                    MonitoringProfile newProf = SdkObject.Clone(); // don't save anything until rename is successful
                     newProf.Name = newName;
                     newProf.Save();
 

@@ -302,7 +302,7 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
         {
             foreach (CmoTreeNode cmoTreeNode in this.CmoTreeNode.Children)
             {
-                if (cmoTreeNode.Cmo is MonitoringProfileFolderCmo && ((ICbo)cmoTreeNode.Cmo).Name == newName)
+                if (cmoTreeNode.Cmo is MonitoringProfileFolderCmo && cmoTreeNode.Cmo.Name == newName)
                 {
                     return true;
                 }
@@ -715,7 +715,7 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
                 return -1;
             }
 
-            return Name.CompareTo(((ICbo)cmo).Name);
+            return Name.CompareTo(cmo.Name);
         }
 
         #endregion ICompare interface

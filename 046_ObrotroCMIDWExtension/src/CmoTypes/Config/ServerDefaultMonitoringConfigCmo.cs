@@ -511,7 +511,7 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
             if ((updatedGroupIdHint & 1) > 0)
             {
                  // Update PL Node for ServersCmo name and number of servers
-                ((Obrotro.CMI.CmiLib.DiscoveryManager.BaseDiscoveryManager)Extension.DiscoveryManager).NoteCmoChanged(this, NotificationFlags.RefreshView | NotificationFlags.UpdatePresentationList);
+                Extension.DiscoveryManager.NoteCmoChanged(this, NotificationFlags.RefreshView | NotificationFlags.UpdatePresentationList);
             } // if ((updatedGroupIdHint & 1) > 0)
         } // Update
         #endregion

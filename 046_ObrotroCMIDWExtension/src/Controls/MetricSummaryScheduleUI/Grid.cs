@@ -1421,7 +1421,7 @@ namespace Obrotro.CMI.DWExtension.Controls.MetricSummaryScheduleUI
             /// </summary>
             public void Remove(Cell value)
             {
-                Cell cell = (Cell)value;
+                Cell cell = value;
                 
                 // update cell selected property
                 value.Selected = false;

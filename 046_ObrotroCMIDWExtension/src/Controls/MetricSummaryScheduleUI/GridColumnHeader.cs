@@ -67,7 +67,7 @@ namespace Obrotro.CMI.DWExtension.Controls.MetricSummaryScheduleUI
 			{
 				// An empty column returns null, so SelectAllCells does nothing.
 				if (cells.Count > 0)
-					return cells[0] as Cell;
+					return cells[0];
 				
 				return null;
 			}
@@ -78,7 +78,7 @@ namespace Obrotro.CMI.DWExtension.Controls.MetricSummaryScheduleUI
 			get
 			{
 				if (cells.Count > 0)
-					return cells[cells.Count - 1] as Cell;
+					return cells[cells.Count - 1];
 				
 				return null;
 			}

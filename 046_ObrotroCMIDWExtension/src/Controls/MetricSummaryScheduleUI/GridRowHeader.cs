@@ -69,7 +69,7 @@ namespace Obrotro.CMI.DWExtension.Controls.MetricSummaryScheduleUI
 			{
 				// An empty row returns null, so SelectAllCells does nothing.
 				if (cells.Count > 0)
-					return cells[0] as Cell;
+					return cells[0];
 				
 				return null;
 			}
@@ -80,7 +80,7 @@ namespace Obrotro.CMI.DWExtension.Controls.MetricSummaryScheduleUI
 			get
 			{
 				if (cells.Count > 0)
-					return cells[cells.Count - 1] as Cell;
+					return cells[cells.Count - 1];
 				
 				return null;
 			}

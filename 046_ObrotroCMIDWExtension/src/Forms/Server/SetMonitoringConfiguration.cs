@@ -31,7 +31,7 @@ namespace Obrotro.CMI.DWExtension.Forms.Server
             m_farmCmo = farmCmo;
             // The selector needs ICmiFramework2, so the extension's framework must implement it or
             // the cast throws.
-            u_profileSelector.Framework = (ICmiFramework2)farmCmo.Extension.Framework;
+            u_profileSelector.Framework = farmCmo.Extension.Framework;
             // setup the profile selector
             if (m_farmCmo.DiscoveredObjectsLookup.TopLevelMonitoringProfileFolderCmo != null)
             {

@@ -79,7 +79,7 @@ namespace Obrotro.CMI.DWExtension.Tasks.ActiveContent
                     // Worked example: offset 0 gives 5500 - 0 - 3 = 5497 and offset 2 gives 5495.
                     // Later-created tasks therefore sort lower, and all of them stay below
                     // CustomMetrics.
-                    return ((int) TopLevelTaskPriority.CustomMetrics) - priorityOffset - 3;
+                    return TopLevelTaskPriority.CustomMetrics - priorityOffset - 3;
                 }
             }
 

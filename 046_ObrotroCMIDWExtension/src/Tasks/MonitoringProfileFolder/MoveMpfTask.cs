@@ -184,7 +184,7 @@ namespace Obrotro.CMI.DWExtension.Tasks.MonitoringProfileFolder
                     {
                         foreach (CmoTreeNode cfNode in m_NodesToMove)
                         {
-                            if (((ICbo)cfNode.Cmo).Name == ((ICbo)cmo).Name)
+                            if (cfNode.Cmo.Name == cmo.Name)
                             {
                                 dialog.OKButtonEnabled = false;
                                 return;
