@@ -682,11 +682,11 @@ namespace Obrotro.CMI.ReportCentreExtension
 			editor.Text						= LocalisedString.Load("ReportCentre_Global_", "$Schedule_Editor_Title", Name);
 			editor.Size						= new Size(400,480);
 
-			editor.AddPage(new SelectSpecification((Context)localContext));		// pages 0
-			editor.AddPage(new SchedulePeriod((Context)localContext));			// page 1
-			editor.AddPage(new Password((Context)localContext));					// page 2
-			editor.AddPage(new ScheduleName((Context)localContext));				// page 3
-			editor.AddPage(new Summary((Context)localContext));					// page 4
+			editor.AddPage(new SelectSpecification(localContext));		// pages 0
+			editor.AddPage(new SchedulePeriod(localContext));			// page 1
+			editor.AddPage(new Password(localContext));					// page 2
+			editor.AddPage(new ScheduleName(localContext));				// page 3
+			editor.AddPage(new Summary(localContext));					// page 4
 
 			Cursor.Current					= Cursors.Default;
 
@@ -737,7 +737,7 @@ namespace Obrotro.CMI.ReportCentreExtension
 					Obrotro.WinFormsControls.Forms.CtxMessageBox.Show(text, caption, Obrotro.WinFormsControls.Forms.CtxButton.OK, MessageBoxIcon.Warning);
 					return;
 				}
-				wizard.AddWizardPage(new UI.Wizard.WizardPage(new SelectSpecification((Context)localContext)));			// pages 0
+				wizard.AddWizardPage(new UI.Wizard.WizardPage(new SelectSpecification(localContext)));			// pages 0
 			}
 			else
 			{
@@ -746,10 +746,10 @@ namespace Obrotro.CMI.ReportCentreExtension
 				localContext.Schedule.Job	= new Job(spec);
 			}
 
-			wizard.AddWizardPage(new UI.Wizard.WizardPage(new SchedulePeriod((Context)localContext)));			// page 1
-			wizard.AddWizardPage(new UI.Wizard.WizardPage(new Password((Context)localContext)));					// page 2
-			wizard.AddWizardPage(new UI.Wizard.WizardPage(new ScheduleName((Context)localContext)));				// page 3
-			wizard.AddWizardPage(new UI.Wizard.WizardPage(new Summary((Context)localContext)));					// page 4
+			wizard.AddWizardPage(new UI.Wizard.WizardPage(new SchedulePeriod(localContext)));			// page 1
+			wizard.AddWizardPage(new UI.Wizard.WizardPage(new Password(localContext)));					// page 2
+			wizard.AddWizardPage(new UI.Wizard.WizardPage(new ScheduleName(localContext)));				// page 3
+			wizard.AddWizardPage(new UI.Wizard.WizardPage(new Summary(localContext)));					// page 4
 
 			Cursor.Current					= Cursors.Default;
 

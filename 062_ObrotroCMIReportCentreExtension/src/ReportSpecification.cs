@@ -150,7 +150,7 @@ namespace Obrotro.CMI.ReportCentreExtension
                 if (name == m_Assembly.Name)
                 {
                     ass = CMOTypes.ReportType.
-                        Librarian.GetAssembly(m_Assembly) as Assembly;
+                        Librarian.GetAssembly(m_Assembly);
                     if (ass != null)
                     {
                         Type t = ass.GetType(typeName);
@@ -342,7 +342,7 @@ namespace Obrotro.CMI.ReportCentreExtension
             BinaryFormatter bf = new BinaryFormatter ();
 
             Serialisation.DeserialisationHelper dh = new Serialisation.DeserialisationHelper ();
-            bf.Binder = ( SerializationBinder ) dh;
+            bf.Binder = dh;
 
             //Have the deserialisation helper check the assembly
             //version of the deserialised types

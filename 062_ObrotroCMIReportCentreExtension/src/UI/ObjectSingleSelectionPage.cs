@@ -335,7 +335,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI
 		{
 			set
 			{
-				m_Object = (Obrotro.CMI.ReportCentre.Interface.IReportType)value;
+				m_Object = value;
 			}
 		}
 

@@ -127,7 +127,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Job
 			// zero, uses the many-jobs prompt with the number.
 			if (cmos.Count == 1)
 			{
-				string messageText = string.Format(LocalisedString.Load("ReportCentre_Task_", "$DeleteOneJobPrompt"), ((ICbo)cmos[0]).Name);
+				string messageText = string.Format(LocalisedString.Load("ReportCentre_Task_", "$DeleteOneJobPrompt"), cmos[0].Name);
 				result = Obrotro.WinFormsControls.Forms.CtxMessageBox.Show(
 					messageText, 
 					LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"), 
@@ -237,7 +237,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Job
 			Obrotro.WinFormsControls.Forms.CtxButton result;
 			if (cmos.Count == 1)
 			{
-				string messageText = string.Format(LocalisedString.Load("ReportCentre_Task_", "$CancelOneJobPrompt"), ((ICbo)cmos[0]).Name);
+				string messageText = string.Format(LocalisedString.Load("ReportCentre_Task_", "$CancelOneJobPrompt"), cmos[0].Name);
 				result = Obrotro.WinFormsControls.Forms.CtxMessageBox.Show(
 					messageText, 
 					LocalisedString.Load("ReportCentre_Global_", "$MessageDialogCaption"), 

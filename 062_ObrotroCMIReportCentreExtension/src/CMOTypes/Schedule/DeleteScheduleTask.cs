@@ -179,7 +179,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Schedule
                 foreach (Cmo cmo in cmos)
                 {
                     ReportSchedule.Delete(cmo.Name);
-                    cmosAffected.Add(cmo as ICmo);
+                    cmosAffected.Add(cmo);
                 }
 
                 // Once the loop finishes, cmosAffected holds every selection, so this test fails

@@ -190,7 +190,7 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Spec
                         // schedules and its list entry.
                         if (cmo.Specification.DeleteFile())
                         {
-                            cmosAffected.Add(cmo as ICmo);
+                            cmosAffected.Add(cmo);
 
                             // Remove the Schedule File
                             // Find schedule information based on command line

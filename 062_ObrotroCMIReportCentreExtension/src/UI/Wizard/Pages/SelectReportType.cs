@@ -165,7 +165,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard.Pages
             {
                 // Wrapping each page in Arguments is what lets the next rebuild recognise and
                 // remove these pages.
-                Arguments nextArgument = new Arguments((Context)this.SpecContext, nextMarshalledPage);
+                Arguments nextArgument = new Arguments(this.SpecContext, nextMarshalledPage);
                 WizardPage wizardarg = new WizardPage(nextArgument);
 
                 wizardarg.PageStepIndent = 2;
@@ -196,7 +196,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard.Pages
             SizeF fontSize = gfx.MeasureString(u_descriptionLabel.UText, u_descriptionLabel.Font, u_descriptionLabel.Width);
 
             // The height of the font in pixels.
-            int pixelHeight = fontSize.ToSize().Height + (int)u_descriptionLabel.Font.Height / 2;
+            int pixelHeight = fontSize.ToSize().Height + u_descriptionLabel.Font.Height / 2;
 
             // Hack 2 to compensate for font metric differences in different languages.
             pixelHeight += 2;

@@ -211,7 +211,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard.Pages
             // state update.
             foreach (WizardPage page in m_wizard.Pages)
             {
-                WizardPage wizardPage = (WizardPage)page;
+                WizardPage wizardPage = page;
                 if (wizardPage.EditorPage is Arguments ||
                     wizardPage.EditorPage is SetReportParameters ||
                     wizardPage.EditorPage is PublishingOptions ||

@@ -215,7 +215,7 @@ namespace Obrotro.CMI.ReportCentreExtension.UI.Wizard.SchedulePages
         u_descriptionLabel.CreateGraphics().
         MeasureString(u_descriptionLabel.UText,u_descriptionLabel.Font,u_descriptionLabel.Width).
         ToSize().Height +
-        (int)(u_descriptionLabel.Font.Height/2);
+        (u_descriptionLabel.Font.Height/2);
 		
       // Calculate some boundaries
       int groupOverhead = u_descriptionGroupBox.Height - u_descriptionPanel.Height;
