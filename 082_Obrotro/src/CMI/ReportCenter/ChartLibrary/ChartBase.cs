@@ -270,13 +270,13 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary
                         // than 2, the result is 10 ticks at 1 h.
                         if (preferedTicks - tickCount < previousTickCount - preferedTicks || index == 0)
                         {
-                            reportEnd = reportStart.AddHours((double)hours);
+                            reportEnd = reportStart.AddHours(hours);
                             majorTickCount = (int)tickCount;
                             minorTickCount = (int)hourMinorTicks[index];
                             break;
                         }
 
-                        reportEnd = reportStart.AddHours((double)previousHours);
+                        reportEnd = reportStart.AddHours(previousHours);
                         majorTickCount = (int)previousTickCount;
                         minorTickCount = (int)hourMinorTicks[index - 1];
                         break;
@@ -315,13 +315,13 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary
                 {
                     if (preferedTicks - tickCount < previousDayTickCount - preferedTicks || dayIndex == 0)
                     {
-                        reportEnd = reportStart.AddDays((double)days);
+                        reportEnd = reportStart.AddDays(days);
                         majorTickCount = (int)tickCount;
                         minorTickCount = GetDayMinorTickValue(dayMinorTicks, dayIndex, days);
                         break;
                     }
 
-                    reportEnd = reportStart.AddDays((double)previousDays);
+                    reportEnd = reportStart.AddDays(previousDays);
                     majorTickCount = (int)previousDayTickCount;
                     minorTickCount = GetDayMinorTickValue(dayMinorTicks, dayIndex - 1, previousDays);
                     break;

@@ -183,7 +183,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
             //
             m_GSChart.Chart.Grid.Axis3DX.AxisMode = SolvoTro.IxsaVex.Charting.AxisMode.Default;
             m_GSChart.Chart.Grid.Axis3DX.LabelProperties.Font = new System.Drawing.Font("Arial", 10F);
-            ((SolvoTro.IxsaVex.Charting.AxisLinear)m_GSChart.Chart.Grid.Axis3DX).MajorTickInterval = 1;
+            m_GSChart.Chart.Grid.Axis3DX.MajorTickInterval = 1;
             //
             // Chart.Grid.Axis3DY
             //
@@ -361,7 +361,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
                 // The text starts 5 pixels right of the line, halfway up the value range.
                 PointF p2 = new PointF(x + m_GSChart.Chart.Grid.Location.X + 5, m_GSChart.Chart.Grid.AxisY.TransformPoint(maxYDataValue / 2) + m_GSChart.Chart.Grid.Location.Y);
                 SolidBrush brush = new SolidBrush(Color.Black);
-                e.Graphics.DrawString(text, (Font)m_GSChart.Chart.Grid.AxisX.LabelProperties.Font, brush, p2);
+                e.Graphics.DrawString(text, m_GSChart.Chart.Grid.AxisX.LabelProperties.Font, brush, p2);
             }
         }
         /// <summary>

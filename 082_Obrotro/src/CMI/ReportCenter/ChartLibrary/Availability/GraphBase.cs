@@ -288,10 +288,10 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability
 			// Needs majorTicks > 0, or the long division throws. Integer division truncates, so
 			// the last label can fall short of end. For example, a span of 10 ticks with 3 major
 			// ticks gives a slice of 3 and labels at 0, 3, 6 and 9.
-			long slice = ((long)(end.Ticks - start.Ticks) / (long)(majorTicks));
+			long slice = ((end.Ticks - start.Ticks) / majorTicks);
 			for (int i = 0; i <= majorTicks; i++)
 			{
-				long value = (long)(slice * i);
+				long value = slice * i;
 				String label = start.AddTicks(value).ToString (timeLabelFormatString);
 				m_GSChart.Chart.Grid.AxisY.SetUserLabel(value, label);
 				timeLabelList.Add (label);
@@ -368,7 +368,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Availability
 				// default colour.
 				if (data.SlaPercentage < requiredSlaLevel)
 				{
-					label.TextFormat.Color = (Color)ConfigurationBase.FailedSlaLabelColor;
+					label.TextFormat.Color = ConfigurationBase.FailedSlaLabelColor;
 				}
 				// The unknown share is shown only for Application.GraphData, and only when it is
 				// at least 0.005. Below that it would print as 0.00 with the "0.00" format.

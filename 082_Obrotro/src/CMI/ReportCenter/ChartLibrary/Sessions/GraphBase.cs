@@ -399,7 +399,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Sessions
             }
 
             // Determine and set the left margin offset to allow the axisY labels to fit properly
-            int marginLeft = (int)m_Graphics.MeasureString(axisYMax.ToString(m_GSChart.Chart.Grid.AxisY.LabelFormatMask), m_Configuration.ChartFont).ToSize().Width;
+            int marginLeft = m_Graphics.MeasureString(axisYMax.ToString(m_GSChart.Chart.Grid.AxisY.LabelFormatMask), m_Configuration.ChartFont).ToSize().Width;
             // Measured on axisYMax with the axis's own format mask, taking that as the widest Y
             // label. The extra 20 pixels leave room for the ticks and spacing.
             m_GSChart.Chart.Grid.MarginAxisLeft = marginLeft + 20;
