@@ -62,7 +62,7 @@ namespace Obrotro.CMI.WIExt.Cmo.GeneralTasks
             m_configTransaction.CreateCheckpoint();
 
             SecureClientAccessWizard settings = 
-                new SecureClientAccessWizard((m_site as ICbo).Name, m_configTransaction, new PropertyDialog.CommitDelegate(Commit));
+                new SecureClientAccessWizard(m_site.Name, m_configTransaction, new PropertyDialog.CommitDelegate(Commit));
             HelpExtender<HelpTopic>.RegisterActiveForm(settings, framework);
             // Modal; Commit can run several times before this returns.
             settings.ShowDialog();

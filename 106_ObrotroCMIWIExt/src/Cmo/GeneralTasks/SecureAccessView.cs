@@ -32,7 +32,7 @@ namespace Obrotro.CMI.WIExt.Cmo.GeneralTasks
             // Any extension other than WIExtension produces no control.
             if (wiExtension != null)
             {
-                result = new SecureAccessPane((ICmiFramework2)wiExtension.Framework, cmo);
+                result = new SecureAccessPane(wiExtension.Framework, cmo);
             }
             
             return result;

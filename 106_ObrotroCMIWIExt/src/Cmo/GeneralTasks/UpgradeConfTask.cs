@@ -147,7 +147,7 @@ namespace Obrotro.CMI.WIExt.Cmo.GeneralTasks
                             foreach (IPNAClientConfiguration clientConfig in pnaConfiguration.ClientConfigurations)
                             {
                                 string configText;
-                                ((IConfigurationBase)clientConfig).ExportConfiguration(out configText);
+                                clientConfig.ExportConfiguration(out configText);
                                 // The client configuration name is used unchanged as the file
                                 // name, unlike the site folder name.
                                 string filename = siteDir + Path.DirectorySeparatorChar + clientConfig.Name;

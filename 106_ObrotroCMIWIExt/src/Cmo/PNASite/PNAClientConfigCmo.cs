@@ -354,7 +354,7 @@ namespace Obrotro.CMI.WIExt.Cmo.PNASite
 			Tasks = tasks;
 			// Notifies the framework on every rebuild, including the lazy first build from the
 			// Tasks getter, so menus and views show the new list.
-			this.ParentSite.Extension.Framework.NoteCmoChanged((ICmo)this,NotificationFlags.Menus | NotificationFlags.Views);
+			this.ParentSite.Extension.Framework.NoteCmoChanged(this,NotificationFlags.Menus | NotificationFlags.Views);
 		}
 
 		#region events

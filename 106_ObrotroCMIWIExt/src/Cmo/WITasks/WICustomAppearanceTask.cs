@@ -56,11 +56,11 @@ namespace Obrotro.CMI.WIExt.Cmo.WITasks
             // wiSite.Version. Versions 5.0 and later get the 5.0 form.
             if (wiConfiguration.Version.MajorMinor.GreaterThanOrEqual(MajorMinorVersion.WI50))
             {
-                form = new CustomiseAppearanceForm50(wiSite.Name, (ITransaction)transaction);
+                form = new CustomiseAppearanceForm50(wiSite.Name, transaction);
             }
             else
             {
-                form = new CustomiseAppearanceForm(wiSite.Name, (ITransaction)transaction);
+                form = new CustomiseAppearanceForm(wiSite.Name, transaction);
             }
 
             HelpExtender<HelpTopic>.RegisterActiveForm(form, framework);

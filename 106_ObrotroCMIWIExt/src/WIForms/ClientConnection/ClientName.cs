@@ -72,7 +72,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientConnection
 
         private void PopulateFromData()
         {
-            u_overrideIcaClientname.Checked = (ClientConfig as IClientConnectionConfiguration45).OverrideIcaClientname;
+            u_overrideIcaClientname.Checked = ClientConfig.OverrideIcaClientname;
 
             // Runs after the checkbox is loaded, since the warning depends on its state.
             UpdateControlStates();

@@ -64,35 +64,35 @@ namespace Obrotro.CMI.WIExt.WIForms.GuidedConfiguration
             AllPagesList[PageKey.AGE] = new AGEPage(m_Site.Version.MajorMinor);
 
             // Select all the mandatory pages
-            AddPage((IWizardPage)AllPagesList[PageKey.WELCOME]);
-            AddPage((IWizardPage)AllPagesList[PageKey.PrimaryFarm]);
+            AddPage(AllPagesList[PageKey.WELCOME]);
+            AddPage(AllPagesList[PageKey.PrimaryFarm]);
 
             // The authentication and domain restriction pages are added only for sites whose auth
             // point is IAuthPointWI.
             if (m_Site.AuthPoint is IAuthPointWI)
             {
-                AddPage((IWizardPage)AllPagesList[PageKey.AuthenticationMethod]);
-                AddPage((IWizardPage)AllPagesList[PageKey.DomainRestriction]);
+                AddPage(AllPagesList[PageKey.AuthenticationMethod]);
+                AddPage(AllPagesList[PageKey.DomainRestriction]);
             }
 
             // The site layout page needs both version WI50 or later and a XenApp site.
             if (m_Site.Version.MajorMinor.GreaterThanOrEqual(MajorMinorVersion.WI50) &&
                     m_Site.Type == SiteType.XenApp)
             {
-                AddPage((IWizardPage)AllPagesList[PageKey.SiteLayout]);
+                AddPage(AllPagesList[PageKey.SiteLayout]);
             }
 
             if (m_Site.Version.MajorMinor.GreaterThanOrEqual(MajorMinorVersion.WI45))
             {
                 if (m_Site.Type == SiteType.XenApp || m_Site.Type == SiteType.XenDesktop)
                 {
-                    AddPage((IWizardPage)AllPagesList[PageKey.RADE]);
+                    AddPage(AllPagesList[PageKey.RADE]);
                 }
             }
 
             AllPagesList[PageKey.Summary] = new SummaryPage();
             // Summary is added last of the pages this method selects.
-            AddPage((IWizardPage)AllPagesList[PageKey.Summary]);
+            AddPage(AllPagesList[PageKey.Summary]);
         }
 
         internal void UpdateOptionalAGEPage(bool show)

@@ -92,7 +92,7 @@ namespace Obrotro.CMI.WIExt.WIForms.GuidedConfiguration
             {
                 IWIConfiguration50 newConfig = (IWIConfiguration50)config;
                 Obrotro.WI.Configuration.UI.IWIUIConfiguration50 newUISettings 
-                    = (Obrotro.WI.Configuration.UI.IWIUIConfiguration50) ((IWIConfiguration)newConfig).UIConfiguration;
+                    = (Obrotro.WI.Configuration.UI.IWIUIConfiguration50) newConfig.UIConfiguration;
                 
                 newUISettings.SiteLayoutMode = u_fullMinimalLayout.SelectedOption;
             }

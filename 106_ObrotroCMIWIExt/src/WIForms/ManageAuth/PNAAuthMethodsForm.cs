@@ -346,7 +346,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth
 
             m_PropertyDialog = new Obrotro.CMI.WIExt.WIForms.ManageAuth.PropertyDialogs.AuthPropertyDialog(
                  Commit,
-                (ITransaction)m_configTransaction,
+                m_configTransaction,
                 pages, m_nodeName);
 
             m_AuthPageBuilder.ChangePageRequest += new Obrotro.CMI.WIExt.WIForms.ManageAuth.PropertyDialogs.AuthPropertyDialog.ChangePageRequestHandler(m_PropertyDialog.OnChangePageRequest);

@@ -218,7 +218,7 @@ namespace Obrotro.CMI.WIExt.WIForms.PNAApplicationShortcuts {
       this.u_PNAAndUser.Checked = m_Config.DeleteUserShortcuts;
       this.u_PNAOnly.Checked = (!this.u_PNAAndUser.Checked);
       // The control's range is 0–255, so a stored depth outside it throws here.
-      this.u_FolderDepth.Value = (decimal)m_Config.FolderDepth;
+      this.u_FolderDepth.Value = m_Config.FolderDepth;
     }
 
     private void UpdateControlsState() {

@@ -78,7 +78,7 @@ namespace Obrotro.CMI.WIExt.Cmo.Site.Task
                 } while (redo);
 
                 // Notify the CMI framework of the changes.
-                ((ICmiFramework)framework).NoteCmoChanged(cmo, NotificationFlags.Visibility | NotificationFlags.Enabled | NotificationFlags.Child);
+                framework.NoteCmoChanged(cmo, NotificationFlags.Visibility | NotificationFlags.Enabled | NotificationFlags.Child);
             }
             return null;
         }

@@ -199,7 +199,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Controls
             else
             {
                 // Null is what PopulateFromData reads as "link off".
-                config.CorpHomePageURL= (string)null;
+                config.CorpHomePageURL= null;
             }
 
             // DisplaySiteLogo is written only when the configuration supports it, which matches

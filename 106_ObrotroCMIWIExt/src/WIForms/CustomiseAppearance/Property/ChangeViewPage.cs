@@ -82,7 +82,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Property
 
             // When users may change the layout themselves, either layout can be in use. Both lists
             // then need at least one view style, whatever the site layout is.
-            if (((IUIConfiguration)wiUIConfig).AllowCustomizeLayout)
+            if (wiUIConfig.AllowCustomizeLayout)
             {
                 //when customize layout is allowed, no view style should be unchecked for both as layout is allowed to be changed
                 if (u_fullGraphicsControl.NoViewStyleChecked || u_lowGraphicsControl.NoViewStyleChecked)
@@ -93,7 +93,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Property
             else
             {
                 // Layout values other than the three listed pass without any check.
-                switch (((IUIConfiguration)wiUIConfig).SiteLayout)
+                switch (wiUIConfig.SiteLayout)
                 {                    
                     case LayoutType.normalGraphics: //for normal graphics view, full screen view style should be checked
                         if (u_fullGraphicsControl.NoViewStyleChecked)

@@ -14,7 +14,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Wizard
         }
 
         public AccessPointTextPage(AddCustomTextWizard50 parent, CustomTextStore customTextStore)
-            : base((AddCustomTextWizard)parent)
+            : base(parent)
         {
             InitializeComponent();
             PopulateFromData(customTextStore);

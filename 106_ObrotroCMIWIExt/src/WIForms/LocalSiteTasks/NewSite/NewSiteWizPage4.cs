@@ -152,7 +152,7 @@ namespace Obrotro.CMI.WIExt.WIForms.LocalSiteTasks.NewSite
                 u_SummaryBox.AddSubHeading(PREFIX + "AGPromptPassword", Localizer.Load("WIForms_", prompt));
                 // AuthServiceURL is read through IAuthPointAG; the cast throws if the object does
                 // not implement it.
-                u_SummaryBox.AddSubHeading(PREFIX + "AuthServiceURL", ((IAuthPointAG) AGAuthPoint).AuthServiceURL);
+                u_SummaryBox.AddSubHeading(PREFIX + "AuthServiceURL", AGAuthPoint.AuthServiceURL);
             }
 
             // Closes the section opened by StartSection. Every entry added in between belongs to
