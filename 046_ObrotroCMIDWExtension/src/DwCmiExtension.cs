@@ -798,8 +798,7 @@ namespace Obrotro.CMI.DWExtension
             if (ctx.TheSearch is CmiSearchTask)
             {
                 CmiSearchTask task = ctx.TheSearch as CmiSearchTask;
-                SearchStatus status = task.Search(ctx, this);
-                return status;
+                return task.Search(ctx, this);
             }
 
             return SearchStatus.Canceled;
