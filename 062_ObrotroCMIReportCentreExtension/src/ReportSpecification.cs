@@ -153,8 +153,7 @@ namespace Obrotro.CMI.ReportCentreExtension
                         Librarian.GetAssembly(m_Assembly);
                     if (ass != null)
                     {
-                        Type t = ass.GetType(typeName);
-                        return t; 
+                        return ass.GetType(typeName);
                     }
                 }
 
@@ -162,8 +161,7 @@ namespace Obrotro.CMI.ReportCentreExtension
                 ass = GetFromCache (name, ver);
                 if (ass != null)
                 {
-                    Type t = ass.GetType (typeName);
-                    return t;
+                    return ass.GetType (typeName);
                 }
 
                 // Next, look for an exact match and cache it.
@@ -180,8 +178,7 @@ namespace Obrotro.CMI.ReportCentreExtension
                             if (res == 0)
                             {
                                 // We have an exact match, just deserialize 
-                                Type t = inmem.GetType (typeName);
-                                return t;
+                                return inmem.GetType (typeName);
                             }
                         }
                     }
@@ -191,8 +188,7 @@ namespace Obrotro.CMI.ReportCentreExtension
                 ass = GetSuitableVersionFromCache (name, ver);
                 if (ass != null)
                 {
-                    Type t = ass.GetType (typeName);
-                    return t;
+                    return ass.GetType (typeName);
                 }
 
                 typeToDeserialize = Type.GetType (
