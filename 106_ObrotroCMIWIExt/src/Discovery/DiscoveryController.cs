@@ -95,8 +95,7 @@ namespace Obrotro.CMI.WIExt.Discovery
         /// </summary>
         public IFeatureDiscoveryState CreateDiscoveryState()
         {
-            DiscoveryState state = new DiscoveryState(this);
-            return state;
+            return new DiscoveryState(this);
         }
 
         /// <summary>

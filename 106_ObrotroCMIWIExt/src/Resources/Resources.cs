@@ -533,8 +533,7 @@ namespace Obrotro.CMI.WIExt.Resources
 		private static Icon GetIcon(Image image)
 		{
 			Bitmap bitmap = new Bitmap(image);
-			Icon icon = Icon.FromHandle(bitmap.GetHicon());
-			return icon;
+			return Icon.FromHandle(bitmap.GetHicon());
 		}
 
         /// <summary>

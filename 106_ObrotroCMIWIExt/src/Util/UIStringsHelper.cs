@@ -128,8 +128,7 @@ namespace Obrotro.CMI.WIExt.Util
             }
 
             string uniqueBaseName = CreateUniqueName( formatString, adjustedNames, baseName, preceedingSepChar );
-            string retVal = uniqueBaseName + extension;
-            return retVal;
+            return uniqueBaseName + extension;
         }
 
         /// <summary>

@@ -52,8 +52,7 @@ namespace Obrotro.CMI.WIExt.Cmo.WISite
             {
                 // The text comes from the "CMO_" resource group, the same group WISiteCmo uses for
                 // its description.
-                String s = Localizer.Load("CMO_", "$WIGroup_Desc");
-                return s;
+                return Localizer.Load("CMO_", "$WIGroup_Desc");
             }
         }
 

@@ -96,8 +96,7 @@ namespace Obrotro.CMI.WIExt.Cmo.WISite
         {
             get
             {
-                String s = Localizer.Load("CMO_", "$WISite_Desc");
-                return s;
+                return Localizer.Load("CMO_", "$WISite_Desc");
             }
         }
 

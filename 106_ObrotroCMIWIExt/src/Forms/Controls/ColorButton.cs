@@ -38,8 +38,7 @@ namespace Obrotro.CMI.WIExt.Forms.Controls
       {
          get
          {
-            string result = ColorTranslator.ToHtml( m_ButtonColor );   
-            return result; 
+            return ColorTranslator.ToHtml( m_ButtonColor );
          }
          
          set

@@ -72,8 +72,7 @@ namespace Obrotro.CMI.WIExt.WIForms.CustomiseAppearance.Property
 
         protected override bool ValidateInput()
         {
-            bool valid = true;
-            return valid;
+            return true;
         }
 
         protected override void UpdateConfiguration()
