@@ -10,7 +10,7 @@ using Obrotro.WorkflowStudio.WFSResources.Properties;
 namespace WFSDesigner
 {
     /// <summary>
-    /// Reads the bound value as a string, UTF-8 encodes it, and decodes the resulting bytes as an
+    /// Decodes the bound image bytes (a byte array as it is, a string UTF-8 encoded) as an
     /// image stream for WPF display.
     /// </summary>
     public class ByteArrayToBitmapSourceConverter : IValueConverter
@@ -18,8 +18,8 @@ namespace WFSDesigner
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
-            // The value must be a string: a null or non-string value fails at this cast.
-            byte[] encodedBytes = encoding.GetBytes((string)value);
+            // A null value, or one that is neither a byte array nor a string, fails here.
+            byte[] encodedBytes = value as byte[] ?? encoding.GetBytes((string)value);
 
             MemoryStream ms = new MemoryStream(encodedBytes);
             Bitmap bitmap = new Bitmap(ms);
