@@ -41,6 +41,11 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         /// starting a new query.
         /// </summary>
         string clientSessionVariable = null;
+        /// <summary>
+        /// The session variable's value as the call found it. Every runtime of the call starts from
+        /// it, not from the cookie that an earlier runtime of the same call stored.
+        /// </summary>
+        object clientSessionValue = null;
 
         #endregion
 
@@ -138,6 +143,10 @@ namespace Obrotro.WorkflowStudio.Cmdlets
         {
             TraceHelper.InitializeSource(LogNameConstants.CmdletLogFile, SourceNameConstants.CMDLETS);
             TraceHelper.StartActivity(SourceNameConstants.CMDLETS, EVENTID.CMDLETS.GetWorkflow.BeginProcessing);
+            if (clientSessionVariable != null)
+            {
+                clientSessionValue = base.SessionState.PSVariable.GetValue(clientSessionVariable);
+            }
             base.BeginProcessing();
         }
 
@@ -205,7 +214,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         // swallowed and clientCookie stays null, so a fresh query starts.
                         try
                         {
-                            clientCookie = (WFSClientSessionCookie)base.SessionState.PSVariable.GetValue(clientSessionVariable);
+                            clientCookie = (WFSClientSessionCookie)clientSessionValue;
                         }
                         catch (Exception)
                         {
