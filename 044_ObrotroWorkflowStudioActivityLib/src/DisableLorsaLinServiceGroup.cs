@@ -63,14 +63,14 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
             }
         }
 
-        // Sent as the cmdlet's MemberName parameter. It is listed under Parameters_Optional
-        // alongside Port, which together pick one member and port of the group.
+        // Sent as the cmdlet's MemberName parameter, and left out when empty. It is listed under
+        // Parameters_Optional alongside Port, which together pick one member and port of the group.
         [LocDisplayName("PropName_DisableLorsaLinServiceGroup_MemberName", typeof(DisableLorsaLinServiceGroup))]
         [LocDescription("PropDesc_DisableLorsaLinServiceGroup_MemberName", typeof(DisableLorsaLinServiceGroup))]
         [Editor(typeof(TextEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [Browsable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [LocCategory("Parameters_Optional", typeof(DisableLorsaLinServiceGroup))]
-        [CTXPSParameterInfo("MemberName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
+        [CTXPSParameterInfo("MemberName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         public string MemberName
         {
             get

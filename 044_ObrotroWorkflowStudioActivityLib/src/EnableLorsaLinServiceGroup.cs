@@ -71,7 +71,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin
         [LocDescription("PropDesc_EnableLorsaLinServiceGroup_MemberName", typeof(EnableLorsaLinServiceGroup))]
         [Browsable(true)]
         [Editor(typeof(TextEditor), typeof(UITypeEditor))]
-        [CTXPSParameterInfo("MemberName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.String)]
+        [CTXPSParameterInfo("MemberName", AttributeType = CTXPSParameterInfoAttribute.GALRETIAAttributeType.NonEmptyString)]
         public string MemberName
         {
             get

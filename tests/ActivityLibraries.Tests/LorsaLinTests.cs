@@ -2,10 +2,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Management.Automation.Runspaces;
+using System.Reflection;
 using System.Security;
 using System.Workflow.Runtime;
 using NSConfigAppliance;
+using Obrotro.WorkflowStudio.ActivityLibrary.LorsaLin;
 using Obrotro.WorkflowStudio.Common;
+using Obrotro.WorkflowStudio.User;
 using WorkflowRuns;
 using Xunit;
 
@@ -41,6 +45,16 @@ namespace ActivityLibraries.Tests
                 Assert.Equal(new[] { "vsweb 10.0.0.100:80", "vsmail 10.0.0.101:25" },
                     held.Select(e => e.Key + " " + e.Get("ipaddress").Text + ":" + e.Get("port").Text));
             }
+        }
+
+        // A whole group is disabled when the optional member is left empty: the cmdlet gets no -MemberName, as with Port.
+        [Fact]
+        public void DisableServiceGroupWithEmptyMemberNamePassesNoMemberToTheCmdlet()
+        {
+            DisableLorsaLinServiceGroup activity = new DisableLorsaLinServiceGroup { ServiceGroupName = "webgroup", MemberName = "", Port = "", Delay = "30" };
+            Command cmd = new Command("Disable-LorsaLin.ServiceGroup");
+            typeof(PSActivityBase).GetMethod("AddParameters", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(activity, new object[] { cmd });
+            Assert.Equal(new[] { "Name webgroup", "Delay 30" }, cmd.Parameters.Select(p => p.Name + " " + p.Value));
         }
 
         // ConnectToDevice checks its own mandatory properties before it opens its runspace; the workflow ends with that error.
