@@ -815,14 +815,17 @@ namespace Obrotro.ObtaNo.Loader
 										nDaysPickupLimit =  Convert.ToInt32( sqldata["days_pickup_limit"] );
 									}
 								}
-								// Without a positive pickup limit, set the last_update string to
-								// LIMIT_DATE_DAYS_BACK days ago.
-								if( nDaysPickupLimit <= 0  )
+								// A client that never uploaded gets the pickup limit's days ago, or
+								// LIMIT_DATE_DAYS_BACK days ago without a positive pickup limit.
+								if( sqldata["last_update"] == DBNull.Value )
 								{
-									// For example, the server's current time minus three days,
-									// formatted with the server's current culture.
-									nDaysPickupLimit = k_LIMIT_DATE_DAYS_BACK;
-									sb.Append(", \"" + DateTime.Now.AddDays( nDaysPickupLimit ).ToString() + "\"\r\n");
+									// The server's current time minus those days, formatted with the
+									// server's current culture.
+									if( nDaysPickupLimit <= 0  )
+									{
+										nDaysPickupLimit = -k_LIMIT_DATE_DAYS_BACK;
+									}
+									sb.Append(", \"" + DateTime.Now.AddDays( -nDaysPickupLimit ).ToString() + "\"\r\n");
 								}
 								else
 								{
