@@ -77,12 +77,14 @@ namespace DAL
         }
 
         /// <summary>
-        /// The transaction is begun on a new connection created here, not on any connection the
-        /// caller already holds.
+        /// The transaction is begun on a new connection to connectionString, created and opened
+        /// here, not on any connection the caller already holds.
         /// </summary>
-        public static IDbTransaction GetTransaction(DataProvider providerType)
+        public static IDbTransaction GetTransaction(DataProvider providerType, string connectionString)
         {
             IDbConnection tempConn = GetConnection(providerType);
+            tempConn.ConnectionString = connectionString;
+            tempConn.Open();
             return tempConn.BeginTransaction();
         }
 
