@@ -48,10 +48,10 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 
         #region Fields
         /// <summary>
-        /// This is static, so every CommandScript in the process shares one buffer. Execute
-        /// replaces it at the start of each run, and BatchOutputHandler appends to it.
+        /// Each CommandScript has its own buffer. Execute replaces it at the start of each run,
+        /// and BatchOutputHandler appends to it.
         /// </summary>
-        private static StringBuilder batchOutput = null;
+        private StringBuilder batchOutput = null;
         #endregion
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
         /// Null Data marks the end of the stream. Empty lines are skipped as well, so blank output
         /// lines never reach the buffer.
         /// </summary>
-        private static void BatchOutputHandler(object sendingProcess, DataReceivedEventArgs outLine)
+        private void BatchOutputHandler(object sendingProcess, DataReceivedEventArgs outLine)
         {
             // Collect the batch command output.
             if (!String.IsNullOrEmpty(outLine.Data))
