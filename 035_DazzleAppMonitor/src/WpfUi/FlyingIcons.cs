@@ -73,8 +73,17 @@ namespace Dazzle.AppMonitor.WpfUi
             }
 
             FrameworkElement destinationElement = FindDestinationElement(args.PlaylistTreeview, args.TargetPlaylist);
-            // The target playlist must have a realized element carrying Destination. It is
-            // scrolled into view before any positions are taken from it.
+            // A target playlist with no realized element carrying Destination gets no flight, but
+            // the completion callback still runs. Otherwise the element is scrolled into view
+            // before any positions are taken from it.
+            if (destinationElement == null)
+            {
+                if (args.AnimationCompleteCallback != null)
+                {
+                    args.AnimationCompleteCallback.Invoke();
+                }
+                return;
+            }
             destinationElement.BringIntoView();
             AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(args.AdornerLayerRoot);
 
