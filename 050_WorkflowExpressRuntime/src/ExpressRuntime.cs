@@ -8,6 +8,7 @@ using System.Diagnostics;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Threading;
+using System.Workflow.Runtime;
 using System.Linq;
 
 
@@ -100,16 +101,27 @@ namespace WorkflowExpressRuntime
             if (autoExitOnCompletion)
             {
                 Thread t = new Thread(new ParameterizedThreadStart(WaitForCompletion));
-                t.Start(exiting);
+                t.Start(new object[] { exiting, serviceHost.Extensions.Find<WorkflowRuntimeExtension>().WorkflowRuntime });
             }
 
             TraceHelper.TraceExit(SourceNameConstants.RUNTIME);
             exiting.WaitOne();
         }
 
+        /// <summary>
+        /// Sets the exit handle once a workflow has ended, completed or terminated, and no
+        /// workflow is left loaded in the runtime.
+        /// </summary>
         public static void WaitForCompletion(object data)
         {
-            EventWaitHandle exitEvent = (EventWaitHandle)data;
+            EventWaitHandle exitEvent = (EventWaitHandle)((object[])data)[0];
+            WorkflowRuntime runtime = (WorkflowRuntime)((object[])data)[1];
+            ManualResetEvent ended = new ManualResetEvent(false);
+            runtime.WorkflowCompleted += delegate { ended.Set(); };
+            runtime.WorkflowTerminated += delegate { ended.Set(); };
+            ended.WaitOne();
+            while (runtime.GetLoadedWorkflows().Count > 0)
+                Thread.Sleep(1000);
             exitEvent.Set();
         }
 

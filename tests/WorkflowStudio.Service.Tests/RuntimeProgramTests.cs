@@ -39,6 +39,29 @@ namespace WorkflowStudio.Service.Tests
             }
         }
 
+        // With AutoExit the express runtime stays open for its client, and ends once the job it runs has ended.
+        [Fact]
+        public void ExpressRuntimeWithAutoExitEndsAfterItsJob()
+        {
+            string registry = RuntimeClient.MakeRegistry();
+            using (Process process = RuntimeClient.Start("mono", "050_WorkflowExpressRuntime/bin/Debug/net48/wfexpressruntime.exe WFSLocalHost AutoExit", registry, "050_WorkflowExpressRuntime/bin/Debug/net48"))
+            {
+                try
+                {
+                    RuntimeClient client = new RuntimeClient("WFSLocalHost", -1);
+                    client.WaitUntilListening(process);
+                    client.Run(client.DeployAssembly("WorkflowStudio.ExampleWorkflows.MathWorkflow", Assembly), new Dictionary<string, object> { { "First", "4" }, { "Second", "6" }, { "Divisor", "4" } });
+                    Assert.True(process.WaitForExit(60000), "the runtime did not end after its job");
+                }
+                finally
+                {
+                    if (!process.HasExited) process.Kill();
+                    process.WaitForExit(10000);
+                    Directory.Delete(registry, true);
+                }
+            }
+        }
+
         [Fact]
         public void WindowsServiceRunsDeployedWorkflowsToTheirEnd()
         {
