@@ -167,9 +167,9 @@ namespace Obrotro.WI.ConfigLibraryImpl.Management
 				/// WI 50 specific validation
 				if (siteVersion.MajorMinor.GreaterThanOrEqual(MajorMinorVersion.WI50))
 				{
-					// Version 5.0 allows a local PNAGENT or PNAGENT_ONLY site without an applyChangesURL
-					anyVersionClauses = anyVersionClauses && this.configSource.Local && this.applyChangesURL == null &&
-						(this.Type == SiteType.PNAGENT || this.Type == SiteType.PNAGENT_ONLY);
+					// Version 5.0 sends no applyChangesURL, so none is needed: any site type that previous versions allow
+					anyVersionClauses = anyVersionClauses && (this.configSource.Local || this.configSource.Remote) &&
+						(this.Type == SiteType.NFUSE || this.Type == SiteType.PNAGENT || this.Type == SiteType.PNAGENT_ONLY);
 				}
 				/// WI 46,45,41,42 specific validation
 				else

@@ -1,8 +1,12 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Obrotro.WI.ConfigLibraryImpl;
 using Obrotro.WI.ConfigLibraryImpl.Authentication;
 using Obrotro.WI.ConfigLibraryImpl.Management;
+using Obrotro.WI.ConfigLibraryImpl.Management.Local;
+using Obrotro.WI.ConfigLibraryImpl.Management.Local.Manager;
 using Obrotro.WI.ConfigLibraryImpl.Management.Remote;
 using Obrotro.WI.ConfigMgr;
 using Obrotro.WI.ConfigMgrSvr;
@@ -15,6 +19,16 @@ using IConfiguration = Obrotro.WI.Configuration.IConfiguration;
 
 namespace WebInterface.Tests
 {
+    /// <summary>The web interface 5.0 that a user installs: its registry key names the site tool beside the tests.</summary>
+    public class Installed50SiteManager : LocalSiteManager50
+    {
+        protected override string GetRegistryEntry(string path, string valueName)
+        {
+            if (valueName == "Site Tool Path") return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sitemgr.exe");
+            return valueName == "Site Tool Class" ? "com.obrotro.wi.install.SiteMgr" : null;
+        }
+    }
+
     public class WebInterfaceManagementTests
     {
         private static readonly string[] RegistrationNames = { "type", "technology", "loginurl", "updateurl", "authenticationpoint" };
@@ -155,6 +169,19 @@ namespace WebInterface.Tests
             IConfigurableSite[] sites = WIManagement.GetInstance().AllSites.ToArray();
             Assert.Equal(State.UpgradedSite, sites.Single(s => s.ComponentId == "from45").State);
             Assert.Equal(State.UnsupportedVersion, sites.Single(s => s.ComponentId == "from40").State);
+        }
+
+        [Fact]
+        public void On50ALocalWebInterfaceSiteWithoutAnApplyChangesURLCanBeCreated()
+        {
+            // The new site wizard sends no apply-changes URL from 5.0 on.
+            WIManagement.GetInstance().DeploymentManager.AddLocalManager(new Installed50SiteManager());
+            SiteCreationInfo site = new SiteCreationInfo();
+            site.Type = SiteType.WebInterface;
+            site.ConfigSource = new ConfigurationSource { Local = true };
+            site.WebSite = new IISSite(1, "Default Web Site");
+            site.Path = "/Obrotro/XenApp/";
+            Assert.True(site.Valid);
         }
     }
 }
