@@ -31,9 +31,9 @@ namespace Obrotro.CMI.ReportCentreExtension.CMOTypes.Generic
 		/// </summary>
 		public NamedObjectCollection(NamedObjectCollection source, bool bReadOnly)
 		{
-			m_ReadOnly = bReadOnly;
 			foreach ( DictionaryEntry entry in source.Dictionary )
 				this[(string) entry.Key] = entry.Value;
+			m_ReadOnly = bReadOnly;
 		}
 
 
