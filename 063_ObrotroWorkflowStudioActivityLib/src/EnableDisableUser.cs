@@ -324,7 +324,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory
                 }
 
                 //  Get the User.
-                if ((userEntryObject == null) && (userPath != null) && (userPath.Length > 0))
+                if ((userEntryObject == null) && (userPath != null) && (userPath.Trim().Length > 0))
                 {
                     this.logObject = userPath;
                     userEntryObject = new DirectoryEntry(userPath);

@@ -120,6 +120,14 @@ namespace ActivityLibraries2.Tests
         }
 
         [Fact]
+        public void EnableDisableUserWithABlankPathSearchesTheNameInTheDomain()
+        {
+            // No directory server of the domain is here: the search by name ends at its connection, and no blank path is opened.
+            WorkflowTerminatedEventArgs terminated = Assert.IsType<WorkflowTerminatedEventArgs>(Run("<ad:EnableDisableUser x:Name=\"user\" UserPath=\" \" UserName=\"jdoe\" UserDomain=\"lab.example\" />"));
+            Assert.Equal("Error: Some error: Connect Error", terminated.Exception.Message);
+        }
+
+        [Fact]
         public void WakeOnLanSendsTheMagicPacketOfTheAddressToThePort()
         {
             using (UdpClient listener = new UdpClient(0))
