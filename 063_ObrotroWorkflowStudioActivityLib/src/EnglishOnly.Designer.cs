@@ -708,7 +708,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.ActiveDirectory {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to operatingSystemVersion.
+        ///   Looks up a localized string similar to operatingSystemServicePack.
         /// </summary>
         internal static string Property_operatingSystemServicePack {
             get {
