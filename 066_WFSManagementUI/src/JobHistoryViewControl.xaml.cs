@@ -92,7 +92,8 @@ namespace WFSManagementUI
         /// <summary>
         /// Runs on a worker thread. The result is passed back through historyItems rather than
         /// e.Result. The finally block closes the connection and leaves historyItems non-null even
-        /// when connecting or fetching throws. A null job leaves the list as it was.
+        /// when connecting or fetching throws, empty for a job whose load failed. A null job leaves
+        /// the list as it was.
         /// </summary>
         void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -110,6 +111,8 @@ namespace WFSManagementUI
                     UIHelper.RuntimeJob job = (UIHelper.RuntimeJob)e.Argument;
                     if (job != null)
                     {
+                        // The previous job's events are dropped first, so a failed load shows none.
+                        historyItems = null;
                         runtime.Connect(this.currentServer);
                         if (!runtime.HasError)
                         {
