@@ -129,8 +129,8 @@ namespace Obrotro.CMI.WIExt
             if (persistedStream != null)
             {
                 BinaryFormatter formatter = new BinaryFormatter();
-                // Ensure the binder can handle types that may need upgrading
-                DeserialisationHelper helper = new DeserialisationHelper();
+                // Ensure the binder can handle types that may need upgrading, and reads no other types
+                DeserialisationHelper helper = new PersistInfoBinder();
                 helper.AddAssemblyMapping(typeof(WIPersistInfoV1).Assembly);
                 formatter.Binder = helper;
                 try
@@ -144,6 +144,23 @@ namespace Obrotro.CMI.WIExt
 
             // Defer the creation of the controller until our framework is up and going (as it interacts with it)
             m_WIDiscoveryController = new DiscoveryController(this, m_Framework, persistInfo);
+        }
+
+        /// <summary>
+        /// Binds as DeserialisationHelper does, but only the types that a saved WIPersistInfoV1 holds:
+        /// any other type in the stream fails the read, before an object of it is made.
+        /// </summary>
+        private class PersistInfoBinder : DeserialisationHelper
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = base.BindToType(assemblyName, typeName);
+                if (type != typeof(WIPersistInfoV1) && type != typeof(List<string>))
+                {
+                    throw new SerializationException("Not a type of the persisted state: " + typeName);
+                }
+                return type;
+            }
         }
 
         public bool SavePersistentState(Stream persistedStream)

@@ -374,6 +374,23 @@ namespace Obrotro.CMI.HotfixExtension
             }
         }
 
+        /// <summary>
+        /// The binder of the persisted state: it maps the assemblies as the helper does, and lets
+        /// only PersistentData, the one type that SavePersistentState writes, through.
+        /// </summary>
+        private class PersistentDataBinder : Ironring.Management.MMC.Serialisation.DeserialisationHelper
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type bound = base.BindToType(assemblyName, typeName);
+                if (bound != typeof(PersistentData))
+                {
+                    throw new SerializationException("The persisted state holds another type: " + typeName);
+                }
+                return bound;
+            }
+        }
+
         public void Initialise(ICmiFramework parent, Stream persistedStream)
         {
             HotfixExtension.Trace.TraceEntryExit("Extension::Initialise entry");
@@ -384,7 +401,7 @@ namespace Obrotro.CMI.HotfixExtension
             if (persistedStream != null)
             {
                 BinaryFormatter formatter = new BinaryFormatter();
-                Ironring.Management.MMC.Serialisation.DeserialisationHelper helper = new Ironring.Management.MMC.Serialisation.DeserialisationHelper();
+                Ironring.Management.MMC.Serialisation.DeserialisationHelper helper = new PersistentDataBinder();
                 helper.AddAssemblyMapping(typeof(PersistentData).Assembly);
                 helper.AddAssemblyMapping(typeof(IHotfixInterface).Assembly);
                 foreach (IHotfixInterface ifc in this.HotfixLibrary.HotfixPlugins)

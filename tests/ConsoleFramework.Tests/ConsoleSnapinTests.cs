@@ -152,6 +152,39 @@ namespace ConsoleFramework.Tests
             return new CmiSnapin(saved);
         }
 
+        /// <summary>A type that no extension saves: counts the objects of it that a read makes.</summary>
+        [Serializable]
+        public sealed class NotAStateType : System.Runtime.Serialization.IDeserializationCallback
+        {
+            public static int Made;
+
+            public void OnDeserialization(object sender)
+            {
+                Made++;
+            }
+        }
+
+        [Fact]
+        public void SavedExtensionStatesHoldingAnotherType_AreNotReadIntoObjects()
+        {
+            Hashtable states = new Hashtable();
+            // The hotfix extension is one for the process: the console that reads the states starts after this one ends.
+            using (StartedConsole console = new StartedConsole())
+            {
+                foreach (ICmiExtension extension in new ICmiExtension[] { console.Extension<Obrotro.CMI.WIExt.WIExtension>(), console.Extension<Obrotro.CMI.HotfixExtension.Extension>() })
+                {
+                    System.IO.MemoryStream state = new System.IO.MemoryStream();
+                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(state, new NotAStateType());
+                    states[extension.Guid] = state.ToArray();
+                }
+            }
+            System.IO.MemoryStream saved = new System.IO.MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(saved, states);
+            saved.Position = 0;
+            new CmiSnapin(saved).Dispose();
+            Assert.Equal(0, NotAStateType.Made);
+        }
+
         [Fact]
         public void AConsoleLoadedFromTheSavedStateOfADiscoveredFarm_ShowsTheFarmsServersWithoutTheWizard()
         {
