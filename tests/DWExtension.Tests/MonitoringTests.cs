@@ -3,12 +3,14 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiFramework;
 using Obrotro.CMI.CmiFramework.Types;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.CmiLib.CustomControls;
 using Obrotro.CMI.CmiLib.CustomControls.CmoSelector;
+using Obrotro.CMI.DWExtension.CmoTypes.Config;
 using Obrotro.CMI.DWExtension.Forms;
 using Obrotro.CMI.DWExtension.Forms.Server;
 using Obrotro.CMI.DWExtension.Tasks.Server;
@@ -84,7 +86,7 @@ namespace DWExtension.Tests
             }
         }
 
-        private ICmo[] Cmos()
+        internal ICmo[] Cmos()
         {
             return Below(Snapin.Framework.DiscoveredViewTree).Where(n => n.ScopeCmos != null).SelectMany(n => n.ScopeCmos.Cast<ICmo>()).ToArray();
         }
@@ -195,6 +197,21 @@ namespace DWExtension.Tests
             // The stand-ins raise no change event for the monitoring extension: the next discovery reads the profile anew.
             m_farm.Discover();
             Assert.Equal("Factory", m_farm.Server.AssociatedProfileString);
+        }
+
+        [Fact]
+        public void MonitoringFolders_ReadBackFromTheirSerialisedForm_KeepTheirTypeInTheIdentifier()
+        {
+            ICmo[] folders = m_farm.Cmos().Where(c => c is ServerMonitoringCmo || c is MonitoringConfigCmo).ToArray();
+            Assert.Equal(2, folders.Select(c => c.GetType()).Distinct().Count());
+            foreach (ICmo folder in folders)
+            {
+                BinaryFormatter formatter = new BinaryFormatter();
+                MemoryStream stream = new MemoryStream();
+                formatter.Serialize(stream, folder);
+                stream.Position = 0;
+                Assert.Equal(folder.CboType.Name + ":", ((ICmo)formatter.Deserialize(stream)).GlobalObjectIdentifier);
+            }
         }
 
         public class AlertSource

@@ -80,10 +80,10 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
         internal override string CreateGlobalObjectIdentifier()
         {
             // Type name and the farm's current name are joined by a colon, e.g. '<type
-            // name>:Farm1'. This requires m_farmCmo to be set.
+            // name>:Farm1'; a deserialized instance, which has no farm, gives '<type name>:'.
             return string.Format("{0}:{1}",
                 MonitoringConfigCmoType.Instance.Name,
-                m_farmCmo.Name);
+                m_farmCmo != null ? m_farmCmo.Name : null);
         } // Cmo::CreateGlobalObjectIdentifier
 
 

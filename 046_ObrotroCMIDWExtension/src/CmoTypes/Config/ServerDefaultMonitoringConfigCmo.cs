@@ -390,8 +390,8 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
         internal override string CreateGlobalObjectIdentifier()
         {
             // Type name and the farm's current name are joined by a colon, using the farm's name
-            // at the time of the call.
-            return string.Format("{0}:{1}", ServerDefaultMonitoringConfigCmoType.Instance.Name, FarmCmo.Name);
+            // at the time of the call; a deserialized instance, which has no farm, gives '<type name>:'.
+            return string.Format("{0}:{1}", ServerDefaultMonitoringConfigCmoType.Instance.Name, FarmCmo != null ? FarmCmo.Name : null);
         } // Cmo::CreateGlobalObjectIdentifier
 
         /// <summary>

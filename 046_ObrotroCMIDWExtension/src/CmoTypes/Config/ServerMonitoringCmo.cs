@@ -37,17 +37,18 @@ namespace Obrotro.CMI.DWExtension.CmoTypes.Config
         {
             InitCmoBase(ServerMonitoringCmoType.Instance, false, DWIconLibrary.IconId.SERVER_DEFAULT_MONITORING);
             // Not serialized and assigned only in this constructor, so a deserialized instance has
-            // a null farm. FarmCmo and CreateGlobalObjectIdentifier then see that null.
+            // a null farm. FarmCmo then returns that null.
             m_farmCmo = farmCmo;
         }
 
         internal override string CreateGlobalObjectIdentifier()
         {
             // Only the farm name varies, so two of these folders under one farm would share an
-            // identifier. Farm "Sales" gives "<type name>:Sales".
+            // identifier. Farm "Sales" gives "<type name>:Sales"; a deserialized instance, which has
+            // no farm, gives "<type name>:".
             return String.Format("{0}:{1}",
                 ServerMonitoringCmoType.Instance.Name,
-                m_farmCmo.Name
+                m_farmCmo != null ? m_farmCmo.Name : null
                 );
         }
 
