@@ -821,11 +821,7 @@ namespace Obrotro.ObtaNo.Loader
 								{
 									// The server's current time minus those days, formatted with the
 									// server's current culture.
-									if( nDaysPickupLimit <= 0  )
-									{
-										nDaysPickupLimit = -k_LIMIT_DATE_DAYS_BACK;
-									}
-									sb.Append(", \"" + DateTime.Now.AddDays( -nDaysPickupLimit ).ToString() + "\"\r\n");
+									sb.Append(", \"" + DateTime.Now.AddDays( nDaysPickupLimit > 0 ? -nDaysPickupLimit : k_LIMIT_DATE_DAYS_BACK ).ToString() + "\"\r\n");
 								}
 								else
 								{
