@@ -141,5 +141,40 @@ namespace ConsoleFramework.Tests
             Assert.Equal(3, pages);
             Assert.Empty(cut);
         }
+
+        [Fact]
+        public void EditDatabase_AdvancedOptionsShowTheStoredMinimumPoolSize()
+        {
+            Run<WizardDialog>(CreateTask.Instance, wizard =>
+            {
+                wizard.Controls.Find("u_dataSourceCmbo", true)[0].Text = "127.0.0.1";
+                ((Button)wizard.Controls.Find("u_nextButton", true)[0]).PerformClick();
+                wizard.Controls.Find("u_SQLDatabaseNameCombo", true)[0].Text = "Knowledge";
+                ((Button)wizard.Controls.Find("u_nextButton", true)[0]).PerformClick();
+                ((NumericUpDown)wizard.Controls.Find("u_minPoolSizeControl", true)[0]).Value = 5;
+                foreach (string button in new[] { "u_nextButton", "u_finishButton" })
+                {
+                    ((Button)wizard.Controls.Find(button, true)[0]).PerformClick();
+                }
+            });
+            decimal[] pool = null;
+            Run<PropertyDialog>(EditTask.Instance, dialog =>
+            {
+                TreeView tree = (TreeView)dialog.Controls.Find("u_treeView", true)[0];
+                foreach (TreeNode node in tree.Nodes)
+                {
+                    tree.SelectedNode = node;
+                    Control page = (Control)dialog.CurrentPage;
+                    if (page.Controls.Find("u_minPoolSizeControl", true).Length > 0)
+                    {
+                        pool = new[] { "u_minPoolSizeControl", "u_maxPoolSizeControl" }.Select(name => ((NumericUpDown)page.Controls.Find(name, true)[0]).Value).ToArray();
+                    }
+                }
+                ((Button)dialog.Controls.Find("u_cancelButton", true)[0]).PerformClick();
+            });
+
+            // Stored as Min Pool Size=5 and the default Max Pool Size=100: the minimum loads before the maximum.
+            Assert.Equal(new decimal[] { 5, 100 }, pool);
+        }
     }
 }

@@ -741,7 +741,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration
 		{
 			m_Options.MinPoolSize = Convert.ToInt32(u_minPoolSizeControl.Value);
 
-			if (m_Options.MinPoolSize > u_maxPoolSizeControl.Value)
+			if (m_Options.MinPoolSize > m_Options.MaxPoolSize)
 			{
 				// Assigning Value re-raises this handler, so m_Options.MinPoolSize is written a
 				// second time with the clamped value. Example: max 10, user enters 12, the option
