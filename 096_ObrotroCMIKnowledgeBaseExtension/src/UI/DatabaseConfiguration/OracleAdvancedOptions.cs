@@ -454,8 +454,8 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration
 
         /// <summary>
         /// Each assignment below fires its change handler, which writes the same value back into
-        /// m_Options. Min is assigned before max, so its clamp compares against whatever the max
-        /// control holds at that moment.
+        /// m_Options. Min is assigned before max, so its clamp compares against the stored maximum
+        /// rather than the max control, which still holds its designer value.
         /// </summary>
         private void OracleAdvancedOptions_Load(object sender, System.EventArgs e)
         {
@@ -493,7 +493,7 @@ namespace Obrotro.CMI.KnowledgeBaseExtension.UI.DatabaseConfiguration
         private void u_minPoolSizeControl_ValueChanged(object sender, System.EventArgs e)
         {
             m_Options.MinPoolSize = (int)u_minPoolSizeControl.Value;
-            if (m_Options.MinPoolSize > u_maxPoolSizeControl.Value)
+            if (m_Options.MinPoolSize > m_Options.MaxPoolSize)
                 u_minPoolSizeControl.Value = m_Options.MaxPoolSize;
         }
 
