@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using Obrotro.CMI.ReportCenter.ChartLibrary;
 using Xunit;
+using AlertCharts = Obrotro.CMI.ReportCenter.ChartLibrary.Alerts;
 using Sessions = Obrotro.CMI.ReportCenter.ChartLibrary.Sessions;
 
 namespace ReportCharts.Tests
@@ -12,6 +13,12 @@ namespace ReportCharts.Tests
 	{
 		// Reads back the axes the real graph sets up; m_GSChart is the chart it renders.
 		class ConnectedGraph : Sessions.Connected.Graph
+		{
+			public SolvoTro.IxsaVex.Charting.Chart Chart { get { return m_GSChart.Chart; } }
+		}
+
+		// Reads back the axes the alert frequency graph sets up.
+		class AlertsGraph : AlertCharts.Graph2
 		{
 			public SolvoTro.IxsaVex.Charting.Chart Chart { get { return m_GSChart.Chart; } }
 		}
@@ -69,6 +76,33 @@ namespace ReportCharts.Tests
 			Assert.Equal(5d, graph.Chart.Grid.AxisY.MajorTickInterval);
 			Assert.Equal(4, graph.Chart.Grid.AxisY.MinorTicks);
 			Assert.Equal(40d, graph.Chart.Grid.AxisY.MaxAxisValueUser);
+		}
+
+		[Fact]
+		public void AlertFrequencyGraph_LabelsItsDaysInTheDateFormatOfItsConfigurationFile()
+		{
+			// The chart library looks for its configuration file beside the assembly that calls it.
+			string config = Path.Combine(Path.GetDirectoryName(typeof(ChartTests).Assembly.Location), "AlertsChart2Config.xml");
+			File.WriteAllText(config, "<AlertsChart2Config><Config><DateFormat>dddd d MMMM yyyy</DateFormat></Config></AlertsChart2Config>");
+			DataTable alerts = new DataTable("AlertsFrequency");
+			alerts.Columns.Add("ALERTCOUNTDATETIME", typeof(DateTime));
+			alerts.Columns.Add("ALERTCOUNT", typeof(int));
+			DateTime start = new DateTime(2024, 3, 4);
+			for (int day = 0; day < 7; day++)
+				alerts.Rows.Add(start.AddDays(day), day + 1);
+
+			try
+			{
+				AlertsGraph graph = new AlertsGraph();
+				graph.BuildGraph(start, start.AddDays(7), new AlertCharts.GraphData(alerts));
+
+				// Eight labels as long as "Wednesday 6 March 2024" overlap across the 600 pixel grid, so they are turned.
+				Assert.Equal(40f, graph.Chart.Grid.AxisX.LabelProperties.RotateAngle);
+			}
+			finally
+			{
+				File.Delete(config);
+			}
 		}
 
 		[Fact]

@@ -47,6 +47,20 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 				// Settings are applied only when the file's root names AlertsChart2Config.
 				if (m_DataSet.DataSetName.Equals("AlertsChart2Config"))
 				{
+					// Read colors
+					if (m_DataSet.Tables.Contains("ColorTable"))
+					{
+						DataTable colorTableTable = m_DataSet.Tables["ColorTable"];
+						foreach (DataRow dr in colorTableTable.Rows)
+						{
+							Color c = Color.Black;
+							if (ReadColor(dr, "Color", ref c))
+							{
+								m_ColorTable.Add(c);
+							}
+						}
+					}
+
 					// Read configuration parameters
 					if (m_DataSet.Tables.Contains("Config"))
 					{
@@ -59,6 +73,7 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary.Alerts
 							ReadColor(configRow, "PlotColor", ref m_PlotColor);
 							ReadInt(configRow, "GridWidth", 20, 1000, ref m_GridWidth);
 							ReadInt(configRow, "GridHeight", 20, 1000, ref m_GridHeight);
+							ReadString(configRow, "DateFormat", ref m_DateFormat);
 							ReadString(configRow, "TimeFormat", ref m_TimeFormat);
 							ReadString(configRow, "DateTimeFormat", ref m_DateTimeFormat);
 							// The file keys are spelled "Preferred" while the fields say
