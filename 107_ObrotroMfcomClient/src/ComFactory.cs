@@ -2979,11 +2979,11 @@ namespace Obrotro.MfcomClient
 
             IMetaFrameFile mFile = this.GetCom<IMetaFrameFile, MetaFrameFileClass>(comMgr);
             mFile.Initialize(MetaFrameObjectType.mfObjServer, serverName, file);
-            // LoadData is outside the try, so a file that cannot be loaded throws here. Only a
-            // COMException while reading the icons gives an empty collection.
-            mFile.LoadData(0);
+            // A COMException while loading the file, as for a file that is not found, or while
+            // reading its icons gives an empty collection.
             try
             {
+                mFile.LoadData(0);
                 MetaFrameCOM.IMetaFrameIcons icons = mFile.FileIcons;
                 return new ComIconCollection(comMgr.SetSecurityForList<MetaFrameCOM.IMetaFrameIcons, MetaFrameCOM.IMetaFrameIcon>(icons));
             }

@@ -79,5 +79,19 @@ namespace MfcomClient.Tests
             ImaComAccountCollection users = new ComFactory("localhost").GetAppAccounts(uid);
             Assert.Equal("alice", Assert.Single(users).Name);
         }
+
+        [Fact]
+        public void AFileThatIsNotOnTheServerHasNoIcons()
+        {
+            string icon = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "MfcomClientTests.ico");
+            System.IO.File.WriteAllBytes(icon, new byte[] { 0, 0, 1, 0 });
+            var factory = new ComFactory("localhost");
+            using (var comMgr = new ComMgr())
+            {
+                Assert.Equal(new byte[] { 0, 0, 1, 0 }, Assert.Single(factory.GetIconsForFile("localhost", icon, comMgr)).IconStream);
+                Assert.Empty(factory.GetIconsForFile("localhost", icon + ".missing", comMgr));
+            }
+            System.IO.File.Delete(icon);
+        }
     }
 }
