@@ -3,6 +3,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Obrotro.PasswordManager.Admin.ADTool.Tasks;
 using Obrotro.PasswordManager.Admin.BusinessLayer;
 using Obrotro.PasswordManager.Admin.CommonControls;
+using Obrotro.PasswordManager.Admin.CommonControls.PropertyGrid;
 using Obrotro.PasswordManager.Admin.CommonUI;
 using Obrotro.PasswordManager.Admin.CommonUI.Data;
 using Obrotro.PasswordManager.Admin.CommonUI.Serialization;
@@ -73,6 +74,33 @@ namespace PasswordManager.Tests
             {
                 confirm.Shown += delegate { confirm.Close(); };
                 Assert.Equal(DialogAction.Cancel, confirm.Show("Save as template", "The template exists."));
+            }
+        }
+
+        public class Schedule
+        {
+            [System.ComponentModel.Localizable(true)]
+            public string Mode { get; set; }
+        }
+
+        private class ValueTexts : System.Resources.ResourceManager
+        {
+            public override string GetString(string name) { return "text of " + name; }
+        }
+
+        [Fact]
+        public void GlobalizedGrid_ShowsTheTextOfAnEditedLocalizableValue()
+        {
+            PropertyGridResManager.Register(new ValueTexts(), "PM_");
+            Schedule schedule = new Schedule { Mode = "Daily" };
+            using (GlobalizedPropertyGrid grid = new GlobalizedPropertyGrid())
+            {
+                grid.SelectedObject = schedule;
+                System.Windows.Forms.GridItem mode = grid.SelectedGridItem;
+                Assert.Equal("text of PM_Global_Daily", mode.Value);
+                // What the grid does with an edited value.
+                mode.PropertyDescriptor.SetValue(schedule, "Weekly");
+                Assert.Equal("text of PM_Global_Weekly", mode.PropertyDescriptor.GetValue(schedule));
             }
         }
     }

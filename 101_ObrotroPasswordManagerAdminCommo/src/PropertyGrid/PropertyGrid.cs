@@ -256,11 +256,13 @@ namespace Obrotro.PasswordManager.Admin.CommonControls.PropertyGrid
         public override void ResetValue(object component)
         {
             _basePropertyDescriptor.ResetValue(component);
+            localizedValue = "";
         }
 
         public override void SetValue(object component, object value)
         {
             _basePropertyDescriptor.SetValue(component, value);
+            localizedValue = "";
         }
 
         public override bool ShouldSerializeValue(object component)
@@ -421,7 +423,8 @@ namespace Obrotro.PasswordManager.Admin.CommonControls.PropertyGrid
             if (!this.IsLocalizable)
                 return val;
 
-            // The text is looked up from the first value read, and later reads return it.
+            // The text is looked up from the first value read, and later reads return it until the
+            // value is set or reset through this descriptor.
             if (localizedValue != null && localizedValue.Length == 0)
             {
                 string itemValue = Convert.ToString(val);
