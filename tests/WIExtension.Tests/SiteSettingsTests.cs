@@ -4,18 +4,20 @@ using System.Reflection;
 using System.Windows.Forms;
 using Obrotro.CMI.CmiInterface;
 using Obrotro.CMI.WIExt.WIForms;
+using Obrotro.CMI.WIExt.WIForms.ClientConnection;
 using Obrotro.CMI.WIExt.WIForms.ManageAuth;
 using Obrotro.CMI.WIExt.WIForms.ManageAuth.Pages;
 using Obrotro.CMI.WIExt.WIForms.PNAServerSettings;
 using Obrotro.WI.ConfigLibraryImpl;
 using Obrotro.WI.Configuration;
+using Obrotro.WI.Configuration.Client;
 using Obrotro.WI.ConfigurationImpl;
 using Obrotro.WinFormsControls.Forms;
 using Xunit;
 
 namespace WIExtension.Tests
 {
-    /// <summary>Saving a PNAgent client's server settings and a site's explicit authentication pages.</summary>
+    /// <summary>Saving a PNAgent client's server settings, a site's explicit authentication pages and an MCM site's client connection pages.</summary>
     public class SiteSettingsTests
     {
         private static T Find<T>(Control parent, string name) where T : Control
@@ -133,6 +135,26 @@ namespace WIExtension.Tests
                 closer.Dispose();
             }
             Assert.Empty(shown);
+        }
+
+        [Fact]
+        public void AnMCMSitesLocalResourcesPageOpensAndSavesItsChoices()
+        {
+            ConfigurationFactory.ConfigType type = new ConfigurationFactory.ConfigType(SiteType.MCM, new WIVersion("4.6.0.0"), SiteTechnology.Wing);
+            IMCMConfiguration config = (IMCMConfiguration)ConfigurationFactory.FromConfigType(type);
+            IClientConnectionConfiguration client = config.ApplicationDeployment.RemoteClientDeploymentConfiguration.ClientConnectionConfiguration;
+            bool before = client.VirtualCOMEnabled;
+
+            // The pages of the MCM site's client connection task, built as its Activate builds them.
+            System.Type builderType = typeof(LocalResourcesPage).Assembly.GetType("Obrotro.CMI.WIExt.WIForms.ClientConnection.MCMClientConnectionPageBuilder");
+            object builder = System.Activator.CreateInstance(builderType, new Transaction<IMCMConfiguration>(config));
+            IList<BasicPropertyPage> pages = (IList<BasicPropertyPage>)builderType.GetMethod("BuildPages").Invoke(builder, null);
+            LocalResourcesPage page = pages.OfType<LocalResourcesPage>().Single();
+            page.PageActivate(EditorNavigation.Activated);
+            Find<CheckBox>(page, "u_EnablePDASync").Checked = !before;
+            Assert.True(page.PageValidate(EditorNavigation.OK));
+
+            Assert.Equal(!before, client.VirtualCOMEnabled);
         }
     }
 }

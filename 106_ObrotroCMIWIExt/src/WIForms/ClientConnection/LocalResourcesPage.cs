@@ -67,20 +67,21 @@ namespace Obrotro.CMI.WIExt.WIForms.ClientConnection
         }
 
         /// <summary>
-        /// Each 'allow customize' checkbox follows the site-wide AllowCustomizeSettings flag. This
-        /// runs on every activation, so the page reflects the current configuration value.
+        /// On a Web Interface site each 'allow customize' checkbox follows the site-wide
+        /// AllowCustomizeSettings flag (an MCM site has none). This runs on every activation, so the
+        /// page reflects the current configuration value.
         /// </summary>
         void UpdateControlStates()
         {
             if (Config is IWIConfiguration)
             {
                 u_AllowCustomWindowsKeys.Enabled = ((IWIConfiguration)Config).AllowCustomizeSettings;
-            }
-            u_AllowCustomPDA.Enabled = ((IWIConfiguration)Config).AllowCustomizeSettings;
+                u_AllowCustomPDA.Enabled = ((IWIConfiguration)Config).AllowCustomizeSettings;
 
-            bool e = ((IWIConfiguration)Config).AllowCustomizeSettings;
-            u_AllowCustom.Enabled = e;
-            u_ProvideToAll.Enabled = e;
+                bool e = ((IWIConfiguration)Config).AllowCustomizeSettings;
+                u_AllowCustom.Enabled = e;
+                u_ProvideToAll.Enabled = e;
+            }
         }
 
         void PopulateFromData()
