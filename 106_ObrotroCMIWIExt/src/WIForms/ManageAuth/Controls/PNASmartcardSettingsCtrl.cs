@@ -63,7 +63,7 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Controls
         }
 
         /// <summary>
-        /// Whatever enableAll is, the removal options end up enabled exactly when u_roaming is
+        /// The removal options end up enabled exactly when enableAll is true and u_roaming is
         /// checked.
         /// </summary>
         internal void EnableControls(bool enableAll)
@@ -73,8 +73,8 @@ namespace Obrotro.CMI.WIExt.WIForms.ManageAuth.Controls
             u_disconnect.Enabled = enableAll;
             u_logoff.Enabled = enableAll;
 
-            u_disconnect.Enabled = u_roaming.Checked;
-            u_logoff.Enabled = u_roaming.Checked;
+            u_disconnect.Enabled = enableAll && u_roaming.Checked;
+            u_logoff.Enabled = enableAll && u_roaming.Checked;
         }
 
         #region Events
