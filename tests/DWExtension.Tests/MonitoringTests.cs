@@ -222,6 +222,25 @@ namespace DWExtension.Tests
             {
                 Raised(this, EventArgs.Empty);
             }
+
+            public bool Bound
+            {
+                get { return Raised != null; }
+            }
+        }
+
+        [Fact]
+        public void EventQueue_Terminated_DetachesFromTheSourceAlsoWhenItsHandlersWereRemoved()
+        {
+            Obrotro.CMI.DWExtension.EventQueue.EventManager queue = new Obrotro.CMI.DWExtension.EventQueue.EventManager();
+            AlertSource source = new AlertSource();
+            // The proxy's only handler is removed before the queue ends: the queue still lets go of the source.
+            Obrotro.CMI.DWExtension.EventQueue.EventProxy<EventArgs> proxy = queue.CreateEventProxy<EventArgs>(source, "Raised");
+            EventHandler<EventArgs> handler = delegate { };
+            proxy.EventReceived += handler;
+            proxy.EventReceived -= handler;
+            queue.Terminate();
+            Assert.False(source.Bound);
         }
 
         [Fact]

@@ -71,14 +71,14 @@ namespace Obrotro.CMI.DWExtension.EventQueue
                     // remove user specify event handler
                     eventReceived -= evtHandler as EventHandler;
                 }
-
-                // remove system specify event handler and unbind from EventSource
-                foreach (BindingInfo binding in this.bindings)
-                {
-                    binding.Unsubscribe();
-                }
-                bindings.Clear();
             }
+
+            // remove system specify event handler and unbind from EventSource
+            foreach (BindingInfo binding in this.bindings)
+            {
+                binding.Unsubscribe();
+            }
+            bindings.Clear();
         }
 
         private void OnRealEvent(object sender, EventArgs e)

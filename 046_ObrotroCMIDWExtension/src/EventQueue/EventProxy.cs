@@ -59,14 +59,14 @@ namespace Obrotro.CMI.DWExtension.EventQueue
                 {
                     this.eventReceived -= invokedMethod as EventHandler<T>;                    
                 }
-                // Detaches this proxy from each source object it was bound to, then forgets the
-                // bindings.
-                foreach (BindingInfo remBindings in bindings)
-                {
-                    remBindings.Unsubscribe();
-                }
-                bindings.Clear();
             }
+            // Detaches this proxy from each source object it was bound to, then forgets the
+            // bindings, also when no handler was left.
+            foreach (BindingInfo remBindings in bindings)
+            {
+                remBindings.Unsubscribe();
+            }
+            bindings.Clear();
             
         }        
 
