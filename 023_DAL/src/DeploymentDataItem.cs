@@ -80,14 +80,14 @@ namespace DAL
             DataTable table = new DataTable();
             table.Columns.Add("Server", System.Type.GetType("System.String"));
             table.Columns.Add("ModificationTime", System.Type.GetType("System.DateTime"));
-            table.Columns.Add("UserName", System.Type.GetType("System.String"));
+            table.Columns.Add("User", System.Type.GetType("System.String"));
 
 
             // Create a new Row
             DataRow row = table.NewRow();
             row["Server"] = Server;
             row["ModificationTime"] = ModificationTime;
-            row["UserName"] = UserName;
+            row["User"] = UserName;
 
             return row;
         }

@@ -64,6 +64,17 @@ namespace WorkflowStudio.Tests
         }
 
         [Fact]
+        public void DeploymentItemRowReadsBackWithItsUser()
+        {
+            DeploymentDataItems items = new DeploymentDataItems(new SQLDataProvider("localhost", "WFStore"));
+
+            items.CreateObjectFromDataRow(new DeploymentDataItem("web1", "CORP\\ann").GetData());
+
+            Assert.Equal("web1", items[0].Server);
+            Assert.Equal("CORP\\ann", items[0].UserName);
+        }
+
+        [Fact]
         public void UserRowsMapDatabaseRolesAndAccountNames()
         {
             Users users = new Users(new SQLDataProvider("localhost", "WFStore"));
