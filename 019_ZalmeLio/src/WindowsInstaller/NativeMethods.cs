@@ -58,7 +58,10 @@ namespace ZalmeLio.WindowsInstaller
             INSTALLLOGMODE_OUTOFDISKSPACE = 1 << 7,
             INSTALLLOGMODE_ACTIONSTART = 1 << 8,
             INSTALLLOGMODE_ACTIONDATA = 1 << 9,
+            INSTALLLOGMODE_PROGRESS = 1 << 10,
             INSTALLLOGMODE_COMMONDATA = 1 << 11,
+            INSTALLLOGMODE_INITIALIZE = 1 << 12,
+            INSTALLLOGMODE_TERMINATE = 1 << 13,
             INSTALLLOGMODE_LOGONLYONERROR = 1 << 14
         }
 
