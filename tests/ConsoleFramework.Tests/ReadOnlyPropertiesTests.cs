@@ -63,5 +63,34 @@ namespace ConsoleFramework.Tests
             Assert.Empty(farm.Concat(settings).Where(p => p.DisplayName == p.Name || p.DisplayName.StartsWith("(") || p.Description.StartsWith("(")
                 || p.Category.StartsWith("(") || p.Category == "Misc").Select(p => p.Name));
         }
+
+        /// <summary>
+        /// The farm's Properties after its configuration logging was set to a SQL Server database from elsewhere, before that change's
+        /// event has reached the console: the database's settings are read with the farm's and shown.
+        /// </summary>
+        [Fact]
+        public void FarmProperties_AfterLoggingWasSetElsewhere_ShowTheDatabaseSettings()
+        {
+            Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm = m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms.Cast<Obrotro.CMI.PSE.Cmo.Farm.FarmCmo>().Single();
+            Assert.Equal(Obrotro.CMI.PSE.Core.Interfaces.DatabaseType.None, farm.ConfigurationLoggingInfo.DatabaseType);
+            // The farm's stored settings, as another console's change leaves them.
+            System.Xml.XmlElement stored = ((System.Xml.XmlDocument)typeof(ObrotroCPSCOM.CCPSFarmClass)
+                .GetField("s_farm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).DocumentElement;
+            stored["ConfigLoggingDatabaseType"].InnerText = ((int)Obrotro.CMI.PSE.Core.Interfaces.DatabaseType.Sql).ToString();
+            stored["ConfigLoggingConnectionString"].InnerText = "Server=db01;Database=Logs";
+            try
+            {
+                Shown(m_farm, Obrotro.CMI.PSE.Cmo.Farm.Task.Properties.ReadOnlyPropertiesTask.Instance);
+                PropertyGrid grid = (PropertyGrid)m_console.Snapin.CreateResultControl(m_farm).Controls.Find("ctxPropertyGrid", true)[0];
+
+                Assert.Equal("db01", ((Obrotro.CMI.PSE.Cmo.Farm.FarmPropertyReadOnlyModel)grid.SelectedObject).SQLServerProperties.DatabaseServer);
+            }
+            finally
+            {
+                stored["ConfigLoggingDatabaseType"].InnerText = "0";
+                stored["ConfigLoggingConnectionString"].InnerText = "";
+                farm.CpsFarm.Load(true);
+            }
+        }
     }
 }

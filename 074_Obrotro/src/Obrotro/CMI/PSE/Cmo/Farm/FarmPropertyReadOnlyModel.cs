@@ -40,6 +40,19 @@ namespace Obrotro.CMI.PSE.Cmo.Farm
         {
             base.Initialize(cmo);
 
+            // A failed load is only dumped, not rethrown, so the read-only grid still opens. The
+            // properties below then show whatever values Farm already holds.
+            try
+            {
+                // This runs before the database sub-models are created, so those models are built
+                // from the logging info this load reads.
+                Farm.CpsFarm.Load(true);
+            }
+            catch (Exception e)
+            {
+                Core.ServiceManager.Services.Exception.DumpException(e);
+            }
+
             // Both sub-models are built from this one read of the logging info, taken when
             // Initialize runs.
             IConfigurationLoggingInfo loggingInfo = Farm.ConfigurationLoggingInfo;
@@ -60,19 +73,6 @@ namespace Obrotro.CMI.PSE.Cmo.Farm
                         m_oracleDB = new OracleReadOnlyPropertyModel(loggingInfo);
                     }
                     break;
-            }
-
-            // A failed load is only dumped, not rethrown, so the read-only grid still opens. The
-            // properties below then show whatever values Farm already holds.
-            try
-            {
-                // This runs after the database sub-models are created, so those models are built
-                // from logging info read before this load.
-                Farm.CpsFarm.Load(true);
-            }
-            catch (Exception e)
-            {
-                Core.ServiceManager.Services.Exception.DumpException(e);
             }
         }
 
