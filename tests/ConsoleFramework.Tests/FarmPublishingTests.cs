@@ -245,17 +245,20 @@ namespace ConsoleFramework.Tests
             Assert.True(kept);
         }
 
-        [Fact]
-        public void AnApplicationPublishedInTheFarm_IsListedUnderApplications()
+        /// <summary>An installed application, and one streamed to a server, published in the farm are listed under Applications.</summary>
+        [Theory]
+        [InlineData(MetaFrameCOM.MetaFrameObjectType.MFOT_WINDOWSAPP, null)]
+        [InlineData(MetaFrameCOM.MetaFrameObjectType.MFOT_RESOURCE, new[] { MetaFrameCOM.MetaFrameAppProtocol.MFSAP_STREAMTOSERVER })]
+        public void AnApplicationPublishedInTheFarm_IsListedUnderApplications(MetaFrameCOM.MetaFrameObjectType type, MetaFrameCOM.MetaFrameAppProtocol[] protocols)
         {
             Obrotro.CMI.PSE.Cmo.Farm.FarmCmo farm = m_console.Extension<Obrotro.CMI.PSE.Assembly.Extension>().Farms.Cast<Obrotro.CMI.PSE.Cmo.Farm.FarmCmo>().Single();
-            MetaFrameCOM.IMetaFrameApplication6 app = (MetaFrameCOM.IMetaFrameApplication6)new MetaFrameCOM.MetaFrameFarmClass().AddAppEx(MetaFrameCOM.MetaFrameObjectType.MFOT_WINDOWSAPP, null);
-            app.AppName = "Listed editor";
+            MetaFrameCOM.IMetaFrameApplication6 app = (MetaFrameCOM.IMetaFrameApplication6)new MetaFrameCOM.MetaFrameFarmClass().AddAppEx(type, protocols);
+            app.AppName = "Listed editor " + type;
             app.SaveData2();
             Settle(() => farm.Apps.Contains(app.AppID.ID64));
 
             Assert.True(farm.Apps.Contains(app.AppID.ID64));
-            Assert.Contains("Listed editor", farm.RootAppFolder.Children.Cast<ICmo>().Select(c => c.Name));
+            Assert.Contains("Listed editor " + type, farm.RootAppFolder.Children.Cast<ICmo>().Select(c => c.Name));
         }
 
         /// <summary>

@@ -174,7 +174,7 @@ namespace Obrotro.CMI.PSE.Cmo.AppFolder
         {
 		    // Only want to enumerate PSE managed apps - this explicitly filters out other applications
 		    // like MFCOM and SAG (although SAG will hopfully be overhauled in the future)
-		    if(child.ProtocolTypes.Contains(AppProtocolTypes.Streaming) || child.ProtocolTypes.Contains(AppProtocolTypes.Terminal))
+		    if(child.ProtocolTypes.Contains(AppProtocolTypes.Terminal))
 		    {
 			    // Returning null means no CMO is created and nothing is added to Apps or
 			    // Farm.Apps.
