@@ -111,8 +111,8 @@ namespace Obrotro.CMI.PSE.Cmo.Server.View
         private static IList<ServerCmo> FindOnlineServers(CollectionOfICmo servers)
         {
             // Keeps only the servers that their zone reports as online. Each farm-and-zone pair is
-            // queried once. If that lookup throws, the server is still kept, and any failure in
-            // the later query is handled by CreateView.
+            // queried until one query answers. If that lookup throws, the server is still kept, and
+            // any failure in the later query is handled by CreateView.
             if (servers == null)
             {
                 throw new ArgumentNullException("servers");
@@ -144,9 +144,9 @@ namespace Obrotro.CMI.PSE.Cmo.Server.View
                             continue;
                         }
 
-                        processedZones.Add(key);
                         ReadOnlyCollection<string> curOnlineList 
                             = currServerCmo.Farm.ComFactory.GetOnlineServers(zoneName);
+                        processedZones.Add(key);
                         // All names from the zone are kept so that later servers in the same zone
                         // pass the check above.
                         onlineServerList.AddRange(curOnlineList);
