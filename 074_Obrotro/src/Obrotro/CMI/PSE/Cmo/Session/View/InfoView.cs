@@ -333,6 +333,7 @@ namespace Obrotro.CMI.PSE.Cmo.Session.View
             // Unlike the build number and colour depth, the product id is formatted with the
             // current culture explicitly.
             u_ProductID.UText = m_session.ClientProductId.ToString(CultureInfo.CurrentCulture); 
+            u_HardwareID.UText = m_session.ClientId;
             u_ClientAddress.UText = m_session.ClientAddress;
             u_ColorDepth.UText = m_session.ClientColorDepth.ToString();
             u_Resolution.UText = m_session.ClientResolution;
