@@ -91,22 +91,27 @@ namespace Obrotro.CMI.PSE.Utils.Dispatcher
 				return;
 
 			// Farms are keyed by Name. Registering the same name again keeps the existing listener
-			// and only swaps its FarmCmo.
-			if (m_farms.ContainsKey(farmCmo.Name))
+			// and only swaps its FarmCmo. The farm map is shared with the dispatch thread, so every
+			// use of it holds its lock.
+			lock (m_farms)
 			{
-				FarmEventListener farmListener = m_farms[farmCmo.Name];
-				farmListener.FarmCmo = farmCmo;
-			}
-			else
-			{
-				this.RegisterFarmListener(new FarmEventListener(farmCmo, m_eventQueue));
+				if (m_farms.ContainsKey(farmCmo.Name))
+				{
+					FarmEventListener farmListener = m_farms[farmCmo.Name];
+					farmListener.FarmCmo = farmCmo;
+				}
+				else
+				{
+					this.RegisterFarmListener(new FarmEventListener(farmCmo, m_eventQueue));
+				}
 			}
 		}
 
         internal void RegisterFarmListener(FarmEventListener farmEventListener)
         {
             // Dictionary.Add throws on a duplicate name, so RegisterFarm checks for one first.
-            m_farms.Add(farmEventListener.FarmCmo.Name, farmEventListener);
+            lock (m_farms)
+                m_farms.Add(farmEventListener.FarmCmo.Name, farmEventListener);
         }
 
 		/// <summary>
@@ -118,13 +123,16 @@ namespace Obrotro.CMI.PSE.Utils.Dispatcher
 			if (farmCmo == null)
 				return;
 
-			if (m_farms.ContainsKey(farmCmo.Name))
+			lock (m_farms)
 			{
-				FarmEventListener farmListener = m_farms[farmCmo.Name];
-				farmListener.Dispose();
-				// Once the name is removed, the dispatch loop drops any events still queued for
-				// this farm.
-				m_farms.Remove(farmCmo.Name);
+				if (m_farms.ContainsKey(farmCmo.Name))
+				{
+					FarmEventListener farmListener = m_farms[farmCmo.Name];
+					farmListener.Dispose();
+					// Once the name is removed, the dispatch loop drops any events still queued for
+					// this farm.
+					m_farms.Remove(farmCmo.Name);
+				}
 			}
 		}
 
@@ -144,8 +152,11 @@ namespace Obrotro.CMI.PSE.Utils.Dispatcher
 
 				// Events for a farm that is not registered, or no longer registered, are
 				// discarded.
-				if (!m_farms.ContainsKey(changedEvent.FarmCmo.Name))
-					continue;
+				lock (m_farms)
+				{
+					if (!m_farms.ContainsKey(changedEvent.FarmCmo.Name))
+						continue;
+				}
 
 				// Dispatch the event to all registered clients
 				this.DispatchEvent(changedEvent);
@@ -285,11 +296,14 @@ namespace Obrotro.CMI.PSE.Utils.Dispatcher
 			if (disposing)
 			{
 				// Dispose of managed resources
-				foreach (FarmEventListener farmListener in m_farms.Values)
+				lock (m_farms)
 				{
-					farmListener.Dispose();
+					foreach (FarmEventListener farmListener in m_farms.Values)
+					{
+						farmListener.Dispose();
+					}
+					m_farms.Clear();
 				}
-				m_farms.Clear();
 
 				// Listeners were built with this queue, so they are released before it is
 				// disposed.
