@@ -109,9 +109,9 @@ namespace Obrotro.CMI.PSE.Utils.Dispatcher
 
         internal void RegisterFarmListener(FarmEventListener farmEventListener)
         {
-            // Dictionary.Add throws on a duplicate name, so RegisterFarm checks for one first.
-            lock (m_farms)
-                m_farms.Add(farmEventListener.FarmCmo.Name, farmEventListener);
+            // Dictionary.Add throws on a duplicate name, so RegisterFarm checks for one first, and
+            // holds the farm map's lock around both.
+            m_farms.Add(farmEventListener.FarmCmo.Name, farmEventListener);
         }
 
 		/// <summary>
