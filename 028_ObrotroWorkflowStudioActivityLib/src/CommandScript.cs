@@ -145,6 +145,8 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
             // see its result.
             base.ExpandStringProperties(executionContext.Activity);
 
+            string tempFilePath = null;
+            string batchFilePath = null;
             try
             {
 
@@ -167,12 +169,12 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                     string cmd = CommandCode.Trim();
 
                     // GetTempFileName creates an empty .tmp file and returns its path.
-                    string tempFilePath = Path.GetTempFileName();
+                    tempFilePath = Path.GetTempFileName();
 
                     // The last three characters, "tmp", are replaced with BATFileExtension. For
                     // example, C:\Temp\tmp3A2F.tmp becomes C:\Temp\tmp3A2F. followed by that
                     // extension.
-                    string batchFilePath = tempFilePath.Substring(0, tempFilePath.Length - 3) + EnglishOnly.BATFileExtension;
+                    batchFilePath = tempFilePath.Substring(0, tempFilePath.Length - 3) + EnglishOnly.BATFileExtension;
                     // WriteAllText creates or overwrites the script file and writes UTF-8 without
                     // a byte order mark.
                     System.IO.File.WriteAllText(batchFilePath, cmd);
@@ -247,6 +249,16 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                 // The new exception has no InnerException; the inner exception's details survive
                 // only as text.
                 throw new Exception(theException);
+            }
+            finally
+            {
+                // The script file written for CommandCode, and the .tmp file that reserved its
+                // name, are removed whether the script ran or failed.
+                if (batchFilePath != null)
+                {
+                    File.Delete(batchFilePath);
+                    File.Delete(tempFilePath);
+                }
             }
             return ActivityExecutionStatus.Closed;
         }

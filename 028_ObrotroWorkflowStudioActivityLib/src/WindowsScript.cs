@@ -163,6 +163,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 
             ProcessStartInfo pcs_StartInfo;
             string userScriptFile = "";
+            string userScriptFileBase = null;
             // Every cscript command line starts with the logo switch and a space. The quoted
             // script path and then the parameters are appended after it.
             string cmdLineArgsForScript = EnglishOnly.NoLogo + EnglishOnly.EmptySpace; // All cscript calls must have this. It enables/suppresses the cscript banner output
@@ -195,7 +196,7 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                     userScriptFile = System.IO.Path.GetTempFileName();
 
                     // Get the base filename for this temp file and add the appropriate extension
-                    string userScriptFileBase = userScriptFile.Substring(0, userScriptFile.Length-3);
+                    userScriptFileBase = userScriptFile.Substring(0, userScriptFile.Length-3);
                     // GetTempFileName returns a name ending in ".tmp", so dropping 3 characters
                     // keeps the trailing dot. For example, tmp1A2.tmp becomes tmp1A2. followed by
                     // the extension. cscript picks the engine from that extension, which is the
@@ -280,6 +281,16 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
 
                 // Throw a custom exception
                 throw new Exception(sOpsError);
+            }
+            finally
+            {
+                // The file written for EmbeddedScript, and the .tmp file that reserved its name,
+                // are removed whether the script ran or failed.
+                if (userScriptFileBase != null)
+                {
+                    System.IO.File.Delete(userScriptFileBase);
+                    System.IO.File.Delete(userScriptFile);
+                }
             }
 
             // Indicate that the activity has Closed

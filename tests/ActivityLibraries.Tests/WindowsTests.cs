@@ -80,5 +80,19 @@ namespace ActivityLibraries.Tests
                 Directory.Delete(root, true);
             }
         }
+
+        // Inline command code and an embedded script are written to script files in the temp folder, which each run removes
+        // again, here where the scripts cannot start.
+        [Theory]
+        [InlineData("<w:CommandScript x:Name=\"commandScript\" CommandCode=\"echo done\" />", "*.bat")]
+        [InlineData("<w:WindowsScript x:Name=\"windowsScript\" EmbeddedScript=\"WScript.Echo 1\" />", "*.vbs")]
+        public void ScriptActivitiesWithInlineCodeRemoveTheirScriptFiles(string activity, string scriptFiles)
+        {
+            string[] before = Directory.GetFiles(Path.GetTempPath(), scriptFiles);
+            string xoml = WorkflowRunner.Flow("xmlns:w=\"clr-namespace:Obrotro.WorkflowStudio.ActivityLibrary.Windows;Assembly=Obrotro.WorkflowStudio.ActivityLibrary.Windows\"", activity);
+            WorkflowRunner run = WorkflowRunner.Start(xoml);
+            Assert.IsType<WorkflowTerminatedEventArgs>(run.Result);
+            Assert.Empty(Directory.GetFiles(Path.GetTempPath(), scriptFiles).Except(before));
+        }
     }
 }
