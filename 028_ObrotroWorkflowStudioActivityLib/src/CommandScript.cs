@@ -222,10 +222,10 @@ namespace Obrotro.WorkflowStudio.ActivityLibrary.Windows
                 }
 
                 //Convert output from utf16 (.net string) to unicode
-                byte[] byteOutput = System.Text.Encoding.Default.GetBytes(batchOutput.ToString().ToCharArray());
+                byte[] byteOutput = System.Text.Encoding.UTF8.GetBytes(batchOutput.ToString().ToCharArray());
                 batchOutput.Remove(0, batchOutput.Length);
-                // The text is turned into bytes with the system default code page and read back as
-                // UTF-8. ASCII-only output comes through unchanged.
+                // The text is turned into UTF-8 bytes and read back as UTF-8, so accented and other
+                // non-ASCII output comes through unchanged.
                 batchOutput.Append(System.Text.Encoding.UTF8.GetString(byteOutput));
 
                 //Replace New Liness and CarrirageReturns
