@@ -401,12 +401,13 @@ namespace WFSConfiguration
                      || (this.adHelperServiceConfigIsLocalCacheIntervalDirty))
                     {
                         // The location is sent again with refreshInterval, so both cache settings
-                        // land in one call.
+                        // land in one call. The helper service uses its local cache only for an
+                        // interval above 0, so a cache turned off is sent as interval 0.
                         runspace = InstallHelpers.GetWFSRunspace();
                         command = new PowershellCommand(runspace,
                             EnglishOnly.Cmdlet_SetADRoleService,
                             new string[] { "roleStoreLocation", "refreshInterval" },
-                            new object[] { desiredRoleStoreLocation, localCacheInterval });
+                            new object[] { desiredRoleStoreLocation, useLocalCache ? localCacheInterval : 0 });
 
                         results = command.Run();
                         if (!command.Succeeded)
