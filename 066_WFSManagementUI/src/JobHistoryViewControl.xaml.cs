@@ -28,6 +28,7 @@ namespace WFSManagementUI
         private UIHelper.RuntimeJob currentJob;
         private string currentServer = "";        
         private bool initialized = false;
+        private bool refreshPending = false;
 
         private List<UIHelper.EventItem> historyItems;
 
@@ -206,6 +207,13 @@ namespace WFSManagementUI
                 {
                     Obrotro.WorkflowStudio.Helpers.TraceHelper.TraceException(Obrotro.WorkflowStudio.Helpers.SourceNameConstants.MUI, TraceEventType.Critical, ex, Obrotro.WorkflowStudio.Helpers.EventID.GeneralException);
                 }
+
+                // A refresh asked for during this load runs now, for the job it last named.
+                if (refreshPending)
+                {
+                    refreshPending = false;
+                    backgroundWorker.RunWorkerAsync(currentJob);
+                }
             }
         }
 
@@ -265,10 +273,15 @@ namespace WFSManagementUI
                     }
                 }
 
-                // If a load is still running after the wait, this request is dropped, not queued.
+                // If a load is still running after the wait, this request runs once that load
+                // completes.
                 if (!backgroundWorker.IsBusy)
                 {
                     backgroundWorker.RunWorkerAsync(currentJob);
+                }
+                else
+                {
+                    refreshPending = true;
                 }
             }
         }
