@@ -183,12 +183,13 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 
             TraceHelper.TraceEnter(SourceNameConstants.DSCMDLETS);
 
-            // Passes when at least one of the four source parameters is supplied. The error is
-            // non-terminating, so later pipeline input is still processed.
-            if ((null == this.WFProject || this.WFProject.Length == 0) &&
+            // Passes when at least one of the four source parameters and a new category are
+            // supplied. The error is non-terminating, so later pipeline input is still processed.
+            if (((null == this.WFProject || this.WFProject.Length == 0) &&
                  !this.WorkflowID.HasValue &&
                 (null == this.CategoryID || this.CategoryID.Length == 0) &&
-                (null == this.WFCategory || this.WFCategory.Length == 0))
+                (null == this.WFCategory || this.WFCategory.Length == 0)) ||
+                (null == this.NewWFCategory && !this.NewCategoryID.HasValue))
             {
                 ErrorRecord error = new ErrorRecord(
                     new ArgumentException(),
@@ -316,9 +317,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
 
 
             #region Identify TargetCategoryID 
-            // Stays 0 when neither NewWFCategory nor NewCategoryID is given. NewWFCategory wins
-            // when both are set: a category object with ID 4 and -NewCategoryID 7 sends the
-            // workflow to 4.
+            // NewWFCategory wins when both are set: a category object with ID 4 and
+            // -NewCategoryID 7 sends the workflow to 4.
             int? targetCategoryID;
             targetCategoryID = 0;
 

@@ -141,5 +141,14 @@ namespace WorkflowStudio.Cmdlets.Tests
 
             Assert.Contains("FullyQualifiedErrorId : Parameter DSConnString must be specified.", output);
         }
+
+        [Fact]
+        public void DataStoreCmdlets_MoveProjectWithoutANewCategory_IsRejectedBeforeTheStore()
+        {
+            string output = CmdletShellRunner.Run("038_ObrotroWorkflowStudioCmdletsWFSt/bin/Debug/net48/Obrotro.WorkflowStudio.Cmdlets.WFStore.dll", null,
+                "Move-Project -WorkflowID 5");
+
+            Assert.Contains("FullyQualifiedErrorId : Parameters DSConnString, Name (or ProjectID) and newCategoryName must be specified.", output);
+        }
     }
 }
