@@ -186,8 +186,8 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                     entry.WorkflowRuntime = workflowRuntime;
 
                     // Only one ID selector is sent. Deployment IDs take precedence over job IDs,
-                    // which take precedence over deployment instances. A string that is not a
-                    // valid GUID makes new Guid throw a FormatException, which ends the record.
+                    // then deployment instances, then the jobs of workflow instances. A string that
+                    // is not a valid GUID makes new Guid throw a FormatException, which ends the record.
                     if (WorkflowDeploymentID != null && WorkflowDeploymentID.Length > 0)
                     {
                         entry.DeployedWorkflowId = new Guid[WorkflowDeploymentID.Length];
@@ -219,6 +219,16 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                         foreach (var di in DeploymentInstance)
                         {
                             entry.DeployedWorkflowId[i] = di.DeploymentInstanceId;
+                            ++i;
+                        }
+                    }
+                    else if (WorkflowInstance != null)
+                    {
+                        entry.JobId = new Guid[WorkflowInstance.Length];
+                        int i = 0;
+                        foreach (var wi in WorkflowInstance)
+                        {
+                            entry.JobId[i] = wi.JobId;
                             ++i;
                         }
                     }

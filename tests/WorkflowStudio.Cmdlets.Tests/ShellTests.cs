@@ -56,7 +56,7 @@ namespace WorkflowStudio.Cmdlets.Tests
         /// The express runtime (050), started as the README starts it (its own ports, 808 and 8809), deploys the example
         /// workflow that Send-Workflow sends and runs the jobs that Start-Workflow starts with parameters: Get-Workflow
         /// reads one completed and one terminated by its activity's division by zero, and reads the first from each runtime
-        /// of a call that names two with a session variable. The references that the runtime reports
+        /// of a call that names two with a session variable; Get-DeploymentHistory reads the first job's history alone. The references that the runtime reports
         /// missing are sent as their files (the shell finds them by name on MONO_PATH, as Windows does in the assembly cache), which
         /// it keeps among its support files.
         /// </summary>
@@ -85,12 +85,17 @@ namespace WorkflowStudio.Cmdlets.Tests
                         "Get-RunningWorkflowCount " + rt,
                         "Get-Workflow " + rt + " -WorkflowInstance $job",
                         "Get-Workflow " + rt + " -WorkflowInstance $failed",
-                        "Get-Workflow " + rt + "," + rt + " -WorkflowInstance $job -ClientSessionVariable s");
+                        "Get-Workflow " + rt + "," + rt + " -WorkflowInstance $job -ClientSessionVariable s",
+                        "Get-DeploymentHistory " + rt + " -WorkflowInstance $job");
 
                     Assert.Contains("FullyQualifiedErrorId : Please specify the workflow object created from either Get-ScheduledWorkflow or Get-DeploymentHistory", output);
                     Assert.Contains("WorkflowPath              : /usr/share/Obrotro/Workflow Studio/Workflows/WFSLocalHost/", output);
                     string[] ends = output.Replace("\r", "").Split('\n').Where(l => l.StartsWith("WorkflowStatus ")).ToArray();
                     Assert.Equal(new[] { "Completed", "Terminated", "Completed", "Completed" }, ends.Select(l => l.Substring(l.IndexOf(':') + 2)));
+                    string[] lines = output.Replace("\r", "").Split('\n');
+                    string jobId = lines.First(l => l.StartsWith("JobId "));
+                    string[] history = lines.SkipWhile(l => !l.StartsWith("PS> Get-DeploymentHistory")).Where(l => l.StartsWith("JobId ")).ToArray();
+                    Assert.Equal(new[] { jobId.Substring(jobId.IndexOf(':')) }, history.Select(l => l.Substring(l.IndexOf(':'))));
                     Assert.Equal(File.ReadAllBytes(Path.Combine(workflows, reference)), File.ReadAllBytes(sent));
                 }
                 finally
