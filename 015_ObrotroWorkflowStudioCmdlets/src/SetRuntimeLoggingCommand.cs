@@ -104,10 +104,12 @@ namespace Obrotro.WorkflowStudio.Cmdlets
                 {
                     UpdateRuntimeLoggingRequest request = new UpdateRuntimeLoggingRequest();
 
-                    // An empty or missing SourceLevel leaves NewSourceLevel unset, so the request
-                    // goes out with whatever default the request type has.
+                    // An empty or missing SourceLevel or ListenerName leaves its field unset, so the
+                    // request goes out with whatever default the request type has.
                     if (SourceLevel != null && SourceLevel.Length > 0)
                         request.NewSourceLevel = SourceLevel;
+                    if (ListenerName != null && ListenerName.Length > 0)
+                        request.ListenerName = ListenerName;
  
                     client.UpdateRuntimeLogging(request);
                     // The channel is closed after each call, so none stays open into the next
