@@ -124,11 +124,23 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
         /// <summary>
         /// Collects the server of every cache item whose workflow name and version equal the
         /// requested ones, ignoring case. For example, "Billing" and "1.0" match an item with
-        /// "billing" and "1.0". A null Version matches only items whose Version is also null. A
-        /// server is added once for each matching item, so it can appear more than once.
+        /// "billing" and "1.0". With LatestVersion the version is the store's latest one, which
+        /// IsWorkflowDeployed checked. A null Version matches only items whose Version is also
+        /// null. A server is added once for each matching item, so it can appear more than once.
         /// </summary>
         private void SetDeployedToServers()
         {
+            string deployedVersion = this.version;
+            if (this.latestVersion)
+            {
+                Workflows latest = new Workflows(DataStore);
+                latest.QueryForLatestVersion(latest, this.workflowName);
+                if (latest.Count > 0)
+                {
+                    deployedVersion = latest[0].Version;
+                }
+            }
+
             // This is a second, full query, separate from the one behind IsWorkflowDeployed.
             DeploymentCacheItems deployedProjects = new DeploymentCacheItems(DataStore);
             deployedProjects.QueryAll();
@@ -137,7 +149,7 @@ namespace Obrotro.WorkflowStudio.Cmdlets.WFStore
             foreach(DeploymentCacheItem dcItem in deployedProjects)
             {
                 if(String.Compare(this.workflowName, dcItem.WorkflowName, StringComparison.OrdinalIgnoreCase) == 0 &&
-                    String.Compare(this.version, dcItem.Version, StringComparison.OrdinalIgnoreCase) == 0)
+                    String.Compare(deployedVersion, dcItem.Version, StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     deployedToServers.Add(dcItem.Server);
                 }
