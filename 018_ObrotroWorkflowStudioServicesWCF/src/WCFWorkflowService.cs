@@ -1782,7 +1782,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             GetDeployedWorkflowResponse ret = new GetDeployedWorkflowResponse(retDeploymentInstance);
 
             // update/remove list of outstanding requests
-            if (lastIndex != deployedWf.DeployedWorkflowInstance.Length)
+            if (lastIndex + deployedInstanceList.Count != deployedWf.DeployedWorkflowInstance.Length)
             {
                 // add more to a ret?
                 deployedWorkflowIndexDict[useClientID] = lastIndex + deployedInstanceList.Count;
@@ -2123,7 +2123,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             GetDeploymentHistoryResponse ret = new GetDeploymentHistoryResponse(retDeploymentInstance);
 
             // update/remove list of outstanding requests
-            if (lastIndex != historyWf.DeployedWorkflowHistoryInstance.Length)
+            if (lastIndex + deployedInstanceList.Count != historyWf.DeployedWorkflowHistoryInstance.Length)
             {
                 // add more to a ret?
                 workflowDeploymentHistoryIndexDict[useClientID] = lastIndex + deployedInstanceList.Count;

@@ -153,6 +153,27 @@ namespace WorkflowStudio.Service.Tests
             return started;
         }
 
+        /// <summary>
+        /// The deployed workflows, read as Get-DeployedWorkflow reads them: in pages of at most maxSize
+        /// bytes, the next one asked for while the last says there are more.
+        /// </summary>
+        internal List<CTXWFDeploymentInstance> ReadDeployed(long maxSize)
+        {
+            GetDeployedWorkflowRequest request = new GetDeployedWorkflowRequest();
+            request.MaxClientMessageSize = maxSize;
+            IWCFWorkflowService channel = Open();
+            GetDeployedWorkflowResponse page = channel.GetDeployedWorkflow(request);
+            List<CTXWFDeploymentInstance> deployed = new List<CTXWFDeploymentInstance>(page.DeployedWorkflowInstance);
+            while (page.MoreInstances)
+            {
+                page = channel.GetNextDeployedWorkflows(new GetNextDeployedWorkflowsRequest(page.ClientID, maxSize));
+                Assert.True(page != null, "a page was said to follow the last one");
+                deployed.AddRange(page.DeployedWorkflowInstance);
+            }
+            Close(channel);
+            return deployed;
+        }
+
         /// <summary>Reads the instance's tracking records until it has completed or been terminated.</summary>
         internal GALRETIATrackingWorkflowInstance WaitForEnd(GALRETIAWorkflowInstance instance)
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Threading;
 using System.Workflow.Runtime;
 using Obrotro.WorkflowStudio.Services.WorkflowContracts;
@@ -28,7 +29,13 @@ namespace WorkflowStudio.Service.Tests
             {
                 try
                 {
-                    RunJobs(new RuntimeClient("WFSLocalHost", -1), process);
+                    RuntimeClient client = new RuntimeClient("WFSLocalHost", -1);
+                    RunJobs(client, process);
+                    // In pages of one and a half times the largest deployment, the list ends on its last page and
+                    // holds what one page of 1 MB holds.
+                    List<CTXWFDeploymentInstance> deployed = client.ReadDeployed(1 << 20);
+                    long largest = deployed.Max(d => { MemoryStream record = new MemoryStream(); new DataContractSerializer(typeof(CTXWFDeploymentInstance)).WriteObject(record, d); return record.Length; });
+                    Assert.Equal(deployed.Select(d => d.DeploymentInstanceId), client.ReadDeployed(largest * 3 / 2).Select(d => d.DeploymentInstanceId));
                 }
                 finally
                 {
