@@ -1604,7 +1604,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             AddJobInfoToTrackingWorkflowInstance(ret.TrackingWorkflowInstance);
 
             // update/remove list of outstanding requests
-            if (wfIndexes.recordIndex != copyResponse.TrackingWorkflowInstance.Length ||
+            if (wfIndexes.recordIndex != copyResponse.TrackingWorkflowInstance.Length - 1 ||
                 wfIndexes.workflowEventIndex != -1 || wfIndexes.userEventIndex != -1 || wfIndexes.activityEventIndex != -1)
             {   // add more to a ret?
                 workflowIndexDict[useClientID] = wfIndexes;

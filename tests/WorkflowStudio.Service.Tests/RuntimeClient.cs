@@ -174,6 +174,27 @@ namespace WorkflowStudio.Service.Tests
             return deployed;
         }
 
+        /// <summary>The jobs' tracked instances, read as Get-Workflow reads them: in pages of at most maxSize bytes.</summary>
+        internal List<GALRETIATrackingWorkflowInstance> ReadJobs(Guid[] instanceIds, long maxSize)
+        {
+            WorkflowsInRuntime query = new WorkflowsInRuntime();
+            query.WorkflowRuntime = runtime;
+            query.WorkflowInstanceIds = instanceIds;
+            GetWorkflowRequest request = new GetWorkflowRequest(new[] { query }, null);
+            request.MaxClientMessageSize = maxSize;
+            IWCFWorkflowService channel = Open();
+            GetWorkflowResponse page = channel.GetWorkflow(request);
+            List<GALRETIATrackingWorkflowInstance> jobs = new List<GALRETIATrackingWorkflowInstance>(page.TrackingWorkflowInstance);
+            while (page.MoreInstances)
+            {
+                page = channel.GetNextWorkflows(new GetNextWorkflowsRequest(page.ClientID));
+                Assert.True(page != null, "a page was said to follow the last one");
+                jobs.AddRange(page.TrackingWorkflowInstance);
+            }
+            Close(channel);
+            return jobs;
+        }
+
         /// <summary>Reads the instance's tracking records until it has completed or been terminated.</summary>
         internal GALRETIATrackingWorkflowInstance WaitForEnd(GALRETIAWorkflowInstance instance)
         {

@@ -30,12 +30,13 @@ namespace WorkflowStudio.Service.Tests
                 try
                 {
                     RuntimeClient client = new RuntimeClient("WFSLocalHost", -1);
-                    RunJobs(client, process);
-                    // In pages of one and a half times the largest deployment, the list ends on its last page and
-                    // holds what one page of 1 MB holds.
+                    Guid[] jobs = RunJobs(client, process);
+                    // In pages of one and a half times the largest deployment and of one job each (a job's records take
+                    // 5 to 7 KB), the lists end on their last page and hold what one page of 1 MB holds.
                     List<CTXWFDeploymentInstance> deployed = client.ReadDeployed(1 << 20);
                     long largest = deployed.Max(d => { MemoryStream record = new MemoryStream(); new DataContractSerializer(typeof(CTXWFDeploymentInstance)).WriteObject(record, d); return record.Length; });
                     Assert.Equal(deployed.Select(d => d.DeploymentInstanceId), client.ReadDeployed(largest * 3 / 2).Select(d => d.DeploymentInstanceId));
+                    Assert.Equal(jobs.OrderBy(j => j), client.ReadJobs(jobs, 9000).Select(j => j.WorkflowInstanceId).OrderBy(j => j));
                 }
                 finally
                 {
@@ -94,7 +95,7 @@ namespace WorkflowStudio.Service.Tests
         /// The assembly workflow completes with its tracking records and output, fails terminated
         /// with the activity's error when its division fails, and its XOML form completes too.
         /// </summary>
-        private static void RunJobs(RuntimeClient client, Process process)
+        private static Guid[] RunJobs(RuntimeClient client, Process process)
         {
             client.WaitUntilListening(process);
             CTXWFDeploymentInstance assembly = client.DeployAssembly("WorkflowStudio.ExampleWorkflows.MathWorkflow", Assembly);
@@ -103,16 +104,19 @@ namespace WorkflowStudio.Service.Tests
             Assert.Equal(WorkflowStatus.Completed, job.WorkflowStatus);
             Assert.Equal("2.5", job.UserEvents.Single(u => u.DataName == "Result").DataValue.ToString());
             Assert.Equal(new[] { "MathWorkflow", "add", "divide", "report" }, job.ActivityEvents.Select(a => a.QualifiedName).Distinct().OrderBy(n => n, StringComparer.Ordinal));
+            Guid completed = job.WorkflowInstanceId;
 
             job = client.WaitForEnd(client.Run(assembly, new Dictionary<string, object> { { "First", "4" }, { "Second", "6" }, { "Divisor", "0" } }));
             Assert.Equal(WorkflowStatus.Terminated, job.WorkflowStatus);
             Assert.Contains(job.WorkflowEvents, w => w.ErrorMsg == "An error occurred: Cannot divide by zero.");
             Assert.Empty(job.UserEvents);
+            Guid terminated = job.WorkflowInstanceId;
 
             CTXWFDeploymentInstance xoml = client.DeployXoml("MathWorkflowXoml", Xoml);
             job = client.WaitForEnd(client.Run(xoml, new Dictionary<string, object>()));
             Assert.Equal(WorkflowStatus.Completed, job.WorkflowStatus);
             Assert.Equal("1", job.UserEvents.Single(u => u.DataName == "Result").DataValue.ToString());
+            return new[] { completed, terminated, job.WorkflowInstanceId };
         }
     }
 }
