@@ -2521,6 +2521,8 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                 TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
 
+            InitializeWorkflowEnvironment();
+
             internalCommService.SubscribeForEvents(
                 OperationContext.Current.GetCallbackChannel<IWorkflowEventClientCallback>(),
                 subscribeForEventsRequest.TrackingProfileDictionary);
@@ -2538,6 +2540,8 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             {
                 TraceHelper.TraceInformation(SourceNameConstants.RUNTIME, 5021, CallerName);
             }
+
+            InitializeWorkflowEnvironment();
 
             internalCommService.UnsubscribeForEvents(
                 OperationContext.Current.GetCallbackChannel<IWorkflowEventClientCallback>(),

@@ -102,6 +102,35 @@ namespace WorkflowStudio.Service.Tests
             Assert.True(false, "the runtime " + runtime.ServiceName + " does not answer");
         }
 
+        /// <summary>
+        /// Subscribes for the runtime's events on its events endpoint (port 8809 under Mono), as the
+        /// designer does, once the runtime listens there: the subscription is the runtime's first call.
+        /// </summary>
+        internal void SubscribeWhenListening(Process process)
+        {
+            NetTcpBinding binding = new NetTcpBinding();
+            binding.OpenTimeout = binding.SendTimeout = TimeSpan.FromSeconds(20);
+            for (int i = 0; i < 120; i++)
+            {
+                Assert.False(process.HasExited, "the runtime exited with " + (process.HasExited ? process.ExitCode : 0));
+                DuplexChannelFactory<IWorkflowEventClient> factory = new DuplexChannelFactory<IWorkflowEventClient>(new InstanceContext(new EventSink()), binding, "net.tcp://localhost:8809/" + runtime.ServiceName + "/Events/");
+                try
+                {
+                    factory.CreateChannel().SubscribeForEvents(new SubscribeForEventsRequest(new TrackingProfileDictionary()));
+                    factory.Close();
+                    return;
+                }
+                catch (Exception e) when (!(e is FaultException) && (e is CommunicationException || e is TimeoutException || e is System.Net.Sockets.SocketException)) { factory.Abort(); }
+                Thread.Sleep(500);
+            }
+            Assert.True(false, "the runtime " + runtime.ServiceName + " does not answer on its events endpoint");
+        }
+
+        private sealed class EventSink : IWorkflowEventClientCallback
+        {
+            public void EventNotification(EventNotificationRequest eventNotificationRequest) { }
+        }
+
         internal CTXWFDeploymentInstance DeployAssembly(string workflowName, string assemblyPath)
         {
             DeployWorkflowRequest request = new DeployWorkflowRequest(new[] { runtime }, workflowName, File.ReadAllBytes(assemblyPath), null, null, "");

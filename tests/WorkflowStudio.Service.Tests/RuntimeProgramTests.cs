@@ -70,6 +70,26 @@ namespace WorkflowStudio.Service.Tests
             }
         }
 
+        // A client's first call after the start may be its subscription for events.
+        [Fact]
+        public void ExpressRuntimeTakesASubscriptionForEventsAsItsFirstCall()
+        {
+            string registry = RuntimeClient.MakeRegistry();
+            using (Process process = RuntimeClient.Start("mono", "050_WorkflowExpressRuntime/bin/Debug/net48/wfexpressruntime.exe", registry, "050_WorkflowExpressRuntime/bin/Debug/net48"))
+            {
+                try
+                {
+                    new RuntimeClient("WFSLocalHost", -1).SubscribeWhenListening(process);
+                }
+                finally
+                {
+                    if (!process.HasExited) process.Kill();
+                    process.WaitForExit(10000);
+                    Directory.Delete(registry, true);
+                }
+            }
+        }
+
         [Fact]
         public void WindowsServiceRunsDeployedWorkflowsToTheirEnd()
         {
