@@ -10,6 +10,7 @@ using Obrotro.WorkflowStudio.Services.WorkflowContracts;
 using System.Workflow.Activities;
 using System.Collections.Specialized;
 using System.Configuration;
+using System.Xml.Linq;
 
 namespace Obrotro.WorkflowStudio.Services.WWFServices
 {
@@ -149,7 +150,16 @@ namespace Obrotro.WorkflowStudio.Services.WWFServices
                         cmd.Parameters.Add(param);
                         //
                         param = new SqlParameter(EnglishOnly.SQLPARAM_TRACKINGDATAITEMS, SqlDbType.NText);
-                        if (getWorkflowRequest.QueryOption.TrackingDataItems != null)
+                        if (getWorkflowRequest.QueryOption.TrackingDataItems != null && getWorkflowRequest.QueryOption.TrackingDataItems.Length > 0)
+                        {
+                            // GetWorkflows reads the items as /TrackingDataItems/TrackingDataItem elements; a null DataValue is left out
+                            XElement items = new XElement("TrackingDataItems");
+                            foreach (GALRETIATrackingDataItemValue item in getWorkflowRequest.QueryOption.TrackingDataItems)
+                                items.Add(new XElement("TrackingDataItem", new XElement("QualifiedName", item.QualifiedName), new XElement("FieldName", item.FieldName),
+                                    item.DataValue == null ? null : new XElement("DataValue", item.DataValue)));
+                            param.Value = items.ToString();
+                        }
+                        else
                             param.Value = null;
                         cmd.Parameters.Add(param);
 
