@@ -2736,7 +2736,9 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                         for (int j = 0; j < response.TrackingWorkflowInstance[i].InvokedWorkflows.Length; j++)
                         {
                             retVal.TrackingWorkflowInstance[i].InvokedWorkflows[j] = new WorkflowsInRuntime();
+                            retVal.TrackingWorkflowInstance[i].InvokedWorkflows[j].JobIds = new Guid[response.TrackingWorkflowInstance[i].InvokedWorkflows[j].JobIds.Length];
                             response.TrackingWorkflowInstance[i].InvokedWorkflows[j].JobIds.CopyTo(retVal.TrackingWorkflowInstance[i].InvokedWorkflows[j].JobIds, 0);
+                            retVal.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowInstanceIds = new Guid[response.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowInstanceIds.Length];
                             response.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowInstanceIds.CopyTo(retVal.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowInstanceIds, 0);
                             retVal.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowRuntime = new GALRETIAWorkflowRuntime(response.TrackingWorkflowInstance[i].InvokedWorkflows[j].WorkflowRuntime);
                         }
