@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using Obrotro.CMI.ReportCenter.ChartLibrary;
 using Xunit;
 using AlertCharts = Obrotro.CMI.ReportCenter.ChartLibrary.Alerts;
@@ -31,6 +33,17 @@ namespace ReportCharts.Tests
 			for (int i = 0; i < counts.Length; i++)
 				connections.Rows.Add(start.AddHours(i), counts[i]);
 			return connections;
+		}
+
+		// A week of alert counts, 1 to 7, one a day from start.
+		static DataTable DailyAlerts(DateTime start)
+		{
+			DataTable alerts = new DataTable("AlertsFrequency");
+			alerts.Columns.Add("ALERTCOUNTDATETIME", typeof(DateTime));
+			alerts.Columns.Add("ALERTCOUNT", typeof(int));
+			for (int day = 0; day < 7; day++)
+				alerts.Rows.Add(start.AddDays(day), day + 1);
+			return alerts;
 		}
 
 		[Fact]
@@ -84,12 +97,8 @@ namespace ReportCharts.Tests
 			// The chart library looks for its configuration file beside the assembly that calls it.
 			string config = Path.Combine(Path.GetDirectoryName(typeof(ChartTests).Assembly.Location), "AlertsChart2Config.xml");
 			File.WriteAllText(config, "<AlertsChart2Config><Config><DateFormat>dddd d MMMM yyyy</DateFormat></Config></AlertsChart2Config>");
-			DataTable alerts = new DataTable("AlertsFrequency");
-			alerts.Columns.Add("ALERTCOUNTDATETIME", typeof(DateTime));
-			alerts.Columns.Add("ALERTCOUNT", typeof(int));
 			DateTime start = new DateTime(2024, 3, 4);
-			for (int day = 0; day < 7; day++)
-				alerts.Rows.Add(start.AddDays(day), day + 1);
+			DataTable alerts = DailyAlerts(start);
 
 			try
 			{
@@ -101,6 +110,35 @@ namespace ReportCharts.Tests
 			}
 			finally
 			{
+				File.Delete(config);
+			}
+		}
+
+		[Fact]
+		public void AlertFrequencyGraph_ReadsTheDotDecimalFontSizeOfItsConfigurationFileUnderACommaDecimalCulture()
+		{
+			string config = Path.Combine(Path.GetDirectoryName(typeof(ChartTests).Assembly.Location), "AlertsChart2Config.xml");
+			File.WriteAllText(config, "<AlertsChart2Config><Config><RotateTextByDefault>true</RotateTextByDefault></Config><Font><size>8.5</size></Font></AlertsChart2Config>");
+			DateTime start = new DateTime(2024, 3, 4);
+			DataTable alerts = DailyAlerts(start);
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Func<string, int> leftMargin = delegate(string name)
+			{
+				Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
+				AlertsGraph graph = new AlertsGraph();
+				graph.BuildGraph(start, start.AddDays(7), new AlertCharts.GraphData(alerts));
+				return graph.Chart.Grid.MarginAxisLeft;
+			};
+
+			try
+			{
+				// With the labels turned, the left margin is the widest count in the chart font plus 20 pixels:
+				// 8.5 points under German, where the dot groups thousands, as under English, not 85.
+				Assert.Equal(leftMargin("en-US"), leftMargin("de-DE"));
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
 				File.Delete(config);
 			}
 		}

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -166,8 +167,8 @@ namespace Obrotro.CMI.ReportCenter.ChartLibrary
         {
             try
             {
-                // Parsed with the current culture's number format.
-                float value = float.Parse(row[columnName] as string);
+                // The file writes decimals with a dot, whatever the current culture.
+                float value = float.Parse(row[columnName] as string, CultureInfo.InvariantCulture);
                 if (value >= min && value <= max)
                     floatValue = value;
             }
