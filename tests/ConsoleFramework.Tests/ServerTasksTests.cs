@@ -130,6 +130,26 @@ namespace ConsoleFramework.Tests
             }
         }
 
+        /// <summary>
+        /// A property page's controller node turned off (as Reboot schedule's "Enable reboots" box ties its start date) turns
+        /// its master box off, and the controls that follow the box with it.
+        /// </summary>
+        [Fact]
+        public void ControllerNode_TurnedOff_TurnsItsMasterAndItsChildrenOff()
+        {
+            CheckBox enableReboots = new CheckBox { Checked = true };
+            GroupBox startDate = new GroupBox();
+            Obrotro.CMI.PSE.Core.Classes.UIController.UIController controller = new Obrotro.CMI.PSE.Core.Classes.UIController.UIController();
+            Obrotro.CMI.PSE.Core.Classes.UIController.UIControllerNode node = controller.Add(enableReboots, Obrotro.CMI.PSE.Core.Classes.UIController.EnableChildrenWhen.Checked).Add(startDate);
+            controller.InitializeController();
+
+            node.Enabled = false;
+
+            Assert.False(node.Enabled);
+            Assert.False(enableReboots.Enabled);
+            Assert.False(startDate.Enabled);
+        }
+
         [Fact]
         public void AutoRefresh_AnIntervalChosenForAServersSessions_IsTheExtensions()
         {

@@ -23,10 +23,11 @@ namespace Obrotro.CMI.PSE.Core.Classes.UIController
             get { return MasterControl.Enabled; }
             set
             {
-                // Does nothing when the master already has this state. Otherwise it updates only
-                // the children, and the master's own Enabled is not changed.
+                // Does nothing when the master already has this state. Otherwise it sets the
+                // master's Enabled, and the Enabled handler hooked in InitializeEventHandlers
+                // updates the children.
                 if (MasterControl.Enabled == value) return;
-                UpdateChildren(value);
+                MasterControl.Enabled = value;
             }
         }
 
