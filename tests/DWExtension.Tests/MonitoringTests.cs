@@ -214,6 +214,24 @@ namespace DWExtension.Tests
             }
         }
 
+        /// <summary>Hands the server log view a valid reply, as the log manager's worker does.</summary>
+        private static void Reply(Obrotro.CMI.DWExtension.Controls.ServerLogControl log, string[] chunks)
+        {
+            Type states = typeof(Obrotro.CMI.DWExtension.Controls.ServerLogControl).Assembly.GetType("Obrotro.CMI.DWExtension.WMI.WMIBase+State");
+            typeof(Obrotro.CMI.DWExtension.Controls.ServerLogControl).GetMethod("RMServerLogReciever", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(log, new object[] { chunks, Enum.Parse(states, "MetricsValid"), 0u, "" });
+        }
+
+        [Fact]
+        public void ServerLog_TheNewestLineWithoutItsNewline_IsListed()
+        {
+            using (Obrotro.CMI.DWExtension.Controls.ServerLogControl log = new Obrotro.CMI.DWExtension.Controls.ServerLogControl(m_farm.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>(), m_farm.Server))
+            {
+                Reply(log, new[] { "10:00 - Information - Started\n10:01 - Warn", "ing - Disk low\n10:02 - Error - Stopped" });
+                Assert.Equal(new[] { "Started", "Disk low", "Stopped" }, Field<ListView>(log, "u_ListView").Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text));
+            }
+        }
+
         public class AlertSource
         {
             public event EventHandler<EventArgs> Raised;

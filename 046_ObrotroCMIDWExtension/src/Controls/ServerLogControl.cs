@@ -393,6 +393,8 @@ namespace Obrotro.CMI.DWExtension.Controls
                 {
                     // For every chunk we break it down into lines of text
                     string lastLine = null;
+                    // Counts down to the last chunk, whose last line need not end in '\n'.
+                    int chunksLeft = chunks.Length;
 
                     // Suppresses repainting while the list is cleared and refilled, so it is not
                     // redrawn once per row.
@@ -404,6 +406,7 @@ namespace Obrotro.CMI.DWExtension.Controls
                         // Lines end in '\n'. A trailing '\r' ends up on the third column and is
                         // removed by the Trim below.
                         string[] lines = chunk.Split('\n');
+                        chunksLeft--;
                         if (lines.Length > 0)
                         {
                             // We have received at least some lines 
@@ -413,8 +416,10 @@ namespace Obrotro.CMI.DWExtension.Controls
                             string partialLastLine = lines.GetValue(lines.Length - 1) as string;
 
                             // The last element is held back as the partial line. If the chunk ends
-                            // with '\n', that element is empty and nothing is carried over.
-                            for (int i = 0; i < lines.Length - 1; i++)
+                            // with '\n', that element is empty and nothing is carried over. The last
+                            // chunk's last element, the newest line, is a row of its own unless empty.
+                            int lineCount = (chunksLeft == 0 && partialLastLine.Length > 0) ? lines.Length : lines.Length - 1;
+                            for (int i = 0; i < lineCount; i++)
                             {
                                 // If the last chunk did not contain a delimiter then the first element of
                                 // this chunk will be the remainder of the last element from the previous chunk. Need to append.
