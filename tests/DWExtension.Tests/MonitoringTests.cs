@@ -232,6 +232,20 @@ namespace DWExtension.Tests
             }
         }
 
+        [Fact]
+        public void ServerLog_AnEmptyLog_EndsTheLoadAndOffersRefresh()
+        {
+            using (Obrotro.CMI.DWExtension.Controls.ServerLogControl log = new Obrotro.CMI.DWExtension.Controls.ServerLogControl(m_farm.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>(), m_farm.Server))
+            {
+                int notified = 0;
+                log.AddMenusAndVerbsChangeCallback(delegate { notified++; });
+                // A log of no chunks comes with none.
+                Reply(log, null);
+                Assert.True(log.CanBeRefreshed);
+                Assert.Equal(1, notified);
+            }
+        }
+
         public class AlertSource
         {
             public event EventHandler<EventArgs> Raised;

@@ -68,7 +68,7 @@ namespace Obrotro.CMI.DWExtension.Controls
 
         /// <summary>
         /// Reported to the console through CanBeRefreshed. OnRefresh clears it, and only
-        /// LoadControl sets it again, when a non-empty reply is loaded.
+        /// LoadControl sets it again, when a reply is loaded.
         /// </summary>
         bool m_RefreshEnabled = false;
         /// <summary>
@@ -366,8 +366,8 @@ namespace Obrotro.CMI.DWExtension.Controls
                 }
                 else
                 {
-                    // Success - Display the results
-                    LoadControl(chunks);
+                    // Success - Display the results. An empty log comes with no chunks.
+                    LoadControl(chunks != null ? chunks : new string[0]);
                 }
             }
         }
@@ -381,15 +381,15 @@ namespace Obrotro.CMI.DWExtension.Controls
         #region Private / Protected Instance Methods
 
         /// <summary>
-        /// Rebuilds the list from the text chunks of the reply, one row per line. Null or empty
-        /// chunks leave the list, status and refresh flag unchanged.
+        /// Rebuilds the list from the text chunks of the reply, one row per line. No chunks, an
+        /// empty log, leave the list empty.
         /// </summary>
         void LoadControl(System.Array chunks)
         {
             if (m_Disposed == false)
             {
                 // Load the control in the main thread
-                if (chunks != null && chunks.Length > 0)
+                if (chunks != null)
                 {
                     // For every chunk we break it down into lines of text
                     string lastLine = null;
@@ -698,7 +698,7 @@ namespace Obrotro.CMI.DWExtension.Controls
         }
 
         /// <summary>
-        /// Starts the first fetch. Refresh stays disabled until a reply with data is loaded.
+        /// Starts the first fetch. Refresh stays disabled until a reply is loaded.
         /// </summary>
         private void ServerLogControl_Load(object sender, System.EventArgs e)
         {
