@@ -214,12 +214,12 @@ namespace DWExtension.Tests
             }
         }
 
-        /// <summary>Hands the server log view a valid reply, as the log manager's worker does.</summary>
-        private static void Reply(Obrotro.CMI.DWExtension.Controls.ServerLogControl log, string[] chunks)
+        /// <summary>Hands the server log view a reply, as the log manager's worker does.</summary>
+        private static void Reply(Obrotro.CMI.DWExtension.Controls.ServerLogControl log, string[] chunks, string state = "MetricsValid")
         {
             Type states = typeof(Obrotro.CMI.DWExtension.Controls.ServerLogControl).Assembly.GetType("Obrotro.CMI.DWExtension.WMI.WMIBase+State");
             typeof(Obrotro.CMI.DWExtension.Controls.ServerLogControl).GetMethod("RMServerLogReciever", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(log, new object[] { chunks, Enum.Parse(states, "MetricsValid"), 0u, "" });
+                .Invoke(log, new object[] { chunks, Enum.Parse(states, state), 0u, "" });
         }
 
         [Fact]
@@ -241,6 +241,32 @@ namespace DWExtension.Tests
                 log.AddMenusAndVerbsChangeCallback(delegate { notified++; });
                 // A log of no chunks comes with none.
                 Reply(log, null);
+                Assert.True(log.CanBeRefreshed);
+                Assert.Equal(1, notified);
+            }
+        }
+
+        [Fact]
+        public void ServerLog_AFetchThatFails_OffersRefreshAgain()
+        {
+            using (Obrotro.CMI.DWExtension.Controls.ServerLogControl log = new Obrotro.CMI.DWExtension.Controls.ServerLogControl(m_farm.Extension<Obrotro.CMI.DWExtension.DWCmiExtension>(), m_farm.Server))
+            {
+                int notified = 0;
+                log.AddMenusAndVerbsChangeCallback(delegate { notified++; });
+                string shown = null;
+                Timer close = new Timer { Interval = 100 };
+                close.Tick += delegate
+                {
+                    Form box = Application.OpenForms.OfType<Obrotro.WinFormsControls.Forms.CtxMessageBox>().FirstOrDefault(f => f.Visible);
+                    if (box == null) return;
+                    close.Dispose();
+                    shown = box.Text;
+                    box.Close();
+                };
+                close.Start();
+                // The reply of a server without the monitoring, as the WMI stand-in gives it: its error box is closed as a user would.
+                Reply(log, null, "InvalidNamespace");
+                Assert.Equal("Error", shown);
                 Assert.True(log.CanBeRefreshed);
                 Assert.Equal(1, notified);
             }

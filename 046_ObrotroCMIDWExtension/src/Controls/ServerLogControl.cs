@@ -67,8 +67,8 @@ namespace Obrotro.CMI.DWExtension.Controls
         static readonly string s_LogSeperator = " - ";
 
         /// <summary>
-        /// Reported to the console through CanBeRefreshed. OnRefresh clears it, and only
-        /// LoadControl sets it again, when a reply is loaded.
+        /// Reported to the console through CanBeRefreshed. OnRefresh clears it, and each reply,
+        /// loaded or failed, sets it again.
         /// </summary>
         bool m_RefreshEnabled = false;
         /// <summary>
@@ -348,9 +348,12 @@ namespace Obrotro.CMI.DWExtension.Controls
                 {
                     // Error
                     ShowLoadingStatus(false);
-                    // Lets OnResize manage the status label again. The refresh flag stays false on
-                    // this path.
+                    // Lets OnResize manage the status label again, and offers refresh again so
+                    // that the log can be fetched once more.
                     m_Loaded = true;
+                    m_RefreshEnabled = true;
+                    if (m_menuAndVerbsChangeCallback != null)
+                        m_menuAndVerbsChangeCallback();
                     string errorMessage, errorDetails, errorTitle;
 
                     // get the Error Caption
@@ -698,7 +701,7 @@ namespace Obrotro.CMI.DWExtension.Controls
         }
 
         /// <summary>
-        /// Starts the first fetch. Refresh stays disabled until a reply is loaded.
+        /// Starts the first fetch. Refresh stays disabled until its reply comes.
         /// </summary>
         private void ServerLogControl_Load(object sender, System.EventArgs e)
         {
