@@ -2199,7 +2199,7 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
             }
 
             // set the filter setting here since we're not using .Net enum on the WCF boundary...
-            TraceHelper.UpdateListenerProperties("RuntimeSource", request.ListenerName,
+            TraceHelper.UpdateListenerProperties(SourceNameConstants.RUNTIME, request.ListenerName,
                        request.NewNumOfFiles, null, filterSetting, request.NewFileName);
 
             TraceHelper.TraceExit(SourceNameConstants.RUNTIME);

@@ -83,6 +83,7 @@ namespace WorkflowStudio.Cmdlets.Tests
                         "$job = Start-Workflow " + workflow + " -WorkflowParameters @{First=4;Second=6;Divisor=4}",
                         "$failed = Start-Workflow " + workflow + " -WorkflowParameters @{First=4;Second=6;Divisor=0}",
                         "Get-RunningWorkflowCount " + rt,
+                        "Set-RuntimeLogging " + rt + " -SourceLevel Verbose",
                         "Get-Workflow " + rt + " -WorkflowInstance $job",
                         "Get-Workflow " + rt + " -WorkflowInstance $failed",
                         "Get-Workflow " + rt + "," + rt + " -WorkflowInstance $job -ClientSessionVariable s",
@@ -97,6 +98,9 @@ namespace WorkflowStudio.Cmdlets.Tests
                     string[] history = lines.SkipWhile(l => !l.StartsWith("PS> Get-DeploymentHistory")).Where(l => l.StartsWith("JobId ")).ToArray();
                     Assert.Equal(new[] { jobId.Substring(jobId.IndexOf(':')) }, history.Select(l => l.Substring(l.IndexOf(':'))));
                     Assert.Equal(File.ReadAllBytes(Path.Combine(workflows, reference)), File.ReadAllBytes(sent));
+                    // The runtime's trace file, which keeps errors alone until then, takes the calls' information entries.
+                    using (StreamReader log = new StreamReader(new FileStream(Path.Combine(registry, "CWSRuntime_0.svclog"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                        Assert.Contains("<SubType Name=\"Information\"", log.ReadToEnd());
                 }
                 finally
                 {
