@@ -193,9 +193,11 @@ namespace WorkflowStudio.Service.Tests
             IWCFWorkflowService channel = Open();
             GetDeployedWorkflowResponse page = channel.GetDeployedWorkflow(request);
             List<CTXWFDeploymentInstance> deployed = new List<CTXWFDeploymentInstance>(page.DeployedWorkflowInstance);
+            // As the cmdlet does, every later page is asked for with the first page's ClientID.
+            GetNextDeployedWorkflowsRequest next = new GetNextDeployedWorkflowsRequest(page.ClientID, maxSize);
             while (page.MoreInstances)
             {
-                page = channel.GetNextDeployedWorkflows(new GetNextDeployedWorkflowsRequest(page.ClientID, maxSize));
+                page = channel.GetNextDeployedWorkflows(next);
                 Assert.True(page != null, "a page was said to follow the last one");
                 deployed.AddRange(page.DeployedWorkflowInstance);
             }
@@ -214,9 +216,10 @@ namespace WorkflowStudio.Service.Tests
             IWCFWorkflowService channel = Open();
             GetWorkflowResponse page = channel.GetWorkflow(request);
             List<GALRETIATrackingWorkflowInstance> jobs = new List<GALRETIATrackingWorkflowInstance>(page.TrackingWorkflowInstance);
+            GetNextWorkflowsRequest next = new GetNextWorkflowsRequest(page.ClientID);
             while (page.MoreInstances)
             {
-                page = channel.GetNextWorkflows(new GetNextWorkflowsRequest(page.ClientID));
+                page = channel.GetNextWorkflows(next);
                 Assert.True(page != null, "a page was said to follow the last one");
                 jobs.AddRange(page.TrackingWorkflowInstance);
             }
