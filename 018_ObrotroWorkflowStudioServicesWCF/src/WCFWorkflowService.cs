@@ -2744,12 +2744,22 @@ namespace Obrotro.WorkflowStudio.Services.WCFServiceTypes
                         }
                     }
 
-                    retVal.TrackingWorkflowInstance[i].ActivityEvents = new ActivityEventNotificationRecord[response.TrackingWorkflowInstance[i].ActivityEvents.Length];
-                    response.TrackingWorkflowInstance[i].ActivityEvents.CopyTo(retVal.TrackingWorkflowInstance[i].ActivityEvents, 0);
-                    retVal.TrackingWorkflowInstance[i].WorkflowEvents = new WorkflowEventNotificationRecord[response.TrackingWorkflowInstance[i].WorkflowEvents.Length];
-                    response.TrackingWorkflowInstance[i].WorkflowEvents.CopyTo(retVal.TrackingWorkflowInstance[i].WorkflowEvents, 0);
-                    retVal.TrackingWorkflowInstance[i].UserEvents = new UserEventNotificationRecord[response.TrackingWorkflowInstance[i].UserEvents.Length];
-                    response.TrackingWorkflowInstance[i].UserEvents.CopyTo(retVal.TrackingWorkflowInstance[i].UserEvents, 0);
+                    // an instance read without its tracking data has no event arrays; those stay null
+                    if (response.TrackingWorkflowInstance[i].ActivityEvents != null)
+                    {
+                        retVal.TrackingWorkflowInstance[i].ActivityEvents = new ActivityEventNotificationRecord[response.TrackingWorkflowInstance[i].ActivityEvents.Length];
+                        response.TrackingWorkflowInstance[i].ActivityEvents.CopyTo(retVal.TrackingWorkflowInstance[i].ActivityEvents, 0);
+                    }
+                    if (response.TrackingWorkflowInstance[i].WorkflowEvents != null)
+                    {
+                        retVal.TrackingWorkflowInstance[i].WorkflowEvents = new WorkflowEventNotificationRecord[response.TrackingWorkflowInstance[i].WorkflowEvents.Length];
+                        response.TrackingWorkflowInstance[i].WorkflowEvents.CopyTo(retVal.TrackingWorkflowInstance[i].WorkflowEvents, 0);
+                    }
+                    if (response.TrackingWorkflowInstance[i].UserEvents != null)
+                    {
+                        retVal.TrackingWorkflowInstance[i].UserEvents = new UserEventNotificationRecord[response.TrackingWorkflowInstance[i].UserEvents.Length];
+                        response.TrackingWorkflowInstance[i].UserEvents.CopyTo(retVal.TrackingWorkflowInstance[i].UserEvents, 0);
+                    }
                 }
             }
 

@@ -206,13 +206,14 @@ namespace WorkflowStudio.Service.Tests
         }
 
         /// <summary>The jobs' tracked instances, read as Get-Workflow reads them: in pages of at most maxSize bytes.</summary>
-        internal List<GALRETIATrackingWorkflowInstance> ReadJobs(Guid[] instanceIds, long maxSize)
+        internal List<GALRETIATrackingWorkflowInstance> ReadJobs(Guid[] instanceIds, long maxSize, bool includeTrackingData = true)
         {
             WorkflowsInRuntime query = new WorkflowsInRuntime();
             query.WorkflowRuntime = runtime;
             query.WorkflowInstanceIds = instanceIds;
             GetWorkflowRequest request = new GetWorkflowRequest(new[] { query }, null);
             request.MaxClientMessageSize = maxSize;
+            request.IncludeTrackingData = includeTrackingData;
             IWCFWorkflowService channel = Open();
             GetWorkflowResponse page = channel.GetWorkflow(request);
             List<GALRETIATrackingWorkflowInstance> jobs = new List<GALRETIATrackingWorkflowInstance>(page.TrackingWorkflowInstance);
