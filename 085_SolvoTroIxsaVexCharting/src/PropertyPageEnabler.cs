@@ -168,8 +168,7 @@ namespace SolvoTro.IxsaVex.Charting
 
 		/// <summary>
 		/// The element order written here must match the order in SerializeFromElement, because
-		/// ReadElementString expects the named element to come next. Properties not written here
-		/// are left unchanged by a later read.
+		/// ReadElementString expects the named element to come next.
 		/// </summary>
 		protected override void SerializeToElement(XmlTextWriter writer, TemplateFlags flags)
 		{
@@ -183,6 +182,10 @@ namespace SolvoTro.IxsaVex.Charting
 				writer.WriteElementString("displayTitlePage", propDisplayTitlePage.ToString());
 				writer.WriteElementString("displaySystemPage", propDisplaySystemPage.ToString());
 				writer.WriteElementString("display3DPage", propDisplay3DPage.ToString());
+				writer.WriteElementString("displayLegendPage", propDisplayLegendPage.ToString());
+				writer.WriteElementString("displayQuickLayoutPage", propDisplayQuickLayoutPage.ToString());
+				writer.WriteElementString("contextMenuItems", propContextMenuItems.ToString());
+				writer.WriteElementString("startingPropertyPage", propStartingPropertyPage.ToString());
 			} catch(Exception) {
 			}
 		}
@@ -204,6 +207,10 @@ namespace SolvoTro.IxsaVex.Charting
 				propDisplayTitlePage = Boolean.Parse(reader.ReadElementString("displayTitlePage"));
 				propDisplaySystemPage = Boolean.Parse(reader.ReadElementString("displaySystemPage"));
 				propDisplay3DPage = Boolean.Parse(reader.ReadElementString("display3DPage"));
+				propDisplayLegendPage = Boolean.Parse(reader.ReadElementString("displayLegendPage"));
+				propDisplayQuickLayoutPage = Boolean.Parse(reader.ReadElementString("displayQuickLayoutPage"));
+				propContextMenuItems = (ContextMenuItem)Enum.Parse(typeof(ContextMenuItem), reader.ReadElementString("contextMenuItems"), true);
+				propStartingPropertyPage = (PropertyPage)Enum.Parse(typeof(PropertyPage), reader.ReadElementString("startingPropertyPage"), true);
 			} catch (Exception) {
 			}
 		}
