@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Drawing.Drawing2D;
 using System.Web;
 using System.Windows.Forms;
@@ -201,24 +202,23 @@ namespace SolvoTro.IxsaVex.Charting
 			XmlElement node = doc.CreateElement(nodeName);
 
 			try {
-				// Single.ToString uses the current culture, so 0.5 is written as "0,5" where a
-				// comma is the decimal separator. Reading must use the same culture to get the
-				// same number back. The element names written here are the ones ReadProperties
-				// looks for.
-				XmlHelper.WriteElementString(doc, node, "gridWidth", GridWidth.ToString());
-				XmlHelper.WriteElementString(doc, node, "gridHeight", GridHeight.ToString());
-				XmlHelper.WriteElementString(doc, node, "gridX", GridX.ToString());
-				XmlHelper.WriteElementString(doc, node, "gridY", GridY.ToString());
+				// Written with the invariant culture, as ReadElementSingle reads them, so 0.5 is
+				// "0.5" whatever the machine's decimal separator. The element names written here
+				// are the ones ReadProperties looks for.
+				XmlHelper.WriteElementString(doc, node, "gridWidth", GridWidth.ToString(CultureInfo.InvariantCulture));
+				XmlHelper.WriteElementString(doc, node, "gridHeight", GridHeight.ToString(CultureInfo.InvariantCulture));
+				XmlHelper.WriteElementString(doc, node, "gridX", GridX.ToString(CultureInfo.InvariantCulture));
+				XmlHelper.WriteElementString(doc, node, "gridY", GridY.ToString(CultureInfo.InvariantCulture));
 
-				XmlHelper.WriteElementString(doc, node, "legendWidth", LegendWidth.ToString());
-				XmlHelper.WriteElementString(doc, node, "legendHeight", LegendHeight.ToString());
-				XmlHelper.WriteElementString(doc, node, "legendX", LegendX.ToString());
-				XmlHelper.WriteElementString(doc, node, "legendY", LegendY.ToString());
+				XmlHelper.WriteElementString(doc, node, "legendWidth", LegendWidth.ToString(CultureInfo.InvariantCulture));
+				XmlHelper.WriteElementString(doc, node, "legendHeight", LegendHeight.ToString(CultureInfo.InvariantCulture));
+				XmlHelper.WriteElementString(doc, node, "legendX", LegendX.ToString(CultureInfo.InvariantCulture));
+				XmlHelper.WriteElementString(doc, node, "legendY", LegendY.ToString(CultureInfo.InvariantCulture));
 
-				XmlHelper.WriteElementString(doc, node, "titleWidth", TitleWidth.ToString());
-				XmlHelper.WriteElementString(doc, node, "titleHeight", TitleHeight.ToString());
-				XmlHelper.WriteElementString(doc, node, "titleX", TitleX.ToString());
-				XmlHelper.WriteElementString(doc, node, "titleY", TitleY.ToString());
+				XmlHelper.WriteElementString(doc, node, "titleWidth", TitleWidth.ToString(CultureInfo.InvariantCulture));
+				XmlHelper.WriteElementString(doc, node, "titleHeight", TitleHeight.ToString(CultureInfo.InvariantCulture));
+				XmlHelper.WriteElementString(doc, node, "titleX", TitleX.ToString(CultureInfo.InvariantCulture));
+				XmlHelper.WriteElementString(doc, node, "titleY", TitleY.ToString(CultureInfo.InvariantCulture));
 			} catch (Exception) {
 			}
 

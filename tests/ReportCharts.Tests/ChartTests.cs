@@ -3,6 +3,8 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Threading;
+using System.Xml;
+using SolvoTro.IxsaVex.Charting;
 using Obrotro.CMI.ReportCenter.ChartLibrary;
 using Xunit;
 using AlertCharts = Obrotro.CMI.ReportCenter.ChartLibrary.Alerts;
@@ -181,6 +183,58 @@ namespace ReportCharts.Tests
 			Assert.Equal(new DateTime(2024, 3, 7, 15, 0, 0), end);
 			Assert.Equal(9, major);
 			Assert.Equal("g", format);
+		}
+
+		[Fact]
+		public void RunTimePropertyPages_SavedAndReadBack_KeepEveryPageTheMenuAndTheStartingPage()
+		{
+			PropertyPageEnabler saved = new PropertyPageEnabler();
+			saved.DisplayLegendPage = false;
+			saved.DisplayQuickLayoutPage = false;
+			saved.Display3DPage = false;
+			saved.ContextMenuItems = ContextMenuItem.None;
+			saved.StartingPropertyPage = PropertyPage.Legend;
+			StringWriter text = new StringWriter();
+			XmlTextWriter writer = new XmlTextWriter(text);
+			saved.SerializeToTemplate(writer, new TemplateFlags(), "runTimeProperties");
+			writer.Flush();
+
+			PropertyPageEnabler read = new PropertyPageEnabler();
+			XmlTextReader reader = new XmlTextReader(new StringReader(text.ToString()));
+			reader.MoveToContent();
+			read.SerializeFromTemplate(reader, new TemplateFlags(), "runTimeProperties");
+
+			Assert.False(read.DisplayLegendPage);
+			Assert.False(read.DisplayQuickLayoutPage);
+			Assert.False(read.Display3DPage);
+			Assert.Equal(ContextMenuItem.None, read.ContextMenuItems);
+			Assert.Equal(PropertyPage.Legend, read.StartingPropertyPage);
+		}
+
+		[Fact]
+		public void QuickLayout_WrittenUnderACommaDecimalCulture_ReadsBackItsFractions()
+		{
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				QuickLayoutData saved = new QuickLayoutData();
+				saved.GridWidth = 0.7f;
+				saved.LegendX = 0.8f;
+				saved.TitleY = 0.05f;
+				XmlDocument doc = new XmlDocument();
+				XmlElement node = saved.WriteProperties(doc, "quickLayout");
+
+				QuickLayoutData read = new QuickLayoutData();
+				read.ReadProperties(node);
+				Assert.Equal(0.7f, read.GridWidth);
+				Assert.Equal(0.8f, read.LegendX);
+				Assert.Equal(0.05f, read.TitleY);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 	}
 }
