@@ -37,7 +37,7 @@ namespace WorkflowStudio.Service.Tests
                     long largest = deployed.Max(d => { MemoryStream record = new MemoryStream(); new DataContractSerializer(typeof(CTXWFDeploymentInstance)).WriteObject(record, d); return record.Length; });
                     Assert.Equal(deployed.Select(d => d.DeploymentInstanceId), client.ReadDeployed(largest * 3 / 2).Select(d => d.DeploymentInstanceId));
                     Assert.Equal(jobs.OrderBy(j => j), client.ReadJobs(jobs, 9000).Select(j => j.WorkflowInstanceId).OrderBy(j => j));
-                    // Read without their tracking data, the jobs come back with no event arrays.
+                    // Read without their tracking data (so with no event arrays), the jobs still come back.
                     Assert.Equal(jobs.OrderBy(j => j), client.ReadJobs(jobs, 1 << 20, false).Select(j => j.WorkflowInstanceId).OrderBy(j => j));
                 }
                 finally
