@@ -91,9 +91,9 @@ namespace WorkflowStudio.Cmdlets.Tests
 
                     Assert.Contains("FullyQualifiedErrorId : Please specify the workflow object created from either Get-ScheduledWorkflow or Get-DeploymentHistory", output);
                     Assert.Contains("WorkflowPath              : /usr/share/Obrotro/Workflow Studio/Workflows/WFSLocalHost/", output);
-                    string[] ends = output.Replace("\r", "").Split('\n').Where(l => l.StartsWith("WorkflowStatus ")).ToArray();
-                    Assert.Equal(new[] { "Completed", "Terminated", "Completed", "Completed" }, ends.Select(l => l.Substring(l.IndexOf(':') + 2)));
                     string[] lines = output.Replace("\r", "").Split('\n');
+                    string[] ends = lines.Where(l => l.StartsWith("WorkflowStatus ")).ToArray();
+                    Assert.Equal(new[] { "Completed", "Terminated", "Completed", "Completed" }, ends.Select(l => l.Substring(l.IndexOf(':') + 2)));
                     string jobId = lines.First(l => l.StartsWith("JobId "));
                     string[] history = lines.SkipWhile(l => !l.StartsWith("PS> Get-DeploymentHistory")).Where(l => l.StartsWith("JobId ")).ToArray();
                     Assert.Equal(new[] { jobId.Substring(jobId.IndexOf(':')) }, history.Select(l => l.Substring(l.IndexOf(':'))));
