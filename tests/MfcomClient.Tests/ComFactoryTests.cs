@@ -11,6 +11,8 @@ using Xunit;
 
 namespace MfcomClient.Tests
 {
+    // The classes that change the stand-in's one farm of the process run one after another.
+    [Collection("Farm")]
     public class ComFactoryTests
     {
         [Fact]

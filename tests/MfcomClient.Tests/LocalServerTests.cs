@@ -8,6 +8,7 @@ using Xunit;
 
 namespace MfcomClient.Tests
 {
+    [Collection("Farm")]
     public class LocalServerTests
     {
         [Fact]

@@ -8,6 +8,7 @@ using Xunit;
 namespace MfcomClient.Tests
 {
     /// <summary>An application published through the farm's COM library, as the console's publishing wizard does it.</summary>
+    [Collection("Farm")]
     public class PublishedApplicationTests
     {
         [Fact]
