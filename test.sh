@@ -25,8 +25,11 @@ for proj in $(dotnet sln Program.sln list | tr '\\' '/' | grep '^tests/.*\.Tests
     filter=(); [ "$run" = "$name" ] || filter=(-class "$run")
     # Mono can spin for ever, or now and then abort (handle.c:271), unloading the test domain after the last test
     # (a timer thread being aborted), before the results are written: such a run is ended and run up to twice more.
+    # So is a run whose Xvfb display could not be opened, which fails every test that makes a window.
     for try in 1 2 3; do
-      xvfb-run -a timeout -s KILL 300 mono "$runner" "$dll" -noshadow "${filter[@]}" -xml "$results/$run.xml" || true
+      xvfb-run -a timeout -s KILL 300 mono "$runner" "$dll" -noshadow "${filter[@]}" -xml "$results/$run.xml" >"$results/$run.log" 2>&1 || true
+      cat "$results/$run.log"
+      grep -q "Could not open display" "$results/$run.log" && rm -f "$results/$run.xml"
       [ -f "$results/$run.xml" ] && break
     done
     [ -f "$results/$run.xml" ] || echo "<assemblies><assembly name=\"$run\" passed=\"0\" failed=\"1\" errors=\"0\"/></assemblies>" > "$results/$run.xml"
